@@ -1,0 +1,72 @@
+using UnityEngine;
+using Crypt.CrcData;
+
+/// <summary>
+/// Reply to FishingReqGuildBuyIcon. It carries only a return code, which ReturnCode() exposes to
+/// the base class.
+/// </summary>
+public class FishingResGuildBuyIcon : BProtocolBase
+{
+  public FishingResGuildBuyIcon()
+  {
+    __iReturnCode = new BCryptInt();
+  }
+
+  public int m_iReturnCode { get { return __iReturnCode.val; } set { __iReturnCode.val = value; } }
+
+  public override ushort PacketID()
+  {
+    return 0;
+  }
+
+  public override int ReturnCode()
+  {
+    return m_iReturnCode;
+  }
+
+  /// <summary>
+  /// Copies the code, then re-encrypts it when the message is in encrypted mode.
+  /// </summary>
+  public void Set(FishingResGuildBuyIcon v)
+  {
+    __iReturnCode.val = v.m_iReturnCode;
+
+    if (IsCrypt) {
+      SetCrypt();
+    }
+  }
+
+  public override void SetCrypt()
+  {
+    base.SetCrypt();
+    __iReturnCode.SetCrypt();
+  }
+
+  public override bool Write(BProtocolStreamWrite s)
+  {
+    // m1
+    if (!s.Write(__iReturnCode, (byte)1)) { return false; }
+
+    return true;
+  }
+
+  public override bool Read(BProtocolStreamRead s)
+  {
+    // m1
+    if (!s.Read(__iReturnCode, (byte)1)) { return false; }
+
+    return true;
+  }
+
+  public override void Write(JSONObject json)
+  {
+    json.SetField("m1", m_iReturnCode);
+  }
+
+  public override void Read(JSONObject json)
+  {
+    
+    m_iReturnCode = json["m1"].i;
+  }
+  BCryptInt __iReturnCode;
+}

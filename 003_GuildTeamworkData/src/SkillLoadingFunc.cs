@@ -1,0 +1,3 @@
+using UnityEngine;
+
+internal delegate void SkillLoadingFunc();

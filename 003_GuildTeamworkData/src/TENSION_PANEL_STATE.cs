@@ -1,0 +1,9 @@
+/// <summary>
+/// Phases of the tension panel display.
+/// </summary>
+public enum TENSION_PANEL_STATE
+{
+	Idle,
+	BringIn,
+	Dismiss
+}
