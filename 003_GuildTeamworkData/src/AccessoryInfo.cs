@@ -1,5 +1,3 @@
-using ClientCommon;
-using Season2;
 using System;
 using System.Linq;
 

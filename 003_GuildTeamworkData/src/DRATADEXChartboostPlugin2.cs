@@ -1,5 +1,4 @@
 using UnityEngine;
-using ChartboostSDK;
 
 /// <summary>
 /// Bridges Chartboost ad events into the game. Every SDK callback only records a message in

@@ -1062,29 +1062,6 @@ public enum LoginEvent
     Join,
     Login,
 }
-public enum MAIN_CAM_STATE
-{
-    InvalidState = -1,
-    Ready = 0,
-    Idle,
-    CastLookUp,
-    CastLookDown,
-    PerfectCasting,
-    Waiting,
-    PostWaiting,
-    FishChase,
-    PostFishChase,
-    ZoomInOut,
-    Landing,
-    LandingLookDown,
-    LandingLookUp,
-    Retry,
-    BigFishLookYaw,
-    BigFishReady,
-    BigFishLookDown,
-    BigFishLookUp,
-    NamedFailZoomInOut
-}
 public enum MAIN_PANEL_CTRL
 {
     LineBreak,      // 라인 끊김에 대한 경고(물고기 체력 회복)
@@ -1212,13 +1189,6 @@ public enum OpenScene
     Gacha
 }
 /// <summary>패키지샵 정렬기준</summary>
-public enum PACKAGESTORE_SORT_ORDER
-{
-    /// <summary>ASC = 순차정렬</summary>
-    ASC = 0,
-    /// <summary>DESC = 역순정렬</summary>
-    DSC = 1,
-}
 public enum PACKAGESTORE_TYPE
 {
     /// <summary>
@@ -1339,10 +1309,6 @@ public enum PopupPearlEquipCommandType
     Sell, 
     /// <summary>교체</summary>
     Change,
-}
-public enum PopupSimpleCurrencyCommandType
-{
-    Gold, Cash
 }
 delegate void PowerZoneAniFunc();
 public enum PriceType

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using FishingMessage;
 
 /// <summary>
 /// 소셜플러그인. 이벤트 알림 보상 관리

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Protocol;
 
 // 홈 > 라운지 > 배틀 > 배틀 회차 리스트 아이템
 public class FishingBattleItem : MonoBehaviour {

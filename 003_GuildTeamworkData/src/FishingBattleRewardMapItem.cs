@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Protocol;
 
 public class FishingBattleRewardMapItem : MonoBehaviour {
 	public PackedSprite m_imgStep;

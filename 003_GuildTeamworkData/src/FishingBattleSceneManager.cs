@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 public class FishingBattleSceneManager : MonoBehaviour {
 	public static FishingBattleSceneManager Instance;

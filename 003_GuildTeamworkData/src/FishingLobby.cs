@@ -1,5 +1,4 @@
 using System;
-using SimpleJSONTest;
 
 
 public class FishingReqGuildBuffBuy : BProtocolBase

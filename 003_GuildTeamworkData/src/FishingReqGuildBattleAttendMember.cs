@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Request for guild battle attendance. It has no fields, so the binary and JSON forms are empty,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Request to claim a guild battle reward. The battle and the result are identified by 64-bit IDs,

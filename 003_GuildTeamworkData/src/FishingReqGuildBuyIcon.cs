@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Request to buy guild icon parts. It carries the part IDs, the currency items to pay with and an

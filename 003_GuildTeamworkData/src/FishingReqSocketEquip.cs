@@ -1,4 +1,3 @@
-using MatchLibrary;
 
 /// <summary>
 /// Request to fit a socket item into a slot on a target item; packet 136, with its reply type given

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Request for the player's buff list. It has no fields, so every serializer is a no-op that

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Request to buy a player buff: the buff ID plus a FishingItem describing the currency spent.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Request sent when entering the world map. It carries a map ID string and four flags, each asking

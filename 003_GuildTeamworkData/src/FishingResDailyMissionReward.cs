@@ -1,4 +1,3 @@
-using MatchLibrary;
 
 /// <summary>
 /// Reply to a daily mission reward claim. Each field lives in a BCrypt wrapper, so the public m_

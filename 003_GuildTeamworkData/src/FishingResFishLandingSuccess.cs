@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Server reply to a fish landing: a return code, four rank-change flags and three best-ranking

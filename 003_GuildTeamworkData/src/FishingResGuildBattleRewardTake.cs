@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Reply to a guild battle reward claim: a return code and a flag marking new mail.

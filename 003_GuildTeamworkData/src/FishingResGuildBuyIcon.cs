@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Reply to FishingReqGuildBuyIcon. It carries only a return code, which ReturnCode() exposes to

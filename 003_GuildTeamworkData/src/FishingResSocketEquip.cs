@@ -1,4 +1,3 @@
-using MatchLibrary;
 
 /// <summary>
 /// Reply to a socket equip request, packet 137. Also carries the list of socket entries the equip

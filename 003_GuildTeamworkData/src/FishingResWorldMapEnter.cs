@@ -1,5 +1,4 @@
 using UnityEngine;
-using Crypt.CrcData;
 
 /// <summary>
 /// Reply to a world map entry: a return code, a reward map ID and flags saying whether level-up

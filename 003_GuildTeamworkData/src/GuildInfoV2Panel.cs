@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using System.Text;
-using PS.Security;
 
 public class GuildInfoV2Panel : MonoBehaviour
 {

@@ -1,11 +1,8 @@
 using System;
-using B83.Win32;
-using RS2;
 using UnityEngine;
 
 using System.Collections;
 using System.Collections.Generic;
-using FishingMaster;
 
 public partial class InGameCastingUI : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DynamicFontStruct;
 
 /// <summary>
 /// Scene procedure for the in-game scene. Enter registers one loading step per LOADING_STATE, and

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Vox;
 
 public class InGameSceneManager : MonoBehaviour
 {

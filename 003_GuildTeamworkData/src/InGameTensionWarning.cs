@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void TensionWarningFunc();
 public class InGameTensionWarning : MonoBehaviour
 {
 	public const float m_fLowTension = 0.2f;

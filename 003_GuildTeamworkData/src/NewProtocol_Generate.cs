@@ -1,4 +1,3 @@
-using sacg;
 using UnityEngine;
 
 /// <summary>

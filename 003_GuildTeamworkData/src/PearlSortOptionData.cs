@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using XNetwork;
 
 /// <summary>
 /// 펄 정렬 옵션 정보.

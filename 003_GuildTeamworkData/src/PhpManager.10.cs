@@ -3,11 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-using Fishing;
-using Fishing.Util;
-using Fishing.Data;
-using Fishing.Networking;
-using Fishing.UI.Component;
 
 
 partial class PhpManager : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SlotControls;
 
 #region : Pearl
 partial class PhpManager

@@ -1,10 +1,8 @@
-using Facebook.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityExtensions;
 #if UNITY_ANDROID
 using UnityEngine.Purchasing;
 #elif UNITY_IPHONE || UNITY_TIZEN

@@ -1,4 +1,3 @@
-using GameEvent;
 using System;
 using System.Collections;
 using System.Collections.Generic;

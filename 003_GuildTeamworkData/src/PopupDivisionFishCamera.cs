@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using GameNetwork;
 
 public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
 {

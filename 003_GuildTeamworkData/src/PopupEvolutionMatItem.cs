@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Prometheus.Protocol;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using GameDataEditor;
 using System.Collections.Generic;
 
 public class PopupGuildMgrCamera : MonoBehaviour, IPopupCamera

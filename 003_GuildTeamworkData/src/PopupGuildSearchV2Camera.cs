@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using enums;
 
 /// <summary>
 /// Popup listing guild search results in pages of iFirstInitItemCnt rows; picking a row sends a

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using enums;
 
 /// <summary>
 /// Guild shop detail panel placed under the shop popup's right bottom area; its button offers

@@ -573,7 +573,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 
 		popup.m_delCommand = delegate(PopupSimpleCurrencyCommandType type)
 		{
-			if (type == PopupSimpleCurrencyCommandType.Yes)
+			if (type == PopupSimpleCurrencyCommandType.Gold)
 			{
 				//패킷전송
 				if (UserInfo.Data.m_iGold < iGoldPrice)

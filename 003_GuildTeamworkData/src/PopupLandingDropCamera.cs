@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UILibSML;
 
 public class PopupLandingDropCamera : MonoBehaviour, IPopupCamera
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
 {

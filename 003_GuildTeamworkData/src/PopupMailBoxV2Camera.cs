@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Shared;
 
 public class PopupMailBoxV2Camera : MonoBehaviour, IPopupCamera
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using EZ;
-using EZDelegate;
 using UnityEngine;
-using Velnero;
 
 /// <summary>
 /// One stat row in the shop's stat popup, used either as an upgrade row or as a read-only

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BBU;
 
 public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 

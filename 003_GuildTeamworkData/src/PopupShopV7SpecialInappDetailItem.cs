@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ClientCommon;
 using System.Text;
 
 public class PopupShopV7SpecialInappDetailItem : MonoBehaviour

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Guild teamwork reward popup. It plays a chest intro and opening animation, then shows the reward

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataEnum;
 
 public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using WB.ServerData.Quests.Complete;
 
 /// <summary>
 /// Keeps quest state for main quests, grouped per map, and for three daily quests. Progress is

@@ -1,4 +1,3 @@
-using MatchLibrary;
 
 /// <summary>
 /// One reward entry: item UID, item id and count. It is not sent as a packet of its own, which is

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Network.TcpSession;
 
 #pragma warning disable 0219
 

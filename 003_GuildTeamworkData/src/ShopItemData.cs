@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Network;
-using BD;
 
 /// <summary> 상점 리스트 Item 데이터 </summary>
 public class ShopItemData

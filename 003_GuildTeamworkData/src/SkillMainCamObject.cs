@@ -22,6 +22,7 @@ public enum MAIN_CAM_STATE
 	BigFishReady,
 	BigFishLookDown,
 	BigFishLookUp,
+	BigFishLookYaw,
 	NamedFailZoomInOut,
 	MaxState,
 };

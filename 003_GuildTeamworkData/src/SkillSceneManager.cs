@@ -1,4 +1,3 @@
-using BrameTix;
 using UnityEngine;
 
 public class SkillSceneManager : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnifiedPlugin;
 
 public class TestQuestScene : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ClientCommon;
 
 //	public Sprite - 파장
 //		Layer 를 레이어 13으로 설정 후 이미지 사이즈를 키우면서 alpha를 0으로 만든다.

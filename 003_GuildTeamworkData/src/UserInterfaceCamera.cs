@@ -1,5 +1,3 @@
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Debug = UnityEngine.Debug;

@@ -1,4 +1,3 @@
-using Network.TcpNet.VO;
 using System;
 using System.Collections.Generic;
 
