@@ -3,12 +3,12 @@ using UnityEngine;
 
 
 /// <summary>
-/// Holds a ModJson, and the indexer forwards key lookups straight to it.
+/// Holds a JSONObject, and the indexer forwards key lookups straight to it.
 /// </summary>
 public class ModJsonValue
 {
-    public ModJson m_json;
-    public ModJson this[string key]
+    public JSONObject m_json;
+    public JSONObject this[string key]
     {
         get
         {
@@ -18,10 +18,10 @@ public class ModJsonValue
 
     public ModJsonValue(string text)
     {
-        m_json = new ModJson(text);
+        m_json = new JSONObject(text);
     }
 
-    public ModJsonValue(ModJson json)
+    public ModJsonValue(JSONObject json)
     {
         m_json = json;
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The flag words live only in memory and start cleared. Named settings are read from and written
-/// to the shared ModJson object.
+/// to the shared JSON object.
 /// </summary>
 public static class ModVars
 {
@@ -13,7 +13,7 @@ public static class ModVars
     private static uint mv_uFlags2 = 0;                 // Normal flags
     private static uint mv_uSysFlags = 0;               // System flags
     private static uint mv_uDevFlags = 0;               // Developer test flags
-    private static ModJson mv_Json = null;              // Structured json object
+    private static JSONObject mv_Json = null;           // Structured json object
 
 
 
@@ -23,7 +23,7 @@ public static class ModVars
         // This is retried on every call until the shared object is non-null, and after that it is
         // kept.
         if (mv_Json == null)
-            mv_Json = ModJson.obj;
+            mv_Json = JSONObject.obj;
     }
 
 
@@ -67,15 +67,15 @@ public static class ModVars
     }
 
 
-    // Structured ModJson for Get
-    public static ModJson GetField(string strName)
+    // Structured JSONObject for Get
+    public static JSONObject GetField(string strName)
     {
-        ModJson _mj = null;
+        JSONObject _mj = null;
         if (!string.IsNullOrEmpty(strName))
         {
             VarsNeeded();
 
-            ModJson jRoot = mv_Json;
+            JSONObject jRoot = mv_Json;
             // Returns null for an empty name, a missing key or no shared object, so callers must
             // check the result.
             if (jRoot != null && jRoot.IsExists(strName))
@@ -90,7 +90,7 @@ public static class ModVars
     {
         bool bRet = false;
 
-        ModJson _mj = GetField(strName);
+        JSONObject _mj = GetField(strName);
         // A missing setting returns the type's default (false, 0 or an empty string) and logs at
         // kind 3 under the default tag. Every getter below follows this pattern.
         if (_mj != null)
@@ -106,7 +106,7 @@ public static class ModVars
     {
         float lfRet = 0f;
 
-        ModJson _mj = GetField(strName);
+        JSONObject _mj = GetField(strName);
         if (_mj != null)
             lfRet = _mj.asFloat();
         else
@@ -120,7 +120,7 @@ public static class ModVars
     {
         int iRet = 0;
 
-        ModJson _mj = GetField(strName);
+        JSONObject _mj = GetField(strName);
         if (_mj != null)
             iRet = _mj.asInt();
         else
@@ -134,7 +134,7 @@ public static class ModVars
     {
         Int64 llRet = 0;
 
-        ModJson _mj = GetField(strName);
+        JSONObject _mj = GetField(strName);
         if (_mj != null)
             llRet = _mj.asLong();
         else
@@ -148,7 +148,7 @@ public static class ModVars
     {
         string strRet = string.Empty;
 
-        ModJson _mj = GetField(strName);
+        JSONObject _mj = GetField(strName);
         if (_mj != null)
             strRet = _mj.asString();
         else

@@ -16,13 +16,13 @@ public class LocalizationInEditorMode : MonoBehaviour
 	private static TextAsset s_textAssetSPO;
 	private static Material s_textMaterialSPO;
 
-	private static LANGUAGE_OPTION s_language = LANGUAGE_OPTION.Korean;
+	private static LANGUAGE_OPTION s_language = LANGUAGE_OPTION.EN_KO;
 
 	public static bool IsEmpty { get { return (s_dic == null) ? true : false; } }
 
 	public static bool IsSupportSP {
 		get {
-			if (s_language == LANGUAGE_OPTION.Korean)
+			if (s_language == LANGUAGE_OPTION.EN_KO)
 				return true;
 			return false;
 		}
@@ -120,20 +120,20 @@ public class LocalizationInEditorMode : MonoBehaviour
 
 			// An unlisted language leaves stage_type empty, so only entries before any "@" tag can
 			// be picked.
-			if (s_language == LANGUAGE_OPTION.Korean) { stage_type = "KOR"; }
-			else if (s_language == LANGUAGE_OPTION.Japan) { stage_type = "JPY"; }
-			else if (s_language == LANGUAGE_OPTION.France) { stage_type = "FRA"; }
-			else if (s_language == LANGUAGE_OPTION.English) { stage_type = "ENG"; }
-			else if (s_language == LANGUAGE_OPTION.China_Hans) { stage_type = "ZHS"; }
-			else if (s_language == LANGUAGE_OPTION.China_Hant) { stage_type = "ZHT"; }
-			else if (s_language == LANGUAGE_OPTION.Germany) { stage_type = "GER"; }
-			else if (s_language == LANGUAGE_OPTION.Russia) { stage_type = "RUS"; }
-			else if (s_language == LANGUAGE_OPTION.Spain) { stage_type = "ESP"; }
-			else if (s_language == LANGUAGE_OPTION.Portugal) { stage_type = "PRT"; }
-			else if (s_language == LANGUAGE_OPTION.Thailand) { stage_type = "THA"; }
-			else if (s_language == LANGUAGE_OPTION.Vietnam) { stage_type = "VNM"; }
-			else if (s_language == LANGUAGE_OPTION.Indonesia) { stage_type = "IDN"; }
-			else if (s_language == LANGUAGE_OPTION.Malaysia) { stage_type = "MYS"; }
+			if (s_language == LANGUAGE_OPTION.EN_KO) { stage_type = "KOR"; }
+			else if (s_language == LANGUAGE_OPTION.EN_JP) { stage_type = "JPY"; }
+			else if (s_language == LANGUAGE_OPTION.EN_FR) { stage_type = "FRA"; }
+			else if (s_language == LANGUAGE_OPTION.EN_US) { stage_type = "ENG"; }
+			else if (s_language == LANGUAGE_OPTION.EN_ZH_Hans) { stage_type = "ZHS"; }
+			else if (s_language == LANGUAGE_OPTION.EN_ZH_Hant) { stage_type = "ZHT"; }
+			else if (s_language == LANGUAGE_OPTION.EN_DE) { stage_type = "GER"; }
+			else if (s_language == LANGUAGE_OPTION.EN_RU) { stage_type = "RUS"; }
+			else if (s_language == LANGUAGE_OPTION.EN_ES) { stage_type = "ESP"; }
+			else if (s_language == LANGUAGE_OPTION.EN_PR) { stage_type = "PRT"; }
+			else if (s_language == LANGUAGE_OPTION.EN_TH) { stage_type = "THA"; }
+			else if (s_language == LANGUAGE_OPTION.EN_VN) { stage_type = "VNM"; }
+			else if (s_language == LANGUAGE_OPTION.EN_ID) { stage_type = "IDN"; }
+			else if (s_language == LANGUAGE_OPTION.EN_MY) { stage_type = "MYS"; }
 
 			List<string> lang_list = format_list.Get(stage_type);
 			if( lang_list == null || lang_list.Count < 1 )

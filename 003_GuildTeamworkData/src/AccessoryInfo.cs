@@ -88,13 +88,13 @@ public class AccessoryInfo
 	{
 		DelegateSendAfter delegateSendAfter = OnSendAfter;
 		FishingReqEventReward fishingReqEventReward = new FishingReqEventReward();
-		fishingReqEventReward.eventId0 = "EV_TUT_STAT_0";
-		PhpManager.instance.SendRequest(fishingReqEventReward, delegate(FishingResEventReward Res)
+		fishingReqEventReward.m_strEventID = "EV_TUT_STAT_0";
+		PhpManager.Instance.SendRequest(fishingReqEventReward, delegate(FishingResEventReward Res)
 		{
 			// The first event is recorded before the result is checked, so it counts as seen even
 			// when the request fails.
-			UserInfo.instance.AppendFirstEnter("EV_TUT_STAT_0");
-			if (Res.isNetworkError)
+			UserInfo.Instance.AppendFirstEnter("EV_TUT_STAT_0");
+			if (Res.IsReturnFail)
 			{
 				// -3 and -4 are only logged, and the callback is not run. Any other error shows a
 				// popup.
@@ -113,7 +113,7 @@ public class AccessoryInfo
 			}
 			else
 			{
-				UserInfo.instance.AppendFirstEnter(fishingReqEventReward.eventId0);
+				UserInfo.Instance.AppendFirstEnter(fishingReqEventReward.m_strEventID);
 				delegateSendAfter();
 			}
 		});
@@ -123,10 +123,10 @@ public class AccessoryInfo
 	{
 		DelegateSendAfter delegateSendAfter = OnSendAfter;
 		FishingReqEventReward fishingReqEventReward = new FishingReqEventReward();
-		fishingReqEventReward.eventId0 = GetEventID(StatType);
-		PhpManager.instance.SendRequest(fishingReqEventReward, delegate(FishingResEventReward Res)
+		fishingReqEventReward.m_strEventID = GetEventID(StatType);
+		PhpManager.Instance.SendRequest(fishingReqEventReward, delegate(FishingResEventReward Res)
 		{
-			if (Res.isNetworkError)
+			if (Res.IsReturnFail)
 			{
 				if (Res.IsReturn(-3))
 				{
@@ -144,7 +144,7 @@ public class AccessoryInfo
 			else
 			{
 				// The event is recorded and the callback runs only on success.
-				UserInfo.instance.AppendFirstEnter(fishingReqEventReward.eventId0);
+				UserInfo.Instance.AppendFirstEnter(fishingReqEventReward.m_strEventID);
 				delegateSendAfter();
 			}
 		});

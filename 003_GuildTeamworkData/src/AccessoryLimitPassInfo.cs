@@ -248,11 +248,11 @@ public class AccessoryLimitPassInfo
 				{
 					// The fail and already-exists codes are only logged, while any other failure
 					// shows the protocol error popup.
-					if (res.IsReturn((int) FishingResEventReward.FReturnCode.RETURN_FAIL))
+					if (res.IsReturn((int) PacketReturnCode.FISH_REQUEST_ERR))
 					{
 						if (D.L) UnityEngine.Debug.Log("Request fail!");
 					}
-					else if (res.IsReturn((int) FishingResEventReward.FReturnCode.ALREADY_EXISTS))
+					else if (res.IsReturn((int) PacketReturnCode.FISH_ALREADY_EXISTS))
 					{
 						if (D.L) UnityEngine.Debug.Log("Request AlreadyExists!");
 					}

@@ -659,7 +659,7 @@ public class AchievementListItem : MonoBehaviour
     private bool FirstCheckAlreadyReward(string strID)
     {
         // 보상을 이미 받았는지 체크.
-        List<FishingKeyValue> keyValueAchieve = UserInfo.Data.m_listAchievementComplete;
+        BCryptList<FishingKeyValue> keyValueAchieve = UserInfo.Data.m_listAchievementComplete;
         foreach (FishingKeyValue keyValue in keyValueAchieve)
         {
             if (String.Compare(keyValue.m_strID, strID, true) == 0)

@@ -125,13 +125,13 @@ public class AquaFishInfo : MonoBehaviour {
 		m_goAddSlotParent.transform.localPosition = new Vector3(300f, 0f, 10f);
 		
 		// 선택 배경 꺼주기
-		UnityUtil.SetLayerRecursively(m_tmBackground, (int)E_iQuariumLayer.UI_AtBottomButton);
-		UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, (int)E_iQuariumLayer.EFFECT);
+		UnityUtil.SetLayerRecursively(m_tmBackground, UnityLayer.Show_Input);
+		UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, UnityLayer.Show_NoInput);
 
 		// An empty slot has no fish, so the growth-complete mark is hidden, and the slot stays
 		// without fish data. UpdateGrowthData then returns early for it.
 		if ( m_data == null ) {
-			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, (int)E_iQuariumLayer.EFFECT);
+			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, UnityLayer.Show_NoInput);
 			return;
 		}
 
@@ -267,26 +267,26 @@ public class AquaFishInfo : MonoBehaviour {
 		{
 		case FishInfoUIType.EmptySlot:
 			m_tmEmptySlotParent.localPosition = new Vector3(0f, 0f, -0.3f);
-			UnityUtil.SetLayerRecursively(m_goEmptySlotParent.transform, (int)E_iQuariumLayer.UI_POPUP);
-			UnityUtil.SetLayerRecursively(m_goFishInfoParent.transform, (int)E_iQuariumLayer.UI_GUILD);
-			UnityUtil.SetLayerRecursively(m_goAddSlotParent.transform, (int)E_iQuariumLayer.UI_GUILD);
+			UnityUtil.SetLayerRecursively(m_goEmptySlotParent.transform, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_goFishInfoParent.transform, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_goAddSlotParent.transform, UnityLayer.Hide);
 
 			m_textEmptySlot.LocalizedText = "#AquaEmptySlot";
 			break;
 		case FishInfoUIType.AddSlot:
 			m_tmAddSlotParent.localPosition = new Vector3(0f, 0f, -0.3f);
 			m_textBuySlot.LocalizedText   = string.Format("+ {0}", Localization.Get("#AddAquaSlot"));
-			UnityUtil.SetLayerRecursively(m_goFishInfoParent.transform, (int)E_iQuariumLayer.UI_GUILD);
+			UnityUtil.SetLayerRecursively(m_goFishInfoParent.transform, UnityLayer.Hide);
 
 			break;	
 		case FishInfoUIType.BuyAqua:
 			m_tmAddSlotParent.localPosition = new Vector3(0f, 0f, -0.3f);
 			m_textBuySlot.LocalizedText   = string.Format("+ {0}", Localization.Get("#BuyAquaNew"));
-			UnityUtil.SetLayerRecursively(m_goFishInfoParent.transform, (int)E_iQuariumLayer.UI_GUILD);
+			UnityUtil.SetLayerRecursively(m_goFishInfoParent.transform, UnityLayer.Hide);
 			break;
 		case FishInfoUIType.FishInfo:
 			m_tmFishInfoParent.localPosition = new Vector3(0f, 0f, -0.3f);
-			UnityUtil.SetLayerRecursively(m_goAddSlotParent.transform, (int)E_iQuariumLayer.UI_GUILD);
+			UnityUtil.SetLayerRecursively(m_goAddSlotParent.transform, UnityLayer.Hide);
 			break;
 		}
 	}
@@ -308,12 +308,12 @@ public class AquaFishInfo : MonoBehaviour {
 		if(m_bActiveMaxTag && m_bGrowthComplete)
 		{
 			// 성장이 완료되엇을 경우에만 켜줌
-			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, (int)E_iQuariumLayer.UI_AtBottomButton);
+			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, UnityLayer.Show_Input);
 		}
 		else
 		{
 			// 꺼줌
-			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, (int)E_iQuariumLayer.EFFECT);
+			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, UnityLayer.Show_NoInput);
 		}
 	}
 	
@@ -327,14 +327,14 @@ public class AquaFishInfo : MonoBehaviour {
 		
 		if(m_bActive)
 		{
-			UnityUtil.SetLayerRecursively(m_tmBackground, (int)E_iQuariumLayer.UI_AtBottomButton);
-			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, (int)E_iQuariumLayer.UI_GUILD);
+			UnityUtil.SetLayerRecursively(m_tmBackground, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, UnityLayer.Hide);
 			SetMaxTag(true);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_tmBackground, (int)E_iQuariumLayer.EFFECT);
-			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, (int)E_iQuariumLayer.UI_AtBottomButton);
+			UnityUtil.SetLayerRecursively(m_tmBackground, UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, UnityLayer.Show_Input);
 			SetMaxTag(false);
 		}
 	}
@@ -346,14 +346,14 @@ public class AquaFishInfo : MonoBehaviour {
 		if(m_bFullSlotAni)
 		{
 			// 애니 시작하는 참
-			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, (int)E_iQuariumLayer.UI_AtBottomButton);
+			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, UnityLayer.Show_Input);
 			m_eFullSlotAniState	= AnimState.Play;
 		}
 		else
 		{
 			// 애니 끝나고 다시 꺼주는 참
 			m_spriteSelectBG.SetColor(Color.white);
-			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, (int)E_iQuariumLayer.EFFECT);
+			UnityUtil.SetLayerRecursively(m_spriteSelectBG.transform, UnityLayer.Show_NoInput);
 		}
 	}
 	
@@ -370,12 +370,12 @@ public class AquaFishInfo : MonoBehaviour {
 		
 		for(int i=0; i < m_arrSpriteStar.Length ; i++)
 		{
-			UnityUtil.SetLayerRecursively(m_arrSpriteStar[i], (int)E_iQuariumLayer.UI_POPUP);
+			UnityUtil.SetLayerRecursively(m_arrSpriteStar[i], UnityLayer.Show_Input);
 			
 			// Stars with an index at or above the rarity are moved to the hidden layer. Example:
 			// rarity 3 shows stars 0 to 2.
 			if(i > m_iRarity-1)
-				UnityUtil.SetLayerRecursively(m_arrSpriteStar[i], (int)E_iQuariumLayer.UI_GUILD);
+				UnityUtil.SetLayerRecursively(m_arrSpriteStar[i], UnityLayer.Hide);
 		}
 	}
 	
@@ -550,13 +550,13 @@ public class AquaFishInfo : MonoBehaviour {
 		if (m_fGrowthRate == 1f)
 		{
 			m_bGrowthComplete	= true;
-			UnityUtil.SetLayerRecursively(m_imgGrowthComplete, (int)E_iQuariumLayer.UI_AtBottomButton);
+			UnityUtil.SetLayerRecursively(m_imgGrowthComplete, UnityLayer.Show_Input);
             iQuariumV2UICamera.Instance.ShowMaxFishBtn(true);
 		}
 		else
 		{
 			m_strRemainTitme	= GetRemainTime();
-			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, (int)E_iQuariumLayer.EFFECT);
+			UnityUtil.SetLayerRecursively(m_imgGrowthComplete.transform, UnityLayer.Show_NoInput);
 		}
 	}
 

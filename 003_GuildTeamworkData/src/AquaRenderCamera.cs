@@ -311,19 +311,19 @@ public class AquaRenderCamera : MonoBehaviour
             if (aquaData.m_fFishBaseLength < 0.15f)
             {// 小さい魚 1cm ~15cmまで
                 aquaData.m_fVelocityMin = 0.8f;
-                aquaData.m_eSwimType = (int)FISH_SWIM.SMALL;
+                aquaData.m_eSwimType = (int)FISH_SWIM.Small;
                 aquaData.m_fAnimationSpeed = 0.7f;
             }
             else if (aquaData.m_fFishBaseLength < 1)
             {	// 中型の魚	15cm～1m
                 aquaData.m_fVelocityMin = 1.0f;
-                aquaData.m_eSwimType = (int)FISH_SWIM.NORMAL;
+                aquaData.m_eSwimType = (int)FISH_SWIM.Normal;
                 aquaData.m_fAnimationSpeed = 0.6f;
             }
             else
             {	// 大型の魚 1m以上
                 aquaData.m_fVelocityMin = 1.3f;
-                aquaData.m_eSwimType = (int)FISH_SWIM.BIG;
+                aquaData.m_eSwimType = (int)FISH_SWIM.Big;
                 aquaData.m_fAnimationSpeed = 0.5f;
             }
             script.SwimType = (FISH_SWIM)aquaData.m_eSwimType;

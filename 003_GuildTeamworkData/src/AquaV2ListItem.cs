@@ -136,7 +136,7 @@ public class AquaV2ListItem : MonoBehaviour
 
 		m_textMaxSlot.LocalizedText = "#AquaMaxSlot";
 		m_textAquaName.LocalizedText = m_strAquaId;
-		if (OptionInfo.eLanguage == LANGUAGE_OPTION.ARABIC) {
+		if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_TH) {
 			m_textAquaName.ResizeByLineCount(1);
 		}
 		m_btnAddSlot.LocalizedText = "#AddSlot";

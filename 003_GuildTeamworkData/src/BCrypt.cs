@@ -58,6 +58,8 @@ public class BCryptFloat
         set { m_Crypt.Set(value); }
         get { return m_Crypt.GetFloat(); }
     }
+    public float Get() { return val; }
+    public void Set(float v) { val = v; }
 }
 
 public class BCryptDate
@@ -173,6 +175,8 @@ public class BCryptString
             return m_value;
         }
     }
+    public string Get() { return val; }
+    public void Set(string v) { val = v; }
 }
 
 

@@ -36,4 +36,6 @@ public class BCryptBool {
 		get{ return m_Crypt.GetBool();} 
 		set{ m_Crypt.Set (value); } 
 	}
+	public bool Get() { return val; }
+	public void Set(bool v) { val = v; }
 }

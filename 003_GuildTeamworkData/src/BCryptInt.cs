@@ -39,4 +39,6 @@ public class BCryptInt {
 		get{ return m_Crypt.GetInt();} 
 		set{ m_Crypt.Set (value); } 
 	}
+	public int Get() { return val; }
+	public void Set(int v) { val = v; }
 }

@@ -145,8 +145,8 @@ public class BattleInfo
     {
         int type = DailyMissionEventInfo.Instance.GetTodayMissionType();
 
-        if (type == (int)DailyMissionEventInfo.ConditionType.RELAY_FISH_WIN ||
-         type == (int)DailyMissionEventInfo.ConditionType.RELAY_FISH_WIN_OVERALL)
+        if (type == (int)EVENT_MISSION_TYPE.BATTLE_WIN ||
+         type == (int)EVENT_MISSION_TYPE.BATTLE_WIN_WITH_LEVEL)
         {
             return !DailyMissionEventInfo.Instance.IsTodayMissionComplete();
         }

@@ -124,7 +124,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGray");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)GAME_LAYER.UI;
+        btn.gameObject.layer = (int)UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -175,7 +175,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGray");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)GAME_LAYER.UI;
+        btn.gameObject.layer = (int)UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -212,7 +212,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGrayRoundRect");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)GAME_LAYER.UI;
+        btn.gameObject.layer = (int)UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -275,7 +275,7 @@ public class ButtonGray : MonoBehaviour
         GameObject gameOrigin = Instantiate(objOriginal) as GameObject;
 
         UIButton btn = gameOrigin.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)GAME_LAYER.UI;
+        btn.gameObject.layer = (int)UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_LANDING_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -349,7 +349,7 @@ public class ButtonGray : MonoBehaviour
         GameObject objOriginal = btn_orig.gameObject;
         GameObject obj = Instantiate(objOriginal) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)GAME_LAYER.UI;
+        btn.gameObject.layer = (int)UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -406,7 +406,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGrayRoundRect");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)GAME_LAYER.UI;
+        btn.gameObject.layer = (int)UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -443,7 +443,7 @@ public class ButtonGray : MonoBehaviour
             subObj.transform.localScale = tmSub.localScale;
             // Clones go on the UI category layer directly; their own children keep the layer they
             // had.
-            subObj.layer = (int)GAME_LAYER.CATEGORY_1;
+            subObj.layer = (int)UnityLayer.Show_NoInput;
         }
 
         // The copied children supply the visible content, so the prefab's built-in label would

@@ -115,7 +115,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 	
 	void OnTapButton()
 	{	
-		if(D.Log) Debug.Log ("OnTapButton");
+		if(D.L) Debug.Log ("OnTapButton");
 		
 		// Sound Play
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);

@@ -30,7 +30,7 @@ public class ContestInfo
     {
         string strResult = string.Empty;
 
-        if( OptionInfo.eLanguage == LANGUAGE_OPTION.Korean )
+        if( OptionInfo.eLanguage == LANGUAGE_OPTION.EN_KO )
         {
             strResult = string.Format("{1} {0}", str1, str2);
         }

@@ -179,7 +179,7 @@ public class CreditFishObject : MonoBehaviour
 		UnityUtil.SetTag(m_tmFish, "Dummy_mouth", "LureDummy", out m_tmLureDummy);
 		
 		//////////////
-		UnityUtil.SetLayerRecursively(m_tmFish, (int)LAYER_TYPE.Default);
+		UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Default);
 	}
 	
 	public void SetFishPos(Vector3 vPos)
@@ -778,7 +778,7 @@ public class CreditFishObject : MonoBehaviour
 		m_CreditProc.m_JumpParticleSys.Stop();
 		m_CreditProc.m_SplashParticleSys.Stop();
 		
-		UnityUtil.SetLayerRecursively(m_tmFish, (int)LAYER_TYPE.Default);
+		UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Default);
 		
 		SetFishState(FISH_STATE.Idle);
 	}
@@ -1277,7 +1277,7 @@ public class CreditFishObject : MonoBehaviour
 		m_fTouchTime = 0.0f;
 		m_bFishTouchVib = true;
 		
-		UnityUtil.SetLayerRecursively(m_tmFish, (int)LAYER_TYPE.LandingFish);		
+		UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Second_Object);		
 		
 		m_CreditProc.ActiveDOF(true);
 		

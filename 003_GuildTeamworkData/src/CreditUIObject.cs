@@ -1,5 +1,4 @@
 using UnityEngine;
-using LitJson;
 
 /// <summary>
 /// Displays the credits, scrolls them up and hands over to other states. CreditProc or

@@ -191,7 +191,7 @@ public class FishingReqFishReward : BProtocolBase
 		_nBonusExp.Set(rhs._nBonusExp.Get());
 		// The copied values arrive through plain Set. When this packet is in the encrypted state,
 		// SetCrypt runs again so every field ends up in the same state.
-		if (_isCrypt)
+		if (IsCrypt)
 		{
 			SetCrypt();
 		}
@@ -372,10 +372,10 @@ public class FishingReqFishReward : BProtocolBase
 		json.SetField("m27", IsTicketRollback);
 		// The bait entries are written as a JSON array, with each ConsumableInfo written into its
 		// own new object.
-		JSONObject jsonSFishBait = JSONObject.CreateArray();
+		JSONObject jsonSFishBait = JSONObject.arr;
 		foreach(ConsumableInfo listValue in sFishBait)
 		{
-			JSONObject jsonObject = JSONObject.CreateObject();
+			JSONObject jsonObject = JSONObject.obj;
 			listValue.Write(jsonObject);
 			jsonSFishBait.Add(jsonObject);
 		}
@@ -590,7 +590,7 @@ public class FishingReqPurchaseEnd2 : BProtocolBase
 		_strPayment.Set(rhs._strPayment.Get());
 		_strServerVer.Set(rhs._strServerVer.Get());
 		_strExtraData.Set(rhs._strExtraData.Get());
-		if (_isCrypt)
+		if (IsCrypt)
 		{
 			SetCrypt();
 		}
@@ -856,7 +856,7 @@ public class FishingResPurchaseEnd2 : BProtocolBase
 		_iBillingType.Set(rhs._iBillingType.Get());
 		_iBillingValue.Set(rhs._iBillingValue.Get());
 		_iBillingCashIteminfoIdx.Set(rhs._iBillingCashIteminfoIdx.Get());
-		if (_isCrypt)
+		if (IsCrypt)
 		{
 			SetCrypt();
 		}

@@ -18,7 +18,7 @@ public class DRATADEXChartboostScript : MonoBehaviour {
 	void Start () {
 		chartboostPlugin = new DRATADEXChartboostPlugin();
 		chartboostPlugin.setLog(false);
-		if(D.Log)
+		if(D.L)
 			Debug.Log("ver : " + chartboostPlugin.getVersion());
 		
 		// Chartboost app id, app signature
@@ -31,7 +31,7 @@ public class DRATADEXChartboostScript : MonoBehaviour {
 	}
 	
 	void OnApplicationPause(bool isPause) {
-		if(D.Log)
+		if(D.L)
 			Debug.Log("isPause : " + isPause);
 		if(isPause) {
 			chartboostPlugin.pause();
@@ -109,9 +109,9 @@ public class DRATADEXChartboostScript : MonoBehaviour {
 				strMesaage = "CB_CLICK";
 				break;
 		}
-		if(D.Log)
+		if(D.L)
 			Debug.Log("ChartboostCallback : " + type);
-		if(D.Log)
+		if(D.L)
 			Debug.Log("ChartboostCallback message : " + strMesaage);
 	}
 	

@@ -186,14 +186,14 @@ public class DivisionReservedRewardItem : MonoBehaviour
 		for (int i = 0; i < m_listRankItem.Count; i++)
 		{
 			FishingItem data = m_data.m_listRankReward[i];
-			m_listRankItem[i].CreateItemInfo(data);
+			m_listRankItem[i].CreateItemInfo(data, true);
 			m_listRankItem[i].m_delOnSelect2 = DelegateItemSelect;
 		}
 
 		for (int i = 0; i < m_listTierItem.Count; i++)
 		{
 			FishingItem data = m_data.m_listTierReward[i];	
-			m_listTierItem[i].CreateItemInfo(data);
+			m_listTierItem[i].CreateItemInfo(data, true);
 			// A count of zero gets an explicit "x0" label after the item view is built.
 			if (data.m_iCount == 0)
 			{
@@ -209,7 +209,7 @@ public class DivisionReservedRewardItem : MonoBehaviour
 			for (int i = 0; i < m_listGuildItem.Count; i++)
 			{
 				FishingItem data = m_data.m_listGuildReward[i];
-				m_listGuildItem[i].CreateItemInfo(data);
+				m_listGuildItem[i].CreateItemInfo(data, true);
 				if (data.m_iCount == 0)
 				{
 					m_listGuildItem[i].m_textUpgradCount.Text = "x0";

@@ -95,7 +95,7 @@ public class DivisionRewardTierItem : MonoBehaviour
 
 			FishingItem item = m_listItem[i];
 			ItemInfoCommonUI info = m_listItemInfo[i];
-			info.CreateItemInfo(item);
+			info.CreateItemInfo(item, true);
 			// Index 0 is shown in bonus mode and opens the gold bonus popup instead of item
 			// details.
 			if (i == 0)

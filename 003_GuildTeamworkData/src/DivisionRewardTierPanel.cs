@@ -82,7 +82,7 @@ public class DivisionRewardTierPanel : MonoBehaviour
 		{
 			ItemInfoCommonUI info = m_arrItemMgr[i].LoadCommonItemInfo();
 			info.m_delOnSelect2 = DelegateItemSelect;
-			info.CreateItemInfo(m_arrDataReward[i]);
+			info.CreateItemInfo(m_arrDataReward[i], true);
 			m_listItemInfo.Add(info);
 		}
 

@@ -27,10 +27,10 @@ public static class EffectUtil  {
 		if (obj == null) return;
 
 		if (bShow == true) {
-			obj.layer = (int)GrobalDefine.Layer.CharShadowMasked;
+			obj.layer = UnityLayer.GameParticle;
 		}
 		else {
-			obj.layer = (int)GrobalDefine.Layer.CharEffect;
+			obj.layer = UnityLayer.Hide;
 		}
 	}
 }

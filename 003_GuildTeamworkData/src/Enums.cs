@@ -33,6 +33,7 @@ public enum DialogInputType
     OtherObject,        // 다이얼로그 상태와 Mask상 다른 오브젝트 터치로 변화
     ScreenAndSkipBtn,   // 다이얼로그 상태+스킵버튼+화면터치
     ObjectAndSkipBtn,   // 다이얼로그 상태+스킵버튼+mask상 다른 오브젝트 터치
+    DELAYED_UNTIL_DIALOG_END,   // input waits for the dialog's end; PopupNpcDialogCamera then stays off the popup stack
 }
 public enum DialogType
 {
@@ -67,9 +68,11 @@ public enum DivisionNewType
     Start,
     Finish,
     NewRank,
+    DailyRank_Gold,	// daily ranking badges, a contiguous range DivisionNewEventManager clears
+    DailyRank_Battle,
     /// <summary>
     /// NewRecord is 100 and the ten members after it count up without gaps, so NewRecord10 is 110
-    /// and NewRecord + 3 is NewRecord3. Values 5 through 99 are unused.
+    /// and NewRecord + 3 is NewRecord3. Values 7 through 99 are unused.
     /// </summary>
     NewRecord = 100,
     NewRecord1,
@@ -172,6 +175,8 @@ public enum EQUIP_UI_EVENT
     TapBooster4,
     TapBooster5,
     TapBooster6,
+
+    TapReset,
 }
 public enum EQUIP_UI_STATE
 {
@@ -345,6 +350,8 @@ public enum FISHING_STATE
     BigFishLanding,
     /// <summary>Named 라인다운 대비 상태. 이 상태 이후엔 만들어진 루어에 따라 LineBreakingNoti or Landing 결정</summary>
     NamedPreLineBreaking,
+    /// <summary> Past the last fishing state: a pause is allowed only in states below it. </summary>
+    Pause,
 }
 public enum FISH_ANI_TYPE
 {
@@ -1000,6 +1007,7 @@ public enum LURE_STATE
     Waiting,
     StopAnimate,
     Retry,
+    State_Num,
 }
 public enum LandingFailEvent
 {
@@ -1032,7 +1040,8 @@ public enum LandingSuccessEvent
     Hide,
     ContestTimeover,
     MakeLure,
-    AquaGuild
+    AquaGuild,
+    NextFish
 }
 public enum LastUIState
 {

@@ -201,8 +201,8 @@ public class LowPriceStoreData
 
 		switch (OptionInfo.eLanguage)
 		{
-			case LANGUAGE_OPTION.KOREAN: strPrice = info.m_strPrice_KO; break;
-			case LANGUAGE_OPTION.JAPAN: strPrice = info.m_strPrice_JP; break;
+			case LANGUAGE_OPTION.EN_KO: strPrice = info.m_strPrice_KO; break;
+			case LANGUAGE_OPTION.EN_JP: strPrice = info.m_strPrice_JP; break;
 			default: strPrice = info.m_strPrice_EN; break;
 		}
 		// The language-specific price is passed to the plugin as the fallback. In Lebi mode the

@@ -117,7 +117,7 @@ public class FindFriendResult : MonoBehaviour
         // Without a hub uid no pictures are requested and the flag stays on the blur layer.
         if ( m_data.hub_uid <= 0 )
         {
-            UnityUtil.SetLayerRecursively (m_picCountry, Constants.Layer.FishingUIBlur);
+            UnityUtil.SetLayerRecursively (m_picCountry, UnityLayer.Hide);
             return;
         }
 
@@ -144,7 +144,7 @@ public class FindFriendResult : MonoBehaviour
 
                                             // The flag is moved onto the visible UI layer only
                                             // once a texture has arrived.
-                                            UnityUtil.SetLayerRecursively (m_picCountry, Constants.Layer.FishingUI);
+                                            UnityUtil.SetLayerRecursively (m_picCountry, UnityLayer.Show_NoInput);
 
                                             m_picCountry.GetComponent<Renderer>().material.SetTexture( "_MainTex", tex );
                                         } );
@@ -156,9 +156,9 @@ public class FindFriendResult : MonoBehaviour
     public void DestroyImage()
     {
         if ( m_picProfile != null )
-            m_picProfile.gameObject.layer = Constants.Layer.FishingUIBlur;
+            m_picProfile.gameObject.layer = UnityLayer.Hide;
         if ( m_picCountry != null )
-            m_picCountry.gameObject.layer = Constants.Layer.FishingUIBlur;
+            m_picCountry.gameObject.layer = UnityLayer.Hide;
     }
 
     void OnDetailInfo()

@@ -327,55 +327,55 @@ public class FirstScene : MonoBehaviour
 			string key = jitem["m1"].safeStr;
 			string val = null;
 
-			if (lang == LANGUAGE_OPTION.HAN)
+			if (lang == LANGUAGE_OPTION.EN_KO)
 			{
 				val = jitem["m2"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.CH_Hant)
+			else if (lang == LANGUAGE_OPTION.EN_ZH_Hant)
 			{
 				val = jitem["m4"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.CH_Hans)
+			else if (lang == LANGUAGE_OPTION.EN_ZH_Hans)
 			{
 				val = jitem["m5"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.JP)
+			else if (lang == LANGUAGE_OPTION.EN_JP)
 			{
 				val = jitem["m6"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.RU)
+			else if (lang == LANGUAGE_OPTION.EN_RU)
 			{
 				val = jitem["m7"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.PT)
+			else if (lang == LANGUAGE_OPTION.EN_PR)
 			{
 				val = jitem["m8"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.INDONESIA)
+			else if (lang == LANGUAGE_OPTION.EN_ID)
 			{
 				val = jitem["m9"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.GERMANY)
+			else if (lang == LANGUAGE_OPTION.EN_DE)
 			{
 				val = jitem["m10"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.SPANISH)
+			else if (lang == LANGUAGE_OPTION.EN_ES)
 			{
 				val = jitem["m11"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.ITALIAN)
+			else if (lang == LANGUAGE_OPTION.EN_TH)
 			{
 				val = jitem["m12"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.FRENCH)
+			else if (lang == LANGUAGE_OPTION.EN_FR)
 			{
 				val = jitem["m13"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.LATIN)
+			else if (lang == LANGUAGE_OPTION.EN_MY)
 			{
 				val = jitem["m14"].safeStr;
 			}
-			else if (lang == LANGUAGE_OPTION.VN)
+			else if (lang == LANGUAGE_OPTION.EN_VN)
 			{
 				val = jitem["m15"].safeStr;
 			}
@@ -386,24 +386,24 @@ public class FirstScene : MonoBehaviour
 			MapLocal[key] = val;
 		}
 
-		if (OptionInfo.eLanguage == LANGUAGE_OPTION.HAN)
+		if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_KO)
 		{
 			m_imgLogoKR.gameObject.layer = LayerMask.NameToLayer("3DUI_BACK_FADEOUT");
 			m_imgAllIcon.gameObject.layer = LayerMask.NameToLayer("3DUI_BACK_SCROLL");
 		}
-		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.JP)
+		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_JP)
 		{
 			m_imgLogoJP.gameObject.layer = LayerMask.NameToLayer("3DUI_BACK_FADEOUT");
 		}
-		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.CH_Hant)
+		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_ZH_Hant)
 		{
 			m_imgLogoCH_Hant.gameObject.layer = LayerMask.NameToLayer("3DUI_BACK_FADEOUT");
 		}
-		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.CH_Hans)
+		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_ZH_Hans)
 		{
 			m_imgLogoCH_Hans.gameObject.layer = LayerMask.NameToLayer("3DUI_BACK_FADEOUT");
 		}
-		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.RU)
+		else if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_RU)
 		{
 			m_imgLogoRU.gameObject.layer = LayerMask.NameToLayer("3DUI_BACK_FADEOUT");
 		}
@@ -665,7 +665,7 @@ public class FirstScene : MonoBehaviour
             yield return null;
         }
 
-		if (OptionInfo.eLanguage == LANGUAGE_OPTION.CH_Hans || UserInfo.ExtraProhibitChatwordLanguage == LANGUAGE_OPTION.CH_Hans)
+		if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_ZH_Hans || UserInfo.ExtraProhibitChatwordLanguage == LANGUAGE_OPTION.EN_ZH_Hans)
 		{
 			TransformUtil.LocalPositionY(m_tmLoading, -80f);
 			TransformUtil.LocalPositionY(m_textCopyright.gameObject.transform, -96.5f);
@@ -1380,7 +1380,7 @@ public class FirstScene : MonoBehaviour
     {
         /////////////////////////////////////////////////////// Tutorial Change Logic
         UserInfo.eCurrInGameTutorial = UserInfo.Instance.GetInGameTutorial();
-        if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.NULL)
+        if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameCasting)
         {
             // 신유저는 캐스팅부터 같이 출발
             UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameCasting;
@@ -1390,7 +1390,7 @@ public class FirstScene : MonoBehaviour
             UserInfo.eCurrInGameJerkingTut = UserInfo.InGameJerkingTutorial.Start;
             UserInfo.eCurrInGamePowerZoneTut = UserInfo.InGamePowerZoneTutorial.Start;
             UserInfo.eCurrInGameStunTut = UserInfo.InGameStunTutorial.Introduce;
-            for (int i = 0; i < (int)UserInfo.InGameTutorialV2.InGameEnd; ++i)
+            for (int i = 0; i < (int)UserInfo.InGameTutorialV2.InGameTutorialEnd; ++i)
             {
                 string tutorial = ((UserInfo.InGameTutorialV2)i).ToString();
                 while (UserInfo.Instance.RemoveFirstEnter(tutorial))
@@ -1408,7 +1408,7 @@ public class FirstScene : MonoBehaviour
             UserInfo.eCurrInGameJerkingTut = UserInfo.InGameJerkingTutorial.Start;
             UserInfo.eCurrInGamePowerZoneTut = UserInfo.InGamePowerZoneTutorial.Start;
             UserInfo.eCurrInGameStunTut = UserInfo.InGameStunTutorial.Introduce;
-            for (int i = 0; i < (int)UserInfo.InGameTutorialV2.InGameEnd; ++i)
+            for (int i = 0; i < (int)UserInfo.InGameTutorialV2.InGameTutorialEnd; ++i)
             {
                 string tutorial = ((UserInfo.InGameTutorialV2)i).ToString();
                 while (UserInfo.Instance.RemoveFirstEnter(tutorial))
@@ -1460,7 +1460,7 @@ public class FirstScene : MonoBehaviour
 
             if (eventInfo.m_strID == "EV_TUT_C_A")
             {
-                if (UserInfo.eCurrInGameTutorial < UserInfo.InGameTutorialV2.InGameRivalMeet)
+                if (UserInfo.eCurrInGameTutorial < UserInfo.InGameTutorialV2.InGameTutorialEnd)
                 {
                     UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
                     break;
@@ -1468,7 +1468,7 @@ public class FirstScene : MonoBehaviour
             }
             else if (eventInfo.m_strID == "EV_TUT_C_5")
             {
-                if (UserInfo.eCurrInGameTutorial < UserInfo.InGameTutorialV2.InGameRivalMeet)
+                if (UserInfo.eCurrInGameTutorial < UserInfo.InGameTutorialV2.InGameTutorialEnd)
                 {
                     UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
                     break;
@@ -2379,7 +2379,7 @@ public class FirstScene : MonoBehaviour
         }
 
 		// 금지단어 교차로딩
-		if (UserInfo.ExtraProhibitChatwordLanguage != LANGUAGE_OPTION.LATIN
+		if (UserInfo.ExtraProhibitChatwordLanguage != LANGUAGE_OPTION.null_language
 		    && UserInfo.ExtraProhibitChatwordLanguage != OptionInfo.eLanguage)
 		{
 			wait = true;

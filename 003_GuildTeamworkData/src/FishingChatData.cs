@@ -796,7 +796,7 @@ public class FishingChatData
 		}
 		
 	}					
-	private static LANGUAGE_OPTION s_lang = LANGUAGE_OPTION.KO;
+	private static LANGUAGE_OPTION s_lang = LANGUAGE_OPTION.EN_KO;
 	private static string s_strCacheLocalText = string.Empty;
 	private static string[] s_arrKeys = new string[]{		
 		#region Chat_Key_List											

@@ -22,11 +22,11 @@ public class FishingReqGetMail : BProtocolBase
 	{
 		get
 		{
-			return mailId.value;
+			return mailId.val;
 		}
 		set
 		{
-			mailId.value = value;
+			mailId.val = value;
 		}
 	}
 
@@ -34,11 +34,11 @@ public class FishingReqGetMail : BProtocolBase
 	{
 		get
 		{
-			return flag.value;
+			return flag.val;
 		}
 		set
 		{
-			flag.value = value;
+			flag.val = value;
 		}
 	}
 
@@ -70,9 +70,9 @@ public class FishingReqGetMail : BProtocolBase
 	/// </summary>
 	public void Set(FishingReqGetMail packet)
 	{
-		mailId.value = packet.mailId0;
-		flag.value = packet.flag0;
-		if (isCrypted)
+		mailId.val = packet.mailId0;
+		flag.val = packet.flag0;
+		if (IsCrypt)
 		{
 			SetCrypt();
 		}
@@ -124,6 +124,6 @@ public class FishingReqGetMail : BProtocolBase
 	public override void Read(JSONObject json)
 	{
 		mailId0 = json["m1"].i;
-		flag0 = json["m2"].b;
+		flag0 = json["m2"].i;
 	}
 }

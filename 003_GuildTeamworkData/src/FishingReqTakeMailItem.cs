@@ -38,18 +38,18 @@ public class FishingReqTakeMailItem : BProtocolBase
 	
 	public string uid
 	{
-		get { return _uid.Value; }
-		set { _uid.Value = value; }
+		get { return _uid.val; }
+		set { _uid.val = value; }
 	}
 	public string atype
 	{
-		get { return _atype.Value; }
-		set { _atype.Value = value; }
+		get { return _atype.val; }
+		set { _atype.val = value; }
 	}
 	public int token
 	{
-		get { return _token.Value; }
-		set { _token.Value = value; }
+		get { return _token.val; }
+		set { _token.val = value; }
 	}
 	public BCryptList<ConsumableInfo> takeInfo
 	{
@@ -57,8 +57,8 @@ public class FishingReqTakeMailItem : BProtocolBase
 	}
 	public int takeCount
 	{
-		get { return _takeCount.Value; }
-		set { _takeCount.Value = value; }
+		get { return _takeCount.val; }
+		set { _takeCount.val = value; }
 	}
 	public override ushort PacketID()
 	{
@@ -70,14 +70,14 @@ public class FishingReqTakeMailItem : BProtocolBase
 	/// </summary>
 	public void Set(FishingReqTakeMailItem packet)
 	{
-		_uid.Value = packet.uid;
-		_atype.Value = packet.atype;
-		_token.Value = packet.token;
+		_uid.val = packet.uid;
+		_atype.val = packet.atype;
+		_token.val = packet.token;
 		// takeInfo has no setter, so its entries are copied into the existing list.
 		_takeInfo.Set(packet.takeInfo);
-		_takeCount.Value = packet.takeCount;
+		_takeCount.val = packet.takeCount;
 		
-		if(isCrypt)
+		if(IsCrypt)
 		{
 			SetCrypt();
 		}
@@ -127,9 +127,9 @@ public class FishingReqTakeMailItem : BProtocolBase
 		jsonObject.SetField("m5",this.atype);
 		jsonObject.SetField("m7",this.token);
 		// An empty takeInfo is still written, as an empty array.
-		JSONObject jlist_takeInfo = JSONObject.emptyList;
+		JSONObject jlist_takeInfo = JSONObject.arr;
 		foreach(var _takeInfo in this.takeInfo) {
-			JSONObject jo = JSONObject.emptyObject;
+			JSONObject jo = JSONObject.obj;
 			_takeInfo.Write(jo);
 			jlist_takeInfo.Add(jo);
 		}
@@ -138,9 +138,9 @@ public class FishingReqTakeMailItem : BProtocolBase
 	}
 	public override void Read(JSONObject jsonObject)
 	{
-		this.uid = jsonObject["m4"].AsString;
-		this.atype = jsonObject["m5"].AsString;
-		this.token = jsonObject["m7"].AsInt;
+		this.uid = jsonObject["m4"].safeStr;
+		this.atype = jsonObject["m5"].safeStr;
+		this.token = jsonObject["m7"].safeInt;
 		// If "m8" is missing or is not an array, takeInfo is left unchanged. Items are appended
 		// without clearing, so reading into a packet that already has entries adds to them.
 		if(jsonObject["m8"].type == JSONObject.Type.ARRAY) {
@@ -158,7 +158,7 @@ public class FishingReqTakeMailItem : BProtocolBase
 				this.takeInfo.Add(new_takeInfo);
 			}
 		}
-		this.takeCount = jsonObject["m9"].AsInt;
+		this.takeCount = jsonObject["m9"].safeInt;
 
 	}
 }

@@ -25,11 +25,11 @@ public class FishingResGetMail : BProtocolBase
 	{
 		get
 		{
-			return result.value;
+			return result.val;
 		}
 		set
 		{
-			result.value = value;
+			result.val = value;
 		}
 	}
 
@@ -59,13 +59,13 @@ public class FishingResGetMail : BProtocolBase
 
 	/// <summary>
 	/// The mail list is set from the other packet through mails.Set rather than by sharing the
-	/// reference; protection is reapplied afterwards when isCrypted is set.
+	/// reference; protection is reapplied afterwards when IsCrypt is set.
 	/// </summary>
 	public void Set(FishingResGetMail packet)
 	{
-		result.value = packet.result0;
+		result.val = packet.result0;
 		mails.Set(packet.mails0);
-		if (isCrypted)
+		if (IsCrypt)
 		{
 			SetCrypt();
 		}
@@ -125,7 +125,7 @@ public class FishingResGetMail : BProtocolBase
 	/// </summary>
 	public override void Read(JSONObject json)
 	{
-		result0 = json["m1"].b;
+		result0 = json["m1"].i;
 		// When "m3" is missing or is not an array, the mail list stays as it was.
 		if (json["m3"].type == JSONObject.Type.ARRAY)
 		{

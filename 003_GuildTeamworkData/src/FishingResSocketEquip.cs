@@ -100,14 +100,14 @@ public class FishingResSocketEquip : BProtocolBase
 		m_iReturnCode = json["m3"].i;
 		// If "m4" is missing or not an array, the list is left as it was; Read does not clear it
 		// first, so entries already there are kept.
-		if (json["m4"].type == JSONObject.Type.Array)
+		if (json["m4"].type == JSONObject.Type.ARRAY)
 		{
 			JSONObject jArray = json["m4"];
 			foreach (JSONObject jData in jArray.list)
 			{
 				// Array elements that are not objects are skipped rather than failing the whole
 				// read; the error is logged only when D.L is set.
-				if (jData.type != JSONObject.Type.Object)
+				if (jData.type != JSONObject.Type.OBJECT)
 				{
 					if (D.L)
 					{

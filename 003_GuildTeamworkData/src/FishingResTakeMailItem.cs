@@ -25,8 +25,8 @@ public class FishingResTakeMailItem : BProtocolBase
 	
 	public int stat
 	{
-		get { return _stat.Value; }
-		set { _stat.Value = value; }
+		get { return _stat.val; }
+		set { _stat.val = value; }
 	}
 	public override ushort PacketID()
 	{
@@ -41,8 +41,8 @@ public class FishingResTakeMailItem : BProtocolBase
 	}
 	public void Set(FishingResTakeMailItem packet)
 	{
-		_stat.Value = packet.stat;
-		if(isCrypt)
+		_stat.val = packet.stat;
+		if(IsCrypt)
 		{
 			SetCrypt();
 		}
@@ -71,7 +71,7 @@ public class FishingResTakeMailItem : BProtocolBase
 	}
 	public override void Read(JSONObject jsonObject)
 	{
-		this.stat = jsonObject["m1"].AsInt;
+		this.stat = jsonObject["m1"].safeInt;
 
 	}
 }

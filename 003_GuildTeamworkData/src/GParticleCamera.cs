@@ -1260,7 +1260,7 @@ public class GParticleCamera : MonoBehaviour
         }
     }
 
-    public static PopupTooltipCamera ShowToolTip(string msg, Transform tmParent, TextAnchor eAnchor)
+    public static PopupTooltipCamera ShowToolTip(string msg, Transform tmParent = null, TextAnchor eAnchor = TextAnchor.MiddleCenter)
     {
         // Returns null when the UI manager has no UI cameras.
         if (UIManager.instance.uiCameras.Length <= 0)

@@ -104,7 +104,7 @@ public class GachaV2ListItem : MonoBehaviour
 		m_textItemName.LocalizedText = m_strItemId;
 		
 		// Korean text gets slightly wider line spacing (1.1) than other languages.
-		if(OptionInfo .eLanguage != LANGUAGE_OPTION.kor){
+		if(OptionInfo .eLanguage != LANGUAGE_OPTION.EN_KO){
 			m_textItemName.lineSpacing = 1f;
 		}else{
 			m_textItemName.lineSpacing = 1.1f;

@@ -1046,10 +1046,10 @@ public class GameData : MonoBehaviour {
 			}
 			
 			int nLv = -1;
-			string key = temp.SafeSubstring(0,2);
+			string key = UnityUtil.SafeSubstring(temp, 0, 2);
 			// TryParse writes 0 on failure, so an entry with an unreadable level is kept at level
 			// 0. Only a negative number is dropped.
-			int.TryParse(temp.SafeSubstring(2, 100), out nLv);
+			int.TryParse(UnityUtil.SafeSubstring(temp, 2, 100), out nLv);
 			temp = string.Empty;
 
 			if(nLv < 0)
@@ -1508,7 +1508,7 @@ public class GameData : MonoBehaviour {
 		}
 		// For these languages the option title follows the item name. For the others it comes
 		// first.
-		if(OptionInfo.eLanguage == LANGUAGE_OPTION.BRAZIL || OptionInfo.eLanguage == LANGUAGE_OPTION.KR)
+		if(OptionInfo.eLanguage == LANGUAGE_OPTION.EN_PR || OptionInfo.eLanguage == LANGUAGE_OPTION.EN_KO)
 		{
 			str += rod_name;
 			if(opt_name.Length > 0)
@@ -1522,9 +1522,9 @@ public class GameData : MonoBehaviour {
 			{	
 				// These languages get no space between the option title and the name.
 				if(
-					OptionInfo.eLanguage == LANGUAGE_OPTION.IP ||
-					OptionInfo.eLanguage == LANGUAGE_OPTION.EN ||
-					OptionInfo.eLanguage == LANGUAGE_OPTION.JP
+					OptionInfo.eLanguage == LANGUAGE_OPTION.EN_ID ||
+					OptionInfo.eLanguage == LANGUAGE_OPTION.EN_US ||
+					OptionInfo.eLanguage == LANGUAGE_OPTION.EN_JP
 
 					)
 				{
@@ -4524,7 +4524,7 @@ public class GameData : MonoBehaviour {
 	public static void AttachMakerIcon(Transform parent, int maker)
 	{
 		// The badge is attached only for this maker type.
-		if(maker == (int)MAKETER_TYPE.DAIWA)
+		if(maker == ShopInfo.MAKER_ID_DAIWA)
 		{
 			UnityEngine.Object obj = Resources.Load("UI/Common/Maker_DAIWA");
 			if(obj != null)
@@ -4935,8 +4935,8 @@ public class GameData : MonoBehaviour {
 		foreach(string item in arrOptions)
 		{
 			int nLv = -1;
-			string key = item.SafeSubstring(0,2);
-			int.TryParse(item.SafeSubstring(2, 100), out nLv);
+			string key = UnityUtil.SafeSubstring(item, 0, 2);
+			int.TryParse(UnityUtil.SafeSubstring(item, 2, 100), out nLv);
 			
 			// Levels below 1 are skipped, including unreadable ones that parse as 0. This differs
 			// from ParsingRodOption, which keeps level 0.
@@ -5076,7 +5076,7 @@ public class GameData : MonoBehaviour {
 		string opt_name = LocalizationRodFirstName(socketItemInfo.m_strAttr);
 		string str = string.Empty;
 
-		if(OptionInfo.eLanguage == LANGUAGE_OPTION.BRAZIL || OptionInfo.eLanguage == LANGUAGE_OPTION.KR)
+		if(OptionInfo.eLanguage == LANGUAGE_OPTION.EN_PR || OptionInfo.eLanguage == LANGUAGE_OPTION.EN_KO)
 		{
 			str += pearl_name;
 			if(opt_name.Length > 0)
@@ -5089,9 +5089,9 @@ public class GameData : MonoBehaviour {
 			if(opt_name.Length > 0)
 			{	
 				if(
-					OptionInfo.eLanguage == LANGUAGE_OPTION.IP ||
-					OptionInfo.eLanguage == LANGUAGE_OPTION.EN ||
-					OptionInfo.eLanguage == LANGUAGE_OPTION.JP
+					OptionInfo.eLanguage == LANGUAGE_OPTION.EN_ID ||
+					OptionInfo.eLanguage == LANGUAGE_OPTION.EN_US ||
+					OptionInfo.eLanguage == LANGUAGE_OPTION.EN_JP
 					
 					)
 				{
@@ -6564,7 +6564,7 @@ public class GameData : MonoBehaviour {
 		int updateGroup = Int32.MaxValue;
 		foreach(EmblemPartData d in ListEmblemPartData)
 		{
-			if(d.m_iOpenType != (int)GUILD_UNLOCK_TYPE.EMBLEM_UPDATE)
+			if(d.m_iOpenType != (int)PopupEmblemPartListItem.OpenType.Dummy)
 			{
 				continue;
 			}					

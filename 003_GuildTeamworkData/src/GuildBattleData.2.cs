@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-public class GuildBattleData : GuildBattleUtil {
+public partial class GuildBattleData : GuildBattleUtil {
 	static protected Guild m_myGuild = new Guild();
 	static protected Guild m_rivalGuild = new Guild();
 
@@ -528,7 +528,8 @@ public class GuildBattleData : GuildBattleUtil {
 		Win,
 		Lose,
 		Promotion,
-		Demotion
+		Demotion,
+		None,	// no result yet (from the other copy of this enum); nothing here sets it
 	}
 
 	/// <summary>

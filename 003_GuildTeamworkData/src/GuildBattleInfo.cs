@@ -590,7 +590,7 @@ public class GuildBattleInfo : GuildBattleData {
     public void UpdateData(bool bReqResult, System.Action<bool> delRes) {
         // Players at join-request grade or lower are not treated as members. They get success
         // without any request.
-        if (GuildInfo.GetMyMemberGrade() <= (int)GuildInfo.eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_JOIN_REQUEST) {
+        if (GuildInfo.GetMyMemberGrade() <= GuildInfo.GRADE_REQ) {
             delRes(true);
             return;
         }
@@ -1054,7 +1054,7 @@ public class GuildBattleInfo : GuildBattleData {
             // are skipped.
             if (GuildInfo.Data != null) {
                 foreach (FishingGuildMember member in GuildInfo.Data.m_listMember) {
-                    if (member.m_iGrade < (int)GuildInfo.eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_MEMBER) continue;
+                    if (member.m_iGrade < GuildInfo.GRADE_NORMAL) continue;
                     if (string.IsNullOrEmpty(member.m_strHubID)) continue;
                     if (member.m_nHubUID == 0) continue;
 
@@ -1075,7 +1075,7 @@ public class GuildBattleInfo : GuildBattleData {
             }
         } else if (GuildInfo.Data != null) {
             foreach (FishingGuildMember member in GuildInfo.Data.m_listMember) {
-                if (member.m_iGrade < (int)GuildInfo.eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_MEMBER) continue;
+                if (member.m_iGrade < GuildInfo.GRADE_NORMAL) continue;
                 if (string.IsNullOrEmpty(member.m_strHubID)) continue;
                 if (member.m_nHubUID == 0) continue;
 
@@ -1209,7 +1209,7 @@ public class GuildBattleInfo : GuildBattleData {
 		// 0시간 0분 0초.
 		if (span.Minutes == 0 && span.Seconds == 0) {
             InGameProc proc = InGameProc.Instance;
-            if (proc.m_eFishingState >= InGameProc.FishingState.FishReactionMoveStart) {
+            if (proc.m_eFishingState >= FISHING_STATE.Hooking) {
                 return Localization.Get("#GuildBattleNotice_Finish1");
             } else {
                 return Localization.Get("#GuildBattleNotice_Finish2");

@@ -149,7 +149,7 @@ public class GuildBattleRunningPanel : MonoBehaviour, GuildBattlePanelBase
         string strNameText = Localization.Get(strName);
         RichText richText = new RichText(strNameText);
         textMesh.SyncFontSever();
-        textMesh.SetDynamicText(richText.GetPlainText(), 30);
+        textMesh.SetDynamicText(richText.GetPlainText(), 30, false);
         textMesh.SetCharacSize(1.98f);
     }
 

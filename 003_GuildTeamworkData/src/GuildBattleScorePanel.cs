@@ -416,7 +416,7 @@ public class GuildBattleScorePanel : MonoBehaviour
         string strNameText = Localization.Get(strName);
         RichText richText = new RichText(strNameText);
         textMesh.SyncFontSever();
-        textMesh.SetDynamicText(richText.GetPlainText(), 24);
+        textMesh.SetDynamicText(richText.GetPlainText(), 24, false);
         textMesh.SetCharacSize(2.2f);
     }
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class GuildBattleUtil {
 	protected static void AddNewEvent(GuildInfo.eGUILD_NEW_TYPE eType)
 	{
-		GuildInfo.AddGuildNewEvent(eType);
+		GuildInfo.AddGuildNewEvent(eType, 0L, null);
 	}
 
 	protected static void RemoveNewEvent(GuildInfo.eGUILD_NEW_TYPE eType)

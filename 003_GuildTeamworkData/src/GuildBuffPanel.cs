@@ -275,7 +275,7 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 			return;
 		}
 
-		if (cmd == PopupGuildBuffBuyCamera.Command.CashBuy)
+		if (cmd == PopupGuildBuffBuyCamera.Command.Cash)
 		{
 			if (listItem.State == GuildBuffListItem.BuffState.Cash
 				|| listItem.State == GuildBuffListItem.BuffState.DualCurrency)
@@ -450,7 +450,7 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 	private void OnTooltipGuildGold()
 	{
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
-		GParticleCamera.ShowPositionToolTip_GuildGold(m_tmBGGuildGold, new Vector3(-20.0f, 0.0f, -3.0f), TextAnchor.UpperLeft);
+		GParticleCamera.ShowPositionToolTip_GuildGold(m_tmBGGuildGold, new Vector3(-20.0f, 0.0f, -3.0f), TextAnchor.UpperLeft, true);
 	}
 	#endregion
 
@@ -458,7 +458,7 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 	private void OnTooltipGuildPoint()
 	{
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
-		GParticleCamera.ShowPositionToolTip_GuildPoint(m_tmBGGuildPoint, new Vector3(00.0f, 0.0f, -3.0f), TextAnchor.UpperCenter);
+		GParticleCamera.ShowPositionToolTip_GuildPoint(m_tmBGGuildPoint, new Vector3(00.0f, 0.0f, -3.0f), TextAnchor.UpperCenter, true);
 	}
 	#endregion
 

@@ -182,7 +182,7 @@ public class GuildMemberRankingItem : MonoBehaviour
 
         m_unitinfoName.LocalizedText = m_memberData.m_strHubID;
         m_textMemberLv.LocalizedText = "Lv " + m_memberData.m_iLevel.ToString();
-		m_textLastConnection.LocalizedText = Localization.Get("#BattleInfoLastLogin", UnityUtil.DeltaDateAgoToText(m_memberData.m_strLastLogin));
+		m_textLastConnection.LocalizedText = Localization.Get("#BattleInfoLastLogin", UnityUtil.DeltaDateAgoToText(m_memberData.m_strLastLogin, false));
 
 		SetProgressBar();
         SetRankUI();

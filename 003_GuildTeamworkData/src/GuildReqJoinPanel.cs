@@ -276,7 +276,7 @@ public class GuildReqJoinPanel : MonoBehaviour {
 		int curPageToAdd = curPage + 1;
 		int maxPageToAdd = maxPage + 1;
 
-		m_pageComponent.SetPage( curPageToAdd.ToString() + " / " + maxPageToAdd.ToString() );
+		m_pageComponent.SetPage( curPageToAdd.ToString() + " / " + maxPageToAdd.ToString(), true, true );
 	}
 
 	private void DelegateDetailInfo( FishingHubUser data ) {

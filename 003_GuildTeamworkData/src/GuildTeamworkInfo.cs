@@ -618,7 +618,7 @@ public class GuildTeamworkInfo
 		if(ts.Hours == 0 && ts.Minutes == 0 && ts.Seconds == 0)
 		{
 			InGameProc inGameProc = InGameProc.Instance;
-			if(inGameProc.m_eFishingState >= InGameProc.eFishingState.Appear)
+			if(inGameProc.m_eFishingState >= FISHING_STATE.Hooking)
 			{
 				strNotice = Localization.Get("#GuildTeamworkNotice_Finish1");
 			}

@@ -66,8 +66,8 @@ public sealed class HookingState : FSMState<FishingState>
         InGameProc.m_InGameTension.ShowStaminaInfoBar();
         InGameProc.SetTensionPanelState(TENSION_PANEL_STATE.BringIn);
 
-        // Advances the NPC dialog only when the tutorial is at the hooking step.
-        if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameHooking)
+        // Advances the NPC dialog only in the reeling chapter, which begins with the hook.
+        if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameReeling)
         {
             InGameProc.m_npcDialog.NextState();
         }

@@ -13,5 +13,5 @@ public class Hub2InvitationData
 	/// <summary>
 	/// Starts at the project's default date until an invite is received.
 	/// </summary>
-	public DateTime receivedInviteDateTime = UnityUtil.DefaulttDateTime;
+	public DateTime receivedInviteDateTime = UnityUtil.DefaultDate;
 }

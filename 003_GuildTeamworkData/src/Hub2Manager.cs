@@ -1396,7 +1396,7 @@ public class Hub2Manager : MonoBehaviour {
 			json.SetField("guest_uid", guestuid);
 			json.SetField("did" , did);
 		}
-		json.AddField("uid_list", json_user_list);
+		json.SetField("uid_list", json_user_list);
 		
 		var ret = EvneRen.DRATADEXHub.plugin.AsyncRequest("users", json.ToString(), base.gameObject, "Request_users_Callback");
 		
@@ -1577,7 +1577,7 @@ public class Hub2Manager : MonoBehaviour {
 			json.SetField("guest_uid", guestuid);
 			json.SetField("did" , did);
 		}
-		json.AddField("uid_list", json_user_list);
+		json.SetField("uid_list", json_user_list);
 		
 		string req = json.ToString();
 		var ret = EvneRen.DRATADEXHub.plugin.AsyncRequest("users", json.ToString(), base.gameObject, "Update_Reserve_userinfo_Callback");

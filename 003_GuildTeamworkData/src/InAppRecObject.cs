@@ -88,7 +88,7 @@ public class InAppRecObject : MonoBehaviour
 				ItemRodData itemRod = EquipInfo.currentRod;
 				// The check passes if a rod is equipped or the in-game tutorial is not finished
 				// yet. This only marks the landing-fail popup, which shows the offer later.
-				if (itemRod != null || UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorial.InGameTutorialEnd) {
+				if (itemRod != null || UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorialV2.InGameTutorialEnd) {
                     if (D.L) { Debug.LogWarning("Check InAppRecommendation.IsBuyRodRecommendation : " + InAppRecommendation.IsBuyRodRecommendation); }
                     else { }
                     if (InAppRecommendation.IsBuyRodRecommendation)	{
@@ -99,7 +99,7 @@ public class InAppRecObject : MonoBehaviour
 		case RECOMMEND_IN_APP_TYPE.OverLine:
 			{
 				ItemLineData itemLine = EquipInfo.currentLine;
-				if (itemLine != null || UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorial.InGameTutorialEnd) {
+				if (itemLine != null || UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorialV2.InGameTutorialEnd) {
                     if (InAppRecommendation.IsBuyLineRecommendation)	{
 						PopupLandingFailCamera.Instance.m_eRecommandInAppType = eType;
 					}
@@ -108,9 +108,9 @@ public class InAppRecObject : MonoBehaviour
 		case RECOMMEND_IN_APP_TYPE.CommonFish:
 			{
 				ItemBaitData itemLure = EquipInfo.currentLure;
-				// Unlike rod and line, lure needs both an equipped lure and tutorial progress at
-				// or past ChangeNextStageBtnClickEnd, compared by enum order.
-				if (itemLure != null && UserInfo.eCurrInGameTutorial >= UserInfo.InGameTutorial.ChangeNextStageBtnClickEnd)
+				// Unlike rod and line, lure needs both an equipped lure and the finished in-game
+				// tutorial.
+				if (itemLure != null && UserInfo.eCurrInGameTutorial >= UserInfo.InGameTutorialV2.InGameTutorialEnd)
 				{
 					// A rare rate above 2 counts as rare and breaks the common-fish streak. A rate
 					// of 2 or less may trigger the lure offer.

@@ -14,12 +14,12 @@ public class InAppSampleScript : MonoBehaviour
 			for(int i=0;i<itemList.Length;i++)
 			{
 				Debug.Log ("==========itemList["+ i +"]==========");
-				Debug.Log ("pid      : " + itemList[i].productId);
-				Debug.Log ("price    : " + itemList[i].price);
-				Debug.Log ("itemname : " + itemList[i].productName);
+				Debug.Log ("pid      : " + itemList[i].productID);
+				Debug.Log ("price    : " + itemList[i].formattedString);
+				Debug.Log ("itemname : " + itemList[i].localizedTitle);
 				Debug.Log ("itemdiv  : " + itemList[i].itemDiv);
 				Debug.Log ("currencyCode : " + itemList[i].currencyCode);
-				Debug.Log ("amountMicros  : " + itemList[i].priceAmountMicros);
+				Debug.Log ("amountMicros  : " + itemList[i].amountMicros);
 			}
 		}
 		

@@ -1028,7 +1028,7 @@ public class InGameDefaultInfo : MonoBehaviour
             // its tab is currently selected.
             if (UserInfo.Division.CheckNew(DivisionNewType.Start))
             {
-                UserInfo.Division.ForceChangeState(DivisionInfo.STATE.PLAY);
+                UserInfo.Division.ForceChangeState(UserDivisionInfo.STATE_RUNNING);
                 if (m_tabBtnCtrl.SelectedIndex == 1)
                 {
                     UpdateDivisionUI();
@@ -1058,7 +1058,7 @@ public class InGameDefaultInfo : MonoBehaviour
         // The new mark is created lazily and attached once to tab index 1.
         if (m_objDivisionNew == null)
         {
-            m_objDivisionNew = UnityUtil.LoadNewMark();
+            m_objDivisionNew = UnityUtil.LoadNewMark(null, Vector3.zero);
             m_tabBtnCtrl.AddObject(1, m_objDivisionNew, new Vector3(-3.0f, -10.0f, 1.0f));
         }
         GameObjectUtil.SmartActive(m_objDivisionNew, UserInfo.Division.NewEventManager.IsExistInGameNew);

@@ -100,7 +100,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
         // twice.
         if (m_bInit == true) return;
 
-        UnityUtil.SetLayerRecursively(m_objBtnCover, (int)GAME_LAYER.BUTTON_COVER_LAYER);
+        UnityUtil.SetLayerRecursively(m_objBtnCover, (int)UnityLayer.Show_NoInput);
         m_btnRecord.AddInputDelegate(OnRecordButtonInput);
 
         InitTimer();
@@ -157,7 +157,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
         objTimer.transform.localPosition    = Vector3.zero;
         objTimer.transform.localScale       = Vector3.one;
         m_timerUI = objTimer.GetComponent<TimerUI>();
-        UnityUtil.SetLayerRecursively(m_timerUI.gameObject, (int)GAME_LAYER.BUTTON_COVER_LAYER);
+        UnityUtil.SetLayerRecursively(m_timerUI.gameObject, (int)UnityLayer.Show_NoInput);
     }
 
     void InitStartEffect()
@@ -351,7 +351,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
             return;
         }
 
-		System.DateTime dtEnd = UserInfo.Division.GetRemainTime(DivisionPeriodType.InGame);
+		System.DateTime dtEnd = UserInfo.Division.GetRemainTime(UserDivisionInfo.STATE_RUNNING);
 		// The timer counts down to the end of the in-game period; no time-over callback is set.
 		m_timerUI.SetTime(dtEnd, true);
 		m_timerUI.SetDelegateTimeOver(null);
@@ -585,11 +585,11 @@ public class InGameDivisionRankingPanel : MonoBehaviour
 
     void DivisionNewEventHandler(object sender, DivisionNewEventArgs arg)
     {
-        // When the division finishes, the state is forced to the finish animation and the equip UI
+        // When the division finishes, the state is forced to waiting and the equip UI
         // refreshes its division view.
         if(UserInfo.Division.CheckNew(DivisionNewType.Finish))
         {
-            UserInfo.Division.ForceChangeState(UserDivisionData.STATE_INGAME_FINISH_ANIMATION);
+            UserInfo.Division.ForceChangeState(UserDivisionInfo.STATE_WAITING);
             // 기록 애니메이션이 있는지 확인하고 천천히 넣어줌.
             if(InGameEquipUI3.Instance != null) InGameEquipUI3.Instance.UpdateDivision();
         }
@@ -603,7 +603,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
         GameObjectUtil.SmartActive(m_objDivisionNew, false);
         // The new mark is moved to the button-cover layer while the record popup is open, and back
         // to the UGUI layer when it closes.
-        UnityUtil.SetLayerRecursively(m_objDivisionNew, (int)GAME_LAYER.BUTTON_COVER_LAYER);
+        UnityUtil.SetLayerRecursively(m_objDivisionNew, (int)UnityLayer.Show_NoInput);
         UserInfo.Division.ShowFishCamera(UserInfo.Division.DivisionUID, UserInfo.UserUID, false, (PopupDivisionFishCamera popup) =>
         {
             // If a new record arrived while the popup was open, it is consumed here; otherwise the
@@ -616,7 +616,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
             }
 
             if(m_objDivisionNew != null)
-                UnityUtil.SetLayerRecursively(m_objDivisionNew, (int)GAME_LAYER.UGUI_LAYER);
+                UnityUtil.SetLayerRecursively(m_objDivisionNew, (int)UnityLayer.Show_Input);
 
             if(UserInfo.Division.CheckAni(DivisionAniType.NewRankByFishList))
             {

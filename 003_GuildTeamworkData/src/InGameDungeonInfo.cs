@@ -374,7 +374,7 @@ public class InGameDungeonInfo : MonoBehaviour
 			{
 				// A season start moves the state to Play at once; the UI is redrawn now only if
 				// the season tab is showing.
-				UserInfo.Division.ForceChangeState(DivisionState.Play, null);
+				UserInfo.Division.ForceChangeState(UserDivisionInfo.STATE_RUNNING, null);
 				
 				// 현재 화면에 포커스가 된 경우 UI 즉시 업데이트
 				if(m_tabBtnCtrl.SelectedIndex == 1)

@@ -505,15 +505,11 @@ public class InGameFishingInfoFrame : MonoBehaviour {
 
 	private bool GetFishObjPosition (out Vector3 vPos) {
 		switch (eInGameState) {
-		case (int)FISHING_STATE.FightingWait:
-		case (int)FISHING_STATE.StandbyToFight:
-		case (int)FISHING_STATE.FightingStart:
-		case (int)FISHING_STATE.Fighting1StepCycle:
-		case (int)FISHING_STATE.Fighting2StepCycle:
-		case (int)FISHING_STATE.Fighting3StepCycle:
-		case (int)FISHING_STATE.StunCycle:
-		case (int)FISHING_STATE.GroggyCycle:
-		case (int)FISHING_STATE.BiteItem:
+		case (int)FISHING_STATE.Hooking:
+		case (int)FISHING_STATE.TutBraking:
+		case (int)FISHING_STATE.Braking:
+		case (int)FISHING_STATE.TutFighting:
+		case (int)FISHING_STATE.Fighting:
 			// Past a virtual distance of 10.5 the fish may be off screen, so the line's
 			// intersection point is tracked instead. A jumping fish is visible, so its own
 			// position is used.

@@ -196,7 +196,7 @@ public class InGameMiscUI2 : MonoBehaviour
     {
         switch (eCtrl)
         {
-            case MISC_PANEL_CTRL.OVERTENSION_PANEl:
+            case MISC_PANEL_CTRL.OverTension:
             break;
         }
     }

@@ -1,4 +1,6 @@
 using UnityEngine;
+// The procedure is no MonoBehaviour; Destroy and Instantiate are Object's.
+using static UnityEngine.Object;
 
 /// <summary>
 /// Scene procedure for the in-game scene. Enter registers one loading step per LOADING_STATE, and
@@ -8,6 +10,9 @@ using UnityEngine;
 public sealed class InGameProc : FSMState<SceneProcedure>
 {	// class
 	#region Declaration Public.
+	// The states reach the procedure as InGameProc.Instance as well as through Singleton.
+	public static InGameProc Instance { get { return Singleton<InGameProc>.Instance; } }
+
 	// Field
 	public GameObject m_objRod; // 낚시대
 	public RodObject m_RodObject;
@@ -138,7 +143,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 	#region Declaration Private.
 	/// <summary>
-	/// Indexed by (int)LOADING_STATE, so every enum value below Length must have an entry.
+	/// Indexed by (int)LOADING_STATE, so every enum value below Max must have an entry.
 	/// Otherwise Execute calls a null delegate.
 	/// </summary>
 	private LoadingFunc[] m_delLoadingFunc; // 로딩 순서 관련 함수 포인터
@@ -193,7 +198,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		m_eLoadingState = LOADING_STATE.LoadMissionReq;
 		// Steps do not have to follow enum order, because a step may set any state as the next
 		// one. Each slot only has to hold the right function.
-		m_delLoadingFunc = new LoadingFunc[(int)LOADING_STATE.Length];
+		m_delLoadingFunc = new LoadingFunc[(int)LOADING_STATE.Max];
 		m_delLoadingFunc[(int)LOADING_STATE.LoadMissionReq] = LoadingMissionReq;
 		m_delLoadingFunc[(int)LOADING_STATE.LoadMissionReqWait] = LoadingMissionReqWait;
 		m_delLoadingFunc[(int)LOADING_STATE.LoadInGameCamera] = LoadingInGameCamera;
@@ -374,10 +379,10 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 	private void UpdateProgressRate()
 	{
-		// Progress is the state's ordinal divided by (Length - 2). For example, with Length 20,
-		// state 9 gives 9 / 18 = 0.5. Any state whose ordinal reaches Length - 2 gives 1.0 or
+		// Progress is the state's ordinal divided by (Max - 2). For example, with Max 19,
+		// state 9 gives 9 / 17 = 0.53. Any state whose ordinal reaches Max - 2 gives 1.0 or
 		// more.
-		float fProgressRate = (int)m_eLoadingState / (float)((int)LOADING_STATE.Length - 2);
+		float fProgressRate = (int)m_eLoadingState / (float)((int)LOADING_STATE.Max - 2);
 		LoadingCamera.UpdateProgress(fProgressRate);
 
 		// Input is unlocked once, the first time progress reaches 1.0. The flag keeps later calls

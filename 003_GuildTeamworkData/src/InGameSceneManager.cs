@@ -852,9 +852,9 @@ public class InGameSceneManager : MonoBehaviour
 		if ( PopupCameraManager.StackSize > 0 )
 			return;
 		
-		// The pause popup opens on backgrounding only in fishing states from WaitWhenBeforeMalware
-		// up to, but not including, Pause. It also requires that no popup is stacked.
-		if ( (int)m_InGameProc.m_eFishingState < (int)FISHING_STATE.WaitWhenBeforeMalware
+		// The pause popup opens on backgrounding only in fishing states from Ready up to, but not
+		// including, Pause. It also requires that no popup is stacked.
+		if ( (int)m_InGameProc.m_eFishingState < (int)FISHING_STATE.Ready
 		    || m_InGameProc.m_eFishingState >= FISHING_STATE.Pause )
 		{
 			if ( D.L ) UnityEngine.Debug.LogWarning ("Skip ProcPauseEvent(). Current m_eFishingState = " + m_InGameProc.m_eFishingState);

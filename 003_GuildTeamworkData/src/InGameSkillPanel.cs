@@ -13,7 +13,7 @@ public class InGameSkillPanel : MonoBehaviour
 
 	private BCryptInt __eReelBtnState = new BCryptInt();
 
-	private BCryptInt __eReelUIAniState = new BCryptInt(initVal: true);
+	private BCryptInt __eReelUIAniState = new BCryptInt(crypt: true);
 
 	public PackedSprite m_spriteCastDefault;
 
@@ -329,11 +329,11 @@ public class InGameSkillPanel : MonoBehaviour
 		UnityUtil.SetQuarterImageToCircle(m_spriteReelButton);
 		vReelButtonPos = TackleData.vReelButtonPos;
 		vReelButtonPos.z = 0f;
-		m_spriteCastForEng.Hide(bHide: true);
-		m_spriteCastDefault.Hide(bHide: true);
+		m_spriteCastForEng.Hide(true);
+		m_spriteCastDefault.Hide(true);
 		// Only one of the two cast sprites is used, chosen by the language option at start-up.
 		// Both start out hidden.
-		if (OptionInfo.eLanguage == LANGUAGE_OPTION.ENG)
+		if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_US)
 		{
 			m_spriteCast = m_spriteCastForEng;
 		}
@@ -344,8 +344,8 @@ public class InGameSkillPanel : MonoBehaviour
 		m_spriteCast.transform.localPosition = vReelButtonPos;
 		m_spriteStart.transform.localPosition = vReelButtonPos;
 		m_spritePush.transform.localPosition = vReelButtonPos;
-		m_spriteStart.Hide(bHide: true);
-		m_spritePush.Hide(bHide: true);
+		m_spriteStart.Hide(true);
+		m_spritePush.Hide(true);
 		m_tmSwipeDir = m_spriteSwipeDir.transform;
 		m_tmSwipeBG = m_spriteSwipeBG.transform;
 		// The swipe background is sized to the orthographic half-height times the aspect ratio.
@@ -527,7 +527,7 @@ public class InGameSkillPanel : MonoBehaviour
 		// call.
 		TargetFishInfo.m_fVirtualDist = 0f;
 		TargetFishInfo.m_fMaxVirtualDist = 0f;
-		m_spriteReelButton.Hide(bHide: true);
+		m_spriteReelButton.Hide(true);
 		m_eReelUIAniState = REEL_UI_ANI_STATE.ReelUIReady;
 	}
 
@@ -633,7 +633,7 @@ public class InGameSkillPanel : MonoBehaviour
 			m_InGameProc.StopEffectSound(INGAME_EFFECT_SOUND.ReelReleasing);
 			break;
 		}
-		m_spriteReelButton.Hide(bHide: false);
+		m_spriteReelButton.Hide(false);
 		return true;
 	}
 
@@ -774,7 +774,7 @@ public class InGameSkillPanel : MonoBehaviour
 			m_InGameProc.StopEffectSound(INGAME_EFFECT_SOUND.Reeling);
 			break;
 		}
-		m_spriteReelButton.Hide(bHide: true);
+		m_spriteReelButton.Hide(true);
 		m_bReelBtnDn = false;
 	}
 
@@ -799,7 +799,7 @@ public class InGameSkillPanel : MonoBehaviour
 			m_InGameProc.StopEffectSound(INGAME_EFFECT_SOUND.Reeling);
 			break;
 		}
-		m_spriteReelButton.Hide(bHide: true);
+		m_spriteReelButton.Hide(true);
 		m_bReelBtnDn = false;
 	}
 
@@ -1276,9 +1276,9 @@ public class InGameSkillPanel : MonoBehaviour
 		SetReelScale(m_fReelScaleOrg);
 		AnimateReelAlphaUp();
 		ResetReelButtonPosition();
-		m_spriteCast.Hide(bHide: true);
-		m_spritePush.Hide(bHide: true);
-		m_spriteStart.Hide(bHide: false);
+		m_spriteCast.Hide(true);
+		m_spritePush.Hide(true);
+		m_spriteStart.Hide(false);
 		m_spriteStart.PlayAnim(0);
 		if (OptionInfo.bUseDeviceAccelation)
 		{
@@ -1317,10 +1317,10 @@ public class InGameSkillPanel : MonoBehaviour
 
 	private void UpdateReelUIWindUp()
 	{
-		m_spriteStart.Hide(bHide: true);
-		m_spriteCast.Hide(bHide: true);
-		m_spritePush.Hide(bHide: true);
-		m_spriteReelButton.Hide(bHide: true);
+		m_spriteStart.Hide(true);
+		m_spriteCast.Hide(true);
+		m_spritePush.Hide(true);
+		m_spriteReelButton.Hide(true);
 		// Going to PressActive from here also switches the skill state from Ready to Casting
 		// through SetReelUIAniState.
 		SetReelUIAniState(REEL_UI_ANI_STATE.ReelUIPressActive);
@@ -1555,7 +1555,7 @@ public class InGameSkillPanel : MonoBehaviour
 			SetReelScale(m_fReelScaleOrg);
 			m_InGameProc.m_MainCamObject.ResetShakingValue();
 			m_InGameProc.m_MainCamObject.SetCamShakingVal(1f);
-			m_InGameProc.m_MainCamObject.SetCameraShaking(bCameraShaking: true);
+			m_InGameProc.m_MainCamObject.SetCameraShaking(true);
 			m_eReelUIAniState = REEL_UI_ANI_STATE.ReelUIStunBack;
 		}
 		m_tmReelButton.position = position;
@@ -1637,10 +1637,10 @@ public class InGameSkillPanel : MonoBehaviour
 		Ready();
 		ResetReelButtonPosition();
 		SetReelScale(m_fReelScaleOrg);
-		m_spriteCast.Hide(bHide: true);
-		m_spritePush.Hide(bHide: true);
-		m_spriteStart.Hide(bHide: true);
-		m_spriteReelButton.Hide(bHide: true);
+		m_spriteCast.Hide(true);
+		m_spritePush.Hide(true);
+		m_spriteStart.Hide(true);
+		m_spriteReelButton.Hide(true);
 		SetReelUIAniState(REEL_UI_ANI_STATE.ReelUIHitWater);
 	}
 
@@ -1831,7 +1831,7 @@ public class InGameSkillPanel : MonoBehaviour
 		}
 		// The show animation starts from a 0 record, and Update fills in the live value once the
 		// fade completes.
-		m_aniShowRecordObject.Show(bReverse: true);
+		m_aniShowRecordObject.Show(true);
 		SetRecordValue(0f);
 		Vector3 localPosition;
 		// Value type 2 is left-anchored at x = -28. All other types are centred at x = 0.

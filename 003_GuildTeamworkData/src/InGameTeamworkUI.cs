@@ -234,7 +234,7 @@ public class InGameTeamworkUI : MonoBehaviour
 			SetBoxInfo(data.m_iLevel);
 			m_aniProgress.Max = data.m_fPlayTime;
 			m_aniProgress.HideJust();
-			m_aniProgress.Show();
+			m_aniProgress.Show(true);
 
 			// Pending rewards are shown between level-up segments, after the reward panel has been
 			// refreshed to the current data.
@@ -868,7 +868,7 @@ public class InGameTeamworkUI : MonoBehaviour
 
 
 		SoundManager.Instance.PlayUISound(UI_SOUND.CountLength);
-		m_aniProgress.Show();
+		m_aniProgress.Show(true);
 
 		timer = new TimeHolder( m_animData.TIME_ShakeBox );
 		do

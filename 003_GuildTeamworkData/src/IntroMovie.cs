@@ -181,7 +181,7 @@ public class IntroMovie : MonoBehaviour
         // This null check comes after the transform has already been used on the line above.
         if( m_objIntroMap == null )
         {
-          if( GkDebug.ON_LOG )
+          if( D.L )
             Debug.LogError("Default Dtat NOT FOUND, " + "M_0006_01 ");
         }
 
@@ -199,7 +199,7 @@ public class IntroMovie : MonoBehaviour
       }
       else
       {
-        if( GkDebug.ON_LOG )
+        if( D.L )
           Debug.LogError("Default Dtat NOT FOUND, " + "M_0006_01 gameobj");
       }
     }));
@@ -216,7 +216,7 @@ public class IntroMovie : MonoBehaviour
 
     if (www.error != null)
     {
-      if( GkDebug.ON_LOG )
+      if( D.L )
         Debug.LogError("Default FILE NOT FOUND, " + strurl );
       // The callback is called with null on a load error, so callers have to handle null.
       func(null);
@@ -236,7 +236,7 @@ public class IntroMovie : MonoBehaviour
   {
     if( false == UnityUtil.GetChild(m_objIntroMap.transform, "msh_wave000", out m_tmWaterSurface) )
     {
-      if( GkDebug.ON_LOG )
+      if( D.L )
         Debug.Log("Add Water Script FAILED!");
       return;
     }
@@ -281,7 +281,7 @@ public class IntroMovie : MonoBehaviour
       }
       else
       {
-        if( GkDebug.ON_LOG )
+        if( D.L )
           Debug.LogError("Default Dtat NOT FOUND, " + "Bo_0006_01 gameobj");
       }
     }));
@@ -349,7 +349,7 @@ public class IntroMovie : MonoBehaviour
   {
     if( false == UnityUtil.GetChild(m_objIntroMap.transform, "msh_all_sky001", out m_tmSky) )
     {
-      if( GkDebug.ON_LOG )
+      if( D.L )
         Debug.Log("Get Sky Object FAILED!");
       return;
     }
@@ -361,7 +361,7 @@ public class IntroMovie : MonoBehaviour
   {
     if( false == UnityUtil.GetChild(m_objIntroMap.transform, "msh_m001_001", out m_tmFarObject) )
     {
-      if( GkDebug.ON_LOG )
+      if( D.L )
         Debug.Log("Get Far Object FAILED!");
       return;
     }
@@ -496,7 +496,7 @@ public class IntroMovie : MonoBehaviour
 
         if( m_objIntroFish == null )
         {
-          if( GkDebug.ON_LOG )
+          if( D.L )
             Debug.LogError("Default Dtat NOT FOUND, " + "feb_fi_0181_01 ");
         }
         // When instantiation fails, the log above is written and this line then throws.
@@ -506,7 +506,7 @@ public class IntroMovie : MonoBehaviour
       }
       else
       {
-        if( GkDebug.ON_LOG )
+        if( D.L )
           Debug.LogError("Default Dtat NOT FOUND, " + "feb_fi_0181_01 gameobj");
       }
       // LoadEtc runs even if the fish failed to load, so m_bLoad is still set.
@@ -637,7 +637,7 @@ public class IntroMovie : MonoBehaviour
   //------------------------------------------------------------------------------
   private void UpdateEnding()
   {
-    if( GkDebug.ON_LOG )
+    if( D.L )
       Debug.LogError("UpdateEnding");
 
     m_IntroMainCam.SetCamState(MAIN_CAM_STATE.Idle);

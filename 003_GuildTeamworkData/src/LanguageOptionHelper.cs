@@ -151,6 +151,22 @@ public class LanguageOptionHelper
         return "font" + i + ".txt";
     }
 
+    /// <summary>
+    /// Data patch file of a key in a language: "key_N.txt", N the language's font number.
+    /// </summary>
+    public static string NuDataFileName(LANGUAGE_OPTION lang, string key)
+    {
+        return key + "_" + NuFontFileNumber(lang) + ".txt";
+    }
+
+    /// <summary>
+    /// A data patch file of the language needs that language's font patch.
+    /// </summary>
+    public static bool NeedsFontPatch(LANGUAGE_OPTION lang, string path)
+    {
+        return path != null && path.EndsWith("_" + NuFontFileNumber(lang) + ".txt");
+    }
+
     public static string NuFontChatwordFileName(LANGUAGE_OPTION lang)
     {
         int i = NuFontFileNumber(lang);

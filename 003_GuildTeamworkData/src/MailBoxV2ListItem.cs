@@ -164,7 +164,7 @@ public class MailBoxV2ListItem : MonoBehaviour {
 
 		// Energy mail shows only the take-energy button; every other type shows only the take-item
 		// button. The reply button is always hidden here.
-		if( type == (int)MAIL_CREATE.ENERGY ) 
+		if( type == FishingMail.CreateType_FriendEnergy ) 
 		{
 			m_eMailBtnType = MailButtonType.TakeEnergy;
 			m_btnTakeItem.gameObject.SetActive( false );
@@ -463,7 +463,7 @@ public class MailBoxV2ListItem : MonoBehaviour {
 		   && !GameData.IsRod(m_fishingMail.m_strItemID)
 		   && !GameData.IsReel(m_fishingMail.m_strItemID)     )
 		{
-			m_textCountSP.Text = GameData.ChangeValueString2((int)m_fishingMail.m_iItemCount);
+			m_textCountSP.Text = GameData.ChangeValueString2((int)m_fishingMail.m_iItemCount, 2);
 		}
 	}
 	

@@ -280,7 +280,7 @@ public class MainTitleBottomUI : MonoBehaviour
 	void QuestMarkEventHandler( object sender, QuestMarkEventArgs arg )
 	{
 		// Events with no item type are ignored, both Add and Remove.
-		if( arg.eItemType == QuestItemType.None )
+		if( arg.eItemType == Category.None )
 			return;
 		if( arg.eCMD == QuestMarkEventArgs.CMD.Add )
 		{

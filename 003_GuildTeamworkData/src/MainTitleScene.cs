@@ -279,7 +279,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
 
 	private int						m_iOldEnergy = 0;
 	private float					m_fLastEnergyTime = 0.0f;
-	private UserInfo.EnergyState	m_eOldEnergyState = UserInfo.EnergyState.Max;
+	private UserInfo.EnergyState	m_eOldEnergyState = UserInfo.EnergyState.None;
 
 	public void OnSceneEscape()
 	{
@@ -983,9 +983,9 @@ public class MainTitleScene : MonoBehaviour, ITopbar
         UIManager.SafeLockInput();
 
         m_spriteAquaEN.gameObject.layer = UnityLayer.CommonGlobalUI;
-        Localization.Show(m_spriteAquaKO, LANGUAGE_OPTION.KO);
+        Localization.Show(m_spriteAquaKO, LANGUAGE_OPTION.EN_KO);
         m_spriteGoEN.gameObject.layer = UnityLayer.CommonGlobalUI;
-        Localization.Show(m_spriteGoKO, LANGUAGE_OPTION.KO);
+        Localization.Show(m_spriteGoKO, LANGUAGE_OPTION.EN_KO);
 
         if (InGameInfo.IsTutorialMode)
 		{
@@ -1682,7 +1682,9 @@ public class MainTitleScene : MonoBehaviour, ITopbar
         if (D.L) { Debug.Log(D.F + "OnMyInfo"); }
 
         SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
-        PopupMyInfoCamera.Instantiate().Show();
+        PopupUserInfoCamera popupMyInfo = PopupUserInfoCamera.Instantiate();
+        popupMyInfo.Init(PopupUserInfoCamera.UIType.Info);
+        popupMyInfo.Show(UserInfo.HubID, UserInfo.HubUID);
     }
 
     private IEnumerator OnGoAfter()
@@ -1826,7 +1828,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
 
             if (PearlTutInfo.Instance.IsHelpPointTut() == true)
             {
-                PearlRentalTutorial.Instance.SetHelpPointTutState(PearlHelpPointTutState.UseHelpPoint);
+                PearlRentalTutorial.Instance.SetHelpPointTutState(PearlHelpPointTutState.UseHelpPoint, null);
             }
         });
     }

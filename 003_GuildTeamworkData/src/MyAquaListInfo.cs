@@ -376,7 +376,7 @@ public class MyAquaListInfo : MonoBehaviour
 		// so the list updates even if the server later returns an error.
 		PhpManager.Instance.SendRequest(fishingReqSetMainAqua, delegate(FishingResSetMainAqua res)
 		{
-			if (res.IsError)
+			if (res.IsReturnFail)
 			{
 				if (D.L)
 				{

@@ -71,7 +71,7 @@ public class NoticeCommonUI : MonoBehaviour
 	{
 		m_textFlowMsg.LocalizedText = "Empty message";
 		
-		UnityUtil.SetLayerRecursively( m_textFlowMsg.transform, (int)ClientLayer.Layer_1 );
+		UnityUtil.SetLayerRecursively( m_textFlowMsg.transform, UnityLayer.Hide );
 		
 		if ( UnityScene.IsInWorldMap )
 		{
@@ -105,8 +105,8 @@ public class NoticeCommonUI : MonoBehaviour
 		
 		m_eUIState = UIState.TEST;
 		
-		UnityUtil.SetLayerRecursively( m_tmTextBar, (int)ClientLayer.Layer_0 );
-		UnityUtil.SetLayerRecursively( m_tmTimeBar, (int)ClientLayer.Layer_1 );
+		UnityUtil.SetLayerRecursively( m_tmTextBar, UnityLayer.Show_NoInput );
+		UnityUtil.SetLayerRecursively( m_tmTimeBar, UnityLayer.Hide );
 				
 		// m_items is rebuilt from the list after the insert, so it mirrors every item the list now
 		// holds, in list order.
@@ -127,8 +127,8 @@ public class NoticeCommonUI : MonoBehaviour
 	{
 		m_eUIState = UIState.WORLDMAP;
 		
-		UnityUtil.SetLayerRecursively( m_tmTextBar, (int)ClientLayer.Layer_0 );
-		UnityUtil.SetLayerRecursively( m_tmTimeBar, (int)ClientLayer.Layer_0 );
+		UnityUtil.SetLayerRecursively( m_tmTextBar, UnityLayer.Show_NoInput );
+		UnityUtil.SetLayerRecursively( m_tmTimeBar, UnityLayer.Show_NoInput );
 				
 		m_sclFlowText.InsertTextFlow( m_textFlowMsg.gameObject );
 		
@@ -149,13 +149,13 @@ public class NoticeCommonUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shared setup for the in-game modes: same as the world map but the time bar goes to Layer_1
+	/// Shared setup for the in-game modes: same as the world map but the time bar is hidden
 	/// and no flow spacing is set here; SetTextAnimation decides it per message.
 	/// </summary>
 	void SetTextFlowMode()
 	{
-		UnityUtil.SetLayerRecursively( m_tmTextBar, (int)ClientLayer.Layer_0 );
-		UnityUtil.SetLayerRecursively( m_tmTimeBar, (int)ClientLayer.Layer_1 );
+		UnityUtil.SetLayerRecursively( m_tmTextBar, UnityLayer.Show_NoInput );
+		UnityUtil.SetLayerRecursively( m_tmTimeBar, UnityLayer.Hide );
 				
 		m_sclFlowText.InsertTextFlow( m_textFlowMsg.gameObject );
 		

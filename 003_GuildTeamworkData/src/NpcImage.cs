@@ -51,7 +51,7 @@ public class NpcImage : MonoBehaviour {
 					m_listNpcImage.Add( m_arrNpcSmall[i] );
 				}
 				
-				UnityUtil.SetLayerRecursively(m_objSmallNpcParent, (int)ClientLayer.Layer_1);
+				UnityUtil.SetLayerRecursively(m_objSmallNpcParent, UnityLayer.Hide);
 			}
 			break;
 
@@ -65,14 +65,14 @@ public class NpcImage : MonoBehaviour {
 					m_listNpcImage.Add( m_arrNpcFace[i] );
 				}
 
-				UnityUtil.SetLayerRecursively(m_objNpcFaceParent, (int)ClientLayer.Layer_1);
+				UnityUtil.SetLayerRecursively(m_objNpcFaceParent, UnityLayer.Hide);
 			}
 			break;
 		}
 		
 		// The NPC id is used as an index into the kept group, so it must be below that group's
-		// count; the chosen image goes to Layer_0, the others stay on Layer_1.
-		UnityUtil.SetLayerRecursively(m_listNpcImage[(int)m_eNpcID], (int)ClientLayer.Layer_0);
+		// count; the chosen image is shown, the others stay hidden.
+		UnityUtil.SetLayerRecursively(m_listNpcImage[(int)m_eNpcID], UnityLayer.Show_NoInput);
 	}
 
 	/// <summary>

@@ -10,6 +10,12 @@ public class NuPatchInfo
 	public int width = 0;
 	public int height = 0;
 	public string zip_md5 = string.Empty;
+	/// <summary>
+	/// Data patch entry (FirstScene's data patch): its key, version and file path.
+	/// </summary>
+	public string key = string.Empty;
+	public string var = string.Empty;
+	public string path = string.Empty;
 
 	/// <summary>
 	/// Fields are filled positionally; missing trailing fields keep their defaults and unparsable

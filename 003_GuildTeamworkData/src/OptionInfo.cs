@@ -141,7 +141,7 @@ public class OptionInfo
 		}
 	}
 	
-	private static LANGUAGE_OPTION m_eLanguage = LANGUAGE_OPTION.KOREAN;
+	private static LANGUAGE_OPTION m_eLanguage = LANGUAGE_OPTION.EN_KO;
 	public static LANGUAGE_OPTION eLanguage
 	{
 		get
@@ -495,59 +495,59 @@ public class OptionInfo
 		
 		string strDeviceLanguage = PluginInfo.GetLanguage().ToLower();
 		
-		LANGUAGE_OPTION eLang = LANGUAGE_OPTION.ENGLISH;
+		LANGUAGE_OPTION eLang = LANGUAGE_OPTION.EN_US;
 		switch(strDeviceLanguage)
 		{
 		case "ko":
-			eLang = LANGUAGE_OPTION.KOREAN;
+			eLang = LANGUAGE_OPTION.EN_KO;
 			break;
 		case "fr":
-			eLang = LANGUAGE_OPTION.FRANCE;
+			eLang = LANGUAGE_OPTION.EN_FR;
 			break;
 		case "de":
-			eLang = LANGUAGE_OPTION.GERMAN;
+			eLang = LANGUAGE_OPTION.EN_DE;
 			break;
 		case "es":
-			eLang = LANGUAGE_OPTION.SPANISH;
+			eLang = LANGUAGE_OPTION.EN_ES;
 			break;
 		case "es-mx":
-			eLang = LANGUAGE_OPTION.SPANISH;
+			eLang = LANGUAGE_OPTION.EN_ES;
 			break;
 		case "ja":
-			eLang = LANGUAGE_OPTION.JAPANESE;
+			eLang = LANGUAGE_OPTION.EN_JP;
 			break;
 		case "zh-hans":
-			eLang = LANGUAGE_OPTION.CHINA_SIMPLE;
+			eLang = LANGUAGE_OPTION.EN_ZH_Hans;
 			break;
 		case "zh-hant":
-			eLang = LANGUAGE_OPTION.CHINA_TRAD;
+			eLang = LANGUAGE_OPTION.EN_ZH_Hant;
 			break;
 		case "zh":
-			eLang = LANGUAGE_OPTION.CHINA_TRAD;
+			eLang = LANGUAGE_OPTION.EN_ZH_Hant;
 			break;
 		case "ru":
-			eLang = LANGUAGE_OPTION.RUSSIA;
+			eLang = LANGUAGE_OPTION.EN_RU;
 			break;
 		case "pt-pt":
-			eLang = LANGUAGE_OPTION.PORTUGAL;
+			eLang = LANGUAGE_OPTION.EN_PR;
 			break;
 		case "pt":
-			eLang = LANGUAGE_OPTION.PORTUGAL;
+			eLang = LANGUAGE_OPTION.EN_PR;
 			break;
 		case "vi":
-			eLang = LANGUAGE_OPTION.VIETNAM;
+			eLang = LANGUAGE_OPTION.EN_VN;
 			break;
 		case "th":
-			eLang = LANGUAGE_OPTION.THAILAND;
+			eLang = LANGUAGE_OPTION.EN_TH;
 			break;
 		case "id":
-			eLang = LANGUAGE_OPTION.INDONESIA;
+			eLang = LANGUAGE_OPTION.EN_ID;
 			break;
 		case "in":
-			eLang = LANGUAGE_OPTION.INDONESIA;
+			eLang = LANGUAGE_OPTION.EN_ID;
 			break;
 		case "ms":
-			eLang = LANGUAGE_OPTION.MALAYSIA;
+			eLang = LANGUAGE_OPTION.EN_MY;
 			break;
 		default:
 			bNotFind = true;
@@ -560,20 +560,20 @@ public class OptionInfo
 			// Order matters: "zh-hans-" and "zh-hant-" must come before "zh-", or every Chinese
 			// locale would match "zh-" and map to CHINA_TRAD.
 			HeaderLanguage[] hdrs = new HeaderLanguage[] {
-				new HeaderLanguage("ko-", LANGUAGE_OPTION.KOREAN),
-				new HeaderLanguage("fr-", LANGUAGE_OPTION.FRANCE),
-				new HeaderLanguage("de-", LANGUAGE_OPTION.GERMAN),
-				new HeaderLanguage("es-", LANGUAGE_OPTION.SPANISH),
-				new HeaderLanguage("ja-", LANGUAGE_OPTION.JAPANESE),
-				new HeaderLanguage("zh-hans-", LANGUAGE_OPTION.CHINA_SIMPLE),
-				new HeaderLanguage("zh-hant-", LANGUAGE_OPTION.CHINA_TRAD),
-				new HeaderLanguage("zh-", LANGUAGE_OPTION.CHINA_TRAD),
-				new HeaderLanguage("ru-", LANGUAGE_OPTION.RUSSIA),
-				new HeaderLanguage("pt-", LANGUAGE_OPTION.PORTUGAL),
-				new HeaderLanguage("vi-", LANGUAGE_OPTION.VIETNAM),
-				new HeaderLanguage("th-", LANGUAGE_OPTION.THAILAND),
-				new HeaderLanguage("id-", LANGUAGE_OPTION.INDONESIA),
-				new HeaderLanguage("ms-", LANGUAGE_OPTION.MALAYSIA)
+				new HeaderLanguage("ko-", LANGUAGE_OPTION.EN_KO),
+				new HeaderLanguage("fr-", LANGUAGE_OPTION.EN_FR),
+				new HeaderLanguage("de-", LANGUAGE_OPTION.EN_DE),
+				new HeaderLanguage("es-", LANGUAGE_OPTION.EN_ES),
+				new HeaderLanguage("ja-", LANGUAGE_OPTION.EN_JP),
+				new HeaderLanguage("zh-hans-", LANGUAGE_OPTION.EN_ZH_Hans),
+				new HeaderLanguage("zh-hant-", LANGUAGE_OPTION.EN_ZH_Hant),
+				new HeaderLanguage("zh-", LANGUAGE_OPTION.EN_ZH_Hant),
+				new HeaderLanguage("ru-", LANGUAGE_OPTION.EN_RU),
+				new HeaderLanguage("pt-", LANGUAGE_OPTION.EN_PR),
+				new HeaderLanguage("vi-", LANGUAGE_OPTION.EN_VN),
+				new HeaderLanguage("th-", LANGUAGE_OPTION.EN_TH),
+				new HeaderLanguage("id-", LANGUAGE_OPTION.EN_ID),
+				new HeaderLanguage("ms-", LANGUAGE_OPTION.EN_MY)
 			};
 			
 			foreach(HeaderLanguage hdr in hdrs)
@@ -609,31 +609,31 @@ public class OptionInfo
 	{
 		switch( language )
 		{
-			case LANGUAGE_OPTION.KOREAN:
+			case LANGUAGE_OPTION.EN_KO:
 				return "ko";
-			case LANGUAGE_OPTION.FRANCE:
+			case LANGUAGE_OPTION.EN_FR:
 				return "fr";
-			case LANGUAGE_OPTION.GERMAN:
+			case LANGUAGE_OPTION.EN_DE:
 				return "de";
-			case LANGUAGE_OPTION.SPANISH:
+			case LANGUAGE_OPTION.EN_ES:
 				return "es";
-			case LANGUAGE_OPTION.JAPANESE:
+			case LANGUAGE_OPTION.EN_JP:
 				return "ja";
-			case LANGUAGE_OPTION.CHINA_SIMPLE:
+			case LANGUAGE_OPTION.EN_ZH_Hans:
 				return "zh-hans";
-			case LANGUAGE_OPTION.CHINA_TRAD:
+			case LANGUAGE_OPTION.EN_ZH_Hant:
 				return "zh-hant";
-			case LANGUAGE_OPTION.RUSSIA:
+			case LANGUAGE_OPTION.EN_RU:
 				return "ru";
-			case LANGUAGE_OPTION.PORTUGAL:
+			case LANGUAGE_OPTION.EN_PR:
 				return "pt";
-			case LANGUAGE_OPTION.VIETNAM:
+			case LANGUAGE_OPTION.EN_VN:
 				return "vi";
-			case LANGUAGE_OPTION.THAILAND:
+			case LANGUAGE_OPTION.EN_TH:
 				return "th";
-			case LANGUAGE_OPTION.INDONESIA:
+			case LANGUAGE_OPTION.EN_ID:
 				return "id";
-			case LANGUAGE_OPTION.MALAYSIA:
+			case LANGUAGE_OPTION.EN_MY:
 				return "ms";
 		}
 		return "none";

@@ -121,7 +121,7 @@ public class PackageSpecialData {
             info.m_iLeftTime = jsonPackage["left_time"].safeInt;
             // The end date is derived from the remaining seconds at parse time, so it ages from
             // the moment the response is read.
-            info.m_dateEnd = UnityUtil.GetLeftTimeDate((double)info.m_iLeftTime);
+            info.m_dateEnd = UnityUtil.GetLeftTimeDate(info.m_iLeftTime);
 
             foreach(JSONObject jItemsObj in PhpManager.safeList(jsonPackage["item_list"]))
             {
@@ -151,7 +151,7 @@ public class PackageSpecialData {
             info.m_bCanBuy = jsonPackage["is_buy"].safeBool;
             info.m_bIsLast = jsonPackage["is_last"].safeBool;
             info.m_iLeftTime = jsonPackage["left_time"].safeInt;
-            info.m_dateEnd = UnityUtil.GetLeftTimeDate((double)info.m_iLeftTime);
+            info.m_dateEnd = UnityUtil.GetLeftTimeDate(info.m_iLeftTime);
 
             if (jsonPackage.IsExists("item_list"))
             {
@@ -312,7 +312,7 @@ public class PackageSpecialData {
             info.m_strPrice_KO = jsonPackage["price_ko"].safeStr;
             info.m_strPrice_JP = jsonPackage["price_jp"].safeStr;
             info.m_iLeftTime = jsonPackage["left_time"].safeInt;
-            info.m_dateEnd = UnityUtil.GetLeftTimeDate((double)info.m_iLeftTime);
+            info.m_dateEnd = UnityUtil.GetLeftTimeDate(info.m_iLeftTime);
         }
         JSONObject jPack2 = jres["limited_inapp_retention_package"];
         foreach (JSONObject jsonPackage in PhpManager.safeList(jPack2))
@@ -327,7 +327,7 @@ public class PackageSpecialData {
             info.m_bCanBuy = jsonPackage["is_buy"].safeBool;
             info.m_bIsLast = jsonPackage["is_last"].safeBool;
             info.m_iLeftTime = jsonPackage["left_time"].safeInt;
-            info.m_dateEnd = UnityUtil.GetLeftTimeDate((double)info.m_iLeftTime);
+            info.m_dateEnd = UnityUtil.GetLeftTimeDate(info.m_iLeftTime);
         }
 
 

@@ -74,13 +74,13 @@ public class PackageSpecialProductInfo
 		
 		switch ( OptionInfo.eLanguage )
 		{
-			case LANGUAGE_OPTION.KOREAN:
+			case LANGUAGE_OPTION.EN_KO:
 			{
 				strPrice = m_strPrice_KO;
 				
 				break;
 			}
-			case LANGUAGE_OPTION.JAPANESE:
+			case LANGUAGE_OPTION.EN_JP:
 			{
 				strPrice = m_strPrice_JP;
 				

@@ -72,12 +72,12 @@ public class PatchInfo
 	/// </summary>
 	static public string WWWFilePatchFont_Seperate(LANGUAGE_OPTION lan)
 	{
-		if(lan == LANGUAGE_OPTION.KO)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_ko.unity3d";
-		else if(lan == LANGUAGE_OPTION.JA)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_jp.unity3d";
-		else if(lan == LANGUAGE_OPTION.CN_Hans)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_ch_hans.unity3d";
-		else if(lan == LANGUAGE_OPTION.CN_Hant)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_ch_hant.unity3d";
-		else if(lan == LANGUAGE_OPTION.EN)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_en.unity3d";
-		else if(lan == LANGUAGE_OPTION.ES)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_es.unity3d";
+		if(lan == LANGUAGE_OPTION.EN_KO)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_ko.unity3d";
+		else if(lan == LANGUAGE_OPTION.EN_JP)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_jp.unity3d";
+		else if(lan == LANGUAGE_OPTION.EN_ZH_Hans)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_ch_hans.unity3d";
+		else if(lan == LANGUAGE_OPTION.EN_ZH_Hant)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_ch_hant.unity3d";
+		else if(lan == LANGUAGE_OPTION.EN_US)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_en.unity3d";
+		else if(lan == LANGUAGE_OPTION.EN_ES)	return "file:///" + Application.persistentDataPath + "/patch50/font_bm_es.unity3d";
 		
 		return "file:///" + Application.persistentDataPath + "/patch50/font_bm_en.unity3d";
 	}
@@ -115,6 +115,16 @@ public class PatchInfo
         	if(D.L) { Debug.LogError("strPath = "+strPath+"/Font/font.unity3d"); } else { };
         	return strPath + "/Font/font.unity3d";
 		}
+	}
+
+	/// <summary>
+	/// The bitmap font bundle of a language shipped in the APK (Font/font_bm_xx.unity3d), with the
+	/// same language choice and English fallback as WWWFilePatchFont_Seperate.
+	/// </summary>
+	static public string WWWFileDefaultFont_Seperate(LANGUAGE_OPTION lan)
+	{
+		string strPatch = WWWFilePatchFont_Seperate(lan);
+		return WWWFileDefaultPath + "/Font/" + strPatch.Substring(strPatch.LastIndexOf('/') + 1);
 	}
 
 	static public string WWWFilePatchData

@@ -149,7 +149,7 @@ public class PatchLoader2 : MonoBehaviour {
 	IEnumerator LoadingDefaultFont2(LANGUAGE_OPTION lang, DelegateFont _func) {
 
 		// フォントバンドルを同期DL
-		string _url = PatchInfo.ROUTE;
+		string _url = PatchInfo.WWWFileDefaultFont;
 		// A failure at either download reports false and leaves the bundles already assigned in
 		// place, so the text bundle can be new while the font is still old.
 		WWW w = new WWW (_url);
@@ -202,10 +202,10 @@ public class PatchLoader2 : MonoBehaviour {
 	IEnumerator LoadingDPatchFontAndSound2(LANGUAGE_OPTION lang, DelegateFontAndSound _func) {
 
 		// フォントバンドルを同期DL
-		WWW w = new WWW (PatchInfo.PATCH_ROUTE);
+		WWW w = new WWW (PatchInfo.WWWFilePatchFont);
 		yield return w;
 		if (w.error != null) {
-			if( D.L) Debug.LogError ("PATCH FILE NOT FOUND, " + PatchInfo.PATCH_ROUTE);
+			if( D.L) Debug.LogError ("PATCH FILE NOT FOUND, " + PatchInfo.WWWFilePatchFont);
 			_func(false);
 			yield break;
 		}
@@ -230,10 +230,10 @@ public class PatchLoader2 : MonoBehaviour {
 
 
 		// アクアリウム用のサウンドを同期DL
-		w = new WWW (PatchInfo.ASSET + "/AquaEffectSound.unity3d");
+		w = new WWW (PatchInfo.WWWFileDefaultPath + "/AquaEffectSound.unity3d");
 		yield return w;
 		if (w.error != null) {
-			if( D.L) Debug.LogError ("PATCH FILE NOT FOUND, " + PatchInfo.ASSET + "/AquaEffectSound.unity3d");
+			if( D.L) Debug.LogError ("PATCH FILE NOT FOUND, " + PatchInfo.WWWFileDefaultPath + "/AquaEffectSound.unity3d");
 			_func(false);
 			yield break;
 		}
@@ -261,10 +261,10 @@ public class PatchLoader2 : MonoBehaviour {
 	IEnumerator LoadingStreamingAssetSoundAfter(DelegateSound _func) {
 
 		// アクアリウム用のサウンドを同期DL
-		WWW w = new WWW (PatchInfo.ASSET + "/AquaEffectSound.unity3d");
+		WWW w = new WWW (PatchInfo.WWWFileDefaultPath + "/AquaEffectSound.unity3d");
 		yield return w;
 		if (w.error != null) {
-			if( D.L) Debug.LogError ("PATCH FILE NOT FOUND, " + PatchInfo.ASSET + "/AquaEffectSound.unity3d");
+			if( D.L) Debug.LogError ("PATCH FILE NOT FOUND, " + PatchInfo.WWWFileDefaultPath + "/AquaEffectSound.unity3d");
 			_func(false);
 			yield break;
 		}
@@ -294,7 +294,7 @@ public class PatchLoader2 : MonoBehaviour {
 		AssetBundleManager.GetAssetBundle (string.Empty);
 
 		// フォントバンドルを同期DL
-		string _url = PatchInfo.ROUTE;
+		string _url = PatchInfo.WWWFileDefaultFont;
 		WWW w = new WWW (_url);
 		yield return w;
 		if (w.error != null) {
@@ -306,7 +306,7 @@ public class PatchLoader2 : MonoBehaviour {
 
 		loadFunc (0.6666667f);
 
-		_url = PatchInfo.WWWFileDefaultFont_Seperate(OptionInfo.LanguageType);
+		_url = PatchInfo.WWWFileDefaultFont_Seperate(OptionInfo.eLanguage);
 		if( D.L) Debug.LogError(_url);
 		w = new WWW (_url);
 		yield return w;
@@ -372,7 +372,7 @@ public class PatchLoader2 : MonoBehaviour {
 	}
 
 	IEnumerator LoadGameDataAfter(DelegateGameData _callback) {
-		string _url = PatchInfo.WWWFileGameData;
+		string _url = PatchInfo.WWWFilePatchData;
 		WWW w = new WWW (_url);
 		yield return w;
 		if (w.error != null) {
@@ -410,13 +410,13 @@ public class PatchLoader2 : MonoBehaviour {
 		if (waterID == 1 || waterID == 2 || waterID == 3 || waterID == 4) {
 			string _url;
 			if (waterID == 1) {
-				_url = PatchInfo.WWWFileWater01;
+				_url = PatchInfo.WWWFilePatchWater1;
 			} else if (waterID == 2) {
-				_url = PatchInfo.WWWFileWater02;
+				_url = PatchInfo.WWWFilePatchWater2;
 			} else if (waterID == 3) {
-				_url = PatchInfo.WWWFileWater03;
+				_url = PatchInfo.WWWFilePatchWater3;
 			} else {
-				_url = PatchInfo.WWWFileWater04;
+				_url = PatchInfo.WWWFilePatchWater4;
 			}
 			if( D.L) Debug.LogError ("PATCH FILE NOT FOUND, " + _url);
 

@@ -244,7 +244,7 @@ public class PearlFlourCountUI : MonoBehaviour
 		
 		// HideJust restarts the label animation from its beginning even if it is still playing.
 		aniDiff.HideJust();
-		aniDiff.Show();
-		m_aniDiffCount.Show();
+		aniDiff.Show(true);
+		m_aniDiffCount.Show(true);
 	}
 }

@@ -432,21 +432,21 @@ partial class PhpManager : MonoBehaviour
         // 메인 타이틀 동적 폰트 로드
         m_dicProcServerCommand["preload_maintitle"] = delegate(JSONObject jcommand)
         {
-            // GetFieldOrNull lets a push without "data" set the preload to null instead of keeping
+            // GetField lets a push without "data" set the preload to null instead of keeping
             // the old value.
-            DynamicFontLoader.JsonPreloadMainTitle = jcommand.GetFieldOrNull("data");
+            DynamicFontLoader.JsonPreloadMainTitle = jcommand.GetField("data");
         };
 
         // 월드맵 동적 폰트 로드
         m_dicProcServerCommand["preload_worldmap"] = delegate(JSONObject jcommand)
         {
-            DynamicFontLoader.JsonPreloadWorldMap = jcommand.GetFieldOrNull("data");
+            DynamicFontLoader.JsonPreloadWorldMap = jcommand.GetField("data");
         };
 
         // 인게임 동적 폰트 로드
         m_dicProcServerCommand["preload_ingame"] = delegate(JSONObject jcommand)
         {
-            DynamicFontLoader.JsonPreloadInGame = jcommand.GetFieldOrNull("data");
+            DynamicFontLoader.JsonPreloadInGame = jcommand.GetField("data");
         };
 
         //

@@ -951,7 +951,7 @@ internal partial class PhpManager : MonoBehaviour
         jlist = JSONObject.arr;
         foreach (var item in req.m_listBuyPartID)
         {
-            jlist.Add(JSONObject.MakeString(item.m_str));
+            jlist.Add(JSONObject.MakeValue(item.m_str));
         }
         jreq.SetField("buy_part_id_list", jlist);
 

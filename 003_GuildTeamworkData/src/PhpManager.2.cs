@@ -224,7 +224,7 @@ partial class PhpManager : MonoBehaviour
 			foreach (KeyValuePair<string, int> kv in UserInfo.MapInstalledBlockApp)
 			{
 				string appid = kv.Key;
-				jarr_appid.Add(JSONObject.MakeString(appid));
+				jarr_appid.Add(JSONObject.MakeValue(appid));
 			}
 			jequip.SetField("bids", jarr_appid);
 		}
@@ -528,9 +528,9 @@ partial class PhpManager : MonoBehaviour
 			jlog.SetField("play_script", TargetFishInfo.m_LastFightingLog.m_strPlayScript);
 			jlog.SetField("manual_quit", TargetFishInfo.m_LastFightingLog.m_bManualQuit);
 			jlog.SetField("landing", TargetFishInfo.m_LastFightingLog.m_bLanding);
-			// The delta-time bounds are written as floats through SetFieldFloat.
-			jlog.SetFieldFloat("min_dt", TargetFishInfo.m_LastFightingLog.m_fDeltaTimeMin);
-			jlog.SetFieldFloat("max_dt", TargetFishInfo.m_LastFightingLog.m_fDeltaTimeMax);
+			// The delta-time bounds are written as floats through SetField.
+			jlog.SetField("min_dt", TargetFishInfo.m_LastFightingLog.m_fDeltaTimeMin);
+			jlog.SetField("max_dt", TargetFishInfo.m_LastFightingLog.m_fDeltaTimeMax);
 			jlog.SetField("font_rebuilt", TargetFishInfo.m_LastFightingLog.m_bDynFontTexRebuilt);
 			jreq.SetField("last_fighting_log", jlog);
 		}

@@ -736,14 +736,14 @@ internal partial class PhpManager : MonoBehaviour
 		string err_2 = null;
 		float delay_1 = 0f;
 		float delay_2 = 0f;
-		url_1 = "http://gateway1.example/fs_html/gateway.php";
+		url_1 = GatewaySetting("http://gateway1.example/fs_html/gateway.php");
 		StartCoroutine(CheckURLAfter(url_1, new DelegateCheckUrl((err, delay) =>
 		{
 			wait_1 = false;
 			err_1 = err;
 			delay_1 = delay;
 		})));
-		url_2 = "http://gateway2.example/fs_html/gateway.php";
+		url_2 = GatewaySetting("http://gateway2.example/fs_html/gateway.php");
 		StartCoroutine(CheckURLAfter(url_2, new DelegateCheckUrl((err, delay) =>
 		{
 			wait_2 = false;

@@ -32,13 +32,13 @@ internal partial class PhpManager : MonoBehaviour
 				jconn.SetField ("fail_url_1", GetDomainOnly (r.fail_url_1));
 				jconn.SetField ("fail_err_1", r.fail_err_1);
 			}
-			jconn.SetFieldFloat ("delay_1", r.delay_1);
+			jconn.SetField ("delay_1", r.delay_1);
 			if (r.fail_url_2 != null) {
 				jconn.SetField ("fail_url_2", GetDomainOnly (r.fail_url_2));
 				jconn.SetField ("fail_err_2", r.fail_err_2);
 			}
 			// This writes delay_1 a second time with the same value; delay_2 is never sent.
-			jconn.SetFieldFloat ("delay_1", r.delay_1);
+			jconn.SetField ("delay_1", r.delay_1);
 			jreq.SetField ("conn_check_result", jconn);
 		}
 
@@ -69,6 +69,8 @@ internal partial class PhpManager : MonoBehaviour
 		res.m_strNuURL = jres ["nu_patch_url"].safeStr;
 		res.m_strNuFontVersion = jres ["nu_font_v"].safeStr;
 		res.m_strNuDataVersion = jres ["nu_data_v"].safeStr;
+		res.m_strBinPath_Nu = jres ["bin_path_nu"].safeStr;
+		res.m_strBinPath_Font = jres ["bin_path_font"].safeStr;
 		res.m_strAquaDecoURL = jres ["aqua_deco_url"].safeStr;
 		res.m_strDynamicFontName = jres ["dynamic_font_name"].safeStr;
 		res.m_fDynamicFontOffsetY = jres ["dynamic_font_offset_y"].safeFloat;
@@ -124,7 +126,7 @@ internal partial class PhpManager : MonoBehaviour
         DYNAMIC_ENC_TABLE = PhpManagerUtil.Base64ToByte (jres ["dynamic_table_base64"].safeStr);
 
         // MAX stands for no extra prohibited language when the field is absent.
-        UserInfo.ExtraProhibitChatwordLanguage = LANGUAGE_OPTION.MAX;
+        UserInfo.ExtraProhibitChatwordLanguage = LANGUAGE_OPTION.null_language;
         if (jres.IsExists("extra_prohibit_chatward_language")) {
             UserInfo.ExtraProhibitChatwordLanguage = (LANGUAGE_OPTION)jres ["extra_prohibit_chatward_language"].safeInt;
         }
@@ -161,7 +163,7 @@ internal partial class PhpManager : MonoBehaviour
 
 		JSONObject jlist = JSONObject.arr;
 		foreach (var uid in req.game_friend_hub_list) {
-			jlist.Add (uid);
+			jlist.Add (JSONObject.MakeValue(uid));
 		}
 		jreq.SetField ("game_friend_list", jlist);
 
@@ -770,10 +772,10 @@ internal partial class PhpManager : MonoBehaviour
 		// This runs before the request is sent so the last fighting log is attached to jreq.
 		yield return StartCoroutine (SetLastFightingLogAfter (jreq));
 		JSONObject jstatus = JSONObject.obj;
-		jstatus.SetFieldFloat ("critical_chance", TargetFishInfo.m_statusUser.m_fCriticalChance);
-		jstatus.SetFieldFloat ("critical_damage", TargetFishInfo.m_statusUser.m_fCriticalDamage);
-		jstatus.SetFieldFloat ("hit_rate", TargetFishInfo.m_statusUser.m_fHitRate);
-		jstatus.SetFieldFloat ("stamina", TargetFishInfo.m_statusUser.m_fStamina);
+		jstatus.SetField ("critical_chance", TargetFishInfo.m_statusUser.m_fCriticalChance);
+		jstatus.SetField ("critical_damage", TargetFishInfo.m_statusUser.m_fCriticalDamage);
+		jstatus.SetField ("hit_rate", TargetFishInfo.m_statusUser.m_fHitRate);
+		jstatus.SetField ("stamina", TargetFishInfo.m_statusUser.m_fStamina);
 		jreq.SetField ("user_status", jstatus);
 
 		JSONObject jres = null;

@@ -221,7 +221,7 @@ internal partial class PhpManager : MonoBehaviour
                 }
             }
 
-            LowPriceStoreData.Parse(jres, permanentPurchase:true);
+            LowPriceStoreData.Parse(jres, bUpdate:true);
         }
         
 

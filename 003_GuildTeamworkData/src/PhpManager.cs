@@ -46,11 +46,18 @@ partial class PhpManager : MonoBehaviour
                 go.layer = 14;
                 instance = go.AddComponent<PhpManager>();
                 instance.m_is_instance = true;
-                instance.SetGatewayURL("http://gateway.game.example/fs_html/gateway.php");
+                instance.SetGatewayURL(GatewaySetting("http://gateway.game.example/fs_html/gateway.php"));
                 DontDestroyOnLoad(go);   
             }
             return instance;
         }
+    }
+    // The environment variable GAME_GATEWAY_URL points the gateway at another server (this
+    // machine's stand-in); without it the code's own address is used.
+    private static string GatewaySetting(string url)
+    {
+        string setting = Environment.GetEnvironmentVariable("GAME_GATEWAY_URL");
+        return string.IsNullOrEmpty(setting) ? url : setting;
     }
     public static string MakeHttps(string url)
     {

@@ -192,7 +192,7 @@ internal partial class PhpManager : MonoBehaviour
             });
     }
 
-    void SendRequest(FishingReqGetMail2 req, FishingReqGetMail2.ResFunc func)
+    public void SendRequest(FishingReqGetMail2 req, FishingReqGetMail2.ResFunc func)
     {
         StartCoroutine(SendAfter(req, func));
     }

@@ -292,7 +292,7 @@ internal partial class PhpManager : MonoBehaviour
             if (res.m_bExistLevelUpData)
             {
                 UserInfo.CompleteLevelUpReward = jres["complete_level_up_reward"].safeBool;
-                ProcReqLevelUpRewardData(jres);
+                ProcRewardLevelUp(jres);
             }
             if (res.m_bExistGuildBattleData)
             {

@@ -73,7 +73,7 @@ public class PopupAccUpgradeToolTip : MonoBehaviour
 	public void Init (string strIconId, string strText)
 	{
 		// Enlarges the invisible button area so a tap anywhere reaches OnHide.
-		UnityUtil.SetFullSizeMore (m_btnVirtualArea);
+		UnityUtil.SetFullSizeMore (m_btnVirtualArea, 1.1f);
 		
 		Transform tmText = m_text.transform;
 		Vector3 vPos;

@@ -137,7 +137,7 @@ public class PopupBenefitCamera : MonoBehaviour, IPopupCamera
 			}
 		}
 
-		var ieActivityOpenGold = Instantiate(loadObj) as GameObject;
+		var ieActivityOpenGold = UnityEngine.Object.Instantiate(loadObj) as GameObject;
 		Transform tr = ieActivityOpenGold.transform;
 		// Parented to the reward background before local scale and position are set, so they apply
 		// in its space.
@@ -262,7 +262,7 @@ public class PopupBenefitCamera : MonoBehaviour, IPopupCamera
 			return null;
 		}
 
-		var gameObject = Instantiate(loadObj) as GameObject;
+		var gameObject = UnityEngine.Object.Instantiate(loadObj) as GameObject;
 		var _this = gameObject.GetComponent<PopupBenefitCamera>();
 		if (null == _this)
 		{
@@ -290,7 +290,7 @@ public class PopupBenefitCamera : MonoBehaviour, IPopupCamera
 			return null;
 		}
 
-		var gameObject = Instantiate(loadObj) as GameObject;
+		var gameObject = UnityEngine.Object.Instantiate(loadObj) as GameObject;
 		var _this = gameObject.GetComponent<PopupBenefitCamera>();
 		if (null == _this)
 		{

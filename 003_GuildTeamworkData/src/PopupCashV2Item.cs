@@ -235,13 +235,13 @@ public class PopupCashV2Item : MonoBehaviour {
 		string strRealPrice			= null;
 		switch( OptionInfo.eLanguage )
 		{
-		case LANGUAGE_OPTION.KO:
+		case LANGUAGE_OPTION.EN_KO:
 			strRealPrice			= m_data.PriceKO;			
 			break;
-		case LANGUAGE_OPTION.EN:
+		case LANGUAGE_OPTION.EN_US:
 			strRealPrice			= m_data.PriceEN;
 			break;
-		case LANGUAGE_OPTION.JP:
+		case LANGUAGE_OPTION.EN_JP:
 			strRealPrice			= m_data.PriceJP;
 			break;
 		default:

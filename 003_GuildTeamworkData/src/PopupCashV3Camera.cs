@@ -227,13 +227,13 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		string text;
 		switch (OptionInfo.eLanguage)
 		{
-		case LANGUAGE_OPTION.KO:
+		case LANGUAGE_OPTION.EN_KO:
 			text = this.m_data.PriceKO;
 			break;
-		case LANGUAGE_OPTION.EN:
+		case LANGUAGE_OPTION.EN_US:
 			text = this.m_data.PriceEN;
 			break;
-		case LANGUAGE_OPTION.JP:
+		case LANGUAGE_OPTION.EN_JP:
 			text = this.m_data.PriceJP;
 			break;
 		default:

@@ -154,10 +154,10 @@ public class PopupCashV3Item : MonoBehaviour
 		string text6 = " ";
 		switch (OptionInfo.eLanguage)
 		{
-		case LANGUAGE_OPTION.KO:
+		case LANGUAGE_OPTION.EN_KO:
 			text6 = this.m_data.PriceKO;
 			break;
-		case LANGUAGE_OPTION.JP:
+		case LANGUAGE_OPTION.EN_JP:
 			text6 = this.m_data.PriceJP;
 			break;
 		default:

@@ -166,10 +166,10 @@ public class PopupCashV3Item2 : MonoBehaviour
 		// The language table price is only a fallback passed to the plugin lookup.
 		string purchasePrice = " ";
 		switch (OptionInfo.eLanguage) {
-		case LANGUAGE_OPTION.KOREAN:
+		case LANGUAGE_OPTION.EN_KO:
 			purchasePrice = m_data.PriceKO;
 			break;
-		case LANGUAGE_OPTION.JAPANESE:
+		case LANGUAGE_OPTION.EN_JP:
 			purchasePrice = m_data.PriceJP;
 			break;
 		default:

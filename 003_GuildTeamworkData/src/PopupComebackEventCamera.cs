@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LitJson;
 
 /// <summary>
 /// Welcome-back event popup: one reward slot per event day, today's slot stamped after the panel

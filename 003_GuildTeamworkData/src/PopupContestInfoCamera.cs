@@ -379,14 +379,14 @@ public class PopupContestInfoCamera : MonoBehaviour, IPopupCamera
 
 		m_objFish.transform.parent = m_tmFishParent;
 		m_objFish.transform.localScale = Vector3.one;
-		UnityUtil.SetLayerRecursively(m_objFish, (int)GAME_LAYER.UI_1);
+		UnityUtil.SetLayerRecursively(m_objFish, (int)UnityLayer.Show_NoInput);
 
 		UnityUtil.SetFishUITransform(m_dataFish, m_objFish, out ani, out m_rendererFish);
 
 		// Assumes SetFishUITransform sets ani. The small title clip loops at 0.7 speed.
-		ani.Play(FishAni.strAni[(int)FishAni.AniType.TITLE_SMALL]);
-		ani[FishAni.strAni[(int)FishAni.AniType.TITLE_SMALL]].wrapMode = WrapMode.Loop;
-		ani[FishAni.strAni[(int)FishAni.AniType.TITLE_SMALL]].speed = 0.7f;
+		ani.Play(FishAni.strAni[(int)FISH_ANI_TYPE.Swim]);
+		ani[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].wrapMode = WrapMode.Loop;
+		ani[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].speed = 0.7f;
 
 		m_bLicense = ContestInfo.CheckLicense(m_data);
 		bool bDiffuse = UserInfo.IsGotFish(m_data.m_strFishID);

@@ -378,12 +378,12 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         {
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
             m_imgBlack.gameObject.SetActive(true);
-            m_imgBlack.gameObject.layer = (int)GAME_LAYER.NGUI_POPUP_UI_RENDERTEXTURE_CAMERA_CULL;
+            m_imgBlack.gameObject.layer = (int)UnityLayer.Show_NoInput;
         }
         else if (ani == TimeAnimation.Ani.EndHide)
         {
             m_imgBlack.gameObject.SetActive(false);
-            m_imgBlack.gameObject.layer = (int)GAME_LAYER.UI_3D;
+            m_imgBlack.gameObject.layer = (int)UnityLayer.Hide;
         }
     }
     #endregion
@@ -888,7 +888,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         m_textPointUP.Text = string.Format("+{0}", UserInfo.Division.AnimPoint.ToString("N0"));
         // Moved onto the render-texture cull layer so the popup camera draws it while animating;
         // PointUpAnimationAfter moves it back to PARTICLE once faded.
-        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, (int)GAME_LAYER.NGUI_POPUP_UI_RENDERTEXTURE_CAMERA_CULL);
+        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, (int)UnityLayer.Show_NoInput);
 
         Color c = m_textPointUP.Color;
         c.a = 0;
@@ -933,7 +933,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         // The text is faded to zero alpha through Color above; this line runs after the fade loop
         // has ended.
         m_textPointUP.color.a = 0;
-        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, (int)GAME_LAYER.PARTICLE);
+        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, (int)UnityLayer.GameParticle);
         yield return null;
     }
 

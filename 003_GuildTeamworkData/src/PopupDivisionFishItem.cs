@@ -184,14 +184,14 @@ public class PopupDivisionFishItem : MonoBehaviour
 			// The body is set to UI first, then the body root alone goes to overlay; the fish and
 			// stamp subtrees are set to overlay afterwards. Reversing this order would put their
 			// children back on the hidden layer.
-			UnityUtil.SetLayerRecursively(m_tmBody.gameObject, GlobalVars.LAYER_3D_UI);
-			m_tmBody.gameObject.layer = GlobalVars.LAYER_3D_UI_OVERLAY;
+			UnityUtil.SetLayerRecursively(m_tmBody.gameObject, UnityLayer.Hide);
+			m_tmBody.gameObject.layer = UnityLayer.Show_NoInput;
 
-			UnityUtil.SetLayerRecursively(m_tmFish.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
-			UnityUtil.SetLayerRecursively(m_tmStamp.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+			UnityUtil.SetLayerRecursively(m_tmFish.gameObject, UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmStamp.gameObject, UnityLayer.Show_NoInput);
 		
 			m_textPoint.Text = string.Format("{0} {1}", m_fishData.m_iPoint.ToString("N0"), Localization.Get("#Points"));
-			UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, GlobalVars.LAYER_3D_UI);
+			UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, UnityLayer.Hide);
 
 			SetBGType(m_bgType);
 		}
@@ -224,17 +224,17 @@ public class PopupDivisionFishItem : MonoBehaviour
 
 			InitBackImage(type);
 
-			UnityUtil.SetLayerRecursively(m_star.gameObject, (type == BGType.None ? GlobalVars.LAYER_3D_UI : GlobalVars.LAYER_3D_UI_OVERLAY));
+			UnityUtil.SetLayerRecursively(m_star.gameObject, (type == BGType.None ? UnityLayer.Hide : UnityLayer.Show_NoInput));
 			m_star.SetStarOn(type == BGType.Show ? true : false);
 
 
-			UnityUtil.SetLayerRecursively(m_imgGlass.gameObject, (bShow ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI));
-			UnityUtil.SetLayerRecursively(m_imgBorder.gameObject, (bShow ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI));
+			UnityUtil.SetLayerRecursively(m_imgGlass.gameObject, (bShow ? UnityLayer.Show_NoInput : UnityLayer.Hide));
+			UnityUtil.SetLayerRecursively(m_imgBorder.gameObject, (bShow ? UnityLayer.Show_NoInput : UnityLayer.Hide));
 
-			UnityUtil.SetLayerRecursively(m_imgIndexBG.gameObject, ((bShow == false) ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI));
-			UnityUtil.SetLayerRecursively(m_imgIndexBorder.gameObject, (bShow ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI));
+			UnityUtil.SetLayerRecursively(m_imgIndexBG.gameObject, ((bShow == false) ? UnityLayer.Show_NoInput : UnityLayer.Hide));
+			UnityUtil.SetLayerRecursively(m_imgIndexBorder.gameObject, (bShow ? UnityLayer.Show_NoInput : UnityLayer.Hide));
 			
-			UnityUtil.SetLayerRecursively(m_textPoint.gameObject, (bShow ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI));
+			UnityUtil.SetLayerRecursively(m_textPoint.gameObject, (bShow ? UnityLayer.Show_NoInput : UnityLayer.Hide));
 
 			if (type == BGType.Show)
 			{
@@ -245,7 +245,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(m_rank.gameObject, GlobalVars.LAYER_3D_UI);
+				UnityUtil.SetLayerRecursively(m_rank.gameObject, UnityLayer.Hide);
 			}
 
 
@@ -262,11 +262,11 @@ public class PopupDivisionFishItem : MonoBehaviour
 			bool bNone = (type == BGType.None ? true : false);
 
 			//Normal or other type
-			UnityUtil.SetLayerRecursively(m_imgMissionFish.gameObject, (m_fishData.m_iFishType == DivisionFishType.Normal ? (!bShow && !bNone ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI) : GlobalVars.LAYER_3D_UI));
-			UnityUtil.SetLayerRecursively(m_imgHiddenBG.gameObject, (m_fishData.m_iFishType == DivisionFishType.Hidden ? (!bShow && !bNone ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI) : GlobalVars.LAYER_3D_UI));
-			UnityUtil.SetLayerRecursively(m_imgWildBG.gameObject, (m_fishData.m_iFishType == DivisionFishType.Wild ? (!bShow && !bNone ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI) : GlobalVars.LAYER_3D_UI));
-			UnityUtil.SetLayerRecursively(m_imgHiddenStamp.gameObject, (m_fishData.m_iFishType == DivisionFishType.Hidden ? (bShow && !bNone ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI) : GlobalVars.LAYER_3D_UI));
-			UnityUtil.SetLayerRecursively(m_imgWildStamp.gameObject, (m_fishData.m_iFishType == DivisionFishType.Wild ? (bShow && !bNone ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI) : GlobalVars.LAYER_3D_UI));
+			UnityUtil.SetLayerRecursively(m_imgMissionFish.gameObject, (m_fishData.m_iFishType == DivisionFishType.Normal ? (!bShow && !bNone ? UnityLayer.Show_NoInput : UnityLayer.Hide) : UnityLayer.Hide));
+			UnityUtil.SetLayerRecursively(m_imgHiddenBG.gameObject, (m_fishData.m_iFishType == DivisionFishType.Hidden ? (!bShow && !bNone ? UnityLayer.Show_NoInput : UnityLayer.Hide) : UnityLayer.Hide));
+			UnityUtil.SetLayerRecursively(m_imgWildBG.gameObject, (m_fishData.m_iFishType == DivisionFishType.Wild ? (!bShow && !bNone ? UnityLayer.Show_NoInput : UnityLayer.Hide) : UnityLayer.Hide));
+			UnityUtil.SetLayerRecursively(m_imgHiddenStamp.gameObject, (m_fishData.m_iFishType == DivisionFishType.Hidden ? (bShow && !bNone ? UnityLayer.Show_NoInput : UnityLayer.Hide) : UnityLayer.Hide));
+			UnityUtil.SetLayerRecursively(m_imgWildStamp.gameObject, (m_fishData.m_iFishType == DivisionFishType.Wild ? (bShow && !bNone ? UnityLayer.Show_NoInput : UnityLayer.Hide) : UnityLayer.Hide));
 		}
 
 		public void LoadFishAfter(Transform tmLoadObj, bool isPrevFish)
@@ -296,7 +296,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 			// LAYER_3D_UI_OVERLAY the drawn one.
 			if(m_bgType != BGType.Show)
 			{
-				UnityUtil.SetLayerRecursively(tmMyObj.gameObject, GlobalVars.LAYER_3D_UI);
+				UnityUtil.SetLayerRecursively(tmMyObj.gameObject, UnityLayer.Hide);
 			}
 			else
 			{
@@ -306,16 +306,16 @@ public class PopupDivisionFishItem : MonoBehaviour
 					// only appears when the reveal sets its layer.
 					if(IsUpdateFish && !IsUpdateSameFish)
 					{
-						UnityUtil.SetLayerRecursively(tmMyObj.gameObject, GlobalVars.LAYER_3D_UI);
+						UnityUtil.SetLayerRecursively(tmMyObj.gameObject, UnityLayer.Hide);
 					}
 					else
 					{
-						UnityUtil.SetLayerRecursively(tmMyObj.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+						UnityUtil.SetLayerRecursively(tmMyObj.gameObject, UnityLayer.Show_NoInput);
 					}
 				}
 				else
 				{
-					UnityUtil.SetLayerRecursively(tmMyObj.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+					UnityUtil.SetLayerRecursively(tmMyObj.gameObject, UnityLayer.Show_NoInput);
 				}
 			}
 		}
@@ -344,12 +344,12 @@ public class PopupDivisionFishItem : MonoBehaviour
 			{
 				if(m_tmPrevFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, GlobalVars.LAYER_3D_UI);
+					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, UnityLayer.Hide);
 				}
 
 				if(m_tmFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, UnityLayer.Show_NoInput);
 				}
 				
 				SetBGType(BGType.Silhouette);
@@ -360,23 +360,23 @@ public class PopupDivisionFishItem : MonoBehaviour
                     // at its peak.
                     m_Instance.StartCoroutine(m_Instance.PlayTween(m_fishItemSide, m_tm.gameObject, m_Instance.totalAnimTime, m_tm.transform.localScale.x, 1.5f));
 				}
-				m_textPoint.gameObject.layer = GlobalVars.LAYER_3D_UI;
+				m_textPoint.gameObject.layer = UnityLayer.Hide;
 
-				UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, GlobalVars.LAYER_3D_UI);
+				UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, UnityLayer.Hide);
 			}
 			else				//보임
 			{
 				if(m_tmPrevFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, GlobalVars.LAYER_3D_UI);
+					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, UnityLayer.Hide);
 				}
 
 				if(m_tmFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, UnityLayer.Show_NoInput);
 				}
 				
-				m_textPoint.gameObject.layer = (IsExist ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI);
+				m_textPoint.gameObject.layer = (IsExist ? UnityLayer.Show_NoInput : UnityLayer.Hide);
 
 				int rank = UserInfo.Division.GetNewRank(m_idx);
 
@@ -384,7 +384,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 				// PlayEffectAnim.
 				if(UserInfo.Division.IsNewFish(m_idx))
 				{
-					UnityUtil.SetLayerRecursively(m_rank.gameObject, GlobalVars.LAYER_3D_UI);
+					UnityUtil.SetLayerRecursively(m_rank.gameObject, UnityLayer.Hide);
 				}
 				else if(IsExist)
 				{
@@ -411,12 +411,12 @@ public class PopupDivisionFishItem : MonoBehaviour
 			{
 				if(m_tmPrevFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, GlobalVars.LAYER_3D_UI);
+					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, UnityLayer.Hide);
 				}
 
 				if(m_tmFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, UnityLayer.Show_NoInput);
 				}
 				
 				// Only the left side plays the stamp sound, so a pair with both sides forced
@@ -440,7 +440,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 					yield return new WaitForSeconds(m_Instance.animTime);
 				}
 
-				m_textPoint.gameObject.layer = GlobalVars.LAYER_3D_UI;
+				m_textPoint.gameObject.layer = UnityLayer.Hide;
 	
 				if(m_fishItemSide == FishItemSide.Right)
 				{
@@ -448,18 +448,18 @@ public class PopupDivisionFishItem : MonoBehaviour
 					yield return new WaitForSeconds(m_Instance.animTime);
 				}
 
-				UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, GlobalVars.LAYER_3D_UI);
+				UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, UnityLayer.Hide);
 			}
 			else				//보임
 			{
 				if(m_tmPrevFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, GlobalVars.LAYER_3D_UI);
+					UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, UnityLayer.Hide);
 				}
 
 				if(m_tmFishObj)
 				{
-					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+					UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, UnityLayer.Show_NoInput);
 				}
 
                 // A non-hidden fish without m_bUpdate skips every stage and calls the done
@@ -479,7 +479,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 					}
 					yield return new WaitForSeconds(m_Instance.animTime);
 
-					m_textPoint.gameObject.layer = (IsExist ? GlobalVars.LAYER_3D_UI_OVERLAY : GlobalVars.LAYER_3D_UI);
+					m_textPoint.gameObject.layer = (IsExist ? UnityLayer.Show_NoInput : UnityLayer.Hide);
 
 					int maxPoint = this.FishData.m_iPoint;
 					// The counter runs from the score before the gain up to the new score.
@@ -500,7 +500,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 					m_Instance.StartCoroutine(m_Instance.PlayTween(m_fishItemSide, m_rank.gameObject, m_Instance.animTime, m_rank.transform.localScale.x, 3.0f));
 					
 					yield return new WaitForSeconds(m_Instance.animTime);
-					UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, GlobalVars.LAYER_3D_UI_OVERLAY);
+					UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, UnityLayer.Show_NoInput);
 				}
 			}
 
@@ -522,15 +522,15 @@ public class PopupDivisionFishItem : MonoBehaviour
 
 			if(m_tmPrevFishObj)
 			{
-				UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, GlobalVars.LAYER_3D_UI);
+				UnityUtil.SetLayerRecursively(m_tmPrevFishObj.gameObject, UnityLayer.Hide);
 			}
 
 			if(m_tmFishObj)
 			{
-				UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, GlobalVars.LAYER_3D_UI);
+				UnityUtil.SetLayerRecursively(m_tmFishObj.gameObject, UnityLayer.Hide);
 			}
 			
-			UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, GlobalVars.LAYER_3D_UI);
+			UnityUtil.SetLayerRecursively(m_tmNewMark.gameObject, UnityLayer.Hide);
 		}
 	}
 	#endregion

@@ -100,7 +100,7 @@ public class PopupDivisionLastResultCamera : MonoBehaviour, IPopupCamera
 		m_buttonClose.scriptWithMethodToInvoke = this;
 		m_buttonClose.LocalizedText ="#ButtonOK";
 
-		m_fxFireworkControl = EffectManager.GetController(m_tmFireworkParent, "Fireworks", new Vector3(0f,0f, -5f));
+		m_fxFireworkControl = EffectManager.GetController(m_tmFireworkParent, "Fireworks", new Vector3(0f,0f, -5f), null);
 		m_fxFireworkControl.Stop();
 
 		// The overlay fades over 0.1 s. HideJust starts it hidden without running the fade.

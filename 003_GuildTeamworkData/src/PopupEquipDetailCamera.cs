@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Detail popup for one equipment item in two modes. MyItem offers buy-more, repair, upgrade,
 /// evolution, equip change and pearl slot actions. FriendItem only displays. Many buttons are
-/// hidden by moving them to Layer.PopupUI rather than deactivating them, and UpdateUI later reads a
+/// hidden by moving them to UnityLayer.Hide rather than deactivating them, and UpdateUI later reads a
 /// layer back to decide layout, so the layer is the visibility flag.
 /// </summary>
 public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
@@ -178,7 +178,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
     /// </summary>
     private void EnoughFlourEventHandler(object sender, StatUpgradeEventArgs arg)
     {
-        if (arg.m_eStatusType != StatType.Accessory)
+        if (arg.m_eStatusType != Season2StatusUser.StatType.All)
             return;
 
         m_lastStatUpgradeEventArg = arg;
@@ -215,7 +215,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        UnityUtil.SetLayerRecursively(btn, Layer.UI);
+        UnityUtil.SetLayerRecursively(btn, UnityLayer.Show_NoInput);
 
         if (btn_gray == null)
         {
@@ -282,7 +282,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
     }
 
     /// <summary>
-    /// For a friend's item, Close is hidden and Show puts OK on Layer.UI, so OK becomes the way
+    /// For a friend's item, Close is hidden and Show puts OK on UnityLayer.Show_NoInput, so OK becomes the way
     /// out.
     /// </summary>
     void SetUIType(UIType eType)
@@ -290,11 +290,11 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
         m_eUIType = eType;
         if (m_eUIType == UIType.FriendItem)
         {
-            UnityUtil.SetLayerRecursively(m_btnClose, Layer.PopupUI);
+            UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Hide);
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_btnClose, Layer.UI);
+            UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Show_NoInput);
         }
     }
 
@@ -439,7 +439,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                     {
                         m_bLoadIconAcc = false;
                     }
-                }, isModel: true);
+                }, bFindData: false);
             }
 
             TransformUtil.LocalPositionY(m_tmPearlSlotParent, -2f);
@@ -510,7 +510,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                 tmBtn.localPosition = vPos;
 
                 m_listPearlSlotBtn.Add(PearlSlot);
-                UnityUtil.SetLayerRecursively(goBtn, Layer.PopupUI);
+                UnityUtil.SetLayerRecursively(goBtn, UnityLayer.Hide);
 
                 m_fxPearlEquipControl[i] = EffectManager.GetController(tmBtn, "PearlEquip", new Vector3(0f, 0f, -5f), null);
                 m_fxPearlUnequipControl[i] = EffectManager.GetController(tmBtn, "PearlUnequip", new Vector3(0f, 0f, -5f), null);
@@ -570,13 +570,13 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
         if (m_eUIType == UIType.FriendItem)
         {
             m_btnOK.LocalizedText = "#ButtonOK";
-            UnityUtil.SetLayerRecursively(m_btnOK, Layer.UI);
-            UnityUtil.SetLayerRecursively(m_btnEquipChange, Layer.PopupUI);
-            UnityUtil.SetLayerRecursively(m_btnBuyMore, Layer.PopupUI);
+            UnityUtil.SetLayerRecursively(m_btnOK, UnityLayer.Show_NoInput);
+            UnityUtil.SetLayerRecursively(m_btnEquipChange, UnityLayer.Hide);
+            UnityUtil.SetLayerRecursively(m_btnBuyMore, UnityLayer.Hide);
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_btnOK, Layer.PopupUI);
+            UnityUtil.SetLayerRecursively(m_btnOK, UnityLayer.Hide);
             m_btnEquipChange.LocalizedText = "#ButtonEquipChange";
 
             Vector3 vPos = m_btnBuyMore.transform.localPosition;
@@ -958,10 +958,10 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                     m_goIcon.transform.parent = m_imgIcon.transform;
                     m_goIcon.transform.localPosition = new Vector3(0f, 0f, -0.5f);
                     m_goIcon.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
-                    m_goIcon.layer = Layer.PopupUIButton;
+                    m_goIcon.layer = UnityLayer.Show_Input;
                     UnityUtil.ResizeIcon(m_goIcon, 24f);
 
-                    if (m_data.m_iMaker == (int)eMaker.Daiwa)
+                    if (m_data.m_iMaker == 2)
                     {
                         UnityEngine.Object objMaker = Resources.Load("UI/Common/Maker_DAIWA");
                         if (objMaker != null)
@@ -970,7 +970,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                             goMaker.transform.parent = m_goIcon.transform;
                             goMaker.transform.localPosition = new Vector3(-5f, -9f, -0.2f);
                             goMaker.transform.localScale = Vector3.one;
-                            goMaker.layer = Layer.PopupUIButton;
+                            goMaker.layer = UnityLayer.Show_Input;
                         }
                         else
                         {
@@ -985,7 +985,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
 
                     UnityUtil.AddSubjectOnParentPanel(m_goIcon);
                 }
-            }, isModel: true);
+            }, bFindData: true);
         }
         else
         {
@@ -1011,14 +1011,14 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
 
         if (m_eUIType == UIType.FriendItem)
         {            
-            UnityUtil.SetLayerRecursively(m_contents.m_btnRodRepair, Layer.PopupUI);
-            UnityUtil.SetLayerRecursively(m_contents.m_btnRodUpgrade, Layer.PopupUI);
+            UnityUtil.SetLayerRecursively(m_contents.m_btnRodRepair, UnityLayer.Hide);
+            UnityUtil.SetLayerRecursively(m_contents.m_btnRodUpgrade, UnityLayer.Hide);
 
             m_gradeManager.SetGrade(m_data.m_strItemID, m_data.m_iGrade);
             m_panel.AddSubject(m_gradeManager.gameObject);
 
             SetPearlSlotButton();
-            UnityUtil.SetLayerRecursively(m_btnToolTip, Layer.PopupUI);
+            UnityUtil.SetLayerRecursively(m_btnToolTip, UnityLayer.Hide);
         }
         else
         {
@@ -1030,24 +1030,24 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                 is_show_buymore = (is_gold || is_cash) && m_data.m_bConsumable;
                 if (is_show_buymore)
                 {
-                    UnityUtil.SetLayerRecursively(m_btnBuyMore, Layer.UI);
+                    UnityUtil.SetLayerRecursively(m_btnBuyMore, UnityLayer.Show_NoInput);
                     m_btnBuyMore.LocalizedText = Localization.Get("#S7_BuyMore", m_data.m_iBuyCount);
                 }
                 else
                 {
-                    UnityUtil.SetLayerRecursively(m_btnBuyMore, Layer.PopupUI);
+                    UnityUtil.SetLayerRecursively(m_btnBuyMore, UnityLayer.Hide);
                 }
             }
             else
             {
-                UnityUtil.SetLayerRecursively(m_btnBuyMore, Layer.PopupUI);
+                UnityUtil.SetLayerRecursively(m_btnBuyMore, UnityLayer.Hide);
             }
 
             // equipchange
             Vector3 vLocalPos = m_btnEquipChange.transform.localPosition;
-            // Reads back the layer set just above. When buy-more is on Layer.UI, equip change
+            // Reads back the layer set just above. When buy-more is on UnityLayer.Show_NoInput, equip change
             // moves 23 units left to sit beside it; otherwise it is centered at x 0.
-            if (m_btnBuyMore.gameObject.layer == Layer.UI)
+            if (m_btnBuyMore.gameObject.layer == UnityLayer.Show_NoInput)
             {
                 vLocalPos.x = -23f;
             }
@@ -1081,7 +1081,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
     /// </summary>
     void SetPearlSlotButton()
     {
-        UnityUtil.SetLayerRecursively(m_tmPearlSlotParent, Layer.UI);
+        UnityUtil.SetLayerRecursively(m_tmPearlSlotParent, UnityLayer.Show_NoInput);
         if (m_eUIType == UIType.MyItem)
         {
             FishingItem data = UserInfo.Instance.GetItem(m_data.m_nItemUID);
@@ -1089,7 +1089,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
             {
                 if (i < data.m_listSocketSlotInfo.Count)
                 {
-                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, Layer.UI);
+                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, UnityLayer.Show_NoInput);
 
                     FishingUID UID = data.m_listSocketSlotInfo[i];
                     if (UID.m_nUID == 0)
@@ -1119,7 +1119,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                 }
                 else
                 {
-                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, Layer.PopupUI);
+                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, UnityLayer.Hide);
                 }
             }
 
@@ -1152,7 +1152,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
             {
                 if(i < m_data.m_iSocket)
                 {
-                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, Layer.UI);
+                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, UnityLayer.Show_NoInput);
                     if(listInfo != null && i < listInfo.Count)
                     {
                         m_listPearlSlotBtn[i].SetPearlInfo(listInfo[i], m_eUIType);
@@ -1164,7 +1164,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                 }
                 else
                 {
-                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, Layer.PopupUI);
+                    UnityUtil.SetLayerRecursively(m_listPearlSlotBtn[i].gameObject, UnityLayer.Hide);
                 }
             }
         }
@@ -1234,11 +1234,11 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
         {
             if (m_listRodOption.Count > 0)
             {
-                UnityUtil.SetLayerRecursively(m_btnToolTip, Layer.UI);
+                UnityUtil.SetLayerRecursively(m_btnToolTip, UnityLayer.Show_NoInput);
             }
             else
             {
-                UnityUtil.SetLayerRecursively(m_btnToolTip, Layer.PopupUI);
+                UnityUtil.SetLayerRecursively(m_btnToolTip, UnityLayer.Hide);
             }
             btn.LocalizedText = m_data.m_bRepairable ? "#S7_RepairShort" : "#S7_RepairDisable";
 
@@ -1267,7 +1267,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
                 m_btnRepairGray.gameObject.SetActive(false);
             }
 
-            UnityUtil.SetLayerRecursively(m_btnToolTip, Layer.PopupUI);
+            UnityUtil.SetLayerRecursively(m_btnToolTip, UnityLayer.Hide);
         }
     }
 
@@ -1384,7 +1384,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
 
         SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPopUp);
 
-        if (m_contents.m_btnRodRepair.gameObject.layer == Layer.PopupUIButton)
+        if (m_contents.m_btnRodRepair.gameObject.layer == UnityLayer.Show_Input)
         {
             // Ramps the repair button alpha from 0 to 0.5 over 0.31 s, just past the panel
             // animation time, so the fade ends after the panel settles.
@@ -1709,7 +1709,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
     public static PopupEquipDetailCamera Instantiate()
     {
         GameObject go = ObjectPool.Instantiate("UI/PopupPanel/PopupEquipDetailCamera");
-        UnityUtil.SetLayerRecursively(go, Layer.UI);
+        UnityUtil.SetLayerRecursively(go, UnityLayer.Show_NoInput);
         PopupEquipDetailCamera script = go.GetComponent<PopupEquipDetailCamera>();
         if (null == script)
         {
@@ -1730,7 +1730,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
     public static PopupEquipDetailCamera InstantiateForBattle()
     {
         GameObject go = ObjectPool.Instantiate("friendInfo", "UI/PopupPanel/PopupEquipDetailCamera");
-        UnityUtil.SetLayerRecursively(go, Layer.UI);
+        UnityUtil.SetLayerRecursively(go, UnityLayer.Show_NoInput);
         PopupEquipDetailCamera script = go.GetComponent<PopupEquipDetailCamera>();
         if (null == script)
         {

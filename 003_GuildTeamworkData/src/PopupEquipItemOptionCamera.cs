@@ -279,8 +279,8 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 			string new_option = string.Empty;
 			
 			
-			ability_before.SetRod( EquipInfo.currentRod, fish_rod.m_strAttr, fish_rod.m_iUpgrade );
-			ability_after.SetRod( itemRod, m_rodoption, 0 );
+			ability_before.SetRod( EquipInfo.currentRod, fish_rod.m_strAttr, fish_rod.m_iUpgrade, string.Empty );
+			ability_after.SetRod( itemRod, m_rodoption, 0, string.Empty );
 		}
 		else if ( isReel )
 		{
@@ -293,8 +293,8 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 			string old_option = string.Empty;
 			string new_option = string.Empty;
 
-			ability_before.SetReel( EquipInfo.currentReel, fish_rod.m_strAttr, fish_rod.m_iUpgrade );
-			ability_after.SetReel( itemReel, m_rodoption, 0 );
+			ability_before.SetReel( EquipInfo.currentReel, fish_rod.m_strAttr, fish_rod.m_iUpgrade, string.Empty );
+			ability_after.SetReel( itemReel, m_rodoption, 0, string.Empty );
 		}
 
 
@@ -355,7 +355,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 			DestroyImmediate( m_objQuestMark );
 		}
 
-		List<QuestDataAndParam> list = QuestInfo.Instance.GetDoingQuestList();
+		Dictionary<string, QuestDataAndParam>.ValueCollection list = QuestInfo.Instance.GetDoingQuestList();
 		bool needMark = false;
 		foreach ( QuestDataAndParam data in list )
 		{

@@ -175,7 +175,7 @@ public class PopupEvolutionMatItem : MonoBehaviour
 	{
 		// The icon arrives through a callback; OnDestroy cancels pending loads so the callback
 		// cannot reach a destroyed slot.
-		ItemLoader.LoadIcon( this, strItemID, delegate( ItemLoader.IconLoadResult result )
+		ItemLoader.LoadIcon( this, strItemID, delegate( IconLoadResult result )
 		{
 			m_objIcon = result.go;
 			if ( m_objIcon != null )

@@ -418,9 +418,9 @@ public class PopupFishBookInfoCamera : MonoBehaviour, IPopupCamera
 			
 			if (anim != null)
 			{
-				anim.Play(FishAni.strAni[(int)(FishAni.Type.IDLE)]);
-				anim[FishAni.strAni[(int)(FishAni.Type.IDLE)]].wrapMode = WrapMode.Loop;
-				anim[FishAni.strAni[(int)(FishAni.Type.IDLE)]].speed = 0.7f;
+				anim.Play(FishAni.strAni[(int)FISH_ANI_TYPE.Swim]);
+				anim[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].wrapMode = WrapMode.Loop;
+				anim[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].speed = 0.7f;
 			}
 
 			//gray shader

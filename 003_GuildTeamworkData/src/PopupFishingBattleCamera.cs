@@ -108,7 +108,7 @@ public class PopupFishingBattleCamera : MonoBehaviour , IPopupCamera
 
         // Clears every loading indicator still open from before this popup appeared, one call per
         // counted show.
-        for (int i = 0; i < PluginManager.s_nLoadingCount; i++)
+        for (int i = 0; i < PluginManager.Instance.m_nLoadingcount; i++)
         {
             PluginManager.Instance.HideLoading();
         }        

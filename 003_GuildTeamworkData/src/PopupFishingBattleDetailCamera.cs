@@ -71,7 +71,7 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v*0.5f);
 		if (ani == TimeAnimation.Ani.BeginShow)
 		{
-			UnityUtil.SetFullSizeMore(m_imgBlack);
+			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)
@@ -212,38 +212,38 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 		if (BattleInfo.Instance.GetWaitState())
 		{
 			m_btnStart.controlIsEnabled = false;
-			UnityUtil.SetLayerRecursively(m_objDisableStart, UnityUtil.LayerMask.AbyssPanel);
+			UnityUtil.SetLayerRecursively(m_objDisableStart, UnityLayer.Show_NoInput);
 		}
 		else
 		{
 			m_btnStart.controlIsEnabled = true;
-			UnityUtil.SetLayerRecursively(m_objDisableStart, UnityUtil.LayerMask.AbyssScene);
+			UnityUtil.SetLayerRecursively(m_objDisableStart, UnityLayer.Hide);
 		}
 
 		// Giving up is only possible after at least one win.
 		if (BattleInfo.Instance.GetRelayCnt() == 0)
 		{
 			m_btnGiveUp.controlIsEnabled = false;
-			UnityUtil.SetLayerRecursively(m_objDisableGiveUp, UnityUtil.LayerMask.AbyssPanel);
+			UnityUtil.SetLayerRecursively(m_objDisableGiveUp, UnityLayer.Show_NoInput);
 		}
 		else
 		{
 			m_btnGiveUp.controlIsEnabled = true;
-			UnityUtil.SetLayerRecursively(m_objDisableGiveUp, UnityUtil.LayerMask.AbyssScene);
+			UnityUtil.SetLayerRecursively(m_objDisableGiveUp, UnityLayer.Hide);
 		}
 	}
 
 	private void StartLock()
 	{
 		m_btnStart.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_objDisableStart, UnityUtil.LayerMask.AbyssPanel);
+		UnityUtil.SetLayerRecursively(m_objDisableStart, UnityLayer.Show_NoInput);
 	}
 
 	private void SetTailButtonUILock()
 	{
 		StartLock();
 		m_btnGiveUp.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_objDisableGiveUp, UnityUtil.LayerMask.AbyssPanel);
+		UnityUtil.SetLayerRecursively(m_objDisableGiveUp, UnityLayer.Show_NoInput);
 	}
 
 	private void SetBattleFishInfoUI()
@@ -297,12 +297,12 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 		if (BattleInfo.Instance.GetRelayCnt() < 5)
 		{
 			m_textNoReward.LocalizedText = "#NoGiveUpReward";
-			UnityUtil.SetLayerRecursively(m_tmGiveUpRewardPos, UnityUtil.LayerMask.AbyssScene);
-			UnityUtil.SetLayerRecursively(m_textGiveUpRewardName.transform, UnityUtil.LayerMask.AbyssScene);
+			UnityUtil.SetLayerRecursively(m_tmGiveUpRewardPos, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_textGiveUpRewardName.transform, UnityLayer.Hide);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textNoReward.transform, UnityUtil.LayerMask.AbyssScene);
+			UnityUtil.SetLayerRecursively(m_textNoReward.transform, UnityLayer.Hide);
 			// One reward entry per five wins: 7 wins gives index 1, 12 wins gives index 2.
 			int iIdx = BattleInfo.Instance.GetRelayCnt() / 5;
 
@@ -321,7 +321,7 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 	private void LoadRewardItem()
 	{
 		ItemLoader.CancelLoadIcon(this);
-		ItemLoader.LoadIcon(this, m_strItemId, (ItemLoader.IconLoadResult result) =>
+		ItemLoader.LoadIcon(this, m_strItemId, (IconLoadResult result) =>
 		{
 			GameObject go = result.go;
 			if (go == null)
@@ -343,7 +343,7 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 	{
 		UnityUtil.SetButtonScript(this);
 		FishLoader.CancelLoadSilhouette(this);
-		FishLoader.LoadSilhouette(this, strFishId, (FishLoader.SilhouetteLoadResult result) =>
+		FishLoader.LoadSilhouette(this, strFishId, (SilhouetteLoadResult result) =>
 		{
 			if (result.go == null)
 			{
@@ -358,7 +358,7 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 				Destroy(m_objFish);
 
 			m_objFish = Instantiate(result.go) as GameObject;
-			UnityUtil.SetLayerRecursively(m_objFish.transform, UnityUtil.LayerMask.AbyssPanel);
+			UnityUtil.SetLayerRecursively(m_objFish.transform, UnityLayer.Show_NoInput);
 			
 			Transform tmFish = m_objFish.transform;
 			tmFish.parent = m_tmFishPos;

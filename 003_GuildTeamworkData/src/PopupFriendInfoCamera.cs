@@ -39,7 +39,7 @@ public class PopupFriendInfoCamera : MonoBehaviour, IPopupCamera
 		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			m_imgBlack.gameObject.SetActive(true);
-			UnityUtil.SetFullSizeMore(m_imgBlack);
+			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)
 		{
@@ -109,7 +109,7 @@ public class PopupFriendInfoCamera : MonoBehaviour, IPopupCamera
 			// texture is still assigned.
 			if (tex != null)
 			{
-				UnityUtil.SetLayerRecursively(m_picCountry, UnityUtil.LayerMask.AbyssPanel);
+				UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Show_NoInput);
 			}
 			m_picCountry.GetComponent<Renderer>().material.SetTexture("_MainTex", tex);
 		});

@@ -109,13 +109,13 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 
 	private void SetUserInfoTexture()
 	{
-		PictureManager.ptw.RequestProfile(
+		PictureManager.Instance.RequestProfile(
 			m_friendData.GetData().friendID
 			, (texture) => {
 				m_picProfile.renderer.material.SetTexture( "_MainTex", texture );
 			});
 	
-		PictureManager.ptw.RequestCountryFlag(
+		PictureManager.Instance.RequestCountryFlag(
 			m_friendData.GetData().friendID
 			, (texture) => {
 				// The flag is moved to layer 13 only when a texture arrives, but the texture is
@@ -156,7 +156,7 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 	{
 		FishingReqUserEquip request		= new FishingReqUserEquip();
 		request.friendMstSeq			= m_friendData.GetData().friendMstSeq;
-		PhpManager.instance.SendRequest( request, delegate(FishingResUserEquip res)
+		PhpManager.Instance.SendRequest( request, delegate(FishingResUserEquip res)
 		{
 			if( res.isFail )
 			{
@@ -325,15 +325,15 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 	{	
 		SoundManager.instance.PlayUISound( UI_SOUND.ButtonGoAqua );
 
-		PluginManager.instance.ShowLoading();
+		PluginManager.Instance.ShowLoading();
 			
 		FishingReqVisitFriendAqua request		= new FishingReqVisitFriendAqua();
 		// The friend ID is sent in the friendMstSeq field, unlike Show, which sends friendMstSeq.
 		request.friendMstSeq		= m_friendData.GetData().friendID;
 		
-		PhpManager.instance.SendRequest( request, delegate(FishingResVisitFriendAqua res)
+		PhpManager.Instance.SendRequest( request, delegate(FishingResVisitFriendAqua res)
 		{
-			PluginManager.instance.HideLoading();			
+			PluginManager.Instance.HideLoading();			
 			if( res.isFail )
 			{
 				PopupCamera.ShowProtocolErrorMsg(res);
@@ -375,14 +375,14 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 		// Input stays locked until the server replies, whether it succeeds or fails, so only one
 		// delete request can be made.
 		UIManager.instance.LockInput();
-		PluginManager.instance.ShowLoading();
+		PluginManager.Instance.ShowLoading();
 
 		FishingReqFriendV4Del request = new FishingReqFriendV4Del();
 		request.friendID	= friendV4.friendID;
-		PhpManager.instance.SendRequest( request, delegate(FishingResFriendV4Del res)
+		PhpManager.Instance.SendRequest( request, delegate(FishingResFriendV4Del res)
 		{
 			UIManager.instance.UnlockInput();
-			PluginManager.instance.HideLoading();
+			PluginManager.Instance.HideLoading();
 			if( res.isFail )
 			{
 				PopupCamera.ShowProtocolErrorMsg(res);

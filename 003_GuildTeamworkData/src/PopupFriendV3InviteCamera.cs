@@ -768,7 +768,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 
 	public void UpdateQuestMark()
 	{
-		bool bExistInvite = QuestInfo.Instance.CheckDoingQuestCategory(Quest.Category.friendinvite);
+		bool bExistInvite = QuestInfo.Instance.CheckDoingQuestCategory(QuestAndAchievementCommon.PerformCategory_FriendInvite);
 
 		m_itemFacebookInvite.SetInviteQuest(bExistInvite);
 
@@ -2214,7 +2214,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		if (D.L) Debug.Log("m_listInvitationData.Count : " + m_listInvitationData.Count);
 		if (D.L) Debug.Log("iMax : " + iMax);
 
-		bool bInviteQuest = QuestInfo.Instance.CheckDoingQuestCategory(Quest.Category.friendinvite);
+		bool bInviteQuest = QuestInfo.Instance.CheckDoingQuestCategory(QuestAndAchievementCommon.PerformCategory_FriendInvite);
 
 		for (i = m_realInviteItems.Count; i < iMax; i++)
 		{

@@ -213,12 +213,12 @@ public class PopupFriendV3Item : MonoBehaviour
                 m_objBtnCyan.SetActive( true );
                 // Sent this period: the coloured button is moved to the blur layer, the gray one
                 // shows, and the countdown flag is set.
-                m_objBtnCyan.layer = Constants.Layer.FishingUIBlur;
+                m_objBtnCyan.layer = UnityLayer.Hide;
             }
             else
             {
                 m_objBtnBlue.SetActive( true );
-                m_objBtnBlue.layer = Constants.Layer.FishingUIBlur;
+                m_objBtnBlue.layer = UnityLayer.Hide;
                 m_objBtnCyan.SetActive( false );
             }
             m_objBtnGray.SetActive( true );
@@ -356,9 +356,9 @@ public class PopupFriendV3Item : MonoBehaviour
         }
 
         if ( m_picProfile != null )
-            m_picProfile.gameObject.layer = Constants.Layer.FishingUIBlur;
+            m_picProfile.gameObject.layer = UnityLayer.Hide;
         if ( m_picCountry != null )
-            m_picCountry.gameObject.layer = Constants.Layer.FishingUIBlur;
+            m_picCountry.gameObject.layer = UnityLayer.Hide;
     }
 
     void OnGoAddFriend()

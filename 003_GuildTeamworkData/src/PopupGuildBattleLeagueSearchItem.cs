@@ -39,7 +39,7 @@ public class PopupGuildBattleLeagueSearchItem : MonoBehaviour {
 		m_textName.SyncFontSever();
 		m_textName.SetCharacSize( 2f );
 		// The guild name is passed with a limit of 36.
-		m_textName.SetPlainText( data.m_strGuildName, 36 );
+		m_textName.SetPlainText( data.m_strGuildName, 36, false );
 
 		m_textRecord.LocalizedText = Localization.Get( "#Win_Draw_Lose", data.m_iWin, data.m_iDraw, data.m_iLose );
 		m_textRecord.SetCharacterSize( 5f );

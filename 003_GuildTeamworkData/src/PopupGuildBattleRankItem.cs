@@ -244,8 +244,8 @@ public class PopupGuildBattleRankItem : MonoBehaviour
             if (popup != null)
             {
                 // Only sub-masters and masters get the remove-member action in the detail popup.
-                if (GuildInfo.GetMyMemberGrade() == (int)GuildInfo.GuildGrade.GUILDGRADE_MEMBERSHIP_SUBMASTER ||
-                    GuildInfo.GetMyMemberGrade() == (int)GuildInfo.GuildGrade.GUILDGRADE_MEMBERSHIP_MASTER)
+                if (GuildInfo.GetMyMemberGrade() == GuildInfo.GRADE_STAFF ||
+                    GuildInfo.GetMyMemberGrade() == GuildInfo.GRADE_MASTER)
                 {
                     popup.m_delGuildMemberOut = delegate()
                     {

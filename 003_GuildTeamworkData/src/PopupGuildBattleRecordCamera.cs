@@ -233,7 +233,7 @@ public class PopupGuildBattleRecordCamera : MonoBehaviour, IPopupCamera
 				{
 					// Failure means the panel could not use this map's data; on the first
 					// selection this also destroys the popup.
-					GameObject objPopup = PopupCamera.InstantiateSimpleTitle("#PopupTitle_Notice", "#PleaseUpdateForNewMap", null);
+					PopupCamera objPopup = PopupCamera.InstantiateSimpleTitle("#PopupTitle_Notice", "#PleaseUpdateForNewMap", null);
 					if(m_delSelectTabAfter != null) m_delSelectTabAfter(false);
 				}
 			});

@@ -82,7 +82,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 		m_buttonClose.scriptWithMethodToInvoke = this;
 		m_buttonClose.LocalizedText = "#ButtonOK"; // 확인
 
-		m_fxFireworkControl = EffectManager.GetController( m_tmFireworkParent , "Fireworks" );
+		m_fxFireworkControl = EffectManager.GetController( m_tmFireworkParent , "Fireworks", new Vector3(0f, 0f, -5f), null );
 		m_fxFireworkControl.Stop();
 
 		m_aniBlack = new TimeAnimation( 0.10f, DelegateAniBlack );

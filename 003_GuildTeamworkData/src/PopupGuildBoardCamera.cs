@@ -224,11 +224,11 @@ public class PopupGuildBoardCamera : MonoBehaviour, IPopupCamera
 		string strContents = control.Content;
 		if(strContents.Length > 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textDesc02, Layer.UI_Button);
+			UnityUtil.SetLayerRecursively(m_textDesc02, UnityLayer.Show_Input);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textDesc02, Layer.UI_Button_D);
+			UnityUtil.SetLayerRecursively(m_textDesc02, UnityLayer.Show_NoInput);
 			return;
 		}
 

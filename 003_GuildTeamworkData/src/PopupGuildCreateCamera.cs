@@ -551,7 +551,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
                 req.m_iZone = s_iZone;
                 req.m_bPrivate = s_bPrivate;
 
-				PhpManager.Instance.SendRequest<FishingResGuildCreate>(req, delegate(FishingResGuildCreate res)
+				PhpManager.Instance.SendRequest(req, delegate(FishingResGuildCreate res)
 				{
 					UIManager.SafeUnlockInput();
                     PluginManager.Instance.HideLoading();
@@ -735,7 +735,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
         // overload below.
         req.m_bIsInvite = false;
 
-        PhpManager.Instance.SendRequest<FishingResGuildJoinReq>(req, delegate(FishingResGuildJoinReq res)
+        PhpManager.Instance.SendRequest(req, delegate(FishingResGuildJoinReq res)
             {
                 UIManager.SafeUnlockInput();
                 PluginManager.Instance.HideLoading();
@@ -770,7 +770,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
         // to cancel.
         FishingReqGuildJoinReqCancel req = new FishingReqGuildJoinReqCancel();
         
-        PhpManager.Instance.SendRequest<FishingResGuildJoinReqCancel>(req, delegate(FishingResGuildJoinReqCancel res)
+        PhpManager.Instance.SendRequest(req, delegate(FishingResGuildJoinReqCancel res)
             {
                 UIManager.SafeUnlockInput();
                 PluginManager.Instance.HideLoading();
@@ -801,7 +801,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
             FishingReqGuildJoinReq req = new FishingReqGuildJoinReq();
             req.m_nGuildUID = nGuildUID;
             req.m_bIsInvite = true;
-            PhpManager.Instance.SendRequest<FishingResGuildJoinReq>(req, delegate(FishingResGuildJoinReq res)
+            PhpManager.Instance.SendRequest(req, delegate(FishingResGuildJoinReq res)
                 {
                     UIManager.SafeUnlockInput();
                     PluginManager.Instance.HideLoading();
@@ -829,7 +829,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
 
             FishingReqGuildInviteDelete req = new FishingReqGuildInviteDelete();
             req.m_nGuildInviteUID = nGuildUID;
-            PhpManager.Instance.SendRequest<FishingResGuildInviteDelete>(req, delegate(FishingResGuildInviteDelete res)
+            PhpManager.Instance.SendRequest(req, delegate(FishingResGuildInviteDelete res)
                 {
                     UIManager.SafeUnlockInput();
                     PluginManager.Instance.HideLoading();

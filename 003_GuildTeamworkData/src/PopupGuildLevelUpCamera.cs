@@ -132,7 +132,7 @@ public class PopupGuildLevelUpCamera : PopupGuildShopLevelUpCamera, IPopupCamera
 		m_imgBlack.Color = new Color(1, 1, 1, v*0.5f);
 		if(ani == TimeAnimation.Ani.BeginShow)
 		{
-			UnityUtil.SetFullSizeMore(m_imgBlack);
+			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);
 		}
 		else if(ani == TimeAnimation.Ani.EndHide)

@@ -242,7 +242,7 @@ public class PopupGuildMasterCamera : MonoBehaviour , IPopupCamera
 	}
 
 	/// <summary>
-	/// Only USER_REQ and GUILD_SEARCH events change badges; any command other than NEW clears the
+	/// Only USER_REQ and GUILD_SEARCH events change badges; any command other than Add clears the
 	/// badge.
 	/// </summary>
 	private void GuildNewEventHandler(object sender, GuildNewEventArgs arg)
@@ -250,7 +250,7 @@ public class PopupGuildMasterCamera : MonoBehaviour , IPopupCamera
 		// check current handler is ok
 		if (arg.NewType == GuildInfo.eGUILD_NEW_TYPE.USER_REQ)
 		{	// receive
-			if (arg.Command == GuildInfo.eGUILD_NEW_COMMAND.NEW)
+			if (arg.Command == GuildNewEventArgs.CMD.Add)
 			{
 				SetGuildJoinReqeustNew(true);
 			}
@@ -261,7 +261,7 @@ public class PopupGuildMasterCamera : MonoBehaviour , IPopupCamera
 		}
 		else if (arg.NewType == GuildInfo.eGUILD_NEW_TYPE.GUILD_SEARCH)
 		{
-			if (arg.Command == GuildInfo.eGUILD_NEW_COMMAND.NEW)
+			if (arg.Command == GuildNewEventArgs.CMD.Add)
 			{
 				SetGuildSearchNew(true);
 			}

@@ -190,23 +190,23 @@ public class PopupGuildMemberItem : MonoBehaviour
         // Localization.Get.
         switch (memberType)
         {
-            case (int)eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_400:
+            case GuildInfo.GRADE_MASTER:
                 //길드마스터
                 localKey = "#GUILD_MEMBER_GRADE_400";
                 break;
-            case (int)eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_300:
+            case GuildInfo.GRADE_STAFF:
                 //부 마스터
                 localKey = "#GUILD_MEMBER_GRADE_300";
                 break;
-            case (int)eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_220:
+            case GuildInfo.GRADE_NORMAL_HIGH:
                 //임원
                 localKey = "#GUILD_MEMBER_GRADE_220";
                 break;
-            case (int)eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_210:
+            case GuildInfo.GRADE_NORMAL_MID:
                 //부회원
                 localKey = "#GUILD_MEMBER_GRADE_210";
                 break;
-            case (int)eGUILD_MEMBER_GRADE.GUILD_MEMBER_GRADE_200:
+            case GuildInfo.GRADE_NORMAL:
                 //회원. 
                 localKey = "#GUILD_MEMBER_GRADE_200";
                 break;

@@ -89,7 +89,7 @@ public class PopupGuildReqJoinItem : MonoBehaviour
 
 		if ( m_textLastConnection == null && D.L ) D.LogError( "m_textLastConnection null" );
 
-		m_strLastLogin = UnityUtil.DeltaDateAgoToText( m_data1.m_strLastLogin );
+		m_strLastLogin = UnityUtil.DeltaDateAgoToText( m_data1.m_strLastLogin, false );
 		m_textLastConnection.LocalizedText = Localization.Get("#BattleInfoLastLogin", m_strLastLogin );
 	
 		m_bLoadPic = true;

@@ -200,7 +200,7 @@ public class PopupGuildReqJoinListCamera : MonoBehaviour, IPopupCamera
 					continue;
 				}
 
-				if(guildMember.m_iGrade != (int)eGUILD_DATA_GRADE.REQ_GUEST)
+				if(guildMember.m_iGrade != GuildInfo.GRADE_REQ)
 					continue;
 
 				IUIListObject iData = m_ReqJoin_ScrollList.CreateItem(obj);
@@ -258,7 +258,7 @@ public class PopupGuildReqJoinListCamera : MonoBehaviour, IPopupCamera
 		// The list is rebuilt only when the number of REQ_GUEST members changed, e.g. 3 before and
 		// 2 after one is accepted or refused.
 		int iTotalCount = m_iTotalReadyCount;
-		m_iTotalReadyCount = GuildInfo.GetGradeMemberCount(GuildInfo.Data, (int)eGUILD_DATA_GRADE.REQ_GUEST);
+		m_iTotalReadyCount = GuildInfo.GetGradeMemberCount(GuildInfo.Data, GuildInfo.GRADE_REQ);
 		if(iTotalCount == m_iTotalReadyCount)
 			return; 
 

@@ -335,11 +335,11 @@ public class PopupGuildStorageCamera : MonoBehaviour, IPopupCamera
 			{
 				// Items outside the band go to the ignore layer so they neither render nor take
 				// touches.
-				UnityUtil.SetLayerRecursively(iter.transform, (int)Layer.Ignore_NGUI);
+				UnityUtil.SetLayerRecursively(iter.transform, (int)UnityLayer.Hide);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(iter.transform, (int)Layer.NGUI);
+				UnityUtil.SetLayerRecursively(iter.transform, (int)UnityLayer.Show_NoInput);
 			}
 			iter.SetClippingArea(m_Log_ScrollList);
 			iter.UpdateClipping();

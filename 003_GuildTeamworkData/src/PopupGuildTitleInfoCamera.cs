@@ -27,7 +27,7 @@ public class PopupGuildTitleInfoCamera : MonoBehaviour, IPopupCamera
 		m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 		if (ani == TimeAnimation.Ani.BeginShow)
 		{
-			UnityUtil.SetFullSizeMore(m_imgBlack);
+			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)

@@ -66,7 +66,7 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 		if (ani == TimeAnimation.Ani.BeginShow)
 		{
-			UnityUtil.SetFullSizeMore(m_imgBlack);
+			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)
@@ -117,7 +117,7 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		if(InAppCallBack.IsLebi)
 			UpdateCurLebi();
 		else
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)Layer.NGUI);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)UnityLayer.Hide);
 
 		m_btnCheckBox.spriteText.LocalizedText = "#FirstScene_NotLookBack";
 		m_btnOK.spriteText.Text = Localization.Get("#ButtonOK");
@@ -150,9 +150,9 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 
 
 		if (m_bCheck)
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)Layer.PopupTUI);
+			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Show_NoInput);
 		else
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)Layer.NGUI);
+			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Hide);
 
 	}
 
@@ -333,9 +333,9 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		m_bCheck = !m_bCheck;
 		
 		if (m_bCheck)
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)Layer.PopupTUI);
+			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Show_NoInput);
 		else
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)Layer.NGUI);
+			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Hide);
 		
 		if (m_delegateCheckBox != null)
 			m_delegateCheckBox(this, m_bCheck);
@@ -361,8 +361,8 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		// the English one.
 		switch (OptionInfo.eLanguage)
 		{
-		case LANGUAGE_OPTION.KO: inapp_price = m_DailyStoreinfo.m_strPrice_KO; break;
-		case LANGUAGE_OPTION.JP: inapp_price = m_DailyStoreinfo.m_strPrice_JP; break;
+		case LANGUAGE_OPTION.EN_KO: inapp_price = m_DailyStoreinfo.m_strPrice_KO; break;
+		case LANGUAGE_OPTION.EN_JP: inapp_price = m_DailyStoreinfo.m_strPrice_JP; break;
 		default:
 			inapp_price = m_DailyStoreinfo.m_strPrice_EN;
 			break;
@@ -443,11 +443,11 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		// reply, and each effect plays only when its amount is positive.
 		int nAddEnergy = m_DailyStoreinfo.AddEnergy();
 		if (nAddEnergy > 0)
-			GParticleCamera.PlayEnergy(nAddEnergy);
+			GParticleCamera.PlayEnergy(nAddEnergy, GParticleCamera.LastInputPosition);
 		if (res.m_iAddGold > 0)
-			GParticleCamera.PlayGold(res.m_iAddGold);
+			GParticleCamera.PlayGold(res.m_iAddGold, GParticleCamera.LastInputPosition);
 		if (res.m_iAddCash > 0)
-			GParticleCamera.PlayCash(res.m_iAddCash);
+			GParticleCamera.PlayCash(res.m_iAddCash, GParticleCamera.LastInputPosition);
 
 		// 서버 구매 기록을 기록..
 		m_DailyStoreinfo = HolidayStoreData.SetBuyCount(m_DailyStoreinfo.m_strID, res.m_iDailyStoreLeftCount);
@@ -608,12 +608,12 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		// popup's camera does not draw that layer.
 		if (iBalance >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)Layer.PopupTUI);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)UnityLayer.Show_NoInput);
 			m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + iBalance.ToString();
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)Layer.NGUI);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)UnityLayer.Hide);
 		}
 	}
 

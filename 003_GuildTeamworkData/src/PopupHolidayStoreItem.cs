@@ -329,10 +329,10 @@ public class PopupHolidayStoreItem : MonoBehaviour
     string fPrice = null;
     switch (OptionInfo.eLanguage)
     {
-      case LANGUAGE_OPTION.KO:
+      case LANGUAGE_OPTION.EN_KO:
         fPrice = m_DailyStoreinfo.m_strPrice_KO;
         break;
-      case LANGUAGE_OPTION.JP:
+      case LANGUAGE_OPTION.EN_JP:
         fPrice = m_DailyStoreinfo.m_strPrice_JP;
         break;
       default:

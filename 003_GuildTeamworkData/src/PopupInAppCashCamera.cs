@@ -249,9 +249,9 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
 
         switch (OptionInfo.eLanguage)
         {
-            case LANGUAGE_OPTION.KO: strPrice = m_data.PriceKO; break;
-            case LANGUAGE_OPTION.EN: strPrice = m_data.PriceEN; break;
-            case LANGUAGE_OPTION.JP: strPrice = m_data.PriceJP; break;
+            case LANGUAGE_OPTION.EN_KO: strPrice = m_data.PriceKO; break;
+            case LANGUAGE_OPTION.EN_US: strPrice = m_data.PriceEN; break;
+            case LANGUAGE_OPTION.EN_JP: strPrice = m_data.PriceJP; break;
             default: strPrice = m_data.PriceEN; break;
         }
 

@@ -147,10 +147,10 @@ public class PopupInAppCashItem : MonoBehaviour {
 		
 		switch (OptionInfo.eLanguage)
 		{
-		case LANGUAGE_OPTION.KOREAN: 
+		case LANGUAGE_OPTION.EN_KO: 
 			price = m_data.PriceKO;
 			break;
-		case LANGUAGE_OPTION.JAPANESE: 
+		case LANGUAGE_OPTION.EN_JP: 
 			price = m_data.PriceJP;
 			break;
 		default:

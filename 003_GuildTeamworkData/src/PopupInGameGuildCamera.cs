@@ -96,7 +96,7 @@ public class PopupInGameGuildCamera : MonoBehaviour, IPopupCamera
 	{
 		if (m_objNewBuff == null)
 		{
-			m_objNewBuff = UnityUtil.LoadNewMark();
+			m_objNewBuff = UnityUtil.LoadNewMark(null, Vector3.zero);
 			m_tabBtnCtrl.AddObject(0, m_objNewBuff, new Vector3(23.5f, 7.5f, -0.5f));
 		}
 
@@ -115,7 +115,7 @@ public class PopupInGameGuildCamera : MonoBehaviour, IPopupCamera
 	{
 		if (m_objNewBattle == null)
 		{
-			m_objNewBattle = UnityUtil.LoadNewMark();
+			m_objNewBattle = UnityUtil.LoadNewMark(null, Vector3.zero);
 			m_tabBtnCtrl.AddObject(1, m_objNewBattle, new Vector3(23.5f, 7.5f, -0.5f));
 		}
 
@@ -232,7 +232,7 @@ public class PopupInGameGuildCamera : MonoBehaviour, IPopupCamera
                 }); // 요청해서 가져옴.
                 
 			}
-            else if (GuildInfo.Battle.m_iStateForUI == (int)eGUILD_BATTLE_PLAY.WAIT_PLAY) // SIGN UP
+            else if (GuildInfo.Battle.m_iStateForUI == GuildBattleInfo.STATE_WAITING) // SIGN UP
             {
                 // While waiting to play, fresh battle data is fetched first unless the battle
                 // already counts as playing.

@@ -471,7 +471,7 @@ public class PopupInGamePauseCamera : MonoBehaviour, IPopupCamera
 
             // 장비 튜토리얼이 시작되는 것을 표시
             if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameEquip &&
-                (UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.Skip ||
+                (UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.EnterShop ||
                 UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.ShowArrow))
             {
                 // Skip is moved to ShowArrow here, so this branch matches again on the next

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Json.Scheme;
 using System.IO;
 
 public class PopupJsonUnity : PopupJsonObject

@@ -89,7 +89,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
     public bool m_bBig = false;
     public bool m_bNewfish = false;
     public bool m_bSpecial = false;
-    public TargetFishInfo.LineBreakReason m_eLineBreakReason = TargetFishInfo.LineBreakReason.NONE;
+    public TargetFishInfo.LineBreakReason m_eLineBreakReason = TargetFishInfo.LineBreakReason.None;
 	#endregion
 
     #region render texture
@@ -360,7 +360,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
             UnityUtil.SetLayerRecursively(m_imgTalkBG_Normal.transform, 14);
             UnityUtil.SetLayerRecursively(m_imgTalkBG_StaminaInfo.transform, 13);
         }
-        else if (TargetFishInfo.LineBreakReason.NONE != m_eLineBreakReason)
+        else if (TargetFishInfo.LineBreakReason.None != m_eLineBreakReason)
         {
             if (D.L) UnityEngine.Debug.LogError("PopupLandingFailCamera.Show: reason unknown: " + m_eLineBreakReason);
         }
@@ -474,11 +474,11 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
 
             m_btnShop.LocalizedText = "#S7_Shop";
 
-            if (OptionInfo.eLanguage == LANGUAGE_OPTION.OPTION_LANGUAGE_JAPANESE)
+            if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_JP)
 			{
 				m_btnRetry.spriteText.characterSize = 4;
 			}
-			else if (OptionInfo.eLanguage == LANGUAGE_OPTION.OPTION_LANGUAGE_CHINESE_SIMPLE)
+			else if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_ZH_Hans)
 			{
 				m_btnRetry.spriteText.characterSize = 4;
 			}

@@ -170,7 +170,7 @@ public class PopupLevelUpRewardItemCamera : MonoBehaviour, IPopupCamera
 		{
 			// With a single reward the second slot is moved to a layer that ignores raycasts, so
 			// its detail button cannot be tapped.
-			UnityUtil.SetLayerRecursively(m_tmRewardItem2, Const.Layer.IgnoreRaycastPopup);
+			UnityUtil.SetLayerRecursively(m_tmRewardItem2, UnityLayer.Show_NoInput);
 
 			// The icon load is asynchronous, so m_objItem1 may still be null here and this line
 			// would then throw.

@@ -132,7 +132,7 @@ public class PopupLevelUpV2Camera : MonoBehaviour, IPopupCamera
 		foreach (ParticleSystem p in m_particle)
 		{
 			p.Stop();
-			p.gameObject.layer = Const.Layer.IgnoreRaycastPopup;
+			p.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 
 		Hide();
@@ -157,7 +157,7 @@ public class PopupLevelUpV2Camera : MonoBehaviour, IPopupCamera
 		{
 			m_buttonClose.gameObject.SetActive(true);
 			// The button joins the PopupUI layer when it starts to appear, so it receives events.
-			m_buttonClose.gameObject.layer = Const.Layer.PopupUI;		// event on
+			m_buttonClose.gameObject.layer = UnityLayer.Show_Input;		// event on
 		}
 		else if (ani == TimeAnimation.Ani.EndShow)
 		{

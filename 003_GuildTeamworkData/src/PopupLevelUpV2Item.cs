@@ -49,7 +49,7 @@ public class PopupLevelUpV2Item : MonoBehaviour
 
 			// Gold, cash and energy icons sit outside the grade background, and their button
 			// ignores raycasts, so they have no detail view.
-			UnityUtil.SetLayerRecursively(m_btnItem.transform, Const.Layer.IgnoreRaycastPopup);
+			UnityUtil.SetLayerRecursively(m_btnItem.transform, UnityLayer.Show_NoInput);
 		}
 		else
 		{
@@ -102,7 +102,7 @@ public class PopupLevelUpV2Item : MonoBehaviour
 			GameData.IsEnergy(strItemId))
 		{
 			LoadRewardItem(strItemId, m_tmNoneBGItemPos);
-			UnityUtil.SetLayerRecursively(m_btnItem.transform, Const.Layer.IgnoreRaycastPopup);
+			UnityUtil.SetLayerRecursively(m_btnItem.transform, UnityLayer.Show_NoInput);
 		}
 		else
 		{
@@ -163,7 +163,7 @@ public class PopupLevelUpV2Item : MonoBehaviour
 			GameData.IsEnergy(strItemId))
 		{
 			LoadRewardItem(strItemId, m_tmNoneBGItemPos);
-			UnityUtil.SetLayerRecursively(m_btnItem.transform, Const.Layer.IgnoreRaycastPopup);
+			UnityUtil.SetLayerRecursively(m_btnItem.transform, UnityLayer.Show_NoInput);
 		}
 		else
 		{

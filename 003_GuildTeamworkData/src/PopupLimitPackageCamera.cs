@@ -444,10 +444,10 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 			string text = null;
 			switch (OptionInfo.eLanguage)
 			{
-			case LANGUAGE_OPTION.E_LANGUAGE_KO:
+			case LANGUAGE_OPTION.EN_KO:
 				text = this.m_PackageStoreInfo.m_strPrice_KO;
 				break;
-			case LANGUAGE_OPTION.E_LANGUAGE_JA:
+			case LANGUAGE_OPTION.EN_JP:
 				text = this.m_PackageStoreInfo.m_strPrice_JP;
 				break;
 			default:

@@ -407,8 +407,8 @@ public class PopupLimitPackageItem : MonoBehaviour
 		// its result is shown.
 		switch (OptionInfo.eLanguage)
 		{
-		case	LANGUAGE_OPTION.KO:	strPrice	= m_PackageStoreInfo.m_strPrice_KO;	break;
-		case	LANGUAGE_OPTION.JP:	strPrice	= m_PackageStoreInfo.m_strPrice_JP;	break;
+		case	LANGUAGE_OPTION.EN_KO:	strPrice	= m_PackageStoreInfo.m_strPrice_KO;	break;
+		case	LANGUAGE_OPTION.EN_JP:	strPrice	= m_PackageStoreInfo.m_strPrice_JP;	break;
 		default:					strPrice	= m_PackageStoreInfo.m_strPrice_EN;	break;
 		}
 		strPrice = PluginManager.GetInAppPrice(m_PackageStoreInfo.m_strID, strPrice);

@@ -205,10 +205,10 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
         string strPrice;
         switch (OptionInfo.eLanguage)
         {
-            case LANGUAGE_OPTION.KOREAN:
+            case LANGUAGE_OPTION.EN_KO:
                 strPrice = m_DailyStoreinfo.m_strPrice_KO;
                 break;
-            case LANGUAGE_OPTION.JAPAN:
+            case LANGUAGE_OPTION.EN_JP:
                 strPrice = m_DailyStoreinfo.m_strPrice_JP;
                 break;
             default:
@@ -587,10 +587,10 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
         string strPrice;
         switch (OptionInfo.eLanguage)
         {
-            case LANGUAGE_OPTION.KOREAN:
+            case LANGUAGE_OPTION.EN_KO:
                 strPrice = m_DailyStoreinfo.m_strPrice_KO;
                 break;
-            case LANGUAGE_OPTION.JAPAN:
+            case LANGUAGE_OPTION.EN_JP:
                 strPrice = m_DailyStoreinfo.m_strPrice_JP;
                 break;
             default:
@@ -854,7 +854,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
     public static PopupLimitStoreCamera Instantiate(bool bDoNotShowAgain)
     {
         UnityEngine.Object obj = Resources.Load("UI/PopupPanel/PopupLimitStoreCamera");
-        GameObject go = (Instantiate(obj) as GameObject);
+        GameObject go = (UnityEngine.Object.Instantiate(obj) as GameObject);
         PopupLimitStoreCamera popup = go.GetComponent<PopupLimitStoreCamera>();
         if (null == popup)
         {

@@ -383,8 +383,8 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		string text;
 		switch ( OptionInfo.eLanguage )
 		{
-		case LANGUAGE_OPTION.KOREAN:	text = m_DailyStoreinfo.m_strPrice_KO; break;
-		case LANGUAGE_OPTION.JAPANESE:	text = m_DailyStoreinfo.m_strPrice_JP; break;
+		case LANGUAGE_OPTION.EN_KO:	text = m_DailyStoreinfo.m_strPrice_KO; break;
+		case LANGUAGE_OPTION.EN_JP:	text = m_DailyStoreinfo.m_strPrice_JP; break;
 		default:						text = m_DailyStoreinfo.m_strPrice_EN; break;
 		}
 

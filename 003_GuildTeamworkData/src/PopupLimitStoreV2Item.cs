@@ -276,10 +276,10 @@ public class PopupLimitStoreV2Item : MonoBehaviour
         // own fields, and every other language uses the English field.
         switch (OptionInfo.eLanguage)
         {
-            case LANGUAGE_OPTION.KOREA:
+            case LANGUAGE_OPTION.EN_KO:
                 p = m_DailyStoreinfo.m_strPrice_KO;
                 break;
-            case LANGUAGE_OPTION.JAPAN:
+            case LANGUAGE_OPTION.EN_JP:
                 p = m_DailyStoreinfo.m_strPrice_JP;
                 break;
             default:

@@ -107,7 +107,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
         {
             obj.Stop();
         }
-        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)Layer.UI);
+        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)UnityLayer.Hide);
     }
 
 
@@ -124,7 +124,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
 
         // The crafting particles go to the UIBox layer only while the effect runs. PlayAfter moves
         // them back to UI.
-        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)Layer.UIBox);
+        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)UnityLayer.Show_NoInput);
         foreach(var obj in m_particleMakeLure)
         {
             obj.Play();
@@ -220,7 +220,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
         int iGrade = 1;
         if (GameData.IsLure(m_pre_strItemId))
         {
-            ItemLureData data = GameData.GetItemLure(m_pre_strItemId);
+            ItemBaitData data = GameData.GetItemLure(m_pre_strItemId);
             iGrade = data.m_iGrade;
         }
         else
@@ -484,7 +484,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
         Color c = m_imgWhite.Color;
         c.a = 0;
         m_imgWhite.Color = c;
-        m_imgWhite.gameObject.layer = (int)Layer.UIBox;
+        m_imgWhite.gameObject.layer = (int)UnityLayer.Show_NoInput;
 
         StartCoroutine(AniBlack(0.5f, TimeAnimation.Ani.EndHide));
 
@@ -492,7 +492,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
         {
             obj.Stop();
         }
-        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)Layer.UI);
+        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)UnityLayer.Hide);
 
         // The white flash rises for 0.5 s, reaching full at 0.5 s, then fades out over the next
         // 0.5 s. The pre-panel hide delegate runs only once, at the peak.

@@ -126,7 +126,7 @@ public class PopupMapQuestCamera : MonoBehaviour, IPopupCamera
 		{
 			UpdateMainQuestListInfo();
 			StartCoroutine(ShowListPanel());
-		}, bNavigation:true);
+		}, bReview:true);
 	}
 
 	private IEnumerator ShowListPanel()

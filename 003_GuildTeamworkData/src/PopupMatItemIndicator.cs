@@ -148,11 +148,11 @@ public class PopupMatItemIndicator : MonoBehaviour
 		{
 			if (i < grade)
 			{
-                UnityUtil.SetLayerRecursively(m_objStars[i], (int)Layer.UIBox);
+                UnityUtil.SetLayerRecursively(m_objStars[i], (int)UnityLayer.Show_NoInput);
 			}
 			else
 			{
-                UnityUtil.SetLayerRecursively(m_objStars[i], (int)Layer.UI);
+                UnityUtil.SetLayerRecursively(m_objStars[i], (int)UnityLayer.Hide);
 			}
 		}
 	}
@@ -191,7 +191,7 @@ public class PopupMatItemIndicator : MonoBehaviour
 			{
 				RodOptionValue optionValue = m_listOptionValue[i];
 
-                UnityUtil.SetLayerRecursively(m_itemOptions[i], (int)Layer.UIBox);
+                UnityUtil.SetLayerRecursively(m_itemOptions[i], (int)UnityLayer.Show_NoInput);
                 m_itemOptions[i].spriteText.Color = c;
                 m_itemOptions[i].Text = GameData.LocalizationRodOptionNameValue(optionValue);
                 // Items already placed under the list's Mover are not added again, so repeated
@@ -203,7 +203,7 @@ public class PopupMatItemIndicator : MonoBehaviour
 			}
 			else
 			{
-                UnityUtil.SetLayerRecursively(m_itemOptions[i], (int)Layer.UI);
+                UnityUtil.SetLayerRecursively(m_itemOptions[i], (int)UnityLayer.Hide);
 			}
 		}
 

@@ -108,7 +108,7 @@ public class PopupNpcDialogCamera : MonoBehaviour, IPopupCamera
 		{
 			PopupCameraManager.Pop(this);
 		}
-		else if(m_customDlgStyle.eInputType != NpcDialogUISytle.INPUT.DELAYED_UNTIL_DIALOG_END)
+		else if(m_customDlgStyle.eInputType != DialogInputType.DELAYED_UNTIL_DIALOG_END)
 		{
 			PopupCameraManager.Pop(this);
 		}
@@ -214,7 +214,7 @@ public class PopupNpcDialogCamera : MonoBehaviour, IPopupCamera
 		}
 
 		NpcDialogUISytle style = queueCustomInfo.Peek().m_style;
-		if(style.eInputType != NpcDialogUISytle.INPUT.DELAYED_UNTIL_DIALOG_END)
+		if(style.eInputType != DialogInputType.DELAYED_UNTIL_DIALOG_END)
 		{
 			PopupCameraManager.Push(this, GetType().ToString());
 		}
@@ -242,7 +242,7 @@ public class PopupNpcDialogCamera : MonoBehaviour, IPopupCamera
 	{
 		yield return null;
 		
-		if(style.eInputType != NpcDialogUISytle.INPUT.DELAYED_UNTIL_DIALOG_END)
+		if(style.eInputType != DialogInputType.DELAYED_UNTIL_DIALOG_END)
 		{
 			PopupCameraManager.Push(this, GetType().ToString());
 		}

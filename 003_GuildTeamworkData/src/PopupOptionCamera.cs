@@ -567,7 +567,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
         m_tmOptionIcon.localPosition = vPos;
 
         // Non-Korean labels are resized to fit two lines.
-        if (OptionInfo.eLanguage != LANGUAGE_OPTION.Korean)
+        if (OptionInfo.eLanguage != LANGUAGE_OPTION.EN_KO)
         {
             Localization.ResizeToCustomLineLocalizedText(m_btnGameReset.spriteText, m_btnGameReset.spriteText.Text, 2);
             Localization.ResizeToCustomLineLocalizedText(m_btnHub.spriteText, m_btnHub.spriteText.Text, 2);
@@ -1149,7 +1149,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.English;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_US;
         ChangeLanguage(eLanguage);
     }
 
@@ -1162,7 +1162,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Korean;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_KO;
         ChangeLanguage(eLanguage);
     }
 
@@ -1175,7 +1175,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.ChinaHant;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_ZH_Hant;
         ChangeLanguage(eLanguage);
     }
 
@@ -1188,7 +1188,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.ChinaHans;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_ZH_Hans;
         ChangeLanguage(eLanguage);
     }
 
@@ -1201,7 +1201,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Japan;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_JP;
         ChangeLanguage(eLanguage);
     }
 
@@ -1214,7 +1214,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.France;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_FR;
         ChangeLanguage(eLanguage);
     }
 
@@ -1227,7 +1227,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Germany;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_DE;
         ChangeLanguage(eLanguage);
     }
 
@@ -1240,7 +1240,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Russia;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_RU;
         ChangeLanguage(eLanguage);
     }
 
@@ -1253,7 +1253,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Spain;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_ES;
         ChangeLanguage(eLanguage);
     }
 
@@ -1266,7 +1266,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
             return;
         }
 
-        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Portugal;
+        LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_PR;
         ChangeLanguage(eLanguage);
     }
 

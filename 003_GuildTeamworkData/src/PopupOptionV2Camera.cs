@@ -562,7 +562,7 @@ public class PopupOptionV2Camera : MonoBehaviour, IPopupCamera
 		m_tmOptionIcon.localPosition = tmOption;
 
 		// Except in English, these labels may wrap onto two lines.
-		if(OptionInfo.eLanguage != LANGUAGE_OPTION.English)
+		if(OptionInfo.eLanguage != LANGUAGE_OPTION.EN_US)
 		{
 			Localization.ResizeToCustomLineLocalizedText(m_btnGameReset.spriteText, m_btnGameReset.spriteText.Text, 2);
 			Localization.ResizeToCustomLineLocalizedText(m_btnHub.spriteText, m_btnHub.spriteText.Text, 2);
@@ -1064,7 +1064,7 @@ public class PopupOptionV2Camera : MonoBehaviour, IPopupCamera
 		}
 
 		// 직전 선택 언어가 무엇이었던간에, 해당 언어의 chatword 는 무조건 추가.
-		if(UserInfo.ExtraProhibitChatwordLanguage != LANGUAGE_OPTION.LANGUAGE_COUNT && UserInfo.ExtraProhibitChatwordLanguage != OptionInfo.eLanguage)
+		if(UserInfo.ExtraProhibitChatwordLanguage != LANGUAGE_OPTION.null_language && UserInfo.ExtraProhibitChatwordLanguage != OptionInfo.eLanguage)
 		{
 			wait = true;
 			path = Application.persistentDataPath + "/patch_font/" + LanguageOptionHelper.NuFontChatwordFileName(UserInfo.ExtraProhibitChatwordLanguage);

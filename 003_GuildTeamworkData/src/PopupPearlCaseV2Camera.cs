@@ -403,12 +403,12 @@ public class PopupPearlCaseV2Camera : MonoBehaviour, IPopupCamera
 					if( res.IsReturnFail )
 					{
 						SoundManager.Instance.PlayUISound( UI_SOUND.ButtonCancel );
-						if( res.IsReturn( FishingResBuyCashItem.eMyResultCode.RESULT_NOT_ENOUGH_CASH ) )
+						if( res.IsReturn( FishingResBuyCashItem.ReturnCode_Fail_NotEnoughCash ) )
 						{
 							//캐쉬부족 
 							Popup_BuyFail_NotEnoughCash();
 						}
-						else if( res.IsReturn( FishingResBuyCashItem.eMyResultCode.RESULT_NOT_ENOUGH_GOLD ) )
+						else if( res.IsReturn( FishingResBuyCashItem.ReturnCode_Fail_NotEnoughGold ) )
 						{
 							//골드부족
 							Popup_BuyFail_NotEnoughGold();

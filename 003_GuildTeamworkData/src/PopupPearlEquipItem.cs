@@ -96,7 +96,7 @@ public class PopupPearlEquipItem : MonoBehaviour
 						m_markProxy.SetDelegateUpdateMark(UIMarkProxy.MarkType.New, UpdateNewMark);
 
 						//	Effect
-						m_fxFavSet = EffectManager.GetController(transform, "PearlFavSet", new Vector3(5.8f, 6.1f, -5f));
+						m_fxFavSet = EffectManager.GetController(transform, "PearlFavSet", new Vector3(5.8f, 6.1f, -5f), null);
 						m_fxFavSet.SetCustomSoundPlay(PlayEffectSound);
 			}
 

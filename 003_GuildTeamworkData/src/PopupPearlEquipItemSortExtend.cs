@@ -13,12 +13,12 @@ public class PopupPearlEquipItemSortExtend : MonoBehaviour
     public PopupPearlEquipItemSortExtend.DelegateChangeSortOrder m_ChangeSortOrderFunc = null;
     public PopupPearlEquipItemSortExtend.DelegateChangeExtend m_ChangeChangeExtendFunc = null;
 
-    eSORT_TYPE  m_eOldSortType  = eSORT_TYPE.NUMBER;
-    eORDER_TYPE m_eOldOrderType = eORDER_TYPE.NUMBER;
+    eSORT_TYPE  m_eOldSortType  = eSORT_TYPE.NONE;
+    eORDER_TYPE m_eOldOrderType = eORDER_TYPE.NONE;
     bool        m_bOldEquipSort = false;
 
-    eSORT_TYPE  m_eOldRentSortType  = eSORT_TYPE.NUMBER;
-    eORDER_TYPE m_eOldRentOrderType = eORDER_TYPE.NUMBER;
+    eSORT_TYPE  m_eOldRentSortType  = eSORT_TYPE.NONE;
+    eORDER_TYPE m_eOldRentOrderType = eORDER_TYPE.NONE;
     bool        m_bOldAutoEquip     = false;
     
     bool m_bSave = true;
@@ -257,14 +257,14 @@ public class PopupPearlEquipItemSortExtend : MonoBehaviour
         }
 
         /// <summary>
-        /// USE hides the extend area completely. The other types show it and set the lock icon, the
+        /// NONE hides the extend area completely. The other types show it and set the lock icon, the
         /// unlock icon and the description lines.
         /// </summary>
         public void ReflashDataUI()
         {
             switch( m_eExtendType )
             {
-                case eEXTEND_TYPE.USE:
+                case eEXTEND_TYPE.NONE:
                     {
                         m_objExtend.SetActive( false );
                     }
@@ -343,7 +343,7 @@ public class PopupPearlEquipItemSortExtend : MonoBehaviour
         if (m_bSave == false)
         {
             // These old values are read only when m_bSave is false; with saving on they keep their
-            // NUMBER/false defaults and are never written back.
+            // NONE/false defaults and are never written back.
             m_eOldSortType  = UserInfo.PearlSortOption.m_eSortType;
             m_eOldOrderType = UserInfo.PearlSortOption.m_eOrderType;
             m_bOldEquipSort = UserInfo.PearlSortOption.m_bEquipSort;

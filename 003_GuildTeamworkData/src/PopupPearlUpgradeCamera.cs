@@ -256,7 +256,7 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 		}, (bool isFull) => {
 			if(isFull)
 			{
-				UnityUtil.SetLayerRecursively(m_textMaterialSelect, Layer.PopupUI);
+				UnityUtil.SetLayerRecursively(m_textMaterialSelect, UnityLayer.Hide);
 				m_aniSelectMaterial.Stop();
 			}
 			else
@@ -265,7 +265,7 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 				{
 					m_textMaterialSelect.Text = Localization.Get("#PearlMaterialSelect", (object)m_targetInfo.m_iGrade);
 				}
-				UnityUtil.SetLayerRecursively(m_textMaterialSelect, Layer.SideUI);
+				UnityUtil.SetLayerRecursively(m_textMaterialSelect, UnityLayer.Show_NoInput);
 				m_aniSelectMaterial.Reset();
 				m_aniSelectMaterial.Play();
 			}
@@ -379,7 +379,7 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 	/// </summary>
 	void SetBottomUI(bool bExtend = false)
 	{
-		UnityUtil.SetLayerRecursively(m_objBtnParent, Layer.PopupUI);
+		UnityUtil.SetLayerRecursively(m_objBtnParent, UnityLayer.Hide);
 
 		Transform tr = null;
 		// In extend mode the confirm button is rebound to buy pearl-case slots, and the currency
@@ -389,7 +389,7 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 			m_btnConfirm.scriptWithMethodToInvoke = this;
             m_btnConfirm.methodToInvoke = "OnPearlCaseExtend";
 			m_btnConfirm.LocalizedText = "#PearlCaseExtend";
-			UnityUtil.SetLayerRecursively(m_btnConfirm, Layer.Touch);
+			UnityUtil.SetLayerRecursively(m_btnConfirm, UnityLayer.Show_Input);
 
 		}
 		else
@@ -403,7 +403,7 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 				Vector3 v = tr.localPosition;
 				v.x = 0;
 				tr.localPosition = v;
-				UnityUtil.SetLayerRecursively(m_btnGold, Layer.Touch);
+				UnityUtil.SetLayerRecursively(m_btnGold, UnityLayer.Show_Input);
 				break;
 			case CURRENCY_STATE.CASH:
 				m_btnCash.spriteText.Text = Localization.GetRealCurrency(m_data.m_iUpgrade_Cash);
@@ -411,12 +411,12 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 				v = tr.localPosition;
 				v.x = 0;
 				tr.localPosition = v;
-				UnityUtil.SetLayerRecursively(m_btnCash, Layer.Touch);
+				UnityUtil.SetLayerRecursively(m_btnCash, UnityLayer.Show_Input);
 				break;
 			case CURRENCY_STATE.CONFIRM:
 				m_btnConfirm.methodToInvoke = "OnClose";
 				m_btnConfirm.LocalizedText = "#ButtonOK";
-				UnityUtil.SetLayerRecursively(m_btnConfirm, Layer.Touch);
+				UnityUtil.SetLayerRecursively(m_btnConfirm, UnityLayer.Show_Input);
 				break;
 			case CURRENCY_STATE.DUAL:
 				m_btnGold.spriteText.Text = Localization.GetRealCurrency(m_data.m_iUpgrade_Gold);
@@ -428,8 +428,8 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 				// gold at 21.
 				v.x = -(m_btnCash.width*0.5f)-1;
 				tr.localPosition = v;
-				UnityUtil.SetLayerRecursively(m_btnGold, Layer.Touch);
-				UnityUtil.SetLayerRecursively(m_btnCash, Layer.Touch);
+				UnityUtil.SetLayerRecursively(m_btnGold, UnityLayer.Show_Input);
+				UnityUtil.SetLayerRecursively(m_btnCash, UnityLayer.Show_Input);
 
 				tr = m_btnGold.transform;
 				v = tr.localPosition;

@@ -310,8 +310,8 @@ public class PopupQuestDescV2Camera : MonoBehaviour, IPopupCamera
         Transform trans = m_npcPanel.transform;
         trans.localPosition = new Vector3(1000f, 1000f, 0f);
 
-        float fWorldRight = UnityUtil.GetWorldPosX(GetCamera(), UnityUtil.ScrAnchorRight);
-        float fWorldBottom = UnityUtil.GetWorldPosY(GetCamera(), UnityUtil.ScrAnchorBottom);
+        float fWorldRight = UnityUtil.GetWorldPosX(GetCamera(), UnityUtil.ScrAnchorRight, 0.0f);
+        float fWorldBottom = UnityUtil.GetWorldPosY(GetCamera(), UnityUtil.ScrAnchorBottom, 0.0f);
 
         fWorldRight += 15.015564f;
 

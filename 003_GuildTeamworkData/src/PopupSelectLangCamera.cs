@@ -179,7 +179,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.English;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_US;
 		ChangeLanguage(eLanguage);
 	}
 
@@ -190,7 +190,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Korean;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_KO;
 		ChangeLanguage(eLanguage);
 	}
 	
@@ -201,7 +201,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.ChinaHant;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_ZH_Hant;
 		ChangeLanguage(eLanguage);
 	}
 
@@ -212,7 +212,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.ChinaHans;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_ZH_Hans;
 		ChangeLanguage(eLanguage);
 	}
 
@@ -223,7 +223,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Japanese;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_JP;
 		ChangeLanguage(eLanguage);
 	}
 	
@@ -234,7 +234,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.French;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_FR;
 		ChangeLanguage(eLanguage);
 	}
 	
@@ -245,7 +245,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.German;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_DE;
 		ChangeLanguage(eLanguage);
 	}
 	
@@ -256,7 +256,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Russian;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_RU;
 		ChangeLanguage(eLanguage);
 	}
 	
@@ -271,7 +271,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 		}
 		if (D.L) Debug.Log("OnSpain2");
 
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Spanish;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_ES;
 		ChangeLanguage(eLanguage);
 	}
 	
@@ -282,7 +282,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Portugal;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_PR;
 		ChangeLanguage(eLanguage);
 	}
 	
@@ -293,7 +293,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Indonesia;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_ID;
 		ChangeLanguage(eLanguage);
 	}
 
@@ -304,7 +304,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Thailand;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_TH;
 		ChangeLanguage(eLanguage);
 	}
 
@@ -315,7 +315,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Malaysia;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_MY;
 		ChangeLanguage(eLanguage);
 	}
 
@@ -326,7 +326,7 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			ShowChangeLanguageFail();
 			return;
 		}
-		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.Vietnam;
+		LANGUAGE_OPTION eLanguage = LANGUAGE_OPTION.EN_VN;
 		ChangeLanguage(eLanguage);
 	}
 	

@@ -176,7 +176,7 @@ public class PopupShopUnlockCamera : MonoBehaviour, IPopupCamera
 		PopupCameraManager.Push(this, GetType().ToString());
 		yield return null;
 
-		m_aniBlack.Show();
+		m_aniBlack.Show(true);
 		m_panel.BringIn();
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPopUp);
 	}

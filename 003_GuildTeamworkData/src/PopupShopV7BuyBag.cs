@@ -215,7 +215,7 @@ public class PopupShopV7BuyBag : MonoBehaviour, IPopupCamera
 	{
 		yield return null;
 
-		m_aniBlack.Show();
+		m_aniBlack.Show(true);
 		// The backdrop fades for 0.1 s before the panel slides in.
 		yield return new WaitForSeconds(0.1f);
 

@@ -251,7 +251,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera
 
                     // Cancelling the request also resets the buy button.
                     PhpManager.Instance.SendRequestBuyCashItem(
-                        "#ShopUpgradeLuxury", bgmFadeTime: null,
+                        "#ShopUpgradeLuxury", msg_custom: null,
                         new PhpManager.DelegatePacketCancel(() =>
                         {
                             m_popupUpgrade.ResetBuyBtnState();
@@ -266,11 +266,11 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera
                             {
                                 m_popupUpgrade.ResetBuyBtnState();
 
-                                if (res.IsReturn(RETURN_CODE.BUY_NOT_TICKET))
+                                if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughTicket))
                                     Popup_BuyFail_NotEnoughTicket();
-                                else if (res.IsReturn(RETURN_CODE.BUY_NOT_CASH))
+                                else if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughCash))
                                     Popup_BuyFail_NotEnoughCash();
-                                else if (res.IsReturn(RETURN_CODE.BUY_NOT_GOLD))
+                                else if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughGold))
                                     Popup_BuyFail_NotEnoughGold();
                                 else
                                     PopupCamera.ShowProtocolErrorMsg(res, "#BuyWaitFail");
@@ -442,7 +442,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera
                         return;
                     }
 
-                    PhpManager.Instance.SendRequestBuyCashItem("#ShopUpgradeLuxury", bgmFadeTime: null,
+                    PhpManager.Instance.SendRequestBuyCashItem("#ShopUpgradeLuxury", msg_custom: null,
                         new PhpManager.DelegatePacketCancel(() =>
                         {
                             m_popupUpgrade.ResetBuyBtnState();
@@ -454,11 +454,11 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera
                             {
                                 m_popupUpgrade.ResetBuyBtnState();
 
-                                if (res.IsReturn(RETURN_CODE.BUY_NOT_TICKET))
+                                if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughTicket))
                                     Popup_BuyFail_NotEnoughTicket();
-                                else if (res.IsReturn(RETURN_CODE.BUY_NOT_CASH))
+                                else if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughCash))
                                     Popup_BuyFail_NotEnoughCash();
-                                else if (res.IsReturn(RETURN_CODE.BUY_NOT_GOLD))
+                                else if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughGold))
                                     Popup_BuyFail_NotEnoughGold();
                                 else
                                     PopupCamera.ShowProtocolErrorMsg(res, "#BuyWaitFail");
@@ -640,15 +640,15 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera
 
                     // Cancelling does nothing here, and the popup stays open.
                     PhpManager.Instance.SendRequestBuyCashItem(
-                        "#S7_Repair", bgmFadeTime: null, new PhpManager.DelegatePacketCancel(() => { }),
+                        "#S7_Repair", msg_custom: null, new PhpManager.DelegatePacketCancel(() => { }),
                         req, (FishingResBuyCashItem res) =>
                         {
                             popup.Hide();
                             if (res.IsReturnFail)
                             {
-                                if (res.IsReturn(RETURN_CODE.BUY_NOT_CASH))
+                                if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughCash))
                                     Popup_BuyFail_NotEnoughCash();
-                                else if (res.IsReturn(RETURN_CODE.BUY_NOT_GOLD))
+                                else if (res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughGold))
                                     Popup_BuyFail_NotEnoughGold();
                                 else
                                     PopupCamera.ShowProtocolErrorMsg(res);

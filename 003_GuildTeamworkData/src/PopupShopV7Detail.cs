@@ -264,8 +264,8 @@ public class PopupShopV7Detail : MonoBehaviour
         
         for (int ii = 0; ii < 3; ++ii)
         {
-            m_fxPearlEquipControl[ii] = EffectManager.GetController(m_listPearlSlotBtn[ii].transform, "PearlEquip");
-            m_fxPearlUnequipControl[ii] = EffectManager.GetController(m_listPearlSlotBtn[ii].transform, "PearlUnequip");
+            m_fxPearlEquipControl[ii] = EffectManager.GetController(m_listPearlSlotBtn[ii].transform, "PearlEquip", new Vector3(0f, 0f, -5f), null);
+            m_fxPearlUnequipControl[ii] = EffectManager.GetController(m_listPearlSlotBtn[ii].transform, "PearlUnequip", new Vector3(0f, 0f, -5f), null);
         }
 
         UnityUtil.SetButtonScript(this);

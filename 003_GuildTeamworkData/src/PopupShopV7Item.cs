@@ -904,7 +904,7 @@ public class PopupShopV7Item : MonoBehaviour
 		{
 			UnityUtil.SetLayerRecursively(m_imgTab, 14);
 		}
-		else if (m_data.m_slot == ShopSlot.Num)
+		else if (m_data.m_slot == ShopSlot.Normal)
 		{
 			m_textTab.transform.localScale = Vector3.one;
 			if (ShopPanel.s_box == Box.MyKit)
@@ -990,7 +990,7 @@ public class PopupShopV7Item : MonoBehaviour
 				m_gradeManager.SetActive(false);
 			}
 		}
-		else if (m_data.m_slot == ShopSlot.Num)
+		else if (m_data.m_slot == ShopSlot.Normal)
 		{
 			m_textItemName.Color = ShopInfo.GetGradeColor(m_data.m_iGrade);
 			m_imgIconOutline.gameObject.layer = 13;
@@ -1052,7 +1052,7 @@ public class PopupShopV7Item : MonoBehaviour
 		}
 		else if (m_data.m_slot != ShopSlot.Add && m_data.m_slot != ShopSlot.Max)
 		{
-			if (m_data.m_slot == ShopSlot.Num)
+			if (m_data.m_slot == ShopSlot.Normal)
 			{
 				m_strIcon = m_data.m_strIconPath;
 				if (m_goIcon == null || m_goIcon.name != m_data.m_strIconId)

@@ -527,7 +527,7 @@ public class PopupShopV7PackageItem : MonoBehaviour
 			m_goIcon = null;
 		}
 
-		if( m_data.m_slot == Slot.Box )
+		if( m_data.m_slot == ShopSlot.Normal )
 		{
 			m_strIcon = m_data.m_strIconPath;
 			ItemLoader.LoadIcon( this, m_data.m_strIconId, ( IconLoadResult result ) => 
@@ -594,7 +594,7 @@ public class PopupShopV7PackageItem : MonoBehaviour
 		{
 			if ( res.IsReturnFail )
 			{
-				if ( res.IsReturn(FISHING_RETURN.NOT_ENOUGH_CASH) )
+				if ( res.IsReturn(FishingResBuyCashItem.ReturnCode_Fail_NotEnoughCash) )
 				{
 					PopupShopV7Camera.Instance.Popup_BuyFail_NotEnoughCash();
 				}

@@ -98,7 +98,7 @@ public class PopupShopV7SpecialInappDetailItem : MonoBehaviour
 				int loadIdx = iconIdx;
 
 				// 상점 로컬 정보가 없는 것들은 아이템 로더에서 받아온다.
-				ItemLoader.LoadIcon(this, m_data.m_listItemInfo[loadIdx].m_strIconName, (ItemLoader.IconLoadResult result) =>
+				ItemLoader.LoadIcon(this, m_data.m_listItemInfo[loadIdx].m_strIconName, (IconLoadResult result) =>
 				{
 					LoadIconAfter(result.go, loadIdx, m_data.m_listItemInfo[loadIdx].m_strIconName);
 
@@ -118,7 +118,7 @@ public class PopupShopV7SpecialInappDetailItem : MonoBehaviour
 		// The bonus icon is loaded separately from the three slot icons, under m_tmBonusItemIcon,
 		// and one of the two backing images is hidden depending on whether this pack is the
 		// highest priced of its type.
-		ItemLoader.LoadIcon(this, m_itemInfo3.m_strIconName, (ItemLoader.IconLoadResult result) =>
+		ItemLoader.LoadIcon(this, m_itemInfo3.m_strIconName, (IconLoadResult result) =>
 		{
             // 현재 팩이 최고가인지를 비교해서 이미지 셋팅
             result.go.transform.parent = m_tmBonusItemIcon;
@@ -210,7 +210,7 @@ public class PopupShopV7SpecialInappDetailItem : MonoBehaviour
 			m_RewardText1.SetColor(rewardItemColor);
 
 			// 하단 지급 보상 아이템 아이콘
-			ItemLoader.LoadIcon(this, m_itemInfo1.m_strIconName, (ItemLoader.IconLoadResult result) =>
+			ItemLoader.LoadIcon(this, m_itemInfo1.m_strIconName, (IconLoadResult result) =>
 			{
 				result.go.transform.parent = m_tmReward1;
                 TransformUtil.LocalPosition(result.go.transform, 0f, 0f, -0.1f);
@@ -260,7 +260,7 @@ public class PopupShopV7SpecialInappDetailItem : MonoBehaviour
 			m_RewardText2.SetColor(rewardItemColor);
 
 			// 하단 지급 보상 아이템 아이콘(2)
-			ItemLoader.LoadIcon(this, m_itemInfo2.m_strIconName, (ItemLoader.IconLoadResult result) =>
+			ItemLoader.LoadIcon(this, m_itemInfo2.m_strIconName, (IconLoadResult result) =>
 			{
 				result.go.transform.parent = m_tmReward2;
 				TransformUtil.LocalPosition(result.go.transform, 0f, 0f, -0.1f);

@@ -136,7 +136,7 @@ public class PopupSkillStartCamera : MonoBehaviour, IPopupCamera
 	{
 		m_bShowCloseBtn = true;
 
-		SKILL_STATE prevSkillState = SkillManager.Instance.GetPrevSkillState();
+		SKILL_STATE prevSkillState = Singleton<SkillManager>.Instance.GetPrevSkillState();
 		
 		// Coming from the FirstReady state the close button stays hidden, so the player has to
 		// pick a mode.

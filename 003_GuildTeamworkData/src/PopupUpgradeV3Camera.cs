@@ -196,7 +196,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			text.LocalizedText = m_data.ItemNameBefore;
 		}
 
-		Localization.ResizeToCustomLineLocalizedText(m_textNameArr[0], m_data.ItemNameBefore);
+		Localization.ResizeToCustomLineLocalizedText(m_textNameArr[0], m_data.ItemNameBefore, 2);
 		m_textNameArr[0].Color = ShopInfo.GetGradeColor(m_data.ItemGrade);
 		m_textTitle.LocalizedText = "#S7_UpgradeTitle";
 		m_textSpecialUpgrade.LocalizedText = "#ShopUpgradeLuxury";
@@ -1165,7 +1165,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		{
 			text.LocalizedText = m_data.ItemNameAfter;
 		}
-		Localization.ResizeToCustomLineLocalizedText(m_textNameArr[0], m_data.ItemNameAfter);
+		Localization.ResizeToCustomLineLocalizedText(m_textNameArr[0], m_data.ItemNameAfter, 2);
         
 		foreach( ParticleSystem p in PopupShopV7Camera.Instance.m_particleUpgrade )
 		{
@@ -1417,7 +1417,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
         c = new Color (0x00/255.0f, 0xff/255.0f, 0.64f, 1.0f);
         m_textDiffCurVal.Color = c;
         
-		if(OptionInfo.eLanguage == LANGUAGE_OPTION.eENGLISH)
+		if(OptionInfo.eLanguage == LANGUAGE_OPTION.EN_US)
 		{
 			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, 14);
 			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, 13);

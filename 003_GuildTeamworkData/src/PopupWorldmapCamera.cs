@@ -335,9 +335,9 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 
 			// SetFishUITransform supplies the Animation through its out parameter. The idle clip
 			// loops at 0.7 speed so the display fish moves slowly.
-			ani.Play(FishAni.strAni[(int)FishAni.NAME.IDLE_01]);
-			ani[FishAni.strAni[(int)FishAni.NAME.IDLE_01]].wrapMode = WrapMode.Loop;
-			ani[FishAni.strAni[(int)FishAni.NAME.IDLE_01]].speed = 0.7f;
+			ani.Play(FishAni.strAni[(int)FISH_ANI_TYPE.Swim]);
+			ani[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].wrapMode = WrapMode.Loop;
+			ani[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].speed = 0.7f;
 
 
 			// UI갱신
@@ -397,9 +397,9 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 			// m_bossRenderer 도 초기화됨.
 			UnityUtil.SetFishUITransform(fishData, m_goBossFish, out ani, out m_bossRenderer);
 
-			ani.Play(FishAni.strAni[(int)FishAni.NAME.IDLE_01]);
-			ani[FishAni.strAni[(int)FishAni.NAME.IDLE_01]].wrapMode = WrapMode.Loop;
-			ani[FishAni.strAni[(int)FishAni.NAME.IDLE_01]].speed = 0.7f;
+			ani.Play(FishAni.strAni[(int)FISH_ANI_TYPE.Swim]);
+			ani[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].wrapMode = WrapMode.Loop;
+			ani[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]].speed = 0.7f;
 
 			// UI갱신
 			UpdateUI();

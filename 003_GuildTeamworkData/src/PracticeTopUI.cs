@@ -87,9 +87,9 @@ public class PracticeTopUI : MonoBehaviour {
     public void OnPause() {
         if (D.L) Debug.Log("OnPause");
         InGameSkillProc gsp = InGameSkillProc.Instance;
-        // Pausing works only in states after Ready up to and including End, which relies on the
-        // enum's declared order.
-        if (gsp.m_eSkillState > SKILL_STATE.Ready && gsp.m_eSkillState <= SKILL_STATE.End) {
+        // Pausing works only in states after Ready up to and including LooseTension, which relies
+        // on the enum's declared order.
+        if (gsp.m_eSkillState > SKILL_STATE.Ready && gsp.m_eSkillState <= SKILL_STATE.LooseTension) {
             gsp.ChangeSkillState(SKILL_STATE.Select);
         }
     }

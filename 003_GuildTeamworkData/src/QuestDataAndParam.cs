@@ -11,7 +11,7 @@ public class QuestDataAndParam
     ///<summary>
     /// 퀘스트 종류
     ///</summary>
-    private QuestType m_eQuestType = QuestType.None;
+    private QuestType m_eQuestType = QuestType.Invalid;
 
     ///<summary>
     /// 생성된 전체 퀘스트 목록중의 인덱스
@@ -468,7 +468,7 @@ public class QuestDataAndParam
 
             // Korean text asks GetLengthOfFish for the other form of the length (flag true); every
             // other language uses false.
-            if (OptionInfo.eLanguage == LANGUAGE_OPTION.KOREAN)
+            if (OptionInfo.eLanguage == LANGUAGE_OPTION.EN_KO)
                 strTarget = Localization.GetLengthOfFish(fSize, true);
             else
                 strTarget = Localization.GetLengthOfFish(fSize, false);

@@ -392,7 +392,7 @@ public sealed class ReadyState : FSMState<FishingState>
 			questData = QuestInfo.Instance.GetDoingQuest( MapInfo.currentMap.m_strID );
 			if( questData != null )
 			{
-				UserInfo.FirstEnter firstData = UserInfo.GetFirstEnter( questData.m_data.m_strID );
+				string firstData = UserInfo.GetFirstEnter( questData.m_data.m_strID );
 				
 				// A doing quest is shown only if it has no first-enter record. ShowQuest adds that
 				// record once the dialog finishes.

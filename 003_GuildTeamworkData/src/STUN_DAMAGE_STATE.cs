@@ -12,5 +12,6 @@ public enum STUN_DAMAGE_STATE
 	WaitForIgnition,
 	Ignition,
 	Active,
-	End
+	End,
+	Max
 }

@@ -102,7 +102,7 @@ public class ShopV7TabButton
   /// </summary>
   private void EnoughFlourEventHandler(object sender, StatUpgradeEventArgs arg)
   {
-    if (arg.m_eStatusType != StatUpgradeEventArgs.Type.Acc)
+    if (arg.m_eStatusType != Season2StatusUser.StatType.All)
       return;
     if (this.m_icon == null)
       return;

@@ -440,7 +440,7 @@ public partial class SkillFishObject : MonoBehaviour
 	    UnityUtil.SetTag(m_tmFish, "Dummy_mouth", "LureDummy", out m_tmLureDummy);
 
 		// Set layer (Layer Change Culling)
-		UnityUtil.SetLayerRecursively(m_tmFish, (int)LAYER.InGameFish);
+		UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Fish);
 
 	    yield return 0;
         // Runs last because it reads the Animation clips and the scaled transform set up above.

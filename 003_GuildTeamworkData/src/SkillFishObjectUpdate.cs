@@ -20,7 +20,7 @@ public partial class SkillFishObject : MonoBehaviour
         m_InGameProc.StopEffectSound(INGAME_EFFECT_SOUND.FishSplash);
 
         if (m_tmFish != null)
-		    UnityUtil.SetLayerRecursively(m_tmFish, (int)LAYER.InGameFish);
+		    UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Fish);
 	    SetFishState(FISH_STATE.Idle);
     }
 
@@ -625,7 +625,7 @@ public partial class SkillFishObject : MonoBehaviour
         m_bFishTouchVib = true;
 
 		// The layer change is undone only by UpdateReady.
-		UnityUtil.SetLayerRecursively(m_tmFish, (int)LAYER.TouchInGameFish);
+		UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Second_Object);
 
         if (!UserInfo.LowPerformanceDevice)
             m_InGameProc.ActiveDOF(true);
@@ -1151,7 +1151,7 @@ public partial class SkillFishObject : MonoBehaviour
 
     private void UpdateFlee()
     {
-		UnityUtil.SetLayerRecursively(m_tmFish, (int)LAYER.FishFlee);
+		UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.UnderWater);
 		PlayAnimation(FISH_ANI_TYPE.Swim, WrapMode.Loop);
 
         Vector3 vPos = Vector3.zero;

@@ -17,7 +17,7 @@ public class SoundManager : MonoBehaviour
 
     /// <summary>
     /// Order must match UI_SOUND, because entry i fills m_AudioClipUI[i]. The list may not be
-    /// longer than UI_SOUND.MAX. Every name is an asset in the single UISound bundle. result_coin
+    /// longer than UI_SOUND.UI_SOUND_MAX. Every name is an asset in the single UISound bundle. result_coin
     /// appears twice, so two slots get the same clip.
     /// </summary>
     static readonly string[] m_strUISound =
@@ -230,7 +230,7 @@ public class SoundManager : MonoBehaviour
         // null until the bundle finishes loading.
         m_AudioSourceUI = gameObject.AddComponent<AudioSource>();
   
-        int nSize = (int)UI_SOUND.MAX;
+        int nSize = (int)UI_SOUND.UI_SOUND_MAX;
         m_AudioClipUI = new AudioClip[nSize];
 
         _LoadingAudio_Effect(m_strUISound, m_AudioClipUI, (bResult) => {
@@ -284,7 +284,7 @@ public class SoundManager : MonoBehaviour
     public void PlayUISound(UI_SOUND eSound)
     {
         // MAX only sizes the array and has no clip of its own.
-        if (eSound >= UI_SOUND.MAX)
+        if (eSound >= UI_SOUND.UI_SOUND_MAX)
         {
             return;
         }

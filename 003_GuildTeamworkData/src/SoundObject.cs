@@ -509,9 +509,9 @@ public class SoundObject : MonoBehaviour
 		{
 			case SCENE_PROC.Intro:
 			strBundleName = "IntroEffectSound";
-			// The name tables must hold at least eMax entries, listed in enum order, because the
+			// The name tables must hold at least EFFECT_SOUND_MAX entries, listed in enum order, because the
 			// enum values later index m_auClipEffect.
-			nCount = (int)INTRO_EFFECT_SOUND.eMax;
+			nCount = (int)INTRO_EFFECT_SOUND.EFFECT_SOUND_MAX;
 			for( int i = 0; i < nCount; ++i )
 			{
 				listSoundName.Add( m_strIntroEffectSound[i] );
@@ -519,7 +519,7 @@ public class SoundObject : MonoBehaviour
 			break;
 			case SCENE_PROC.Shop:
 			strBundleName = "ShopEffectSound";
-			nCount = (int)SHOP_EFFECT_SOUND.eMax;
+			nCount = (int)SHOP_EFFECT_SOUND.EFFECT_SOUND_MAX;
 			for( int i = 0; i < nCount; ++i )
 			{
 				listSoundName.Add( m_strShopEffectSound[i] );
@@ -528,7 +528,7 @@ public class SoundObject : MonoBehaviour
 			case SCENE_PROC.InGame:
 			case SCENE_PROC.InGameSkill:
 			strBundleName = "InGameEffectSound";
-			nCount = (int)INGAME_EFFECT_SOUND.eMax;
+			nCount = (int)INGAME_EFFECT_SOUND.EFFECT_SOUND_MAX;
 			for( int i = 0; i < nCount; ++i )
 			{
 				listSoundName.Add( m_strInGameEffectSound[i] );
@@ -536,7 +536,7 @@ public class SoundObject : MonoBehaviour
 			break;
 			case SCENE_PROC.iQuarium:
 			strBundleName = "AquaEffectSound";
-			nCount = (int)AQUA_EFFECT_SOUND.eMax;
+			nCount = (int)AQUA_EFFECT_SOUND.EFFECT_SOUND_MAX;
 			for( int i = 0; i < nCount; ++i )
 			{
 				listSoundName.Add( m_strAquaEffectSound[i] );
@@ -544,7 +544,7 @@ public class SoundObject : MonoBehaviour
 			break;
 			case SCENE_PROC.Gacha:
 			strBundleName = "GachaEffectSound";
-			nCount = (int)GACHA_EFFECT_SOUND.eMax;
+			nCount = (int)GACHA_EFFECT_SOUND.EFFECT_SOUND_MAX;
 			for( int i = 0; i < nCount; ++i )
 			{
 				listSoundName.Add( m_strGachaEffectSound[i] );
@@ -605,7 +605,7 @@ public class SoundObject : MonoBehaviour
 		obj_CountSound.name = "CountSound";
 		m_auSourceCount = obj_CountSound.AddComponent<AudioSource>();
 		SetParent( obj_CountSound );
-		m_auSourceCount.clip = m_auClipEffect[(int)SHOP_EFFECT_SOUND.Count];
+		m_auSourceCount.clip = m_auClipEffect[(int)SHOP_EFFECT_SOUND.CountLength];
 		m_auSourceCount.loop = true;
 		m_auSourceCount.playOnAwake = false;
 	}
@@ -804,7 +804,7 @@ public class SoundObject : MonoBehaviour
 		if( OptionInfo.m_bSFX == false ){ return; }
 		switch( eSoundIdx )
 		{
-			case SHOP_EFFECT_SOUND.Count:
+			case SHOP_EFFECT_SOUND.CountLength:
 			{
 				if( m_auSourceCount.isPlaying == true )
 				{
@@ -978,7 +978,7 @@ public class SoundObject : MonoBehaviour
 	{
 		switch( eSoundIdx )
 		{
-			case SHOP_EFFECT_SOUND.Count:
+			case SHOP_EFFECT_SOUND.CountLength:
 			{
 				m_auSourceCount.Stop();
 			}

@@ -63,7 +63,7 @@ public class StarPointUI : MonoBehaviour {
 		SetPoint(m_iStart);
 		
 		m_aniIncrese.HideJust();
-		m_aniIncrese.Show();
+		m_aniIncrese.Show(true);
 		
 		return m_aniIncrese.Max;
 	}

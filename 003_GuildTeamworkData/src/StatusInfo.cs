@@ -58,7 +58,7 @@ public class StatusInfo
     public static bool IsExistTut()
     {
         // Starts at 1, which assumes stat index 0 is All and has no tutorial of its own.
-        for (int i = 1; i < (int)Season2StatusUser.StatType.Max; i++)
+        for (int i = 1; i < (int)Season2StatusUser.StatType.End; i++)
         {
             Season2StatusUser.StatType eStatType = (Season2StatusUser.StatType)i;
             string strID = GetEventID(eStatType);
@@ -266,7 +266,7 @@ public class StatusInfo
         if (eType == Season2StatusUser.StatType.All)
         {
             // For All, the flag is true as soon as any single stat can be upgraded.
-            for (int i = 1; i < (int)Season2StatusUser.StatType.Max; i++)
+            for (int i = 1; i < (int)Season2StatusUser.StatType.End; i++)
             {
                 bEnoughFlour = IsEnoughFlour((Season2StatusUser.StatType)i);
                 if (bEnoughFlour == true)
@@ -286,7 +286,7 @@ public class StatusInfo
     {
         bool bEnoughFlour = false;
 
-        for (int i = 1; i < (int)Season2StatusUser.StatType.Max; i++)
+        for (int i = 1; i < (int)Season2StatusUser.StatType.End; i++)
         {
             bEnoughFlour = IsEnoughFlour((Season2StatusUser.StatType)i);
             if (bEnoughFlour == true)

@@ -161,12 +161,12 @@ public class TestAmazon : MonoBehaviour
 			for (int i = 0; i < ItemdataList.Length; i++) {
 
 				if (D.L) Debug.Log ("==========itemList[" + i + "]==========");
-				if (D.L) Debug.Log ("pid      : " + ItemdataList[i].m_pid);
-				if (D.L) Debug.Log ("price    : " + ItemdataList[i].m_price);
-				if (D.L) Debug.Log ("itemname : " + ItemdataList[i].m_itemname);
+				if (D.L) Debug.Log ("pid      : " + ItemdataList[i].productID);
+				if (D.L) Debug.Log ("price    : " + ItemdataList[i].formattedString);
+				if (D.L) Debug.Log ("itemname : " + ItemdataList[i].localizedTitle);
 				if (D.L) Debug.Log ("itemdiv  : " + ItemdataList[i].m_itemdiv);
-				if (D.L) Debug.Log ("currencyCode : " + ItemdataList[i].m_priceCurrencyCode);
-				if (D.L) Debug.Log ("amountMicros  : " + ItemdataList[i].m_priceAmountMicros);
+				if (D.L) Debug.Log ("currencyCode : " + ItemdataList[i].currencyCode);
+				if (D.L) Debug.Log ("amountMicros  : " + ItemdataList[i].amountMicros);
 			}
 
 		}
@@ -271,9 +271,9 @@ public class TestAmazon : MonoBehaviour
 			// message.
 			ErrorStateValue values = (ErrorStateValue)stateValue;
 
-			if (D.L) Debug.Log("stateValue errorCode : " + values.m_MessageID);
-			if (D.L) Debug.Log("stateValue errorValue : " + values.m_MessageValue);
-			if (D.L) Debug.Log("stateValue errorMsg : " + values.m_MessageText);
+			if (D.L) Debug.Log("stateValue errorCode : " + values.errorCode);
+			if (D.L) Debug.Log("stateValue errorValue : " + values.errorValue);
+			if (D.L) Debug.Log("stateValue errorMsg : " + values.errorMsg);
 		}//buy_failed end
 
 		/**

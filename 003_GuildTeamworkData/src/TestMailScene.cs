@@ -21,7 +21,7 @@ public class TestMailScene : MonoBehaviour
 		if( GUI.Button( new Rect( 0f , 0f , 100f , 50f) , "get" ) )
 		{
 			FishingReqGetMail2 req = new FishingReqGetMail2();
-			PhpManager.instance.SendRequest(req, resFunc ?? (resFunc = (FishingResGetMail2 res) => { }));
+			PhpManager.Instance.SendRequest(req, resFunc ?? (resFunc = (FishingResGetMail2 res) => { }));
 		}
         
         // These text fields are only shown; neither request below reads the values from them.
@@ -31,7 +31,7 @@ public class TestMailScene : MonoBehaviour
 		if( GUI.Button( new Rect( 0f , 50f , 100f , 50f) , "take" ) )
 		{
 			FishingReqTakeMailItem req = new FishingReqTakeMailItem();
-			PhpManager.instance.SendRequest(req, resFunc2 ?? (resFunc2 = (FishingResTakeMailItem res) => { }));
+			PhpManager.Instance.SendRequest(req, resFunc2 ?? (resFunc2 = (FishingResTakeMailItem res) => { }));
 		}
 	}
 }

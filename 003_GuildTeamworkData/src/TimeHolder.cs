@@ -3,15 +3,15 @@ using Stopwatch = System.Diagnostics.Stopwatch;
 
 public class TimeHolder {
 
-	public bool isRunning {
+	public bool IsLive {
 		get { return updated; }
 	}
 
-	public float realPos {
+	public float Ratio {
 		get { return pos; }
 	}
 
-	public float duration {
+	public float Max {
 		get { return time; }
 	}
 

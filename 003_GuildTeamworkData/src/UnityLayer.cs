@@ -3,6 +3,7 @@ using UnityEngine;
 public class UnityLayer {
 
 	// 기본 레이어
+	public const int Default			= 0;
 	public const int Show_Input			= 8;
 	public const int Hide_Input			= 12;
 	public const int Show_NoInput		= 13;
@@ -16,8 +17,8 @@ public class UnityLayer {
 	/// Non-Korean languages show this shared UI. Korean hides it on layer 14, the same value as
 	/// Hide_NoInput.
 	/// </summary>
-	public static int CommonGlobalUI	{ get { return Localization.currentLanguage != LANGUAGE_OPTION.LO_KR ? UnityLayer.Show_NoInput : UnityLayer.Hide; } }
-	public static int EnglishUI			{ get { return Localization.currentLanguage == LANGUAGE_OPTION.LO_EN ? UnityLayer.Show_NoInput : UnityLayer.Hide; } }
-	public static int KoreanUI			{ get { return Localization.currentLanguage == LANGUAGE_OPTION.LO_KR ? UnityLayer.Show_NoInput : UnityLayer.Hide; } }
+	public static int CommonGlobalUI	{ get { return Localization.currentLanguage != LANGUAGE_OPTION.EN_KO ? UnityLayer.Show_NoInput : UnityLayer.Hide; } }
+	public static int EnglishUI			{ get { return Localization.currentLanguage == LANGUAGE_OPTION.EN_US ? UnityLayer.Show_NoInput : UnityLayer.Hide; } }
+	public static int KoreanUI			{ get { return Localization.currentLanguage == LANGUAGE_OPTION.EN_KO ? UnityLayer.Show_NoInput : UnityLayer.Hide; } }
 	public const int Hide				= 14;
 }

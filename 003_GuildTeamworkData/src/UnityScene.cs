@@ -196,7 +196,7 @@ public class UnityScene
 	public static int GetWorldMapPage(string strMapId)
 	{
 		int ret = 0;
-		for (int i = 0; i < (int)GameDefine.Map.MapMax; ++i) {
+		for (int i = 0; i < WorldMapData.nMapPageMax; ++i) {
 			string strMapIdPiece = string.Format("M_{0:D4}", i+1);
 			if (strMapId.Contains(strMapIdPiece))
 			{

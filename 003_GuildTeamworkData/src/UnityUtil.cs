@@ -1707,6 +1707,21 @@ public class UnityUtil
         }
     }
 
+    /// <summary>
+    /// The text of a file, or null when it is missing or cannot be read.
+    /// </summary>
+    public static string SafeReadAllText(string path)
+    {
+        try {
+            if (File.Exists(path) == false) return null;
+            return File.ReadAllText(path);
+        }
+        catch (Exception e) {
+            if (D.L) Debug.LogError("SafeReadAllText fail, " + path + ", " + e.Message);
+            return null;
+        }
+    }
+
     public static void SafeWriteFile(string path, byte[] bytes)
     {
         try

@@ -72,7 +72,7 @@ public class UserInfo {
 		}
 	}
 
-	public static LANGUAGE_OPTION ExtraProhibitChatwordLanguage = LANGUAGE_OPTION.Max;
+	public static LANGUAGE_OPTION ExtraProhibitChatwordLanguage = LANGUAGE_OPTION.null_language;
 
 	public static	string            HubCountry { get { return Hub2Manager.Instance.country; } }
 	public static	string            HubPicture { get { return Hub2Manager.Instance.picture; } }
@@ -1765,6 +1765,32 @@ public class UserInfo {
 	/// First-enter entries take precedence over event entries with the same key. Null means neither
 	/// list has the key.
 	/// </summary>
+	/// <summary>
+	/// A downloaded main data patch, kept while it is checked: it counts as present when its text
+	/// is a JSON object.
+	/// </summary>
+	static JSONObject s_jsonMainPatch = null;
+
+	public static void ParseMainPatch(byte[] data)
+	{
+		s_jsonMainPatch = null;
+		if (data == null || data.Length == 0)
+			return;
+		JSONObject json = new JSONObject(System.Text.Encoding.UTF8.GetString(data));
+		if (json.type == JSONObject.Type.OBJECT)
+			s_jsonMainPatch = json;
+	}
+
+	public static bool HasMainPatch()
+	{
+		return s_jsonMainPatch != null;
+	}
+
+	public static void ClearMainPatch()
+	{
+		s_jsonMainPatch = null;
+	}
+
 	public static string GetFirstEnter(string strKey) {
 		foreach (FishingKeyValue kv in Data.m_listFirstEnter) {
 			if (kv.m_strID == strKey) return kv.m_strValue;

@@ -117,7 +117,7 @@ public sealed class WaitingState : FSMState<FishingState>
 		// before the fish is known.
 		if ( m_bCheckHooking == true )
 		{
-			if ( m_InGameProc.m_InGameCastingUI.eSuccessState == SUCCESS_STATE.CLEAR )
+			if ( m_InGameProc.m_InGameCastingUI.eSuccessState == SUCCESS_STATE.Normal )
 			{
 				// m_iWaitingStep indexes both the wait-time and bite-chance tables. It goes up by
 				// one after each failed bite roll, so each later step uses the next threshold.
@@ -494,7 +494,7 @@ public sealed class WaitingState : FSMState<FishingState>
 		// more always hooks.
 		int iRand = UnityEngine.Random.Range( 0, 100 );
 
-		if ( m_InGameProc.m_InGameCastingUI.eSuccessState == SUCCESS_STATE.CLEAR )
+		if ( m_InGameProc.m_InGameCastingUI.eSuccessState == SUCCESS_STATE.Normal )
 		{
 			if ( iRand < WaitingProcData.nNormalBiteChance[m_iWaitingStep] )
 			{

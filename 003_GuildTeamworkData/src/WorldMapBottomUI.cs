@@ -127,7 +127,7 @@ public class WorldMapBottomUI : MonoBehaviour
 
 		// Korean labels are shrunk with a fixed 0.82 factor; other languages use the default
 		// resize.
-		if (Localization.currentLanguage == LANGUAGE_OPTION.Korean)
+		if (Localization.currentLanguage == LANGUAGE_OPTION.EN_KO)
 		{
 			Localization.ResizeMultilineLocalizedText(sprites, 0.82f);
 		}

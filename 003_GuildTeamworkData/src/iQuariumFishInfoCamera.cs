@@ -101,12 +101,12 @@ public class iQuariumFishInfoCamera : MonoBehaviour
 		m_blackPanel.gameObject.SetActive(false);
 
 		
-		m_spriteBlackBG.SetFullSizeMore(1.1f);
+		UnityUtil.SetFullSizeMore(m_spriteBlackBG, 1.1f);
 
 
 		Reset();
 
-		m_fishTouchZoneBtn.SetFullSizeMore(1.1f);
+		UnityUtil.SetFullSizeMore(m_fishTouchZoneBtn, 1.1f);
 		m_fishTouchZoneBtn.AddInputDelegate(OnTouchZoomIn);
 		m_fishTouchZoneBtn.gameObject.SetActive(false);
 	}

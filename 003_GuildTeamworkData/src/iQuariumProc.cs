@@ -101,7 +101,7 @@ public sealed class iQuariumProc : FSMState<SceneProcedure>
 		// 새로 생성
 		Object objAquaBG = Resources.Load(strBgPrefabPath);
 		m_goIQuariumBgCamera = Object.Instantiate(objAquaBG) as GameObject;
-		UnityUtil.SetLayerRecursively(m_goIQuariumBgCamera, (int)GameLayerInfo.eGameLayer.eBackground);
+		UnityUtil.SetLayerRecursively(m_goIQuariumBgCamera, UnityLayer.Default);
 
 		Vector3 vPos = Vector3.zero;
 		vPos.z = 2984.0f;		// back position		
@@ -548,7 +548,7 @@ public sealed class iQuariumProc : FSMState<SceneProcedure>
 				return;
 			}
 			
-			bool bAniPlay = tmpAni.Play(FishAni.strAni[(int)eFISH_ANI.Idle]);
+			bool bAniPlay = tmpAni.Play(FishAni.strAni[(int)FISH_ANI_TYPE.Swim]);
 			
 			if (bAniPlay == false)
 			{
@@ -561,7 +561,7 @@ public sealed class iQuariumProc : FSMState<SceneProcedure>
 				return;
 			}
 			
-			AnimationState aniState = tmpAni[FishAni.strAni[(int)eFISH_ANI.Idle]];
+			AnimationState aniState = tmpAni[FishAni.strAni[(int)FISH_ANI_TYPE.Swim]];
 			
 			if (aniState == null)
 			{

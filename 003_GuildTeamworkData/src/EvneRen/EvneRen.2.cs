@@ -5,7 +5,7 @@ namespace EvneRen
 	/// <summary>
 	/// Sign-in service calls; each returns an int that can be checked against ErrorCode.
 	/// </summary>
-	internal interface IEvneRen
+	public interface IEvneRen
 	{
 		int Initialize();
 

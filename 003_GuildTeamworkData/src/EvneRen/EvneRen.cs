@@ -29,10 +29,11 @@ namespace EvneRen
 		}
 		
 		/// <summary>
-		/// Created on the first access to this class. The constructor ignores its argument, so
-		/// MAIN_ACTIVITY_NAME is read again when Initialize runs.
+		/// Created on the first access to this class: the Android bridge on Android, the desktop
+		/// form elsewhere. The constructor ignores its argument, so MAIN_ACTIVITY_NAME is read
+		/// again when Initialize runs.
 		/// </summary>
-		public static EvneRenAndroid plugin = new EvneRenAndroid(MAIN_ACTIVITY_NAME);
+		public static IEvneRen plugin = (Application.platform == RuntimePlatform.Android) ? (IEvneRen)new EvneRenAndroid(MAIN_ACTIVITY_NAME) : new EvneRenDesktop();
 	}
 	
 	/// <summary>
@@ -68,29 +69,6 @@ namespace EvneRen
 		public static string InviteDialog    = "social/invite_dialog";
 		public static string ReceivedInvite  = "social/received_invite";
 		public static string UserProfileImage = "social/user_profile_image";
-	}
-	
-	/// <summary>
-	/// Methods return an int status from the platform. Callbacks name a GameObject and a method on
-	/// it, which receives the asynchronous result.
-	/// </summary>
-	public interface IEvneRen
-	{
-		int Initialize ();
-		int InitializeEx();
-		int Uninitialize ();
-	
-		int Auth (GameObject callbackObject, string callbackFunction);
-		int Logout (GameObject callbackObject, string callbackFunction);
-		int GuestAcquireUid (GameObject callbackObject, string callbackFunction);
-		int GuestBind (string guestUid, string candidateUid, GameObject callbackObject, string callbackFunction);
-		int ShowDialog(string relativePath, GameObject callbackObject, string callbackFunction);
-		int AsyncRequest (string requestName, string param, GameObject callbackObject, string callbackFunction);
-		int SocialRequest (string socialService, string requestName, string param, GameObject callbackObject, string callbackFunction);
-	
-		int PgsLoginProc (GameObject callbackObject, string callbackFunction);
-		int GetIsPGS ();
-		int SetOption (string key, string value);
 	}
 	
 	public class EvneRenDummy : IEvneRen

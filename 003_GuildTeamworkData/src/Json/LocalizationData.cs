@@ -70,7 +70,7 @@ public class LocalizationData
         {
             StringData data = new StringData(v);
             // With duplicate keys, the last entry in the file wins.
-            map[data.key] = data;
+            map[data.m_strKey] = data;
         }
 
         // Clear runs only after every entry is built, so an exception while parsing keeps the
@@ -109,5 +109,7 @@ namespace Json
 		public Value(string v) { cur = new JSONObject(v); }
 		public Value(JSONObject v) { cur = v; }
 		public JSONObject this[string key]{ get { return cur[key]; } }
+		// Lets foreach (Json.Value v in json.GetList(...)) wrap each item.
+		public static implicit operator Value(JSONObject v) { return new Value(v); }
 	}
 }

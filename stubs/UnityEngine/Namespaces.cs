@@ -1,0 +1,13 @@
+// Stand-in for Unity (UnityEngine.Events, UnityEngine.EventSystems): files of the first commit import these
+// namespaces (using lines) without naming anything in them; each holds one type so that the namespace exists.
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class EventSystem : MonoBehaviour
+	{
+	}
+}

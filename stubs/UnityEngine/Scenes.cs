@@ -1,0 +1,186 @@
+// Stand-in for Unity (UnityEngine.SceneManagement, Resources): scenes come from the host's registry
+// (EngineLoop.RegisterScene), assets are blank placeholders, since no engine scene or art exists here.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine.SceneManagement
+{
+	public struct Scene
+	{
+		private string m_name;
+		internal Scene(string name) { m_name = name; }
+		public string name { get { return m_name; } }
+	}
+
+	public static class SceneManager
+	{
+		// As in Unity, the load completes at the start of the next frame.
+		public static void LoadScene(string sceneName)
+		{
+			if (!EngineLoop.s_scenes.ContainsKey(sceneName))
+			{
+				Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been registered.");
+				return;
+			}
+			EngineLoop.s_pendingScene = sceneName;
+		}
+
+		public static Scene GetActiveScene() { return new Scene(EngineLoop.s_activeScene); }
+
+		internal static void LoadNow(string sceneName)
+		{
+			foreach (GameObject go in new List<GameObject>(EngineLoop.SceneObjects()))
+			{
+				if (!go.m_destroyed && go.transform.parent == null && !go.m_dontDestroy) EngineLoop.DestroyNow(go);
+			}
+			EngineLoop.s_activeScene = sceneName;
+			Time.LevelLoaded();
+			GameObject root = new GameObject(sceneName);
+			EngineLoop.AddComponent(root, EngineLoop.s_scenes[sceneName], EngineLoop.PlaceholderDepth);
+		}
+	}
+}
+
+namespace UnityEngine
+{
+	// Blank placeholders for the art and scene references that do not exist here.
+	internal static class Placeholders
+	{
+		// Serialized fields as Unity sees them: public or [SerializeField], not static, not [NonSerialized].
+		internal static IEnumerable<FieldInfo> SerializedFields(Type type, bool withBase)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
+				}
+			}
+		}
+
+		// Gives each null serialized reference field of c (a UnityEngine.Object type, or an array of one)
+		// a blank object of that type; components and game objects are made children of c's object.
+		internal static void Fill(Component c, int depth)
+		{
+			foreach (FieldInfo f in SerializedFields(c.GetType(), true))
+			{
+				if (f.GetValue(c) != null) continue;
+				Type ft = f.FieldType;
+				if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+				{
+					f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+				}
+				else if (typeof(Object).IsAssignableFrom(ft))
+				{
+					Object o = Make(ft, f.Name, c.gameObject, depth);
+					if ((object)o != null) f.SetValue(c, o);
+				}
+			}
+		}
+
+		internal static Object Make(Type type, string name, GameObject owner, int depth)
+		{
+			if (type.IsAbstract || type.IsInterface) return null;
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				GameObject go = new GameObject(name, owner != null ? owner.m_asset : true);
+				go.m_placeholder = true;
+				if (owner != null) go.transform.SetParent(owner.transform, false);
+				if (type == typeof(GameObject)) return go;
+				if (type == typeof(Transform)) return go.transform;
+				return EngineLoop.AddComponent(go, type, depth - 1);
+			}
+			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			if (ctor == null) return null;
+			Object asset = (Object)ctor.Invoke(null);
+			asset.name = name;
+			return asset;
+		}
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+	}
+
+	public class TextAsset : Object
+	{
+		private string m_text;
+		public TextAsset() { m_text = ""; }
+		internal TextAsset(string text) { m_text = text; }
+		public string text { get { return m_text; } }
+	}
+
+	public static class Resources
+	{
+		internal static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+
+		// The folder of shipped resource files: <Application.dataPath>/Resources.
+		private static string ShippedFile(string path)
+		{
+			string dir = Path.Combine(Application.dataPath, "Resources");
+			string baseName = Path.Combine(dir, path.Replace('/', Path.DirectorySeparatorChar));
+			foreach (string ext in new string[] { ".txt", ".bytes", ".json", ".xml", ".csv", ".fnt" })
+			{
+				if (File.Exists(baseName + ext)) return baseName + ext;
+			}
+			return null;
+		}
+
+		// The kind of asset an untyped path names, read from the folder conventions the code uses.
+		internal static Type KindOf(string path)
+		{
+			string[] parts = path.Split('/');
+			string last = parts[parts.Length - 1];
+			if (parts[0] == "Shader" || parts[0] == "Custom") return typeof(Shader);
+			if (Array.IndexOf(parts, "Material") >= 0 || last.EndsWith("_Material")) return typeof(Material);
+			if (parts[0] == "Font") return typeof(TextAsset);
+			if (Array.IndexOf(parts, "Texture") >= 0 || last.StartsWith("tex_")) return typeof(Texture2D);
+			return typeof(GameObject);
+		}
+
+		public static void UnloadAsset(Object assetToUnload)
+		{
+			foreach (KeyValuePair<string, Object> p in new List<KeyValuePair<string, Object>>(s_cache))
+			{
+				if (ReferenceEquals(p.Value, assetToUnload)) s_cache.Remove(p.Key);
+			}
+			EngineLoop.DestroyNow(assetToUnload);
+		}
+
+		// Forgets the loaded assets nothing refers to any more.
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			GC.Collect();
+			return new AsyncOperation();
+		}
+
+		public static Object[] FindObjectsOfTypeAll(Type type)
+		{
+			List<Object> found = Object.AllLive(type);
+			Array a = Array.CreateInstance(type, found.Count);
+			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
+			return (Object[])a;
+		}
+
+		public static Object Load(string path) { return Load(path, null); }
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			string file = ShippedFile(path);
+			Type type = systemTypeInstance ?? (file != null ? typeof(TextAsset) : KindOf(path));
+			string key = type.FullName + ":" + path;
+			Object o;
+			if (s_cache.TryGetValue(key, out o) && o != null) return o;
+			if (type == typeof(TextAsset)) o = new TextAsset(file != null ? File.ReadAllText(file) : "");
+			else if (type == typeof(Object)) o = Placeholders.Make(typeof(GameObject), "", null, EngineLoop.PlaceholderDepth);
+			else o = Placeholders.Make(type, "", null, EngineLoop.PlaceholderDepth);
+			if ((object)o == null) return null;
+			o.name = Path.GetFileName(path);
+			s_cache[key] = o;
+			return o;
+		}
+	}
+}

@@ -1,0 +1,139 @@
+// Stand-in for Unity (UnityEngine): WWW does real HTTP (and file://) transfers on a background task;
+// AssetBundle hands out blank placeholder assets, since no engine asset format exists here.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		private static readonly HttpClient s_http = new HttpClient();
+		private readonly Task m_task;
+		private byte[] m_bytes = new byte[0];
+		private string m_error;
+		private AssetBundle m_bundle;
+		private Texture2D m_texture;
+
+		public WWW(string url) : this(url, null) { }
+		public WWW(string url, byte[] postData)
+		{
+			this.url = url;
+			m_task = Task.Run(() => Transfer(url, postData));
+		}
+
+		private async Task Transfer(string address, byte[] postData)
+		{
+			try
+			{
+				Uri uri = new Uri(address);
+				if (uri.IsFile)
+				{
+					m_bytes = File.ReadAllBytes(uri.LocalPath);
+					return;
+				}
+				HttpResponseMessage response;
+				if (postData != null)
+				{
+					ByteArrayContent content = new ByteArrayContent(postData);
+					content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
+					response = await s_http.PostAsync(uri, content);
+				}
+				else response = await s_http.GetAsync(uri);
+				m_bytes = await response.Content.ReadAsByteArrayAsync();
+				if (!response.IsSuccessStatusCode) m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
+			}
+			catch (Exception e)
+			{
+				m_error = e.InnerException != null ? e.InnerException.Message : e.Message;
+			}
+		}
+
+		public string url { get; private set; }
+		public bool isDone { get { return m_task.IsCompleted; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public string error { get { Wait(); return m_error; } }
+		public byte[] bytes { get { Wait(); return m_bytes; } }
+		public string text { get { Wait(); return System.Text.Encoding.UTF8.GetString(m_bytes); } }
+
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				Wait();
+				if (m_error == null && (object)m_bundle == null)
+				{
+					m_bundle = new AssetBundle();
+					m_bundle.name = Path.GetFileNameWithoutExtension(url);
+				}
+				return m_bundle;
+			}
+		}
+
+		public Texture2D texture
+		{
+			get
+			{
+				Wait();
+				if ((object)m_texture == null)
+				{
+					m_texture = new Texture2D();
+					m_texture.name = Path.GetFileNameWithoutExtension(url);
+				}
+				return m_texture;
+			}
+		}
+
+		// Unity blocks on the results of an unfinished request.
+		private void Wait() { m_task.Wait(); }
+
+		public void Dispose() { }
+	}
+
+	public class AssetBundle : Object
+	{
+		private readonly Dictionary<string, Object> m_assets = new Dictionary<string, Object>();
+
+		internal AssetBundle() { }
+
+		public Object LoadAsset(string name) { return LoadAsset(name, null); }
+		public Object LoadAsset(string name, Type type)
+		{
+			Type kind = type == null || type == typeof(Object) ? Resources.KindOf(name) : type;
+			string key = kind.FullName + ":" + name;
+			Object o;
+			if (m_assets.TryGetValue(key, out o) && o != null) return o;
+			o = kind == typeof(TextAsset) ? new TextAsset() : Placeholders.Make(kind, name, null, EngineLoop.PlaceholderDepth);
+			if ((object)o == null) return null;
+			o.name = name;
+			m_assets[key] = o;
+			return o;
+		}
+		public Object Load(string name, Type type) { return LoadAsset(name, type); }
+
+		// A blank bundle holds what was asked of it so far.
+		public Object[] LoadAllAssets() { return new List<Object>(m_assets.Values).ToArray(); }
+		public Object[] LoadAllAssets(Type type)
+		{
+			List<Object> list = new List<Object>();
+			foreach (Object o in m_assets.Values)
+			{
+				if (type.IsInstanceOfType(o)) list.Add(o);
+			}
+			return list.ToArray();
+		}
+		public Object[] LoadAll() { return LoadAllAssets(); }
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects)
+			{
+				foreach (Object o in m_assets.Values) EngineLoop.DestroyNow(o);
+			}
+			m_assets.Clear();
+			m_destroyed = true;
+		}
+	}
+}
