@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using LitJson;
 
 /// <summary>
 /// Holds one server payload for the comeback event as a static singleton; the popup's hide callback

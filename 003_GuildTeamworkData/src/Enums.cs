@@ -1365,8 +1365,6 @@ public enum QuestType
     Main = 0,
     Daily = 1,
 }
-[AddComponentMenu("Image Effects/Radial Blur")]
-[ExecuteInEditMode]
 public enum RADIALBLUR_STATE
 {
     InvalidState = -1,

@@ -595,7 +595,7 @@ public class EquipInfo
     private static void LoadSkillPracticeEquipData()
     {
         //튜토리얼때문에 canting test 추가.
-        int skilltype = SkillInfo.GetCurrSkillType() == 0 ? (int)SkillInfo.SkillType.CANTING_TEST : SkillInfo.GetCurrSkillType();
+        int skilltype = SkillInfo.GetCurrSkillType() == 0 ? SKILL_TYPE.SKILL_CASTING : SkillInfo.GetCurrSkillType();
 
         SkillRodId = "Ro_0015_01";
         SkillReelId = "Re_0015_01";

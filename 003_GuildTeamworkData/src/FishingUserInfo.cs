@@ -10,6 +10,13 @@ using System;
 public class FishingUserInfo : BProtocolBase
 {
 	/// <summary>
+	/// The data patches this client holds, by key (FirstScene's data patch), and the version of the
+	/// font patch it holds. They are kept on the client and are not part of the packet.
+	/// </summary>
+	public System.Collections.Generic.Dictionary<string, NuPatchInfo> m_mapNuPatch = new System.Collections.Generic.Dictionary<string, NuPatchInfo>();
+	public string m_strClientFontVersion = string.Empty;
+
+	/// <summary>
 	/// Each backing field is only reached through its m_ property or directly inside this class.
 	/// The scalar properties pass through .val, so callers never hold the wrapper itself.
 	/// </summary>

@@ -775,9 +775,9 @@ public class LandingGuideDialog : MonoBehaviour
 			{
 				m_guideState++;
 			}
-			// In GUIDE_DEFAULT style, page 8 is shown only from level 18 and only once a guild is
+			// In GUIDE_LANDING style, page 8 is shown only from level 18 and only once a guild is
 			// joined.
-			if (m_guideState == 8 && m_guideStyle == GuideStyle.GUIDE_DEFAULT && 
+			if (m_guideState == 8 && m_guideStyle == GuideStyle.GUIDE_LANDING && 
 				(UserInfo.Data.m_iLevel < 18 || !GuildInfo.IsJoined()))
 			{
 				m_guideState++;

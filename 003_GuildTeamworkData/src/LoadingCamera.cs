@@ -77,7 +77,7 @@ public class LoadingCamera : MonoBehaviour
 		{
 			m_textTipTitle.characterSize = 7;
 
-			if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialNone)
+			if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameCasting)
 			{
 				m_textTipTitle.LocalizedText = "#Tip_Tut_Start";
 				m_textTip.LocalizedText = "#Tip_Tut_Loading_01";

@@ -254,23 +254,23 @@ public class MailBoxV2ListItem : MonoBehaviour {
 			{
 				case	( int )  NPC_USER_TYPE.FISH_USER07	:	// 7
 				{
-					downIdx = (int)NpcImageLoader.NPC_IMG_FILENAME_TYPE.FISH_USER7;
+					downIdx = (int)NpcImageLoader.FILENAME_NPC_INDEX.NAME_ChineseOldMan;
 				}break;
 				case	( int )  NPC_USER_TYPE.FISH_USER08	:	// 8
 				{
-					downIdx = (int)NpcImageLoader.NPC_IMG_FILENAME_TYPE.FISH_USER8;
+					downIdx = (int)NpcImageLoader.FILENAME_NPC_INDEX.NAME_ChineseGirl;
 				}break;
 				case	( int )  NPC_USER_TYPE.FISH_USER09	:	// 9
 				{
-					downIdx = (int)NpcImageLoader.NPC_IMG_FILENAME_TYPE.FISH_USER9;
+					downIdx = (int)NpcImageLoader.FILENAME_NPC_INDEX.NAME_Ashley_Tutorial;
 				}break;
 				case	( int )  NPC_USER_TYPE.FISH_USER10	:	// 10
 				{
-					downIdx = (int)NpcImageLoader.NPC_IMG_FILENAME_TYPE.FISH_USER11;
+					downIdx = (int)NpcImageLoader.FILENAME_NPC_INDEX.NAME_Yohen;
 				}break;
 				case	( int )  NPC_USER_TYPE.FISH_USER11	:	// 11
 				{
-					downIdx = (int)NpcImageLoader.NPC_IMG_FILENAME_TYPE.FISH_USER12;
+					downIdx = (int)NpcImageLoader.FILENAME_NPC_INDEX.NAME_Shen;
 				}break;
 			}
 

@@ -1,5 +1,4 @@
 using System;
-using SBJson;
 using System.Collections.Generic;             
 
 public enum PACKAGESTORE_SORT_ORDER

@@ -90,7 +90,7 @@ public class TextFadeOutAni : MonoBehaviour {
 		// Max is set before the restart so the new length applies to this run.
 		m_aniFadeOut.Max = fTime;
 		m_aniFadeOut.HideJust();
-		m_aniFadeOut.Show();
+		m_aniFadeOut.Show(true);
 	}
 	
 	void Show()

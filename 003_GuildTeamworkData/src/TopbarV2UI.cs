@@ -962,10 +962,10 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 
 			if (m_bTimeOverPopup || m_bTimeOverUI) return;
 
-			// Relies on the FISHING_STATE order: states at or after LoadTargetFish count as a
+			// Relies on the FISHING_STATE order: states at or after Loading count as a
 			// catch in progress, and a single success or fail message is posted, guarded by
 			// m_bTimeOverUI.
-			if ((int)inGameProc.m_eFishingState >= (int)FISHING_STATE.LoadTargetFish) {
+			if ((int)inGameProc.m_eFishingState >= (int)FISHING_STATE.Loading) {
 				// 리절트에서 현상금 대회 정보를 표시 하므로 결과 처리는 상관없음.
 				if (UserInfo.LastFishRes.m_bContestTimeover) {
 					strMsg = "FM_Rally_FailFish";
@@ -1015,7 +1015,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 			
 			if (m_bTimeOverPopup || m_bTimeOverUI) return;
 
-			if ((int)inGameProc.m_eFishingState >= (int)FISHING_STATE.LoadTargetFish) {
+			if ((int)inGameProc.m_eFishingState >= (int)FISHING_STATE.Loading) {
 				// 리절트에서 정보를 표시 하므로 결과 처리는 상관없음.
 				if (UserInfo.LastDungeonFishRes.m_bDungeonTimeover) {
 					strMsg = "FM_Dungeon_FailFish";
@@ -1063,7 +1063,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 			
 			if (m_bTimeOverUI) return;
 			
-			if ((int)inGameProc.m_eFishingState >= (int)FISHING_STATE.LoadTargetFish) {
+			if ((int)inGameProc.m_eFishingState >= (int)FISHING_STATE.Loading) {
 				// 리절트에서 정보를 표시 하므로 결과 처리는 상관없음.
 				if (D.L) 
 					Debug.LogError("inGameProc.m_eFishingState : " + inGameProc.m_eFishingState);

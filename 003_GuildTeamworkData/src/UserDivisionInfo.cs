@@ -1313,7 +1313,7 @@ public class UserDivisionInfo
         else if (ts.Minutes == 0 && ts.Seconds == 0)
         {
             InGameProc proc = Singleton<InGameProc>.Instance;
-            if (proc.m_eFishingState >= InGameProc.eFishingState.WaitingFish)
+            if (proc.m_eFishingState >= FISHING_STATE.Waiting)
             {
                 return Localization.Get("#DivisionNotice_Finish1");
             }

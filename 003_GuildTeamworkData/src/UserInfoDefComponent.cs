@@ -193,9 +193,9 @@ public class UserInfoDefComponent : MonoBehaviour, UserInfoComponent
 
     private void SetUserChatBlockBtnUI(bool bExistInviteBtn)
     {
-        // Only the plain profile view (UIType.None) shows the block button. Other views keep it
+        // Only the plain profile view (UIType.Info) shows the block button. Other views keep it
         // hidden from Init.
-        if (PopupUserInfoCamera.UIType.None != m_eUIType)
+        if (PopupUserInfoCamera.UIType.Info != m_eUIType)
         {
             return;
         }

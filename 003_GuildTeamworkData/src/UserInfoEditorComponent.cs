@@ -25,7 +25,7 @@ public class UserInfoEditorComponent : MonoBehaviour, UserInfoComponent
 	private int m_iUserGrade = 0;// 원래 유저 등급
 
 	private	string 	m_strInfo;		// info string. (LFS / Lv. XX / LastLogin: 2 Days)
-	private PopupUserInfoCamera.UIType m_eUIType = PopupUserInfoCamera.UIType.TYPE_DEFAULT;
+	private PopupUserInfoCamera.UIType m_eUIType = PopupUserInfoCamera.UIType.Info;
 
 	private	FishingResUserEquipExtend m_res;			// 원본 정보
 

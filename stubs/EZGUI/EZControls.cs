@@ -48,7 +48,7 @@ public class AutoSpriteControlBase : SpriteBase, IUIObject
 	public SpriteText spriteText;
 	public EZTransitionList[] transitions = new EZTransitionList[0];
 
-	bool m_enabled = true;
+	bool m_controlEnabled = true;
 	EZInputDelegate m_inputDelegate;
 	EZValueChangedDelegate m_changeDelegate;
 	UIScrollList m_inputArea;
@@ -56,8 +56,8 @@ public class AutoSpriteControlBase : SpriteBase, IUIObject
 
 	public virtual bool controlIsEnabled
 	{
-		get { return m_enabled; }
-		set { m_enabled = value; }
+		get { return m_controlEnabled; }
+		set { m_controlEnabled = value; }
 	}
 
 	public EZTransitionList[] Transitions { get { return transitions; } set { transitions = value; } }
@@ -145,7 +145,8 @@ public class AutoSpriteControlBase : SpriteBase, IUIObject
 		}
 	}
 
-	protected virtual void OnTapped() { ValueChanged(); }
+	// The control's own action on a tap (a button calls its method, a toggle changes state, ...).
+	protected virtual void OnTapped() { }
 
 	// Calls script.method by name as the toolkit does: a method with no parameter, or one taking the control.
 	internal static void InvokeByName(MonoBehaviour script, string method, object control)

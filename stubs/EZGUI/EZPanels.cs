@@ -8,6 +8,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>A punch-scale animation; the scripts only hold one.</summary>
+public class PunchScale
+{
+}
+
 public class EZAnimation
 {
 	public enum ANIM_TYPE
@@ -380,8 +385,8 @@ public class UIPanelBase : MonoBehaviour, IUIContainer
 	readonly List<GameObject> m_children = new List<GameObject>();
 	bool m_transitioning;
 
-	public virtual void BringIn() { Show(true); }
-	public virtual void Dismiss() { Show(false); }
+	public void BringIn() { Show(true); }
+	public void Dismiss() { Show(false); }
 
 	public bool IsShown { get { return gameObject.activeSelf && !m_dismissing; } }
 	public bool IsTransitioning { get { return m_transitioning; } }

@@ -117,3 +117,14 @@ public class PackedSprite : SpriteBase
 	// Points the sprite at a frame from the patched atlas by its id.
 	public void UpdateFrameInfoFromPatch(string frameId) { m_frameName = frameId; uvsInitialized = true; }
 }
+
+/// <summary>The frame table of a patched sprite atlas, loaded from its text asset; it is only kept.</summary>
+public static class CSpritePatchInfo
+{
+	static TextAsset s_info;
+
+	public static void LoadPatchInfo(TextAsset ta)
+	{
+		s_info = ta;
+	}
+}

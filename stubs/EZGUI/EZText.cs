@@ -48,14 +48,13 @@ public class SpriteText : MonoBehaviour
 	Color m_colorOut = Color.black;
 	SpriteFont m_font;
 	Material m_material;
-	string m_displayString;
 
 	static readonly Regex s_colorTag = new Regex(@"\[#[0-9A-Fa-f]{6,8}\]");
 
 	public string Text
 	{
 		get { return text; }
-		set { text = value ?? ""; m_displayString = null; }
+		set { text = value ?? ""; }
 	}
 
 	// A "#Key" (or any string) set here goes through the program's localization when it is loaded
@@ -86,8 +85,8 @@ public class SpriteText : MonoBehaviour
 	public void SetAnchor(Anchor_Pos a) { anchor = a; }
 	public void SetAlignment(Alignment_Type a) { alignment = a; }
 
-	public void SetCharacterSize(float size) { characterSize = size; m_displayString = null; }
-	public void SetMaxWidth(float w) { maxWidth = w; m_displayString = null; }
+	public void SetCharacterSize(float size) { characterSize = size; }
+	public void SetMaxWidth(float w) { maxWidth = w; }
 
 	public void Hide(bool bHide) { m_hidden = bHide; }
 	public bool IsHidden() { return m_hidden; }
@@ -95,7 +94,7 @@ public class SpriteText : MonoBehaviour
 	public Camera RenderCamera { get { return renderCamera; } set { renderCamera = value; } }
 	public void UpdateCamera() { }
 
-	public void SetFont(SpriteFont font, Material mat) { m_font = font; m_material = mat; m_displayString = null; }
+	public void SetFont(SpriteFont font, Material mat) { m_font = font; m_material = mat; }
 	public void SetFont(TextAsset fontDef, Material mat) { SetFont(fontDef == null ? null : new SpriteFont(fontDef.text), mat); }
 	public void SetFontWithText(SpriteFont font, Material mat, string str) { SetFont(font, mat); Text = str; }
 
@@ -117,7 +116,6 @@ public class SpriteText : MonoBehaviour
 		characterSize = p.fCharacterSize;
 		maxWidth = p.fMaxwidth;
 		multiline = p.bMultiline;
-		m_displayString = null;
 	}
 
 	// ---- layout ----
@@ -141,14 +139,9 @@ public class SpriteText : MonoBehaviour
 	// boundaries (or within a word too long for a line).
 	public string GetDisplayString()
 	{
-		if (m_displayString != null) return m_displayString;
 		string src = text ?? "";
 		if (!multiline) src = src.Replace("\n", " ");
-		if (!multiline || maxWidth <= 0f)
-		{
-			m_displayString = src;
-			return src;
-		}
+		if (!multiline || maxWidth <= 0f) return src;
 		StringBuilder sb = new StringBuilder();
 		string[] paragraphs = src.Split('\n');
 		for (int p = 0; p < paragraphs.Length; p++)
@@ -174,8 +167,7 @@ public class SpriteText : MonoBehaviour
 			}
 			sb.Append(line);
 		}
-		m_displayString = sb.ToString();
-		return m_displayString;
+		return sb.ToString();
 	}
 
 	public int GetDisplayLineCount() { return GetDisplayString().Split('\n').Length; }

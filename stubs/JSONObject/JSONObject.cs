@@ -88,6 +88,12 @@ public class JSONObject
 		}
 	}
 
+	/// <summary>The item at index, or a NULL node when the index is outside the list.</summary>
+	public JSONObject this[int index]
+	{
+		get { return index >= 0 && index < list.Count ? list[index] : new JSONObject(); }
+	}
+
 	public int Count { get { return list.Count; } }
 
 	public bool IsExists(string key)

@@ -346,7 +346,7 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		internal static Object Clone(Object original, Transform parent, bool place, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original)
 		{
 			if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject;
@@ -360,11 +360,6 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = CloneTree(srcGo, map);
 			root.name = srcGo.name + "(Clone)";
-			if (place)
-			{
-				root.transform.localPosition = position;
-				root.transform.localRotation = rotation;
-			}
 			List<Component> created = new List<Component>();
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
@@ -375,7 +370,6 @@ namespace UnityEngine
 					created.Add((Component)pair.Value);
 				}
 			}
-			if (parent != null) root.transform.SetParent(parent, false);
 			foreach (Component c in created)
 			{
 				MonoBehaviour b = c as MonoBehaviour;
@@ -419,18 +413,33 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Copies the serialized fields (public or [SerializeField]) as Unity does; references into the copied
-		// hierarchy point at the copies.
+		// Copies the serialized fields (public or [SerializeField]) of scripts, as Unity does, and the whole
+		// state of the engine's own components; references into the copied hierarchy point at the copies.
 		private static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
 		{
 			if (src is Behaviour) ((Behaviour)dst).m_enabled = ((Behaviour)src).m_enabled;
-			foreach (FieldInfo f in Placeholders.SerializedFields(src.GetType(), true))
+			IEnumerable<FieldInfo> fields = Placeholders.SerializedFields(src.GetType());
+			if (!(src is MonoBehaviour))
 			{
-				f.SetValue(dst, Remap(f.GetValue(src), map));
+				List<FieldInfo> all = new List<FieldInfo>();
+				for (Type t = src.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						// collections (an animation's states) start afresh in the copy
+						if (!f.IsInitOnly && !(f.GetValue(src) is ICollection)) all.Add(f);
+					}
+				}
+				fields = all;
+			}
+			foreach (FieldInfo f in fields)
+			{
+				f.SetValue(dst, Remap(f.GetValue(src), map, 0));
 			}
 		}
 
-		private static object Remap(object value, Dictionary<Object, Object> map)
+		// Serialized data is copied by value (as Unity does, to a limited depth); engine objects by reference.
+		private static object Remap(object value, Dictionary<Object, Object> map, int depth)
 		{
 			Object o = value as Object;
 			if (o != null)
@@ -442,14 +451,25 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array copy = (Array)a.Clone();
-				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map, depth), i);
 				return copy;
 			}
 			if (value is IList && value.GetType().IsGenericType)
 			{
 				IList list = (IList)Activator.CreateInstance(value.GetType());
-				foreach (object x in (IList)value) list.Add(Remap(x, map));
+				foreach (object x in (IList)value) list.Add(Remap(x, map, depth));
 				return list;
+			}
+			if (value != null && value.GetType().IsClass && !(value is string) && Placeholders.Serializable(value.GetType()) && depth < 7)
+			{
+				Type t = value.GetType();
+				object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
+					? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t) : Activator.CreateInstance(t, true);
+				foreach (FieldInfo f in Placeholders.SerializedFields(t))
+				{
+					f.SetValue(copy, Remap(f.GetValue(value), map, depth + 1));
+				}
+				return copy;
 			}
 			return value;
 		}
@@ -561,7 +581,10 @@ namespace UnityEngine
 			{
 				if (e.due > Time.time || !s_invokes.Contains(e)) continue;
 				s_invokes.Remove(e);
-				if (!e.owner.m_destroyed) CallWith(e.owner, e.method, null);
+				if (!e.owner.m_destroyed && !CallWith(e.owner, e.method, null))
+				{
+					Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
+				}
 			}
 		}
 	}

@@ -12,10 +12,19 @@ namespace UnityEngine
 		private string m_name = "";
 		internal bool m_destroyed;
 		private static readonly List<WeakReference<Object>> s_all = new List<WeakReference<Object>>();
+		private static int s_pruneAt = 4096;
 
 		public Object()
 		{
-			lock (s_all) s_all.Add(new WeakReference<Object>(this));
+			lock (s_all)
+			{
+				s_all.Add(new WeakReference<Object>(this));
+				if (s_all.Count >= s_pruneAt)
+				{
+					s_all.RemoveAll(w => { Object o; return !w.TryGetTarget(out o); });
+					s_pruneAt = Math.Max(4096, s_all.Count * 2);
+				}
+			}
 		}
 
 		// Every object of the type that is alive and not destroyed, assets included.
@@ -39,7 +48,7 @@ namespace UnityEngine
 		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public override bool Equals(object o) { return this == (o as Object) && (o is Object || o == null); }
+		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && m_destroyed; }
 		public override int GetHashCode() { return GetInstanceID(); }
 
 		// Unity's rule: a destroyed object compares equal to null.
@@ -66,9 +75,8 @@ namespace UnityEngine
 			if ((object)go != null) go.transform.root.gameObject.m_dontDestroy = true;
 		}
 
-		public static Object Instantiate(Object original) { return EngineLoop.Clone(original, null, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineLoop.Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)EngineLoop.Clone(original, null, false, Vector3.zero, Quaternion.identity); }
+		public static Object Instantiate(Object original) { return EngineLoop.Clone(original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)EngineLoop.Clone(original); }
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
@@ -317,7 +325,7 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
 
-		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale;

@@ -1,7 +1,6 @@
 // Stand-in for Unity (UnityEngine.SceneManagement, Resources): scenes come from the host's registry
 // (EngineLoop.RegisterScene), assets are blank placeholders, since no engine scene or art exists here.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -49,24 +48,36 @@ namespace UnityEngine
 	// Blank placeholders for the art and scene references that do not exist here.
 	internal static class Placeholders
 	{
-		// Serialized fields as Unity sees them: public or [SerializeField], not static, not [NonSerialized].
-		internal static IEnumerable<FieldInfo> SerializedFields(Type type, bool withBase)
+		// Serialized fields as Unity sees them: public or [SerializeField], not static, not readonly, not
+		// [NonSerialized], of a type Unity serializes.
+		internal static IEnumerable<FieldInfo> SerializedFields(Type type)
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !Serializable(f.FieldType)) continue;
 					if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
 				}
 			}
+		}
+
+		// Primitives, strings, enums, engine objects and values, [Serializable] classes and structs, and
+		// arrays or lists of these; not delegates, dictionaries or other generic types.
+		internal static bool Serializable(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
+			if (t.IsValueType && t.Namespace == "UnityEngine") return true;
+			return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface;
 		}
 
 		// Gives each null serialized reference field of c (a UnityEngine.Object type, or an array of one)
 		// a blank object of that type; components and game objects are made children of c's object.
 		internal static void Fill(Component c, int depth)
 		{
-			foreach (FieldInfo f in SerializedFields(c.GetType(), true))
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				if (f.GetValue(c) != null) continue;
 				Type ft = f.FieldType;
@@ -118,7 +129,7 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 
-		// The folder of shipped resource files: <Application.dataPath>/Resources.
+		// Text resources the project ships are read from <Application.dataPath>/Resources/<path>.<ext>.
 		private static string ShippedFile(string path)
 		{
 			string dir = Path.Combine(Application.dataPath, "Resources");
@@ -151,7 +162,7 @@ namespace UnityEngine
 			EngineLoop.DestroyNow(assetToUnload);
 		}
 
-		// Forgets the loaded assets nothing refers to any more.
+		// The blank assets hold no memory worth freeing, so this is a garbage collection; it completes at once.
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			GC.Collect();

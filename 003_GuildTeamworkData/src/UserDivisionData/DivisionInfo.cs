@@ -626,7 +626,7 @@ namespace UserDivisionData
 							// for higher slots here, unlike the branch below.
 							if (index >= 0 && index <= 9)
 							{
-								UserInfo.Division.AddNewEvent(DivisionNewType.NewRecord0 + index);
+								UserInfo.Division.AddNewEvent(DivisionNewType.NewRecord + index);
 							}
 
 							UserInfo.Division.SetUpdateFish(index, lastFishData, fishData);
@@ -636,7 +636,7 @@ namespace UserDivisionData
 					{
 						if (index >= 0 && index <= 9)
 						{
-							UserInfo.Division.AddNewEvent(DivisionNewType.NewRecord0 + index);
+							UserInfo.Division.AddNewEvent(DivisionNewType.NewRecord + index);
 							UserInfo.Division.SetUpdateFish(index, null, fishData);
 						}
 					}
