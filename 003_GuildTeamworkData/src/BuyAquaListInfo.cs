@@ -46,7 +46,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 		// this record.
 		m_Aquarium = GameData.GetAquarium( m_strAquaId );
 
-		string slotInfo = Localization.Get("#AquaListSlot",	m_Aquarium.m_iSlot, AquariumInfo.MAX_COUNT );
+		string slotInfo = Localization.Get("#AquaListSlot",	m_Aquarium.m_iMaxSize, AquariumInfo.MAX_SLOT_NUM );
 		
 		m_textAquaName.Text = Localization.Get( m_strAquaId );
 		m_textSlotInfo.Text = slotInfo;		
@@ -130,8 +130,8 @@ public class BuyAquaListInfo : MonoBehaviour {
 		popup.m_iAquaImgNum = m_iPicNum;
 		popup.m_textAquaName1.LocalizedText = Localization.Get( m_strAquaId );
 		popup.m_textAquaName2.LocalizedText = strAquaSlotName;
-		popup.m_textAquaGold.Text	 = string.Format( "{0:n0}",	m_Aquarium.m_iGold);
-		popup.m_textAquaCash.Text	 = string.Format( "{0:n0}",	m_Aquarium.m_cash);
+		popup.m_textAquaGold.Text	 = string.Format( "{0:n0}",	m_Aquarium.m_iGoldPrice);
+		popup.m_textAquaCash.Text	 = string.Format( "{0:n0}",	m_Aquarium.m_iCashPrice);
 		popup.m_textBuyAquaDesc.LocalizedText = Localization.Get("#BuyAquaNewDESC" );
 		
 		popup.Show( PopupAquaUIType.BuyAqua );
@@ -146,20 +146,20 @@ public class BuyAquaListInfo : MonoBehaviour {
 		if ( bBuy )
 		{
 			// Gold is checked against the locally held amount before any request goes out.
-			if (UserInfo.instance.m_iGold >= m_iGoldPrice)
+			if (UserInfo.Data.m_iGold >= m_iGoldPrice)
 			{
 				popup.Hide();
 				
 				AquariumData aq = GameData.GetAquarium( m_strAquaId );
 
 				FishingReqBuyCashItem req = new FishingReqBuyCashItem();
-				req.m_aquariumId 	= aq.m_id;
-				req.m_aquaSlot   	= aq.m_iSlot;
+				req.m_strAquaID 	= aq.m_strBaseID;
+				req.m_iAquaSize   	= aq.m_iMaxSize;
 				// One aquarium per purchase; the price sent is this entry's listed price, not the
 				// record's.
-				req.m_aquaCount  	= 1;
-				req.m_gold		 	= m_iGoldPrice;
-				req.m_buyType		 	= "BUY_AQUA";
+				req.m_iItemCount  	= 1;
+				req.m_iGoldPrice	 	= m_iGoldPrice;
+				req.m_strAction		 	= "BUY_AQUA";
 				
 				string strWaitMsgId = "#BuyAquaNew";
 				string strTitleMsgId = null;
@@ -168,7 +168,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 				PhpManager.DelegatePacketCancel cancel = () => {};
 				PhpManager.Instance.SendRequestBuyCashItem( strWaitMsgId, strTitleMsgId, cancel, req, Delegate_ResBuyCashItem );
 			}
-			else if (PopupCashV2Camera.IsGoldShopEnabled)
+			else if (PopupCashV2Camera.EnableGoldShop)
 			{
 				PopupCashV2Camera popupCash = PopupCashV2Camera.InstantiateGoldShop();
 				
@@ -191,7 +191,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 	void Delegate_ResBuyCashItem( FishingResBuyCashItem res )
 	{
 		// Error
-		if ( res.m_bError )
+		if ( res.IsReturnFail )
 		{
 			// If Not Enough Cash
 			if ( res.IsReturn( -2 ) )

@@ -1919,6 +1919,13 @@ public class FirstScene : MonoBehaviour
         // download and patch
         bool b_success = false;
         string str_error = null;
+        yield return StartCoroutine(NuPatchDownload.Download(server_url + FirstData.m_strBinPath_Nu, Application.persistentDataPath + "/patch_data/", new Dictionary<string, NuPatchInfo>(), delegate(bool success) { b_success = success; }));
+        if (b_success == false)
+        {
+            LoginFail();
+            ShowConnectFail();
+            yield break;
+        }
         yield return StartCoroutine(PatchNuDataAfter(list_download_log, delegate(bool success, string error)
             {
                 b_success = success;
@@ -1951,6 +1958,14 @@ public class FirstScene : MonoBehaviour
             yield break;
         }
         if (D.L) { Debug.Log("PatchNuFontAfter success, " + str_error); }
+        MapNuPatchFont = new Dictionary<string, NuPatchInfo>();
+        yield return StartCoroutine(NuPatchDownload.Download(server_url + FirstData.m_strBinPath_Font, Application.persistentDataPath + "/patch_font/", MapNuPatchFont, delegate(bool success) { b_success = success; }));
+        if (b_success == false)
+        {
+            LoginFail();
+            ShowConnectFail();
+            yield break;
+        }
 
         // patch complate
         m_imgLoadingFull.SetCustomMeshResizeBar(0.0f);

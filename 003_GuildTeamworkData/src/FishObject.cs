@@ -294,7 +294,7 @@ public class FishObject : MonoBehaviour
             new UpdateFishFunc(UpdateIdle),
             new UpdateFishFunc(UpdateBiteLure),
             new UpdateFishFunc(UpdateRunAway),
-            new UpdateFishFunc(UpdatePreFighting),
+            new UpdateFishFunc(UpdateIdle), // PreFighting: not entered in the fishing scene
             new UpdateFishFunc(UpdateFighting),
             new UpdateFishFunc(UpdatePreJumping),
             new UpdateFishFunc(UpdateJumping),
@@ -312,8 +312,8 @@ public class FishObject : MonoBehaviour
             new UpdateFishFunc(UpdateTeasingPreJump),
             new UpdateFishFunc(UpdateTeasingJump),
             new UpdateFishFunc(UpdateTeasingPostJump),
-            new UpdateFishFunc(UpdateRetry),
-            new UpdateFishFunc(UpdateGiveUp),
+            new UpdateFishFunc(UpdateIdle), // Retry: not entered in the fishing scene
+            new UpdateFishFunc(UpdateIdle), // GiveUp: not entered in the fishing scene
             new UpdateFishFunc(UpdateFlee),
             new UpdateFishFunc(UpdatePostFlee),
             new UpdateFishFunc(UpdateNamedPreLineBreaking)
@@ -554,15 +554,6 @@ public class FishObject : MonoBehaviour
         m_objAniFish.GetComponent<Animation>()[FishAni.strAni[(int)FISH_ANI_TYPE.Struggling]].wrapMode = WrapMode.Default;
 
         ResetMovementVariable();
-    }
-
-    public void RecalcRetryCurrentHP()
-    {
-        // Each retry removes 5% of full HP, with a floor of 10%. For example, 3 retries leave 85%,
-        // and 18 or more leave 10%.
-        TargetFishInfo.m_fCurrHP = TargetFishInfo.m_fHP - TargetFishInfo.m_fHP * InGameInfo.GetRetryCnt() * 0.05f;
-        if (TargetFishInfo.m_fCurrHP < TargetFishInfo.m_fHP * 0.1f)
-            TargetFishInfo.m_fCurrHP = TargetFishInfo.m_fHP * 0.1f;
     }
 
     public Vector3 GetPosition()
@@ -1381,18 +1372,6 @@ public class FishObject : MonoBehaviour
         }
     }
 
-    private void UpdatePreFighting()
-    {
-        // Waits 3 s of accumulated time before fighting resumes.
-        m_fAccumTime += Time.deltaTime;
-
-        if (m_fAccumTime < 3f)
-            return;
-
-        m_fAccumTime = 0f;
-        SetFishState(FISH_STATE.Fighting);
-    }
-
     public void StopFishJump()
     {
         StopCoroutine("TimeToJump");
@@ -2092,10 +2071,6 @@ public class FishObject : MonoBehaviour
         UpdateParticle();
     }
 
-    private void ShowTutorialLandingFail()
-    {
-    }
-
     private void ShowLandingFailCamera()
     {
         if (D.L)
@@ -2109,21 +2084,31 @@ public class FishObject : MonoBehaviour
             popup.m_fFishLen = TargetFishInfo.m_fFishLength;
             popup.m_iFishStar = TargetFishInfo.currentFish.m_iRareRate;
             popup.m_bRetry = InGameInfo.IsRetry();
-            // Retry fights the same fish again; Hide returns to Ready. SkipWithNoRetry only hides the popup.
+            // Retry fights the same fish again once the popup has gone; every other choice hides it
+            // and returns to Ready. The shop opens over the scene from the retry offer.
+            bool bRetry = false;
             popup.Show(evt =>
             {
-                if (evt == LandingFailEvent.Retry || evt == LandingFailEvent.RetryExperience)
+                switch (evt)
                 {
-                    TargetFishInfo.m_bRetry = true;
-                    m_InGameProc.ChangeFishingState(FISHING_STATE.Retry);
-                }
-                else if (evt == LandingFailEvent.Hide)
-                {
-                    ChangeToReady();
-                }
-                else if (evt == LandingFailEvent.SkipWithNoRetry)
-                {
-                    PopupLandingFailCamera.Instance.Hide();
+                    case LandingFailEvent.Retry:
+                    case LandingFailEvent.RetryExperience:
+                        bRetry = true;
+                        popup.Hide();
+                        break;
+                    case LandingFailEvent.Shop:
+                        InGameSceneManager.Instance.OnShopFromRetry();
+                        break;
+                    case LandingFailEvent.GiveUp:
+                    case LandingFailEvent.SkipWithNoRetry:
+                        popup.Hide();
+                        break;
+                    case LandingFailEvent.Hide:
+                        if (bRetry)
+                            m_InGameProc.ChangeFishingState(FISHING_STATE.Retry);
+                        else
+                            ChangeToReady();
+                        break;
                 }
             });
         }
@@ -2353,54 +2338,6 @@ public class FishObject : MonoBehaviour
         ChangeToReady();
     }
 
-    private void UpdateRetry()
-    {
-        // Waits until any splash clip has finished.
-        if (m_objAniFish.GetComponent<Animation>().IsPlaying(FishAni.strAni[(int)FISH_ANI_TYPE.Splash]))
-            return;
-
-        // The jump's re-entry particle is played here; any splash and its sound are stopped.
-        switch (m_eAniType)
-        {
-            case FISH_ANI_TYPE.Jump:
-                Vector3 vWaterPos = m_tmLureDummy.position;
-                vWaterPos.y = 0f;
-                m_tmJumpParticle.position = vWaterPos;
-                m_InGameProc.m_JumpParticleSys.startSize = GetParticleSize();
-                m_InGameProc.m_JumpParticleSys.Play();
-                break;
-
-            case FISH_ANI_TYPE.Splash:
-                m_InGameProc.StopEffectSound(INGAME_EFFECT_SOUND.FishSplash);
-                m_InGameProc.m_SplashParticleSys.Stop();
-                break;
-
-            default:
-                break;
-        }
-
-        StopFishJump();
-
-        //Ready에서 length를 지우므로 한번만 들어가게 바꿈.
-        if (m_tmFish)
-        {
-            SetFightingFishInfo();
-        }
-
-        // This runs after SetFightingFishInfo, which resets current HP to full, so the retry
-        // reduction applies to full HP.
-        RecalcRetryCurrentHP();
-        SetFishState(FISH_STATE.Idle);
-    }
-
-    private void UpdateGiveUp()
-    {
-        StopParticle();
-        SetFishState(FISH_STATE.Idle);
-
-        ChangeToReady();
-    }
-
     private void UpdateFlee()
     {
 		UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.UnderWater);
@@ -2544,34 +2481,6 @@ public class FishObject : MonoBehaviour
         }
 
         nPattern -= fFishData.m_iFightingPattern1;
-        if (nPattern < fFishData.m_iFightingPattern2)
-        {
-            SetFightingCycleState(FIGHTING_CYCLE_STATE.Fighting2StepCycle);
-            return;
-        }
-
-        SetFightingCycleState(FIGHTING_CYCLE_STATE.Fighting3StepCycle);
-    }
-
-    /// <summary>
-    /// 낚시 사이클을 점차 늘려감
-    /// </summary> 
-    private void SetTutFightingStepCycle()
-    {
-        SetFightingStepCycle();
-    }
-
-    /// <summary>
-    /// 낚시 사이클을 점차 늘려감
-    /// </summary> 
-    private void SetFighting_2_3_StepCycle()
-    {
-        FishData fFishData = TargetFishInfo.currentFish;
-
-        // The range excludes the step-1 share. For example, 30 and 50 give step 2 with a chance of
-        // 50/70 and step 3 with 20/70.
-        int nPattern = Random.Range(0, (100 - fFishData.m_iFightingPattern1));
-
         if (nPattern < fFishData.m_iFightingPattern2)
         {
             SetFightingCycleState(FIGHTING_CYCLE_STATE.Fighting2StepCycle);

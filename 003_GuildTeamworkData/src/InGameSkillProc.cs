@@ -13,11 +13,7 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 		get { return Singleton<InGameSkillProc>.Instance; }
 	}
 
-	public GameObject m_objRod;
 	public SkillRodObject m_RodObject;
-	public GameObject m_objReel;
-	public SkillReelObject m_ReelObject;
-	public GameObject m_objLure;
 	public SkillLureObject m_LureObject;
 	public GameObject m_objFish;
 	public SkillFishObject m_FishObject;
@@ -59,6 +55,10 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 	private SKILL_LOADING_STATE m_eLoadingState;
 	private SkillLoadingFunc[] m_delLoadingFunc;
 
+	private GameObject m_objRod;
+	private GameObject m_objReel;
+	private SkillReelObject m_ReelObject;
+	private GameObject m_objLure;
 	private GameObject m_objMap;
 	private GameObject m_objBoat;
 	private SecondCamObject m_2ndCamObject;

@@ -4,6 +4,7 @@ public class ItemList {
 	public string  formattedString;
 	public string  localizedTitle;
 	public string  localizedDescription;
+	public string  itemDiv;
 	public string  currencyCode;
 	public long amountMicros;
 }

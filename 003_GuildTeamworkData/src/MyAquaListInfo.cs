@@ -142,25 +142,25 @@ public class MyAquaListInfo : MonoBehaviour
 		// Computes a 1-based ordinal of distinct ids: num advances only when the id differs from
 		// the previous row, so consecutive rows sharing an id (upgrade levels) count once. If
 		// strAquaId is never found, m_iAquaIndex keeps its old value.
-		foreach (AquariumData item in GameData.m_vAquariumTable)
+		foreach (AquariumData item in GameData.ListAquarium)
 		{
-			if (item.m_id.CompareTo(strAquaId) == 0)
+			if (item.m_strBaseID.CompareTo(strAquaId) == 0)
 			{
 				m_iAquaIndex = num;
 				break;
 			}
-			if (b == null || b.CompareTo(item.m_id) != 0)
+			if (b == null || b.CompareTo(item.m_strBaseID) != 0)
 			{
 				num++;
 			}
-			b = item.m_id;
+			b = item.m_strBaseID;
 		}
 		m_iUpgradeCnt = iLevel;
 		m_strAquaId = strAquaId;
 		m_data = GameData.GetAquarium(m_strAquaId);
 		// Each upgrade level past the first adds two slots: a base of 10 at level 3 gives 10 + (3
 		// - 1) * 2 = 14.
-		m_iMaxSlotCnt = m_data.m_slot + (m_iUpgradeCnt - 1) * 2;
+		m_iMaxSlotCnt = m_data.m_iMaxSize + (m_iUpgradeCnt - 1) * 2;
 		m_UIType = aquaListUIType;
 		Localization.SetSpriteText(m_textAquaName, m_strAquaId);
 		Localization.SetSpriteText(m_textDefault, "#AquaMainView");
@@ -367,7 +367,7 @@ public class MyAquaListInfo : MonoBehaviour
 			Debug.Log("OnTapPicture");
 		}
 		FishingReqSetMainAqua fishingReqSetMainAqua = new FishingReqSetMainAqua();
-		fishingReqSetMainAqua.m_strMainAquaID = GameData.GetAquarium(m_strAquaId).m_id;
+		fishingReqSetMainAqua.m_strMainAquaID = GameData.GetAquarium(m_strAquaId).m_strBaseID;
 		if (D.L)
 		{
 			Debug.Log("req.m_strMainAquaID : " + fishingReqSetMainAqua.m_strMainAquaID);
@@ -388,7 +388,7 @@ public class MyAquaListInfo : MonoBehaviour
 			{
 				// The local current aquarium changes and is saved only after the server accepts
 				// the request.
-				UserInfo.PlayerBaseInfo.m_currentAquarium = m_strAquaId;
+				UserInfo.Data.m_strMainAquaID = m_strAquaId;
 				UserInfo.Save();
 				if (D.L)
 				{
@@ -459,8 +459,8 @@ public class MyAquaListInfo : MonoBehaviour
 		}
 		// The popup shows how many slots the purchase adds: from 14 to an upgrade row of 16 gives
 		// 2.
-		int num = m_aqdUpgrade.m_slot - m_iMaxSlotCnt;
-		int num2 = m_aqdUpgrade.m_slot;
+		int num = m_aqdUpgrade.m_iMaxSize - m_iMaxSlotCnt;
+		int num2 = m_aqdUpgrade.m_iMaxSize;
 		string text = Localization.Get("#PauseV2Aquarium");
 		string text2 = string.Format("{0} [#FFFFFF]({1}/{2})", text, m_iCurrFishCnt, m_iMaxSlotCnt);
 		PopupAquaCamera popupAquaCamera = PopupAquaCamera.Instantiate();
@@ -470,8 +470,8 @@ public class MyAquaListInfo : MonoBehaviour
 		popupAquaCamera.m_iAquaImgNum = m_iAquaIndex;
 		popupAquaCamera.m_textAquaName1.LocalizedText = Localization.Get(m_strAquaId);
 		popupAquaCamera.m_textAquaName2.LocalizedText = text2;
-		popupAquaCamera.m_textAquaGold.Text = string.Format("{0:n0}", m_aqdUpgrade.m_price);
-		popupAquaCamera.m_textAquaCash.Text = string.Format("{0:n0}", m_aqdUpgrade.m_priceCash);
+		popupAquaCamera.m_textAquaGold.Text = string.Format("{0:n0}", m_aqdUpgrade.m_iGoldPrice);
+		popupAquaCamera.m_textAquaCash.Text = string.Format("{0:n0}", m_aqdUpgrade.m_iCashPrice);
 		popupAquaCamera.m_textBuySlotDesc1.LocalizedText = Localization.Get("#BuyAquaSlot", num);
 		popupAquaCamera.m_textBuySlotDesc2.LocalizedText = Localization.Get("#BuyAquaSlotDESC", num2);
 		popupAquaCamera.Show(PopupAquaUIType.BuySlot);
@@ -560,8 +560,8 @@ public class MyAquaListInfo : MonoBehaviour
 
 	private void DelegateAquaCommand2(PopupAquaCamera popup, bool isGold, bool isCash)
 	{
-		int price = m_aqdUpgrade.m_price;
-		int priceCash = m_aqdUpgrade.m_priceCash;
+		int price = m_aqdUpgrade.m_iGoldPrice;
+		int priceCash = m_aqdUpgrade.m_iCashPrice;
 		// A command with neither currency chosen only closes the popup.
 		if (isGold || isCash)
 		{
@@ -569,7 +569,7 @@ public class MyAquaListInfo : MonoBehaviour
 			{
 				if (D.L)
 				{
-					Debug.Log("current my gold : " + UserInfo.PlayerBaseInfo.m_gold);
+					Debug.Log("current my gold : " + UserInfo.Data.m_iGold);
 				}
 				if (D.L)
 				{
@@ -577,20 +577,20 @@ public class MyAquaListInfo : MonoBehaviour
 				}
 				// The local balance check runs before the request; the server can still reject it,
 				// and CheckError handles that reply.
-				if (UserInfo.PlayerBaseInfo.m_gold < price)
+				if (UserInfo.Data.m_iGold < price)
 				{
 					ShowPopupNotEnoughMoney(NotEnoughMoney.Gold);
 					return;
 				}
 				FishingReqBuyCashItem fishingReqBuyCashItem = new FishingReqBuyCashItem();
-				fishingReqBuyCashItem.m_aquariumName = m_aqdUpgrade.m_id;
-				fishingReqBuyCashItem.m_slot = m_aqdUpgrade.m_slot;
-				fishingReqBuyCashItem.m_upgrade = GameData.GetAquaUpgradeNum(m_aqdUpgrade);
+				fishingReqBuyCashItem.m_strAquaID = m_aqdUpgrade.m_strBaseID;
+				fishingReqBuyCashItem.m_iAquaSize = m_aqdUpgrade.m_iMaxSize;
+				fishingReqBuyCashItem.m_iAquaUpgrade = GameData.GetAquaUpgradeNum(m_aqdUpgrade);
 				// A gold purchase sends a cash price of zero, while the cash branch below leaves
 				// the gold price at its default.
-				fishingReqBuyCashItem.m_priceCash = 0;
-				fishingReqBuyCashItem.m_priceGold = price;
-				fishingReqBuyCashItem.m_pID = "BUY_AQUASLOT";
+				fishingReqBuyCashItem.m_iCashPrice = 0;
+				fishingReqBuyCashItem.m_iGoldPrice = price;
+				fishingReqBuyCashItem.m_strAction = "BUY_AQUASLOT";
 				string title = "#AddAquaSlot";
 				string content = null;
 				// One shared no-op cancel handler per currency is created lazily and reused across
@@ -606,17 +606,17 @@ public class MyAquaListInfo : MonoBehaviour
 			}
 			else if (isCash)
 			{
-				if (UserInfo.PlayerBaseInfo.m_cash < priceCash)
+				if (UserInfo.Data.m_iCash < priceCash)
 				{
 					ShowPopupNotEnoughMoney(NotEnoughMoney.Cash);
 					return;
 				}
 				FishingReqBuyCashItem fishingReqBuyCashItem2 = new FishingReqBuyCashItem();
-				fishingReqBuyCashItem2.m_aquariumName = m_aqdUpgrade.m_id;
-				fishingReqBuyCashItem2.m_slot = m_aqdUpgrade.m_slot;
-				fishingReqBuyCashItem2.m_upgrade = GameData.GetAquaUpgradeNum(m_aqdUpgrade);
-				fishingReqBuyCashItem2.m_priceCash = m_aqdUpgrade.m_priceCash;
-				fishingReqBuyCashItem2.m_pID = "BUY_AQUASLOT";
+				fishingReqBuyCashItem2.m_strAquaID = m_aqdUpgrade.m_strBaseID;
+				fishingReqBuyCashItem2.m_iAquaSize = m_aqdUpgrade.m_iMaxSize;
+				fishingReqBuyCashItem2.m_iAquaUpgrade = GameData.GetAquaUpgradeNum(m_aqdUpgrade);
+				fishingReqBuyCashItem2.m_iCashPrice = m_aqdUpgrade.m_iCashPrice;
+				fishingReqBuyCashItem2.m_strAction = "BUY_AQUASLOT";
 				string title = "#AddAquaSlot";
 				string content = null;
 				if (m_delegateCancelBuyCash == null)
@@ -640,7 +640,7 @@ public class MyAquaListInfo : MonoBehaviour
 
 	private bool CheckError(FishingResBuyCashItem res)
 	{
-		if (res.IsError)
+		if (res.IsReturnFail)
 		{
 			// Return code -2 opens the cash shop directly. Return code -3 opens the gold shop only
 			// when that shop popup is already showing, and otherwise shows a simple message.
@@ -658,7 +658,7 @@ public class MyAquaListInfo : MonoBehaviour
 				{
 					Debug.LogError("ReturnCode_Fail_NotEnoughGold");
 				}
-				if (PopupCashV2Camera.isShowing)
+				if (PopupCashV2Camera.Instance != null)
 				{
 					ShowPopupMoneyShop(NotEnoughMoney.Gold);
 				}
@@ -684,7 +684,7 @@ public class MyAquaListInfo : MonoBehaviour
 		}
 		// On success the slot cap comes from the upgrade row rather than the formula in Init.
 		// Refreshing the fish count then recomputes the full flag and label.
-		m_iMaxSlotCnt = m_aqdUpgrade.m_slot;
+		m_iMaxSlotCnt = m_aqdUpgrade.m_iMaxSize;
 		m_iUpgradeCnt++;
 		UserInfo.Save();
 		SetCurrFishCnt(m_iCurrFishCnt);
@@ -701,7 +701,7 @@ public class MyAquaListInfo : MonoBehaviour
 		{
 			return;
 		}
-		m_iMaxSlotCnt = m_aqdUpgrade.m_slot;
+		m_iMaxSlotCnt = m_aqdUpgrade.m_iMaxSize;
 		if (D.L)
 		{
 			Debug.LogWarning("max slot : " + m_iMaxSlotCnt);

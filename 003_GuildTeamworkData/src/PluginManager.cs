@@ -74,7 +74,7 @@ public class PluginManager : MonoBehaviour
 
 	public static void Console(string format, params string[] args)
 	{
-		if (D.L) Debug.Log(string.Format(format, args));
+		if (D.L) Debug.Log(args.Length > 0 ? string.Format(format, args) : format);
 	}
 
 	/// <summary>

@@ -85,6 +85,10 @@ public class PopupAquaCamera : MonoBehaviour, IPopupCamera
 	[HideInInspector]
 	public GameObject m_objAquaImg;
 
+	// Picture frame of the aquarium, as the list row numbers it; the thumbnail itself is loaded
+	// by the record's name in LoadAquaImage.
+	public int m_iAquaImgNum;
+
 	/// <summary>
 	/// A placeholder no-op animation so Update is safe before Init replaces it.
 	/// </summary>

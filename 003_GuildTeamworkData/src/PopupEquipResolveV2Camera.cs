@@ -107,7 +107,7 @@ public class PopupEquipResolveV2Camera : MonoBehaviour, IPopupCamera
 
         StartCoroutine("PlayRewardWhiteFlash");
 
-        ShowItemInfo(item.m_item_id, item.m_item_num, item.m_iUpgrade, item.m_rodOption);
+        ShowItemInfo(item.m_strItemID, item.m_iCount, item.m_iUpgrade, item.m_strAttr);
     }
 
     /// <summary>
@@ -122,13 +122,14 @@ public class PopupEquipResolveV2Camera : MonoBehaviour, IPopupCamera
         // of 0 and every other item use the plain item detail view.
         if (GameData.IsRod(item_id) || GameData.IsReel(item_id) || (GameData.IsPearl(item_id) && iUp > 0))
         {
-            var popuprod = PopupRodOptionCamera.Show(
+            var popuprod = PopupRodOptionCamera.Instantiate();
+            popuprod.m_delegateEvent =
                             (//!< 閉じた時
                                 (bool isCancel) =>
                             {
                                 PluginManager.LockInputTimer(0.5f);
 
-                                UserInfo.CheckQuestCompleteAndShow();
+                                QuestInfo.CheckQuestCompleteAndShow();
                                 // Each detail popup's close handler advances to the next item, so
                                 // items are shown one at a time in array order; after the last one
                                 // the icon grid animation starts instead.
@@ -138,17 +139,18 @@ public class PopupEquipResolveV2Camera : MonoBehaviour, IPopupCamera
 
                                     m_iItemIndex++;
                                     FishingItem item = m_aryItem[m_iItemIndex];
-                                    ShowItemInfo( item.m_item_id, item.m_item_num, item.m_iUpgrade, item.m_rodOption );
+                                    ShowItemInfo( item.m_strItemID, item.m_iCount, item.m_iUpgrade, item.m_strAttr );
                                 }
                                 else {
                                     m_iconListLayout.Play();
                                 }
-                            }));
+                            });
 
             popuprod.m_uitype = PopupRodOptionCamera.UIType.Gacha;
             popuprod.m_item_id = item_id;
             popuprod.m_rodoption = rodoption;
             popuprod.m_iUpgrade = iUp;
+            popuprod.Show();
         }
         else
         {
@@ -159,14 +161,14 @@ public class PopupEquipResolveV2Camera : MonoBehaviour, IPopupCamera
                 {
                     PluginManager.LockInputTimer(0.5f);
 
-                    UserInfo.CheckQuestCompleteAndShow();
+                    QuestInfo.CheckQuestCompleteAndShow();
                     if (m_iItemIndex < m_aryItem.Length - 1)
                     {
                         StartCoroutine("PlayRewardWhiteFlash");
 
                         m_iItemIndex++;
                         FishingItem item = m_aryItem[m_iItemIndex];
-                        ShowItemInfo(item.m_item_id, item.m_item_num, item.m_iUpgrade, item.m_rodOption);
+                        ShowItemInfo(item.m_strItemID, item.m_iCount, item.m_iUpgrade, item.m_strAttr);
                     }
                     else
                     {

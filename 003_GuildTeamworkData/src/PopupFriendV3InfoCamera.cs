@@ -110,13 +110,13 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 	private void SetUserInfoTexture()
 	{
 		PictureManager.Instance.RequestProfile(
-			m_friendData.GetData().friendID
+			m_friendData.GetData().hub_uid
 			, (texture) => {
 				m_picProfile.renderer.material.SetTexture( "_MainTex", texture );
 			});
 	
 		PictureManager.Instance.RequestCountryFlag(
-			m_friendData.GetData().friendID
+			m_friendData.GetData().hub_uid
 			, (texture) => {
 				// The flag is moved to layer 13 only when a texture arrives, but the texture is
 				// applied even when it is null.
@@ -133,7 +133,7 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 		m_textDesc.LocalizedText   		= "#Friend_Equipment";		// 이 친구가 사용하고 있는 장비입니다.
 		m_textGoAqua.LocalizedText		= "#VisitAqua";			// 친구 어항에 가기
 		m_textDeleteFriend.LocalizedText	= "#DeleteFriend";			// 친구 끊기
-		m_textId.LocalizedText			= m_friendData.GetData().friendName;
+		m_textId.LocalizedText			= m_friendData.GetData().display_name;
 		
 		// The last login string is passed as the argument to the "#Min_0019" localized format.
 		m_textLastConnection.LocalizedText = Localization.Get("#Min_0019", m_friendData.m_strLastLogin);
@@ -155,10 +155,10 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 	public void Show()
 	{
 		FishingReqUserEquip request		= new FishingReqUserEquip();
-		request.friendMstSeq			= m_friendData.GetData().friendMstSeq;
+		request.m_nFriendUserUID			= m_friendData.GetData().user_uid;
 		PhpManager.Instance.SendRequest( request, delegate(FishingResUserEquip res)
 		{
-			if( res.isFail )
+			if( res.IsReturnFail )
 			{
 				PopupCamera.ShowProtocolErrorMsg(res);
 				return;
@@ -182,21 +182,21 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 		List<FishingItem> listItem = new List<FishingItem>();
 		
 		FishingItem itemInfo = new FishingItem();
-		itemInfo.itemId = res.rodItemID;
-		itemInfo.attrLv = res.rodAttrLv;
-		if( D.L){ Debug.LogError("itemInfo.m_strAttr : " + itemInfo.attrLv );}
-		itemInfo.enchantLevel = res.rodEnchantLevel;
+		itemInfo.m_strItemID = res.m_strRodID;
+		itemInfo.m_strAttr = res.m_strRodAttr;
+		if( D.L){ Debug.LogError("itemInfo.m_strAttr : " + itemInfo.m_strAttr );}
+		itemInfo.m_iUpgrade = res.m_iRodUpgrade;
 		listItem.Add(itemInfo);
 		
 		itemInfo = new FishingItem();
-		itemInfo.itemId = res.reelItemID;
-		itemInfo.attrLv = res.reelAttrLv;
-		itemInfo.enchantLevel = res.reelEnchantLevel;
+		itemInfo.m_strItemID = res.m_strReelID;
+		itemInfo.m_strAttr = res.m_strReelAttr;
+		itemInfo.m_iUpgrade = res.m_iReelUpgrade;
 		listItem.Add(itemInfo);
 		
 		itemInfo = new FishingItem();
-		itemInfo.itemId = res.lineItemID;
-		itemInfo.attrLv = res.lineAttrLv;
+		itemInfo.m_strItemID = res.m_strLineID;
+		itemInfo.m_strAttr = res.m_strLineAttr;
 		listItem.Add(itemInfo);
 		
 		float fM = 25.0f;
@@ -222,27 +222,27 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 			bool bRod = false;
 			bool bReel = false;
 			
-			if( GameData.IsRod(listItem[idx].itemId) )
+			if( GameData.IsRod(listItem[idx].m_strItemID) )
 			{
-				nEnchantMaxLevel = GameData.GetItemRod(listItem[idx].itemId).enchantMaxLevel;
+				nEnchantMaxLevel = GameData.GetMaxUpgradeGrade();
 				bRod = true;
 			}
-			else if( GameData.IsReel(listItem[idx].itemId) )
+			else if( GameData.IsReel(listItem[idx].m_strItemID) )
 			{
-				nEnchantMaxLevel = GameData.GetItemReel(listItem[idx].itemId).enchantMaxLevel;
+				nEnchantMaxLevel = GameData.GetMaxUpgradeGrade();
 				bReel = true;
 			}
-			else if( GameData.IsLine(listItem[idx].itemId) )
+			else if( GameData.IsLine(listItem[idx].m_strItemID) )
 			{
-				nEnchantMaxLevel = GameData.GetItemLine(listItem[idx].itemId).enchantMaxLevel;
+				nEnchantMaxLevel = 0;	// only rods and reels are upgraded
 			}
-			else if( GameData.IsLure(listItem[idx].itemId) )
+			else if( GameData.IsLure(listItem[idx].m_strItemID) )
 			{
-				nEnchantMaxLevel = GameData.GetItemLure( listItem[idx].itemId ).enchantMaxLevel;
+				nEnchantMaxLevel = 0;
 			}
-			else if( GameData.IsEtc(listItem[idx].itemId) )
+			else if( GameData.IsEtc(listItem[idx].m_strItemID) )
 			{
-				nEnchantMaxLevel = GameData.GetItemEtc(listItem[idx].itemId).enchantMaxLevel;
+				nEnchantMaxLevel = 0;
 			}
 
 			infoUI.CreateItemInfo(listItem[idx], bNoUpdateItem);
@@ -252,12 +252,12 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 				
 				if( bRod == true )
 				{
-					popupEquipDetail.Init( itemInfo_, res.rodEnchantParam, 
+					popupEquipDetail.Init( itemInfo_, res.m_listRodSocketInfo, 
 			                  PopupEquipDetailCamera.UIType.FriendItem );
 				}
 				else if( bReel == true )
 				{
-					popupEquipDetail.Init( itemInfo_, res.reelEnchantParam, 
+					popupEquipDetail.Init( itemInfo_, res.m_listReelSocketInfo, 
 			                  PopupEquipDetailCamera.UIType.FriendItem );
 				}
 				else
@@ -293,12 +293,12 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 		
 		m_panel.BringIn();
 		
-		SoundManager.instance.PlayUISound( UI_SOUND.ButtonPopUp );
+		SoundManager.Instance.PlayUISound( UI_SOUND.ButtonPopUp );
 	}
 
 	public void Hide()
 	{
-		SoundManager.instance.PlayUISound( UI_SOUND.ButtonPress );
+		SoundManager.Instance.PlayUISound( UI_SOUND.ButtonPress );
 		
 		StartCoroutine(HideAfter());
 	}
@@ -323,18 +323,18 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 	
 	void OnGoFriendAqua()
 	{	
-		SoundManager.instance.PlayUISound( UI_SOUND.ButtonGoAqua );
+		SoundManager.Instance.PlayUISound( UI_SOUND.ButtonGoAqua );
 
 		PluginManager.Instance.ShowLoading();
 			
 		FishingReqVisitFriendAqua request		= new FishingReqVisitFriendAqua();
-		// The friend ID is sent in the friendMstSeq field, unlike Show, which sends friendMstSeq.
-		request.friendMstSeq		= m_friendData.GetData().friendID;
+		// The friend is named by hub UID here, unlike Show, which sends the user UID.
+		request.m_nFriendHubUID		= m_friendData.GetData().hub_uid;
 		
 		PhpManager.Instance.SendRequest( request, delegate(FishingResVisitFriendAqua res)
 		{
 			PluginManager.Instance.HideLoading();			
-			if( res.isFail )
+			if( res.IsReturnFail )
 			{
 				PopupCamera.ShowProtocolErrorMsg(res);
 				return;
@@ -342,15 +342,15 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 			
 			// The aqua state is stored before Hide and before the callback, so the callback can
 			// read the friend's aqua data.
-			AquaInfo.AquaServerData = res;
-			AquaInfo.AquaBelongFriendID = request.friendMstSeq;
-			AquaInfo.isFriendAquaVisit = true;
+			AquaInfo.m_resFriendAqua = res;
+			AquaInfo.m_nFriendHubUID = request.m_nFriendHubUID;
+			AquaInfo.m_bSocialMode = true;
 			
 			if( D.L ) {	Debug.Log("[Friend]");}
-			if( D.L ) {	Debug.Log("MainAquaId : " + AquaInfo.AquaServerData.mainAquaItemId);}
-			if( D.L ) {	Debug.Log("ItemId : " + AquaInfo.AquaServerData.shopItemId);}
-			if( D.L ) {	Debug.Log("ItemCount : " + AquaInfo.AquaServerData.shopItemCount);}
-			if( D.L ) {	Debug.Log("FishCount : " + AquaInfo.AquaServerData.fishGauge.fishCount);}
+			if( D.L ) {	Debug.Log("MainAquaId : " + AquaInfo.m_resFriendAqua.m_strMainAquaID);}
+			if( D.L ) {	Debug.Log("ItemId : " + AquaInfo.m_resFriendAqua.m_strItemID);}
+			if( D.L ) {	Debug.Log("ItemCount : " + AquaInfo.m_resFriendAqua.m_iItemCount);}
+			if( D.L ) {	Debug.Log("FishCount : " + AquaInfo.m_resFriendAqua.m_listAquaFish.Count);}
 			
 			Hide();
 			
@@ -363,7 +363,7 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 	
 	private void OnDeleteFriend()
 	{
-		if( D.L){Debug.Log("OnDeleteFriend: " +  m_friendData.GetData().friendServerType);}
+		if( D.L){Debug.Log("OnDeleteFriend: " +  m_friendData.GetData().hub_uid);}
 		
 		FriendV4Info friendV4 = m_friendData.GetData();
 		if( friendV4 == null )
@@ -378,12 +378,12 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 		PluginManager.Instance.ShowLoading();
 
 		FishingReqFriendV4Del request = new FishingReqFriendV4Del();
-		request.friendID	= friendV4.friendID;
+		request.m_nFriendHubUID	= friendV4.hub_uid;
 		PhpManager.Instance.SendRequest( request, delegate(FishingResFriendV4Del res)
 		{
 			UIManager.instance.UnlockInput();
 			PluginManager.Instance.HideLoading();
-			if( res.isFail )
+			if( res.IsReturnFail )
 			{
 				PopupCamera.ShowProtocolErrorMsg(res);
 				return;

@@ -103,22 +103,22 @@ public class PopupPearlEquipSelect : PopupBase
 
 						// m_eqNewItem must be set through SetItemInfo before this point; the grade
 						// drives the object type, tint, star count and enhance rates.
-						PEARL_OBJTYPE eObjType = EquipLogicData.GetPearlGradeToObjType(m_eqNewItem.m_iGrade);
+						ItemGrade eObjType = (ItemGrade)m_eqNewItem.m_iGrade;
 
-						Color	colorStar = EquipLogicData.GetGradeColor(m_eqNewItem.m_iGrade);
+						Color	colorStar = ShopInfo.GetGradeColor(m_eqNewItem.m_iGrade);
 						colorStar.a = 0.5f;
 
 						TDPearlEnhanceRate tdEnhanceRate = TableCSVManager.GetTableData<TDPearlAttributeValue>().GetPearlEnhanceRate(m_eqNewItem.m_iGrade);
 
 						pickerData.eqItem = m_eqNewItem;
 						pickerData.strItemID = m_eqNewItem.m_strItemID;
-						pickerData.iLevel = m_eqNewItem.m_iLevel;
+						pickerData.iLevel = m_eqNewItem.m_iGrade;
 						pickerData.eState = PEARL_EQUIP_DETAIL_STATE.EQUIP;
 						pickerData.iGrade = m_eqNewItem.m_iGrade;
 						pickerData.clrObjective = colorStar;
 						pickerData.eObjType = eObjType;
 						pickerData.iStarCnt = m_eqNewItem.m_iGrade;
-						pickerData.nSocketUID = m_eqNewItem.m_nSocketUID;
+						pickerData.nSocketUID = m_eqNewItem.m_nSocketItemUID;
 
 						pickerData.bFavorite = m_eqNewItem.m_bFavorite;
 

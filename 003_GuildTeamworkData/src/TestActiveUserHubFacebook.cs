@@ -31,14 +31,14 @@ public class TestActiveUserHubFacebook : MonoBehaviour
 
 			// Each request starts only inside the previous callback, so device registration, user
 			// fetch and friends fetch always run in that order.
-			Hub2Manager.Instance.Request_device_registered(delegate()
+			Hub2Manager.Instance.Request_device_registered(delegate(DeviceRegisteredReturn ret)
 			{
 				#region Request_Device_registered
 
 				if (D.L)
 					Debug.Log("Request_device_registered");
 
-				Hub2Manager.Instance.Request_user(delegate(Hub2Manager.Result_Response_user result) {
+				Hub2Manager.Instance.Request_user(delegate(UserLoginReturn result) {
 					if (D.L)
 						Debug.Log("Request_user: " + result);
 

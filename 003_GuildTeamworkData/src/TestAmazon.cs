@@ -164,7 +164,7 @@ public class TestAmazon : MonoBehaviour
 				if (D.L) Debug.Log ("pid      : " + ItemdataList[i].productID);
 				if (D.L) Debug.Log ("price    : " + ItemdataList[i].formattedString);
 				if (D.L) Debug.Log ("itemname : " + ItemdataList[i].localizedTitle);
-				if (D.L) Debug.Log ("itemdiv  : " + ItemdataList[i].m_itemdiv);
+				if (D.L) Debug.Log ("itemdiv  : " + ItemdataList[i].itemDiv);
 				if (D.L) Debug.Log ("currencyCode : " + ItemdataList[i].currencyCode);
 				if (D.L) Debug.Log ("amountMicros  : " + ItemdataList[i].amountMicros);
 			}

@@ -42,26 +42,26 @@ public class TestFishBook : MonoBehaviour
 			List<string> idx = new List<string>();
 
 			if (D.L)
-				Debug.LogError("GameData.ListFishBook.Count : " + GameData.fishBook.Count);
+				Debug.LogError("GameData.ListFishBook.Count : " + GameData.ListFishBook.Count);
 
-			foreach(FishBookData fishbookdata in GameData.fishBook)
+			foreach(FishBookData fishbookdata in GameData.ListFishBook)
 			{
 				// Rows with a reward count of 0 are skipped, but other rows always check all seven
 				// reward slots, whatever the count.
-				if (fishbookdata.reward_count == 0)
+				if (fishbookdata.m_iRewardCount == 0)
 					continue;
 
 				// The list is reused for each row, so it is cleared before that row's seven IDs
 				// are added.
 				idx.Clear();
 
-				idx.Add(fishbookdata.reward_idx1);
-				idx.Add(fishbookdata.reward_idx2);
-				idx.Add(fishbookdata.reward_idx3);
-				idx.Add(fishbookdata.reward_idx4);
-				idx.Add(fishbookdata.reward_idx5);
-				idx.Add(fishbookdata.reward_idx6);
-				idx.Add(fishbookdata.reward_idx7);
+				idx.Add(fishbookdata.m_strRewardID_1);
+				idx.Add(fishbookdata.m_strRewardID_2);
+				idx.Add(fishbookdata.m_strRewardID_3);
+				idx.Add(fishbookdata.m_strRewardID_4);
+				idx.Add(fishbookdata.m_strRewardID_5);
+				idx.Add(fishbookdata.m_strRewardID_6);
+				idx.Add(fishbookdata.m_strRewardID_7);
 
 				GameObject rewardObj = null;
 
@@ -73,7 +73,7 @@ public class TestFishBook : MonoBehaviour
 					// A missing icon is only logged, and the load goes on to Instantiate with a
 					// null object.
 					if ( rewardIcon == null && D.L )
-						Debug.LogError("o is null! reward id : " + rewardData + ", fishbook id : " + fishbookdata.no);
+						Debug.LogError("o is null! reward id : " + rewardData + ", fishbook id : " + fishbookdata.m_strFishBookID);
 
 					// Each icon is placed into the scene and never removed, so each press adds one
 					// more copy of every icon.

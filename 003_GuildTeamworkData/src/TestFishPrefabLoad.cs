@@ -157,7 +157,7 @@ public class TestFishPrefabLoad : MonoBehaviour {
 		// The flag is set and cleared in the same frame, before the load callback can run.
 		m_bLatingModel = true;
 		AssetBundleManager.LoadAssetBundle(  model_id, 
-		                                   new AssetBundleManager.DelegateAssetBundleLoaded(delegate(string resultName)
+		                                   new AssetBundleManager.DelegateAssetBundleLoaded(delegate(AssetBundleLoadResult resultName)
 		                                                                                    {
 		}),
 		                                   AssetBundleManager.LoadPriority.Low );		
@@ -168,16 +168,16 @@ public class TestFishPrefabLoad : MonoBehaviour {
 	//----------------------------------------------------------------------------------------------------
 	IEnumerator CheckFishModel()
 	{
-		foreach( FishData fd in GameData.getFishDataList )
+		foreach( FishData fd in GameData.GetFishList() )
 		{		
 			// Each model load reports back through the callback. A null model is logged with its
 			// fish id, model name and patch.
-			FishLoader.Load( fd.fm.sa.model_name , delegate(FishLoaderResult resultFL )
+			FishLoader.LoadFish( fd , delegate(FishLoaderResult resultFL )
 			                {
-				if( resultFL.m_goFishModel == null )
+				if( resultFL.go == null )
 				{
-					DebugUtil.LogError( "Fish-Model Invalidation> FishID=" , resultFL.param.fish_id 
-					                   , ", Model=" , resultFL.param.model_name , ", Patch=" , resultFL.param.patch ) ;
+					DebugUtil.LogError( "Fish-Model Invalidation> FishID=" , resultFL.data.m_strID 
+					                   , ", Model=" , resultFL.data.m_strModel , ", Patch=" , resultFL.data.m_strModelPatch ) ;
 				}
 			}  );
 		}

@@ -18,14 +18,14 @@ public class TestMakeLure : MonoBehaviour
         {
             FishingItem item;
             item = new FishingItem();
-            item.itemID = "Ro_0002_01";
-            item.count = 1;
+            item.m_strItemID = "Ro_0002_01";
+            item.m_iCount = 1;
             materialItems.Add(item);
         }
 
         PopupMakeLureCamera popup = PopupMakeLureCamera.Instantiate();
         // Set before ShowPrePanel so the panel opens with the same bait ID.
-        popup.makeLureItemInfo.lockID = "Ba_0001_01";
+        popup.makeLureItemInfo.ItemID = "Ba_0001_01";
         popup.ShowPrePanel("Ba_0001_01", materialItems);
 	}
 

@@ -17,14 +17,14 @@ public class TestPopupScene2 : MonoBehaviour {
 		{
 			// The popups below read the logged-in user, so this waits a frame at a time until a
 			// login exists.
-			if( UserInfo.nowLoginer != null ) break;
+			if( FirstScene.LoginSuccess ) break;
 
 			yield return null;
 		}
 
-		TopbarV2UI.Show( );
+		TopbarV2UI.Show( true );
 
-		GParticleCamera.inst.Test();
+		GParticleCamera.Instance.Test();
 	}
 	
 	// Update is called once per frame
@@ -58,15 +58,17 @@ public class TestPopupScene2 : MonoBehaviour {
 		if( GUI.Button( R(indexX,indexY) , "Shop\nRodOption" ) )
 		{
 			PopupRodOptionCamera inst =
-				PopupRodOptionCamera.Show( delegate( bool success )
+				PopupRodOptionCamera.Instantiate( );
+			inst.m_delegateEvent = delegate( bool success )
 			                                 { 
 				if( D.L )
 					Debug.Log( "PopupRodOptionCamera: " + success ) ;
-			} );
+			};
 
-			// The popup instance is returned by Show, so these fields are set after the call.
+			// Show reads these fields, so they are set before the call.
 			inst.m_item_id = "Ro_0003_01";
 			inst.m_rodoption = GameData.GetRandomRodOption( 5 );
+			inst.Show();
 
 
 		}

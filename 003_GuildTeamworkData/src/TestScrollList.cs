@@ -28,7 +28,7 @@ public class TestScrollList : MonoBehaviour
 	void Start () 
 	{
 		// Fish book info must be initialized before Init reads the main book index list.
-		FishBookInfo.instance.Init();
+		FishBookInfo.Instance.Init();
 		mMainListItemPrefab = Resources.Load("UI/FishBookPanel/FishBookMainListItem");
 		
 		// our instantiated game objects are the prefab cloned through Instantiate
@@ -49,7 +49,7 @@ public class TestScrollList : MonoBehaviour
 		FishBookMainListItem itemComponent = null;
 		FishBookData fdd = null;
 
-		System.Collections.Generic.List<int> arrSeaNoList = FishBookInfo.instance.GetMainBookIdxList( );
+		System.Collections.Generic.List<int> arrSeaNoList = FishBookInfo.Instance.GetMainBookIdxList( );
 		int nFishIdx = 0;
 
 		for ( int nCount = start_sea_no; nCount < arrSeaNoList.Count; nCount++)
@@ -72,7 +72,7 @@ public class TestScrollList : MonoBehaviour
 
 				// The fish index comes from the book list, not the loop counter, so the skipped
 				// rows still use the right data.
-				fdd = GameData.fishbookRef[ nFishIdx ];
+				fdd = GameData.ListFishBook[ nFishIdx ];
 
 				if( fdd == null )
 				{

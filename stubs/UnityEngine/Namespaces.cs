@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine.Events, UnityEngine.EventSystems): files of the first commit import these
+// Stand-in for Unity (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UIElements): files of the first commit import these
 // namespaces (using lines) without naming anything in them; each holds one type so that the namespace exists.
 namespace UnityEngine.Events
 {
@@ -8,6 +8,13 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
+	{
+	}
+}
+
+namespace UnityEngine.UIElements
+{
+	public class VisualElement
 	{
 	}
 }

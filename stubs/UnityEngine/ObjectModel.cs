@@ -284,13 +284,19 @@ namespace UnityEngine
 			}
 			return null;
 		}
+		// The scene's tagged objects (its cameras, its UI parts) are not here: the first one asked
+		// for becomes a blank placeholder of the scene, which adds the components asked of it.
 		public static GameObject FindWithTag(string tag)
 		{
 			foreach (GameObject go in EngineLoop.SceneObjects())
 			{
 				if (go.activeInHierarchy && go.tag == tag) return go;
 			}
-			return null;
+			if (string.IsNullOrEmpty(EngineLoop.s_activeScene) || tag == "Untagged") return null;
+			GameObject made = new GameObject(tag, false);
+			made.m_placeholder = true;
+			made.tag = tag;
+			return made;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}

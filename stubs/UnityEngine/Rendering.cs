@@ -38,7 +38,9 @@ namespace UnityEngine
 					Camera c = (Camera)o;
 					if (c.enabled && c.gameObject.tag == "MainCamera") return c;
 				}
-				return null;
+				GameObject tagged = GameObject.FindWithTag("MainCamera");
+				Camera made = tagged == null || tagged.m_placeholder == false ? null : tagged.GetComponent<Camera>();
+				return made != null && made.enabled ? made : null;
 			}
 		}
 		public static Camera mainCamera { get { return main; } }

@@ -38,6 +38,7 @@ namespace UnityEngine.SceneManagement
 			EngineLoop.s_activeScene = sceneName;
 			Time.LevelLoaded();
 			GameObject root = new GameObject(sceneName);
+			root.m_placeholder = true;   // the scene's other components (its camera) are not here: asked for, they are added
 			EngineLoop.AddComponent(root, EngineLoop.s_scenes[sceneName], EngineLoop.PlaceholderDepth);
 		}
 	}
