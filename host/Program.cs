@@ -28,8 +28,9 @@ public static class Program
 		Environment.SetEnvironmentVariable("GAME_GATEWAY_URL", GameServer.Servers.Start(8590, 8591, data));
 
 		EngineLoop.RegisterScene(UnityScene.First, typeof(FirstScene));
-		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene));
-		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager));
+		// Besides its root script, a scene holds the named objects its scripts find (GameObject.Find).
+		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene), "feb_effect_maintitle_ship", "UI Camera");
+		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera");
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager));
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
@@ -115,8 +116,12 @@ public static class Program
 	private static void Look()
 	{
 		Console.WriteLine("== scene " + SceneManager.GetActiveScene().name + " (frame " + Time.frameCount + ")");
+		string last = null;
 		foreach (SpriteText text in EZGUIHost.VisibleTexts())
 		{
+			// a blank text, or the same text again (its shadow), tells nothing more
+			if (string.IsNullOrWhiteSpace(text.Text) || text.Text == last) continue;
+			last = text.Text;
 			Console.WriteLine("text: " + text.Text);
 		}
 		foreach (UIButton button in EZGUIHost.VisibleButtons())

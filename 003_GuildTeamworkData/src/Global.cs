@@ -12,8 +12,8 @@ public static class Global
 
 	/// <summary>
 	/// Texture-font header keys, one row per language; read only while
-	/// GameDefine._USE_TEXTURE_FONT_ is on, and this game has no texture-font headers, so the rows
-	/// are empty.
+	/// GameDefine._USE_TEXTURE_FONT_ is on, and this game has no texture-font headers, so no row
+	/// is filled.
 	/// </summary>
 	public static string[][] _CURRENT_LANGUAGE_STRING_KEY__ = new string[(int)LANGUAGE_OPTION.null_language][];
 }

@@ -1,9 +1,15 @@
 // Stand-in for Unity (UnityEngine): the frame loop, lifecycle dispatch, coroutines, Invoke, Time.
 //
 // Host-facing API (the host program and the tests use only this):
-//   EngineLoop.RegisterScene(string name, System.Type rootScript)  scene name -> the MonoBehaviour type that is its root;
-//                                        SceneManager.LoadScene / Application.LoadLevel create a GameObject named
-//                                        after the scene with that script (its serialized fields get blank placeholders).
+//   EngineLoop.RegisterScene(string name, System.Type rootScript, params string[] objects)  scene name -> the
+//                                        MonoBehaviour type that is its root, and the names of the other objects the
+//                                        scene holds (found by GameObject.Find); SceneManager.LoadScene /
+//                                        Application.LoadLevel create a GameObject named after the scene with that
+//                                        script (its serialized fields get blank placeholders) and a blank placeholder
+//                                        object for each of those names.
+//   EngineLoop.RegisterSceneScripts(string name, params System.Type[] scripts)  the scripts the scene holds besides
+//                                        its root (those that make themselves known in Awake): the load gives each
+//                                        an object named after its type, made before the root.
 //   EngineLoop.Frame()                   runs one frame: pending scene load, Start, FixedUpdate, Update, Invoke,
 //                                        coroutines, LateUpdate, WaitForEndOfFrame, pending Destroy.
 //   EngineLoop.FrameTime                 seconds one Frame() advances (before Time.timeScale); default 1/60.
@@ -34,6 +40,8 @@ namespace UnityEngine
 		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly Dictionary<string, Type> s_scenes = new Dictionary<string, Type>();
+		internal static readonly Dictionary<string, string[]> s_sceneObjects = new Dictionary<string, string[]>();
+		internal static readonly Dictionary<string, Type[]> s_sceneScripts = new Dictionary<string, Type[]>();
 		internal static string s_pendingScene;
 		internal static string s_activeScene = "";
 		private static bool s_inEndOfFrame;
@@ -46,7 +54,12 @@ namespace UnityEngine
 			public float due;
 		}
 
-		public static void RegisterScene(string name, Type rootScript) { s_scenes[name] = rootScript; }
+		public static void RegisterScene(string name, Type rootScript, params string[] objects)
+		{
+			s_scenes[name] = rootScript;
+			s_sceneObjects[name] = objects;
+		}
+		public static void RegisterSceneScripts(string name, params Type[] scripts) { s_sceneScripts[name] = scripts; }
 
 		public static void SetKey(KeyCode key, bool held) { if (held) Input.s_fedKeys.Add(key); else Input.s_fedKeys.Remove(key); }
 		public static void SetMouse(Vector3 position, bool button) { Input.s_fedMouse = position; Input.s_fedButton = button; }
@@ -64,6 +77,8 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_destroyQueue.Clear();
 			s_scenes.Clear();
+			s_sceneObjects.Clear();
+			s_sceneScripts.Clear();
 			s_pendingScene = null;
 			s_activeScene = "";
 			QuitRequested = false;

@@ -39,6 +39,20 @@ namespace UnityEngine.SceneManagement
 			Time.LevelLoaded();
 			GameObject root = new GameObject(sceneName);
 			root.m_placeholder = true;   // the scene's other components (its camera) are not here: asked for, they are added
+			foreach (string held in EngineLoop.s_sceneObjects[sceneName])
+			{
+				new GameObject(held).m_placeholder = true;
+			}
+			Type[] scripts;
+			if (EngineLoop.s_sceneScripts.TryGetValue(sceneName, out scripts))
+			{
+				foreach (Type script in scripts)
+				{
+					GameObject holder = new GameObject(script.Name);
+					holder.m_placeholder = true;
+					EngineLoop.AddComponent(holder, script, EngineLoop.PlaceholderDepth);
+				}
+			}
 			EngineLoop.AddComponent(root, EngineLoop.s_scenes[sceneName], EngineLoop.PlaceholderDepth);
 		}
 	}
@@ -75,7 +89,8 @@ namespace UnityEngine
 		}
 
 		// Gives each null serialized reference field of c (a UnityEngine.Object type, or an array of one)
-		// a blank object of that type; components and game objects are made children of c's object.
+		// a blank object of that type (an array one blank entry); components and game objects are made
+		// children of c's object.
 		internal static void Fill(Component c, int depth)
 		{
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
@@ -84,7 +99,11 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
 				{
-					f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					// an authored list: one blank entry stands for it (none when the type can't be made)
+					Object first = Make(ft.GetElementType(), f.Name, c.gameObject, depth);
+					Array a = Array.CreateInstance(ft.GetElementType(), (object)first != null ? 1 : 0);
+					if ((object)first != null) a.SetValue(first, 0);
+					f.SetValue(c, a);
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))
 				{
