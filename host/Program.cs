@@ -20,6 +20,24 @@ public static class Program
 {
 	private static readonly BlockingCollection<string> s_commands = new BlockingCollection<string>();
 
+	// The buttons' methods as the scenes and prefabs set them in the editor (script, button field,
+	// method), where the code does not set them itself.
+	private static readonly string[,] s_wiring =
+	{
+		{ "MainTitleScene", "m_buttonGo", "OnGo" },
+		{ "MainTitleBottomUI", "m_btnBotShop", "OnShop" },
+		{ "MainTitleBottomUI", "m_btnBotMyBag", "OnMyBag" },
+		{ "WorldMapBottomUI", "m_btnBotShop", "OnShop" },
+		{ "PopupShopV7Item", "m_button", "OnClick" },
+		{ "PopupShopQuickSlot", "m_btn", "OnTapButton" },
+		{ "PopupShopV7Detail", "m_btnClose", "OnClose" },
+		{ "PopupShopV7Detail", "m_btnEquip", "OnEquip" },
+		{ "PopupShopV7Detail", "m_btnBuyMore", "OnBuyMore" },
+		{ "PopupShopV7Detail", "m_btnGold", "OnBuyGold" },
+		{ "PopupShopV7Detail", "m_btnCash", "OnBuyCash" },
+		{ "PopupShopV7Detail", "m_btnSell", "OnSell" },
+	};
+
 	public static int Main(string[] args)
 	{
 		long max_frames = args.Length > 0 ? long.Parse(args[0]) : long.MaxValue;
@@ -28,9 +46,10 @@ public static class Program
 		Environment.SetEnvironmentVariable("GAME_GATEWAY_URL", GameServer.Servers.Start(8590, 8591, data));
 
 		EngineLoop.RegisterScene(UnityScene.First, typeof(FirstScene));
-		// Besides its root script, a scene holds the named objects its scripts find (GameObject.Find).
-		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene), "feb_effect_maintitle_ship", "UI Camera");
-		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera");
+		// Besides its root script, a scene holds the named objects its scripts find (GameObject.Find)
+		// and its other scripts.
+		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene), "feb_effect_maintitle_ship", "UI Camera", typeof(MainTitleBottomUI));
+		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI), typeof(WorldMapBottomUI));
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager));
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
@@ -86,6 +105,7 @@ public static class Program
 		switch (words[0])
 		{
 		case "press":
+			Wire();
 			Console.WriteLine(EZGUIHost.Press(words.Length > 1 ? words[1] : string.Empty) ? "pressed " + words[1] : "no shown button " + command.Substring(5).Trim());
 			wait = 30;
 			break;
@@ -111,31 +131,82 @@ public static class Program
 	}
 
 	/// <summary>
+	/// Gives each shown button of the wiring table that has no method its method.
+	/// </summary>
+	private static void Wire()
+	{
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		{
+			for (int i = 0; i < s_wiring.GetLength(0); i++)
+			{
+				if (o.GetType().Name != s_wiring[i, 0]) continue;
+				System.Reflection.FieldInfo field = o.GetType().GetField(s_wiring[i, 1]);
+				UIButton button = field != null ? field.GetValue(o) as UIButton : null;
+				if (button == null || !string.IsNullOrEmpty(button.methodToInvoke)) continue;
+				button.scriptWithMethodToInvoke = (MonoBehaviour)o;
+				button.methodToInvoke = s_wiring[i, 2];
+			}
+		}
+	}
+
+	/// <summary>
 	/// Prints the screen: the scene, the texts and buttons shown, and the popups open.
 	/// </summary>
 	private static void Look()
 	{
 		Console.WriteLine("== scene " + SceneManager.GetActiveScene().name + " (frame " + Time.frameCount + ")");
+		// What each open popup shows is listed under it, after what the scene shows.
+		List<string> owners = new List<string> { string.Empty };
+		Dictionary<string, List<string>> lines = new Dictionary<string, List<string>> { { string.Empty, new List<string>() } };
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		{
+			MonoBehaviour popup = (MonoBehaviour)o;
+			if (IsPopup(popup) && popup.gameObject.activeInHierarchy && !lines.ContainsKey(popup.GetType().Name))
+			{
+				owners.Add(popup.GetType().Name);
+				lines[popup.GetType().Name] = new List<string>();
+			}
+		}
 		string last = null;
 		foreach (SpriteText text in EZGUIHost.VisibleTexts())
 		{
 			// a blank text, or the same text again (its shadow), tells nothing more
 			if (string.IsNullOrWhiteSpace(text.Text) || text.Text == last) continue;
 			last = text.Text;
-			Console.WriteLine("text: " + text.Text);
+			Add(lines, text, "text: " + text.Text);
 		}
 		foreach (UIButton button in EZGUIHost.VisibleButtons())
 		{
-			Console.WriteLine("button: " + button.name + (string.IsNullOrEmpty(button.Text) ? string.Empty : " \"" + button.Text + "\""));
+			Add(lines, button, "button: " + button.name + (string.IsNullOrEmpty(button.Text) ? string.Empty : " \"" + button.Text + "\""));
 		}
-		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		foreach (string owner in owners)
 		{
-			MonoBehaviour popup = (MonoBehaviour)o;
-			string type = popup.GetType().Name;
-			if (type.StartsWith("Popup") && type.EndsWith("Camera") && popup.gameObject.activeInHierarchy)
+			if (owner.Length > 0) Console.WriteLine("popup: " + owner);
+			foreach (string line in lines[owner]) Console.WriteLine((owner.Length > 0 ? "  " : string.Empty) + line);
+		}
+	}
+
+	private static bool IsPopup(MonoBehaviour b)
+	{
+		string type = b.GetType().Name;
+		return type.StartsWith("Popup") && type.EndsWith("Camera");
+	}
+
+	// Files the line under the open popup that holds the control, or under the scene.
+	private static void Add(Dictionary<string, List<string>> lines, Component control, string line)
+	{
+		for (Transform t = control.transform; t != null; t = t.parent)
+		{
+			foreach (Component c in t.gameObject.GetComponents(typeof(MonoBehaviour)))
 			{
-				Console.WriteLine("popup: " + type);
+				MonoBehaviour b = (MonoBehaviour)c;
+				if (IsPopup(b) && lines.ContainsKey(b.GetType().Name))
+				{
+					lines[b.GetType().Name].Add(line);
+					return;
+				}
 			}
 		}
+		lines[string.Empty].Add(line);
 	}
 }

@@ -296,10 +296,6 @@ public class CreditFishLineObject : MonoBehaviour
         m_tmEndPt.position = vPos;
     }
 
-    public void EmitParticle()
-    {
-        EmitParticle(true);
-    }
     /// <summary>
     /// m_bEmitParticle tracks only the line particle. The fighting particle follows
     /// TargetFishInfo.m_bFightingTime on every call, and UpdateStraight calls this every frame.
@@ -421,7 +417,7 @@ public class CreditFishLineObject : MonoBehaviour
         m_iDrawLineNum = 2;
         m_vLinePos[0] = m_tmStartPt.position;
         m_vLinePos[1] = m_tmEndPt.position;
-        EmitParticle();
+        EmitParticle(true);
     }
 
     /// <summary>
@@ -480,7 +476,7 @@ public class CreditFishLineObject : MonoBehaviour
         {
             m_tmLinePoint[i].GetComponent<Rigidbody>().isKinematic = true;
         }
-        EmitParticle();
+        EmitParticle(true);
         m_vPrevStart = m_tmStartPt.position;
         // 이후 lerp 해야함
         SetLineState(LINE_STATE.LerpCurveToStraight);
@@ -521,6 +517,4 @@ public class CreditFishLineObject : MonoBehaviour
     }
 
     #endregion
-
-
 }

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Lure for the intro. A spring joint holds it at the rod tip, casting releases it, and after the
+/// Lure for the credits. A spring joint holds it at the rod tip, casting releases it, and after the
 /// splash it bobs in place.
 /// </summary>
 public class CreditLureObject : MonoBehaviour
@@ -43,10 +43,6 @@ public class CreditLureObject : MonoBehaviour
 		
 		m_delUpdateLureFunc[(int)m_eLureState]();
     }
-	
-	void OnDestroy()
-	{
-	}
 	
 	public void	Init()
 	{
@@ -215,31 +211,7 @@ public class CreditLureObject : MonoBehaviour
 	private IEnumerator StartLureAnimate()
 	{
 		yield return new WaitForSeconds(1.0f);
-		EZAnimation.EASING_TYPE eType = EZAnimation.EASING_TYPE.InQuart;;
-		// With nRand fixed at 3, the easing used is OutBounce.
-		int nRand = 3;
-		switch(nRand)
-		{
-		case 0 :
-			eType = EZAnimation.EASING_TYPE.InBack;
-			break;
-		case 1 :
-			eType = EZAnimation.EASING_TYPE.InBack;	
-			break;
-		case 2 :
-			eType = EZAnimation.EASING_TYPE.OutInCubic;	
-			break;
-		case 3 :
-			eType = EZAnimation.EASING_TYPE.OutBounce;	
-			break;		
-		case 4 :
-			eType = EZAnimation.EASING_TYPE.OutElastic;	
-			break;		
-		default :
-			eType = EZAnimation.EASING_TYPE.Spring;
-			break;
-		}
-
+		EZAnimation.EASING_TYPE eType = EZAnimation.EASING_TYPE.OutBounce;
 		m_aniLure.Play();
 		m_aniLure.SetAni((float fV) => {
 			// Negative progress is clamped to 0 before interpolating.

@@ -59,7 +59,6 @@ public class CreditMainCamObject : MonoBehaviour {
 		m_delUpdateMainCamFunc[(int)MAIN_CAM_STATE.CastLookDown] = UpdateCastLookDown;
 		
 		m_delUpdateMainCamFunc[(int)MAIN_CAM_STATE.PerfectCasting] = UpdatePerfectCasting;
-		m_delUpdateMainCamFunc[(int)MAIN_CAM_STATE.Waiting] = UpdateWaiting;
 		m_delUpdateMainCamFunc[(int)MAIN_CAM_STATE.PostWaiting] = UpdatePostWaiting;
 		
 		m_delUpdateMainCamFunc[(int)MAIN_CAM_STATE.FishChase] = UpdateFishChase;
@@ -92,9 +91,6 @@ public class CreditMainCamObject : MonoBehaviour {
 		
 		SetCamState(MAIN_CAM_STATE.ZoomInOut);
 	}
-	
-	
-	
 	
 	public void InitCamera()
 	{
@@ -174,16 +170,10 @@ public class CreditMainCamObject : MonoBehaviour {
 		m_vCurrPos.x += m_fMoveX;
 	}
 	
-	
-
-	
-	
 	public void SetChasingVSpeed( float fSpeed )
 	{
 		m_fChaseVSpeed = fSpeed;
 	}
-	
-	
 	
 	public void SetCamState( MAIN_CAM_STATE eState )
 	{
@@ -237,15 +227,11 @@ public class CreditMainCamObject : MonoBehaviour {
 	
 	private void UpdatePerfectCasting()
 	{
-		// Lasts one frame: it hands the intro to Waiting and moves on.
+		// Lasts one frame: it hands the credits to Waiting and moves on.
 		m_CreditProc.SetCreditProcState( CREDIT_STATE.Waiting );
 		SetCamState(MAIN_CAM_STATE.PostWaiting);
 	}
 	
-	
-	private void UpdateWaiting()
-	{
-	}
 	
 	private void UpdatePostWaiting()
 	{

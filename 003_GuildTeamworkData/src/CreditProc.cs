@@ -38,7 +38,7 @@ public class CreditProc : MonoBehaviour {
 	public CreditOrthoCamObject m_OrthoCamObject;
 	
 	// Wave Line
-	public CreditLineWaveObject		m_LineWaveObject;
+	public LineWaveObject		m_LineWaveObject;
 	
 	// White Out
 	public CreditWhiteOutObject		m_WhiteOutObject;
@@ -509,7 +509,7 @@ public class CreditProc : MonoBehaviour {
 		//-----------------------------------
         // 라인 웨이브.
         GameObject ObjWaveLine = GameObject.FindWithTag("LineWaveObject");
-		m_LineWaveObject = ObjWaveLine.GetComponent<CreditLineWaveObject>();
+		m_LineWaveObject = ObjWaveLine.GetComponent<LineWaveObject>();
 		m_LineWaveObject.Init();
 	}
 	

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class IntroReelObject : MonoBehaviour {
 	
-	private Transform m_tmThis;
-	private Transform m_tmReelGuide;
+	protected Transform m_tmThis;
+	protected Transform m_tmReelGuide;
 	
 
 	// Use this for initialization
@@ -24,7 +24,7 @@ public class IntroReelObject : MonoBehaviour {
 	/// <summary>
 	/// Must run before the first Update, or both transforms are still null.
 	/// </summary>
-	public void Init()
+	public virtual void Init()
 	{
 		m_tmThis = this.transform;
 		

@@ -71,13 +71,21 @@ public class IntroRodObject : MonoBehaviour
 				if (SwingTo(m_qCastEndRot))
 				{
 					m_eRodState = ROD_STATE.Idle;
-					GameObject.FindWithTag("MainCamera").GetComponent<IntroMovie>().m_IntroLureObject.SetLureState(LURE_STATE.Casting);
+					CastLure();
 				}
 				break;
 			case ROD_STATE.Hooking:
 				SwingTo(m_qHookingRot);
 				break;
 		}
+	}
+
+	/// <summary>
+	/// Lets the scene's lure fly off the tip.
+	/// </summary>
+	protected virtual void CastLure()
+	{
+		GameObject.FindWithTag("MainCamera").GetComponent<IntroMovie>().m_IntroLureObject.SetLureState(LURE_STATE.Casting);
 	}
 
 	/// <summary>

@@ -10,7 +10,9 @@ public class LineWaveObject : MonoBehaviour
                 return Singleton<InGameProc>.Instance.m_FishLineObject.GetIntersectPt();
             else if (UnityScene.IsInGameSkill)
                 return Singleton<InGameSkillProc>.Instance.m_FishLineObject.GetIntersectPt();
-            // Zero outside both game scenes.
+            else if (UnityScene.IsInCredit)
+                return GameObject.FindWithTag("MainCamera").GetComponent<CreditProc>().m_FishLineObject.GetIntersectPt();
+            // Zero outside the game and credit scenes.
             return Vector3.zero;
         }
     }

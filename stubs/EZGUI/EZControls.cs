@@ -158,8 +158,17 @@ public class AutoSpriteControlBase : SpriteBase, IUIObject
 			{
 				if (m.Name != method) continue;
 				ParameterInfo[] ps = m.GetParameters();
-				if (ps.Length == 0) { m.Invoke(script, null); return; }
-				if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(control)) { m.Invoke(script, new object[] { control }); return; }
+				// as in Unity, an exception in the method is logged and the frame goes on
+				try
+				{
+					if (ps.Length == 0) { m.Invoke(script, null); return; }
+					if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(control)) { m.Invoke(script, new object[] { control }); return; }
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.LogError("Exception: " + e.InnerException);
+					return;
+				}
 			}
 		}
 		Debug.LogError("EZ GUI: " + script.GetType().Name + " has no method '" + method + "' to invoke");

@@ -1,12 +1,12 @@
 // Stand-in for Unity (UnityEngine): the frame loop, lifecycle dispatch, coroutines, Invoke, Time.
 //
 // Host-facing API (the host program and the tests use only this):
-//   EngineLoop.RegisterScene(string name, System.Type rootScript, params string[] objects)  scene name -> the
-//                                        MonoBehaviour type that is its root, and the names of the other objects the
-//                                        scene holds (found by GameObject.Find); SceneManager.LoadScene /
-//                                        Application.LoadLevel create a GameObject named after the scene with that
-//                                        script (its serialized fields get blank placeholders) and a blank placeholder
-//                                        object for each of those names.
+//   EngineLoop.RegisterScene(string name, System.Type rootScript, params object[] objects)  scene name -> the
+//                                        MonoBehaviour type that is its root, and the other objects the scene holds:
+//                                        a name (an object its scripts find by GameObject.Find) or a script type (an
+//                                        object of that name with that script); SceneManager.LoadScene /
+//                                        Application.LoadLevel create them as blank placeholders, then a GameObject
+//                                        named after the scene with the root script (serialized fields get blanks).
 //   EngineLoop.RegisterSceneScripts(string name, params System.Type[] scripts)  the scripts the scene holds besides
 //                                        its root (those that make themselves known in Awake): the load gives each
 //                                        an object named after its type, made before the root.
@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static bool QuitRequested;
 
 		// Levels of placeholders: a blank object's own serialized fields get blanks too, down to this depth.
-		internal const int PlaceholderDepth = 2;
+		internal const int PlaceholderDepth = 3;
 
 		private static readonly List<GameObject> s_objects = new List<GameObject>();
 		private static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
@@ -40,7 +40,7 @@ namespace UnityEngine
 		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly Dictionary<string, Type> s_scenes = new Dictionary<string, Type>();
-		internal static readonly Dictionary<string, string[]> s_sceneObjects = new Dictionary<string, string[]>();
+		internal static readonly Dictionary<string, object[]> s_sceneObjects = new Dictionary<string, object[]>();
 		internal static readonly Dictionary<string, Type[]> s_sceneScripts = new Dictionary<string, Type[]>();
 		internal static string s_pendingScene;
 		internal static string s_activeScene = "";
@@ -54,7 +54,7 @@ namespace UnityEngine
 			public float due;
 		}
 
-		public static void RegisterScene(string name, Type rootScript, params string[] objects)
+		public static void RegisterScene(string name, Type rootScript, params object[] objects)
 		{
 			s_scenes[name] = rootScript;
 			s_sceneObjects[name] = objects;

@@ -211,6 +211,8 @@ namespace UnityEngine
 			}
 			if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
 			{
+				// Collider is only a base: the blank's collider is a box, as on EZ GUI controls
+				if (type == typeof(Collider)) type = typeof(BoxCollider);
 				return EngineLoop.AddComponent(this, type, EngineLoop.PlaceholderDepth);
 			}
 			return null;

@@ -46,6 +46,8 @@ namespace UnityEngine
 		public bool IsSleeping() { return velocity.sqrMagnitude < 0.005f * 0.005f; }
 	}
 
+	// As in Unity, a joint brings the Rigidbody it works on.
+	[RequireComponent(typeof(Rigidbody))]
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody { get; set; }

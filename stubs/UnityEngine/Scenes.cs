@@ -39,9 +39,13 @@ namespace UnityEngine.SceneManagement
 			Time.LevelLoaded();
 			GameObject root = new GameObject(sceneName);
 			root.m_placeholder = true;   // the scene's other components (its camera) are not here: asked for, they are added
-			foreach (string held in EngineLoop.s_sceneObjects[sceneName])
+			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
 			{
-				new GameObject(held).m_placeholder = true;
+				Type script = held as Type;
+				GameObject go = new GameObject(script != null ? script.Name : (string)held);
+				go.m_placeholder = true;
+				go.transform.SetParent(root.transform, false);
+				if (script != null) EngineLoop.AddComponent(go, script, EngineLoop.PlaceholderDepth);
 			}
 			Type[] scripts;
 			if (EngineLoop.s_sceneScripts.TryGetValue(sceneName, out scripts))
@@ -89,8 +93,10 @@ namespace UnityEngine
 		}
 
 		// Gives each null serialized reference field of c (a UnityEngine.Object type, or an array of one)
-		// a blank object of that type (an array one blank entry); components and game objects are made
+		// a blank object of that type (an array a few); components and game objects are made
 		// children of c's object.
+		internal const int AuthoredListLength = 4;
+
 		internal static void Fill(Component c, int depth)
 		{
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
@@ -99,10 +105,15 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
 				{
-					// an authored list: one blank entry stands for it (none when the type can't be made)
-					Object first = Make(ft.GetElementType(), f.Name, c.gameObject, depth);
-					Array a = Array.CreateInstance(ft.GetElementType(), (object)first != null ? 1 : 0);
-					if ((object)first != null) a.SetValue(first, 0);
+					// an authored list: a few blank entries stand for it (none when the type can't be made)
+					List<Object> entries = new List<Object>();
+					for (int i = 0; i < AuthoredListLength; i++)
+					{
+						Object o = Make(ft.GetElementType(), f.Name + i, c.gameObject, depth);
+						if ((object)o != null) entries.Add(o);
+					}
+					Array a = Array.CreateInstance(ft.GetElementType(), entries.Count);
+					for (int i = 0; i < entries.Count; i++) a.SetValue(entries[i], i);
 					f.SetValue(c, a);
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))

@@ -1,5 +1,7 @@
 // Stand-in for Unity (UnityEngine): WWW does real HTTP (and file://) transfers on a background task;
-// AssetBundle hands out blank placeholder assets, since no engine asset format exists here.
+// AssetBundle hands out blank placeholder assets, since no engine asset format exists here; a bundle
+// file may list, one a line, the paths of the children its prefabs hold ("prefab/child/grandchild"),
+// which the code finds by name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,12 +30,14 @@ namespace UnityEngine
 		{
 			try
 			{
-				Uri uri = new Uri(address);
-				if (uri.IsFile)
+				// Unity reads file:///<path> also when the path itself starts with '/' (file:////...).
+				if (address.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
 				{
-					m_bytes = File.ReadAllBytes(uri.LocalPath);
+					string path = Uri.UnescapeDataString(address.Substring(5)).TrimStart('/');
+					m_bytes = File.ReadAllBytes(path.Length > 1 && path[1] == ':' ? path : "/" + path);
 					return;
 				}
+				Uri uri = new Uri(address);
 				HttpResponseMessage response;
 				if (postData != null)
 				{
@@ -67,6 +71,7 @@ namespace UnityEngine
 				{
 					m_bundle = new AssetBundle();
 					m_bundle.name = Path.GetFileNameWithoutExtension(url);
+					m_bundle.m_layout = System.Text.Encoding.UTF8.GetString(m_bytes).Split('\n');
 				}
 				return m_bundle;
 			}
@@ -95,6 +100,7 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		private readonly Dictionary<string, Object> m_assets = new Dictionary<string, Object>();
+		internal string[] m_layout = new string[0];
 
 		internal AssetBundle() { }
 
@@ -108,8 +114,32 @@ namespace UnityEngine
 			o = kind == typeof(TextAsset) ? new TextAsset() : Placeholders.Make(kind, name, null, EngineLoop.PlaceholderDepth);
 			if ((object)o == null) return null;
 			o.name = name;
+			if (o is GameObject) AddChildren((GameObject)o);
 			m_assets[key] = o;
 			return o;
+		}
+
+		// Blank children along each listed path under the prefab.
+		private void AddChildren(GameObject prefab)
+		{
+			foreach (string line in m_layout)
+			{
+				string[] parts = line.Trim().Split('/');
+				if (parts.Length < 2 || parts[0] != prefab.name) continue;
+				Transform parent = prefab.transform;
+				for (int i = 1; i < parts.Length; i++)
+				{
+					Transform child = parent.Find(parts[i]);
+					if (child == null)
+					{
+						GameObject go = new GameObject(parts[i], true);
+						go.m_placeholder = true;
+						go.transform.SetParent(parent, false);
+						child = go.transform;
+					}
+					parent = child;
+				}
+			}
 		}
 		public Object Load(string name, Type type) { return LoadAsset(name, type); }
 
