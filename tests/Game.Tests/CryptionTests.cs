@@ -1,6 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The byte ciphers that keep the game's protected values in memory.
+[Collection("engine")]
 public class CryptionTests
 {
 	[Fact]
@@ -26,5 +29,19 @@ public class CryptionTests
 		Assert.Equal(raw, BCryption.Decode(250, enc, ref buf));
 		Assert.True(BCryption.Compare(raw, 250, enc));
 		Assert.True(BCryption.Compare(250, enc, 250, enc));
+	}
+
+	[Fact]
+	public void TamperedValue_ReadsAsZeroAndSendsTheGameBackToTheFirstScene()
+	{
+		Fresh.Engine();
+		EngineLoop.RegisterScene(UnityScene.First, typeof(FirstScene));
+		BCryptInt gold = new BCryptInt(true, 4200);
+		Assert.Equal(4200, gold.val);
+		gold.Test();
+		Assert.Equal(0, gold.val);
+		for (int i = 0; i < 5; ++i) EngineLoop.Frame();
+		Assert.Equal(UnityScene.First, SceneManager.GetActiveScene().name);
+		Fresh.Engine();
 	}
 }

@@ -1,0 +1,58 @@
+using UnityEngine;
+using Xunit;
+
+// The pop-up stack and the queue of pop-ups that wait for each other.
+[Collection("engine")]
+public class PopupTests
+{
+	[Fact]
+	public void PriorityQueue_OpensTheNextPopupOnlyWhenTheStackIsEmpty()
+	{
+		Fresh.Engine();
+		PopupCamera first = PopupCamera.Instantiate();
+		PopupCamera second = PopupCamera.Instantiate();
+		PopupPriorityManager.ShowRequest(first);
+		PopupPriorityManager.ShowRequest(second);
+		PopupPriorityManager.ShowRequest(first);
+
+		PopupPriorityManager.Update();
+		Assert.Equal(1, PopupCameraManager.StackSize);
+		Assert.Same(first.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		PopupPriorityManager.Update();
+		Assert.Equal(1, PopupCameraManager.StackSize);
+
+		first.HideForce();
+		Assert.Equal(0, PopupCameraManager.StackSize);
+		PopupPriorityManager.Update();
+		Assert.Equal(1, PopupCameraManager.StackSize);
+		Assert.Same(second.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		PopupPriorityManager.Update();
+		second.HideForce();
+		PopupPriorityManager.Update();
+		Assert.Equal(0, PopupCameraManager.StackSize);
+		Fresh.Engine();
+	}
+
+	[Fact]
+	public void Stack_KeepsHighPriorityOnTopAndTheBackKeyClosesTheTop()
+	{
+		Fresh.Engine();
+		PopupCamera a = PopupCamera.Instantiate();
+		PopupCamera high = PopupCamera.Instantiate();
+		PopupCamera b = PopupCamera.Instantiate();
+		PopupCameraManager.Push(a, "a");
+		PopupCameraManager.PushHighPriority(high, "high");
+		PopupCameraManager.Push(b, "b");
+		Assert.Equal(3, PopupCameraManager.StackSize);
+		Assert.Same(high.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		Assert.True(high.GetCamera().depth > b.GetCamera().depth);
+
+		PopupCameraManager.Escape();
+		EngineLoop.Frame();
+		Assert.Equal(2, PopupCameraManager.StackSize);
+		Assert.Same(b.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		PopupCameraManager.Pop(b);
+		Assert.Same(a.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		Fresh.Engine();
+	}
+}
