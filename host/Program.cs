@@ -3,7 +3,7 @@
 // until the game quits or the frame count given on the command line is reached.
 //   dotnet run --project host -- [FRAMES]
 // A person acts through standard input, one command a line:
-//   press NAME    presses the shown EZ GUI button NAME
+//   press NAME    presses the shown EZ GUI button NAME ("press NAME N": the N-th one of that name)
 //   escape        sends the Escape key (the device's back key)
 //   wait N        runs N frames
 //   look          prints the screen: the scene, its texts, its buttons, the open popups
@@ -36,6 +36,11 @@ public static class Program
 		{ "PopupShopV7Detail", "m_btnGold", "OnBuyGold" },
 		{ "PopupShopV7Detail", "m_btnCash", "OnBuyCash" },
 		{ "PopupShopV7Detail", "m_btnSell", "OnSell" },
+		{ "PopupCamera", "m_buttonYes", "OnYes" },
+		{ "PopupCamera", "m_buttonNo", "OnNo" },
+		{ "PopupQuestDescV2Camera", "m_btnX", "OnXButton" },
+		{ "PopupRodOptionCamera", "m_btnClose", "OnClose" },
+		{ "PopupRodOptionCamera", "m_btnYes", "OnYes" },
 	};
 
 	public static int Main(string[] args)
@@ -50,7 +55,7 @@ public static class Program
 		// and its other scripts.
 		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene), "feb_effect_maintitle_ship", "UI Camera", typeof(MainTitleBottomUI));
 		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI), typeof(WorldMapBottomUI));
-		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager));
+		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3), typeof(TopbarV2UI));
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager));
@@ -106,7 +111,7 @@ public static class Program
 		{
 		case "press":
 			Wire();
-			Console.WriteLine(EZGUIHost.Press(words.Length > 1 ? words[1] : string.Empty) ? "pressed " + words[1] : "no shown button " + command.Substring(5).Trim());
+			Console.WriteLine(Press(words.Length > 1 ? words[1].Trim() : string.Empty) ? "pressed " + words[1] : "no shown button " + command.Substring(5).Trim());
 			wait = 30;
 			break;
 		case "escape":
@@ -124,10 +129,25 @@ public static class Program
 		case "":
 			break;
 		default:
-			Console.WriteLine("commands: press NAME, escape, wait N, look, quit");
+			Console.WriteLine("commands: press NAME [N], escape, wait N, look, quit");
 			break;
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// Presses the shown button NAME, or with "NAME N" the N-th shown button of that name (from 1).
+	/// </summary>
+	private static bool Press(string what)
+	{
+		string[] parts = what.Split(' ');
+		int n;
+		if (parts.Length != 2 || !int.TryParse(parts[1], out n)) return EZGUIHost.Press(what);
+		foreach (UIButton button in EZGUIHost.VisibleButtons())
+		{
+			if (button.name == parts[0] && --n == 0) return button.Press();
+		}
+		return false;
 	}
 
 	/// <summary>

@@ -69,6 +69,10 @@ public class InGamePanel : MonoBehaviour
 
 	private void Update()
 	{
+		// Ready is a one-frame setup state that moves straight on to ReadyToCast, as in InGameSkillPanel.
+		if (m_eReelUIAniState == REEL_UI_ANI_STATE.ReelUIReady)
+			SetReelUIAniState(REEL_UI_ANI_STATE.ReelUIReadyToCast);
+
 		if (InGameData.bInputLock)
 			return;
 
@@ -117,6 +121,8 @@ public class InGamePanel : MonoBehaviour
 					m_spriteReelButton.Hide(false);
 				if (IsReeling())
 				{
+					// Each touch of the reel is a normal attack that may miss ("touch again").
+					FightingUtil.CheckAttackHit();
 					m_fRotAngle = 0f;
 					SetReelUIAniState(REEL_UI_ANI_STATE.ReelUIPressActive);
 					m_InGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.Reeling);

@@ -38,13 +38,11 @@ public class UIManager : MonoBehaviour
 			}
 			if (s_instance.uiCameras.Length == 0)
 			{
-				Camera cam = Camera.main;
-				if (cam == null)
-				{
-					GameObject go = new GameObject("UI Camera");
-					DontDestroyOnLoad(go);
-					cam = go.AddComponent<Camera>();
-				}
+				// The UI has its own camera, never the scene's main camera (the scenes disable the UI
+				// camera while they load).
+				GameObject go = new GameObject("UI Camera");
+				DontDestroyOnLoad(go);
+				Camera cam = go.AddComponent<Camera>();
 				s_instance.uiCameras = new EZCameraSettings[] { new EZCameraSettings { camera = cam } };
 			}
 			return s_instance;

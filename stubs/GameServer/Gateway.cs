@@ -10,6 +10,7 @@ namespace GameServer
 	{
 		public const int RETURN_SUCCESS = 100;
 		public const int RETURN_FAIL_NOT_ENOUGH = 301;
+		public const int RETURN_FAIL_NO_FISH = 302;
 
 		class Item
 		{
@@ -37,11 +38,14 @@ namespace GameServer
 		private int m_next_duid = 1;
 		private readonly string m_base_url;
 		private readonly int m_chat_port;
+		private readonly string m_data;
+		private readonly Random m_random = new Random();
 
-		public Gateway(string base_url, int chat_port)
+		public Gateway(string base_url, int chat_port, string data)
 		{
 			m_base_url = base_url;
 			m_chat_port = chat_port;
+			m_data = data;
 		}
 
 		/// <summary>
@@ -153,6 +157,19 @@ namespace GameServer
 				res["tier"] = 1;
 				res["new_mail"] = false;
 			}
+			else if (api == "FishingReqFish")
+			{
+				Bite(jreq, res, ref code, ref message);
+			}
+			else if (api == "FishingReqSyncLive")
+			{
+				// The user's quest completion: the daily quests reset with the day, no map quest is done.
+				JsonObject questcomplete = new JsonObject();
+				questcomplete["daily_1"] = 86400;
+				questcomplete["daily_2"] = 86400;
+				questcomplete["daily_3"] = 86400;
+				res["questcomplete"] = questcomplete;
+			}
 			res["user_uid"] = user.user_uid;
 			res["gold"] = user.gold;
 			res["cash"] = user.cash;
@@ -192,8 +209,11 @@ namespace GameServer
 			}
 			user.gold -= gold_price;
 			user.cash -= cash_price;
+			res["gold_price"] = gold_price;   // what was charged, which the client shows taken off
+			res["cash_price"] = cash_price;
 			int add_energy = (int)Num(jreq, "add_energy");
 			user.energy += add_energy;
+			res["add_energy"] = add_energy;
 			string item_id = Str(jreq, "item_id");
 			if (item_id.Length == 0) return;
 			int count = Math.Max(1, (int)Num(jreq, "item_count"));
@@ -216,6 +236,50 @@ namespace GameServer
 			jupdate["upgrade"] = item.upgrade;
 			jupdate["action"] = "update";
 			res["update_item_list"] = new JsonArray(jupdate);
+		}
+
+		/// <summary>
+		/// A bite on the map cast into: one of the fish the game data places on it (MapFishData),
+		/// drawn at random, with a length drawn between the row's least and greatest size.
+		/// </summary>
+		private void Bite(JsonObject jreq, JsonObject res, ref int code, ref string message)
+		{
+			string map_id = Str(jreq, "map_id");
+			List<JsonObject> rows = new List<JsonObject>();
+			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
+			foreach (JsonNode row in (table["MapFishData"] as JsonArray) ?? new JsonArray())
+			{
+				if (row is JsonObject && Str((JsonObject)row, "m2") == map_id) rows.Add((JsonObject)row);
+			}
+			if (rows.Count == 0)
+			{
+				code = RETURN_FAIL_NO_FISH;
+				message = "no fish on map " + map_id;
+				return;
+			}
+			JsonObject fish = rows[m_random.Next(rows.Count)];
+			double min = Num(fish, "m5");
+			double len = min + (Num(fish, "m6") - min) * m_random.NextDouble();
+			res["fish_id"] = Str(fish, "m3");
+			res["fish_len"] = len;
+			res["fish_len_for_hp"] = len;
+			res["fish_grade"] = 1;
+			res["night"] = Str(jreq, "night") == "true";
+			// The fight's numbers for a user with no accessory: every attack hits, none is critical,
+			// and the fish's attack uses the player's stamina up in a minute; the fish neither dodges
+			// nor defends.
+			JsonObject user_status = new JsonObject();
+			user_status["hit_rate"] = 1.0;
+			user_status["stamina"] = 60.0;
+			user_status["critical_chance"] = 0.0;
+			user_status["critical_damage"] = 0.0;
+			res["user_status_value"] = user_status;
+			JsonObject fish_status = new JsonObject();
+			fish_status["attack"] = 1.0;
+			fish_status["dodge"] = 0.0;
+			fish_status["defense"] = 0.0;
+			fish_status["critical_dodge"] = 0.0;
+			res["fish_status_value"] = fish_status;
 		}
 
 		private static string Str(JsonObject j, string key)

@@ -43,7 +43,7 @@ namespace GameServer
 			ChatServer chat = new ChatServer();
 			chat_port = chat.Start(chat_port);
 			string base_url = "http://127.0.0.1:" + http_port;
-			Gateway gateway = new Gateway(base_url, chat_port);
+			Gateway gateway = new Gateway(base_url, chat_port, data);
 			PatchServer patch = new PatchServer(data);
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add(base_url + "/");

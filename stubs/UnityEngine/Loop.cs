@@ -7,9 +7,6 @@
 //                                        object of that name with that script); SceneManager.LoadScene /
 //                                        Application.LoadLevel create them as blank placeholders, then a GameObject
 //                                        named after the scene with the root script (serialized fields get blanks).
-//   EngineLoop.RegisterSceneScripts(string name, params System.Type[] scripts)  the scripts the scene holds besides
-//                                        its root (those that make themselves known in Awake): the load gives each
-//                                        an object named after its type, made before the root.
 //   EngineLoop.Frame()                   runs one frame: pending scene load, Start, FixedUpdate, Update, Invoke,
 //                                        coroutines, LateUpdate, WaitForEndOfFrame, pending Destroy.
 //   EngineLoop.FrameTime                 seconds one Frame() advances (before Time.timeScale); default 1/60.
@@ -18,6 +15,7 @@
 //   EngineLoop.SetKey(KeyCode, bool)     holds / releases a key from the next Frame() on.
 //   EngineLoop.SetMouse(Vector3, bool)   mouse position and left button from the next Frame() on.
 //   EngineLoop.SetTouches(params Touch[]) the touches Input reports from the next Frame() on.
+//   EngineLoop.SetAcceleration(Vector3)  the device acceleration Input reports from the next Frame() on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,7 +39,6 @@ namespace UnityEngine
 		private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly Dictionary<string, Type> s_scenes = new Dictionary<string, Type>();
 		internal static readonly Dictionary<string, object[]> s_sceneObjects = new Dictionary<string, object[]>();
-		internal static readonly Dictionary<string, Type[]> s_sceneScripts = new Dictionary<string, Type[]>();
 		internal static string s_pendingScene;
 		internal static string s_activeScene = "";
 		private static bool s_inEndOfFrame;
@@ -59,11 +56,11 @@ namespace UnityEngine
 			s_scenes[name] = rootScript;
 			s_sceneObjects[name] = objects;
 		}
-		public static void RegisterSceneScripts(string name, params Type[] scripts) { s_sceneScripts[name] = scripts; }
 
 		public static void SetKey(KeyCode key, bool held) { if (held) Input.s_fedKeys.Add(key); else Input.s_fedKeys.Remove(key); }
 		public static void SetMouse(Vector3 position, bool button) { Input.s_fedMouse = position; Input.s_fedButton = button; }
 		public static void SetTouches(params Touch[] touches) { Input.s_fedTouches = touches ?? new Touch[0]; }
+		public static void SetAcceleration(Vector3 acceleration) { Input.s_fedAcceleration = acceleration; }
 
 		public static void Reset()
 		{
@@ -78,7 +75,6 @@ namespace UnityEngine
 			s_destroyQueue.Clear();
 			s_scenes.Clear();
 			s_sceneObjects.Clear();
-			s_sceneScripts.Clear();
 			s_pendingScene = null;
 			s_activeScene = "";
 			QuitRequested = false;
@@ -106,7 +102,11 @@ namespace UnityEngine
 					if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start");
 				}
 			}
-			if (Time.timeScale > 0f) Each("FixedUpdate");
+			if (Time.timeScale > 0f)
+			{
+				Each("FixedUpdate");
+				Rigidbody.Simulate(Time.deltaTime);
+			}
 			Each("Update");
 			RunInvokes();
 			StepCoroutines(false);

@@ -344,7 +344,17 @@ namespace UnityEngine
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
 		internal Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
+		// A blank placeholder (missing art) gets the blank children asked of it by index, as it gets components.
+		public Transform GetChild(int index)
+		{
+			while (m_gameObject.m_placeholder && index >= m_children.Count && index >= 0)
+			{
+				GameObject child = new GameObject(m_gameObject.name + "_" + m_children.Count, m_gameObject.m_asset);
+				child.m_placeholder = true;
+				child.transform.SetParent(this, false);
+			}
+			return m_children[index];
+		}
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		internal void SetParent(Transform p, bool worldPositionStays)

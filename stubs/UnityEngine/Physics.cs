@@ -1,4 +1,5 @@
-// Stand-in for Unity (UnityEngine): physics components keep their state and simulate nothing.
+// Stand-in for Unity (UnityEngine): physics components keep their state; a free body falls under gravity
+// and drag (no collisions, no joint forces).
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -44,6 +45,21 @@ namespace UnityEngine
 		}
 
 		public bool IsSleeping() { return velocity.sqrMagnitude < 0.005f * 0.005f; }
+
+		// One physics step of every active body that is not kinematic.
+		internal static void Simulate(float dt)
+		{
+			foreach (Object o in EngineLoop.SceneObjectsOfType(typeof(Rigidbody)))
+			{
+				Rigidbody body = (Rigidbody)o;
+				if (body.isKinematic) continue;
+				Vector3 v = body.velocity;
+				if (body.useGravity) v += new Vector3(0f, -9.81f, 0f) * dt;
+				v *= Mathf.Clamp01(1f - body.drag * dt);
+				body.velocity = v;
+				body.transform.position += v * dt;
+			}
+		}
 	}
 
 	// As in Unity, a joint brings the Rigidbody it works on.

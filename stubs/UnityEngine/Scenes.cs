@@ -39,6 +39,9 @@ namespace UnityEngine.SceneManagement
 			Time.LevelLoaded();
 			GameObject root = new GameObject(sceneName);
 			root.m_placeholder = true;   // the scene's other components (its camera) are not here: asked for, they are added
+			GameObject camera = new GameObject("Camera");   // and the object it sits under (scripts ask their parent's camera)
+			camera.m_placeholder = true;
+			root.transform.SetParent(camera.transform, false);
 			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
 			{
 				Type script = held as Type;
@@ -46,16 +49,6 @@ namespace UnityEngine.SceneManagement
 				go.m_placeholder = true;
 				go.transform.SetParent(root.transform, false);
 				if (script != null) EngineLoop.AddComponent(go, script, EngineLoop.PlaceholderDepth);
-			}
-			Type[] scripts;
-			if (EngineLoop.s_sceneScripts.TryGetValue(sceneName, out scripts))
-			{
-				foreach (Type script in scripts)
-				{
-					GameObject holder = new GameObject(script.Name);
-					holder.m_placeholder = true;
-					EngineLoop.AddComponent(holder, script, EngineLoop.PlaceholderDepth);
-				}
 			}
 			EngineLoop.AddComponent(root, EngineLoop.s_scenes[sceneName], EngineLoop.PlaceholderDepth);
 		}
