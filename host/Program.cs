@@ -25,6 +25,9 @@ public static class Program
 	private static readonly string[,] s_wiring =
 	{
 		{ "MainTitleScene", "m_buttonGo", "OnGo" },
+		{ "MainTitleScene", "m_btnSkip", "OnTutAllSkip" },
+		{ "PopupSimpleConfirmCamera", "m_btnYes1", "OnYes1" },
+		{ "PopupSimpleConfirmCamera", "m_btnYes2", "OnYes2" },
 		{ "MainTitleBottomUI", "m_btnBotShop", "OnShop" },
 		{ "MainTitleBottomUI", "m_btnBotMyBag", "OnMyBag" },
 		{ "WorldMapBottomUI", "m_btnBotShop", "OnShop" },
@@ -54,7 +57,7 @@ public static class Program
 		// Besides its root script, a scene holds the named objects its scripts find (GameObject.Find)
 		// and its other scripts.
 		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene), "feb_effect_maintitle_ship", "UI Camera", typeof(MainTitleBottomUI));
-		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI), typeof(WorldMapBottomUI));
+		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI), typeof(WorldMapBottomUI), typeof(GuideObject));
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3), typeof(TopbarV2UI));
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));

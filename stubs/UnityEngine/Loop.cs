@@ -3,7 +3,8 @@
 // Host-facing API (the host program and the tests use only this):
 //   EngineLoop.RegisterScene(string name, System.Type rootScript, params object[] objects)  scene name -> the
 //                                        MonoBehaviour type that is its root, and the other objects the scene holds:
-//                                        a name (an object its scripts find by GameObject.Find) or a script type (an
+//                                        a name or a path "A/B" of names (objects its scripts find by GameObject.Find,
+//                                        among a parent's children, or, named as a tag, by FindWithTag) or a script type (an
 //                                        object of that name with that script); SceneManager.LoadScene /
 //                                        Application.LoadLevel create them as blank placeholders, then a GameObject
 //                                        named after the scene with the root script (serialized fields get blanks).

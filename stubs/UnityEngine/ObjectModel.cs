@@ -295,6 +295,15 @@ namespace UnityEngine
 				if (go.activeInHierarchy && go.tag == tag) return go;
 			}
 			if (string.IsNullOrEmpty(EngineLoop.s_activeScene) || tag == "Untagged") return null;
+			foreach (GameObject go in EngineLoop.SceneObjects())
+			{
+				// a scene object registered under the tag's name is the tagged one
+				if (go.activeInHierarchy && go.m_placeholder && go.name == tag && go.tag == "Untagged")
+				{
+					go.tag = tag;
+					return go;
+				}
+			}
 			GameObject made = new GameObject(tag, false);
 			made.m_placeholder = true;
 			made.tag = tag;

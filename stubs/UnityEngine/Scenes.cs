@@ -45,9 +45,17 @@ namespace UnityEngine.SceneManagement
 			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
 			{
 				Type script = held as Type;
-				GameObject go = new GameObject(script != null ? script.Name : (string)held);
-				go.m_placeholder = true;
-				go.transform.SetParent(root.transform, false);
+				// a name may be a path ("Panel/Child"): each object along it is made once
+				Transform parent = root.transform;
+				GameObject go = null;
+				foreach (string part in (script != null ? script.Name : (string)held).Split('/'))
+				{
+					Transform found = parent.Find(part);
+					go = found != null ? found.gameObject : new GameObject(part);
+					go.m_placeholder = true;
+					if (found == null) go.transform.SetParent(parent, false);
+					parent = go.transform;
+				}
 				if (script != null) EngineLoop.AddComponent(go, script, EngineLoop.PlaceholderDepth);
 			}
 			EngineLoop.AddComponent(root, EngineLoop.s_scenes[sceneName], EngineLoop.PlaceholderDepth);
