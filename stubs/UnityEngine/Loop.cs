@@ -405,6 +405,7 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name, false);
 			go.m_activeSelf = src.m_activeSelf;
 			go.m_placeholder = src.m_placeholder;
+			go.m_fillDepth = src.m_fillDepth;
 			go.layer = src.layer;
 			go.tag = src.tag;
 			map[src] = go;

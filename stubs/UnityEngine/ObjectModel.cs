@@ -159,6 +159,7 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_dontDestroy;
 		internal bool m_placeholder;   // blank stand-in for missing art: GetComponent adds what is asked for
+		internal int m_fillDepth = EngineLoop.PlaceholderDepth;   // how deep what it adds is filled: a blank's blanks go less deep
 		internal bool m_asset;         // a loaded asset (prefab), not part of the scene
 		private Transform m_transform;
 
@@ -213,7 +214,7 @@ namespace UnityEngine
 			{
 				// Collider is only a base: the blank's collider is a box, as on EZ GUI controls
 				if (type == typeof(Collider)) type = typeof(BoxCollider);
-				return EngineLoop.AddComponent(this, type, EngineLoop.PlaceholderDepth);
+				return EngineLoop.AddComponent(this, type, m_fillDepth);
 			}
 			return null;
 		}

@@ -119,10 +119,26 @@ namespace UnityEngine
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))
 				{
-					Object o = Make(ft, f.Name, c.gameObject, depth);
+					// a blank the scene or prefab holds under the field's name, below c's object, is the one set in the editor
+					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(c.transform, f.Name) : null;
+					Object o = held == null ? Make(ft, f.Name, c.gameObject, depth) : ft == typeof(GameObject) ? held : held.GetComponent(ft);
 					if ((object)o != null) f.SetValue(c, o);
 				}
 			}
+		}
+
+		// A blank named name among t's descendants that holds no script and was not made for a script's field
+		// (the objects a scene or a prefab lists by path, and blank game objects).
+		private static GameObject Held(Transform t, string name)
+		{
+			foreach (Transform child in t.m_children)
+			{
+				GameObject go = child.m_gameObject;
+				if (go.name == name && go.m_placeholder && go.m_components.Count == 1 && go.m_fillDepth == EngineLoop.PlaceholderDepth) return go;
+				go = Held(child, name);
+				if (go != null) return go;
+			}
+			return null;
 		}
 
 		internal static Object Make(Type type, string name, GameObject owner, int depth)
@@ -132,6 +148,8 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject(name, owner != null ? owner.m_asset : true);
 				go.m_placeholder = true;
+				// a blank for a script's field holds less than the one above it (so blanks asked of blanks end); a game object (a prefab) holds all
+				if (type != typeof(GameObject)) go.m_fillDepth = depth - 1;
 				if (owner != null) go.transform.SetParent(owner.transform, false);
 				if (type == typeof(GameObject)) return go;
 				if (type == typeof(Transform)) return go.transform;
