@@ -102,7 +102,9 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
-				if (f.GetValue(c) != null) continue;
+				// an array left empty by its initializer is unauthored too: the editor's list replaces it
+				object v = f.GetValue(c);
+				if (v != null && !(v is Array && ((Array)v).Length == 0)) continue;
 				Type ft = f.FieldType;
 				if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
 				{
