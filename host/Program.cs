@@ -1,50 +1,32 @@
 // The host: does Unity's part here. It registers the scenes with their root scripts, starts the
 // servers' stand-ins on this machine and points the game at them, loads FirstScene and runs frames
-// until the game quits or the frame count given on the command line is reached.
+// until the game quits or the frame count given on the command line is reached. What the editor would
+// have set in the scenes and prefabs (buttons' methods, lists' lengths, named children) is in its
+// tables, in Authored.cs.
 //   dotnet run --project host -- [FRAMES]
 // A person acts through standard input, one command a line:
-//   press NAME    presses the shown EZ GUI button NAME ("press NAME N": the N-th one of that name)
-//   escape        sends the Escape key (the device's back key)
-//   wait N        runs N frames
-//   look          prints the screen: the scene, its texts, its buttons, the open popups
-//   quit          ends the run
+//   press NAME       presses the shown EZ GUI button NAME ("press NAME N": the N-th one of that name)
+//   hold NAME        puts a finger on the shown button NAME and keeps it there (its PRESS input event)
+//   release NAME     lifts that finger (its RELEASE input event)
+//   type NAME TEXT   types TEXT into the shown text field or edit box NAME and commits it, as the
+//                    device's keyboard does
+//   tilt X Y Z       the device's acceleration, held until the next tilt
+//   escape           sends the Escape key (the device's back key)
+//   wait N           runs N frames
+//   look             prints the screen: the scene, its texts, its gauges, its buttons, the popups shown
+//   quit             ends the run
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Program
+public static partial class Program
 {
 	private static readonly BlockingCollection<string> s_commands = new BlockingCollection<string>();
-
-	// The buttons' methods as the scenes and prefabs set them in the editor (script, button field,
-	// method), where the code does not set them itself.
-	private static readonly string[,] s_wiring =
-	{
-		{ "MainTitleScene", "m_buttonGo", "OnGo" },
-		{ "MainTitleScene", "m_btnSkip", "OnTutAllSkip" },
-		{ "PopupSimpleConfirmCamera", "m_btnYes1", "OnYes1" },
-		{ "PopupSimpleConfirmCamera", "m_btnYes2", "OnYes2" },
-		{ "MainTitleBottomUI", "m_btnBotShop", "OnShop" },
-		{ "MainTitleBottomUI", "m_btnBotMyBag", "OnMyBag" },
-		{ "WorldMapBottomUI", "m_btnBotShop", "OnShop" },
-		{ "PopupShopV7Item", "m_button", "OnClick" },
-		{ "PopupShopQuickSlot", "m_btn", "OnTapButton" },
-		{ "PopupShopV7Detail", "m_btnClose", "OnClose" },
-		{ "PopupShopV7Detail", "m_btnEquip", "OnEquip" },
-		{ "PopupShopV7Detail", "m_btnBuyMore", "OnBuyMore" },
-		{ "PopupShopV7Detail", "m_btnGold", "OnBuyGold" },
-		{ "PopupShopV7Detail", "m_btnCash", "OnBuyCash" },
-		{ "PopupShopV7Detail", "m_btnSell", "OnSell" },
-		{ "PopupCamera", "m_buttonYes", "OnYes" },
-		{ "PopupCamera", "m_buttonNo", "OnNo" },
-		{ "PopupQuestDescV2Camera", "m_btnX", "OnXButton" },
-		{ "PopupRodOptionCamera", "m_btnClose", "OnClose" },
-		{ "PopupRodOptionCamera", "m_btnYes", "OnYes" },
-	};
 
 	public static int Main(string[] args)
 	{
@@ -70,6 +52,7 @@ public static class Program
 		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc));
 		EngineLoop.RegisterScene(UnityScene.Battle, typeof(FishingBattleSceneManager));
 
+		Author();
 		new Thread(ReadCommands) { IsBackground = true }.Start();
 
 		SceneManager.LoadScene(UnityScene.First);
@@ -119,6 +102,47 @@ public static class Program
 			Console.WriteLine(Press(words.Length > 1 ? words[1].Trim() : string.Empty) ? "pressed " + words[1] : "no shown button " + command.Substring(5).Trim());
 			wait = 30;
 			break;
+		case "hold":
+		case "release":
+			{
+				Wire();
+				UIButton button = Shown(words.Length > 1 ? words[1].Trim() : string.Empty);
+				bool done = button != null && (words[0] == "hold" ? button.Hold() : button.Release());
+				Console.WriteLine(done ? words[0] + " " + words[1] : "no shown button " + command.Substring(words[0].Length).Trim());
+				wait = 1;
+				break;
+			}
+		case "type":
+			{
+				string[] parts = command.Split(new char[] { ' ' }, 3);
+				UITextField field = parts.Length > 1 ? Field(parts[1]) : null;
+				if (field == null)
+				{
+					Console.WriteLine("no shown text field " + (parts.Length > 1 ? parts[1] : string.Empty));
+					break;
+				}
+				// the keyboard opens on a tap, takes the text and closes on its done key
+				field.Press();
+				field.Text = parts.Length > 2 ? parts[2] : string.Empty;
+				field.Commit();
+				Console.WriteLine("typed " + parts[1]);
+				wait = 30;
+				break;
+			}
+		case "tilt":
+			{
+				string[] xyz = command.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				float x, y, z;
+				if (xyz.Length != 4 || !float.TryParse(xyz[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+					|| !float.TryParse(xyz[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+					|| !float.TryParse(xyz[3], NumberStyles.Float, CultureInfo.InvariantCulture, out z))
+				{
+					Console.WriteLine("tilt X Y Z");
+					break;
+				}
+				EngineLoop.SetAcceleration(new Vector3(x, y, z));
+				break;
+			}
 		case "escape":
 			EngineLoop.SetKey(KeyCode.Escape, true);
 			wait = 30;
@@ -134,7 +158,7 @@ public static class Program
 		case "":
 			break;
 		default:
-			Console.WriteLine("commands: press NAME [N], escape, wait N, look, quit");
+			Console.WriteLine("commands: press NAME [N], hold NAME, release NAME, type NAME TEXT, tilt X Y Z, escape, wait N, look, quit");
 			break;
 		}
 		return true;
@@ -147,49 +171,58 @@ public static class Program
 	{
 		string[] parts = what.Split(' ');
 		int n;
-		if (parts.Length != 2 || !int.TryParse(parts[1], out n)) return EZGUIHost.Press(what);
-		foreach (UIButton button in EZGUIHost.VisibleButtons())
+		if (parts.Length != 2 || !int.TryParse(parts[1], out n)) n = 1;
+		foreach (UIButton button in Buttons())
 		{
 			if (button.name == parts[0] && --n == 0) return button.Press();
 		}
 		return false;
 	}
 
-	/// <summary>
-	/// Gives each shown button of the wiring table that has no method its method.
-	/// </summary>
-	private static void Wire()
+	// The shown button NAME.
+	private static UIButton Shown(string name)
 	{
-		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		foreach (UIButton button in Buttons())
 		{
-			for (int i = 0; i < s_wiring.GetLength(0); i++)
-			{
-				if (o.GetType().Name != s_wiring[i, 0]) continue;
-				System.Reflection.FieldInfo field = o.GetType().GetField(s_wiring[i, 1]);
-				UIButton button = field != null ? field.GetValue(o) as UIButton : null;
-				if (button == null || !string.IsNullOrEmpty(button.methodToInvoke)) continue;
-				button.scriptWithMethodToInvoke = (MonoBehaviour)o;
-				button.methodToInvoke = s_wiring[i, 2];
-			}
+			if (button.name == name) return button;
 		}
+		return null;
+	}
+
+	// The buttons a person sees: shown, and not in a popup that is not brought in.
+	private static List<UIButton> Buttons()
+	{
+		return EZGUIHost.VisibleButtons().FindAll(b => Popup(b) != null);
+	}
+
+	// The shown text field NAME, or the one of the edit box NAME.
+	private static UITextField Field(string name)
+	{
+		foreach (UITextField field in UnityEngine.Object.FindObjectsOfType(typeof(UITextField)))
+		{
+			if (!field.gameObject.activeInHierarchy || field.IsHidden() || Popup(field) == null) continue;
+			if (field.name == name || field.transform.parent != null && field.transform.parent.name == name && field.transform.parent.gameObject.GetComponent("UIEditBox") != null) return field;
+		}
+		return null;
 	}
 
 	/// <summary>
-	/// Prints the screen: the scene, the texts and buttons shown, and the popups open.
+	/// Prints the screen: the texts, gauges and buttons shown, and the popups shown, each with what it shows.
 	/// </summary>
 	private static void Look()
 	{
 		Console.WriteLine("== scene " + SceneManager.GetActiveScene().name + " (frame " + Time.frameCount + ")");
-		// What each open popup shows is listed under it, after what the scene shows.
+		// What each shown popup shows is listed under it, after what the scene shows.
 		List<string> owners = new List<string> { string.Empty };
 		Dictionary<string, List<string>> lines = new Dictionary<string, List<string>> { { string.Empty, new List<string>() } };
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 		{
 			MonoBehaviour popup = (MonoBehaviour)o;
-			if (IsPopup(popup) && popup.gameObject.activeInHierarchy && !lines.ContainsKey(popup.GetType().Name))
+			string owner = IsPopup(popup) && popup.gameObject.activeInHierarchy ? Popup(popup) : null;
+			if (!string.IsNullOrEmpty(owner) && !lines.ContainsKey(owner))
 			{
-				owners.Add(popup.GetType().Name);
-				lines[popup.GetType().Name] = new List<string>();
+				owners.Add(owner);
+				lines[owner] = new List<string>();
 			}
 		}
 		string last = null;
@@ -199,6 +232,10 @@ public static class Program
 			if (string.IsNullOrWhiteSpace(text.Text) || text.Text == last) continue;
 			last = text.Text;
 			Add(lines, text, "text: " + text.Text);
+		}
+		foreach (UIProgressBar bar in UnityEngine.Object.FindObjectsOfType(typeof(UIProgressBar)))
+		{
+			if (bar.gameObject.activeInHierarchy && !bar.IsHidden()) Add(lines, bar, "gauge: " + bar.name + " " + bar.Value.ToString("0.00", CultureInfo.InvariantCulture));
 		}
 		foreach (UIButton button in EZGUIHost.VisibleButtons())
 		{
@@ -217,21 +254,28 @@ public static class Program
 		return type.StartsWith("Popup") && type.EndsWith("Camera");
 	}
 
-	// Files the line under the open popup that holds the control, or under the scene.
-	private static void Add(Dictionary<string, List<string>> lines, Component control, string line)
+	// The type name of the popup that holds the control ("" for none), or null when that popup is not
+	// shown: a popup whose panel slides in is shown once brought in, until it is dismissed.
+	private static string Popup(Component control)
 	{
 		for (Transform t = control.transform; t != null; t = t.parent)
 		{
 			foreach (Component c in t.gameObject.GetComponents(typeof(MonoBehaviour)))
 			{
 				MonoBehaviour b = (MonoBehaviour)c;
-				if (IsPopup(b) && lines.ContainsKey(b.GetType().Name))
-				{
-					lines[b.GetType().Name].Add(line);
-					return;
-				}
+				if (!IsPopup(b)) continue;
+				System.Reflection.FieldInfo field = b.GetType().GetField("m_panel");
+				UIPanelBase panel = field != null ? field.GetValue(b) as UIPanelBase : null;
+				return panel == null || panel.BroughtIn ? b.GetType().Name : null;
 			}
 		}
-		lines[string.Empty].Add(line);
+		return string.Empty;
+	}
+
+	// Files the line under the shown popup that holds the control, or under the scene.
+	private static void Add(Dictionary<string, List<string>> lines, Component control, string line)
+	{
+		string owner = Popup(control);
+		if (owner != null && lines.ContainsKey(owner)) lines[owner].Add(line);
 	}
 }

@@ -7,6 +7,7 @@
 //                           delegates get PRESS and TAP, the button's state transitions run, then
 //                           scriptWithMethodToInvoke.methodToInvoke is called by name and the value-changed
 //                           delegates run. A toggle also moves to its next state. Returns false when refused.
+//   Hold(), Release()       a finger kept on the control (PRESS), then lifted (RELEASE).
 //   slider.Value = v        keeps the value (0..1) and reports it to the value-changed delegates.
 //   field.Text = s          keeps the text and reports it; field.Commit() calls the commit delegate.
 // EZGUIHost (EZManagers.cs) lists the shown texts and buttons and presses a button by name.
@@ -127,6 +128,21 @@ public class AutoSpriteControlBase : SpriteBase, IUIObject
 		if (!CanPress()) return false;
 		OnInput(Pointer(POINTER_INFO.INPUT_EVENT.PRESS));
 		OnInput(Pointer(POINTER_INFO.INPUT_EVENT.TAP));
+		return true;
+	}
+
+	// A finger put on the control and kept there (PRESS), and lifted from it (RELEASE).
+	public bool Hold()
+	{
+		if (!CanPress()) return false;
+		OnInput(Pointer(POINTER_INFO.INPUT_EVENT.PRESS));
+		return true;
+	}
+
+	public bool Release()
+	{
+		if (!CanPress()) return false;
+		OnInput(Pointer(POINTER_INFO.INPUT_EVENT.RELEASE));
 		return true;
 	}
 

@@ -389,6 +389,8 @@ public class UIPanelBase : MonoBehaviour, IUIContainer
 	public void Dismiss() { Show(false); }
 
 	public bool IsShown { get { return gameObject.activeSelf && !m_dismissing; } }
+	// Brought in and not dismissed since: what a person sees of a panel that slides in (a popup's).
+	public bool BroughtIn { get; private set; }
 	public bool IsTransitioning { get { return m_transitioning; } }
 	bool m_dismissing;
 
@@ -399,6 +401,7 @@ public class UIPanelBase : MonoBehaviour, IUIContainer
 	{
 		Raise(bringIn ? PCEventType.BeforeBringIn : PCEventType.BeforeDismiss);
 		m_dismissing = !bringIn;
+		BroughtIn = bringIn;
 		if (bringIn) gameObject.SetActive(true);
 		if (bringIn) Raise(PCEventType.BringIn);
 		EZTransition t = TransitionFor(bringIn);

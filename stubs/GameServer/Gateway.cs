@@ -2,17 +2,18 @@
 // request and from what this run has stored (the user that logged in, what it bought).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-	public class Gateway
+	public partial class Gateway
 	{
 		public const int RETURN_SUCCESS = 100;
 		public const int RETURN_FAIL_NOT_ENOUGH = 301;
 		public const int RETURN_FAIL_NO_FISH = 302;
 
-		class Item
+		partial class Item
 		{
 			public long uid;
 			public string id;
@@ -21,7 +22,7 @@ namespace GameServer
 			public int upgrade;
 		}
 
-		class User
+		partial class User
 		{
 			public long user_uid;
 			public int gold = 3000;
@@ -36,6 +37,16 @@ namespace GameServer
 		private long m_next_user_uid = 1000;
 		private long m_next_item_uid = 1;
 		private int m_next_duid = 1;
+		// One api call: the request, the user who sent it, the answer being filled and its result code.
+		class Call
+		{
+			public User user;
+			public JsonObject req;
+			public JsonObject res;
+			public int code;
+			public string message;
+		}
+
 		private readonly string m_base_url;
 		private readonly int m_chat_port;
 		private readonly string m_data;
@@ -120,7 +131,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The game apis (api = the request's class name). Every answer carries the user's stored
+		/// The game apis (api = the request's class name). Each is answered by the method of this class
+		/// named after it (in the partial file of its area: Gateway.Shop.cs, ...), which reads the request
+		/// and the user it stores and fills the answer. Every answer then carries the user's stored
 		/// state, which is what the client reads back after a change.
 		/// </summary>
 		private JsonObject Game(string api, JsonObject jreq, ref int code, ref string message)
@@ -133,43 +146,11 @@ namespace GameServer
 				user.user_uid = m_next_user_uid++;
 				m_users[sid] = user;
 			}
-			JsonObject res = new JsonObject();
-			res["m1"] = RETURN_SUCCESS;
-			if (api == "FishingReqBuyCashItem")
-			{
-				Buy(user, jreq, res, ref code, ref message);
-			}
-			else if (api == "FishingReqChatServerInfo")
-			{
-				res["m2"] = "127.0.0.1";
-				res["m3"] = m_chat_port;
-				res["m4"] = 1;
-				res["m5"] = (int)(user.user_uid % 100000);
-			}
-			else if (api == "FishingReqLogin")
-			{
-				res["max_energy"] = 30;
-				res["energy_left_time"] = 0;
-				res["dailyquest_reset_left_time"] = 86400;
-				res["slot_size"] = 50;
-				res["socket_slot_size"] = 20;
-				res["socket_slot_size_max"] = 100;
-				res["tier"] = 1;
-				res["new_mail"] = false;
-			}
-			else if (api == "FishingReqFish")
-			{
-				Bite(jreq, res, ref code, ref message);
-			}
-			else if (api == "FishingReqSyncLive")
-			{
-				// The user's quest completion: the daily quests reset with the day, no map quest is done.
-				JsonObject questcomplete = new JsonObject();
-				questcomplete["daily_1"] = 86400;
-				questcomplete["daily_2"] = 86400;
-				questcomplete["daily_3"] = 86400;
-				res["questcomplete"] = questcomplete;
-			}
+			Call c = new Call { user = user, req = jreq, res = new JsonObject(), code = RETURN_SUCCESS, message = string.Empty };
+			c.res["m1"] = RETURN_SUCCESS;
+			MethodInfo handler = GetType().GetMethod(api, BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Call) }, null);
+			if (handler != null) handler.Invoke(this, new object[] { c });
+			JsonObject res = c.res;
 			res["user_uid"] = user.user_uid;
 			res["gold"] = user.gold;
 			res["cash"] = user.cash;
@@ -187,99 +168,25 @@ namespace GameServer
 				list.Add(jitem);
 			}
 			res["item_list"] = list;
-			res["m1"] = code;
+			res["m1"] = c.code;
+			code = c.code;
+			message = c.message;
 			return res;
 		}
 
 		/// <summary>
-		/// A buy with the game's own currency: the prices the client sends are taken from the
-		/// stored gold and cash; with too little of either nothing changes.
+		/// Calls each method of this class whose name starts with prefix (in name order), so that the
+		/// areas can each add their part to a shared answer (the login's, the sync's) in their own file.
 		/// </summary>
-		private void Buy(User user, JsonObject jreq, JsonObject res, ref int code, ref string message)
+		private void Each(string prefix, Call c)
 		{
-			string action = Str(jreq, "action");
-			int gold_price = (int)Num(jreq, "gold_price");
-			int cash_price = (int)Num(jreq, "cash_price");
-			res["action"] = action;
-			if (gold_price < 0 || cash_price < 0 || user.gold < gold_price || user.cash < cash_price)
+			List<MethodInfo> parts = new List<MethodInfo>();
+			foreach (MethodInfo m in GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
 			{
-				code = RETURN_FAIL_NOT_ENOUGH;
-				message = "not enough";
-				return;
+				if (m.Name.StartsWith(prefix) && m.GetParameters().Length == 1) parts.Add(m);
 			}
-			user.gold -= gold_price;
-			user.cash -= cash_price;
-			res["gold_price"] = gold_price;   // what was charged, which the client shows taken off
-			res["cash_price"] = cash_price;
-			int add_energy = (int)Num(jreq, "add_energy");
-			user.energy += add_energy;
-			res["add_energy"] = add_energy;
-			string item_id = Str(jreq, "item_id");
-			if (item_id.Length == 0) return;
-			int count = Math.Max(1, (int)Num(jreq, "item_count"));
-			Item item = new Item();
-			item.uid = m_next_item_uid++;
-			item.id = item_id;
-			item.attr = Str(jreq, "item_attr");
-			item.count = count;
-			user.items.Add(item);
-			res["item_id"] = item.id;
-			res["item_uid"] = item.uid;
-			res["item_attr"] = item.attr;
-			res["item_count"] = item.count;
-			res["item_upgrade"] = item.upgrade;
-			JsonObject jupdate = new JsonObject();
-			jupdate["uid"] = item.uid;
-			jupdate["id"] = item.id;
-			jupdate["count"] = item.count;
-			jupdate["attr"] = item.attr;
-			jupdate["upgrade"] = item.upgrade;
-			jupdate["action"] = "update";
-			res["update_item_list"] = new JsonArray(jupdate);
-		}
-
-		/// <summary>
-		/// A bite on the map cast into: one of the fish the game data places on it (MapFishData),
-		/// drawn at random, with a length drawn between the row's least and greatest size.
-		/// </summary>
-		private void Bite(JsonObject jreq, JsonObject res, ref int code, ref string message)
-		{
-			string map_id = Str(jreq, "map_id");
-			List<JsonObject> rows = new List<JsonObject>();
-			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
-			foreach (JsonNode row in (table["MapFishData"] as JsonArray) ?? new JsonArray())
-			{
-				if (row is JsonObject && Str((JsonObject)row, "m2") == map_id) rows.Add((JsonObject)row);
-			}
-			if (rows.Count == 0)
-			{
-				code = RETURN_FAIL_NO_FISH;
-				message = "no fish on map " + map_id;
-				return;
-			}
-			JsonObject fish = rows[m_random.Next(rows.Count)];
-			double min = Num(fish, "m5");
-			double len = min + (Num(fish, "m6") - min) * m_random.NextDouble();
-			res["fish_id"] = Str(fish, "m3");
-			res["fish_len"] = len;
-			res["fish_len_for_hp"] = len;
-			res["fish_grade"] = 1;
-			res["night"] = Str(jreq, "night") == "true";
-			// The fight's numbers for a user with no accessory: every attack hits, none is critical,
-			// and the fish's attack uses the player's stamina up in a minute; the fish neither dodges
-			// nor defends.
-			JsonObject user_status = new JsonObject();
-			user_status["hit_rate"] = 1.0;
-			user_status["stamina"] = 60.0;
-			user_status["critical_chance"] = 0.0;
-			user_status["critical_damage"] = 0.0;
-			res["user_status_value"] = user_status;
-			JsonObject fish_status = new JsonObject();
-			fish_status["attack"] = 1.0;
-			fish_status["dodge"] = 0.0;
-			fish_status["defense"] = 0.0;
-			fish_status["critical_dodge"] = 0.0;
-			res["fish_status_value"] = fish_status;
+			parts.Sort((a, b) => string.CompareOrdinal(a.Name, b.Name));
+			foreach (MethodInfo m in parts) m.Invoke(this, new object[] { c });
 		}
 
 		private static string Str(JsonObject j, string key)

@@ -251,6 +251,7 @@ namespace UnityEngine
 			c.m_gameObject = go;
 			go.m_components.Add(c);
 			if (go.m_placeholder) c.name = go.name;
+			if (fillDepth > 0) Authored.AddHeld(go, type);
 			if (fillDepth > 0) Placeholders.Fill(c, fillDepth);
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b != null)
@@ -405,6 +406,7 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name, false);
 			go.m_activeSelf = src.m_activeSelf;
 			go.m_placeholder = src.m_placeholder;
+			go.m_authored = src.m_authored;
 			go.m_fillDepth = src.m_fillDepth;
 			go.layer = src.layer;
 			go.tag = src.tag;

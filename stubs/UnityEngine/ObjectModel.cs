@@ -161,6 +161,7 @@ namespace UnityEngine
 		internal bool m_placeholder;   // blank stand-in for missing art: GetComponent adds what is asked for
 		internal int m_fillDepth = EngineLoop.PlaceholderDepth;   // how deep what it adds is filled: a blank's blanks go less deep
 		internal bool m_asset;         // a loaded asset (prefab), not part of the scene
+		internal bool m_authored;      // a blank the host's tables say the scene or prefab holds
 		private Transform m_transform;
 
 		public GameObject() : this("New Game Object") { }

@@ -1,6 +1,7 @@
 // Stand-in for Unity (UnityEngine.SceneManagement, Resources): scenes come from the host's registry
 // (EngineLoop.RegisterScene), assets are blank placeholders, since no engine scene or art exists here.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -94,39 +95,78 @@ namespace UnityEngine
 		}
 
 		// Gives each null serialized reference field of c (a UnityEngine.Object type, or an array of one)
-		// a blank object of that type (an array a few); components and game objects are made
-		// children of c's object.
+		// a blank object of that type (an array a few, or as many as the host says were authored);
+		// components and game objects are made children of c's object. A list or an array of plain
+		// [Serializable] entries gets blank entries only where the host gives its authored length.
 		internal const int AuthoredListLength = 4;
 
 		internal static void Fill(Component c, int depth)
 		{
-			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			FillFields(c, c.GetType(), c.gameObject, depth);
+		}
+
+		private static void FillFields(object target, Type type, GameObject owner, int depth)
+		{
+			foreach (FieldInfo f in SerializedFields(type))
 			{
 				// an array left empty by its initializer is unauthored too: the editor's list replaces it
-				object v = f.GetValue(c);
-				if (v != null && !(v is Array && ((Array)v).Length == 0)) continue;
+				object v = f.GetValue(target);
+				if (v != null && !(v is Array && ((Array)v).Length == 0) && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
-				if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+				string key = Authored.Key(type, f.Name);
+				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
+				if (element != null)
 				{
-					// an authored list: a few blank entries stand for it (none when the type can't be made)
-					List<Object> entries = new List<Object>();
-					for (int i = 0; i < AuthoredListLength; i++)
+					int length;
+					bool authored = Authored.s_lengths.TryGetValue(key, out length);
+					if (!authored && (!ft.IsArray || !typeof(Object).IsAssignableFrom(element))) continue;
+					if (!authored) length = AuthoredListLength;
+					// an authored list: its blank entries (none when the type can't be made)
+					List<object> entries = new List<object>();
+					for (int i = 0; i < length; i++)
 					{
-						Object o = Make(ft.GetElementType(), f.Name + i, c.gameObject, depth);
-						if ((object)o != null) entries.Add(o);
+						object o = MakeValue(element, f.Name + i, owner, depth, key);
+						if (o != null) entries.Add(o);
 					}
-					Array a = Array.CreateInstance(ft.GetElementType(), entries.Count);
-					for (int i = 0; i < entries.Count; i++) a.SetValue(entries[i], i);
-					f.SetValue(c, a);
+					if (ft.IsArray)
+					{
+						Array a = Array.CreateInstance(element, entries.Count);
+						for (int i = 0; i < entries.Count; i++) a.SetValue(entries[i], i);
+						f.SetValue(target, a);
+					}
+					else
+					{
+						IList list = (IList)(v ?? Activator.CreateInstance(ft));
+						foreach (object o in entries) list.Add(o);
+						f.SetValue(target, list);
+					}
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))
 				{
 					// a blank the scene or prefab holds under the field's name, below c's object, is the one set in the editor
-					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(c.transform, f.Name) : null;
-					Object o = held == null ? Make(ft, f.Name, c.gameObject, depth) : ft == typeof(GameObject) ? held : held.GetComponent(ft);
-					if ((object)o != null) f.SetValue(c, o);
+					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(owner.transform, f.Name) : null;
+					Object o = held == null ? (Object)MakeValue(ft, f.Name, owner, depth, key) : ft == typeof(GameObject) ? held : held.GetComponent(ft);
+					if ((object)o != null) f.SetValue(target, o);
 				}
 			}
+		}
+
+		// A blank entry of an authored field: an engine object (with what the host says its object holds),
+		// or a [Serializable] value whose own fields are filled the same way.
+		private static object MakeValue(Type type, string name, GameObject owner, int depth, string key)
+		{
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				Object o = Make(type, name, owner, depth);
+				GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
+				if (go != null) Authored.AddHeld(go, key);
+				return o;
+			}
+			if (type.IsValueType || type == typeof(string) || !Serializable(type) || depth <= 0) return null;
+			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			object value = ctor != null ? ctor.Invoke(null) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			FillFields(value, type, owner, depth - 1);
+			return value;
 		}
 
 		// A blank named name among t's descendants that holds no script and was not made for a script's field
@@ -136,7 +176,7 @@ namespace UnityEngine
 			foreach (Transform child in t.m_children)
 			{
 				GameObject go = child.m_gameObject;
-				if (go.name == name && go.m_placeholder && go.m_components.Count == 1 && go.m_fillDepth == EngineLoop.PlaceholderDepth) return go;
+				if (go.name == name && go.m_placeholder && (go.m_authored || go.m_components.Count == 1 && go.m_fillDepth == EngineLoop.PlaceholderDepth)) return go;
 				go = Held(child, name);
 				if (go != null) return go;
 			}
@@ -162,6 +202,73 @@ namespace UnityEngine
 			Object asset = (Object)ctor.Invoke(null);
 			asset.name = name;
 			return asset;
+		}
+	}
+
+	/// <summary>
+	/// What the editor authored in the scenes and prefabs, where the code does not make it itself: the
+	/// length of a list a script's field holds, and the named objects (with their components) that a
+	/// script's object, a field's object or a loaded prefab holds. The host gives these from its tables;
+	/// the blanks are made with them. An owner is a script's type name ("WorldMapUI"), a field
+	/// ("PopupMenuCamera.m_buttons": each entry's object, for a list), or a prefab's path or name
+	/// ("UI/WorldMapPanel/WorldMap1st").
+	/// </summary>
+	public static class Authored
+	{
+		internal static readonly Dictionary<string, int> s_lengths = new Dictionary<string, int>();
+		internal static readonly Dictionary<string, List<KeyValuePair<string, Type[]>>> s_held = new Dictionary<string, List<KeyValuePair<string, Type[]>>>();
+
+		public static void SetListLength(string field, int length) { s_lengths[field] = length; }
+
+		// path "" is the owner's own object; "A/B" makes A, then B below it.
+		public static void Hold(string owner, string path, params Type[] components)
+		{
+			List<KeyValuePair<string, Type[]>> list;
+			if (!s_held.TryGetValue(owner, out list)) s_held[owner] = list = new List<KeyValuePair<string, Type[]>>();
+			list.Add(new KeyValuePair<string, Type[]>(path, components));
+		}
+
+		// The field's key under the type that declares it, or under a subclass the host names.
+		internal static string Key(Type type, string field)
+		{
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+			{
+				string key = t.Name + "." + field;
+				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key)) return key;
+			}
+			return type.Name + "." + field;
+		}
+
+		// Makes what the owner holds below go (a script's type and its base types hold theirs).
+		internal static void AddHeld(GameObject go, Type script)
+		{
+			for (Type t = script; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) AddHeld(go, t.Name);
+		}
+
+		internal static void AddHeld(GameObject go, string owner)
+		{
+			List<KeyValuePair<string, Type[]>> list;
+			if (!s_held.TryGetValue(owner, out list)) return;
+			foreach (KeyValuePair<string, Type[]> held in list)
+			{
+				Transform parent = go.transform;
+				if (held.Key.Length > 0)
+				{
+					foreach (string part in held.Key.Split('/'))
+					{
+						Transform found = parent.Find(part);
+						GameObject child = found != null ? found.gameObject : new GameObject(part, go.m_asset);
+						child.m_placeholder = true;
+						child.m_authored = true;
+						if (found == null) child.transform.SetParent(parent, false);
+						parent = child.transform;
+					}
+				}
+				foreach (Type type in held.Value)
+				{
+					if (parent.gameObject.GetComponent(type.Name) == null) EngineLoop.AddComponent(parent.gameObject, type, EngineLoop.PlaceholderDepth);
+				}
+			}
 		}
 	}
 
@@ -241,6 +348,7 @@ namespace UnityEngine
 			else if (type == typeof(Object)) o = Placeholders.Make(typeof(GameObject), "", null, EngineLoop.PlaceholderDepth);
 			else o = Placeholders.Make(type, "", null, EngineLoop.PlaceholderDepth);
 			if ((object)o == null) return null;
+			if (o is GameObject) Authored.AddHeld((GameObject)o, path);
 			o.name = Path.GetFileName(path);
 			s_cache[key] = o;
 			return o;

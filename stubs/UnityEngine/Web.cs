@@ -115,6 +115,7 @@ namespace UnityEngine
 			if ((object)o == null) return null;
 			o.name = name;
 			if (o is GameObject) AddChildren((GameObject)o);
+			if (o is GameObject) Authored.AddHeld((GameObject)o, name);
 			m_assets[key] = o;
 			return o;
 		}
