@@ -189,6 +189,14 @@ namespace GameServer
 			foreach (MethodInfo m in parts) m.Invoke(this, new object[] { c });
 		}
 
+		// The other users and guilds this server keeps beside the one who plays (others.json in the data folder).
+		private JsonObject Others()
+		{
+			if (m_others == null) m_others = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "others.json"))) as JsonObject;
+			return m_others;
+		}
+		private JsonObject m_others;
+
 		private static string Str(JsonObject j, string key)
 		{
 			JsonNode n = j[key];
