@@ -51,6 +51,9 @@ namespace GameServer
 		private readonly int m_chat_port;
 		private readonly string m_data;
 		private readonly Random m_random = new Random();
+		// A new user's starting exp and gold (GAME_START_EXP, GAME_START_GOLD): by default level 1 with 3,000 gold.
+		private readonly int m_start_exp = Start("GAME_START_EXP", 0);
+		private readonly int m_start_gold = Start("GAME_START_GOLD", 3000);
 
 		public Gateway(string base_url, int chat_port, string data)
 		{
@@ -144,6 +147,8 @@ namespace GameServer
 			{
 				user = new User();
 				user.user_uid = m_next_user_uid++;
+				user.exp = m_start_exp;
+				user.gold = m_start_gold;
 				m_users[sid] = user;
 			}
 			Call c = new Call { user = user, req = jreq, res = new JsonObject(), code = RETURN_SUCCESS, message = string.Empty };
@@ -196,6 +201,12 @@ namespace GameServer
 			return m_others;
 		}
 		private JsonObject m_others;
+
+		private static int Start(string name, int fallback)
+		{
+			int v;
+			return int.TryParse(Environment.GetEnvironmentVariable(name), out v) ? v : fallback;
+		}
 
 		private static string Str(JsonObject j, string key)
 		{

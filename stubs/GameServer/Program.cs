@@ -1,8 +1,10 @@
 // Stand-in for the game's servers on this machine (they can't be had): the gateway (gateway4.php and
 // its check.php), the patch server (under /patch/) on one HTTP port, and the chat server on a TCP
 // port, all listening on 127.0.0.1 only.
-//   dotnet run --project stubs/GameServer -- [--http PORT] [--chat PORT] [--data DIR]
-// Defaults: 8590, 8591, game/data. The game finds the gateway through the environment variable
+//   dotnet run --project stubs/GameServer -- [--http PORT] [--chat PORT] [--data DIR] [--start-exp N] [--start-gold N]
+// Defaults: 8590, 8591, game/data. A new user starts with the exp and gold of --start-exp and
+// --start-gold, or of the environment variables GAME_START_EXP and GAME_START_GOLD (by default 0
+// and 3000). The game finds the gateway through the environment variable
 // GAME_GATEWAY_URL=http://127.0.0.1:PORT/fs_html/gateway.php; the patch and chat addresses are in
 // the gateway's answers.
 using System;
@@ -25,6 +27,8 @@ namespace GameServer
 				if (args[i] == "--http") http_port = int.Parse(args[i + 1]);
 				else if (args[i] == "--chat") chat_port = int.Parse(args[i + 1]);
 				else if (args[i] == "--data") data = args[i + 1];
+				else if (args[i] == "--start-exp") Environment.SetEnvironmentVariable("GAME_START_EXP", args[i + 1]);
+				else if (args[i] == "--start-gold") Environment.SetEnvironmentVariable("GAME_START_GOLD", args[i + 1]);
 			}
 			Console.WriteLine("GAME_GATEWAY_URL=" + Servers.Start(http_port, chat_port, data));
 			Thread.Sleep(Timeout.Infinite);
