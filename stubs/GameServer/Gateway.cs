@@ -124,9 +124,18 @@ namespace GameServer
 				data["chatword_list"] = new JsonArray();
 				data["dynamic_font_scale"] = 1;
 			}
+			else if (api == "check_live")
+			{
+				// Live while the user it names (id3) is one this server keeps from a login.
+				bool live = false;
+				foreach (User user in m_users.Values) live |= user.user_uid.ToString() == Str(jreq, "id3");
+				data["is_live"] = live;
+				data["need_check"] = false;
+				if (!live) data["error_msg"] = "The session has ended.";
+			}
 			else
 			{
-				// download_log, send_log, check_live, save_equip, ...: taken in; lists the client
+				// download_log, send_log, save_equip, ...: taken in; lists the client
 				// asks for about other users are empty on a server with one user.
 				data["list"] = new JsonArray();
 			}
