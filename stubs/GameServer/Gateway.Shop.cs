@@ -19,10 +19,16 @@ namespace GameServer
 			int gold_price = (int)Num(jreq, "gold_price");
 			int cash_price = (int)Num(jreq, "cash_price");
 			res["action"] = action;
-			if (gold_price < 0 || cash_price < 0 || user.gold < gold_price || user.cash < cash_price)
+			if (cash_price < 0 || user.cash < cash_price)
 			{
-				c.code = RETURN_FAIL_NOT_ENOUGH;
-				c.message = "not enough";
+				c.code = RETURN_FAIL_NOT_ENOUGH_CASH;
+				c.message = "not enough cash";
+				return;
+			}
+			if (gold_price < 0 || user.gold < gold_price)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH_GOLD;
+				c.message = "not enough gold";
 				return;
 			}
 			user.gold -= gold_price;

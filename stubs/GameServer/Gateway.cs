@@ -11,7 +11,11 @@ namespace GameServer
 	{
 		public const int RETURN_SUCCESS = 100;
 		public const int RETURN_FAIL_NOT_ENOUGH = 301;
-		public const int RETURN_FAIL_NO_FISH = 302;
+		// The failure codes as the client's handlers read them (FishingResBuyCashItem.ReturnCode_Fail_*;
+		// a fish request's -2 sends the player back to the world map).
+		public const int RETURN_FAIL_NOT_ENOUGH_CASH = -2;
+		public const int RETURN_FAIL_NOT_ENOUGH_GOLD = -3;
+		public const int RETURN_FAIL_NO_FISH = -2;
 
 		partial class Item
 		{
