@@ -19,11 +19,14 @@ public class StartTests
 	}
 
 	[Fact]
-	public void StartingSetting_GivesTheNewUsersLevelAndGold()
+	public void StartingSetting_GivesTheLevelAndGold_AndABuyWithTooLittleGoldShowsItsMessage()
 	{
-		string output = HostSession.Play(1200, new[] { "GAME_START_EXP=12000", "GAME_START_GOLD=50" }, "wait 900", "look");
-		string title = HostSession.After(output, "== scene MainTitleScene");
-		Assert.Contains("text: Lv16\n", title);
-		Assert.Contains("text: 50\n", title);
+		string output = HostSession.Play(3000, new[] { "GAME_START_EXP=300", "GAME_START_GOLD=5" },
+			"wait 900", "look", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_buttonGo", "wait 600", "press m_btnBotShop", "wait 200", "press m_btn 3", "wait 200", "press m_btnGold", "wait 300", "look");
+		Assert.Contains("text: Lv3\n", output.Substring(output.IndexOf("== scene MainTitleScene")));
+		string buy = HostSession.After(output, "pressed m_btnGold");
+		Assert.Contains("text: Not Enough Gold", buy);
+		Assert.Contains("text: 5\n", buy);
 	}
 }
