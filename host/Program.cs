@@ -264,7 +264,7 @@ public static partial class Program
 			{
 				MonoBehaviour b = (MonoBehaviour)c;
 				if (!IsPopup(b)) continue;
-				System.Reflection.FieldInfo field = b.GetType().GetField("m_panel");
+				System.Reflection.FieldInfo field = b.GetType().GetField("m_panel") ?? b.GetType().GetField("m_uiPanel") ?? b.GetType().GetField("m_mainPanel");
 				UIPanelBase panel = field != null ? field.GetValue(b) as UIPanelBase : null;
 				return panel == null || panel.BroughtIn ? b.GetType().Name : null;
 			}
