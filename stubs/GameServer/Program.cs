@@ -68,7 +68,7 @@ namespace GameServer
 				}
 				catch (Exception e)
 				{
-					Console.WriteLine("error: " + ctx.Request.Url.AbsolutePath + ": " + e.Message);
+					Console.WriteLine("error: " + ctx.Request.Url.AbsolutePath + ": " + (e.InnerException ?? e));
 					ctx.Response.StatusCode = 500;
 				}
 				ctx.Response.Close();
