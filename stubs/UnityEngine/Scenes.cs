@@ -125,7 +125,7 @@ namespace UnityEngine
 					List<object> entries = new List<object>();
 					for (int i = 0; i < length; i++)
 					{
-						object o = MakeValue(element, f.Name + i, owner, depth, key);
+						object o = MakeValue(element, f.Name + i, owner, depth, key, key + "[" + i + "]");
 						if (o != null) entries.Add(o);
 					}
 					if (ft.IsArray)
@@ -153,13 +153,17 @@ namespace UnityEngine
 
 		// A blank entry of an authored field: an engine object (with what the host says its object holds),
 		// or a [Serializable] value whose own fields are filled the same way.
-		private static object MakeValue(Type type, string name, GameObject owner, int depth, string key)
+		// The object of a list's entry holds what the host gives for the list and for that entry ("Script.field[1]").
+		private static object MakeValue(Type type, string name, GameObject owner, int depth, params string[] keys)
 		{
 			if (typeof(Object).IsAssignableFrom(type))
 			{
 				Object o = Make(type, name, owner, depth);
 				GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
-				if (go != null) Authored.AddHeld(go, key);
+				foreach (string key in keys)
+				{
+					if (go != null) Authored.AddHeld(go, key);
+				}
 				return o;
 			}
 			if (type.IsValueType || type == typeof(string) || !Serializable(type) || depth <= 0) return null;
@@ -210,7 +214,8 @@ namespace UnityEngine
 	/// length of a list a script's field holds, and the named objects (with their components) that a
 	/// script's object, a field's object or a loaded prefab holds. The host gives these from its tables;
 	/// the blanks are made with them. An owner is a script's type name ("WorldMapUI"), a field
-	/// ("PopupMenuCamera.m_buttons": each entry's object, for a list), or a prefab's path or name
+	/// ("PopupMenuCamera.m_buttons": each entry's object, for a list; "PopupMenuCamera.m_buttons[6]": one
+	/// entry's), or a prefab's path or name
 	/// ("UI/WorldMapPanel/WorldMap1st").
 	/// </summary>
 	public static class Authored
