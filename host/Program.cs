@@ -192,7 +192,7 @@ public static partial class Program
 	// The buttons a person sees: shown, and not in a popup that is not brought in.
 	private static List<UIButton> Buttons()
 	{
-		return EZGUIHost.VisibleButtons().FindAll(b => Popup(b) != null);
+		return EZGUIHost.VisibleButtons().FindAll(b => Popup(b) != null && b.gameObject.layer != UnityLayer.Hide);
 	}
 
 	// The shown text field NAME, or the one of the edit box NAME.
@@ -275,7 +275,8 @@ public static partial class Program
 	// Files the line under the shown popup that holds the control, or under the scene.
 	private static void Add(Dictionary<string, List<string>> lines, Component control, string line)
 	{
+		// the game hides a control by moving it to the layer no camera draws
 		string owner = Popup(control);
-		if (owner != null && lines.ContainsKey(owner)) lines[owner].Add(line);
+		if (owner != null && lines.ContainsKey(owner) && control.gameObject.layer != UnityLayer.Hide) lines[owner].Add(line);
 	}
 }
