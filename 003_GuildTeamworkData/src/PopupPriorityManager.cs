@@ -6,12 +6,16 @@ using System.Reflection;
 /// <summary>
 /// Queue of pop-ups that must not open over one another (level up, division, guild battle,
 /// mission, ...). A pop-up asks with ShowRequest and stays hidden; Update, called every frame by
-/// the scenes and game states, opens the oldest request once no pop-up is open, through its
-/// ShowNow (or ShowForce, or Show for the pop-ups that have no ShowNow).
+/// the scenes and game states, opens the oldest request once no pop-up is open but those that were
+/// open when it asked (the one it was asked from stays under it), through its ShowNow (or ShowForce,
+/// or Show for the pop-ups that have no ShowNow).
 /// </summary>
 public static class PopupPriorityManager
 {
 	static List<IPopupCamera> s_listRequest = new List<IPopupCamera>();
+	// the number of pop-ups open when each request was made, and when the current one was
+	static List<int> s_listOpenBefore = new List<int>();
+	static int s_iCurrentOpenBefore = 0;
 	static IPopupCamera s_current = null;
 	static bool s_bCurrentOpened = false;
 
@@ -22,6 +26,7 @@ public static class PopupPriorityManager
 		if (popup == null || s_listRequest.Contains(popup))
 			return;
 		s_listRequest.Add(popup);
+		s_listOpenBefore.Add(PopupCameraManager.StackSize);
 	}
 
 	public static void Update()
@@ -31,25 +36,25 @@ public static class PopupPriorityManager
 			MonoBehaviour mb = s_current as MonoBehaviour;
 			// the current one is done once destroyed or hidden, or once it was on the pop-up stack
 			// and the stack is empty again
-			if (mb != null && mb.gameObject.activeSelf && (s_bCurrentOpened == false || PopupCameraManager.StackSize > 0))
+			if (mb != null && mb.gameObject.activeSelf && (s_bCurrentOpened == false || PopupCameraManager.StackSize > s_iCurrentOpenBefore))
 			{
-				if (PopupCameraManager.StackSize > 0)
+				if (PopupCameraManager.StackSize > s_iCurrentOpenBefore)
 					s_bCurrentOpened = true;
 				return;
 			}
 			s_current = null;
 		}
 
-		if (PopupCameraManager.StackSize > 0)
-			return;
-
-		while (s_listRequest.Count > 0)
+		while (s_listRequest.Count > 0 && PopupCameraManager.StackSize <= s_listOpenBefore[0])
 		{
 			IPopupCamera popup = s_listRequest[0];
+			int iOpenBefore = s_listOpenBefore[0];
 			s_listRequest.RemoveAt(0);
+			s_listOpenBefore.RemoveAt(0);
 			if ((popup as MonoBehaviour) == null)
 				continue;	// destroyed while waiting
 			s_current = popup;
+			s_iCurrentOpenBefore = iOpenBefore;
 			s_bCurrentOpened = false;
 			ShowNow(popup);
 			return;
@@ -59,6 +64,7 @@ public static class PopupPriorityManager
 	public static void Reset()
 	{
 		s_listRequest.Clear();
+		s_listOpenBefore.Clear();
 		s_current = null;
 		s_bCurrentOpened = false;
 	}
