@@ -122,6 +122,7 @@ namespace GameServer
 		private void FishingReqWeeklyMissionReward(Call c)
 		{
 			User user = c.user;
+			Notices(c);
 			int index = (int)Num(c.req, "mission_index");
 			for (int i = 0; i < s_weekly_missions.Length; i++)
 			{
@@ -158,6 +159,7 @@ namespace GameServer
 		private void FishingReqDailyMissionReward(Call c)
 		{
 			User user = c.user;
+			Notices(c);
 			int day = (int)Num(c.req, "day");
 			List<JsonObject> missions = DailyMissions(user);
 			if (day < 1 || day > missions.Count || day > DailyDay(user) || user.daily_mission_rewarded[day - 1] || DailyValue(user, day, missions) < (int)Num(missions[day - 1], "m3"))
@@ -185,22 +187,18 @@ namespace GameServer
 			c.res["daily_mission_info"] = DailyInfo(user);
 		}
 
-		// The notices not yet sent to the user go out with the title's event answers (the missions'), in
-		// the answer's common data: the first as a notice, the second as a text notice; each once.
+		// The notices not yet sent to the user go out with the title's event answers (the missions'), one
+		// an answer, as the answer's common data notice; each once.
 		private void Notices(Call c)
 		{
 			if (c.user.notices_sent >= s_notices.GetLength(0)) return;
+			JsonObject notice = new JsonObject();
+			notice["title"] = s_notices[c.user.notices_sent, 0];
+			notice["msg"] = s_notices[c.user.notices_sent, 1];
+			notice["btn"] = string.Empty;
+			c.user.notices_sent++;
 			JsonObject common = new JsonObject();
-			string[] kinds = { "notice", "notice_ttf" };
-			for (int i = c.user.notices_sent; i < s_notices.GetLength(0); i++)
-			{
-				JsonObject notice = new JsonObject();
-				notice["title"] = s_notices[i, 0];
-				notice["msg"] = s_notices[i, 1];
-				notice["btn"] = string.Empty;
-				common[kinds[i % kinds.Length]] = notice;
-			}
-			c.user.notices_sent = s_notices.GetLength(0);
+			common["notice"] = notice;
 			c.res["common_data"] = common;
 		}
 
