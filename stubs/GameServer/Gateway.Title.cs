@@ -8,7 +8,6 @@ namespace GameServer
 {
 	public partial class Gateway
 	{
-		public const int RETURN_FAIL_NOT_ENOUGH_CASH = -2;
 		public const int RETURN_FAIL_ALREADY = -4;
 		public const int RETURN_FAIL_NOT_DONE = -5;
 
