@@ -17,9 +17,8 @@ namespace GameServer
 			public int notices_sent = 0;
 			public Dictionary<string, DateTime> quests_rewarded = new Dictionary<string, DateTime>();
 			public int catches = 0;
-			// the weekly missions whose reward was taken this week (by type), the days the daily mission paid
+			// the weekly missions whose reward was taken this week (by type)
 			public List<int> weekly_received = new List<int>();
-			public bool[] daily_mission_rewarded = new bool[7];
 			public DateTime created = DateTime.Now;
 		}
 
@@ -146,44 +145,12 @@ namespace GameServer
 
 		/// <summary>
 		/// The daily mission event (seven days from the user's first day in it): its day, the level it
-		/// was entered at, each day's progress (fish landed) and the days paid.
+		/// was entered at, each day's progress (fish landed); no day is paid yet.
 		/// </summary>
 		private void FishingReqDailyMission(Call c)
 		{
 			Notices(c);
 			c.res["daily_mission_info"] = DailyInfo(c.user);
-		}
-
-		// The reward of a day whose mission is done: the item of that day's row.
-		private void FishingReqDailyMissionReward(Call c)
-		{
-			User user = c.user;
-			Notices(c);
-			int day = (int)Num(c.req, "day");
-			List<JsonObject> missions = DailyMissions(user);
-			if (day < 1 || day > missions.Count || day > DailyDay(user) || user.daily_mission_rewarded[day - 1] || DailyValue(user, day, missions) < (int)Num(missions[day - 1], "m3"))
-			{
-				c.code = RETURN_FAIL_NOT_DONE;
-				c.message = "mission not done";
-				return;
-			}
-			user.daily_mission_rewarded[day - 1] = true;
-			string item = Str(missions[day - 1], "m5");
-			int count = (int)Num(missions[day - 1], "m6");
-			c.res["add_gold"] = item == GOLD_ID ? count : 0;
-			c.res["add_cash"] = item == CASH_ID ? count : 0;
-			if (item == GOLD_ID) user.gold += count;
-			else if (item == CASH_ID) user.cash += count;
-			else
-			{
-				JsonObject given = Give(user, item, count);
-				c.res["item_uid"] = given["uid"].DeepClone();
-				c.res["item_id"] = item;
-				c.res["item_count"] = given["count"].DeepClone();
-			}
-			c.res["reward_item_id"] = item;
-			c.res["reward_item_count"] = count;
-			c.res["daily_mission_info"] = DailyInfo(user);
 		}
 
 		// The notices not yet sent to the user go out with the title's event answers (the missions'), one
@@ -252,19 +219,15 @@ namespace GameServer
 			List<JsonObject> missions = DailyMissions(user);
 			JsonObject info = new JsonObject();
 			int day = DailyDay(user);
-			int success = 0;
-			for (int d = 1; d <= missions.Count && d <= day; d++)
-			{
-				if (DailyValue(user, d, missions) >= (int)Num(missions[d - 1], "m3")) success++;
-			}
-			info["success_cnt"] = success;
+			// one mission a day: the mission of today is the day's
+			info["success_cnt"] = Math.Min(day, missions.Count);
 			info["data_version"] = "1";
 			info["day"] = day;
 			info["level"] = Level(user.exp);
 			for (int d = 1; d <= 7; d++)
 			{
 				info["value_" + d] = d <= missions.Count && d <= day ? DailyValue(user, d, missions) : 0;
-				info["reward_" + d] = user.daily_mission_rewarded[d - 1];
+				info["reward_" + d] = false;
 			}
 			info["remain_end"] = (int)(user.created.Date.AddDays(7) - DateTime.Now).TotalSeconds;
 			info["remain_next_day"] = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
