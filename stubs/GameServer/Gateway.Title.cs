@@ -103,7 +103,10 @@ namespace GameServer
 			c.res["change_quest"] = Num(quest, "m2") < 10;
 			string[] items = Str(quest, "m8").Split(',', StringSplitOptions.RemoveEmptyEntries);
 			string[] counts = Str(quest, "m9").Split(',', StringSplitOptions.RemoveEmptyEntries);
-			if (items.Length > 0) c.res["new_item"] = Give(user, items[0].Trim(), counts.Length > 0 ? int.Parse(counts[0].Trim()) : 1);
+			if (items.Length == 0) return;
+			// an item the user holds already is counted up (update_item), another is new (new_item)
+			bool held = user.items.Exists(i => i.id == items[0].Trim());
+			c.res[held ? "update_item" : "new_item"] = Give(user, items[0].Trim(), counts.Length > 0 ? int.Parse(counts[0].Trim()) : 1);
 		}
 
 		/// <summary>
