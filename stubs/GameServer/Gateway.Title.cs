@@ -13,11 +13,12 @@ namespace GameServer
 
 		partial class User
 		{
-			// the notices this user was sent, the quests rewarded (quest id, when), the fish landed
+			// the notices this user was sent, the quests rewarded (quest id, when), the fish landed (for the
+			// missions: the landing's answer counts them)
 			public int notices_sent = 0;
 			public Dictionary<string, DateTime> quests_rewarded = new Dictionary<string, DateTime>();
 			public int catches = 0;
-			// the weekly missions whose reward was taken this week (by type)
+			// the weekly missions whose reward was taken (by type)
 			public List<int> weekly_received = new List<int>();
 			public DateTime created = DateTime.Now;
 		}
