@@ -1,7 +1,9 @@
 // Stand-in for the sign-in hub's platform bridge on a desktop (EvneRenAndroid is the Android form).
-// The hub service can't be had here: this form answers on this machine as a guest user of this
-// device. Each answer is the JSON text the hub sends, delivered to the named method of the callback
-// object with SendMessage, as the Android bridge does.
+// This form answers on this machine for the guest of this device and, once the guest has signed in
+// (bound to a member), for the device's member, which it keeps in the device's settings; what only
+// the hub service knows (the users, the friend requests) it asks the service's stand-in, beside the
+// gateway's. Each answer is the JSON text the hub sends, delivered to the named method of the
+// callback object with SendMessage, as the Android bridge does.
 using UnityEngine;
 using EvneRen;
 
@@ -14,6 +16,36 @@ public class EvneRenDesktop : EvneRen.IEvneRen
 	private static long GuestUID
 	{
 		get { return UnityUtil.MakeHubUID(SystemInfo.deviceUniqueIdentifier); }
+	}
+
+	/// <summary>
+	/// The member signed in on this device (kept across starts), 0 while it is a guest.
+	/// </summary>
+	private static long MemberUID
+	{
+		get { long uid; return long.TryParse(PlayerPrefs.GetString("hub_member_uid", string.Empty), out uid) ? uid : 0; }
+	}
+
+	/// <summary>
+	/// Asks the hub service (at the gateway's server, /hub/) a request for this device; null when it
+	/// can't be reached.
+	/// </summary>
+	private static JSONObject Service(string requestName, JSONObject param)
+	{
+		string gateway = System.Environment.GetEnvironmentVariable("GAME_GATEWAY_URL");
+		if (string.IsNullOrEmpty(gateway))
+			return null;
+		param.SetField("did", Hub2Manager.EditorDID);
+		try {
+			using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient()) {
+				System.Net.Http.StringContent body = new System.Net.Http.StringContent(param.ToString());
+				string text = http.PostAsync(new System.Uri(new System.Uri(gateway), "/hub/" + requestName), body).Result.Content.ReadAsStringAsync().Result;
+				return new JSONObject(text);
+			}
+		} catch (System.Exception ex) {
+			if (D.L) Debug.LogError("EvneRenDesktop.Service " + requestName + ": " + ex.Message);
+			return null;
+		}
 	}
 
 	private static JSONObject Answer(string type, int error_code)
@@ -46,26 +78,52 @@ public class EvneRenDesktop : EvneRen.IEvneRen
 	}
 
 	/// <summary>
-	/// A desktop has no member account to sign in with: the sign-in ends as closed by the user.
+	/// The device's member signs in (the hub service is told which member this device is); with no
+	/// member the sign-in ends as closed by the user.
 	/// </summary>
 	public int Auth(GameObject callbackObject, string callbackFunction)
 	{
-		return Reply(callbackObject, callbackFunction, Answer("auth", ErrorCode.DIALOG_CLOSE));
+		if (MemberUID == 0)
+			return Reply(callbackObject, callbackFunction, Answer("auth", ErrorCode.DIALOG_CLOSE));
+		JSONObject param = JSONObject.obj;
+		param.SetField("uid", MemberUID);
+		param.SetField("id", Hub2Manager.EditorID);
+		param.SetField("name", Hub2Manager.EditorID);
+		Service("auth", param);
+		JSONObject json = Answer("auth", ErrorCode.SUCCESS);
+		json.SetField("did", Hub2Manager.EditorDID);
+		json.SetField("sessionkey", Hub2Manager.EditorEmail);
+		json.SetField("auth_by", "hub");
+		return Reply(callbackObject, callbackFunction, json);
 	}
 
 	public int Logout(GameObject callbackObject, string callbackFunction)
 	{
+		PlayerPrefs.SetString("hub_member_uid", string.Empty);
 		return Reply(callbackObject, callbackFunction, Answer("logout", ErrorCode.SUCCESS));
 	}
 
+	/// <summary>
+	/// The hub login view's sign-in: the member account of this device (the editor's member) is the
+	/// candidate the guest becomes.
+	/// </summary>
 	public int GuestAcquireUid(GameObject callbackObject, string callbackFunction)
 	{
-		return ErrorCode.NOTSUP;
+		JSONObject json = Answer("guest/acquire_uid", ErrorCode.SUCCESS);
+		json.SetField("uid", Hub2Manager.EditorUID);
+		return Reply(callbackObject, callbackFunction, json);
 	}
 
+	/// <summary>
+	/// The guest is bound to the member: the device is the member's from now on.
+	/// </summary>
 	public int GuestBind(string guestUid, string candidateUid, GameObject callbackObject, string callbackFunction)
 	{
-		return ErrorCode.NOTSUP;
+		PlayerPrefs.SetString("hub_member_uid", candidateUid);
+		JSONObject json = Answer("guest/bind", ErrorCode.SUCCESS);
+		json.SetField("guest_uid", guestUid);
+		json.SetField("uid", candidateUid);
+		return Reply(callbackObject, callbackFunction, json);
 	}
 
 	/// <summary>
@@ -83,8 +141,8 @@ public class EvneRenDesktop : EvneRen.IEvneRen
 		switch (requestName)
 		{
 		case "device/registered":
-			// The device is bound to no member account, so it signs in as a guest.
-			json.SetField("is_registered", false);
+			// A device bound to a member signs in as that member, otherwise as a guest.
+			json.SetField("is_registered", MemberUID != 0);
 			break;
 		case "guest/create":
 			json.SetField("guest_uid", uid);
@@ -96,9 +154,9 @@ public class EvneRenDesktop : EvneRen.IEvneRen
 			json.SetField("did", Hub2Manager.EditorDID);
 			break;
 		case "user/me":
-			json.SetField("uid", GuestUID);
-			json.SetField("id", "G" + uid);
-			json.SetField("name", "G" + uid);
+			json.SetField("uid", MemberUID != 0 ? MemberUID : GuestUID);
+			json.SetField("id", MemberUID != 0 ? Hub2Manager.EditorID : "G" + uid);
+			json.SetField("name", MemberUID != 0 ? Hub2Manager.EditorID : "G" + uid);
 			json.SetField("fbid", string.Empty);
 			json.SetField("picture", string.Empty);
 			json.SetField("country", string.Empty);
@@ -109,6 +167,16 @@ public class EvneRenDesktop : EvneRen.IEvneRen
 		case "friends/other":
 			// A guest has no friends on the hub.
 			json.SetField("friend_list", JSONObject.arr);
+			break;
+		case "users":
+		case "friends/request":
+		case "friends/reject_request":
+			// known to the hub service only
+			JSONObject answer = Service(requestName, new JSONObject(param));
+			if (answer == null)
+				return ErrorCode.NOTSUP;
+			answer.SetField("type", requestName);
+			json = answer;
 			break;
 		default:
 			return ErrorCode.NOTSUP;

@@ -226,9 +226,17 @@ public class PluginManager : MonoBehaviour
 		if (D.L) Debug.Log("PluginManager.ShowTermsCancel");
 	}
 
+	/// <summary>
+	/// The hub's login view: the guest signs in as the device's member (the hub form's account),
+	/// the game server moves the guest's play to it, and the game starts again as that member.
+	/// </summary>
 	public void ShowHubLoginView()
 	{
 		if (D.L) Debug.Log("PluginManager.ShowHubLoginView");
+		Hub2Manager.Instance.Request_GTP(delegate(bool success) {
+			if (success)
+				ResetGame(true);
+		});
 	}
 	#endregion
 

@@ -44,6 +44,7 @@ namespace GameServer
 			chat_port = chat.Start(chat_port);
 			string base_url = "http://127.0.0.1:" + http_port;
 			Gateway gateway = new Gateway(base_url, chat_port, data);
+			gateway.hub = new Hub(gateway);
 			PatchServer patch = new PatchServer(data);
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add(base_url + "/");
@@ -80,6 +81,11 @@ namespace GameServer
 				string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
 				string text = gateway.Handle(body);
 				if (text != null) answer = Encoding.UTF8.GetBytes(text);
+			}
+			else if (path.StartsWith("/hub/"))
+			{
+				string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+				answer = Encoding.UTF8.GetBytes(gateway.hub.Handle(path.Substring("/hub/".Length), body));
 			}
 			else if (path.EndsWith("/check.php"))
 			{
