@@ -134,6 +134,33 @@ namespace GameServer
 			return j;
 		}
 
+		/// <summary>
+		/// Users to ask to be friends: the other users who are nothing yet to the member hub_uid.
+		/// </summary>
+		private void Simple_random_user(JsonObject jreq, JsonObject data)
+		{
+			long hub_uid = (long)Num(jreq, "hub_uid");
+			Dictionary<long, int> friends = null;
+			foreach (User user in m_users.Values)
+			{
+				if (user.hub_uid == hub_uid && user.friends != null) friends = user.friends;
+			}
+			JsonArray list = new JsonArray();
+			foreach (JsonNode n in OtherUsers())
+			{
+				JsonObject other = (JsonObject)n;
+				if (friends == null || friends.ContainsKey((long)Num(other, "hub_uid"))) continue;
+				JsonObject j = new JsonObject();
+				j["hub_uid"] = (long)Num(other, "hub_uid");
+				j["level"] = (int)Num(other, "level");
+				j["last_login"] = (int)Num(other, "login_ago");
+				j["guild_name"] = Str(other, "guild_name");
+				j["tier"] = (int)Num(other, "tier");
+				list.Add(j);
+			}
+			data["list_random_user"] = list;
+		}
+
 		private void FishingReqFriendV4Sync(Call c)
 		{
 		}

@@ -124,8 +124,11 @@ namespace GameServer
 			else
 			{
 				// download_log, send_log, check_live, save_equip, ...: taken in; lists the client
-				// asks for about other users are empty on a server with one user.
+				// asks for about other users are empty on a server with one user, unless an area
+				// answers the api (a method Simple_<api>(request, data) in its file).
 				data["list"] = new JsonArray();
+				MethodInfo area = GetType().GetMethod("Simple_" + api, BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(JsonObject), typeof(JsonObject) }, null);
+				if (area != null) area.Invoke(this, new object[] { jreq, data });
 			}
 			return data;
 		}
