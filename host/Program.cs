@@ -233,6 +233,12 @@ public static partial class Program
 			last = text.Text;
 			Add(lines, text, "text: " + text.Text);
 		}
+		// the chat rows write to a text mesh of their own
+		foreach (CustomTextMesh mesh in UnityEngine.Object.FindObjectsOfType(typeof(CustomTextMesh)))
+		{
+			string shown = mesh.textMesh != null ? new RichText(mesh.textMesh.text).GetPlainText() : null;
+			if (mesh.gameObject.activeInHierarchy && !string.IsNullOrWhiteSpace(shown)) Add(lines, mesh, "text: " + shown);
+		}
 		foreach (UIProgressBar bar in UnityEngine.Object.FindObjectsOfType(typeof(UIProgressBar)))
 		{
 			if (bar.gameObject.activeInHierarchy && !bar.IsHidden()) Add(lines, bar, "gauge: " + bar.name + " " + bar.Value.ToString("0.00", CultureInfo.InvariantCulture));

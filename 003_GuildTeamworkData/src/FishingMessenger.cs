@@ -289,7 +289,11 @@ public class FishingMessenger : MonoBehaviour
 			if (res.IsReturnFail)
 			{
 				TryReconnect();
+				return;
 			}
+
+			// the chat server this user is given; its channel user is the hub user, as in the chat messages
+			Communicate(res.m_strSeverIP, res.m_iSeverPort, res.m_iGameSeverId, res.m_iLoginKey, UserInfo.HubUID);
 		}));
 	}
 	

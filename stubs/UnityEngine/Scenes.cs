@@ -218,7 +218,17 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, int> s_lengths = new Dictionary<string, int>();
 		internal static readonly Dictionary<string, List<KeyValuePair<string, Type[]>>> s_held = new Dictionary<string, List<KeyValuePair<string, Type[]>>>();
 
+		internal static readonly Dictionary<string, List<KeyValuePair<string, object>>> s_values = new Dictionary<string, List<KeyValuePair<string, object>>>();
+
 		public static void SetListLength(string field, int length) { s_lengths[field] = length; }
+
+		// A value the editor set on the owner's object: the field of that name of its component that has one.
+		public static void SetValue(string owner, string field, object value)
+		{
+			List<KeyValuePair<string, object>> list;
+			if (!s_values.TryGetValue(owner, out list)) s_values[owner] = list = new List<KeyValuePair<string, object>>();
+			list.Add(new KeyValuePair<string, object>(field, value));
+		}
 
 		// path "" is the owner's own object; "A/B" makes A, then B below it.
 		public static void Hold(string owner, string path, params Type[] components)
@@ -234,7 +244,7 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
 				string key = t.Name + "." + field;
-				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key)) return key;
+				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key) || s_values.ContainsKey(key)) return key;
 			}
 			return type.Name + "." + field;
 		}
@@ -247,6 +257,18 @@ namespace UnityEngine
 
 		internal static void AddHeld(GameObject go, string owner)
 		{
+			List<KeyValuePair<string, object>> values;
+			if (s_values.TryGetValue(owner, out values))
+			{
+				foreach (KeyValuePair<string, object> value in values)
+				{
+					foreach (Component c in go.GetComponents(typeof(Component)))
+					{
+						FieldInfo f = c.GetType().GetField(value.Key);
+						if (f != null && f.FieldType.IsInstanceOfType(value.Value)) f.SetValue(c, value.Value);
+					}
+				}
+			}
 			List<KeyValuePair<string, Type[]>> list;
 			if (!s_held.TryGetValue(owner, out list)) return;
 			foreach (KeyValuePair<string, Type[]> held in list)
