@@ -1,0 +1,77 @@
+using Xunit;
+
+// Sign-in as a member, friends, the fishing battle and chat (issue 20), each played from the README's
+// start by a person's input.
+public class FriendTests
+{
+	// the start's own steps, then the guest joins from the friend popup and the game starts again as the member
+	private static readonly string[] s_signIn =
+	{
+		"wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+		"press m_btnBotFriend", "wait 200", "press m_btnHub", "wait 600", "press m_btnBackground", "wait 900",
+		"press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+	};
+
+	private static string[] After(string[] first, params string[] then)
+	{
+		string[] all = new string[first.Length + then.Length];
+		first.CopyTo(all, 0);
+		then.CopyTo(all, first.Length);
+		return all;
+	}
+
+	[Fact]
+	public void Guest_JoinsAndIsAMemberWithFriends()
+	{
+		string output = HostSession.Play(4000, After(s_signIn, "press m_btnBotFriend", "wait 300", "look"));
+		Assert.Contains("state    : BINDED", output);
+		string shown = HostSession.After(output, "popup: PopupFriendV3Camera");
+		Assert.Contains("text: Button OK", shown);
+		Assert.Contains("text: Mina", shown);
+		Assert.Contains("text: Joon", shown);
+		Assert.DoesNotContain("Button Join", shown);
+	}
+
+	[Fact]
+	public void Member_SendsAGiftAcceptsAndAsks()
+	{
+		string output = HostSession.Play(5500, After(s_signIn,
+			"press m_btnBotFriend", "wait 300", "press m_objBtnBlue 2", "wait 100", "look",
+			"press m_objBtnGray 2", "wait 100", "look", "press m_buttonYes", "wait 100",
+			"press m_btnFellowship", "wait 100", "press m_btnAccept", "wait 100", "look", "press m_buttonYes", "wait 100",
+			"press m_addFriendItem", "wait 300", "press m_objBtnAdd", "wait 100", "press m_btnAdd 2", "wait 100", "press m_buttonYes", "wait 100", "look"));
+		Assert.Contains("text: 1/30", HostSession.After(output, "pressed m_objBtnBlue 2"));
+		Assert.Contains("text: Friend V 4 Send Complete Renewal 01", HostSession.After(output, "pressed m_objBtnGray 2"));
+		Assert.Contains("text: Accept Friend", HostSession.After(output, "pressed m_btnAccept"));
+		string asked = HostSession.After(output, "pressed m_btnAdd 2");
+		Assert.Contains("text: Tae", asked);
+		Assert.Contains("text: Request Invite Friend", asked);
+	}
+
+	[Fact]
+	public void Member_TriesABattleAndTakesItsReward()
+	{
+		string output = HostSession.Play(6000, new string[] { "GAME_START_EXP=12000" }, After(s_signIn,
+			"press m_buttonGo", "wait 600", "press m_btnBotBattle", "wait 400",
+			"press m_objBtnBattle", "wait 200", "look", "press m_btnClose", "wait 100",
+			"press m_objBtnReward", "wait 200", "look"));
+		string tried = HostSession.After(output, "pressed m_objBtnBattle");
+		Assert.Contains("popup: PopupFishingBattleDetailCamera", tried);
+		Assert.Contains("text: fish_003", tried);
+		string result = HostSession.After(output, "pressed m_objBtnReward");
+		Assert.Contains("popup: PopupBattleResultCamera", result);
+		Assert.Contains("text: lure_001", result);
+	}
+
+	[Fact]
+	public void Chat_TypedMessagesComeBackAndAnEmptyOneIsNotSent()
+	{
+		string output = HostSession.Play(3000, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_miniBtn", "wait 200", "type m_textChatField hello there", "wait 100", "type m_textChatField second one", "wait 100",
+			"type m_textChatField ", "wait 100", "look");
+		string shown = HostSession.After(output, "popup: PopupChatScrollCamera");
+		Assert.Contains(" : hello there", shown);
+		Assert.Contains(" : second one", shown);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "SendUserChannelChat").Count);
+	}
+}
