@@ -52,7 +52,7 @@ public class FriendTests
 	public void Member_TriesABattleAndTakesItsReward()
 	{
 		string output = HostSession.Play(6000, new string[] { "GAME_START_EXP=12000" }, After(s_signIn,
-			"press m_buttonGo", "wait 600", "press m_btnBotBattle", "wait 400",
+			"press m_buttonGo", "wait 600", "escape", "wait 100", "press m_btnBotBattle", "wait 400", "escape", "wait 100",
 			"press m_objBtnBattle", "wait 200", "look", "press m_btnClose", "wait 100",
 			"press m_objBtnReward", "wait 200", "look"));
 		string tried = HostSession.After(output, "pressed m_objBtnBattle");
