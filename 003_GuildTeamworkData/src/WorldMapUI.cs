@@ -1736,8 +1736,7 @@ public class WorldMapUI : MonoBehaviour
 			m_iCurrMapPage = 6;
 		}
 
-		// The buttons change the page index and highlight only; the page transforms are not moved
-		// here.
+		ClampMapPage(-m_iCurrMapPage * m_fScreenWidth);
 		UpdateMapPageMoveComplete();
 	}
 
@@ -1750,6 +1749,7 @@ public class WorldMapUI : MonoBehaviour
 			m_iCurrMapPage = 0;
 		}
 
+		ClampMapPage(-m_iCurrMapPage * m_fScreenWidth);
 		UpdateMapPageMoveComplete();
 	}
 

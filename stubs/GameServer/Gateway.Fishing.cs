@@ -7,6 +7,61 @@ namespace GameServer
 {
 	public partial class Gateway
 	{
+		// The answer that sends the player from the fishing scene back to the world map.
+		public const int RETURN_FAIL_GO_WORLD = -2;
+
+		partial class User
+		{
+			// A new user keeps one aquarium, the main one, to keep fish in.
+			public List<Aquarium> aquariums = new List<Aquarium> { new Aquarium { aqua_id = "Aq_0001_01", aqua_upgrade = 1 } };
+			public string main_aqua_id = "Aq_0001_01";
+			// The bite last answered (FishingReqFish), paid once by FishingReqFishReward2.
+			public string catch_fish_id;
+			public int catch_gold;
+			public int catch_exp;
+		}
+
+		class Aquarium
+		{
+			public string aqua_id;
+			public int aqua_upgrade;
+			public List<long> fish_uids = new List<long>();
+		}
+
+		private void Login_Fishing(Call c)
+		{
+			c.res["main_aqua_id"] = c.user.main_aqua_id;
+		}
+
+		private void SyncLive_Fishing(Call c)
+		{
+			JsonArray list = new JsonArray();
+			foreach (Aquarium aqua in c.user.aquariums)
+			{
+				JsonObject jaqua = new JsonObject();
+				jaqua["aqua_id"] = aqua.aqua_id;
+				jaqua["aqua_upgrade"] = aqua.aqua_upgrade;
+				list.Add(jaqua);
+			}
+			c.res["aquarium_list"] = list;
+		}
+
+		// The rows of a game data table.
+		private JsonArray Table(string name)
+		{
+			JsonObject data = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
+			return (data[name] as JsonArray) ?? new JsonArray();
+		}
+
+		private JsonObject Row(string table, string key, string id)
+		{
+			foreach (JsonNode row in Table(table))
+			{
+				if (row is JsonObject && Str((JsonObject)row, key) == id) return (JsonObject)row;
+			}
+			return null;
+		}
+
 		/// <summary>
 		/// A bite on the map cast into: one of the fish the game data places on it (MapFishData),
 		/// drawn at random, with a length drawn between the row's least and greatest size.
@@ -16,8 +71,7 @@ namespace GameServer
 			JsonObject jreq = c.req, res = c.res;
 			string map_id = Str(jreq, "map_id");
 			List<JsonObject> rows = new List<JsonObject>();
-			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
-			foreach (JsonNode row in (table["MapFishData"] as JsonArray) ?? new JsonArray())
+			foreach (JsonNode row in Table("MapFishData"))
 			{
 				if (row is JsonObject && Str((JsonObject)row, "m2") == map_id) rows.Add((JsonObject)row);
 			}
@@ -27,9 +81,29 @@ namespace GameServer
 				c.message = "no fish on map " + map_id;
 				return;
 			}
+			// the cast spends the map's casting energy
+			JsonObject map = Row("MapData", "m2", map_id);
+			int energy = map != null ? (int)Num(map, "m10") : 0;
+			if (c.user.energy < energy)
+			{
+				c.code = RETURN_FAIL_GO_WORLD;
+				c.message = "Not enough energy";
+				return;
+			}
+			c.user.energy -= energy;
 			JsonObject fish = rows[m_random.Next(rows.Count)];
 			double min = Num(fish, "m5");
 			double len = min + (Num(fish, "m6") - min) * m_random.NextDouble();
+			// The catch pays the fish's gold (FishData) for a fish of the map's greatest size, less
+			// for a smaller one, and as much experience; its points are its length in centimetres.
+			JsonObject fish_data = Row("FishData", "m2", Str(fish, "m3"));
+			double share = Num(fish, "m6") > 0 ? len / Num(fish, "m6") : 1;
+			c.user.catch_fish_id = Str(fish, "m3");
+			c.user.catch_gold = Math.Max(1, (int)Math.Round((fish_data != null ? Num(fish_data, "m16") : 0) * share));
+			c.user.catch_exp = c.user.catch_gold;
+			res["fish_gold"] = c.user.catch_gold;
+			res["fish_exp"] = c.user.catch_exp;
+			res["fish_point"] = (int)Math.Round(len * 100);
 			res["fish_id"] = Str(fish, "m3");
 			res["fish_len"] = len;
 			res["fish_len_for_hp"] = len;
@@ -50,6 +124,35 @@ namespace GameServer
 			fish_status["defense"] = 0.0;
 			fish_status["critical_dodge"] = 0.0;
 			res["fish_status_value"] = fish_status;
+		}
+
+		/// <summary>
+		/// The catch landed: the bite last answered is paid (gold and experience), once; kept in the
+		/// aquarium named, it takes a place there while one is free.
+		/// </summary>
+		private void FishingReqFishReward2(Call c)
+		{
+			User user = c.user;
+			JsonObject jreq = c.req, res = c.res;
+			if (user.catch_fish_id == null || user.catch_fish_id != Str(jreq, "fish_id"))
+			{
+				c.code = RETURN_FAIL_NO_FISH;
+				c.message = "no fish to reward";
+				return;
+			}
+			user.gold += user.catch_gold;
+			user.exp += user.catch_exp;
+			res["add_exp"] = user.catch_exp;
+			user.catch_fish_id = null;
+			string aqua_id = Str(jreq, "aqua_id");
+			Aquarium aqua = user.aquariums.Find(a => a.aqua_id == aqua_id);
+			JsonObject aqua_data = aqua != null ? Row("AquariumData", "m2", aqua.aqua_id) : null;
+			if (aqua_data != null && aqua.fish_uids.Count < (int)Num(aqua_data, "m3"))
+			{
+				long uid = m_next_item_uid++;
+				aqua.fish_uids.Add(uid);
+				res["aquafish_uid"] = uid;
+			}
 		}
 	}
 }
