@@ -42,7 +42,8 @@ public static partial class Program
 		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI), typeof(WorldMapBottomUI), typeof(GuideObject),
 			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI));
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3),
-			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), "FishingInfoObject/InfoFrame", "FishingInfoObject/InfoFrame_Big");
+			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), "FishingInfoObject/InfoFrame", "FishingInfoObject/InfoFrame_Big",
+			"OrthoCamera");
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager));

@@ -70,8 +70,13 @@ public class InGamePanel : MonoBehaviour
 	private void Update()
 	{
 		// Ready is a one-frame setup state that moves straight on to ReadyToCast, as in InGameSkillPanel.
+		// Without the tilt option the casting gauge then offers the cast (its button casts).
 		if (m_eReelUIAniState == REEL_UI_ANI_STATE.ReelUIReady)
+		{
 			SetReelUIAniState(REEL_UI_ANI_STATE.ReelUIReadyToCast);
+			if (!OptionInfo.bUseDeviceAccelation)
+				m_InGameProc.m_InGameCastingUI.Ready();
+		}
 
 		if (InGameData.bInputLock)
 			return;
