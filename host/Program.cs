@@ -43,7 +43,7 @@ public static partial class Program
 			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI));
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3),
 			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), "FishingInfoObject/InfoFrame", "FishingInfoObject/InfoFrame_Big",
-			"OrthoCamera");
+			"OrthoCamera", typeof(PopupInGamePauseCamera));
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager));

@@ -142,6 +142,7 @@ namespace GameServer
 			}
 			user.gold += user.catch_gold;
 			user.exp += user.catch_exp;
+			res["add_gold"] = user.catch_gold;
 			res["add_exp"] = user.catch_exp;
 			user.catch_fish_id = null;
 			string aqua_id = Str(jreq, "aqua_id");
