@@ -44,7 +44,8 @@ public static partial class Program
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3),
 			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), "FishingInfoObject/InfoFrame", "FishingInfoObject/InfoFrame_Big",
 			"OrthoCamera", typeof(PopupInGamePauseCamera));
-		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
+		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager), typeof(InGameSkillTension), typeof(InGameMiscUI2), "OrthoCamera",
+			typeof(SkillPanelManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager));

@@ -138,10 +138,10 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 		m_InGameTensionWarning = GameObject.FindWithTag("TensionWarningObject").GetComponent<InGameTensionWarning>();
 		m_CountingObject = GameObject.FindWithTag("CountingObject").GetComponent<CountingObject>();
 		m_LensEffectObject = GameObject.FindWithTag("LensEffectObject").GetComponent<LensEffectObject>();
-		m_InGameTension = Object.FindObjectOfType<InGameSkillTension>();
-		m_InGameTension.Init();
 		m_InGameMiscUI = Object.FindObjectOfType<InGameMiscUI2>();
 		m_InGameMiscUI.Init();
+		m_InGameTension = Object.FindObjectOfType<InGameSkillTension>();
+		m_InGameTension.Init();
 	}
 
 	private void LoadingSound()
