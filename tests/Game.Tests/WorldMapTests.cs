@@ -1,0 +1,58 @@
+using Xunit;
+
+// The world map, fishing and skill practice (issue 15), played from the start as the README's job lines
+// play them.
+public class WorldMapTests
+{
+	private static readonly string[] s_start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_buttonGo", "wait 600" };
+
+	private static string[] From(params string[] commands)
+	{
+		string[] all = new string[s_start.Length + commands.Length];
+		s_start.CopyTo(all, 0);
+		commands.CopyTo(all, s_start.Length);
+		return all;
+	}
+
+	// The map's pages show their spots; the next page's button shows the next map and its spots, and a
+	// spot opens its popup.
+	[Fact]
+	public void WorldMap_PagesThroughItsMapsAndOpensASpot()
+	{
+		string output = HostSession.Play(3000, From("look", "press m_btnNextMap", "wait 100", "look", "press Loc01", "wait 100", "look"));
+		Assert.Contains("text: M_0001_01_Name", output);
+		Assert.Contains("button: Loc01", output);
+		string next = HostSession.After(output, "pressed m_btnNextMap");
+		Assert.Contains("text: M_0002_Name", next);
+		Assert.Contains("text: M_0002_01_Name", next);
+		string spot = HostSession.After(output, "pressed Loc01");
+		Assert.Contains("popup: PopupWorldmapCamera", spot);
+		Assert.Contains("text: M_0002_01_Name", spot);
+	}
+
+	// A new user enters fishing from the first spot (not "Aqua Full"), casts with the casting gauge's
+	// button (energy falls), reels against the fish as it runs and breaks the line, gives up and goes back
+	// to the world map through the pause popup.
+	[Fact]
+	public void Fishing_CastSpendsEnergyAndReelingAgainstTheFishBreaksTheLine()
+	{
+		string output = HostSession.Play(6000, From("press Loc01", "wait 100", "press m_buttonParent", "wait 1500",
+			"press CastingBtn", "wait 100", "hold ReelSpool", "wait 800", "release ReelSpool", "look",
+			"press m_btnGiveUp", "wait 200", "press m_btnPause 2", "wait 100", "press m_buttons1", "wait 300", "look"));
+		Assert.Contains("== scene InGameScene", output);
+		string broken = HostSession.After(output, "release ReelSpool");
+		Assert.Contains("text: 29/30", broken);
+		Assert.Contains("popup: PopupLandingFailCamera", broken);
+		Assert.Contains("  text: Fail", broken);
+		Assert.Contains("== scene WorldMapScene", HostSession.After(output, "pressed m_buttons1"));
+	}
+
+	// The practice spot on the first page opens its popup, whose yes enters the practice scene.
+	[Fact]
+	public void SkillPractice_SpotEntersThePracticeScene()
+	{
+		string output = HostSession.Play(3500, From("press LocPractice", "wait 100", "look", "press m_buttonParent", "wait 600"));
+		Assert.Contains("popup: PopupGoSkillPracticeCamera", HostSession.After(output, "pressed LocPractice"));
+		Assert.Contains("== scene InGameSkillScene", HostSession.After(output, "pressed m_buttonParent"));
+	}
+}
