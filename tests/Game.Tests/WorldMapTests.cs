@@ -15,11 +15,12 @@ public class WorldMapTests
 	}
 
 	// The map's pages show their spots; the next page's button shows the next map and its spots, and a
-	// spot opens its popup.
+	// spot opens its popup; going to a spot above the user's level shows its open condition.
 	[Fact]
 	public void WorldMap_PagesThroughItsMapsAndOpensASpot()
 	{
-		string output = HostSession.Play(3000, From("look", "press m_btnNextMap", "wait 100", "look", "press Loc01", "wait 100", "look"));
+		string output = HostSession.Play(3300, From("look", "press m_btnNextMap", "wait 100", "look", "press Loc01", "wait 100", "look",
+			"press m_buttonParent", "wait 200", "look"));
 		Assert.Contains("text: M_0001_01_Name", output);
 		Assert.Contains("button: Loc01", output);
 		string next = HostSession.After(output, "pressed m_btnNextMap");
@@ -28,6 +29,8 @@ public class WorldMapTests
 		string spot = HostSession.After(output, "pressed Loc01");
 		Assert.Contains("popup: PopupWorldmapCamera", spot);
 		Assert.Contains("text: M_0002_01_Name", spot);
+		// the spot is above the new user's level: its open condition answers
+		Assert.Contains("popup: PopupWorldmapUnlockCamera", HostSession.After(output, "pressed m_buttonParent"));
 	}
 
 	// A new user enters fishing from the first spot (not "Aqua Full"), casts with the casting gauge's
