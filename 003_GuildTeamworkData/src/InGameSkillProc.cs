@@ -98,7 +98,7 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 
 		Time.timeScale = 1.0f;
 		InGameInfo.m_bGamePause = false;
-		EquipInfo.ResetAbility();
+		EquipInfo.ResetAbilityForSkill();
 		EquipUtil.SetEquipInfo();
 
 		InitUI();
