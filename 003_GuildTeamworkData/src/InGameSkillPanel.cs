@@ -621,6 +621,8 @@ public class InGameSkillPanel : MonoBehaviour
 		case SKILL_STATE.Ready:
 			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
 			m_TouchParticleSys.Play();
+			// the press winds the rod up to cast, as the tilt does in the fishing scene
+			m_InGameProc.m_RodObject.SetRodState(ROD_STATE.WindUp);
 			SetReelUIAniState(REEL_UI_ANI_STATE.ReelUIWindUp);
 			break;
 		case SKILL_STATE.Braking:
