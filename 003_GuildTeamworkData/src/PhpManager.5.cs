@@ -280,6 +280,19 @@ internal partial class PhpManager : MonoBehaviour
 
             UserInfo.Tier = jres["tier"].safeInt;
 
+            // 레벨업 이벤트
+            UserInfo.ListLevelUpEventInfo.Clear();
+            foreach (JSONObject jevent in safeList(jres["levelup_event_list"])) {
+                LevelUpEventData data = new LevelUpEventData();
+                data.m_iLevel = jevent["level"].safeInt;
+                data.m_iNextLevel = jevent["next_level"].safeInt;
+                data.m_bState = jevent["state"].safeBool;
+                data.m_dateEnd = UnityUtil.GetLeftTimeDate(jevent["left_time"].safeInt);
+                foreach (JSONObject jitem in safeList(jevent["reward_list"]))
+                    data.JsonToRewardData(jitem);
+                UserInfo.ListLevelUpEventInfo.Add(data);
+            }
+
             // 컴백 이벤트
             bool isComebackUser = jres["is_comeback_user"].safeBool;
             if(isComebackUser) {

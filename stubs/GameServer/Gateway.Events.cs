@@ -1,0 +1,167 @@
+// The gateway stand-in's events and limited stores: the holiday, daily, starter pack (package), low
+// price and in-app bonus stores, the level-up event and the comeback event. What they sell is the
+// server's catalogue (events.json in the data folder); what each user has bought of it is kept here,
+// and each store's count left is its limit less that.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Gateway
+	{
+		partial class User
+		{
+			public Dictionary<string, int> store_bought = new Dictionary<string, int>();
+			public bool comeback_received;
+		}
+
+		// A user who comes back after this many days away gets the comeback event.
+		public const int COMEBACK_AFTER_DAYS = 14;
+
+		private JsonObject Events()
+		{
+			if (m_events == null) m_events = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "events.json"))) as JsonObject;
+			return m_events;
+		}
+		private JsonObject m_events;
+
+		// The count of a store product the user can still buy.
+		private static int LeftCount(User user, JsonObject product)
+		{
+			int bought;
+			user.store_bought.TryGetValue(Str(product, "product_id"), out bought);
+			return Math.Max(0, (int)Num(product, "limit_count") - bought);
+		}
+
+		// A product as the login's store lists carry it: its catalogue fields, the count left and its
+		// period (begun a day ago, ending after its days).
+		private static JsonObject StoreProduct(User user, JsonObject product)
+		{
+			JsonObject j = product.DeepClone() as JsonObject;
+			j.Remove("days");
+			j["now_count"] = LeftCount(user, product);
+			j["begin_left_time"] = -86400;
+			j["end_left_time"] = (int)Num(product, "days") * 86400;
+			return j;
+		}
+
+		private void Login_Events(Call c)
+		{
+			JsonObject events = Events();
+			JsonArray holiday = new JsonArray();
+			foreach (JsonNode n in events["holiday"] as JsonArray) holiday.Add(StoreProduct(c.user, n as JsonObject));
+			c.res["holiday_list"] = holiday;
+			JsonArray daily = new JsonArray();
+			foreach (JsonNode n in events["daily"] as JsonArray) daily.Add(StoreProduct(c.user, n as JsonObject));
+			c.res["dailystore_list"] = daily;
+			c.res["inspection"] = false;
+
+			JsonObject low = events["low_price"] as JsonObject;
+			JsonObject jlow = low.DeepClone() as JsonObject;
+			jlow.Remove("days");
+			jlow.Remove("banner");
+			jlow["left_count"] = LeftCount(c.user, low);
+			jlow["change_time"] = DateTime.Now.AddDays(Num(low, "days")).ToString("yyyy-MM-dd HH:mm:ss");
+			jlow["banner_url"] = m_base_url + "/patch/" + Str(low, "banner");
+			c.res["inapp_low_price"] = jlow;
+
+			// The in-app bonus event: its count left is the event's limit less the bonus products bought.
+			JsonObject bonus = events["bonus_package"] as JsonObject;
+			int bonus_bought = 0;
+			foreach (JsonNode n in bonus["inapp_list"] as JsonArray)
+			{
+				int bought;
+				if (c.user.store_bought.TryGetValue(Str(n as JsonObject, "product_id"), out bought)) bonus_bought += bought;
+			}
+			JsonObject jbonus = new JsonObject();
+			jbonus["left_time"] = (int)Num(bonus, "days") * 86400;
+			jbonus["limit_count"] = Num(bonus, "limit_count");
+			jbonus["left_count"] = Math.Max(0, (int)Num(bonus, "limit_count") - bonus_bought);
+			jbonus["inapp_list"] = bonus["inapp_list"].DeepClone();
+			JsonObject jlimited = new JsonObject();
+			jlimited["bonus_package"] = jbonus;
+			c.res["limited_inapp_package"] = jlimited;
+
+			// The level-up event: a step is done once its reward was taken (sent by mail on reaching it).
+			JsonArray levelup = new JsonArray();
+			foreach (JsonNode n in events["levelup_event"] as JsonArray)
+			{
+				JsonObject step = n.DeepClone() as JsonObject;
+				step["left_time"] = (int)Num(step, "days") * 86400;
+				step.Remove("days");
+				step["state"] = false;
+				levelup.Add(step);
+			}
+			c.res["levelup_event_list"] = levelup;
+
+			Login_Comeback(c);
+		}
+
+		/// <summary>
+		/// A user away for COMEBACK_AFTER_DAYS or more is a comeback user: the event's first day's
+		/// reward is given at this login (the day the popup stamps). How long the user was away is the
+		/// stand-in's setting GAME_COMEBACK_DAYS (a user who played before, so past the tutorial).
+		/// </summary>
+		private void Login_Comeback(Call c)
+		{
+			int away;
+			if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_COMEBACK_DAYS"), out away) || away < COMEBACK_AFTER_DAYS) return;
+			JsonObject comeback = Events()["comeback"] as JsonObject;
+			JsonArray rewards = new JsonArray();
+			foreach (JsonNode n in comeback["reward_list"] as JsonArray)
+			{
+				JsonObject reward = n.DeepClone() as JsonObject;
+				reward["is_received"] = Num(reward, "day") == 1;
+				rewards.Add(reward);
+			}
+			if (!c.user.comeback_received)
+			{
+				c.user.comeback_received = true;
+				JsonObject first = rewards[0] as JsonObject;
+				if (Str(first, "item_id") == "Ie_9998_01") c.user.gold += (int)Num(first, "item_count");
+			}
+			JsonObject jevent = new JsonObject();
+			jevent["left_time"] = (int)Num(comeback, "event_days") * 86400;
+			jevent["target_day"] = 1;
+			jevent["reward_list"] = rewards;
+			c.res["is_comeback_user"] = true;
+			c.res["comeback_event"] = jevent;
+		}
+
+		private void SyncLive_Events(Call c)
+		{
+			// The starter packs: visible marks the sold-out sides (1 the odd index, 2 the even, 3 both).
+			JsonObject starter = new JsonObject();
+			JsonArray list = new JsonArray();
+			int visible = 0;
+			foreach (JsonNode n in Events()["starter_pack"] as JsonArray)
+			{
+				JsonObject product = n as JsonObject;
+				if (LeftCount(c.user, product) == 0) visible |= (int)Num(product, "index") % 2 != 0 ? 1 : 2;
+				JsonObject j = product.DeepClone() as JsonObject;
+				j.Remove("limit_count");
+				list.Add(j);
+			}
+			starter["visible"] = visible;
+			starter["inspection"] = false;
+			starter["inapp_list"] = list;
+			c.res["starter_pack"] = starter;
+		}
+
+		/// <summary>
+		/// Before a limited store's purchase: the count of the product the user can still buy.
+		/// </summary>
+		private void FishingReqDailyPackage(Call c)
+		{
+			string product_id = Str(c.req, "m1");
+			foreach (string store in new string[] { "holiday", "daily", "starter_pack" })
+			{
+				foreach (JsonNode n in Events()[store] as JsonArray)
+				{
+					if (Str(n as JsonObject, "product_id") == product_id) c.res["m2"] = LeftCount(c.user, n as JsonObject);
+				}
+			}
+		}
+	}
+}
