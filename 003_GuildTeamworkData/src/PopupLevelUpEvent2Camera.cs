@@ -88,7 +88,7 @@ public class PopupLevelUpEvent2Camera : MonoBehaviour, IPopupCamera
 		m_textReward.Text = sb.ToString();
 
 		int iLeftSec = (int)(data.m_dateEnd - System.DateTime.Now).TotalSeconds;
-		m_textLeftTime.Text = UnityUtil.GetLeftTimeDateStr(iLeftSec > 0 ? iLeftSec : 0);
+		m_textLeftTime.Text = UnityUtil.GetLeftTimeDateStr(iLeftSec > 0 ? -iLeftSec : 0);
 	}
 
 	public void Show()

@@ -35,14 +35,15 @@ namespace GameServer
 		}
 
 		// A product as the login's store lists carry it: its catalogue fields, the count left and its
-		// period (begun a day ago, ending after its days).
+		// period (begun a day ago, ending after its days), in seconds since each time (later times are
+		// negative).
 		private static JsonObject StoreProduct(User user, JsonObject product)
 		{
 			JsonObject j = product.DeepClone() as JsonObject;
 			j.Remove("days");
 			j["now_count"] = LeftCount(user, product);
-			j["begin_left_time"] = -86400;
-			j["end_left_time"] = (int)Num(product, "days") * 86400;
+			j["begin_left_time"] = 86400;
+			j["end_left_time"] = -(int)Num(product, "days") * 86400;
 			return j;
 		}
 
@@ -88,7 +89,7 @@ namespace GameServer
 			foreach (JsonNode n in events["levelup_event"] as JsonArray)
 			{
 				JsonObject step = n.DeepClone() as JsonObject;
-				step["left_time"] = (int)Num(step, "days") * 86400;
+				step["left_time"] = -(int)Num(step, "days") * 86400;
 				step.Remove("days");
 				step["state"] = false;
 				levelup.Add(step);
@@ -122,7 +123,7 @@ namespace GameServer
 				if (Str(first, "item_id") == "Ie_9998_01") c.user.gold += (int)Num(first, "item_count");
 			}
 			JsonObject jevent = new JsonObject();
-			jevent["left_time"] = (int)Num(comeback, "event_days") * 86400;
+			jevent["left_time"] = -(int)Num(comeback, "event_days") * 86400;
 			jevent["target_day"] = 1;
 			jevent["reward_list"] = rewards;
 			c.res["is_comeback_user"] = true;
