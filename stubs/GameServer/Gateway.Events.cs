@@ -148,6 +148,8 @@ namespace GameServer
 			starter["inspection"] = false;
 			starter["inapp_list"] = list;
 			c.res["starter_pack"] = starter;
+			// The in-app products (the cash shop's, which the in-app bonus event sells).
+			c.res["cashshop_list_v2"] = Events()["cashshop"].DeepClone();
 		}
 
 		/// <summary>
