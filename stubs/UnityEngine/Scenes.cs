@@ -109,9 +109,10 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in SerializedFields(type))
 			{
-				// an array left empty by its initializer is unauthored too: the editor's list replaces it
+				// an array left empty (or of empty slots) by its initializer is unauthored too: the editor's list replaces it
 				object v = f.GetValue(target);
-				if (v != null && !(v is Array && ((Array)v).Length == 0) && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
+				bool slots = v is object[] && ((object[])v).Length > 0 && Array.TrueForAll((object[])v, e => e == null);
+				if (v != null && !(v is Array && ((Array)v).Length == 0) && !slots && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
 				string key = Authored.Key(type, f.Name);
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
@@ -120,7 +121,7 @@ namespace UnityEngine
 					int length;
 					bool authored = Authored.s_lengths.TryGetValue(key, out length);
 					if (!authored && (!ft.IsArray || !typeof(Object).IsAssignableFrom(element))) continue;
-					if (!authored) length = AuthoredListLength;
+					if (!authored) length = slots ? ((Array)v).Length : AuthoredListLength;
 					// an authored list: its blank entries (none when the type can't be made)
 					List<object> entries = new List<object>();
 					for (int i = 0; i < length; i++)
