@@ -106,8 +106,7 @@ namespace GameServer
 		/// </summary>
 		private void Login_Comeback(Call c)
 		{
-			int away;
-			if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_COMEBACK_DAYS"), out away) || away < COMEBACK_AFTER_DAYS) return;
+			if (ComebackDays() == 0) return;
 			JsonObject comeback = Events()["comeback"] as JsonObject;
 			JsonArray rewards = new JsonArray();
 			foreach (JsonNode n in comeback["reward_list"] as JsonArray)
@@ -128,6 +127,32 @@ namespace GameServer
 			jevent["reward_list"] = rewards;
 			c.res["is_comeback_user"] = true;
 			c.res["comeback_event"] = jevent;
+		}
+
+		// Away for the comeback setting's days or more (GAME_COMEBACK_DAYS), or 0.
+		private static int ComebackDays()
+		{
+			int away;
+			if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_COMEBACK_DAYS"), out away) || away < COMEBACK_AFTER_DAYS) return 0;
+			return away;
+		}
+
+		/// <summary>
+		/// The events the user has completed: a comeback user played before, so its tutorial was
+		/// completed (EV_TUT_C_A) when it was last here.
+		/// </summary>
+		private void FishingReqSyncDevice(Call c)
+		{
+			JsonArray events = new JsonArray();
+			int away = ComebackDays();
+			if (away > 0)
+			{
+				JsonObject tutorial = new JsonObject();
+				tutorial["id"] = "EV_TUT_C_A";
+				tutorial["left"] = away * 86400;
+				events.Add(tutorial);
+			}
+			c.res["event_list"] = events;
 		}
 
 		private void SyncLive_Events(Call c)
