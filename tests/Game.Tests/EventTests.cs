@@ -1,0 +1,98 @@
+using Xunit;
+
+// The events and limited stores, as the README's lines play them: each opens with its two items; a buy of
+// a cash package goes to the store, which answers unpaid; a sold-out package and a closed store show their
+// messages.
+public class EventTests
+{
+	static readonly string[] Start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200" };
+
+	// To the world map, past the pop-ups its first visit shows (the level-up event, the in-app event and
+	// the holiday store).
+	static readonly string[] WorldMap = { "press m_buttonGo", "wait 600", "escape", "wait 200", "press m_buttonYes", "wait 400", "press m_btnOK", "wait 200" };
+
+	static string[] Lines(string[] first, params string[] more)
+	{
+		string[] all = new string[first.Length + more.Length];
+		first.CopyTo(all, 0);
+		more.CopyTo(all, first.Length);
+		return all;
+	}
+
+	[Fact]
+	public void HolidayStore_ShowsTwoPackages_BuyIsUnpaid_SoldOutShowsItsMessage()
+	{
+		string output = HostSession.Play(4500, Lines(Lines(Start, WorldMap), "press m_btnBotHolidayEvent", "wait 300", "look",
+			"press m_btnItem", "wait 300", "look", "press m_buttonYes", "wait 100", "press m_btnSoldOutCover", "wait 100", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotHolidayEvent");
+		Assert.Contains("popup: PopupHolidayStoreCamera", shown);
+		Assert.Contains("text: lure_001 x5", shown);
+		Assert.Contains("text: rod_002 x1", shown);
+		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnItem"));
+		Assert.Contains("text: Sold Out", HostSession.After(output, "pressed m_btnSoldOutCover"));
+	}
+
+	[Fact]
+	public void LowPriceStore_ShowsItsItems_BuyIsUnpaid()
+	{
+		string output = HostSession.Play(4500, Lines(Lines(Start, WorldMap), "press m_btnBotLowPriceEvent", "wait 300", "look",
+			"press m_bottomButton", "wait 300", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotLowPriceEvent");
+		Assert.Contains("text: $0.99", shown);
+		Assert.Contains("text: lure_001", shown);
+		Assert.Contains("text: etc_001", shown);
+		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_bottomButton"));
+	}
+
+	[Fact]
+	public void LevelUpEvent_ShowsItsStepAndTwoRewards()
+	{
+		string output = HostSession.Play(4000, Lines(Lines(Start, WorldMap), "press m_btnBotLvUpEvent", "wait 200", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotLvUpEvent");
+		Assert.Contains("popup: PopupLevelUpEvent2Camera", shown);
+		Assert.Contains("text: Lv 5", shown);
+		Assert.Contains("lure_001 x5\nrod_002 x1", shown);
+	}
+
+	[Fact]
+	public void DailyStore_ShowsTwoPackages_BuyIsUnpaid()
+	{
+		string output = HostSession.Play(2500, Lines(Start, "press m_btnBotDailyStore", "wait 300", "look", "press m_btnItem", "wait 300", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotDailyStore");
+		Assert.Contains("popup: PopupLimitStoreV2Camera", shown);
+		Assert.Contains("text: lure_001 x3", shown);
+		Assert.Contains("text: etc_001 x2", shown);
+		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnItem"));
+	}
+
+	[Fact]
+	public void PackageStore_ClosedBelowLevel3()
+	{
+		string output = HostSession.Play(2500, Lines(Start, "press m_btnBotPackageStore", "wait 300", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotPackageStore");
+		Assert.DoesNotContain("popup: PopupLimitPackageCamera", shown);
+		Assert.Contains("text: Close", shown);
+	}
+
+	[Fact]
+	public void PackageStore_AtLevel3_ShowsTwoPackages_BuyIsUnpaid()
+	{
+		string output = HostSession.Play(2500, new[] { "GAME_START_EXP=400" }, Lines(Start, "press m_btnBotPackageStore", "wait 300", "look",
+			"press m_btnItem", "wait 300", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotPackageStore");
+		Assert.Contains("popup: PopupLimitPackageCamera", shown);
+		Assert.Contains("text: rod_002 x1", shown);
+		Assert.Contains("text: reel_002 x1", shown);
+		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnItem"));
+	}
+
+	[Fact]
+	public void Comeback_ShowsItsTwoDays_FirstDaysGoldIsGiven()
+	{
+		string output = HostSession.Play(1500, new[] { "GAME_COMEBACK_DAYS=20" }, "wait 900", "look", "press m_btnOK", "wait 100", "look");
+		Assert.Contains("popup: PopupComebackEventCamera", output);
+		Assert.Contains("text: x 1K", output);
+		Assert.Contains("text: x 5", output);
+		Assert.Contains("text: 4,000", HostSession.After(output, "pressed m_btnOK"));
+	}
+}
