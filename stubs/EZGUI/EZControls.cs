@@ -126,8 +126,18 @@ public class AutoSpriteControlBase : SpriteBase, IUIObject
 	public bool Press()
 	{
 		if (!CanPress()) return false;
+		// while the tap is handled the finger is on the screen where the control is drawn (for a list's
+		// item, by the list's camera)
+		UIScrollList list = null;
+		for (Transform t = transform; t != null && list == null; t = t.parent) list = t.GetComponent<UIScrollList>();
+		Camera cam = list != null && list.renderCamera != null ? list.renderCamera : Camera.main;
+		Touch touch = new Touch();
+		touch.phase = TouchPhase.Ended;
+		if (cam != null) touch.position = cam.WorldToScreenPoint(transform.position);
+		EngineLoop.SetTouchesNow(touch);
 		OnInput(Pointer(POINTER_INFO.INPUT_EVENT.PRESS));
 		OnInput(Pointer(POINTER_INFO.INPUT_EVENT.TAP));
+		EngineLoop.SetTouchesNow();
 		return true;
 	}
 

@@ -252,7 +252,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 			float h = ItemHeight(item);
 			Vector3 p = item.transform.localPosition;
 			item.transform.localPosition = new Vector3(p.x, viewableArea.y / 2f - y - h / 2f + offset, p.z);
-			bool outside = clipContents && viewableArea.y > 0f && (y + h <= offset || y >= offset + viewableArea.y);
+			bool outside = clipContents && viewableArea.y > 0f && ((h > 0f ? y + h <= offset : y < offset) || y >= offset + viewableArea.y);	// a blank item (no size) is a point
 			foreach (SpriteText t in item.gameObject.GetComponentsInChildren<SpriteText>(true)) t.SetClippedY(outside);
 			y += h + itemSpacing;
 		}

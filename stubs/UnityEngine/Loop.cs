@@ -61,6 +61,8 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool held) { if (held) Input.s_fedKeys.Add(key); else Input.s_fedKeys.Remove(key); }
 		public static void SetMouse(Vector3 position, bool button) { Input.s_fedMouse = position; Input.s_fedButton = button; }
 		public static void SetTouches(params Touch[] touches) { Input.s_fedTouches = touches ?? new Touch[0]; }
+		// The touches of the frame that is running (a finger on the screen while its tap is handled), until the next frame.
+		public static void SetTouchesNow(params Touch[] touches) { Input.s_touches = touches ?? new Touch[0]; }
 		public static void SetAcceleration(Vector3 acceleration) { Input.s_fedAcceleration = acceleration; }
 
 		public static void Reset()

@@ -55,6 +55,18 @@ public class EventTests
 	}
 
 	[Fact]
+	public void InAppEvent_ShowsTwoBonusProducts_BuyIsUnpaid()
+	{
+		string output = HostSession.Play(4000, Lines(Lines(Start, WorldMap), "press m_btnBotInappEvent", "wait 300", "look",
+			"press m_btnInputArea", "wait 300", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotInappEvent");
+		Assert.Contains("popup: PopupInAppCashCamera", shown);
+		Assert.Contains("text: lure_001 x2", shown);
+		Assert.Contains("text: etc_001 x1", shown);
+		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnInputArea"));
+	}
+
+	[Fact]
 	public void DailyStore_ShowsTwoPackages_BuyIsUnpaid()
 	{
 		string output = HostSession.Play(2500, Lines(Start, "press m_btnBotDailyStore", "wait 300", "look", "press m_btnItem", "wait 300", "look"));
