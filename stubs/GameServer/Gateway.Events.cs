@@ -173,6 +173,20 @@ namespace GameServer
 			starter["inspection"] = false;
 			starter["inapp_list"] = list;
 			c.res["starter_pack"] = starter;
+			// The event banners (the world map's event button), begun a day ago.
+			JsonArray banners = new JsonArray();
+			foreach (JsonNode n in Events()["event_banner"] as JsonArray)
+			{
+				JsonObject banner = n as JsonObject;
+				JsonObject j = new JsonObject();
+				j["no"] = Num(banner, "no");
+				j["url"] = m_base_url + "/patch/" + Str(banner, "banner");
+				j["category"] = Str(banner, "category");
+				j["left_begin"] = 86400;
+				j["left_end"] = -(int)Num(banner, "days") * 86400;
+				banners.Add(j);
+			}
+			c.res["event_banner_list"] = banners;
 			// The in-app products (the cash shop's, which the in-app bonus event sells).
 			c.res["cashshop_list_v2"] = Events()["cashshop"].DeepClone();
 		}

@@ -67,6 +67,15 @@ public class EventTests
 	}
 
 	[Fact]
+	public void EventBanners_ShowTwo()
+	{
+		string output = HostSession.Play(4000, Lines(Lines(Start, WorldMap), "press m_btnBotEvent", "wait 300", "look"));
+		string shown = HostSession.After(output, "pressed m_btnBotEvent");
+		Assert.Contains("popup: PopupMercuryEventCamera", shown);
+		Assert.Equal(2, shown.Split("button: m_btnInputArea").Length - 1);
+	}
+
+	[Fact]
 	public void DailyStore_ShowsTwoPackages_BuyIsUnpaid()
 	{
 		string output = HostSession.Play(2500, Lines(Start, "press m_btnBotDailyStore", "wait 300", "look", "press m_btnItem", "wait 300", "look"));
