@@ -71,6 +71,8 @@ public class EventTests
 	{
 		string output = HostSession.Play(4000, Lines(Lines(Start, WorldMap), "press m_btnBotEvent", "wait 300", "look"));
 		string shown = HostSession.After(output, "pressed m_btnBotEvent");
+		int next = shown.IndexOf("== scene", shown.IndexOf("== scene") + 1);
+		shown = next < 0 ? shown : shown.Substring(0, next);
 		Assert.Contains("popup: PopupMercuryEventCamera", shown);
 		Assert.Equal(2, shown.Split("button: m_btnInputArea").Length - 1);
 	}
