@@ -47,11 +47,19 @@ namespace GameServer
 			return j;
 		}
 
+		// Whether the stand-in's timed events run (the holiday store, the in-app bonus event and the
+		// level-up event, which the world map shows by itself on a first visit): the setting GAME_EVENTS=1.
+		// Without it none is running, as between two events.
+		private static bool TimedEvents()
+		{
+			return Environment.GetEnvironmentVariable("GAME_EVENTS") == "1";
+		}
+
 		private void Login_Events(Call c)
 		{
 			JsonObject events = Events();
 			JsonArray holiday = new JsonArray();
-			foreach (JsonNode n in events["holiday"] as JsonArray) holiday.Add(StoreProduct(c.user, n as JsonObject));
+			if (TimedEvents()) foreach (JsonNode n in events["holiday"] as JsonArray) holiday.Add(StoreProduct(c.user, n as JsonObject));
 			c.res["holiday_list"] = holiday;
 			JsonArray daily = new JsonArray();
 			foreach (JsonNode n in events["daily"] as JsonArray) daily.Add(StoreProduct(c.user, n as JsonObject));
@@ -82,11 +90,11 @@ namespace GameServer
 			jbonus["inapp_list"] = bonus["inapp_list"].DeepClone();
 			JsonObject jlimited = new JsonObject();
 			jlimited["bonus_package"] = jbonus;
-			c.res["limited_inapp_package"] = jlimited;
+			if (TimedEvents()) c.res["limited_inapp_package"] = jlimited;
 
 			// The level-up event: a step is done once its reward was taken (sent by mail on reaching it).
 			JsonArray levelup = new JsonArray();
-			foreach (JsonNode n in events["levelup_event"] as JsonArray)
+			foreach (JsonNode n in TimedEvents() ? events["levelup_event"] as JsonArray : new JsonArray())
 			{
 				JsonObject step = n.DeepClone() as JsonObject;
 				step["left_time"] = -(int)Num(step, "days") * 86400;

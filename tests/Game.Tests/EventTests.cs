@@ -7,9 +7,12 @@ public class EventTests
 {
 	static readonly string[] Start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200" };
 
-	// To the world map, past the pop-ups its first visit shows (the level-up event, the in-app event and
-	// the holiday store).
-	static readonly string[] WorldMap = { "press m_buttonGo", "wait 600", "escape", "wait 200", "press m_buttonYes", "wait 400", "press m_btnOK", "wait 200" };
+	static readonly string[] WorldMap = { "press m_buttonGo", "wait 600" };
+
+	// The stand-in's timed events running (GAME_EVENTS=1): to the world map, past the pop-ups its first
+	// visit then shows (the level-up event, the in-app event and the holiday store).
+	static readonly string[] Events = { "GAME_EVENTS=1" };
+	static readonly string[] WorldMapEvents = { "press m_buttonGo", "wait 600", "escape", "wait 200", "press m_buttonYes", "wait 400", "press m_btnOK", "wait 200" };
 
 	static string[] Lines(string[] first, params string[] more)
 	{
@@ -22,7 +25,7 @@ public class EventTests
 	[Fact]
 	public void HolidayStore_ShowsTwoPackages_BuyIsUnpaid_SoldOutShowsItsMessage()
 	{
-		string output = HostSession.Play(4500, Lines(Lines(Start, WorldMap), "press m_btnBotHolidayEvent", "wait 300", "look",
+		string output = HostSession.Play(4500, Events, Lines(Lines(Start, WorldMapEvents), "press m_btnBotHolidayEvent", "wait 300", "look",
 			"press m_btnItem", "wait 300", "look", "press m_buttonYes", "wait 100", "press m_btnSoldOutCover", "wait 100", "look"));
 		string shown = HostSession.After(output, "pressed m_btnBotHolidayEvent");
 		Assert.Contains("popup: PopupHolidayStoreCamera", shown);
@@ -47,7 +50,7 @@ public class EventTests
 	[Fact]
 	public void LevelUpEvent_ShowsItsStepAndTwoRewards()
 	{
-		string output = HostSession.Play(4000, Lines(Lines(Start, WorldMap), "press m_btnBotLvUpEvent", "wait 200", "look"));
+		string output = HostSession.Play(4000, Events, Lines(Lines(Start, WorldMapEvents), "press m_btnBotLvUpEvent", "wait 200", "look"));
 		string shown = HostSession.After(output, "pressed m_btnBotLvUpEvent");
 		Assert.Contains("popup: PopupLevelUpEvent2Camera", shown);
 		Assert.Contains("text: Lv 5", shown);
@@ -57,7 +60,7 @@ public class EventTests
 	[Fact]
 	public void InAppEvent_ShowsTwoBonusProducts_BuyIsUnpaid()
 	{
-		string output = HostSession.Play(4000, Lines(Lines(Start, WorldMap), "press m_btnBotInappEvent", "wait 300", "look",
+		string output = HostSession.Play(4000, Events, Lines(Lines(Start, WorldMapEvents), "press m_btnBotInappEvent", "wait 300", "look",
 			"press m_btnInputArea", "wait 300", "look"));
 		string shown = HostSession.After(output, "pressed m_btnBotInappEvent");
 		Assert.Contains("popup: PopupInAppCashCamera", shown);
