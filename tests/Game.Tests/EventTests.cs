@@ -121,4 +121,27 @@ public class EventTests
 		Assert.Contains("text: x 5", output);
 		Assert.Contains("text: 4,000", HostSession.After(output, "pressed m_btnOK"));
 	}
+
+	// The holiday store is active while a package in its period has buys left; the popup's rows are the
+	// packages in their period, in order.
+	[Fact]
+	public void HolidayStore_ActiveWhileAPackageHasBuysLeft()
+	{
+		HolidayStoreData.m_dicDailyStoreInfos.Clear();
+		foreach (string id in new[] { "h1", "h2", "h3" })
+		{
+			DailyStoreInfo info = new DailyStoreInfo();
+			info.m_strID = id;
+			info.m_iCurBuyCount = id == "h1" ? 1 : 0;
+			info.m_dateBegin = System.DateTime.Now.AddDays(id == "h3" ? 1 : -1);
+			info.m_dateEnd = System.DateTime.Now.AddDays(7);
+			HolidayStoreData.Add(info);
+		}
+		Assert.True(HolidayStoreData.IsActive());
+		Assert.Equal("h2", HolidayStoreData.GetCurrentDailStoreData(2).m_strID);
+		Assert.Null(HolidayStoreData.GetCurrentDailStoreData(3));
+		HolidayStoreData.SetBuyCount("h1", 0);
+		Assert.False(HolidayStoreData.IsActive());
+		HolidayStoreData.m_dicDailyStoreInfos.Clear();
+	}
 }
