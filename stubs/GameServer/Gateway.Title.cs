@@ -42,14 +42,13 @@ namespace GameServer
 		private const string CASH_ID = "Ie_9999_01";
 
 		/// <summary>
-		/// The login's event fields as this server runs them: no comeback event for a new user; from
+		/// The login's event fields as this server runs them (the comeback event is Login_Events'); from
 		/// level 5 the weekly mission event, or the daily mission event for the levels its table covers.
 		/// </summary>
 		private void Login_Title(Call c)
 		{
 			int level = Level(c.user.exp);
 			bool daily = DailyMissionRow(level) != null;
-			c.res["is_comeback_user"] = false;
 			c.res["daily_mission_event"] = daily;
 			c.res["weekly_mission_event_off"] = daily;
 		}
