@@ -10,9 +10,9 @@ public class EventTests
 	static readonly string[] WorldMap = { "press m_buttonGo", "wait 600" };
 
 	// The stand-in's timed events running (GAME_EVENTS=1): to the world map, past the pop-ups its first
-	// visit then shows (the level-up event, the in-app event and the holiday store).
+	// visit then shows (the level-up event and the in-app event, then the holiday store).
 	static readonly string[] Events = { "GAME_EVENTS=1" };
-	static readonly string[] WorldMapEvents = { "press m_buttonGo", "wait 600", "escape", "wait 200", "press m_buttonYes", "wait 400", "press m_btnOK", "wait 200" };
+	static readonly string[] WorldMapEvents = { "press m_buttonGo", "wait 600", "escape", "wait 200", "press m_btnOK", "wait 200", "escape", "wait 200" };
 
 	static string[] Lines(string[] first, params string[] more)
 	{
