@@ -43,23 +43,45 @@ namespace UnityEngine.SceneManagement
 			GameObject camera = new GameObject("Camera");   // and the object it sits under (scripts ask their parent's camera)
 			camera.m_placeholder = true;
 			root.transform.SetParent(camera.transform, false);
+			// the objects first, then the scripts: a script's field of another script the scene holds is set to that one
 			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
 			{
 				Type script = held as Type;
 				// a name may be a path ("Panel/Child"): each object along it is made once
 				Transform parent = root.transform;
-				GameObject go = null;
 				foreach (string part in (script != null ? script.Name : (string)held).Split('/'))
 				{
 					Transform found = parent.Find(part);
-					go = found != null ? found.gameObject : new GameObject(part);
+					GameObject go = found != null ? found.gameObject : new GameObject(part);
 					go.m_placeholder = true;
 					if (found == null) go.transform.SetParent(parent, false);
 					parent = go.transform;
 				}
-				if (script != null) EngineLoop.AddComponent(go, script, EngineLoop.PlaceholderDepth);
 			}
+			s_loading = root.transform;
+			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
+			{
+				if (held is Type) Script((Type)held);
+			}
+			s_loading = null;
 			EngineLoop.AddComponent(root, EngineLoop.s_scenes[sceneName], EngineLoop.PlaceholderDepth);
+		}
+
+		// The scene being loaded, while its scripts are added.
+		private static Transform s_loading;
+
+		// The script of that type the scene being loaded holds (added now if it is not yet), or null.
+		internal static Component Script(Type type)
+		{
+			if (s_loading == null || !type.IsSubclassOf(typeof(MonoBehaviour))) return null;
+			foreach (object held in EngineLoop.s_sceneObjects[EngineLoop.s_activeScene])
+			{
+				Type script = held as Type;
+				if (script == null || !type.IsAssignableFrom(script)) continue;
+				GameObject go = s_loading.Find(script.Name).gameObject;
+				return go.GetComponent(script) ?? EngineLoop.AddComponent(go, script, EngineLoop.PlaceholderDepth);
+			}
+			return null;
 		}
 	}
 }
@@ -143,9 +165,10 @@ namespace UnityEngine
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))
 				{
-					// a blank the scene or prefab holds under the field's name, below c's object, is the one set in the editor
+					// a blank the scene or prefab holds under the field's name, below c's object, or the script of the
+					// field's type the scene holds, is the one set in the editor
 					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(owner.transform, f.Name) : null;
-					Object o = held == null ? (Object)MakeValue(ft, f.Name, owner, depth, key) : ft == typeof(GameObject) ? held : held.GetComponent(ft);
+					Object o = held != null ? (ft == typeof(GameObject) ? held : held.GetComponent(ft)) : (Object)SceneManagement.SceneManager.Script(ft) ?? (Object)MakeValue(ft, f.Name, owner, depth, key);
 					if ((object)o != null) f.SetValue(target, o);
 				}
 			}
