@@ -46,7 +46,7 @@ public static partial class Program
 			"OrthoCamera");
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager));
+		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager), typeof(iQuariumV2UICamera), "AquaBackgroundCamera", typeof(iQuariumFishInfoCamera));
 		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager), typeof(Gacha3dBoxCamera));
 		EngineLoop.RegisterScene(UnityScene.MailBox, typeof(MailBoxSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Achievement, typeof(AchievementSceneManager));

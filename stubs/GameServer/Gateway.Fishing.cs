@@ -151,6 +151,7 @@ namespace GameServer
 			{
 				long uid = m_next_item_uid++;
 				aqua.fish_uids.Add(uid);
+				KeepAquaFish(c, aqua.aqua_id, uid, user.catch_gold);
 				res["aquafish_uid"] = uid;
 			}
 		}
