@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Popup listing the player's aquariums (UI/PopupPanel/PopupAquaListCamera). Entering one shows
-/// it in the aquarium scene; closing the popup calls m_delegateHide, which pops it.
+/// it in the aquarium scene; tapping one's picture makes it the main aquarium; closing the popup calls
+/// m_delegateHide, which pops it.
 /// </summary>
 public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 {
@@ -77,6 +78,7 @@ public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 			AquaV2ListItem item = objItem.GetComponent<AquaV2ListItem>();
 			item.Init(i, data);
 			item.m_delEnterAqua = OnEnterAqua;
+			item.m_delMainAqua = OnMainAqua;
 			m_listItem.Add(item);
 			if (m_scrollAqua != null)
 				m_scrollAqua.AddItem(objItem);
@@ -91,6 +93,26 @@ public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 		});
 		gameObject.SetActive(false);
 		PopupCameraManager.Pop(this);
+	}
+
+	// The row's aquarium becomes the main one (as the old list row did, MyAquaListInfo.OnTapPicture).
+	private void OnMainAqua(AquaV2ListItem item)
+	{
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
+		FishingReqSetMainAqua req = new FishingReqSetMainAqua();
+		req.m_strMainAquaID = item.Data.m_strBaseID;
+		PhpManager.Instance.SendRequest(req, delegate (FishingResSetMainAqua res)
+		{
+			if (res.IsReturnFail)
+			{
+				PopupCamera.ShowProtocolErrorMsg(res);
+				return;
+			}
+			UserInfo.Data.m_strMainAquaID = item.m_strAquaId;
+			UserInfo.Save();
+			foreach (AquaV2ListItem it in m_listItem)
+				it.UpdateUI();
+		});
 	}
 
 	public Camera GetCamera()

@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// UI camera of the aquarium scene: the shown aquarium's name and fish count, and the button that
-/// appears when a fish has grown to its maximum. Visiting a friend shows the friend's aquarium.
+/// UI camera of the aquarium scene: the shown aquarium's name and fish count, its fish slots, and the
+/// button that appears when a fish has grown to its maximum. Visiting a friend shows the friend's
+/// aquarium. A tapped fish is shown close up (iQuariumFishInfoCamera) with its info panel, from which
+/// it is sold.
 /// </summary>
 public class iQuariumV2UICamera : MonoBehaviour
 {
@@ -12,7 +14,13 @@ public class iQuariumV2UICamera : MonoBehaviour
 	public SpriteText m_textFishCount;
 	public UIButton m_btnMaxFish;
 
+	// the fish slots of the aquarium on show, and the tapped fish's info panel
+	public AquaFishInfo[] m_arrFishInfo;
+	public UIPanel m_fishInfoPanel;
+	public UIButton m_btnSellFish;
+
 	private string m_strCurrAquaId;
+	private FishingAquaFish m_selectFish;
 
 	/// <summary>
 	/// Data of the aquarium on show, with its upgrade; null before one is shown.
@@ -57,6 +65,7 @@ public class iQuariumV2UICamera : MonoBehaviour
 			BCryptList<FishingAquaFish> listFish = GetCurrentAquaFishList();
 			m_textFishCount.Text = (listFish != null ? listFish.Count : 0).ToString();
 		}
+		UpdateFishSlots();
 		ShowMaxFishBtn(false);
 
 		if (delComplete != null)
@@ -73,6 +82,70 @@ public class iQuariumV2UICamera : MonoBehaviour
 
 		FishingAquarium aqua = GetMyAquarium();
 		return aqua != null ? aqua.m_listAquaFish : null;
+	}
+
+	// One slot for each fish of the aquarium on show; the rest are empty.
+	private void UpdateFishSlots()
+	{
+		BCryptList<FishingAquaFish> listFish = GetCurrentAquaFishList();
+		for (int i = 0; i < m_arrFishInfo.Length; i++)
+		{
+			FishingAquaFish fish = listFish != null && i < listFish.Count ? listFish[i] : null;
+			m_arrFishInfo[i].Init(i, fish);
+			m_arrFishInfo[i].SetUISate(fish != null ? AquaFishInfo.FishInfoUIType.FishInfo : AquaFishInfo.FishInfoUIType.EmptySlot);
+			m_arrFishInfo[i].m_delSelectFish = OnSelectFish;
+		}
+	}
+
+	// A tapped fish is brought close up, with its info panel.
+	private void OnSelectFish(AquaFishInfo info)
+	{
+		if (info.m_data == null)
+			return;
+		m_selectFish = info.m_data;
+		iQuariumFishInfoCamera.Instance.SetFishInfoPanel(m_fishInfoPanel);
+		iQuariumFishInfoCamera.Instance.ShowFishInfo(m_selectFish.m_nAquaFishUID, m_selectFish.m_strFishID, info.m_iIndex);
+	}
+
+	// The shown fish is sold, once the confirm popup is answered yes.
+	private void OnSellFish()
+	{
+		if (m_selectFish == null || AquaInfo.m_bSocialMode)
+			return;
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
+		FishingAquaFish fish = m_selectFish;
+		PopupAquaCamera popup = PopupAquaCamera.Instantiate();
+		popup.Init(CurrAquaData);
+		Localization.SetSpriteText(popup.m_textFishTitle, fish.m_strFishID);
+		popup.m_textFishGold.Text = string.Format("{0:n0}", fish.m_iFishGold);
+		popup.m_delegateHide = delegate (PopupAquaCamera p) { };
+		popup.m_delegateCommand = delegate (PopupAquaCamera p, bool yes)
+		{
+			p.Hide();
+			if (yes)
+				SellFish(fish);
+		};
+		popup.Show(PopupAquaUIType.SellFish);
+	}
+
+	private void SellFish(FishingAquaFish fish)
+	{
+		FishingReqSellAquaFish2 req = new FishingReqSellAquaFish2();
+		req.m_nAquaFishUID = fish.m_nAquaFishUID;
+		req.m_strAquaID = m_strCurrAquaId;
+		PhpManager.Instance.SendRequest(req, delegate (FishingResSellAquaFish2 res)
+		{
+			if (res.IsReturnFail)
+			{
+				PopupCamera.ShowProtocolErrorMsg(res);
+				return;
+			}
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonSell);
+			iQuariumFishInfoCamera.Instance.HideFishInfo();
+			Singleton<iQuariumProc>.Instance.UnloadFish(fish.m_nAquaFishUID);
+			m_selectFish = null;
+			UpdateIQuariumUICamera(m_strCurrAquaId, null);
+		});
 	}
 
 	public void ShowMaxFishBtn(bool bShow)
