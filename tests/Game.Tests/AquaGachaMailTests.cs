@@ -22,7 +22,6 @@ public class AquaGachaMailTests
 			"press m_btnTakeItem", "wait 100", "look", "press m_buttonYes", "wait 50",
 			"press m_btnTakeItem 2", "wait 100", "press m_buttonYes", "wait 50", "look",
 			"press m_btnEnergyTap", "wait 50", "look"));
-		string list = HostSession.After(output, "== scene MailBoxScene");
 		Assert.Contains("popup: PopupMailBoxV2Camera", output);
 		Assert.Contains("text: 500", output);
 		Assert.Contains("text: 5\n", output);
@@ -45,5 +44,21 @@ public class AquaGachaMailTests
 		Assert.Contains("text: 1,800", output);
 		Assert.Contains("text: 600", first);
 		Assert.Contains("text: Not Enough Gold", first);
+	}
+
+	// The aquarium list shows the user's aquarium with its fish count; its picture makes it the main
+	// aquarium (the gateway keeps it); entering it shows its name, count and fish slots.
+	[Fact]
+	public void Aquarium_ListSetsTheMainAquariumAndEntersIt()
+	{
+		string output = HostSession.Play(4000, Start("press m_btnMainAqua", "wait 400", "look",
+			"press m_btnMainAqua", "wait 100", "press m_btnEnterAqua", "wait 200", "look"));
+		Assert.Contains("popup: PopupAquaListCamera", output);
+		Assert.Contains("text: (0/10)", output);
+		Assert.Contains("gateway: FishingReqSetMainAqua", HostSession.After(output, "pressed m_btnMainAqua"));
+		string shown = HostSession.After(output, "pressed m_btnEnterAqua");
+		Assert.Contains("text: Aq_0001_01", shown);
+		Assert.Contains("text: Aqua Empty Slot", shown);
+		Assert.DoesNotContain("popup: PopupAquaListCamera", shown);
 	}
 }
