@@ -1,3 +1,8 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json.Nodes;
 using Xunit;
 
 // The aquarium, gacha and mail box jobs as the README gives them, from the start with the tutorial skipped.
@@ -60,5 +65,80 @@ public class AquaGachaMailTests
 		Assert.Contains("text: Aq_0001_01", shown);
 		Assert.Contains("text: Aqua Empty Slot", shown);
 		Assert.DoesNotContain("popup: PopupAquaListCamera", shown);
+	}
+
+	// The gateway's rules these jobs rest on, through its own envelope (a seq text request, as the
+	// client's sends it) for one user (the sid).
+	private static JsonObject Ask(GameServer.Gateway gateway, string api, string fields = "")
+	{
+		string json = "{\"api\":\"" + api + "\",\"sid\":\"s1\",\"key_dec\":0" + fields + "}";
+		byte[] bin = Encoding.UTF8.GetBytes(json);
+		string md5 = Convert.ToHexString(MD5.HashData(bin)).ToLowerInvariant();
+		string answer = gateway.Handle(md5 + "00" + Convert.ToBase64String(bin));
+		return JsonNode.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(answer.Substring(32)))) as JsonObject;
+	}
+
+	private static GameServer.Gateway NewGateway()
+	{
+		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+		{
+			string data = Path.Combine(d.FullName, "game", "data");
+			if (Directory.Exists(data)) return new GameServer.Gateway("http://127.0.0.1", 0, data);
+		}
+		throw new DirectoryNotFoundException("game/data");
+	}
+
+	// A mail is paid once: taken again, it is no longer there and nothing more is paid.
+	[Fact]
+	public void TakeMail_PaysAMailOnce()
+	{
+		GameServer.Gateway gateway = NewGateway();
+		Ask(gateway, "FishingReqLogin");
+		JsonArray mails = (JsonArray)Ask(gateway, "FishingReqGetMail2")["res"]["mail_list"];
+		JsonObject gold = null;
+		foreach (JsonNode m in mails) if ((string)m["item_id"] == "Ie_9998_01") gold = (JsonObject)m;
+		string take = ",\"take_mail_uids\":\"" + (long)gold["mail_uid"] + ",\"";
+		JsonObject first = (JsonObject)Ask(gateway, "FishingReqTakeMailItem2", take)["res"];
+		JsonObject again = (JsonObject)Ask(gateway, "FishingReqTakeMailItem2", take)["res"];
+		Assert.Equal(3000 + (int)gold["item_count"], (int)first["gold"]);
+		Assert.Equal((int)first["gold"], (int)again["gold"]);
+		Assert.Empty((JsonArray)again["remove_mail_list"]);
+		Assert.Equal(mails.Count - 1, ((JsonArray)Ask(gateway, "FishingReqGetMail2")["res"]["mail_list"]).Count);
+	}
+
+	// A gacha open with too little gold fails with the not-enough-gold code and takes nothing; one paid
+	// takes the price and puts the drawn item in the bag.
+	[Fact]
+	public void Gacha_TooLittleGoldTakesNothing()
+	{
+		GameServer.Gateway gateway = NewGateway();
+		Ask(gateway, "FishingReqLogin");
+		JsonObject poor = Ask(gateway, "FishingReqGacha", ",\"gacha_id\":\"Gc_0002_01\",\"gold_price\":6000");
+		Assert.Equal(-3, (int)poor["result"]["code"]);
+		Assert.Equal(3000, (int)poor["res"]["gold"]);
+		JsonObject paid = (JsonObject)Ask(gateway, "FishingReqGacha", ",\"gacha_id\":\"Gc_0002_01\",\"gold_price\":1200")["res"];
+		Assert.Equal(1800, (int)paid["gold"]);
+		string id = (string)paid["item_id"];
+		Assert.Contains(id, new[] { "lure_001", "line_002" });
+		Assert.Contains(((JsonArray)paid["item_list"]), i => (string)i["item_id"] == id);
+	}
+
+	// A fish kept from a catch is listed in its aquarium and sold once for its gold.
+	[Fact]
+	public void AquaFish_KeptFromACatchIsSoldOnce()
+	{
+		GameServer.Gateway gateway = NewGateway();
+		Ask(gateway, "FishingReqLogin");
+		JsonObject bite = (JsonObject)Ask(gateway, "FishingReqFish", ",\"map_id\":\"map_001\"")["res"];
+		string fish = ",\"fish_id\":\"" + (string)bite["fish_id"] + "\",\"map_id\":\"map_001\",\"aqua_id\":\"Aq_0001_01\"";
+		JsonObject kept = (JsonObject)Ask(gateway, "FishingReqFishReward2", fish)["res"];
+		long uid = (long)kept["aquafish_uid"];
+		JsonArray list = (JsonArray)Ask(gateway, "FishingReqSyncLive")["res"]["aquafish_list"];
+		Assert.Single(list);
+		Assert.Equal(uid, (long)list[0]["aquafish_uid"]);
+		JsonObject sold = (JsonObject)Ask(gateway, "FishingReqSellAquaFish2", ",\"aquafish_uid\":" + uid + ",\"aqua_id\":\"Aq_0001_01\"")["res"];
+		Assert.Equal((int)kept["gold"] + (int)list[0]["fish_gold"], (int)sold["gold"]);
+		Assert.Equal(-2, (int)Ask(gateway, "FishingReqSellAquaFish2", ",\"aquafish_uid\":" + uid)["result"]["code"]);
+		Assert.Empty((JsonArray)Ask(gateway, "FishingReqSyncLive")["res"]["aquafish_list"]);
 	}
 }
