@@ -147,7 +147,7 @@ namespace UnityEngine
 					List<object> entries = new List<object>();
 					for (int i = 0; i < length; i++)
 					{
-						object o = MakeValue(element, f.Name + i, owner, depth, key);
+						object o = MakeValue(element, f.Name + i, owner, depth, key, key + "[" + i + "]");
 						if (o != null) entries.Add(o);
 					}
 					if (ft.IsArray)
@@ -176,13 +176,17 @@ namespace UnityEngine
 
 		// A blank entry of an authored field: an engine object (with what the host says its object holds),
 		// or a [Serializable] value whose own fields are filled the same way.
-		private static object MakeValue(Type type, string name, GameObject owner, int depth, string key)
+		// The object of a list's entry holds what the host gives for the list and for that entry ("Script.field[1]").
+		private static object MakeValue(Type type, string name, GameObject owner, int depth, params string[] keys)
 		{
 			if (typeof(Object).IsAssignableFrom(type))
 			{
 				Object o = Make(type, name, owner, depth);
 				GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
-				if (go != null) Authored.AddHeld(go, key);
+				foreach (string key in keys)
+				{
+					if (go != null) Authored.AddHeld(go, key);
+				}
 				return o;
 			}
 			if (type.IsValueType || type == typeof(string) || !Serializable(type) || depth <= 0) return null;
@@ -233,7 +237,8 @@ namespace UnityEngine
 	/// length of a list a script's field holds, and the named objects (with their components) that a
 	/// script's object, a field's object or a loaded prefab holds. The host gives these from its tables;
 	/// the blanks are made with them. An owner is a script's type name ("WorldMapUI"), a field
-	/// ("PopupMenuCamera.m_buttons": each entry's object, for a list), or a prefab's path or name
+	/// ("PopupMenuCamera.m_buttons": each entry's object, for a list; "PopupMenuCamera.m_buttons[6]": one
+	/// entry's), or a prefab's path or name
 	/// ("UI/WorldMapPanel/WorldMap1st").
 	/// </summary>
 	public static class Authored
@@ -241,7 +246,17 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, int> s_lengths = new Dictionary<string, int>();
 		internal static readonly Dictionary<string, List<KeyValuePair<string, Type[]>>> s_held = new Dictionary<string, List<KeyValuePair<string, Type[]>>>();
 
+		internal static readonly Dictionary<string, List<KeyValuePair<string, object>>> s_values = new Dictionary<string, List<KeyValuePair<string, object>>>();
+
 		public static void SetListLength(string field, int length) { s_lengths[field] = length; }
+
+		// A value the editor set on the owner's object: the field of that name of its component that has one.
+		public static void SetValue(string owner, string field, object value)
+		{
+			List<KeyValuePair<string, object>> list;
+			if (!s_values.TryGetValue(owner, out list)) s_values[owner] = list = new List<KeyValuePair<string, object>>();
+			list.Add(new KeyValuePair<string, object>(field, value));
+		}
 
 		// path "" is the owner's own object; "A/B" makes A, then B below it.
 		public static void Hold(string owner, string path, params Type[] components)
@@ -257,7 +272,7 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
 				string key = t.Name + "." + field;
-				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key)) return key;
+				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key) || s_values.ContainsKey(key)) return key;
 			}
 			return type.Name + "." + field;
 		}
@@ -270,6 +285,18 @@ namespace UnityEngine
 
 		internal static void AddHeld(GameObject go, string owner)
 		{
+			List<KeyValuePair<string, object>> values;
+			if (s_values.TryGetValue(owner, out values))
+			{
+				foreach (KeyValuePair<string, object> value in values)
+				{
+					foreach (Component c in go.GetComponents(typeof(Component)))
+					{
+						FieldInfo f = c.GetType().GetField(value.Key);
+						if (f != null && f.FieldType.IsInstanceOfType(value.Value)) f.SetValue(c, value.Value);
+					}
+				}
+			}
 			List<KeyValuePair<string, Type[]>> list;
 			if (!s_held.TryGetValue(owner, out list)) return;
 			foreach (KeyValuePair<string, Type[]> held in list)
