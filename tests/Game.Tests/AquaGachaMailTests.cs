@@ -25,13 +25,13 @@ public class AquaGachaMailTests
 	{
 		string output = HostSession.Play(5000, Start("press m_btnMailBox", "wait 300", "look",
 			"press m_btnTakeItem", "wait 100", "look", "press m_buttonYes", "wait 50",
-			"press m_btnTakeItem 2", "wait 100", "press m_buttonYes", "wait 50", "look",
+			"press m_btnTakeItem", "wait 100", "press m_buttonYes", "wait 50", "look",
 			"press m_btnEnergyTap", "wait 50", "look"));
 		Assert.Contains("popup: PopupMailBoxV2Camera", output);
 		Assert.Contains("text: 500", output);
 		Assert.Contains("text: 5\n", output);
 		Assert.Contains("text: ITEM GET", output);
-		Assert.Contains("text: 3,500", HostSession.After(output, "pressed m_btnTakeItem 2"));
+		Assert.Contains("text: 3,500", HostSession.After(output, "pressed m_btnTakeItem"));
 		Assert.Contains("text: Empty", HostSession.After(output, "pressed m_btnEnergyTap"));
 	}
 
