@@ -148,5 +148,32 @@ namespace GameServer
 			c.user.main_aqua_id = aqua_id;
 			c.res["main_aqua_id"] = aqua_id;
 		}
+	
+		/// <summary>
+		/// A visit to another user's aquarium (one the server keeps, by hub uid): its main aquarium and
+		/// the fish kept there (the row's aquafish, if any).
+		/// </summary>
+		private void FishingReqVisitFriendAqua(Call c)
+		{
+			long hub_uid = (long)Num(c.req, "m1");
+			JsonObject other = null;
+			foreach (JsonNode n in (Others()["users"] as JsonArray) ?? new JsonArray())
+			{
+				if (n is JsonObject && (long)Num((JsonObject)n, "hub_uid") == hub_uid) other = (JsonObject)n;
+			}
+			if (other == null)
+			{
+				c.code = AQUA_FAIL_NO_AQUA;
+				c.message = "no user " + hub_uid;
+				return;
+			}
+			string main = Str(other, "main_aqua_id");
+			c.res["m2"] = main.Length > 0 ? main : "Aq_0001_01";
+			c.res["m3"] = string.Empty;
+			c.res["m4"] = 0;
+			JsonArray list = new JsonArray();
+			foreach (JsonNode n in (other["aquafish"] as JsonArray) ?? new JsonArray()) list.Add(n.DeepClone());
+			c.res["m5"] = list;
+		}
 	}
 }
