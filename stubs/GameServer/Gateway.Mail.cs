@@ -29,6 +29,8 @@ namespace GameServer
 		{
 			// null until the user first logs in, when the welcome gifts are put in
 			public List<Mail> mails;
+			// the friends whose energy came by mail
+			public HashSet<long> energy_from = new HashSet<long>();
 		}
 
 		private long m_next_mail_uid = 1;
@@ -55,10 +57,17 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The mails the user holds: energy from friends in energy_list, the rest in mail_list.
+		/// The mails the user holds: energy from friends in energy_list (each friend's once), the rest in
+		/// mail_list.
 		/// </summary>
 		private void FishingReqGetMail2(Call c)
 		{
+			foreach (KeyValuePair<long, int> friend in Friends(c))
+			{
+				JsonObject other = OtherUser(friend.Key);
+				if (friend.Value != FRIEND || other == null || c.user.mails == null || !c.user.energy_from.Add(friend.Key)) continue;
+				c.user.mails.Add(NewMail(Str(other, "name"), "#Mail_SendTitle", MAIL_ENERGY_ID, 1, MAIL_CREATE_FRIEND_ENERGY, friend.Key));
+			}
 			JsonArray mail_list = new JsonArray();
 			JsonArray energy_list = new JsonArray();
 			foreach (Mail mail in c.user.mails ?? new List<Mail>())
