@@ -7,12 +7,16 @@ using System.Reflection;
 /// Queue of pop-ups that must not open over one another (level up, division, guild battle,
 /// mission, ...). A pop-up asks with ShowRequest and stays hidden; Update, called every frame by
 /// the scenes and game states, opens the oldest request once no pop-up is open, through its
-/// ShowNow (or ShowForce, or Show for the pop-ups that have no ShowNow).
+/// ShowNow (or ShowForce, or Show for the pop-ups that have no ShowNow). A request made over an open
+/// pop-up (the shop's follow-ups) waits only for what was opened above that one.
 /// </summary>
 public static class PopupPriorityManager
 {
 	static List<IPopupCamera> s_listRequest = new List<IPopupCamera>();
+	// the depth of the pop-up stack when each request was made
+	static List<int> s_listDepth = new List<int>();
 	static IPopupCamera s_current = null;
+	static int s_iCurrentDepth = 0;
 	static bool s_bCurrentOpened = false;
 
 	static readonly string[] SHOW_METHODS = { "ShowNow", "ShowForce", "Show" };
@@ -22,6 +26,7 @@ public static class PopupPriorityManager
 		if (popup == null || s_listRequest.Contains(popup))
 			return;
 		s_listRequest.Add(popup);
+		s_listDepth.Add(PopupCameraManager.StackSize);
 	}
 
 	public static void Update()
@@ -30,26 +35,28 @@ public static class PopupPriorityManager
 		{
 			MonoBehaviour mb = s_current as MonoBehaviour;
 			// the current one is done once destroyed or hidden, or once it was on the pop-up stack
-			// and the stack is empty again
-			if (mb != null && mb.gameObject.activeSelf && (s_bCurrentOpened == false || PopupCameraManager.StackSize > 0))
+			// and the stack is back to the depth it was asked at
+			if (mb != null && mb.gameObject.activeSelf && (s_bCurrentOpened == false || PopupCameraManager.StackSize > s_iCurrentDepth))
 			{
-				if (PopupCameraManager.StackSize > 0)
+				if (PopupCameraManager.StackSize > s_iCurrentDepth)
 					s_bCurrentOpened = true;
 				return;
 			}
 			s_current = null;
 		}
 
-		if (PopupCameraManager.StackSize > 0)
-			return;
-
 		while (s_listRequest.Count > 0)
 		{
 			IPopupCamera popup = s_listRequest[0];
+			int depth = s_listDepth[0];
+			if ((popup as MonoBehaviour) != null && PopupCameraManager.StackSize > depth)
+				return;
 			s_listRequest.RemoveAt(0);
+			s_listDepth.RemoveAt(0);
 			if ((popup as MonoBehaviour) == null)
 				continue;	// destroyed while waiting
 			s_current = popup;
+			s_iCurrentDepth = depth;
 			s_bCurrentOpened = false;
 			ShowNow(popup);
 			return;
@@ -59,6 +66,7 @@ public static class PopupPriorityManager
 	public static void Reset()
 	{
 		s_listRequest.Clear();
+		s_listDepth.Clear();
 		s_current = null;
 		s_bCurrentOpened = false;
 	}

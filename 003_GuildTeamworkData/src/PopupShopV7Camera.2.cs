@@ -315,6 +315,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 				m_detail.m_data = ShopItemData.Create(resItem.m_strItemID);
 				m_detail.m_data.UpdateMyItem(resItem);
 				m_aniDetail.Show(true);
+				m_detail.UpdateUI();
 				SetMyInfo();
 
 				// Until the in-game tutorial ends, equipping opens the NPC dialog, and closing it
@@ -381,6 +382,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 					m_detail.m_data = ShopItemData.Create(resItem.m_strItemID);
 					m_detail.m_data.UpdateMyItem(resItem);
 					m_aniDetail.Show(true);
+					m_detail.UpdateUI();
 					AchievementInfo.UpdateAchievementItem(resItem.m_strItemID);
 					SetMyInfo();
 				};

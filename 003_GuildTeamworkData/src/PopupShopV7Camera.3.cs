@@ -55,6 +55,12 @@ public partial class PopupShopV7Camera
 	public PopupShopV7Detail m_detail;
 	public PopupShopQuickSlot[] m_arrQuickSlot;
 
+	/// <summary>
+	/// The category tabs: entry i is the tab of TAB_CATEGORY[i], stacked downward from the first.
+	/// </summary>
+	public UIButton[] m_btnTab;
+	public UIButton m_btnPearlBag;
+
 	public SpriteRoot m_imgBottomBGFull;
 	public SpriteRoot m_imgBottomBGRight;
 	public SpriteRoot m_imgUpgradeEmpty;
@@ -88,6 +94,10 @@ public partial class PopupShopV7Camera
 	[HideInInspector] public GameObject m_goShopModelLineTemp = null;
 
 	public DelegateHide m_delegateHide = null;
+
+	static readonly Category[] TAB_CATEGORY = { Category.Hit, Category.Rod, Category.Reel, Category.Lure, Category.Line, Category.Etc, Category.Acc };
+	static readonly string[] TAB_NAME = { "#S7_Tab_Feature", "#S7_Tab_Rod", "#S7_Tab_Reel", "#S7_Tab_Lure", "#S7_Tab_Line", "#S7_Tab_Etc", "#AccessoryTitle" };
+	List<ShopV7TabButton> m_listTab = null;
 
 	InGameProc m_InGameProc = null;
 	PopupUpgradeV3Camera m_popupUpgrade = null;
@@ -218,6 +228,7 @@ public partial class PopupShopV7Camera
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPopUp);
 
 		UpdateDoingQuestList();
+		ShowTab();
 		ShowItem();
 		SetMyInfo();
 		SetLastEquipModel();
@@ -324,6 +335,48 @@ public partial class PopupShopV7Camera
 	}
 	#endregion
 
+	#region Tabs
+	/// <summary>
+	/// Builds the tabs the first time; shows each with its name and how many items it lists in
+	/// the current box, the tab of ShopPanel.s_category selected.
+	/// </summary>
+	void ShowTab()
+	{
+		if (m_listTab == null)
+		{
+			m_listTab = new List<ShopV7TabButton>();
+			UIButton first = m_btnTab[0];
+			for (int i = 0; i < m_btnTab.Length && i < TAB_CATEGORY.Length; ++i)
+				m_listTab.Add(new ShopV7TabButton(TAB_CATEGORY[i], m_btnTab[i], first.width, first.height, first.transform.localPosition, i));
+		}
+		for (int i = 0; i < m_listTab.Count; ++i)
+		{
+			Category category = m_listTab[i].m_category;
+			int count = ShopPanel.s_box == Box.MyKit ? GetMyItemList(category).Count : GetShopItemList(category).Count;
+			m_listTab[i].SetV7TabButton(TAB_NAME[i], count.ToString(), true);
+			m_listTab[i].Show();
+		}
+	}
+
+	/// <summary>
+	/// A tab shows its category's items and closes the detail panel.
+	/// </summary>
+	void OnTab(UIButton btn)
+	{
+		foreach (ShopV7TabButton tab in m_listTab)
+		{
+			if (tab.m_button != btn)
+				continue;
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
+			ShopPanel.s_category = tab.m_category;
+			m_aniDetail.Show(false);
+			ShowTab();
+			ShowItem();
+			return;
+		}
+	}
+	#endregion
+
 	#region Item list
 	/// <summary>
 	/// Rebuilds the list for ShopPanel.s_box and ShopPanel.s_category: owned items in the bag,
@@ -383,6 +436,10 @@ public partial class PopupShopV7Camera
 		else if (category == Category.Line)
 		{
 			foreach (ItemLineData data in GameData.ListItemLine) listID.Add(data.m_strID);
+		}
+		else if (category == Category.Etc)
+		{
+			foreach (ItemEtcData data in GameData.ListItemEtc) listID.Add(data.m_strID);
 		}
 
 		// Only what can be bought with gold or cash is on sale.

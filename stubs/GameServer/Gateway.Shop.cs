@@ -32,6 +32,7 @@ namespace GameServer
 			int add_energy = (int)Num(jreq, "add_energy");
 			user.energy += add_energy;
 			res["add_energy"] = add_energy;
+			if (BuyOnOwned(c)) return;
 			string item_id = Str(jreq, "item_id");
 			if (item_id.Length == 0) return;
 			int count = Math.Max(1, (int)Num(jreq, "item_count"));
@@ -54,6 +55,97 @@ namespace GameServer
 			jupdate["upgrade"] = item.upgrade;
 			jupdate["action"] = "update";
 			res["update_item_list"] = new JsonArray(jupdate);
+		}
+
+		public const int RETURN_FAIL_NO_ITEM = 303;
+
+		partial class Item
+		{
+			public bool locked;
+			public int evo_grade;
+		}
+
+		/// <summary>
+		/// A paid action on an owned item (item_uid): a buy adds to its stack, an upgrade sets the
+		/// level and option sent, a repair restores it. Answers the item as the buy's handlers read
+		/// it; false when the item is not one this server keeps.
+		/// </summary>
+		private bool BuyOnOwned(Call c)
+		{
+			long uid = (long)Num(c.req, "item_uid");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			if (item == null) return false;
+			string action = Str(c.req, "action");
+			if (action == "BUY_ITEM")
+				item.count += Math.Max(1, (int)Num(c.req, "item_count"));
+			else if (action == "UPGRADE_ITEM" || action == "UPGRADE_ITEM_TICKET")
+			{
+				item.upgrade = (int)Num(c.req, "item_upgrade");
+				item.attr = Str(c.req, "item_attr");
+			}
+			AnswerItem(c.res, item);
+			return true;
+		}
+
+		// The item's fields in the answer, and its row in update_item_list and item_extra_list.
+		private static void AnswerItem(JsonObject res, Item item)
+		{
+			res["item_id"] = item.id;
+			res["item_uid"] = item.uid;
+			res["item_attr"] = item.attr;
+			res["item_count"] = item.count;
+			res["item_upgrade"] = item.upgrade;
+			JsonObject jupdate = new JsonObject();
+			jupdate["uid"] = item.uid;
+			jupdate["id"] = item.id;
+			jupdate["count"] = item.count;
+			jupdate["attr"] = item.attr;
+			jupdate["upgrade"] = item.upgrade;
+			jupdate["action"] = "update";
+			res["update_item_list"] = new JsonArray(jupdate);
+			JsonObject jextra = new JsonObject();
+			jextra["item_uid"] = item.uid;
+			jextra["lock"] = item.locked;
+			jextra["evo_grade"] = item.evo_grade;
+			jextra["fail_count"] = 0;
+			res["item_extra_list"] = new JsonArray(jextra);
+		}
+
+		/// <summary>
+		/// A sell: the item goes and the sell price the client showed is added to the gold.
+		/// </summary>
+		private void FishingReqSellItem(Call c)
+		{
+			long uid = (long)Num(c.req, "item_uid");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			int price = (int)Num(c.req, "sell_gold_price");
+			if (item == null || price < 0)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no such item";
+				return;
+			}
+			c.user.items.Remove(item);
+			c.user.gold += price;
+			c.res["add_gold"] = price;
+		}
+
+		/// <summary>
+		/// Locks or unlocks an item (m1 uid, m3 the state asked); answers its uid (m2) and its state.
+		/// </summary>
+		private void FishingReqItemLock(Call c)
+		{
+			long uid = (long)Num(c.req, "m1");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			if (item == null)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no such item";
+				return;
+			}
+			item.locked = c.req["m3"] != null && c.req["m3"].GetValueKind() == System.Text.Json.JsonValueKind.True;
+			c.res["m2"] = item.uid;
+			AnswerItem(c.res, item);
 		}
 	}
 }
