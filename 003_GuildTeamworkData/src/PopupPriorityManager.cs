@@ -27,6 +27,7 @@ public static class PopupPriorityManager
 			return;
 		s_listRequest.Add(popup);
 		s_listDepth.Add(PopupCameraManager.StackSize);
+		Debug.Log("PopupPriorityManager request " + popup.GetType() + " depth " + PopupCameraManager.StackSize);
 	}
 
 	public static void Update()
@@ -45,16 +46,22 @@ public static class PopupPriorityManager
 			s_current = null;
 		}
 
-		while (s_listRequest.Count > 0)
+		// the oldest request that may open now: one asked for over the shop need not wait for
+		// one asked for over nothing
+		for (int i = 0; i < s_listRequest.Count; )
 		{
-			IPopupCamera popup = s_listRequest[0];
-			int depth = s_listDepth[0];
+			IPopupCamera popup = s_listRequest[i];
+			int depth = s_listDepth[i];
 			if ((popup as MonoBehaviour) != null && PopupCameraManager.StackSize > depth)
-				return;
-			s_listRequest.RemoveAt(0);
-			s_listDepth.RemoveAt(0);
+			{
+				++i;
+				continue;
+			}
+			s_listRequest.RemoveAt(i);
+			s_listDepth.RemoveAt(i);
 			if ((popup as MonoBehaviour) == null)
 				continue;	// destroyed while waiting
+			Debug.Log("PopupPriorityManager open " + popup.GetType() + " depth " + depth + " waiting " + s_listRequest.Count);
 			s_current = popup;
 			s_iCurrentDepth = depth;
 			s_bCurrentOpened = false;

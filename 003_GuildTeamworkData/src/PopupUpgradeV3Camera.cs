@@ -254,6 +254,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 	private IEnumerator StartAfter()
 	{
 		PopupCameraManager.Push(this, this.GetType().ToString() );
+		m_panel.BringIn();
 
 		float start = Time.realtimeSinceStartup, delta;
 		Color c;
