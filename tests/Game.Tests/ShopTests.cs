@@ -1,0 +1,67 @@
+using UnityEngine;
+using Xunit;
+
+// The shop and the equipment: the tabs, buys, the pop-ups that follow a buy over the shop, an upgrade and a lock.
+[Collection("engine")]
+public class ShopTests
+{
+	static readonly string[] START = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+		"press m_buttonGo", "wait 600", "press m_btnBotShop", "wait 200" };
+
+	static string[] With(params string[] commands)
+	{
+		string[] all = new string[START.Length + commands.Length];
+		START.CopyTo(all, 0);
+		commands.CopyTo(all, START.Length);
+		return all;
+	}
+
+	[Fact]
+	public void ShopTab_ListsItsItems_TooLittleGoldIsShown()
+	{
+		string output = HostSession.Play(3200, With("press m_btnTab1", "wait 100", "look",
+			"press m_button 4", "wait 100", "press m_btnGold", "wait 200", "look"));
+		string rods = HostSession.After(output, "pressed m_btnTab1");
+		Assert.Contains("text: rod_001", rods);
+		Assert.Contains("text: rod_003", rods);
+		Assert.Contains("text: Not Enough Gold", HostSession.After(output, "pressed m_btnGold"));
+	}
+
+	[Fact]
+	public void BoughtRod_IsEquipped_Upgraded_AndLocked()
+	{
+		string output = HostSession.Play(5600, With("press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
+			"press m_btnGold", "wait 300", "press m_btnYes", "wait 200", "press m_btnRodUpgrade", "wait 200",
+			"press m_btnGoldBuy", "wait 100", "press m_tmBtnGold", "wait 500", "press m_btnOK", "wait 200", "look",
+			"press m_btnRodMatLock", "wait 200", "press m_buttonYes", "wait 200", "look"));
+		Assert.Contains("\"gold\":2900", HostSession.After(output, "pressed m_btnGold"));
+		string upgraded = HostSession.After(output, "pressed m_btnOK");
+		Assert.Contains("text: 2,570", upgraded);
+		Assert.Contains("text: +1 ", upgraded);
+		Assert.Contains("\"lock\":true", HostSession.After(output, "pressed m_buttonYes"));
+	}
+
+	[Fact]
+	public void PriorityQueue_ARequestOverAnOpenPopupOpensOverIt()
+	{
+		Fresh.Engine();
+		PopupCamera shop = PopupCamera.Instantiate();
+		PopupCamera level = PopupCamera.Instantiate();
+		PopupCamera follow = PopupCamera.Instantiate();
+		PopupPriorityManager.ShowRequest(level);
+		PopupCameraManager.Push(shop, "shop");
+		PopupPriorityManager.ShowRequest(follow);
+
+		PopupPriorityManager.Update();
+		Assert.Equal(2, PopupCameraManager.StackSize);
+		Assert.Same(follow.GetCamera(), UIManager.instance.uiCameras[0].camera);
+
+		follow.HideForce();
+		PopupPriorityManager.Update();
+		Assert.Equal(1, PopupCameraManager.StackSize);
+		PopupCameraManager.Pop(shop);
+		PopupPriorityManager.Update();
+		Assert.Same(level.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		Fresh.Engine();
+	}
+}
