@@ -27,7 +27,6 @@ public static class PopupPriorityManager
 			return;
 		s_listRequest.Add(popup);
 		s_listDepth.Add(PopupCameraManager.StackSize);
-		Debug.Log("PopupPriorityManager request " + popup.GetType() + " depth " + PopupCameraManager.StackSize);
 	}
 
 	public static void Update()
@@ -61,7 +60,6 @@ public static class PopupPriorityManager
 			s_listDepth.RemoveAt(i);
 			if ((popup as MonoBehaviour) == null)
 				continue;	// destroyed while waiting
-			Debug.Log("PopupPriorityManager open " + popup.GetType() + " depth " + depth + " waiting " + s_listRequest.Count);
 			s_current = popup;
 			s_iCurrentDepth = depth;
 			s_bCurrentOpened = false;
