@@ -147,5 +147,31 @@ namespace GameServer
 			c.res["m2"] = item.uid;
 			AnswerItem(c.res, item);
 		}
+
+		/// <summary>
+		/// The store's packs (cashshop_list_v2): cash packs 201 to 206 and gold packs 101 to 106, each
+		/// pack's order its place in its shop.
+		/// </summary>
+		private void SyncLive_Shop(Call c)
+		{
+			JsonArray list = new JsonArray();
+			for (int i = 1; i <= 6; ++i)
+			{
+				JsonObject cash = new JsonObject();
+				cash["id"] = "20" + i;
+				cash["order"] = i - 1;
+				cash["cash_base"] = 10 * i * i;
+				cash["price_en"] = "$" + (i * i) + ".99";
+				list.Add(cash);
+				JsonObject gold = new JsonObject();
+				gold["id"] = "10" + i;
+				gold["order"] = i - 1;
+				gold["gold_base"] = 1000 * i * i;
+				gold["cash_base"] = 0;
+				gold["price_en"] = (10 * i * i).ToString();
+				list.Add(gold);
+			}
+			c.res["cashshop_list_v2"] = list;
+		}
 	}
 }
