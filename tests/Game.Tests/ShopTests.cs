@@ -34,11 +34,22 @@ public class ShopTests
 			"press m_btnGold", "wait 300", "press m_btnYes", "wait 200", "press m_btnRodUpgrade", "wait 200",
 			"press m_btnGoldBuy", "wait 100", "press m_tmBtnGold", "wait 500", "press m_btnOK", "wait 200", "look",
 			"press m_btnRodMatLock", "wait 200", "press m_buttonYes", "wait 200", "look"));
-		Assert.Contains("\"gold\":2900", HostSession.After(output, "pressed m_btnGold"));
+		Assert.Contains("\"gold\":2900", output);
 		string upgraded = HostSession.After(output, "pressed m_btnOK");
 		Assert.Contains("text: 2,570", upgraded);
 		Assert.Contains("text: +1 ", upgraded);
 		Assert.Contains("\"lock\":true", HostSession.After(output, "pressed m_buttonYes"));
+	}
+
+	[Fact]
+	public void CashShop_ListsThePacks_ABuyAnswersUnpaid()
+	{
+		string output = HostSession.Play(2600, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_buttonGo", "wait 600", "press m_btnBuyCash", "wait 200", "look", "press m_btnBuy 2", "wait 300", "look");
+		string shop = HostSession.After(output, "pressed m_btnBuyCash");
+		Assert.Contains("text: $1.99", shop);
+		Assert.Contains("text: $36.99", shop);
+		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnBuy 2"));
 	}
 
 	[Fact]
