@@ -30,10 +30,10 @@ public class ShopTests
 	[Fact]
 	public void BoughtRod_IsEquipped_Upgraded_AndLocked()
 	{
-		string output = HostSession.Play(5600, With("press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
+		string output = HostSession.Play(6700, With("press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
 			"press m_btnGold", "wait 300", "press m_btnYes", "wait 200", "press m_btnRodUpgrade", "wait 200",
-			"press m_btnGoldBuy", "wait 100", "press m_tmBtnGold", "wait 500", "press m_btnOK", "wait 200", "look",
-			"press m_btnRodMatLock", "wait 200", "press m_buttonYes", "wait 200", "look"));
+			"press m_btnGoldBuy", "wait 100", "press m_tmBtnGold", "wait 1000", "press m_btnOK", "wait 200", "look",
+			"press m_btnRodMatLock", "wait 200", "press m_btnRodMatLock", "wait 200", "press m_buttonYes", "wait 200", "look"));
 		Assert.Contains("\"gold\":2900", output);
 		string upgraded = HostSession.After(output, "pressed m_btnOK");
 		Assert.Contains("text: 2,570", upgraded);
