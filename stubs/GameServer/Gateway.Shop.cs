@@ -173,5 +173,34 @@ namespace GameServer
 			}
 			c.res["cashshop_list_v2"] = list;
 		}
+
+		/// <summary>
+		/// Resolves an item into one material (mat_001): the item goes, the material is added; answers
+		/// the material picked (pick_item_list).
+		/// </summary>
+		private void FishingReqItemDisassemble2(Call c)
+		{
+			long uid = (long)Num(c.req, "item_uid");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			if (item == null)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no such item";
+				return;
+			}
+			c.user.items.Remove(item);
+			Item material = new Item();
+			material.uid = m_next_item_uid++;
+			material.id = "mat_001";
+			material.count = 1;
+			c.user.items.Add(material);
+			AnswerItem(c.res, material);
+			JsonObject jpick = new JsonObject();
+			jpick["item_id"] = material.id;
+			jpick["item_count"] = material.count;
+			jpick["item_attr"] = material.attr;
+			jpick["item_upgrade"] = material.upgrade;
+			c.res["pick_item_list"] = new JsonArray(jpick);
+		}
 	}
 }
