@@ -42,6 +42,17 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void BoughtRod_SoldFromTheBag_RaisesTheGold()
+	{
+		string output = HostSession.Play(4000, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
+			"escape", "wait 100", "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100",
+			"press m_button 2", "wait 100", "press m_btnSell", "wait 100", "press m_btnBuyGold", "wait 600", "look");
+		Assert.Contains("\"gold\":2900", output);
+		Assert.Contains("text: 2,950", HostSession.After(output, "pressed m_btnBuyGold"));
+	}
+
+	[Fact]
 	public void CashShop_ListsThePacks_ABuyAnswersUnpaid()
 	{
 		string output = HostSession.Play(2600, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
