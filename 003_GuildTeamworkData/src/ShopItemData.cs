@@ -431,7 +431,7 @@ public class ShopItemData
         m_iGrade        = data.m_iGrade;
         m_iBuyCount     = data.m_iCount;
         m_strIconId     = data.m_strIcon;
-        m_strIconPath   = GameData.GetMaterialIconPath(data.m_strIcon);
+        m_strIconPath   = GameData.GetMaterialIconPath(data.m_strID);
         m_bConsumable = GameData.IsConsumable(data.m_strID);
         m_bLimitedBuyItem = LimitedItemInfo.IsExist(data.m_strID);
         m_bEquipInit = false;

@@ -41,15 +41,34 @@ public class ShopTests
 		Assert.Contains("\"lock\":true", HostSession.After(output, "pressed m_buttonYes"));
 	}
 
+	// Bought in the shop from the main title, not equipped, then opened in the bag.
+	static string[] InTheBag(params string[] commands)
+	{
+		string[] start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
+			"escape", "wait 100", "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100",
+			"press m_button 2", "wait 100" };
+		string[] all = new string[start.Length + commands.Length];
+		start.CopyTo(all, 0);
+		commands.CopyTo(all, start.Length);
+		return all;
+	}
+
 	[Fact]
 	public void BoughtRod_SoldFromTheBag_RaisesTheGold()
 	{
-		string output = HostSession.Play(4000, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
-			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
-			"escape", "wait 100", "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100",
-			"press m_button 2", "wait 100", "press m_btnSell", "wait 100", "press m_btnBuyGold", "wait 600", "look");
+		string output = HostSession.Play(4000, InTheBag("press m_btnSell", "wait 100", "press m_btnBuyGold", "wait 600", "look"));
 		Assert.Contains("\"gold\":2900", output);
 		Assert.Contains("text: 2,950", HostSession.After(output, "pressed m_btnBuyGold"));
+	}
+
+	[Fact]
+	public void BoughtRod_Resolved_LeavesTheBagForAMaterial()
+	{
+		string output = HostSession.Play(4400, InTheBag("press m_btnDisassembleEquipment", "wait 200", "press m_buttonYes", "wait 600", "look"));
+		string after = HostSession.After(output, "pressed m_buttonYes");
+		Assert.Contains("text: mat_001", after);
+		Assert.DoesNotContain("rod_001", after);
 	}
 
 	[Fact]
