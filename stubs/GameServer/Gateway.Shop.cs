@@ -202,5 +202,56 @@ namespace GameServer
 			jpick["item_upgrade"] = material.upgrade;
 			c.res["pick_item_list"] = new JsonArray(jpick);
 		}
+
+		/// <summary>
+		/// Evolves an item (m1) with the materials listed (m3, each m1 a uid) for the gold sent (m2):
+		/// the materials go, the item becomes the one its EvolutionInfo row names (m1 from, m2 to),
+		/// one evolution grade up. Answers success (m2) and the item's uid (m3).
+		/// </summary>
+		private void FishingReqItemEvolution(Call c)
+		{
+			long uid = (long)Num(c.req, "m1");
+			int gold_price = (int)Num(c.req, "m2");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			string to = null;
+			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
+			foreach (JsonNode row in (table["EvolutionInfo"] as JsonArray) ?? new JsonArray())
+			{
+				if (item != null && row is JsonObject && Str((JsonObject)row, "m1") == item.id) to = Str((JsonObject)row, "m2");
+			}
+			List<Item> materials = new List<Item>();
+			foreach (JsonNode jmat in (c.req["m3"] as JsonArray) ?? new JsonArray())
+			{
+				Item material = jmat is JsonObject ? c.user.items.Find(i => i.uid == (long)Num((JsonObject)jmat, "m1") && i != item) : null;
+				if (material != null) materials.Add(material);
+			}
+			if (item == null || to == null || materials.Count == 0)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "nothing to evolve";
+				return;
+			}
+			if (gold_price < 0 || c.user.gold < gold_price)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH;
+				c.message = "not enough";
+				return;
+			}
+			c.user.gold -= gold_price;
+			item.id = to;
+			item.evo_grade++;
+			AnswerItem(c.res, item);
+			JsonArray update = (JsonArray)c.res["update_item_list"];
+			foreach (Item material in materials)
+			{
+				c.user.items.Remove(material);
+				JsonObject jdelete = new JsonObject();
+				jdelete["uid"] = material.uid;
+				jdelete["action"] = "delete";
+				update.Add(jdelete);
+			}
+			c.res["m2"] = true;
+			c.res["m3"] = item.uid;
+		}
 	}
 }
