@@ -183,6 +183,8 @@ public partial class PopupShopV7Camera
 	void Start()
 	{
 		UnityUtil.SetButtonScript(this);
+		// The shop's own effect sounds (the evolution material count, ...).
+		m_SoundObject.Init2(SCENE_PROC.Shop, delegate(bool bResult) { });
 		if (!m_bShow)
 			m_panel.Dismiss();
 	}
