@@ -72,6 +72,21 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void BoughtRod_EvolvedWithASecondOne()
+	{
+		string output = HostSession.Play(5400, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
+			"escape", "wait 100", "press m_btnGold", "wait 300", "escape", "wait 100", "escape", "wait 100", "escape", "wait 200",
+			"press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
+			"press m_btnRodEvolution", "wait 300", "press m_btn 5", "wait 200", "press 01_PopupEvolutionMatItem", "wait 50",
+			"press m_btnBottom", "wait 200", "press m_btnBottom", "wait 200", "press m_tmBtnGold", "wait 600", "look");
+		string after = HostSession.After(output, "pressed m_tmBtnGold");
+		Assert.Contains("popup: PopupItemEvolutionResultCamera", after);
+		Assert.Contains("rod_002", after);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	[Fact]
 	public void CashShop_ListsThePacks_ABuyAnswersUnpaid()
 	{
 		string output = HostSession.Play(2600, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
