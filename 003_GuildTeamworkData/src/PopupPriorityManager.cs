@@ -6,17 +6,17 @@ using System.Reflection;
 /// <summary>
 /// Queue of pop-ups that must not open over one another (level up, division, guild battle,
 /// mission, ...). A pop-up asks with ShowRequest and stays hidden; Update, called every frame by
-/// the scenes and game states, opens the oldest request once no pop-up is open, through its
-/// ShowNow (or ShowForce, or Show for the pop-ups that have no ShowNow). A request made over an open
-/// pop-up (the shop's follow-ups) waits only for what was opened above that one.
+/// the scenes and game states, opens the oldest request once no pop-up is open but those that were
+/// open when it asked (the one it was asked from stays under it), through its ShowNow (or ShowForce,
+/// or Show for the pop-ups that have no ShowNow).
 /// </summary>
 public static class PopupPriorityManager
 {
 	static List<IPopupCamera> s_listRequest = new List<IPopupCamera>();
-	// the depth of the pop-up stack when each request was made
-	static List<int> s_listDepth = new List<int>();
+	// the number of pop-ups open when each request was made, and when the current one was
+	static List<int> s_listOpenBefore = new List<int>();
+	static int s_iCurrentOpenBefore = 0;
 	static IPopupCamera s_current = null;
-	static int s_iCurrentDepth = 0;
 	static bool s_bCurrentOpened = false;
 
 	static readonly string[] SHOW_METHODS = { "ShowNow", "ShowForce", "Show" };
@@ -26,7 +26,7 @@ public static class PopupPriorityManager
 		if (popup == null || s_listRequest.Contains(popup))
 			return;
 		s_listRequest.Add(popup);
-		s_listDepth.Add(PopupCameraManager.StackSize);
+		s_listOpenBefore.Add(PopupCameraManager.StackSize);
 	}
 
 	public static void Update()
@@ -35,33 +35,26 @@ public static class PopupPriorityManager
 		{
 			MonoBehaviour mb = s_current as MonoBehaviour;
 			// the current one is done once destroyed or hidden, or once it was on the pop-up stack
-			// and the stack is back to the depth it was asked at
-			if (mb != null && mb.gameObject.activeSelf && (s_bCurrentOpened == false || PopupCameraManager.StackSize > s_iCurrentDepth))
+			// and the stack is empty again
+			if (mb != null && mb.gameObject.activeSelf && (s_bCurrentOpened == false || PopupCameraManager.StackSize > s_iCurrentOpenBefore))
 			{
-				if (PopupCameraManager.StackSize > s_iCurrentDepth)
+				if (PopupCameraManager.StackSize > s_iCurrentOpenBefore)
 					s_bCurrentOpened = true;
 				return;
 			}
 			s_current = null;
 		}
 
-		// the oldest request that may open now: one asked for over the shop need not wait for
-		// one asked for over nothing
-		for (int i = 0; i < s_listRequest.Count; )
+		while (s_listRequest.Count > 0 && PopupCameraManager.StackSize <= s_listOpenBefore[0])
 		{
-			IPopupCamera popup = s_listRequest[i];
-			int depth = s_listDepth[i];
-			if ((popup as MonoBehaviour) != null && PopupCameraManager.StackSize > depth)
-			{
-				++i;
-				continue;
-			}
-			s_listRequest.RemoveAt(i);
-			s_listDepth.RemoveAt(i);
+			IPopupCamera popup = s_listRequest[0];
+			int iOpenBefore = s_listOpenBefore[0];
+			s_listRequest.RemoveAt(0);
+			s_listOpenBefore.RemoveAt(0);
 			if ((popup as MonoBehaviour) == null)
 				continue;	// destroyed while waiting
 			s_current = popup;
-			s_iCurrentDepth = depth;
+			s_iCurrentOpenBefore = iOpenBefore;
 			s_bCurrentOpened = false;
 			ShowNow(popup);
 			return;
@@ -71,7 +64,7 @@ public static class PopupPriorityManager
 	public static void Reset()
 	{
 		s_listRequest.Clear();
-		s_listDepth.Clear();
+		s_listOpenBefore.Clear();
 		s_current = null;
 		s_bCurrentOpened = false;
 	}

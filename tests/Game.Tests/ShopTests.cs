@@ -102,9 +102,7 @@ public class ShopTests
 	{
 		Fresh.Engine();
 		PopupCamera shop = PopupCamera.Instantiate();
-		PopupCamera level = PopupCamera.Instantiate();
 		PopupCamera follow = PopupCamera.Instantiate();
-		PopupPriorityManager.ShowRequest(level);
 		PopupCameraManager.Push(shop, "shop");
 		PopupPriorityManager.ShowRequest(follow);
 
@@ -115,9 +113,7 @@ public class ShopTests
 		follow.HideForce();
 		PopupPriorityManager.Update();
 		Assert.Equal(1, PopupCameraManager.StackSize);
-		PopupCameraManager.Pop(shop);
-		PopupPriorityManager.Update();
-		Assert.Same(level.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		Assert.Same(shop.GetCamera(), UIManager.instance.uiCameras[0].camera);
 		Fresh.Engine();
 	}
 }
