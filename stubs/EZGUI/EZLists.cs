@@ -252,7 +252,8 @@ public class UIScrollList : MonoBehaviour, IUIObject
 			float h = ItemHeight(item);
 			Vector3 p = item.transform.localPosition;
 			item.transform.localPosition = new Vector3(p.x, viewableArea.y / 2f - y - h / 2f + offset, p.z);
-			bool outside = clipContents && viewableArea.y > 0f && (y + h <= offset || y >= offset + viewableArea.y);
+			// an item of no height (no sized sprite) at the view's top edge is in the view
+			bool outside = clipContents && viewableArea.y > 0f && ((h > 0f ? y + h <= offset : y < offset) || y >= offset + viewableArea.y);
 			foreach (SpriteText t in item.gameObject.GetComponentsInChildren<SpriteText>(true)) t.SetClippedY(outside);
 			y += h + itemSpacing;
 		}

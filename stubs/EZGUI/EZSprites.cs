@@ -41,6 +41,15 @@ public class SpriteRoot : MonoBehaviour
 	protected Rect m_uvs = new Rect(0f, 0f, 1f, 1f);
 	protected Material m_material;
 
+	// EZ GUI builds the sprite's quad in its object's mesh: the four corners and their UVs.
+	void Awake()
+	{
+		Mesh mesh = gameObject.GetComponent<MeshFilter>() != null ? gameObject.GetComponent<MeshFilter>().mesh : null;
+		if (mesh == null) return;
+		mesh.vertices = GetVertices();
+		mesh.uv = new Vector2[] { new Vector2(m_uvs.xMin, m_uvs.yMin), new Vector2(m_uvs.xMin, m_uvs.yMax), new Vector2(m_uvs.xMax, m_uvs.yMax), new Vector2(m_uvs.xMax, m_uvs.yMin) };
+	}
+
 	public ANCHOR_METHOD Anchor { get { return anchor; } set { anchor = value; } }
 	public void SetAnchor(ANCHOR_METHOD a) { anchor = a; }
 

@@ -1,0 +1,53 @@
+// The gateway stand-in's achievement apis.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Gateway
+	{
+		public const int RETURN_FAIL_NOT_EXISTS = -3;
+		public const int RETURN_FAIL_ALREADY_EXISTS = -4;
+
+		partial class User
+		{
+			// the achievements whose reward the user has taken
+			public List<string> achievements = new List<string>();
+		}
+
+		/// <summary>
+		/// A reward taken: for an achievement of the game data (AchievementData, m1 its id, m6 its
+		/// reward item, m7 the count), the reward in gold or cash goes to the user once, and the
+		/// achievement is kept as done. Other ids are not this area's.
+		/// </summary>
+		private void FishingReqEventReward(Call c)
+		{
+			string id = Str(c.req, "event_id");
+			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
+			JsonObject achievement = null;
+			foreach (JsonNode row in (table["AchievementData"] as JsonArray) ?? new JsonArray())
+			{
+				if (row is JsonObject && Str((JsonObject)row, "m1") == id) achievement = (JsonObject)row;
+			}
+			if (achievement == null) return;
+			if (c.user.achievements.Contains(id))
+			{
+				c.code = RETURN_FAIL_ALREADY_EXISTS;
+				c.message = "reward already taken";
+				return;
+			}
+			c.user.achievements.Add(id);
+			string reward = Str(achievement, "m6");
+			int count = (int)Num(achievement, "m7");
+			int add_gold = reward == "Ie_9998_01" ? count : 0;
+			int add_cash = reward == "Ie_9999_01" ? count : 0;
+			c.user.gold += add_gold;
+			c.user.cash += add_cash;
+			c.res["add_gold"] = add_gold;
+			c.res["add_cash"] = add_cash;
+			c.res["change_user"] = true;
+			c.res["insert_achievement"] = true;
+		}
+	}
+}
