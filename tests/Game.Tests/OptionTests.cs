@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The options, from the README's start through the menu.
+public class OptionTests
+{
+	private static readonly string[] s_start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_btnMenu", "wait 200", "press m_buttons3", "wait 400" };
+
+	private static string[] Then(params string[] commands)
+	{
+		string[] all = new string[s_start.Length + commands.Length];
+		s_start.CopyTo(all, 0);
+		commands.CopyTo(all, s_start.Length);
+		return all;
+	}
+
+	// The music turned off and the tilt turned on are kept: the next start (same save folder)
+	// shows them so.
+	[Fact]
+	public void Options_TogglesAreKeptOnTheNextStart()
+	{
+		string save = Path.Combine(Path.GetTempPath(), "option-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(save, "tmp"));
+		string[] env = { "XDG_DATA_HOME=" + save, "TMPDIR=" + Path.Combine(save, "tmp") };
+		try
+		{
+			string first = HostSession.Play(3000, env, Then("press m_objBGMOffBtn", "wait 50", "press m_objAccelOnBtn", "wait 50", "look", "escape", "wait 300"));
+			Assert.Contains("pressed m_objAccelOnBtn", first);
+			string next = HostSession.Play(3000, env, "wait 900", "press m_btnMenu", "wait 200", "press m_buttons3", "wait 400", "look");
+			// the last look, once the screen has set its on/off objects
+			string shown = HostSession.After(HostSession.After(next, "pressed m_buttons3"), "== scene");
+			Assert.Contains("== scene OptionScene", shown);
+			Assert.Contains("button: m_objBGMOnBtn", shown);
+			Assert.Contains("button: m_objAccelOffBtn", shown);
+			Assert.DoesNotContain("button: m_objBGMOffBtn", shown);
+		}
+		finally
+		{
+			Directory.Delete(save, true);
+		}
+	}
+
+	// A language chosen: the server is told, and the option screen's texts come from the new
+	// language's table.
+	[Fact]
+	public void Options_LanguageChangeIsAnsweredAndTextsComeFromTheNewTable()
+	{
+		string output = HostSession.Play(4000, Then("look", "press m_btnLanguage", "wait 100", "press m_arrLanguageOnOff0", "wait 300", "press m_btnClose", "wait 100", "look"));
+		Assert.Contains("text: English", output.Substring(0, output.IndexOf("pressed m_btnLanguage")));
+		string after = HostSession.After(output, "pressed m_arrLanguageOnOff0");
+		Assert.Contains("gateway: FishingReqChangeLanguage", after);
+		Assert.Contains("\"language\":\"KO\"", after);
+		Assert.Contains("text: Option Language 1", HostSession.After(output, "pressed m_btnClose"));
+		Assert.DoesNotContain("text: English", HostSession.After(output, "pressed m_btnClose"));
+	}
+}
