@@ -49,7 +49,7 @@ public static partial class Program
 		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager));
 		EngineLoop.RegisterScene(UnityScene.MailBox, typeof(MailBoxSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Achievement, typeof(AchievementSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc));
+		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc), "tag:MainCamera");
 		EngineLoop.RegisterScene(UnityScene.Battle, typeof(FishingBattleSceneManager));
 
 		Author();

@@ -7,7 +7,8 @@
 //                                        among a parent's children, or, named as a tag, by FindWithTag) or a script type (an
 //                                        object of that name with that script); SceneManager.LoadScene /
 //                                        Application.LoadLevel create them as blank placeholders, then a GameObject
-//                                        named after the scene with the root script (serialized fields get blanks).
+//                                        named after the scene with the root script (serialized fields get blanks);
+//                                        "tag:T" tags that root object T (a root script that sits on the main camera).
 //   EngineLoop.Frame()                   runs one frame: pending scene load, Start, FixedUpdate, Update, Invoke,
 //                                        coroutines, LateUpdate, WaitForEndOfFrame, pending Destroy.
 //   EngineLoop.FrameTime                 seconds one Frame() advances (before Time.timeScale); default 1/60.

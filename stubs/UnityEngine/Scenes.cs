@@ -45,6 +45,11 @@ namespace UnityEngine.SceneManagement
 			root.transform.SetParent(camera.transform, false);
 			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
 			{
+				if (held is string && ((string)held).StartsWith("tag:"))
+				{
+					root.tag = ((string)held).Substring(4);
+					continue;
+				}
 				Type script = held as Type;
 				// a name may be a path ("Panel/Child"): each object along it is made once
 				Transform parent = root.transform;
