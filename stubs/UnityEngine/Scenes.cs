@@ -148,6 +148,9 @@ namespace UnityEngine
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))
 				{
+					// a field the host gives length 0 was not set in the editor (the code sets it)
+					int set;
+					if (Authored.s_lengths.TryGetValue(key, out set) && set == 0) continue;
 					// a blank the scene or prefab holds under the field's name, below c's object, is the one set in the editor
 					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(owner.transform, f.Name) : null;
 					Object o = held == null ? (Object)MakeValue(ft, f.Name, owner, depth, key) : ft == typeof(GameObject) ? held : held.GetComponent(ft);
