@@ -111,6 +111,8 @@ namespace UnityEngine
 			string key = kind.FullName + ":" + name;
 			Object o;
 			if (m_assets.TryGetValue(key, out o) && o != null) return o;
+			// a listing that names bare assets (lines without a '/') holds only the assets it names
+			if (Array.Exists(m_layout, l => l.Trim().Length > 0 && l.IndexOf('/') < 0) && !Array.Exists(m_layout, l => l.Trim() == name || l.Trim().StartsWith(name + "/"))) return null;
 			o = kind == typeof(TextAsset) ? new TextAsset() : Placeholders.Make(kind, name, null, EngineLoop.PlaceholderDepth);
 			if ((object)o == null) return null;
 			o.name = name;
