@@ -54,4 +54,18 @@ public class OptionTests
 		Assert.Contains("text: Option Language 1", HostSession.After(output, "pressed m_btnClose"));
 		Assert.DoesNotContain("text: English", HostSession.After(output, "pressed m_btnClose"));
 	}
+
+	// The credits from the options: their blocks roll up to the last line, without a fault, and the
+	// back key returns to the options.
+	[Fact]
+	public void Credits_RollAndTheBackKeyReturnsToOptions()
+	{
+		string output = HostSession.Play(5000, Then("press m_btnCredit", "wait 1500", "look", "escape", "wait 400", "look"));
+		string credits = HostSession.After(output, "pressed m_btnCredit");
+		Assert.Contains("== scene CreditScene", credits);
+		Assert.Contains("text: Producer", credits);
+		Assert.Contains("text: Thank you for playing", credits);
+		Assert.DoesNotContain("Exception:", credits);
+		Assert.Contains("== scene OptionScene", HostSession.After(output, "OnSceneEscape"));
+	}
 }
