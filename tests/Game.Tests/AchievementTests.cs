@@ -1,6 +1,13 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
+using UnityEngine;
 using Xunit;
 
-// Achievements and the fish book, from the README's start through the menu.
+// Achievements and the fish book, from the README's start through the menu; and the rule the
+// first-catch achievement rests on, on the game's own data.
+[Collection("engine")]
 public class AchievementTests
 {
 	private static readonly string[] s_start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_btnMenu", "wait 200" };
@@ -41,5 +48,61 @@ public class AchievementTests
 		Assert.Contains("text: [#73EAFF]0[#FFFFFF]/4", book);
 		Assert.Contains("text: fb_001", book);
 		Assert.Contains("text: fb_002", book);
+	}
+
+	// The game data as the game loads it from the patch server's stand-in.
+	private static void LoadGameData()
+	{
+		string data = null;
+		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null && data == null; d = d.Parent)
+		{
+			if (Directory.Exists(Path.Combine(d.FullName, "game", "data"))) data = Path.Combine(d.FullName, "game", "data");
+		}
+		string gateway = GameServer.Servers.Start(8890, 8891, data);
+		string dir = Path.Combine(Application.persistentDataPath, "patch_data");
+		Directory.CreateDirectory(dir);
+		using (HttpClient http = new HttpClient())
+		{
+			string url = gateway.Substring(0, gateway.IndexOf("/fs_html/")) + "/patch/nu/";
+			string hash = http.GetStringAsync(url + "hash.txt").Result;
+			File.WriteAllText(Path.Combine(dir, "hash.txt"), hash);
+			foreach (NuPatchInfo info in NuPatchInfo.ParseList(hash))
+			{
+				File.WriteAllBytes(Path.Combine(dir, info.name), http.GetByteArrayAsync(url + info.name).Result);
+			}
+		}
+		bool done = false;
+		GameData.Instance.LoadSeperatedGameData(ok => done = true);
+		for (int i = 0; i < 600 && !done; i++)
+		{
+			EngineLoop.Frame();
+			Thread.Sleep(1);
+		}
+		Assert.True(done, "game data load did not finish");
+	}
+
+	// A landing outside the tutorial brings the first-catch achievement to its target: it is new
+	// (its reward waiting) until its reward is taken; the other achievement stays at 0.
+	[Fact]
+	public void FirstCatch_CompletesOnALandingAndIsNewUntilItsRewardIsTaken()
+	{
+		EngineLoop.Reset();
+		LoadGameData();
+		Assert.Equal(2, AchievementInfo.GetAchievementListData().Count);
+		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
+		AchievementInfo.AddAchievementFromLocal();
+		Assert.Equal(0, AchievementInfo.GetAchievementCount("ac_001"));
+		Assert.False(AchievementInfo.IsNewUserAchieve());
+
+		TargetFishInfo.m_strFishID = "Fi_0001_01";
+		AchievementInfo.UpdateAchievementRarityOver();
+		Assert.Equal(1, AchievementInfo.GetAchievementCount("ac_001"));
+		Assert.Equal(0, AchievementInfo.GetAchievementCount("ac_002"));
+		Assert.True(AchievementInfo.IsNewUserAchieve());
+
+		FishingKeyValue taken = new FishingKeyValue();
+		taken.m_strID = "ac_001";
+		UserInfo.Data.m_listAchievementComplete.Add(taken);
+		Assert.False(AchievementInfo.IsNewUserAchieve());
 	}
 }
