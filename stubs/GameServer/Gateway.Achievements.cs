@@ -17,19 +17,14 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A reward taken: for an achievement of the game data (AchievementData, m1 its id, m6 its
+		/// A reward taken (FishingReqEventReward, for an id that is no quest's): for an achievement of the game data (AchievementData, m1 its id, m6 its
 		/// reward item, m7 the count), the reward in gold or cash goes to the user once, and the
 		/// achievement is kept as done. Other ids are not this area's.
 		/// </summary>
-		private void FishingReqEventReward(Call c)
+		private void EventReward_Achievements(Call c)
 		{
 			string id = Str(c.req, "event_id");
-			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
-			JsonObject achievement = null;
-			foreach (JsonNode row in (table["AchievementData"] as JsonArray) ?? new JsonArray())
-			{
-				if (row is JsonObject && Str((JsonObject)row, "m1") == id) achievement = (JsonObject)row;
-			}
+			JsonObject achievement = Row("AchievementData", "m1", id);
 			if (achievement == null) return;
 			if (c.user.achievements.Contains(id))
 			{

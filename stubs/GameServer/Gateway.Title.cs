@@ -77,7 +77,8 @@ namespace GameServer
 			string id = Str(c.req, "event_id");
 			int cash_price = (int)Num(c.req, "cash_price");
 			JsonObject quest = Row("QuestData", "m1", id);
-			if (quest == null) return;
+			// an id that is no quest's: the other areas' rewards (EventReward_Achievements, ...)
+			if (quest == null) { Each("EventReward_", c); return; }
 			if (user.quests_rewarded.ContainsKey(id) && (Num(quest, "m2") < 10 || user.quests_rewarded[id].Date == DateTime.Today))
 			{
 				c.code = RETURN_FAIL_ALREADY;
