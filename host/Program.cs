@@ -51,7 +51,7 @@ public static partial class Program
 		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager), typeof(Gacha3dBoxCamera));
 		EngineLoop.RegisterScene(UnityScene.MailBox, typeof(MailBoxSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Achievement, typeof(AchievementSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc));
+		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc), "tag:MainCamera");
 		EngineLoop.RegisterScene(UnityScene.Battle, typeof(FishingBattleSceneManager));
 
 		Author();

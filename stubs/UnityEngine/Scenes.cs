@@ -46,6 +46,11 @@ namespace UnityEngine.SceneManagement
 			// the objects first, then the scripts: a script's field of another script the scene holds is set to that one
 			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
 			{
+				if (held is string && ((string)held).StartsWith("tag:"))
+				{
+					root.tag = ((string)held).Substring(4);
+					continue;
+				}
 				Type script = held as Type;
 				// a name may be a path ("Panel/Child"): each object along it is made once
 				Transform parent = root.transform;
@@ -166,6 +171,9 @@ namespace UnityEngine
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))
 				{
+					// a field the host gives length 0 was not set in the editor (the code sets it)
+					int set;
+					if (Authored.s_lengths.TryGetValue(key, out set) && set == 0) continue;
 					// a blank the scene or prefab holds under the field's name, below c's object, or the script of the
 					// field's type the scene holds, is the one set in the editor
 					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(owner.transform, f.Name) : null;
