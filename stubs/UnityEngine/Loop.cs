@@ -7,7 +7,8 @@
 //                                        among a parent's children, or, named as a tag, by FindWithTag) or a script type (an
 //                                        object of that name with that script); SceneManager.LoadScene /
 //                                        Application.LoadLevel create them as blank placeholders, then a GameObject
-//                                        named after the scene with the root script (serialized fields get blanks).
+//                                        named after the scene with the root script (serialized fields get blanks);
+//                                        "tag:T" tags that root object T (a root script that sits on the main camera).
 //   EngineLoop.Frame()                   runs one frame: pending scene load, Start, FixedUpdate, Update, Invoke,
 //                                        coroutines, LateUpdate, WaitForEndOfFrame, pending Destroy.
 //   EngineLoop.FrameTime                 seconds one Frame() advances (before Time.timeScale); default 1/60.
@@ -61,6 +62,8 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool held) { if (held) Input.s_fedKeys.Add(key); else Input.s_fedKeys.Remove(key); }
 		public static void SetMouse(Vector3 position, bool button) { Input.s_fedMouse = position; Input.s_fedButton = button; }
 		public static void SetTouches(params Touch[] touches) { Input.s_fedTouches = touches ?? new Touch[0]; }
+		// The touches of the frame that is running (a finger on the screen while its tap is handled), until the next frame.
+		public static void SetTouchesNow(params Touch[] touches) { Input.s_touches = touches ?? new Touch[0]; }
 		public static void SetAcceleration(Vector3 acceleration) { Input.s_fedAcceleration = acceleration; }
 
 		public static void Reset()
