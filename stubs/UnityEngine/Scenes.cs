@@ -141,7 +141,7 @@ namespace UnityEngine
 				bool slots = v is object[] && ((object[])v).Length > 0 && Array.TrueForAll((object[])v, e => e == null);
 				if (v != null && !(v is Array && ((Array)v).Length == 0) && !slots && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
-				string key = Authored.Key(type, f.Name);
+				string key = Authored.Key(type, f.Name, owner);
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
 				if (element != null)
 				{
@@ -276,6 +276,19 @@ namespace UnityEngine
 		}
 
 		// The field's key under the type that declares it, or under a subclass the host names.
+		// A key may name a script beside the field's ("UIScrollText:UIScrollList.sceneItems": the list of a
+		// scroll text), which the host gives where that script's prefab holds another content.
+		internal static string Key(Type type, string field, GameObject owner)
+		{
+			string key = Key(type, field);
+			foreach (Component c in owner.m_components)
+			{
+				string beside = c.GetType().Name + ":" + key;
+				if (s_lengths.ContainsKey(beside) || s_held.ContainsKey(beside) || s_values.ContainsKey(beside)) return beside;
+			}
+			return key;
+		}
+
 		internal static string Key(Type type, string field)
 		{
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
