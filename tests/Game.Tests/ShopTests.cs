@@ -20,7 +20,7 @@ public class ShopTests
 	public void ShopTab_ListsItsItems_TooLittleGoldIsShown()
 	{
 		string output = HostSession.Play(3200, With("press m_btnTab1", "wait 100", "look",
-			"press m_button 4", "wait 100", "press m_btnGold", "wait 200", "look"));
+			"press m_button 5", "wait 100", "press m_btnGold", "wait 200", "look"));
 		string rods = HostSession.After(output, "pressed m_btnTab1");
 		Assert.Contains("text: rod_001", rods);
 		Assert.Contains("text: rod_003", rods);
@@ -30,10 +30,10 @@ public class ShopTests
 	[Fact]
 	public void BoughtRod_IsEquipped_Upgraded_AndLocked()
 	{
-		string output = HostSession.Play(6700, With("press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
-			"press m_btnGold", "wait 300", "press m_btnYes", "wait 200", "press m_btnRodUpgrade", "wait 200",
+		string output = HostSession.Play(7200, With("press m_btnTab1", "wait 100", "press m_button 4", "wait 100",
+			"press m_btnGold", "wait 300", "press m_btnYes", "wait 200", "press m_btnRodUpgrade", "wait 200", "escape", "wait 200",
 			"press m_btnGoldBuy", "wait 100", "press m_tmBtnGold", "wait 1000", "press m_btnOK", "wait 200", "look",
-			"press m_btnRodMatLock", "wait 200", "press m_btnRodMatLock", "wait 200", "press m_buttonYes", "wait 200", "look"));
+			"press m_btnRodMatLock", "wait 200", "escape", "wait 200", "press m_btnRodMatLock", "wait 200", "press m_buttonYes", "wait 200", "look"));
 		Assert.Contains("\"gold\":2900", output);
 		string upgraded = HostSession.After(output, "pressed m_btnOK");
 		Assert.Contains("text: 2,570", upgraded);
@@ -45,7 +45,7 @@ public class ShopTests
 	static string[] InTheBag(params string[] commands)
 	{
 		string[] start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
-			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
+			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 4", "wait 100", "press m_btnGold", "wait 300",
 			"escape", "wait 100", "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100",
 			"press m_button 2", "wait 100" };
 		string[] all = new string[start.Length + commands.Length];
@@ -75,10 +75,10 @@ public class ShopTests
 	public void BoughtRod_EvolvedWithASecondOne()
 	{
 		string output = HostSession.Play(5400, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
-			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
+			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 4", "wait 100", "press m_btnGold", "wait 300",
 			"escape", "wait 100", "press m_btnGold", "wait 300", "escape", "wait 100", "escape", "wait 100", "escape", "wait 200",
 			"press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
-			"press m_btnRodEvolution", "wait 300", "press m_btn 5", "wait 200", "press 01_PopupEvolutionMatItem", "wait 50",
+			"press m_btnRodEvolution", "wait 300", "escape", "wait 200", "press m_btn 5", "wait 200", "press 01_PopupEvolutionMatItem", "wait 50",
 			"press m_btnBottom", "wait 200", "press m_btnBottom", "wait 200", "press m_tmBtnGold", "wait 600", "look");
 		string after = HostSession.After(output, "pressed m_tmBtnGold");
 		Assert.Contains("popup: PopupItemEvolutionResultCamera", after);
