@@ -41,7 +41,7 @@ public class WorldMapTests
 	{
 		string output = HostSession.Play(6000, From("press Loc01", "wait 100", "press m_buttonParent", "wait 1500",
 			"press CastingBtn", "wait 100", "hold ReelSpool", "wait 800", "release ReelSpool", "look",
-			"press m_btnGiveUp", "wait 200", "press m_btnPause 2", "wait 100", "press m_buttons1", "wait 300", "look"));
+			"press m_btnGiveUp", "wait 200", "press m_btnBack", "wait 100", "press m_buttons1", "wait 300", "look"));
 		Assert.Contains("== scene InGameScene", output);
 		string broken = HostSession.After(output, "release ReelSpool");
 		Assert.Contains("text: 29/30", broken);
