@@ -118,7 +118,7 @@ namespace UnityEngine
 				object v = f.GetValue(target);
 				if (v != null && !(v is Array && ((Array)v).Length == 0) && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
-				string key = Authored.Key(type, f.Name);
+				string key = target is Component ? Authored.Key((Component)target, f.Name) ?? Authored.Key(type, f.Name) : Authored.Key(type, f.Name);
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
 				if (element != null)
 				{
@@ -260,6 +260,20 @@ namespace UnityEngine
 				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key) || s_values.ContainsKey(key)) return key;
 			}
 			return type.Name + "." + field;
+		}
+
+		// The key of a field of a blank made for a script's field, where the host names it under that
+		// field ("Script.field.itsField"): what the editor set on that one object; null when it does not.
+		internal static string Key(Component c, string field)
+		{
+			Transform parent = c.gameObject.transform.parent;
+			if (parent == null) return null;
+			foreach (Component owner in parent.gameObject.m_components)
+			{
+				string key = owner.GetType().Name + "." + c.gameObject.name + "." + field;
+				if (s_lengths.ContainsKey(key)) return key;
+			}
+			return null;
 		}
 
 		// Makes what the owner holds below go (a script's type and its base types hold theirs).
