@@ -42,11 +42,13 @@ public static partial class Program
 		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI), typeof(WorldMapBottomUI), typeof(GuideObject),
 			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI));
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3),
-			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), "FishingInfoObject/InfoFrame", "FishingInfoObject/InfoFrame_Big");
-		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager));
+			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), "FishingInfoObject/InfoFrame", "FishingInfoObject/InfoFrame_Big",
+			"OrthoCamera", typeof(PopupInGamePauseCamera));
+		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager), typeof(InGameSkillTension), typeof(InGameMiscUI2), "OrthoCamera",
+			typeof(SkillPanelManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager));
+		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager), typeof(iQuariumV2UICamera), "AquaBackgroundCamera", typeof(iQuariumFishInfoCamera));
+		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager), typeof(Gacha3dBoxCamera));
 		EngineLoop.RegisterScene(UnityScene.MailBox, typeof(MailBoxSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Achievement, typeof(AchievementSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc), "tag:MainCamera");

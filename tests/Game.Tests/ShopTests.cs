@@ -1,0 +1,119 @@
+using UnityEngine;
+using Xunit;
+
+// The shop and the equipment: the tabs, buys, the pop-ups that follow a buy over the shop, an upgrade and a lock.
+[Collection("engine")]
+public class ShopTests
+{
+	static readonly string[] START = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+		"press m_buttonGo", "wait 600", "press m_btnBotShop", "wait 200" };
+
+	static string[] With(params string[] commands)
+	{
+		string[] all = new string[START.Length + commands.Length];
+		START.CopyTo(all, 0);
+		commands.CopyTo(all, START.Length);
+		return all;
+	}
+
+	[Fact]
+	public void ShopTab_ListsItsItems_TooLittleGoldIsShown()
+	{
+		string output = HostSession.Play(3200, With("press m_btnTab1", "wait 100", "look",
+			"press m_button 4", "wait 100", "press m_btnGold", "wait 200", "look"));
+		string rods = HostSession.After(output, "pressed m_btnTab1");
+		Assert.Contains("text: rod_001", rods);
+		Assert.Contains("text: rod_003", rods);
+		Assert.Contains("text: Not Enough Gold", HostSession.After(output, "pressed m_btnGold"));
+	}
+
+	[Fact]
+	public void BoughtRod_IsEquipped_Upgraded_AndLocked()
+	{
+		string output = HostSession.Play(6700, With("press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
+			"press m_btnGold", "wait 300", "press m_btnYes", "wait 200", "press m_btnRodUpgrade", "wait 200",
+			"press m_btnGoldBuy", "wait 100", "press m_tmBtnGold", "wait 1000", "press m_btnOK", "wait 200", "look",
+			"press m_btnRodMatLock", "wait 200", "press m_btnRodMatLock", "wait 200", "press m_buttonYes", "wait 200", "look"));
+		Assert.Contains("\"gold\":2900", output);
+		string upgraded = HostSession.After(output, "pressed m_btnOK");
+		Assert.Contains("text: 2,570", upgraded);
+		Assert.Contains("text: +1 ", upgraded);
+		Assert.Contains("\"lock\":true", HostSession.After(output, "pressed m_buttonYes"));
+	}
+
+	// Bought in the shop from the main title, not equipped, then opened in the bag.
+	static string[] InTheBag(params string[] commands)
+	{
+		string[] start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
+			"escape", "wait 100", "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100",
+			"press m_button 2", "wait 100" };
+		string[] all = new string[start.Length + commands.Length];
+		start.CopyTo(all, 0);
+		commands.CopyTo(all, start.Length);
+		return all;
+	}
+
+	[Fact]
+	public void BoughtRod_SoldFromTheBag_RaisesTheGold()
+	{
+		string output = HostSession.Play(4000, InTheBag("press m_btnSell", "wait 100", "press m_btnBuyGold", "wait 600", "look"));
+		Assert.Contains("\"gold\":2900", output);
+		Assert.Contains("text: 2,950", HostSession.After(output, "pressed m_btnBuyGold"));
+	}
+
+	[Fact]
+	public void BoughtRod_Resolved_LeavesTheBagForAMaterial()
+	{
+		string output = HostSession.Play(4400, InTheBag("press m_btnDisassembleEquipment", "wait 200", "press m_buttonYes", "wait 600", "look"));
+		string after = HostSession.After(output, "pressed m_buttonYes");
+		Assert.Contains("text: mat_001", after);
+		Assert.DoesNotContain("rod_001", after);
+	}
+
+	[Fact]
+	public void BoughtRod_EvolvedWithASecondOne()
+	{
+		string output = HostSession.Play(5400, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100", "press m_btnGold", "wait 300",
+			"escape", "wait 100", "press m_btnGold", "wait 300", "escape", "wait 100", "escape", "wait 100", "escape", "wait 200",
+			"press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100", "press m_button 2", "wait 100",
+			"press m_btnRodEvolution", "wait 300", "press m_btn 5", "wait 200", "press 01_PopupEvolutionMatItem", "wait 50",
+			"press m_btnBottom", "wait 200", "press m_btnBottom", "wait 200", "press m_tmBtnGold", "wait 600", "look");
+		string after = HostSession.After(output, "pressed m_tmBtnGold");
+		Assert.Contains("popup: PopupItemEvolutionResultCamera", after);
+		Assert.Contains("rod_002", after);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	[Fact]
+	public void CashShop_ListsThePacks_ABuyAnswersUnpaid()
+	{
+		string output = HostSession.Play(2600, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_buttonGo", "wait 600", "press m_btnBuyCash", "wait 200", "look", "press m_btnBuy 2", "wait 300", "look");
+		string shop = HostSession.After(output, "pressed m_btnBuyCash");
+		Assert.Contains("text: $1.99", shop);
+		Assert.Contains("text: $36.99", shop);
+		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnBuy 2"));
+	}
+
+	[Fact]
+	public void PriorityQueue_ARequestOverAnOpenPopupOpensOverIt()
+	{
+		Fresh.Engine();
+		PopupCamera shop = PopupCamera.Instantiate();
+		PopupCamera follow = PopupCamera.Instantiate();
+		PopupCameraManager.Push(shop, "shop");
+		PopupPriorityManager.ShowRequest(follow);
+
+		PopupPriorityManager.Update();
+		Assert.Equal(2, PopupCameraManager.StackSize);
+		Assert.Same(follow.GetCamera(), UIManager.instance.uiCameras[0].camera);
+
+		follow.HideForce();
+		PopupPriorityManager.Update();
+		Assert.Equal(1, PopupCameraManager.StackSize);
+		Assert.Same(shop.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		Fresh.Engine();
+	}
+}
