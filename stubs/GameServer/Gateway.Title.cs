@@ -77,7 +77,8 @@ namespace GameServer
 			string id = Str(c.req, "event_id");
 			int cash_price = (int)Num(c.req, "cash_price");
 			JsonObject quest = Row("QuestData", "m1", id);
-			if (quest == null) return;
+			// an event that is no quest (a tutorial's step seen) is only recorded
+			if (quest == null) { c.res["insert_event"] = true; return; }
 			if (user.quests_rewarded.ContainsKey(id) && (Num(quest, "m2") < 10 || user.quests_rewarded[id].Date == DateTime.Today))
 			{
 				c.code = RETURN_FAIL_ALREADY;
