@@ -1,0 +1,289 @@
+// The gateway stand-in's guild apis: the guilds it keeps (its own in others.json and those created),
+// create, search, join, the guild's state and its board.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Gateway
+	{
+		// The member grades as the client reads them (GuildInfo.GRADE_*).
+		public const int GUILD_GRADE_MASTER = 400;
+		public const int GUILD_GRADE_NORMAL = 200;
+		// The posts a member may write on the board a day (the command guild_max_board_write).
+		public const int GUILD_MAX_BOARD_WRITE = 5;
+
+		class GuildMember
+		{
+			public long hub_uid;
+			public string hub_id = string.Empty;
+			public int grade;
+			public int level;
+		}
+
+		class GuildPost
+		{
+			public int rid;
+			public long hub_uid;
+			public string hub_id = string.Empty;
+			public int grade;
+			public int level;
+			public string contents = string.Empty;
+			public DateTime date;
+		}
+
+		class Guild
+		{
+			public long uid;
+			public string name = string.Empty;
+			public string info = string.Empty;
+			public string icon = string.Empty;
+			public int lang;
+			public int rule;
+			public int zone;
+			public bool is_private;
+			public int join_free;
+			public int level = 1;
+			public long exp;
+			public long gold;
+			public int league;
+			public DateTime created = DateTime.Now;
+			public List<GuildMember> members = new List<GuildMember>();
+			public List<GuildPost> board = new List<GuildPost>();
+		}
+
+		partial class User
+		{
+			public Guild guild;
+		}
+
+		private List<Guild> m_guilds;
+		private long m_next_guild_uid = 900001;
+		private int m_next_board_rid = 1;
+
+		// The guilds kept: the others' (others.json "guilds") and those created in this run.
+		private List<Guild> Guilds()
+		{
+			if (m_guilds != null) return m_guilds;
+			m_guilds = new List<Guild>();
+			JsonArray rows = Others()["guilds"] as JsonArray;
+			foreach (JsonNode n in rows ?? new JsonArray())
+			{
+				JsonObject row = (JsonObject)n;
+				Guild g = new Guild();
+				g.uid = (long)Num(row, "uid");
+				g.name = Str(row, "name");
+				g.info = Str(row, "info");
+				g.icon = Str(row, "icon");
+				g.lang = (int)Num(row, "lang");
+				g.level = (int)Num(row, "level");
+				g.exp = (long)Num(row, "exp");
+				g.gold = (long)Num(row, "gold");
+				g.league = (int)Num(row, "league");
+				g.join_free = (int)Num(row, "join_free");
+				g.created = DateTime.Now.AddSeconds(-Num(row, "created_ago"));
+				g.members.Add(new GuildMember { hub_uid = (long)Num(row, "master_hub_uid"), hub_id = Str(row, "master_id"), grade = GUILD_GRADE_MASTER, level = (int)Num(row, "master_level") });
+				m_guilds.Add(g);
+			}
+			return m_guilds;
+		}
+
+		// The player's hub uid: the device's guest, whose uid the hub makes from the device's id as the
+		// hub's desktop form does (UnityUtil.MakeHubUID of SystemInfo.deviceUniqueIdentifier).
+		private static long HubUID()
+		{
+			byte[] h = System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+			string hub_id = Convert.ToHexString(h).ToLowerInvariant();
+			byte[] array = System.Text.Encoding.UTF8.GetBytes(hub_id);
+			long id = 300000000;
+			id += hub_id.Length * 10000;
+			for (int i = 0; i < array.Length; ++i)
+			{
+				id += i * 1000;
+				id += array[i] * i;
+			}
+			return id;
+		}
+
+		// A guild as GuildInfo.JSONtoGuild reads it (guild_data).
+		private JsonObject GuildData(Guild g)
+		{
+			JsonObject j = new JsonObject();
+			j["uid"] = g.uid;
+			j["name"] = g.name;
+			j["info"] = g.info;
+			j["icon"] = g.icon;
+			j["lang"] = g.lang;
+			j["rule"] = g.rule;
+			j["zone"] = g.zone;
+			j["is_private"] = g.is_private;
+			j["left_create"] = (int)(DateTime.Now - g.created).TotalSeconds;
+			j["level"] = g.level;
+			j["exp"] = g.exp;
+			j["gold"] = g.gold;
+			j["member_count"] = g.members.Count;
+			j["league"] = g.league;
+			j["join_free"] = g.join_free;
+			JsonArray members = new JsonArray();
+			foreach (GuildMember m in g.members)
+			{
+				JsonObject jm = new JsonObject();
+				jm["hub_uid"] = m.hub_uid;
+				jm["hub_id"] = m.hub_id;
+				jm["grade"] = m.grade;
+				jm["level"] = m.level;
+				jm["left_login"] = 0;
+				members.Add(jm);
+			}
+			j["member_list"] = members;
+			j["buff_list"] = new JsonArray();
+			return j;
+		}
+
+		// A guild as FishingGuild.Read reads it (a search's or a recommendation's row).
+		private JsonObject GuildRow(Guild g)
+		{
+			JsonObject j = new JsonObject();
+			j["m1"] = g.uid;
+			j["m2"] = g.name;
+			j["m3"] = g.info;
+			j["m5"] = g.icon;
+			j["m6"] = g.lang;
+			j["m7"] = g.rule;
+			j["m8"] = g.zone;
+			j["m9"] = g.is_private;
+			j["m11"] = g.created.ToString("yyyy-MM-dd");
+			j["m12"] = g.level;
+			j["m13"] = g.exp;
+			j["m14"] = g.gold;
+			j["m16"] = g.members.Count;
+			j["m28"] = g.league;
+			j["m31"] = g.join_free;
+			return j;
+		}
+
+		// The user's guild reaches the client by the command guild_update (uid 0: none).
+		private void GuildUpdate(Call c)
+		{
+			JsonObject cmd = new JsonObject();
+			cmd["cmd"] = "guild_update";
+			cmd["guild_data"] = c.user.guild != null ? GuildData(c.user.guild) : new JsonObject { ["uid"] = 0 };
+			JsonObject max = new JsonObject();
+			max["cmd"] = "guild_max_board_write";
+			max["count"] = GUILD_MAX_BOARD_WRITE;
+			c.res["cmd_list"] = new JsonArray(cmd, max);
+		}
+
+		/// <summary>
+		/// The user's guild (by the command), and the guilds recommended to one who has none.
+		/// </summary>
+		private void FishingReqGuildUpdate(Call c)
+		{
+			JsonArray recommend = new JsonArray();
+			if (c.user.guild == null)
+			{
+				foreach (Guild g in Guilds())
+				{
+					if (!g.is_private) recommend.Add(GuildRow(g));
+				}
+			}
+			c.res["m2"] = c.user.guild != null ? GuildRow(c.user.guild) : new JsonObject();
+			c.res["m3"] = recommend;
+			c.res["m4"] = new JsonArray();
+			c.res["m5"] = new JsonArray();
+			GuildUpdate(c);
+		}
+
+		/// <summary>
+		/// A guild created for its price in gold (m1), the user its master; with too little gold the
+		/// client's not-enough code.
+		/// </summary>
+		private void FishingReqGuildCreate(Call c)
+		{
+			int price = (int)Num(c.req, "m1");
+			string name = Str(c.req, "m2");
+			if (c.user.guild != null)
+			{
+				c.code = -1;
+				c.message = "already in a guild";
+				return;
+			}
+			if (name.Length < 2 || name.Length > 12 || Guilds().Exists(g => g.name == name))
+			{
+				c.code = -4;
+				c.message = "name";
+				return;
+			}
+			if (price < 0 || c.user.gold < price)
+			{
+				c.code = -2;
+				c.message = "not enough gold";
+				return;
+			}
+			c.user.gold -= price;
+			Guild guild = new Guild();
+			guild.uid = m_next_guild_uid++;
+			guild.name = name;
+			guild.info = Str(c.req, "m3");
+			guild.icon = Str(c.req, "m5");
+			guild.lang = (int)Num(c.req, "m6");
+			guild.rule = (int)Num(c.req, "m7");
+			guild.zone = (int)Num(c.req, "m8");
+			guild.is_private = Str(c.req, "m9") == "true";
+			guild.join_free = (int)Num(c.req, "m10");
+			guild.members.Add(new GuildMember { hub_uid = HubUID(), hub_id = "G" + HubUID(), grade = GUILD_GRADE_MASTER, level = Level(c.user.exp) });
+			Guilds().Add(guild);
+			c.user.guild = guild;
+			c.res["m2"] = guild.uid;
+			GuildUpdate(c);
+		}
+
+		/// <summary>
+		/// The guilds whose name holds the one asked (all for none) in the language asked (-1: all).
+		/// </summary>
+		private void FishingReqGuildSearch2(Call c)
+		{
+			string name = Str(c.req, "m1");
+			int lang = (int)Num(c.req, "m2");
+			int join_free = (int)Num(c.req, "m9");
+			JsonArray list = new JsonArray();
+			foreach (Guild g in Guilds())
+			{
+				if (g.is_private || g == c.user.guild) continue;
+				if (name.Length > 0 && !g.name.Contains(name)) continue;
+				if (lang >= 0 && g.lang != lang) continue;
+				// join free filter: 0 all, 1 on, 2 off
+				if ((join_free == 1 && g.join_free != 1) || (join_free == 2 && g.join_free == 1)) continue;
+				list.Add(GuildRow(g));
+			}
+			c.res["m2"] = 0;
+			c.res["m3"] = list;
+		}
+
+		/// <summary>
+		/// A join: a guild open to join takes the user as a member at once; another keeps the request.
+		/// </summary>
+		private void FishingReqGuildJoinReq(Call c)
+		{
+			long uid = (long)Num(c.req, "m1");
+			Guild guild = Guilds().Find(g => g.uid == uid);
+			if (guild == null)
+			{
+				c.code = -9;
+				c.message = "no guild";
+				return;
+			}
+			if (c.user.guild != null)
+			{
+				c.code = -1;
+				c.message = "already in a guild";
+				return;
+			}
+			int grade = guild.join_free == 1 ? GUILD_GRADE_NORMAL : 100;
+			guild.members.Add(new GuildMember { hub_uid = HubUID(), hub_id = "G" + HubUID(), grade = grade, level = Level(c.user.exp) });
+			c.user.guild = guild;
+			GuildUpdate(c);
+		}
+	}
+}
