@@ -158,6 +158,17 @@ namespace GameServer
 			j["m13"] = g.exp;
 			j["m14"] = g.gold;
 			j["m16"] = g.members.Count;
+			JsonArray members = new JsonArray();
+			foreach (GuildMember m in g.members)
+			{
+				JsonObject jm = new JsonObject();
+				jm["m1"] = m.hub_uid;
+				jm["m2"] = m.grade;
+				jm["m4"] = m.hub_id;
+				jm["m7"] = m.level;
+				members.Add(jm);
+			}
+			j["m17"] = members;
 			j["m28"] = g.league;
 			j["m31"] = g.join_free;
 			return j;
@@ -259,6 +270,22 @@ namespace GameServer
 			}
 			c.res["m2"] = 0;
 			c.res["m3"] = list;
+		}
+
+		/// <summary>
+		/// A guild's details (the one asked, or the member's).
+		/// </summary>
+		private void FishingReqGuildGetInfo(Call c)
+		{
+			long uid = (long)Num(c.req, "m2");
+			Guild guild = Guilds().Find(g => g.uid == uid);
+			if (guild == null)
+			{
+				c.code = -9;
+				c.message = "no guild";
+				return;
+			}
+			c.res["m2"] = GuildRow(guild);
 		}
 
 		/// <summary>
