@@ -103,7 +103,7 @@ namespace GameServer
 				id += i * 1000;
 				id += array[i] * i;
 			}
-			return id;
+			return -id;
 		}
 
 		// A guild as GuildInfo.JSONtoGuild reads it (guild_data).
