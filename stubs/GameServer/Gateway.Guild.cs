@@ -47,7 +47,7 @@ namespace GameServer
 			public int level = 1;
 			public long exp;
 			public long gold;
-			public int league;
+			public int league = 100;
 			public DateTime created = DateTime.Now;
 			public List<GuildMember> members = new List<GuildMember>();
 			public List<GuildPost> board = new List<GuildPost>();
@@ -248,6 +248,12 @@ namespace GameServer
 			c.user.guild = guild;
 			c.res["m2"] = guild.uid;
 			GuildUpdate(c);
+			// the gold taken reaches the client by the command currency_change (gold: Ie_9998_01)
+			JsonObject gold = new JsonObject();
+			gold["cmd"] = "currency_change";
+			gold["id"] = "Ie_9998_01";
+			gold["cur"] = c.user.gold;
+			((JsonArray)c.res["cmd_list"]).Add(gold);
 		}
 
 		/// <summary>
