@@ -1,0 +1,55 @@
+using Xunit;
+
+// The guild from the main title at level 17 (GAME_START_EXP=14000): the create popup's messages, a search
+// and a join, and a create that makes the user the guild's master.
+public class GuildTests
+{
+	static string[] ToCreatePopup(params string[] more)
+	{
+		string[] start = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnGuild", "wait 300", "escape", "wait 300" };
+		string[] all = new string[start.Length + more.Length];
+		start.CopyTo(all, 0);
+		more.CopyTo(all, start.Length);
+		return all;
+	}
+
+	[Fact]
+	public void Create_EmptyNameThenTooLittleGold_ShowsTheirMessages()
+	{
+		string output = HostSession.Play(4500, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=100000" }, ToCreatePopup(
+			"press UITab_Btn", "wait 50", "press m_buttonYes", "wait 150", "look", "press m_buttonYes 2", "wait 100",
+			"type m_txtfd_GuildName Anglers", "press m_buttonYes", "wait 300", "look"));
+		string empty = HostSession.After(output, "pressed UITab_Btn");
+		Assert.Contains("#ErrorMsg_FishingResGuildCreate-4", empty);
+		string poor = HostSession.After(output, "pressed m_buttonYes 2");
+		Assert.Contains("text: Not Enough Gold", poor);
+		Assert.Contains("text: 100,000", poor);
+	}
+
+	[Fact]
+	public void SearchListsTwoGuilds_JoinMakesTheUserAMember()
+	{
+		string output = HostSession.Play(5500, new[] { "GAME_START_EXP=14000" }, ToCreatePopup(
+			"press m_buttonYes", "wait 100", "press m_btnYes", "wait 300", "look", "press m_btnBG", "wait 200",
+			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "look"));
+		string found = HostSession.After(output, "pressed m_btnYes");
+		Assert.Contains("text: 1 / 100", found);
+		Assert.Contains("text: 1 / 0", found);
+		string joined = HostSession.After(output, "pressed m_buttonYes 2");
+		Assert.Contains("popup: PopupGuildMgrV2Camera", joined);
+		Assert.Contains("text: MEMBER GRADE 200", joined);
+	}
+
+	[Fact]
+	public void Create_WithEnoughGold_MakesTheUserItsMaster()
+	{
+		string output = HostSession.Play(5000, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, ToCreatePopup(
+			"press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers", "press m_buttonYes", "wait 400", "look",
+			"press m_buttonClose", "wait 400", "escape", "wait 300", "look"));
+		string created = HostSession.After(output, "pressed m_buttonYes");
+		Assert.Contains("text: GUILD CREATE COMPLETE", created);
+		Assert.Contains("text: 1,000,000", created);
+		Assert.Contains("text: MEMBER GRADE 400", HostSession.After(output, "pressed m_buttonClose"));
+	}
+}
