@@ -318,5 +318,45 @@ namespace GameServer
 			c.user.guild = guild;
 			GuildUpdate(c);
 		}
+
+		// A post as GuildInfo.JSONtoGuildBoardData reads it.
+		private JsonObject BoardPost(GuildPost p)
+		{
+			JsonObject j = new JsonObject();
+			j["rid"] = p.rid;
+			j["hub_uid"] = p.hub_uid;
+			j["hub_id"] = p.hub_id;
+			j["contents"] = p.contents;
+			j["grade"] = p.grade;
+			j["user_level"] = p.level;
+			j["reg_date"] = (int)(DateTime.Now - p.date).TotalSeconds;
+			return j;
+		}
+
+		/// <summary>
+		/// A post on the member's guild board (the new one first in the answer), up to the day's count.
+		/// </summary>
+		private void FishingReqGuildBoardRegist(Call c)
+		{
+			Guild guild = c.user.guild;
+			GuildMember me = guild == null ? null : guild.members.Find(m => m.hub_uid == HubUID());
+			if (me == null || me.grade <= 100)
+			{
+				c.code = -1;
+				c.message = "no member";
+				return;
+			}
+			if (guild.board.FindAll(p => p.hub_uid == me.hub_uid && p.date.Date == DateTime.Today).Count >= GUILD_MAX_BOARD_WRITE)
+			{
+				c.code = -3;
+				c.message = "written enough today";
+				return;
+			}
+			GuildPost post = new GuildPost { rid = m_next_board_rid++, hub_uid = me.hub_uid, hub_id = me.hub_id, grade = me.grade, level = Level(c.user.exp), contents = Str(c.req, "contents"), date = DateTime.Now };
+			guild.board.Insert(0, post);
+			JsonArray list = new JsonArray();
+			foreach (GuildPost p in guild.board) list.Add(BoardPost(p));
+			c.res["guild_board"] = list;
+		}
 	}
 }
