@@ -52,4 +52,18 @@ public class GuildTests
 		Assert.Contains("text: 1,000,000", created);
 		Assert.Contains("text: MEMBER GRADE 400", HostSession.After(output, "pressed m_buttonClose"));
 	}
+
+	[Fact]
+	public void Board_TwoPostsShow()
+	{
+		string output = HostSession.Play(6000, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, ToCreatePopup(
+			"press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers", "press m_buttonYes", "wait 400",
+			"press m_buttonClose", "wait 400", "escape", "wait 300", "press UITab_Btn 5", "wait 100",
+			"press m_guildBoardEditBtn", "wait 200", "type m_tfContents Hello", "press m_objBtnLeft", "wait 200",
+			"press m_guildBoardEditBtn", "wait 200", "type m_tfContents Second", "press m_objBtnLeft", "wait 200", "look"));
+		string board = HostSession.After(output, "pressed m_objBtnLeft");
+		board = board.Substring(board.IndexOf("== scene"));
+		board = board.Substring(0, board.IndexOf("== scene", 1));
+		Assert.Equal(2, board.Split("button: m_msgAreaBtn").Length - 1);
+	}
 }
