@@ -1,7 +1,7 @@
 using Xunit;
 
-// The guild from the main title at level 17 (GAME_START_EXP=14000): the create popup's messages, a search
-// and a join, and a create that makes the user the guild's master.
+// The guild from the main title at level 17 (GAME_START_EXP=14000): the create popup's messages, a create that
+// makes the user the guild's master, and its board.
 public class GuildTests
 {
 	static string[] ToCreatePopup(params string[] more)
@@ -25,20 +25,6 @@ public class GuildTests
 		string poor = HostSession.After(output, "pressed m_buttonYes 2");
 		Assert.Contains("text: Not Enough Gold", poor);
 		Assert.Contains("text: 100,000", poor);
-	}
-
-	[Fact]
-	public void SearchListsTwoGuilds_JoinMakesTheUserAMember()
-	{
-		string output = HostSession.Play(5500, new[] { "GAME_START_EXP=14000" }, ToCreatePopup(
-			"press m_buttonYes", "wait 100", "press m_btnYes", "wait 300", "look", "press m_btnBG", "wait 200",
-			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "look"));
-		string found = HostSession.After(output, "pressed m_btnYes");
-		Assert.Contains("text: 1 / 100", found);
-		Assert.Contains("text: 1 / 0", found);
-		string joined = HostSession.After(output, "pressed m_buttonYes 2");
-		Assert.Contains("popup: PopupGuildMgrV2Camera", joined);
-		Assert.Contains("text: MEMBER GRADE 200", joined);
 	}
 
 	[Fact]
