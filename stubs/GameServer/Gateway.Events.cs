@@ -195,8 +195,6 @@ namespace GameServer
 				banners.Add(j);
 			}
 			c.res["event_banner_list"] = banners;
-			// The in-app products (the cash shop's, which the in-app bonus event sells).
-			c.res["cashshop_list_v2"] = Events()["cashshop"].DeepClone();
 		}
 
 		/// <summary>
