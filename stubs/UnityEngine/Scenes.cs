@@ -141,7 +141,7 @@ namespace UnityEngine
 				bool slots = v is object[] && ((object[])v).Length > 0 && Array.TrueForAll((object[])v, e => e == null);
 				if (v != null && !(v is Array && ((Array)v).Length == 0) && !slots && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
-				string key = Authored.Key(type, f.Name);
+				string key = Authored.Key(type, f.Name, owner);
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
 				if (element != null)
 				{
@@ -284,6 +284,18 @@ namespace UnityEngine
 				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key) || s_values.ContainsKey(key)) return key;
 			}
 			return type.Name + "." + field;
+		}
+
+		// The key under a script of the object ("UIScrollText/UIScrollList.sceneItems": a field of a
+		// component that sits beside that script), else as above.
+		internal static string Key(Type type, string field, GameObject owner)
+		{
+			foreach (Component c in owner.GetComponents(typeof(MonoBehaviour)))
+			{
+				string key = c.GetType().Name + "/" + type.Name + "." + field;
+				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key)) return key;
+			}
+			return Key(type, field);
 		}
 
 		// Makes what the owner holds below go (a script's type and its base types hold theirs).
