@@ -141,7 +141,7 @@ namespace UnityEngine
 				bool slots = v is object[] && ((object[])v).Length > 0 && Array.TrueForAll((object[])v, e => e == null);
 				if (v != null && !(v is Array && ((Array)v).Length == 0) && !slots && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
-				string key = Authored.Key(type, f.Name, owner);
+				string key = target is Component ? Authored.Key((Component)target, f.Name) ?? Authored.Key(type, f.Name) : Authored.Key(type, f.Name);
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
 				if (element != null)
 				{
@@ -276,19 +276,6 @@ namespace UnityEngine
 		}
 
 		// The field's key under the type that declares it, or under a subclass the host names.
-		// A key may name a script beside the field's ("UIScrollText:UIScrollList.sceneItems": the list of a
-		// scroll text), which the host gives where that script's prefab holds another content.
-		internal static string Key(Type type, string field, GameObject owner)
-		{
-			string key = Key(type, field);
-			foreach (Component c in owner.m_components)
-			{
-				string beside = c.GetType().Name + ":" + key;
-				if (s_lengths.ContainsKey(beside) || s_held.ContainsKey(beside) || s_values.ContainsKey(beside)) return beside;
-			}
-			return key;
-		}
-
 		internal static string Key(Type type, string field)
 		{
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
@@ -299,16 +286,18 @@ namespace UnityEngine
 			return type.Name + "." + field;
 		}
 
-		// The key under a script of the object ("UIScrollText/UIScrollList.sceneItems": a field of a
-		// component that sits beside that script), else as above.
-		internal static string Key(Type type, string field, GameObject owner)
+		// The key of a field of a blank made for a script's field, where the host names it under that
+		// field ("Script.field.itsField"): what the editor set on that one object; null when it does not.
+		internal static string Key(Component c, string field)
 		{
-			foreach (Component c in owner.GetComponents(typeof(MonoBehaviour)))
+			Transform parent = c.gameObject.transform.parent;
+			if (parent == null) return null;
+			foreach (Component owner in parent.gameObject.m_components)
 			{
-				string key = c.GetType().Name + "/" + type.Name + "." + field;
-				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key)) return key;
+				string key = owner.GetType().Name + "." + c.gameObject.name + "." + field;
+				if (s_lengths.ContainsKey(key)) return key;
 			}
-			return Key(type, field);
+			return null;
 		}
 
 		// Makes what the owner holds below go (a script's type and its base types hold theirs).
