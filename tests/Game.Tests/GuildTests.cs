@@ -28,6 +28,20 @@ public class GuildTests
 	}
 
 	[Fact]
+	public void SearchListsTwoGuilds_JoinMakesTheUserAMember()
+	{
+		string output = HostSession.Play(5500, new[] { "GAME_START_EXP=14000" }, ToCreatePopup(
+			"press m_buttonYes", "wait 100", "press m_btnYes", "wait 300", "look", "press m_btnBG", "wait 200",
+			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "look"));
+		string found = HostSession.After(output, "pressed m_btnYes");
+		Assert.Contains("text: 1 / 100", found);
+		Assert.Contains("text: 1 / 0", found);
+		string joined = HostSession.After(output, "pressed m_buttonYes 2");
+		Assert.Contains("popup: PopupGuildMgrV2Camera", joined);
+		Assert.Contains("text: MEMBER GRADE 200", joined);
+	}
+
+	[Fact]
 	public void Create_WithEnoughGold_MakesTheUserItsMaster()
 	{
 		string output = HostSession.Play(5000, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, ToCreatePopup(
