@@ -588,7 +588,9 @@ public class UserDivisionInfo
         }
 
         //Priority manager
-        PopupPriorityManager.ShowRequest(PopupDivisionCamera.Instantiate());
+        PopupDivisionCamera popup = PopupDivisionCamera.Instantiate();
+        popup.Init();
+        PopupPriorityManager.ShowRequest(popup);
     }
 
     //----------------------------------------
