@@ -30,10 +30,11 @@ namespace GameServer
 			JsonObject time = new JsonObject();
 			time["state"] = state;
 			time["division_uid"] = uid;
-			time["time_apply_end"] = (int)Math.Max(0, ends[0] - now);
-			time["time_match_end"] = (int)Math.Max(0, ends[1] - now);
-			time["time_doing_end"] = (int)Math.Max(0, ends[2] - now);
-			time["time_result_end"] = (int)Math.Max(0, ends[3] - now);
+			// as the client reads a time (UnityUtil.GetLeftTimeDate): seconds since it, negative ahead
+			time["time_apply_end"] = (int)(now - ends[0]);
+			time["time_match_end"] = (int)(now - ends[1]);
+			time["time_doing_end"] = (int)(now - ends[2]);
+			time["time_result_end"] = (int)(now - ends[3]);
 			return time;
 		}
 
@@ -126,7 +127,7 @@ namespace GameServer
 		{
 			JsonObject my_rank;
 			c.res["division_uid"] = SeasonUid();
-			c.res["end_time"] = (int)Num(SeasonTime(SeasonUid(), m_season_start), "time_doing_end");
+			c.res["end_time"] = -(int)Num(SeasonTime(SeasonUid(), m_season_start), "time_doing_end");
 			c.res["rank_list"] = Ranking(c.user, out my_rank);
 			c.res["my_rank"] = my_rank;
 		}
