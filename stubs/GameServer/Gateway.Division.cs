@@ -20,13 +20,23 @@ namespace GameServer
 			public int division_point;
 		}
 
+		private static readonly double[] s_season_ends = { 3600, 3600 + 600, 3600 + 600 + 86400, 3600 + 600 + 2 * 86400 };
+
+		// The state the season started then is in now: 0 apply, 1 matching, 2 fishing, 3 results.
+		private static int SeasonState(DateTimeOffset start)
+		{
+			double now = (DateTimeOffset.UtcNow - start).TotalSeconds;
+			int state = 0;
+			while (state < 3 && now >= s_season_ends[state]) state++;
+			return state;
+		}
+
 		// Seconds to the end of each state of the season, and the state it is in now.
 		private JsonObject SeasonTime(long uid, DateTimeOffset start)
 		{
-			double[] ends = { 3600, 3600 + 600, 3600 + 600 + 86400, 3600 + 600 + 2 * 86400 };
+			double[] ends = s_season_ends;
 			double now = (DateTimeOffset.UtcNow - start).TotalSeconds;
-			int state = 0;
-			while (state < 3 && now >= ends[state]) state++;
+			int state = SeasonState(start);
 			JsonObject time = new JsonObject();
 			time["state"] = state;
 			time["division_uid"] = uid;
@@ -67,7 +77,7 @@ namespace GameServer
 			}
 			my_rank = RankRow(user.user_uid, string.Empty, 0, LevelOf(user), 1, user.division_point, 0);
 			rows.Add(my_rank);
-			rows.Sort((a, b) => Num(b, "point").CompareTo(Num(a, "point")));
+			rows.Sort((a, b) => b["point"].GetValue<int>().CompareTo(a["point"].GetValue<int>()));
 			JsonArray list = new JsonArray();
 			for (int i = 0; i < rows.Count; i++)
 			{
@@ -111,7 +121,7 @@ namespace GameServer
 		// An application (or its cancel) is taken while the season takes them.
 		private void FishingReqDivisionApply(Call c)
 		{
-			if ((int)Num(SeasonTime(SeasonUid(), m_season_start), "state") != 0)
+			if (SeasonState(m_season_start) != 0)
 			{
 				c.code = -1;
 				c.message = "the season takes no application now";
@@ -127,7 +137,7 @@ namespace GameServer
 		{
 			JsonObject my_rank;
 			c.res["division_uid"] = SeasonUid();
-			c.res["end_time"] = -(int)Num(SeasonTime(SeasonUid(), m_season_start), "time_doing_end");
+			c.res["end_time"] = (int)(s_season_ends[2] - (DateTimeOffset.UtcNow - m_season_start).TotalSeconds);
 			c.res["rank_list"] = Ranking(c.user, out my_rank);
 			c.res["my_rank"] = my_rank;
 		}
