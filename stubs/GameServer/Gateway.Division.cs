@@ -142,7 +142,7 @@ namespace GameServer
 			c.res["my_rank"] = my_rank;
 		}
 
-		// The rewards of the season: by rank (first, second, the rest) and by tier.
+		// The rewards of the season: by rank (gold and pearl flour for the first three) and by tier.
 		private void FishingReqDivisionRewardList(Call c)
 		{
 			JsonArray rank_rewards = new JsonArray();
@@ -151,7 +151,7 @@ namespace GameServer
 			{
 				JsonObject reward = new JsonObject();
 				reward["rank"] = ranks[i];
-				reward["list"] = new JsonArray(Reward("Ie_9998_01", 300 - i * 100));
+				reward["list"] = new JsonArray(Reward("Ie_9998_01", 300 - i * 100), Reward("Ie_9993_01", 30 - i * 10));
 				rank_rewards.Add(reward);
 			}
 			c.res["rank_reward_list"] = rank_rewards;
