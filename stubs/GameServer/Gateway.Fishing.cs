@@ -144,6 +144,8 @@ namespace GameServer
 			user.exp += user.catch_exp;
 			res["add_exp"] = user.catch_exp;
 			user.catch_fish_id = null;
+			// each area counts the catch its own way (the division's points, the contest's best)
+			Each("Caught_", c);
 			string aqua_id = Str(jreq, "aqua_id");
 			Aquarium aqua = user.aquariums.Find(a => a.aqua_id == aqua_id);
 			JsonObject aqua_data = aqua != null ? Row("AquariumData", "m2", aqua.aqua_id) : null;

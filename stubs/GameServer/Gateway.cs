@@ -129,6 +129,9 @@ namespace GameServer
 				// download_log, send_log, check_live, save_equip, ...: taken in; lists the client
 				// asks for about other users are empty on a server with one user.
 				data["list"] = new JsonArray();
+				// one an area answers: its method named "Simple_" and the api (Gateway.Contest.cs, ...)
+				MethodInfo simple = GetType().GetMethod("Simple_" + api, BindingFlags.Instance | BindingFlags.NonPublic);
+				if (simple != null) simple.Invoke(this, new object[] { jreq, data });
 			}
 			return data;
 		}

@@ -1,0 +1,123 @@
+// The gateway stand-in's contests and dungeon: the contests held on the first page's contest spot (one
+// running from the server's start for a day, the next the day after), their live ranking from the
+// user's best catch and the other users, and the dungeon on the second page, open to users of its level.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Gateway
+	{
+		private const string CONTEST_MAP = "M_0001_04";
+		private const string DUNGEON_MAP = "M_0002_05";
+		private const int DUNGEON_LEVEL = 10;
+
+		partial class User
+		{
+			public float contest_best;   // the longest fish caught in the running contest
+		}
+
+		// A contest on the contest spot, its times as seconds from now (positive ahead), as the login reads them.
+		private JsonObject Contest(string id, double begin, double end)
+		{
+			double now = (DateTimeOffset.UtcNow - m_season_start).TotalSeconds;
+			JsonObject contest = new JsonObject();
+			contest["id"] = id;
+			contest["time_begin"] = (int)(begin - now);
+			contest["time_end"] = (int)(end - now);
+			contest["map_id"] = CONTEST_MAP;
+			contest["fish_id"] = "Fi_0001_01";
+			contest["rule_id"] = "1";
+			contest["cost_gold"] = 100;
+			contest["cost_cash"] = 0;
+			contest["level_min"] = 1;
+			contest["level_max"] = 99;
+			contest["text_cash"] = string.Empty;
+			contest["text_gold"] = "100";
+			contest["event"] = string.Empty;
+			return contest;
+		}
+
+		private void Login_Contest(Call c)
+		{
+			c.res["contest_list"] = new JsonArray(Contest("contest_1", -60, 86400), Contest("contest_2", 2 * 86400, 3 * 86400));
+			// the dungeon: open to users of its level, all day
+			JsonObject state = new JsonObject();
+			state["map_id"] = DUNGEON_MAP;
+			state["fish_state_1"] = false;
+			state["fish_state_2"] = false;
+			state["fish_state_3"] = false;
+			state["level"] = 1;
+			state["is_open"] = LevelOf(c.user) >= DUNGEON_LEVEL;
+			c.res["dungeon_user_state"] = new JsonArray(state);
+			JsonObject time = new JsonObject();
+			time["left_begin_time"] = 3600;
+			time["left_end_time"] = -86400;
+			time["event"] = string.Empty;
+			c.res["dungeon_enter_time_list"] = new JsonArray(time);
+			// the dungeon's level rewards taken ("lv_N"): none yet
+			JsonObject reward = new JsonObject();
+			reward["map_id"] = DUNGEON_MAP;
+			reward["lv_1"] = false;
+			c.res["dungeon_level_reward"] = new JsonArray(reward);
+		}
+
+		// The running contest's ranking: the other users' catches and the user's best, longest first.
+		private void FishingReqGetContestLiveRanking(Call c)
+		{
+			List<JsonObject> rows = new List<JsonObject>();
+			foreach (JsonNode node in (Others()["users"] as JsonArray) ?? new JsonArray())
+			{
+				JsonObject other = node as JsonObject;
+				if (other == null) continue;
+				rows.Add(ContestRow(Str(other, "hub_id"), (int)Num(other, "level"), (float)Num(other, "contest_best")));
+			}
+			JsonObject me = ContestRow(string.Empty, LevelOf(c.user), c.user.contest_best);
+			rows.Add(me);
+			rows.Sort((a, b) => b["value"].GetValue<float>().CompareTo(a["value"].GetValue<float>()));
+			JsonArray list = new JsonArray();
+			for (int i = 0; i < rows.Count; i++)
+			{
+				rows[i]["text"] = (i + 1).ToString();
+				if (rows[i] != me) list.Add(rows[i]);
+			}
+			c.res["contest_rank_list"] = list;
+			c.res["contest_rank_me"] = me;
+		}
+
+		// A contest's rewards by rank: gold for the first three, a lure for the rest.
+		private void Simple_contest_reward_list(JsonObject jreq, JsonObject data)
+		{
+			JsonArray list = new JsonArray();
+			string[] ranks = { "1", "2", "3", "4-" };
+			for (int i = 0; i < ranks.Length; i++)
+			{
+				JsonObject reward = new JsonObject();
+				reward["id"] = Str(jreq, "contest_id") + "_" + (i + 1);
+				reward["item_id"] = i < 3 ? string.Empty : "Ba_0001_01";
+				reward["item_count"] = i < 3 ? 0 : 1;
+				reward["cash"] = 0;
+				reward["gold"] = i < 3 ? 300 - i * 100 : 0;
+				reward["text"] = ranks[i];
+				list.Add(reward);
+			}
+			data["reward_list"] = list;
+		}
+
+		private static JsonObject ContestRow(string hub_id, int level, float value)
+		{
+			JsonObject row = new JsonObject();
+			row["value"] = value;
+			row["hub_id"] = hub_id;
+			row["level"] = level;
+			return row;
+		}
+
+		// A catch on the contest spot while the contest runs counts by its length.
+		private void Caught_Contest(Call c)
+		{
+			if (Str(c.req, "map_id") == CONTEST_MAP) c.user.contest_best = Math.Max(c.user.contest_best, (float)Num(c.req, "fish_len"));
+		}
+	}
+}
