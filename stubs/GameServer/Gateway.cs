@@ -11,7 +11,11 @@ namespace GameServer
 	{
 		public const int RETURN_SUCCESS = 100;
 		public const int RETURN_FAIL_NOT_ENOUGH = 301;
-		public const int RETURN_FAIL_NO_FISH = 302;
+		// The failure codes as the client's handlers read them (FishingResBuyCashItem.ReturnCode_Fail_*;
+		// a fish request's -2 sends the player back to the world map).
+		public const int RETURN_FAIL_NOT_ENOUGH_CASH = -2;
+		public const int RETURN_FAIL_NOT_ENOUGH_GOLD = -3;
+		public const int RETURN_FAIL_NO_FISH = -2;
 
 		partial class Item
 		{
@@ -124,9 +128,18 @@ namespace GameServer
 				data["chatword_list"] = new JsonArray();
 				data["dynamic_font_scale"] = 1;
 			}
+			else if (api == "check_live")
+			{
+				// Live while the user it names (id3) is one this server keeps from a login.
+				bool live = false;
+				foreach (User user in m_users.Values) live |= user.user_uid.ToString() == Str(jreq, "id3");
+				data["is_live"] = live;
+				data["need_check"] = false;
+				if (!live) data["error_msg"] = "The session has ended.";
+			}
 			else
 			{
-				// download_log, send_log, check_live, save_equip, ...: taken in; lists the client
+				// download_log, send_log, save_equip, ...: taken in; lists the client
 				// asks for about other users are empty on a server with one user.
 				data["list"] = new JsonArray();
 				// one an area answers: its method named "Simple_" and the api (Gateway.Contest.cs, ...)
