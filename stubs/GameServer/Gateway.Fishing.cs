@@ -53,15 +53,6 @@ namespace GameServer
 			return (data[name] as JsonArray) ?? new JsonArray();
 		}
 
-		private JsonObject Row(string table, string key, string id)
-		{
-			foreach (JsonNode row in Table(table))
-			{
-				if (row is JsonObject && Str((JsonObject)row, key) == id) return (JsonObject)row;
-			}
-			return null;
-		}
-
 		/// <summary>
 		/// A bite on the map cast into: one of the fish the game data places on it (MapFishData),
 		/// drawn at random, with a length drawn between the row's least and greatest size.
