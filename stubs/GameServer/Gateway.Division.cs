@@ -88,6 +88,13 @@ namespace GameServer
 			return list;
 		}
 
+		// The world map's answer carries the season too (PhpManager_user2.cs reads division_base), so that the
+		// contest's fishing, which shows the division, finds it.
+		private void WorldMapEnter_Division(Call c)
+		{
+			FishingReqDivisionUpdate(c);
+		}
+
 		private void FishingReqDivisionUpdate(Call c)
 		{
 			JsonObject division_base = new JsonObject();

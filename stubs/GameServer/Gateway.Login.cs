@@ -32,5 +32,11 @@ namespace GameServer
 			// each area adds its part of the sync answer in its own file (SyncLive_Aquarium, ...)
 			Each("SyncLive_", c);
 		}
+
+		private void FishingReqWorldMapEnter(Call c)
+		{
+			// each area adds its part of the world map's answer in its own file (WorldMapEnter_Division, ...)
+			Each("WorldMapEnter_", c);
+		}
 	}
 }
