@@ -326,6 +326,14 @@ public class PhpManagerProc {
 				if(D.L)Debug.LogError("not found aquarium, aqua_id=" + req.m_strAquariumID);
 			}
 		}
+
+		// A contest catch's answer carries the contest's live ranking, which the fishing's ranking panel
+		// reads from ContestInfo when it is ready again.
+		if(InGameInfo.IsContestMode){
+			ContestInfo.m_res.m_listContestRankData.Set(res.m_listContestRankData);
+			ContestInfo.m_res.m_myContestRankData_Set(res.m_myContestRankData);
+			ContestInfo.m_lastResTime = System.DateTime.Now;
+		}
 		
 		UserInfo.SaveNow();
 	}

@@ -12,6 +12,7 @@ namespace GameServer
 		private const string CONTEST_MAP = "M_0001_04";
 		private const string DUNGEON_MAP = "M_0002_05";
 		private const int DUNGEON_LEVEL = 10;
+		private const string CONTEST_RULE = "2";   // the running contest's rule: the longest fish (Localization.ContestRecord)
 
 		partial class User
 		{
@@ -19,7 +20,7 @@ namespace GameServer
 		}
 
 		// A contest on the contest spot, its times as seconds from now (positive ahead), as the login reads them.
-		private JsonObject Contest(string id, double begin, double end)
+		private JsonObject Contest(string id, string rule_id, double begin, double end)
 		{
 			double now = (DateTimeOffset.UtcNow - m_season_start).TotalSeconds;
 			JsonObject contest = new JsonObject();
@@ -28,7 +29,7 @@ namespace GameServer
 			contest["time_end"] = (int)(end - now);
 			contest["map_id"] = CONTEST_MAP;
 			contest["fish_id"] = "Fi_0001_01";
-			contest["rule_id"] = "1";
+			contest["rule_id"] = rule_id;
 			contest["cost_gold"] = 100;
 			contest["cost_cash"] = 0;
 			contest["level_min"] = 1;
@@ -41,7 +42,7 @@ namespace GameServer
 
 		private void Login_Contest(Call c)
 		{
-			c.res["contest_list"] = new JsonArray(Contest("contest_1", -60, 86400), Contest("contest_2", 2 * 86400, 3 * 86400));
+			c.res["contest_list"] = new JsonArray(Contest("contest_1", CONTEST_RULE, -60, 86400), Contest("contest_2", "1", 2 * 86400, 3 * 86400));
 			// the dungeon: open to users of its level, all day
 			JsonObject state = new JsonObject();
 			state["map_id"] = DUNGEON_MAP;
@@ -114,10 +115,13 @@ namespace GameServer
 			return row;
 		}
 
-		// A catch on the contest spot while the contest runs counts by its length.
+		// A catch on the contest spot while the contest runs counts by its length; the answer holds the ranking.
 		private void Caught_Contest(Call c)
 		{
-			if (Str(c.req, "map_id") == CONTEST_MAP) c.user.contest_best = Math.Max(c.user.contest_best, (float)Num(c.req, "fish_len"));
+			if (Str(c.req, "map_id") != CONTEST_MAP) return;
+			c.user.contest_best = Math.Max(c.user.contest_best, (float)Num(c.req, "fish_len"));
+			// the catch's answer carries the ranking it makes
+			FishingReqGetContestLiveRanking(c);
 		}
 	}
 }
