@@ -17,6 +17,7 @@ namespace GameServer
 		partial class User
 		{
 			public float contest_best;   // the longest fish caught in the running contest
+			public int dungeon_level = 1;   // the dungeon's turn the user plays
 		}
 
 		// A contest on the contest spot, its times as seconds from now (positive ahead), as the login reads them.
@@ -49,7 +50,7 @@ namespace GameServer
 			state["fish_state_1"] = false;
 			state["fish_state_2"] = false;
 			state["fish_state_3"] = false;
-			state["level"] = 1;
+			state["level"] = c.user.dungeon_level;
 			state["is_open"] = LevelOf(c.user) >= DUNGEON_LEVEL;
 			c.res["dungeon_user_state"] = new JsonArray(state);
 			JsonObject time = new JsonObject();
@@ -122,6 +123,49 @@ namespace GameServer
 			c.user.contest_best = Math.Max(c.user.contest_best, (float)Num(c.req, "fish_len"));
 			// the catch's answer carries the ranking it makes
 			FishingReqGetContestLiveRanking(c);
+		}
+
+		// A cast in the dungeon: the fish of the user's turn (DungeonTurnData of the dungeon's map and the
+		// user's dungeon level, its first fish), its length within its DungeonFishData row, the turn's energy
+		// spent; the answer in the packet's numbered fields (FishingResDungeonTry).
+		private void FishingReqDungeonTry(Call c)
+		{
+			string map_id = Str(c.req, "m1");
+			JsonObject turn = null;
+			foreach (JsonNode node in Table("DungeonTurnData"))
+			{
+				JsonObject row = node as JsonObject;
+				if (row != null && Str(row, "m1") == map_id && (int)Num(row, "m3") == c.user.dungeon_level) turn = row;
+			}
+			JsonObject fish = turn != null ? Row("DungeonFishData", "m2", Str(turn, "m4")) : null;
+			if (fish == null)
+			{
+				c.code = RETURN_FAIL_NO_FISH;
+				c.message = "no fish in dungeon " + map_id;
+				return;
+			}
+			int energy = (int)Num(turn, "m2");
+			if (c.user.energy < energy)
+			{
+				c.code = RETURN_FAIL_GO_WORLD;
+				c.message = "Not enough energy";
+				return;
+			}
+			c.user.energy -= energy;
+			double min = Num(fish, "m4");
+			double len = min + (Num(fish, "m3") - min) * m_random.NextDouble();
+			JsonObject fish_data = Row("FishData", "m2", Str(fish, "m2"));
+			c.user.catch_fish_id = Str(fish, "m2");
+			c.user.catch_gold = Math.Max(1, (int)Math.Round(fish_data != null ? Num(fish_data, "m16") : 0));
+			c.user.catch_exp = c.user.catch_gold;
+			c.res["m2"] = c.user.catch_fish_id;
+			c.res["m3"] = Num(fish, "m6");
+			c.res["m4"] = len;
+			c.res["m5"] = c.user.catch_gold;
+			c.res["m8"] = c.user.catch_exp;
+			c.res["m11"] = (int)Math.Round(len * 100);
+			c.res["m14"] = 1;
+			c.res["m15"] = len;
 		}
 	}
 }
