@@ -12,6 +12,7 @@ namespace GameServer
 		private const string CONTEST_MAP = "M_0001_04";
 		private const string DUNGEON_MAP = "M_0002_05";
 		private const int DUNGEON_LEVEL = 10;
+		private const int CONTEST_LEVEL = 3;   // the contests are open from this level
 		private const string CONTEST_RULE = "2";   // the running contest's rule: the longest fish (Localization.ContestRecord)
 
 		partial class User
@@ -33,7 +34,7 @@ namespace GameServer
 			contest["rule_id"] = rule_id;
 			contest["cost_gold"] = 100;
 			contest["cost_cash"] = 0;
-			contest["level_min"] = 1;
+			contest["level_min"] = CONTEST_LEVEL;
 			contest["level_max"] = 99;
 			contest["text_cash"] = string.Empty;
 			contest["text_gold"] = "100";
