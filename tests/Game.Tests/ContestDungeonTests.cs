@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The contest and the dungeon from the world map, played as a person would (README, "Division, contest, dungeon").
+public class ContestDungeonTests
+{
+	// a level-13 user on the world map, past the NPC's dialog, on the first page
+	static readonly string[] ToFirstPage = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_buttonGo", "wait 600",
+		"wait 100", "escape", "wait 30", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap" };
+
+	[Fact]
+	public void Contest_EnteredFishedAndItsRankingShowsTheCatch()
+	{
+		List<string> commands = new List<string>(ToFirstPage);
+		commands.AddRange(new[] { "wait 100", "press Loc04", "wait 200", "press m_objBtnBlue", "wait 200", "press m_btnEnter", "wait 1000", "look", "press CastingBtn", "wait 500" });
+		for (int i = 0; i < 16; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 20" });
+		commands.AddRange(new[] { "press m_btnSell", "wait 300", "look" });
+		string output = HostSession.Play(6800, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+		string entered = HostSession.After(output, "pressed m_btnEnter");
+		Assert.Contains("== scene InGameScene", entered);
+		Assert.Matches(@"text: Contest Ranking My Rank\n(text: FM_Rally_TimeAlarm2\n)?text: ---\n", entered);
+		// the catch's length is the user's record in the contest's ranking
+		Assert.Matches(new Regex(@"text: Contest Ranking My Rank\n(text: FM_Rally_TimeAlarm2\n)?text: \d+\.\d+ ft\n"), HostSession.After(output, "pressed m_btnSell"));
+	}
+
+	[Fact]
+	public void Dungeon_EnteredAndATurnCast()
+	{
+		List<string> commands = new List<string>(ToFirstPage);
+		commands.AddRange(new[] { "press m_btnNextMap", "wait 100", "press m_tmBtn", "wait 200", "escape", "wait 30", "press m_btnEnter", "wait 1000",
+			"press CastingBtn", "wait 500", "hold ReelSpool", "wait 60", "look" });
+		string output = HostSession.Play(4500, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+		string cast = HostSession.After(output, "pressed CastingBtn");
+		Assert.Contains("gateway: FishingReqDungeonTry", cast);
+		Assert.Contains("== scene InGameScene", cast);
+		Assert.DoesNotContain("Exception", output);
+	}
+}
