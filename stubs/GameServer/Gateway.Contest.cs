@@ -167,6 +167,19 @@ namespace GameServer
 			c.res["m11"] = (int)Math.Round(len * 100);
 			c.res["m14"] = 1;
 			c.res["m15"] = len;
+			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.3.cs)
+			JsonObject user_status = new JsonObject();
+			user_status["hit_rate"] = 1.0;
+			user_status["stamina"] = 60.0;
+			user_status["critical_chance"] = 0.0;
+			user_status["critical_damage"] = 0.0;
+			c.res["user_status_value"] = user_status;
+			JsonObject fish_status = new JsonObject();
+			fish_status["attack"] = 1.0;
+			fish_status["dodge"] = 0.0;
+			fish_status["defense"] = 0.0;
+			fish_status["critical_dodge"] = 0.0;
+			c.res["fish_status_value"] = fish_status;
 		}
 	}
 }
