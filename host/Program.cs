@@ -47,11 +47,11 @@ public static partial class Program
 		EngineLoop.RegisterScene(UnityScene.InGameSkill, typeof(SkillSceneManager), typeof(InGameSkillTension), typeof(InGameMiscUI2), "OrthoCamera",
 			typeof(SkillPanelManager));
 		EngineLoop.RegisterScene(UnityScene.Option, typeof(OptionSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager));
+		EngineLoop.RegisterScene(UnityScene.Aquarium, typeof(iQuariumSceneManager), typeof(iQuariumV2UICamera), "AquaBackgroundCamera", typeof(iQuariumFishInfoCamera));
+		EngineLoop.RegisterScene(UnityScene.Gacha, typeof(GachaSceneManager), typeof(Gacha3dBoxCamera));
 		EngineLoop.RegisterScene(UnityScene.MailBox, typeof(MailBoxSceneManager));
 		EngineLoop.RegisterScene(UnityScene.Achievement, typeof(AchievementSceneManager));
-		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc));
+		EngineLoop.RegisterScene(UnityScene.Credit, typeof(CreditProc), "tag:MainCamera");
 		EngineLoop.RegisterScene(UnityScene.Battle, typeof(FishingBattleSceneManager));
 
 		Author();
@@ -234,6 +234,12 @@ public static partial class Program
 			if (string.IsNullOrWhiteSpace(text.Text) || text.Text == last) continue;
 			last = text.Text;
 			Add(lines, text, "text: " + text.Text);
+		}
+		// the chat rows write to a text mesh of their own
+		foreach (CustomTextMesh mesh in UnityEngine.Object.FindObjectsOfType(typeof(CustomTextMesh)))
+		{
+			string shown = mesh.textMesh != null ? new RichText(mesh.textMesh.text).GetPlainText() : null;
+			if (mesh.gameObject.activeInHierarchy && !string.IsNullOrWhiteSpace(shown)) Add(lines, mesh, "text: " + shown);
 		}
 		foreach (UIProgressBar bar in UnityEngine.Object.FindObjectsOfType(typeof(UIProgressBar)))
 		{

@@ -38,6 +38,7 @@ namespace GameServer
 			int add_energy = (int)Num(jreq, "add_energy");
 			user.energy += add_energy;
 			res["add_energy"] = add_energy;
+			if (BuyOnOwned(c)) return;
 			string item_id = Str(jreq, "item_id");
 			if (item_id.Length == 0) return;
 			int count = Math.Max(1, (int)Num(jreq, "item_count"));
@@ -60,6 +61,203 @@ namespace GameServer
 			jupdate["upgrade"] = item.upgrade;
 			jupdate["action"] = "update";
 			res["update_item_list"] = new JsonArray(jupdate);
+		}
+
+		public const int RETURN_FAIL_NO_ITEM = 303;
+
+		partial class Item
+		{
+			public bool locked;
+			public int evo_grade;
+		}
+
+		/// <summary>
+		/// A paid action on an owned item (item_uid): a buy adds to its stack, an upgrade sets the
+		/// level and option sent, a repair restores it. Answers the item as the buy's handlers read
+		/// it; false when the item is not one this server keeps.
+		/// </summary>
+		private bool BuyOnOwned(Call c)
+		{
+			long uid = (long)Num(c.req, "item_uid");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			if (item == null) return false;
+			string action = Str(c.req, "action");
+			if (action == "BUY_ITEM")
+				item.count += Math.Max(1, (int)Num(c.req, "item_count"));
+			else if (action == "UPGRADE_ITEM" || action == "UPGRADE_ITEM_TICKET")
+			{
+				item.upgrade = (int)Num(c.req, "item_upgrade");
+				item.attr = Str(c.req, "item_attr");
+			}
+			AnswerItem(c.res, item);
+			return true;
+		}
+
+		// The item's fields in the answer, and its row in update_item_list and item_extra_list.
+		private static void AnswerItem(JsonObject res, Item item)
+		{
+			res["item_id"] = item.id;
+			res["item_uid"] = item.uid;
+			res["item_attr"] = item.attr;
+			res["item_count"] = item.count;
+			res["item_upgrade"] = item.upgrade;
+			JsonObject jupdate = new JsonObject();
+			jupdate["uid"] = item.uid;
+			jupdate["id"] = item.id;
+			jupdate["count"] = item.count;
+			jupdate["attr"] = item.attr;
+			jupdate["upgrade"] = item.upgrade;
+			jupdate["action"] = "update";
+			res["update_item_list"] = new JsonArray(jupdate);
+			JsonObject jextra = new JsonObject();
+			jextra["item_uid"] = item.uid;
+			jextra["lock"] = item.locked;
+			jextra["evo_grade"] = item.evo_grade;
+			jextra["fail_count"] = 0;
+			res["item_extra_list"] = new JsonArray(jextra);
+		}
+
+		/// <summary>
+		/// A sell: the item goes and the sell price the client showed is added to the gold.
+		/// </summary>
+		private void FishingReqSellItem(Call c)
+		{
+			long uid = (long)Num(c.req, "item_uid");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			int price = (int)Num(c.req, "sell_gold_price");
+			if (item == null || price < 0)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no such item";
+				return;
+			}
+			c.user.items.Remove(item);
+			c.user.gold += price;
+			c.res["add_gold"] = price;
+		}
+
+		/// <summary>
+		/// Locks or unlocks an item (m1 uid, m3 the state asked); answers its uid (m2) and its state.
+		/// </summary>
+		private void FishingReqItemLock(Call c)
+		{
+			long uid = (long)Num(c.req, "m1");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			if (item == null)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no such item";
+				return;
+			}
+			item.locked = c.req["m3"] != null && c.req["m3"].GetValueKind() == System.Text.Json.JsonValueKind.True;
+			c.res["m2"] = item.uid;
+			AnswerItem(c.res, item);
+		}
+
+		/// <summary>
+		/// The store's packs (cashshop_list_v2): cash packs 201 to 206 and gold packs 101 to 106, each
+		/// pack's order its place in its shop.
+		/// </summary>
+		private void SyncLive_Shop(Call c)
+		{
+			JsonArray list = new JsonArray();
+			for (int i = 1; i <= 6; ++i)
+			{
+				JsonObject cash = new JsonObject();
+				cash["id"] = "20" + i;
+				cash["order"] = i - 1;
+				cash["cash_base"] = 10 * i * i;
+				cash["price_en"] = "$" + (i * i) + ".99";
+				list.Add(cash);
+				JsonObject gold = new JsonObject();
+				gold["id"] = "10" + i;
+				gold["order"] = i - 1;
+				gold["gold_base"] = 1000 * i * i;
+				gold["cash_base"] = 0;
+				gold["price_en"] = (10 * i * i).ToString();
+				list.Add(gold);
+			}
+			c.res["cashshop_list_v2"] = list;
+		}
+
+		/// <summary>
+		/// Resolves an item into one material (mat_001): the item goes, the material is added; answers
+		/// the material picked (pick_item_list).
+		/// </summary>
+		private void FishingReqItemDisassemble2(Call c)
+		{
+			long uid = (long)Num(c.req, "item_uid");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			if (item == null)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no such item";
+				return;
+			}
+			c.user.items.Remove(item);
+			Item material = new Item();
+			material.uid = m_next_item_uid++;
+			material.id = "mat_001";
+			material.count = 1;
+			c.user.items.Add(material);
+			AnswerItem(c.res, material);
+			JsonObject jpick = new JsonObject();
+			jpick["item_id"] = material.id;
+			jpick["item_count"] = material.count;
+			jpick["item_attr"] = material.attr;
+			jpick["item_upgrade"] = material.upgrade;
+			c.res["pick_item_list"] = new JsonArray(jpick);
+		}
+
+		/// <summary>
+		/// Evolves an item (m1) with the materials listed (m3, each m1 a uid) for the gold sent (m2):
+		/// the materials go, the item becomes the one its EvolutionInfo row names (m1 from, m2 to),
+		/// one evolution grade up. Answers success (m2) and the item's uid (m3).
+		/// </summary>
+		private void FishingReqItemEvolution(Call c)
+		{
+			long uid = (long)Num(c.req, "m1");
+			int gold_price = (int)Num(c.req, "m2");
+			Item item = c.user.items.Find(i => i.uid == uid);
+			string to = null;
+			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
+			foreach (JsonNode row in (table["EvolutionInfo"] as JsonArray) ?? new JsonArray())
+			{
+				if (item != null && row is JsonObject && Str((JsonObject)row, "m1") == item.id) to = Str((JsonObject)row, "m2");
+			}
+			List<Item> materials = new List<Item>();
+			foreach (JsonNode jmat in (c.req["m3"] as JsonArray) ?? new JsonArray())
+			{
+				Item material = jmat is JsonObject ? c.user.items.Find(i => i.uid == (long)Num((JsonObject)jmat, "m1") && i != item) : null;
+				if (material != null) materials.Add(material);
+			}
+			if (item == null || to == null || materials.Count == 0)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "nothing to evolve";
+				return;
+			}
+			if (gold_price < 0 || c.user.gold < gold_price)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH;
+				c.message = "not enough";
+				return;
+			}
+			c.user.gold -= gold_price;
+			item.id = to;
+			item.evo_grade++;
+			AnswerItem(c.res, item);
+			JsonArray update = (JsonArray)c.res["update_item_list"];
+			foreach (Item material in materials)
+			{
+				c.user.items.Remove(material);
+				JsonObject jdelete = new JsonObject();
+				jdelete["uid"] = material.uid;
+				jdelete["action"] = "delete";
+				update.Add(jdelete);
+			}
+			c.res["m2"] = true;
+			c.res["m3"] = item.uid;
 		}
 	}
 }

@@ -42,14 +42,13 @@ namespace GameServer
 		private const string CASH_ID = "Ie_9999_01";
 
 		/// <summary>
-		/// The login's event fields as this server runs them: no comeback event for a new user; from
+		/// The login's event fields as this server runs them (the comeback event is Login_Events'); from
 		/// level 5 the weekly mission event, or the daily mission event for the levels its table covers.
 		/// </summary>
 		private void Login_Title(Call c)
 		{
 			int level = Level(c.user.exp);
 			bool daily = DailyMissionRow(level) != null;
-			c.res["is_comeback_user"] = false;
 			c.res["daily_mission_event"] = daily;
 			c.res["weekly_mission_event_off"] = daily;
 		}
@@ -77,7 +76,8 @@ namespace GameServer
 			string id = Str(c.req, "event_id");
 			int cash_price = (int)Num(c.req, "cash_price");
 			JsonObject quest = Row("QuestData", "m1", id);
-			if (quest == null) return;
+			// an id that is no quest's: the other areas' rewards (EventReward_Achievements, ...)
+			if (quest == null) { Each("EventReward_", c); return; }
 			if (user.quests_rewarded.ContainsKey(id) && (Num(quest, "m2") < 10 || user.quests_rewarded[id].Date == DateTime.Today))
 			{
 				c.code = RETURN_FAIL_ALREADY;

@@ -43,23 +43,50 @@ namespace UnityEngine.SceneManagement
 			GameObject camera = new GameObject("Camera");   // and the object it sits under (scripts ask their parent's camera)
 			camera.m_placeholder = true;
 			root.transform.SetParent(camera.transform, false);
+			// the objects first, then the scripts: a script's field of another script the scene holds is set to that one
 			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
 			{
+				if (held is string && ((string)held).StartsWith("tag:"))
+				{
+					root.tag = ((string)held).Substring(4);
+					continue;
+				}
 				Type script = held as Type;
 				// a name may be a path ("Panel/Child"): each object along it is made once
 				Transform parent = root.transform;
-				GameObject go = null;
 				foreach (string part in (script != null ? script.Name : (string)held).Split('/'))
 				{
 					Transform found = parent.Find(part);
-					go = found != null ? found.gameObject : new GameObject(part);
+					GameObject go = found != null ? found.gameObject : new GameObject(part);
 					go.m_placeholder = true;
 					if (found == null) go.transform.SetParent(parent, false);
 					parent = go.transform;
 				}
-				if (script != null) EngineLoop.AddComponent(go, script, EngineLoop.PlaceholderDepth);
 			}
+			s_loading = root.transform;
+			foreach (object held in EngineLoop.s_sceneObjects[sceneName])
+			{
+				if (held is Type) Script((Type)held);
+			}
+			s_loading = null;
 			EngineLoop.AddComponent(root, EngineLoop.s_scenes[sceneName], EngineLoop.PlaceholderDepth);
+		}
+
+		// The scene being loaded, while its scripts are added.
+		private static Transform s_loading;
+
+		// The script of that type the scene being loaded holds (added now if it is not yet), or null.
+		internal static Component Script(Type type)
+		{
+			if (s_loading == null || !type.IsSubclassOf(typeof(MonoBehaviour))) return null;
+			foreach (object held in EngineLoop.s_sceneObjects[EngineLoop.s_activeScene])
+			{
+				Type script = held as Type;
+				if (script == null || !type.IsAssignableFrom(script)) continue;
+				GameObject go = s_loading.Find(script.Name).gameObject;
+				return go.GetComponent(script) ?? EngineLoop.AddComponent(go, script, EngineLoop.PlaceholderDepth);
+			}
+			return null;
 		}
 	}
 }
@@ -109,18 +136,19 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in SerializedFields(type))
 			{
-				// an array left empty by its initializer is unauthored too: the editor's list replaces it
+				// an array left empty (or of empty slots) by its initializer is unauthored too: the editor's list replaces it
 				object v = f.GetValue(target);
-				if (v != null && !(v is Array && ((Array)v).Length == 0) && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
+				bool slots = v is object[] && ((object[])v).Length > 0 && Array.TrueForAll((object[])v, e => e == null);
+				if (v != null && !(v is Array && ((Array)v).Length == 0) && !slots && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
-				string key = Authored.Key(type, f.Name);
+				string key = Authored.Key(type, f.Name, owner);
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
 				if (element != null)
 				{
 					int length;
 					bool authored = Authored.s_lengths.TryGetValue(key, out length);
 					if (!authored && (!ft.IsArray || !typeof(Object).IsAssignableFrom(element))) continue;
-					if (!authored) length = AuthoredListLength;
+					if (!authored) length = slots ? ((Array)v).Length : AuthoredListLength;
 					// an authored list: its blank entries (none when the type can't be made)
 					List<object> entries = new List<object>();
 					for (int i = 0; i < length; i++)
@@ -143,9 +171,13 @@ namespace UnityEngine
 				}
 				else if (typeof(Object).IsAssignableFrom(ft))
 				{
-					// a blank the scene or prefab holds under the field's name, below c's object, is the one set in the editor
+					// a field the host gives length 0 was not set in the editor (the code sets it)
+					int set;
+					if (Authored.s_lengths.TryGetValue(key, out set) && set == 0) continue;
+					// a blank the scene or prefab holds under the field's name, below c's object, or the script of the
+					// field's type the scene holds, is the one set in the editor
 					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(owner.transform, f.Name) : null;
-					Object o = held == null ? (Object)MakeValue(ft, f.Name, owner, depth, key) : ft == typeof(GameObject) ? held : held.GetComponent(ft);
+					Object o = held != null ? (ft == typeof(GameObject) ? held : held.GetComponent(ft)) : (Object)SceneManagement.SceneManager.Script(ft) ?? (Object)MakeValue(ft, f.Name, owner, depth, key);
 					if ((object)o != null) f.SetValue(target, o);
 				}
 			}
@@ -223,7 +255,17 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, int> s_lengths = new Dictionary<string, int>();
 		internal static readonly Dictionary<string, List<KeyValuePair<string, Type[]>>> s_held = new Dictionary<string, List<KeyValuePair<string, Type[]>>>();
 
+		internal static readonly Dictionary<string, List<KeyValuePair<string, object>>> s_values = new Dictionary<string, List<KeyValuePair<string, object>>>();
+
 		public static void SetListLength(string field, int length) { s_lengths[field] = length; }
+
+		// A value the editor set on the owner's object: the field of that name of its component that has one.
+		public static void SetValue(string owner, string field, object value)
+		{
+			List<KeyValuePair<string, object>> list;
+			if (!s_values.TryGetValue(owner, out list)) s_values[owner] = list = new List<KeyValuePair<string, object>>();
+			list.Add(new KeyValuePair<string, object>(field, value));
+		}
 
 		// path "" is the owner's own object; "A/B" makes A, then B below it.
 		public static void Hold(string owner, string path, params Type[] components)
@@ -234,12 +276,25 @@ namespace UnityEngine
 		}
 
 		// The field's key under the type that declares it, or under a subclass the host names.
+		// A key may name a script beside the field's ("UIScrollText:UIScrollList.sceneItems": the list of a
+		// scroll text), which the host gives where that script's prefab holds another content.
+		internal static string Key(Type type, string field, GameObject owner)
+		{
+			string key = Key(type, field);
+			foreach (Component c in owner.m_components)
+			{
+				string beside = c.GetType().Name + ":" + key;
+				if (s_lengths.ContainsKey(beside) || s_held.ContainsKey(beside) || s_values.ContainsKey(beside)) return beside;
+			}
+			return key;
+		}
+
 		internal static string Key(Type type, string field)
 		{
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
 				string key = t.Name + "." + field;
-				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key)) return key;
+				if (s_lengths.ContainsKey(key) || s_held.ContainsKey(key) || s_values.ContainsKey(key)) return key;
 			}
 			return type.Name + "." + field;
 		}
@@ -252,6 +307,18 @@ namespace UnityEngine
 
 		internal static void AddHeld(GameObject go, string owner)
 		{
+			List<KeyValuePair<string, object>> values;
+			if (s_values.TryGetValue(owner, out values))
+			{
+				foreach (KeyValuePair<string, object> value in values)
+				{
+					foreach (Component c in go.GetComponents(typeof(Component)))
+					{
+						FieldInfo f = c.GetType().GetField(value.Key);
+						if (f != null && f.FieldType.IsInstanceOfType(value.Value)) f.SetValue(c, value.Value);
+					}
+				}
+			}
 			List<KeyValuePair<string, Type[]>> list;
 			if (!s_held.TryGetValue(owner, out list)) return;
 			foreach (KeyValuePair<string, Type[]> held in list)
