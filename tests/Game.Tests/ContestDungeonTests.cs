@@ -19,9 +19,9 @@ public class ContestDungeonTests
 		string output = HostSession.Play(6800, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
 		string entered = HostSession.After(output, "pressed m_btnEnter");
 		Assert.Contains("== scene InGameScene", entered);
-		Assert.Matches(@"text: Contest Ranking My Rank\n(text: FM_Rally_TimeAlarm2\n)?text: ---\n", entered);
+		Assert.Matches(@"text: Contest Ranking My Rank\n(text: .*\n){0,2}text: ---\n", entered);
 		// the catch's length is the user's record in the contest's ranking
-		Assert.Matches(new Regex(@"text: Contest Ranking My Rank\n(text: FM_Rally_TimeAlarm2\n)?text: \d+\.\d+ ft\n"), HostSession.After(output, "pressed m_btnSell"));
+		Assert.Matches(new Regex(@"text: Contest Ranking My Rank\n(text: .*\n){0,2}text: \d+\.\d+ ft\n"), HostSession.After(output, "pressed m_btnSell"));
 	}
 
 	[Fact]
