@@ -14,9 +14,9 @@ public class ContestDungeonTests
 	{
 		List<string> commands = new List<string>(ToFirstPage);
 		commands.AddRange(new[] { "wait 100", "press Loc04", "wait 200", "press m_objBtnBlue", "wait 200", "press m_btnEnter", "wait 1000", "look", "press CastingBtn", "wait 500" });
-		for (int i = 0; i < 16; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 20; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 20" });
 		commands.AddRange(new[] { "press m_btnSell", "wait 300", "look" });
-		string output = HostSession.Play(6800, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+		string output = HostSession.Play(7400, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
 		string entered = HostSession.After(output, "pressed m_btnEnter");
 		Assert.Contains("== scene InGameScene", entered);
 		Assert.Matches(@"text: Contest Ranking My Rank\n(text: .*\n){0,2}text: ---\n", entered);
