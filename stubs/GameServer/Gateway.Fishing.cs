@@ -136,6 +136,8 @@ namespace GameServer
 			res["add_gold"] = user.catch_gold;
 			res["add_exp"] = user.catch_exp;
 			user.catch_fish_id = null;
+			// each area counts the catch its own way (the division's points, the contest's best)
+			Each("Caught_", c);
 			string aqua_id = Str(jreq, "aqua_id");
 			Aquarium aqua = user.aquariums.Find(a => a.aqua_id == aqua_id);
 			JsonObject aqua_data = aqua != null ? Row("AquariumData", "m2", aqua.aqua_id) : null;
