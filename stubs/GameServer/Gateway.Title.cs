@@ -14,7 +14,7 @@ namespace GameServer
 		partial class User
 		{
 			// the notices this user was sent, the quests rewarded (quest id, when), the fish landed (for the
-			// missions: the landing's answer counts them)
+			// missions: the catch's reward counts them)
 			public int notices_sent = 0;
 			public Dictionary<string, DateTime> quests_rewarded = new Dictionary<string, DateTime>();
 			public int catches = 0;
@@ -45,6 +45,12 @@ namespace GameServer
 		/// The login's event fields as this server runs them (the comeback event is Login_Events'); from
 		/// level 5 the weekly mission event, or the daily mission event for the levels its table covers.
 		/// </summary>
+		// A landed fish counts for the missions.
+		private void Caught_Title(Call c)
+		{
+			c.user.catches++;
+		}
+
 		private void Login_Title(Call c)
 		{
 			int level = Level(c.user.exp);
