@@ -52,7 +52,7 @@ namespace GameServer
 			state["fish_state_2"] = false;
 			state["fish_state_3"] = false;
 			state["level"] = c.user.dungeon_level;
-			state["is_open"] = LevelOf(c.user) >= DUNGEON_LEVEL;
+			state["is_open"] = Level(c.user.exp) >= DUNGEON_LEVEL;
 			c.res["dungeon_user_state"] = new JsonArray(state);
 			JsonObject time = new JsonObject();
 			time["left_begin_time"] = 3600;
@@ -76,7 +76,7 @@ namespace GameServer
 				if (other == null) continue;
 				rows.Add(ContestRow(Str(other, "hub_id"), (int)Num(other, "level"), (float)Num(other, "contest_best")));
 			}
-			JsonObject me = ContestRow(string.Empty, LevelOf(c.user), c.user.contest_best);
+			JsonObject me = ContestRow(string.Empty, Level(c.user.exp), c.user.contest_best);
 			rows.Add(me);
 			rows.Sort((a, b) => b["value"].GetValue<float>().CompareTo(a["value"].GetValue<float>()));
 			JsonArray list = new JsonArray();

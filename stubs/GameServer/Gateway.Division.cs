@@ -75,7 +75,7 @@ namespace GameServer
 				if (other == null) continue;
 				rows.Add(RankRow((long)Num(other, "user_uid"), Str(other, "hub_id"), (long)Num(other, "hub_uid"), (int)Num(other, "level"), 1, (int)Num(other, "division_point"), 0));
 			}
-			my_rank = RankRow(user.user_uid, string.Empty, 0, LevelOf(user), 1, user.division_point, 0);
+			my_rank = RankRow(user.user_uid, string.Empty, 0, Level(user.exp), 1, user.division_point, 0);
 			rows.Add(my_rank);
 			rows.Sort((a, b) => b["point"].GetValue<int>().CompareTo(a["point"].GetValue<int>()));
 			JsonArray list = new JsonArray();
@@ -172,18 +172,6 @@ namespace GameServer
 		private void Caught_Division(Call c)
 		{
 			if ((c.user.division_apply || c.user.division_auto_apply) && Array.IndexOf(s_division_fish, Str(c.req, "fish_id")) >= 0) c.user.division_point += 10;
-		}
-
-		// The user's level: the highest LevelData row whose exp (m5) the user has reached.
-		private int LevelOf(User user)
-		{
-			int level = 1;
-			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
-			foreach (JsonNode row in (table["LevelData"] as JsonArray) ?? new JsonArray())
-			{
-				if (row is JsonObject && Num((JsonObject)row, "m5") <= user.exp) level = Math.Max(level, (int)Num((JsonObject)row, "m1"));
-			}
-			return level;
 		}
 
 		private static JsonObject Reward(string id, int count)
