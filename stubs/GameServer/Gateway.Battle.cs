@@ -130,7 +130,7 @@ namespace GameServer
 		// The reward item of a battle fish: the BattleRewardData row of the game data the server hands out.
 		private string BattleReward(string fish_id)
 		{
-			JsonObject data = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
+			JsonObject data = Data();
 			foreach (JsonNode n in data["BattleRewardData"] as JsonArray ?? new JsonArray())
 			{
 				if (Str((JsonObject)n, "m1") == fish_id) return Str((JsonObject)n, "m2");

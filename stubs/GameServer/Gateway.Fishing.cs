@@ -49,8 +49,7 @@ namespace GameServer
 		// The rows of a game data table.
 		private JsonArray Table(string name)
 		{
-			JsonObject data = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
-			return (data[name] as JsonArray) ?? new JsonArray();
+			return (Data()[name] as JsonArray) ?? new JsonArray();
 		}
 
 		/// <summary>

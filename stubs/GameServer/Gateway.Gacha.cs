@@ -36,12 +36,12 @@ namespace GameServer
 			User user = c.user;
 			JsonObject jreq = c.req, res = c.res;
 			string gacha_id = Str(jreq, "gacha_id");
-			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
-			JsonObject gacha = GachaRow(table, "GachaData", "m2", gacha_id);
+			JsonObject table = Data();
+			JsonObject gacha = Row("GachaData", "m2", gacha_id);
 			string items_table = "GachaItemData";
 			if (gacha == null)
 			{
-				gacha = GachaRow(table, "GachaJewelleryData", "m2", gacha_id);
+				gacha = Row("GachaJewelleryData", "m2", gacha_id);
 				items_table = "GachaJewelleryItemData";
 			}
 			List<JsonObject> rows = new List<JsonObject>();
@@ -98,7 +98,7 @@ namespace GameServer
 				int count = min + m_random.Next(Math.Max(0, (int)Num(row, "m4") - min) + 1);
 				string id = Str(row, "m2");
 				// a rod is an item of its own; anything else adds to the one the bag holds
-				Item item = GachaRow(table, "ItemRodData", "m2", id) == null ? user.items.Find(it => it.id == id) : null;
+				Item item = Row("ItemRodData", "m2", id) == null ? user.items.Find(it => it.id == id) : null;
 				if (item == null)
 				{
 					item = new Item { uid = m_next_item_uid++, id = id };
@@ -134,16 +134,6 @@ namespace GameServer
 			res["gacha_cash_ticket"] = user.gacha_cash_ticket;
 			res["gacha_pearl_normal_ticket"] = user.gacha_pearl_normal_ticket;
 			res["gacha_pearl_premium_ticket"] = user.gacha_pearl_premium_ticket;
-		}
-
-		// The row of a data table whose key field holds id, or null.
-		private static JsonObject GachaRow(JsonObject table, string name, string key, string id)
-		{
-			foreach (JsonNode row in (table[name] as JsonArray) ?? new JsonArray())
-			{
-				if (row is JsonObject && Str((JsonObject)row, key) == id) return (JsonObject)row;
-			}
-			return null;
 		}
 
 		// One of the gacha's item rows, drawn by the rows' ratios (m5); the item a gacha quest asks

@@ -220,7 +220,7 @@ namespace GameServer
 			int gold_price = (int)Num(c.req, "m2");
 			Item item = c.user.items.Find(i => i.uid == uid);
 			string to = null;
-			JsonObject table = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(m_data, "nu", "data.json"))) as JsonObject;
+			JsonObject table = Data();
 			foreach (JsonNode row in (table["EvolutionInfo"] as JsonArray) ?? new JsonArray())
 			{
 				if (item != null && row is JsonObject && Str((JsonObject)row, "m1") == item.id) to = Str((JsonObject)row, "m2");
