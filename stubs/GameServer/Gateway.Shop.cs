@@ -31,6 +31,13 @@ namespace GameServer
 				c.message = "not enough gold";
 				return;
 			}
+			// an option reset uses up a ticket or coupon (use_item_uid) the user holds
+			if (action.StartsWith("RESET_RODOPTION") && !user.items.Exists(i => i.uid == (long)Num(jreq, "use_item_uid")))
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no reset ticket";
+				return;
+			}
 			user.gold -= gold_price;
 			user.cash -= cash_price;
 			res["gold_price"] = gold_price;   // what was charged, which the client shows taken off
@@ -89,8 +96,45 @@ namespace GameServer
 				item.upgrade = (int)Num(c.req, "item_upgrade");
 				item.attr = Str(c.req, "item_attr");
 			}
+			else if (action == "RESET_RODOPTION" || action == "RESET_RODOPTION_COUPON")
+			{
+				long use_uid = (long)Num(c.req, "use_item_uid");
+				Item use = c.user.items.Find(i => i.uid == use_uid);
+				if (--use.count <= 0) c.user.items.Remove(use);
+				c.res["use_item_count"] = use.count;
+				item.upgrade = 0;
+				item.attr = RandomRodOption(item.id);
+			}
 			AnswerItem(c.res, item);
 			return true;
+		}
+
+		// New options for a rod or reel, as many as its grade (m30), drawn by ratio (m4) from
+		// RodOptionData without repeats, each at level 0 ("D_0/M10/").
+		private string RandomRodOption(string item_id)
+		{
+			JsonObject data = Row("ItemRodData", "m2", item_id) ?? Row("ItemReelData", "m2", item_id);
+			List<JsonObject> pool = new List<JsonObject>();
+			foreach (JsonNode row in (Data()["RodOptionData"] as JsonArray) ?? new JsonArray())
+			{
+				if (row is JsonObject) pool.Add((JsonObject)row);
+			}
+			string attr = "";
+			for (int n = data != null ? (int)Num(data, "m30") : 0; n > 0 && pool.Count > 0; --n)
+			{
+				double total = 0;
+				foreach (JsonObject option in pool) total += Num(option, "m4");
+				double draw = m_random.NextDouble() * total;
+				JsonObject pick = pool[pool.Count - 1];
+				foreach (JsonObject option in pool)
+				{
+					draw -= Num(option, "m4");
+					if (draw <= 0) { pick = option; break; }
+				}
+				pool.Remove(pick);
+				attr += Str(pick, "m1") + "0/";
+			}
+			return attr;
 		}
 
 		// The item's fields in the answer, and its row in update_item_list and item_extra_list.

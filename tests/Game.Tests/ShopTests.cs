@@ -87,6 +87,21 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void RodOption_ResetWithABoughtCoupon()
+	{
+		string output = HostSession.Play(4800, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotShop", "wait 200", "press m_btnTab5", "wait 100", "press m_button 3", "wait 100", "press m_btnGold", "wait 300",
+			"press m_buttonYes", "wait 100", "press m_btnTab1", "wait 100", "press m_button 4", "wait 100", "press m_btnGold", "wait 300",
+			"escape", "wait 100", "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100",
+			"press m_button 2", "wait 100", "press m_btnResetRodOption", "wait 200", "look", "press m_tmBtnGold", "wait 400", "look");
+		Assert.Contains("popup: PopupUpgradeResetV2Camera", HostSession.After(output, "pressed m_btnResetRodOption"));
+		string after = HostSession.After(output, "pressed m_tmBtnGold");
+		Assert.Contains("popup: PopupUpgradeResetV2ResultCamera", after);
+		Assert.Contains("text: 2,799", after);
+		Assert.Contains("text: x0", after);
+	}
+
+	[Fact]
 	public void CashShop_ListsThePacks_ABuyAnswersUnpaid()
 	{
 		string output = HostSession.Play(2600, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
