@@ -2,9 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Popup listing the player's aquariums (UI/PopupPanel/PopupAquaListCamera). Entering one shows
-/// it in the aquarium scene; tapping one's picture makes it the main aquarium; closing the popup calls
-/// m_delegateHide, which pops it.
+/// Popup listing the player's aquariums (UI/PopupPanel/PopupAquaListCamera), then the ones for sale.
+/// Entering one shows it in the aquarium scene; tapping one's picture makes it the main aquarium; its
+/// add-slot button buys the next upgrade's slots, a sale row's buy button buys it; closing the popup
+/// calls m_delegateHide, which pops it.
 /// </summary>
 public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 {
@@ -79,10 +80,37 @@ public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 			item.Init(i, data);
 			item.m_delEnterAqua = OnEnterAqua;
 			item.m_delMainAqua = OnMainAqua;
+			item.m_delAddSlot = OnAddSlot;
 			m_listItem.Add(item);
 			if (m_scrollAqua != null)
 				m_scrollAqua.AddItem(objItem);
 		}
+
+		// the aquariums not kept yet (each base row once), for sale
+		foreach (AquariumData data in GameData.ListAquarium)
+		{
+			if (data.m_strID != data.m_strBaseID || GameData.IsAquaGuild(data.m_strID) || IsMyAqua(data.m_strBaseID))
+				continue;
+
+			GameObject objItem = Instantiate(m_prefabAquaItem) as GameObject;
+			AquaV2ListItem item = objItem.GetComponent<AquaV2ListItem>();
+			item.Init(m_listItem.Count, data);
+			item.SetUIType(AquaV2ListItemType.Shop);
+			item.m_delBuyAqua = OnBuyAqua;
+			m_listItem.Add(item);
+			if (m_scrollAqua != null)
+				m_scrollAqua.AddItem(objItem);
+		}
+	}
+
+	private bool IsMyAqua(string strAquaId)
+	{
+		foreach (FishingAquarium aqua in UserInfo.Data.m_listAquarium)
+		{
+			if (aqua.m_strAquariumID == strAquaId)
+				return true;
+		}
+		return false;
 	}
 
 	private void OnEnterAqua(AquaV2ListItem item)
@@ -112,6 +140,95 @@ public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 			UserInfo.Save();
 			foreach (AquaV2ListItem it in m_listItem)
 				it.UpdateUI();
+		});
+	}
+
+	// The row's aquarium gets the next upgrade's slots, for gold or cash (as the old list row did,
+	// MyAquaListInfo.OnAddSlot).
+	private void OnAddSlot(AquaV2ListItem item)
+	{
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
+		AquariumData upgrade = GameData.GetAquaUpgradeData(item.m_strAquaId, item.m_iMaxSlotCnt);
+		if (upgrade == null)
+			return;
+		PopupAquaCamera popup = PopupAquaCamera.Instantiate();
+		popup.Init(upgrade);
+		popup.m_textAquaName1.LocalizedText = Localization.Get(item.m_strAquaId);
+		popup.m_textAquaName2.LocalizedText = string.Format("{0} [#FFFFFF]({1}/{2})", Localization.Get("#PauseV2Aquarium"), item.m_iFishCount, item.m_iMaxSlotCnt);
+		popup.m_textAquaGold.Text = string.Format("{0:n0}", upgrade.m_iGoldPrice);
+		popup.m_textAquaCash.Text = string.Format("{0:n0}", upgrade.m_iCashPrice);
+		popup.m_textBuySlotDesc1.LocalizedText = Localization.Get("#BuyAquaSlot", upgrade.m_iMaxSize - item.m_iMaxSlotCnt);
+		popup.m_textBuySlotDesc2.LocalizedText = Localization.Get("#BuyAquaSlotDESC", upgrade.m_iMaxSize);
+		popup.m_delegateHide = delegate (PopupAquaCamera p) { };
+		popup.m_delegateCommand2 = delegate (PopupAquaCamera p, bool isGold, bool isCash)
+		{
+			p.Hide();
+			if (!isGold && !isCash)
+				return;
+			FishingReqBuyCashItem req = new FishingReqBuyCashItem();
+			req.m_strAquaID = upgrade.m_strBaseID;
+			req.m_iAquaSize = upgrade.m_iMaxSize;
+			req.m_iAquaUpgrade = GameData.GetAquaUpgradeNum(upgrade);
+			req.m_iGoldPrice = isGold ? upgrade.m_iGoldPrice : 0;
+			req.m_iCashPrice = isCash ? upgrade.m_iCashPrice : 0;
+			req.m_strAction = "BUY_AQUASLOT";
+			Buy(req, "#AddAquaSlot");
+		};
+		popup.Show(PopupAquaUIType.BuySlot);
+	}
+
+	// A sale row's aquarium is bought for its gold (as the old shop row did, BuyAquaListInfo.OnTapButton).
+	private void OnBuyAqua(AquaV2ListItem item)
+	{
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
+		AquariumData data = item.Data;
+		PopupAquaCamera popup = PopupAquaCamera.Instantiate();
+		popup.Init(data);
+		popup.m_textAquaName1.LocalizedText = Localization.Get(data.m_strBaseID);
+		popup.m_textAquaName2.LocalizedText = Localization.Get("#PauseV2Aquarium");
+		popup.m_textAquaGold.Text = string.Format("{0:n0}", data.m_iGoldPrice);
+		popup.m_textAquaCash.Text = string.Format("{0:n0}", data.m_iCashPrice);
+		popup.m_textBuyAquaDesc.LocalizedText = Localization.Get("#BuyAquaNewDESC");
+		popup.m_delegateHide = delegate (PopupAquaCamera p) { };
+		popup.m_delegateCommand = delegate (PopupAquaCamera p, bool bBuy)
+		{
+			p.Hide();
+			if (!bBuy)
+				return;
+			FishingReqBuyCashItem req = new FishingReqBuyCashItem();
+			req.m_strAquaID = data.m_strBaseID;
+			req.m_iAquaSize = data.m_iMaxSize;
+			req.m_iItemCount = 1;
+			req.m_iGoldPrice = data.m_iGoldPrice;
+			req.m_strAction = "BUY_AQUA";
+			Buy(req, "#BuyAquaNew");
+		};
+		popup.Show(PopupAquaUIType.BuyAqua);
+	}
+
+	// Too little gold or cash shows its message; a bought aquarium or slot shows in the list.
+	private void Buy(FishingReqBuyCashItem req, string strWaitMsgId)
+	{
+		if (UserInfo.Data.m_iGold < req.m_iGoldPrice)
+		{
+			PopupCamera.InstantiateSimple("#BuyWaitFail_NotEnoughGold");
+			return;
+		}
+		if (UserInfo.Data.m_iCash < req.m_iCashPrice)
+		{
+			PopupCamera.InstantiateSimple("#BuyWaitFail_NotEnoughCash");
+			return;
+		}
+		PhpManager.Instance.SendRequestBuyCashItem(strWaitMsgId, null, delegate { }, req, delegate (FishingResBuyCashItem res)
+		{
+			if (res.IsReturnFail)
+			{
+				PopupCamera.ShowProtocolErrorMsg(res, "#BuyWaitFail");
+				return;
+			}
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonSell);
+			UserInfo.Save();
+			UpdateAquaListUI();
 		});
 	}
 

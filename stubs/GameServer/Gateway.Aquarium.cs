@@ -112,7 +112,7 @@ namespace GameServer
 				c.message = "no fish " + uid;
 				return;
 			}
-			JsonObject data = to != null ? Row("AquariumData", "m2", to.aqua_id) : null;
+			JsonObject data = to != null ? AquaRow(to.aqua_id, to.aqua_upgrade) : null;
 			if (data == null)
 			{
 				c.code = AQUA_FAIL_NO_AQUA;
@@ -131,6 +131,38 @@ namespace GameServer
 			fish.aqua_id = to.aqua_id;
 			fish.moved = DateTime.UtcNow;
 			c.res["aquafish_time_list"] = new JsonArray(AquaFishJson(fish));
+		}
+
+		// The game data's row of an aquarium at an upgrade: its id's first 8 characters and the upgrade.
+		private JsonObject AquaRow(string aqua_id, int upgrade)
+		{
+			return aqua_id.Length < 8 ? null : Row("AquariumData", "m2", aqua_id.Substring(0, 8) + upgrade.ToString("00"));
+		}
+
+		/// <summary>
+		/// A bought aquarium (BUY_AQUA) is kept from now on, one not kept yet; bought slots
+		/// (BUY_AQUASLOT) raise a kept aquarium to its next upgrade, one the game data holds.
+		/// </summary>
+		private void Buy_Aquarium(Call c)
+		{
+			string action = Str(c.req, "action");
+			if (action != "BUY_AQUA" && action != "BUY_AQUASLOT")
+				return;
+			string aqua_id = Str(c.req, "aqua_id");
+			Aquarium aqua = c.user.aquariums.Find(a => a.aqua_id == aqua_id);
+			int upgrade = action == "BUY_AQUA" ? 1 : (int)Num(c.req, "aqua_upgrade");
+			JsonObject data = AquaRow(aqua_id, upgrade);
+			if (data == null || (action == "BUY_AQUA" ? aqua != null : aqua == null || upgrade != aqua.aqua_upgrade + 1))
+			{
+				c.code = AQUA_FAIL_NO_AQUA;
+				c.message = "no aquarium " + aqua_id + " to buy at upgrade " + upgrade;
+				return;
+			}
+			if (aqua == null)
+				c.user.aquariums.Add(aqua = new Aquarium { aqua_id = aqua_id });
+			aqua.aqua_upgrade = upgrade;
+			c.res["aqua_id"] = aqua_id;
+			c.res["aqua_size"] = (int)Num(data, "m3");
 		}
 
 		/// <summary>
