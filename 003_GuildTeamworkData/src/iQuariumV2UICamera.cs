@@ -4,7 +4,7 @@ using UnityEngine;
 /// UI camera of the aquarium scene: the shown aquarium's name and fish count, its fish slots, and the
 /// button that appears when a fish has grown to its maximum. Visiting a friend shows the friend's
 /// aquarium. A tapped fish is shown close up (iQuariumFishInfoCamera) with its info panel, from which
-/// it is sold.
+/// it is sold or moved to another of the player's aquariums.
 /// </summary>
 public class iQuariumV2UICamera : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class iQuariumV2UICamera : MonoBehaviour
 	public AquaFishInfo[] m_arrFishInfo;
 	public UIPanel m_fishInfoPanel;
 	public UIButton m_btnSellFish;
+	public UIButton m_btnMoveFish;
 
 	private string m_strCurrAquaId;
 	private FishingAquaFish m_selectFish;
@@ -126,6 +127,22 @@ public class iQuariumV2UICamera : MonoBehaviour
 				SellFish(fish);
 		};
 		popup.Show(PopupAquaUIType.SellFish);
+	}
+
+	// The shown fish goes to the aquarium chosen in the move list, and leaves this one.
+	private void OnMoveFish()
+	{
+		if (m_selectFish == null || AquaInfo.m_bSocialMode)
+			return;
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
+		FishingAquaFish fish = m_selectFish;
+		PopupAquaMoveListCamera.Show(fish, m_strCurrAquaId, delegate ()
+		{
+			iQuariumFishInfoCamera.Instance.HideFishInfoForMove();
+			Singleton<iQuariumProc>.Instance.UnloadFish(fish.m_nAquaFishUID);
+			m_selectFish = null;
+			UpdateIQuariumUICamera(m_strCurrAquaId, null);
+		});
 	}
 
 	private void SellFish(FishingAquaFish fish)
