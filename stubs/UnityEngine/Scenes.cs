@@ -132,7 +132,8 @@ namespace UnityEngine
 			FillFields(c, c.GetType(), c.gameObject, depth);
 		}
 
-		private static void FillFields(object target, Type type, GameObject owner, int depth)
+		// entry: the key of the list entry target is ("Script.field[2]"), whose own fields the host may give lengths of
+		private static void FillFields(object target, Type type, GameObject owner, int depth, string entry = null)
 		{
 			foreach (FieldInfo f in SerializedFields(type))
 			{
@@ -142,6 +143,7 @@ namespace UnityEngine
 				if (v != null && !(v is Array && ((Array)v).Length == 0) && !slots && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
 				string key = target is Component ? Authored.Key((Component)target, f.Name) ?? Authored.Key(type, f.Name) : Authored.Key(type, f.Name);
+				if (entry != null && Authored.s_lengths.ContainsKey(entry + "." + f.Name)) key = entry + "." + f.Name;
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
 				if (element != null)
 				{
@@ -201,7 +203,7 @@ namespace UnityEngine
 			if (type.IsValueType || type == typeof(string) || !Serializable(type) || depth <= 0) return null;
 			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			object value = ctor != null ? ctor.Invoke(null) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-			FillFields(value, type, owner, depth - 1);
+			FillFields(value, type, owner, depth - 1, keys.Length > 1 ? keys[1] : null);
 			return value;
 		}
 

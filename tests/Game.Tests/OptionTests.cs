@@ -55,8 +55,8 @@ public class OptionTests
 		Assert.DoesNotContain("text: English", HostSession.After(output, "pressed m_btnClose"));
 	}
 
-	// The credits from the options: their blocks roll up to the last line, without a fault, and the
-	// back key returns to the options.
+	// The credits from the options: their blocks, each with all its names, roll up to the last line,
+	// without a fault, and the back key returns to the options.
 	[Fact]
 	public void Credits_RollAndTheBackKeyReturnsToOptions()
 	{
@@ -64,6 +64,10 @@ public class OptionTests
 		string credits = HostSession.After(output, "pressed m_btnCredit");
 		Assert.Contains("== scene CreditScene", credits);
 		Assert.Contains("text: Producer", credits);
+		// every name of a block, not only its first
+		Assert.Contains("text: Corin Ashford", credits);
+		Assert.Contains("text: Harper Ashford", credits);
+		Assert.Contains("text: GalraRex", credits);
 		Assert.Contains("text: Thank you for playing", credits);
 		Assert.DoesNotContain("Exception:", credits);
 		Assert.Contains("== scene OptionScene", HostSession.After(output, "OnSceneEscape"));
