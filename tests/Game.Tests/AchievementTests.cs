@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -48,6 +50,36 @@ public class AchievementTests
 		Assert.Contains("text: [#73EAFF]0[#FFFFFF]/4", book);
 		Assert.Contains("text: fb_001", book);
 		Assert.Contains("text: fb_002", book);
+	}
+
+	// A fish landed (the README's fishing presses), then from the in-game pause: the fish book shows
+	// it in its book, and the first-catch achievement is done; its reward taken adds its gold.
+	[Fact]
+	public void ACaughtFish_ShowsInItsBookAndItsAchievementRewardIsTaken()
+	{
+		List<string> commands = new List<string> { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_buttonGo", "wait 600", "press Loc01", "wait 100", "press m_buttonParent", "wait 1500", "press CastingBtn", "wait 500" };
+		for (int i = 0; i < 25; i++) commands.AddRange(new string[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 20" });
+		commands.AddRange(new string[] { "press m_btnSell", "wait 300", "press m_btnBack", "wait 100", "press m_buttons7", "wait 300",
+			"press m_btnEnter", "wait 300", "look", "escape", "wait 100", "press m_btnBack", "wait 100", "press m_buttons8", "wait 600", "look",
+			"press m_tmItemParent", "wait 300", "look" });
+		string output = HostSession.Play(9000, commands.ToArray());
+		string book = HostSession.After(output, "pressed m_btnEnter");
+		Assert.Contains("text: [#73EAFF]1[#FFFFFF]/4", book);
+		Assert.Contains("text: Fi_0001_01", book);
+		string achievements = HostSession.After(output, "pressed m_buttons8");
+		Assert.Contains("text: Caught a fish", achievements);
+		string taken = HostSession.After(output, "pressed m_tmItemParent");
+		Assert.Contains("gateway: FishingReqEventReward", taken);
+		Assert.Equal(Gold(achievements) + 100, Gold(taken));
+	}
+
+	// The gold the achievement scene's top bar shows in the first look of the text.
+	private static int Gold(string text)
+	{
+		Match m = Regex.Match(text, "text: Achieve\ntext: ([0-9,]+)");
+		Assert.True(m.Success, "no gold shown");
+		return int.Parse(m.Groups[1].Value.Replace(",", ""));
 	}
 
 	// The game data as the game loads it from the patch server's stand-in.
