@@ -61,8 +61,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// "refresh" tells the battle's state; "try" starts the user's catch of the battle's fish
-		/// (-2 when there is none to catch).
+		/// "refresh" tells the battle's state; "try" starts the user's catch of the battle's fish, of
+		/// the length its BattleData row gives the relay's turn (-2 when there is none to catch).
 		/// </summary>
 		private void FishingReqBattleTry(Call c)
 		{
@@ -82,7 +82,22 @@ namespace GameServer
 				c.message = "no battle fish";
 				return;
 			}
-			c.res["m3"] = (float)(40 + m_random.NextDouble() * 20);
+			// the fish grows with the relay: its BattleData base length and an increase a turn
+			JsonObject row = Row("BattleData", "m2", battle.fish_id);
+			c.res["m3"] = row == null ? 0f : (float)(Num(row, "m5") + Num(row, "m6") * (battle.count - 1));
+			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.3.cs)
+			JsonObject user_status = new JsonObject();
+			user_status["hit_rate"] = 1.0;
+			user_status["stamina"] = 60.0;
+			user_status["critical_chance"] = 0.0;
+			user_status["critical_damage"] = 0.0;
+			c.res["user_status_value"] = user_status;
+			JsonObject fish_status = new JsonObject();
+			fish_status["attack"] = 1.0;
+			fish_status["dodge"] = 0.0;
+			fish_status["defense"] = 0.0;
+			fish_status["critical_dodge"] = 0.0;
+			c.res["fish_status_value"] = fish_status;
 		}
 
 		private void FishingReqBattleFighting(Call c)
