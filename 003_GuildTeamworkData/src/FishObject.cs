@@ -2683,6 +2683,13 @@ public class FishObject : MonoBehaviour
             m_DungeonParticleSys = objParticle.GetComponent<ParticleSystem>();
         }
 
+        // A battle's fish ends the turn: the catch is reported and the battle's result shown.
+        if (InGameInfo.IsBattleMode)
+        {
+            ShowBattleResult();
+            return;
+        }
+
         bool bInTutorial = (UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorialV2.InGameTutorialEnd);
 
         // 성공 다이얼로그 팝업.
@@ -2793,6 +2800,41 @@ public class FishObject : MonoBehaviour
             {
                 if (D.L) Debug.LogError("PopupLandingSuccessCamera: evt=" + evt);
             }
+        });
+    }
+
+    /// <summary>
+    /// The battle's fish landed: reported as a "success" with the friend's hub and the relay count
+    /// (as leaving the battle reports a "fail"); the result popup shows the fish and its reward,
+    /// and closing it goes back to the battle scene.
+    /// </summary>
+    private void ShowBattleResult()
+    {
+        FishingReqBattleReward req = new FishingReqBattleReward();
+        req.m_nFriendHubUID = BattleInfo.Instance.GetFriendHubUID();
+        req.m_iCount = BattleInfo.Instance.GetRelayCnt();
+        req.m_strAction = BattleInfo.ACTION_SUCCESS;
+
+        UIManager.instance.LockInput();
+        PhpManager.Instance.SendRequest(req, delegate (FishingResBattleReward res)
+        {
+            UIManager.instance.UnlockInput();
+            if (res.IsReturnFail)
+            {
+                PopupCamera.ShowProtocolErrorMsg(res, () => UnityScene.GoBattle());
+                return;
+            }
+
+            PopupBattleResultCamera popup = PopupBattleResultCamera.Instantiate();
+            popup.Init(res);
+            popup.m_delegateHide = delegate (PopupBattleResultCamera camera)
+            {
+                InGameInfo.ResetRetryCnt();
+                LoadingCamera.BringIn(false);
+                LoadingCamera.UpdateProgress(0.0f);
+                UnityScene.GoBattle();
+            };
+            popup.Show();
         });
     }
 

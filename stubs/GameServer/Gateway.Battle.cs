@@ -82,9 +82,9 @@ namespace GameServer
 				c.message = "no battle fish";
 				return;
 			}
-			// the fish grows with the relay: its BattleData base length and an increase a turn
+			// the fish grows with the relay: its BattleData base length and an increase a relay
 			JsonObject row = Row("BattleData", "m2", battle.fish_id);
-			c.res["m3"] = row == null ? 0f : (float)(Num(row, "m5") + Num(row, "m6") * (battle.count - 1));
+			c.res["m3"] = row == null ? 0f : (float)(Num(row, "m5") + Num(row, "m6") * battle.count);
 			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.3.cs)
 			JsonObject user_status = new JsonObject();
 			user_status["hit_rate"] = 1.0;
@@ -105,7 +105,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The end of the user's turn: "success" takes the reward of a caught battle fish (its
+		/// The end of the user's turn: "success" (the battle's fish landed in the fishing scene, or
+		/// a caught battle's reward taken from the list) gives the reward of the battle fish (its
 		/// BattleRewardData item, from the client's own table) and the battle goes back to the
 		/// friend; "fail" and "giveup" end the turn with none.
 		/// </summary>
@@ -114,7 +115,7 @@ namespace GameServer
 			long friend = (long)Num(c.req, "friend_hubuid");
 			string action = Str(c.req, "action");
 			Battle battle;
-			if (!Battles(c).TryGetValue(friend, out battle) || (action == "success" ? battle.state != BATTLE_REWARD : battle.state != BATTLE_BATTLE))
+			if (!Battles(c).TryGetValue(friend, out battle) || (battle.state != BATTLE_BATTLE && (action != "success" || battle.state != BATTLE_REWARD)))
 			{
 				c.code = -2;
 				c.message = "no battle";
