@@ -33,6 +33,14 @@ namespace GameServer
 			public DateTime date;
 		}
 
+		class GuildBuff
+		{
+			public int id;
+			public DateTime start;
+			public DateTime end;
+			public DateTime resume;
+		}
+
 		class Guild
 		{
 			public long uid;
@@ -51,6 +59,7 @@ namespace GameServer
 			public DateTime created = DateTime.Now;
 			public List<GuildMember> members = new List<GuildMember>();
 			public List<GuildPost> board = new List<GuildPost>();
+			public List<GuildBuff> buffs = new List<GuildBuff>();
 		}
 
 		partial class User
@@ -137,7 +146,18 @@ namespace GameServer
 				members.Add(jm);
 			}
 			j["member_list"] = members;
-			j["buff_list"] = new JsonArray();
+			// a buff's times as seconds ago (negative: to come), as GuildInfo.JSONtoGuildBuff reads them
+			JsonArray buffs = new JsonArray();
+			foreach (GuildBuff b in g.buffs)
+			{
+				JsonObject jb = new JsonObject();
+				jb["buff_id"] = b.id;
+				jb["left_time_start"] = (int)(DateTime.Now - b.start).TotalSeconds;
+				jb["left_time_end"] = (int)(DateTime.Now - b.end).TotalSeconds;
+				jb["left_time_resume"] = (int)(DateTime.Now - b.resume).TotalSeconds;
+				buffs.Add(jb);
+			}
+			j["buff_list"] = buffs;
 			return j;
 		}
 
@@ -243,6 +263,8 @@ namespace GameServer
 			guild.zone = (int)Num(c.req, "m8");
 			guild.is_private = Str(c.req, "m9") == "true";
 			guild.join_free = (int)Num(c.req, "m10");
+			// the price paid is the guild's gold (what its buffs are bought with)
+			guild.gold = price;
 			guild.members.Add(new GuildMember { hub_uid = HubUID(), hub_id = "G" + HubUID(), grade = GUILD_GRADE_MASTER, level = Level(c.user.exp) });
 			Guilds().Add(guild);
 			c.user.guild = guild;
@@ -357,6 +379,55 @@ namespace GameServer
 			JsonArray list = new JsonArray();
 			foreach (GuildPost p in guild.board) list.Add(BoardPost(p));
 			c.res["guild_board"] = list;
+		}
+
+		/// <summary>
+		/// A buff (GuildBuffData m1) bought by a master for its price in the guild's gold (GC_GOLD_01, m8) or
+		/// the user's cash (Ie_9999_01, m9); it runs its minutes (m6), then waits its minutes (m7) before it
+		/// can be bought again.
+		/// </summary>
+		private void FishingReqGuildBuffBuy(Call c)
+		{
+			Guild guild = c.user.guild;
+			GuildMember me = guild == null ? null : guild.members.Find(m => m.hub_uid == HubUID());
+			if (me == null)
+			{
+				c.code = -4;
+				c.message = "no guild";
+				return;
+			}
+			JsonObject row = Row("GuildBuffData", "m1", ((int)Num(c.req, "buy_buff_id")).ToString());
+			bool cash = Str(c.req, "buy_currency_id") == "Ie_9999_01";
+			int price = (int)Num(c.req, "buy_currency_count");
+			if (row == null || me.grade < 300 || guild.level < (int)Num(row, "m2") || guild.buffs.Exists(b => b.id == (int)Num(row, "m1") && b.resume > DateTime.Now))
+			{
+				c.code = -1;
+				c.message = "can't buy";
+				return;
+			}
+			if (price <= 0 || price != (int)Num(row, cash ? "m9" : "m8"))
+			{
+				c.code = -3;
+				c.message = "price";
+				return;
+			}
+			if (cash ? c.user.cash < price : guild.gold < price)
+			{
+				c.code = -2;
+				c.message = "not enough";
+				return;
+			}
+			c.res["cash_prev"] = c.user.cash;
+			c.res["guild_gold_prev"] = guild.gold;
+			if (cash) c.user.cash -= price;
+			else guild.gold -= price;
+			guild.buffs.RemoveAll(b => b.id == (int)Num(row, "m1"));
+			DateTime now = DateTime.Now;
+			GuildBuff buff = new GuildBuff { id = (int)Num(row, "m1"), start = now, end = now.AddMinutes(Num(row, "m6")), resume = now.AddMinutes(Num(row, "m6") + Num(row, "m7")) };
+			guild.buffs.Add(buff);
+			JsonObject data = GuildData(guild);
+			c.res["new_buff"] = ((JsonArray)data["buff_list"])[guild.buffs.Count - 1].DeepClone();
+			c.res["guild_data"] = data;
 		}
 	}
 }
