@@ -66,4 +66,20 @@ public class GuildTests
 		board = board.Substring(0, board.IndexOf("== scene", 1));
 		Assert.Equal(2, board.Split("button: m_msgAreaBtn").Length - 1);
 	}
+
+	[Fact]
+	public void Buffs_TwoBoughtWithTheGuildsGold_ThenTooLittleShowsItsMessage()
+	{
+		string output = HostSession.Play(5600, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, ToCreatePopup(
+			"press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers", "press m_buttonYes", "wait 400",
+			"press m_buttonClose", "wait 400", "escape", "wait 300", "press UITab_Btn 2", "wait 200",
+			"press m_imgBGListItem", "wait 200", "press m_btnGuildGold", "wait 100", "press m_buttonYes 2", "wait 300", "press m_buttonYes 2", "wait 100",
+			"press m_imgBGListItem 2", "wait 200", "press m_btnGuildGold", "wait 100", "press m_buttonYes 2", "wait 300", "press m_buttonYes 2", "wait 100", "look",
+			"press m_imgBGListItem 3", "wait 200", "press m_btnGuildGold", "wait 100", "look"));
+		string bought = HostSession.After(output, "pressed m_buttonYes 2");
+		bought = bought.Substring(0, bought.IndexOf("pressed m_imgBGListItem 3"));
+		Assert.Equal(2, bought.Split("text: In Use").Length - 1);
+		Assert.DoesNotContain("text: 5,000,000", bought);
+		Assert.Contains("text: Not Enough Guild Gold", HostSession.After(output, "pressed m_imgBGListItem 3"));
+	}
 }
