@@ -429,5 +429,65 @@ namespace GameServer
 			c.res["new_buff"] = ((JsonArray)data["buff_list"])[guild.buffs.Count - 1].DeepClone();
 			c.res["guild_data"] = data;
 		}
+
+		// The guild battle: the guilds the server keeps were matched in pairs (in their order) when it started,
+		// and fight for a day; a guild created since waits for the next battle (an hour to apply, ten minutes
+		// of matching, a day of fishing, a day of results, as the division's season).
+		private readonly DateTimeOffset m_battle_start = DateTimeOffset.UtcNow.AddSeconds(-(3600 + 600));
+
+		private Guild Rival(Guild guild)
+		{
+			List<Guild> kept = Guilds().FindAll(g => g.uid < 900001);
+			int at = kept.IndexOf(guild);
+			if (at < 0 || (at ^ 1) >= kept.Count) return null;
+			return kept[at ^ 1];
+		}
+
+		// A world map's answer carries the user's guild battle (PhpManager_user2.cs: GuildBattleInfo.JsonToData).
+		private void WorldMapEnter_Guild(Call c)
+		{
+			Guild guild = c.user.guild;
+			if (guild == null) return;
+			Guild rival = Rival(guild);
+			double now = (DateTimeOffset.UtcNow - m_battle_start).TotalSeconds;
+			c.res["exists_guildbattle_update"] = true;
+			// a guild without a rival applies for the next battle
+			c.res["state"] = rival != null ? SeasonState(m_battle_start) : 0;
+			c.res["is_apply"] = rival != null;
+			c.res["is_auto_apply"] = false;
+			c.res["disabled_auto_apply"] = false;
+			c.res["league_change"] = 0;
+			c.res["guildbattle_uid"] = m_battle_start.ToUnixTimeSeconds();
+			// as the client reads a time (UnityUtil.GetLeftTimeDate): seconds since it, negative ahead
+			c.res["guildbattle_begin_left"] = (int)(now - s_season_ends[0]);
+			c.res["guildbattle_match_left"] = (int)(now - s_season_ends[1]);
+			c.res["guildbattle_end_left"] = (int)(now - s_season_ends[2]);
+			c.res["guildbattle_result_left"] = (int)(now - s_season_ends[3]);
+			c.res["guildbattle_next_match_left"] = (int)(now - s_season_ends[3] - s_season_ends[1]);
+			JsonObject target = new JsonObject();
+			if (rival != null)
+			{
+				target["guild_uid"] = rival.uid;
+				target["name"] = rival.name;
+				target["icon"] = rival.icon;
+				target["level"] = rival.level;
+				target["league"] = rival.league;
+			}
+			c.res["target_guild_info"] = target;
+			c.res["map_record_list"] = new JsonArray();
+			c.res["reward_exist"] = false;
+		}
+
+		/// <summary>
+		/// The user's guild battle, asked by a member (its state and rival come with the world map's answer).
+		/// </summary>
+		private void FishingReqGuildBattleUpdate(Call c)
+		{
+			if (c.user.guild == null)
+			{
+				c.code = -4;
+				c.message = "no guild";
+			}
+		}
 	}
 }
