@@ -42,9 +42,16 @@ namespace GameServer
 			return contest;
 		}
 
+		// The contests held on the spot: the one before the server's start (ended a day ago, its results kept
+		// in others.json), the running one and the next one.
+		private JsonArray Contests()
+		{
+			return new JsonArray(Contest("contest_0", CONTEST_RULE, -2 * 86400, -86400), Contest("contest_1", CONTEST_RULE, -60, 86400), Contest("contest_2", "1", 2 * 86400, 3 * 86400));
+		}
+
 		private void Login_Contest(Call c)
 		{
-			c.res["contest_list"] = new JsonArray(Contest("contest_1", CONTEST_RULE, -60, 86400), Contest("contest_2", "1", 2 * 86400, 3 * 86400));
+			c.res["contest_list"] = Contests();
 			// the dungeon: open to users of its level, all day
 			JsonObject state = new JsonObject();
 			state["map_id"] = DUNGEON_MAP;
@@ -106,6 +113,63 @@ namespace GameServer
 				list.Add(reward);
 			}
 			data["reward_list"] = list;
+		}
+
+		// A contest's ranking (the results tab and its ranking popup): the other users' results kept for it
+		// and the user's best in the running one, highest first; a contest not begun has none yet.
+		private void Simple_contest_ranking(JsonObject jreq, JsonObject data)
+		{
+			string id = Str(jreq, "contest_id");
+			JsonObject contest = null;
+			foreach (JsonNode node in Contests())
+			{
+				if (Str(node as JsonObject, "id") == id) contest = node as JsonObject;
+			}
+			if (contest == null || contest["time_begin"].GetValue<int>() > 0)
+			{
+				data["not_yet"] = true;
+				return;
+			}
+			List<JsonObject> rows = new List<JsonObject>();
+			foreach (JsonNode node in (Others()["contest_results"] as JsonArray) ?? new JsonArray())
+			{
+				JsonObject result = node as JsonObject;
+				if (result == null || Str(result, "contest_id") != id) continue;
+				foreach (JsonNode u in (Others()["users"] as JsonArray) ?? new JsonArray())
+				{
+					JsonObject other = u as JsonObject;
+					if (other == null || Num(other, "hub_uid") != Num(result, "hub_uid")) continue;
+					JsonObject row = ContestRow(Str(other, "hub_id"), (int)Num(other, "level"), (float)Num(result, "value"));
+					row["hub_uid"] = (long)Num(other, "hub_uid");
+					row["guild_name"] = Str(other, "guild_name");
+					row["tier"] = (int)Num(other, "tier");
+					rows.Add(row);
+				}
+			}
+			// the user's own value (the user asking, by hub_uid): the best catch of the running contest
+			float best = 0f;
+			foreach (User user in m_users.Values)
+			{
+				if (user.hub_uid == (long)Num(jreq, "hub_uid") && id == "contest_1") best = user.contest_best;
+			}
+			JsonObject me = ContestRow(string.Empty, 0, best);
+			rows.Add(me);
+			rows.Sort((a, b) => b["value"].GetValue<float>().CompareTo(a["value"].GetValue<float>()));
+			JsonArray list = new JsonArray();
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (rows[i] == me)
+				{
+					data["contest_myrank"] = i + 1;
+					data["contest_myvalue"] = me["value"].GetValue<float>();
+					data["contest_myrank_text"] = (i + 1).ToString();
+					continue;
+				}
+				rows[i]["rank"] = i + 1;
+				rows[i]["rank_text"] = (i + 1).ToString();
+				list.Add(rows[i]);
+			}
+			data["list_contest_rank"] = list;
 		}
 
 		private static JsonObject ContestRow(string hub_id, int level, float value)

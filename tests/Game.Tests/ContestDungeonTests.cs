@@ -21,6 +21,20 @@ public class ContestDungeonTests
 		Assert.Matches(@"text: Contest Ranking My Rank\n(text: .*\n){0,2}text: ---\n", entered);
 	}
 
+	// the results tab lists the contest that ended before the server's start; its ranking holds the results
+	// the server keeps for it (the other users' lengths, longest first) and the user, who took no part, last
+	[Fact]
+	public void Contest_ResultsTabShowsAPastContestsRanking()
+	{
+		List<string> commands = new List<string>(ToFirstPage);
+		commands.AddRange(new[] { "wait 100", "press Loc04", "wait 200", "press BtnResult", "wait 100", "press m_objBtnBlue", "wait 200", "look" });
+		string output = HostSession.Play(3500, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+		string shown = HostSession.After(output, "pressed m_objBtnBlue");
+		Assert.Contains("popup: PopupContestRankingCamera", shown);
+		Assert.Matches(@"text: Lv 18\n  text: 4\.66 ft\n  text: Lv 20\n  text: 3\.87 ft\n  text: Lv 16\n  text: 3\.12 ft", shown);
+		Assert.Matches(@"text: Lv 13\n  text: 0\.0 in\n  text: 4\n", shown);
+	}
+
 	[Fact]
 	public void Dungeon_EnteredAndATurnCast()
 	{
