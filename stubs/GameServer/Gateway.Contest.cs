@@ -19,6 +19,8 @@ namespace GameServer
 		{
 			public float contest_best;   // the longest fish caught in the running contest
 			public int dungeon_level = 1;   // the dungeon's turn the user plays
+			public bool[] dungeon_got = new bool[3];   // the turn's target fish caught
+			public List<int> dungeon_rewards = new List<int>();   // the turns whose reward is taken
 		}
 
 		// A contest on the contest spot, its times as seconds from now (positive ahead), as the login reads them.
@@ -55,9 +57,9 @@ namespace GameServer
 			// the dungeon: open to users of its level, all day
 			JsonObject state = new JsonObject();
 			state["map_id"] = DUNGEON_MAP;
-			state["fish_state_1"] = false;
-			state["fish_state_2"] = false;
-			state["fish_state_3"] = false;
+			state["fish_state_1"] = c.user.dungeon_got[0];
+			state["fish_state_2"] = c.user.dungeon_got[1];
+			state["fish_state_3"] = c.user.dungeon_got[2];
 			state["level"] = c.user.dungeon_level;
 			state["is_open"] = Level(c.user.exp) >= DUNGEON_LEVEL;
 			c.res["dungeon_user_state"] = new JsonArray(state);
@@ -66,10 +68,10 @@ namespace GameServer
 			time["left_end_time"] = -86400;
 			time["event"] = string.Empty;
 			c.res["dungeon_enter_time_list"] = new JsonArray(time);
-			// the dungeon's level rewards taken ("lv_N"): none yet
+			// the dungeon's level rewards taken ("lv_N")
 			JsonObject reward = new JsonObject();
 			reward["map_id"] = DUNGEON_MAP;
-			reward["lv_1"] = false;
+			foreach (JsonObject turn in DungeonTurns()) reward["lv_" + (int)Num(turn, "m3")] = c.user.dungeon_rewards.Contains((int)Num(turn, "m3"));
 			c.res["dungeon_level_reward"] = new JsonArray(reward);
 		}
 
@@ -188,6 +190,56 @@ namespace GameServer
 			c.user.contest_best = Math.Max(c.user.contest_best, (float)Num(c.req, "fish_len"));
 			// the catch's answer carries the ranking it makes
 			FishingReqGetContestLiveRanking(c);
+		}
+
+		// The dungeon's turns (DungeonTurnData rows of its map).
+		private List<JsonObject> DungeonTurns()
+		{
+			List<JsonObject> turns = new List<JsonObject>();
+			foreach (JsonNode node in Table("DungeonTurnData"))
+			{
+				if (node is JsonObject && Str((JsonObject)node, "m1") == DUNGEON_MAP) turns.Add((JsonObject)node);
+			}
+			return turns;
+		}
+
+		// A catch in the dungeon counts for the target fish of the user's turn (m4-m6); with all of them caught
+		// the turn is cleared and the next one begins (the last one stays cleared).
+		private void Caught_Dungeon(Call c)
+		{
+			if (Str(c.req, "map_id") != DUNGEON_MAP) return;
+			JsonObject turn = DungeonTurns().Find(t => (int)Num(t, "m3") == c.user.dungeon_level);
+			if (turn == null) return;
+			bool cleared = true;
+			for (int i = 0; i < 3; i++)
+			{
+				string fish = Str(turn, "m" + (4 + i));
+				if (fish == Str(c.req, "fish_id")) c.user.dungeon_got[i] = true;
+				cleared &= fish.Length <= 1 || c.user.dungeon_got[i];
+			}
+			if (cleared && DungeonTurns().Exists(t => (int)Num(t, "m3") == c.user.dungeon_level + 1))
+			{
+				c.user.dungeon_level++;
+				c.user.dungeon_got = new bool[3];
+			}
+		}
+
+		// A cleared turn's reward (its DungeonTurnData m8 item, m9 of them), once: the turns below the user's
+		// one, or the user's own with all its fish caught.
+		private void FishingReqDungeonLevelReward(Call c)
+		{
+			int level = (int)Num(c.req, "m2");
+			JsonObject turn = Str(c.req, "m1") == DUNGEON_MAP ? DungeonTurns().Find(t => (int)Num(t, "m3") == level) : null;
+			bool cleared = turn != null && (level < c.user.dungeon_level || (level == c.user.dungeon_level && Array.TrueForAll(new[] { 0, 1, 2 }, i => Str(turn, "m" + (4 + i)).Length <= 1 || c.user.dungeon_got[i])));
+			if (!cleared || c.user.dungeon_rewards.Contains(level))
+			{
+				c.code = -1;
+				c.message = turn == null ? "no turn " + level : cleared ? "reward taken" : "turn not cleared";
+				return;
+			}
+			c.user.dungeon_rewards.Add(level);
+			Give(c.user, Str(turn, "m8"), (int)Num(turn, "m9"));
+			c.res["m2"] = 0;   // the reward is the turn's item: no pearl flour added
 		}
 
 		// A cast in the dungeon: the fish of the user's turn (DungeonTurnData of the dungeon's map and the
