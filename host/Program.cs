@@ -63,7 +63,8 @@ public static partial class Program
 		for (long frame = 0; frame < max_frames && !EngineLoop.QuitRequested; frame++)
 		{
 			string command;
-			if (wait <= 0 && s_commands.TryTake(out command))
+			// input given ahead (a file or a pipe) is taken on the frame it is due, never later
+			if (wait <= 0 && s_commands.TryTake(out command, Console.IsInputRedirected ? Timeout.Infinite : 0))
 			{
 				if (!Act(command.Trim(), ref wait)) break;
 			}
@@ -75,7 +76,7 @@ public static partial class Program
 				scene = SceneManager.GetActiveScene().name;
 				Look();
 			}
-			// The web answers come in real time: the frames keep near it.
+			// The chat's messages come in real time: the frames keep near it.
 			Thread.Sleep(4);
 		}
 		Look();
@@ -89,6 +90,7 @@ public static partial class Program
 		{
 			s_commands.Add(line);
 		}
+		s_commands.CompleteAdding();
 	}
 
 	/// <summary>

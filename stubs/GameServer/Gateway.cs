@@ -54,7 +54,8 @@ namespace GameServer
 		private readonly string m_base_url;
 		private readonly int m_chat_port;
 		private readonly string m_data;
-		private readonly Random m_random = new Random();
+		// one seed, so that the same requests draw the same every run
+		private readonly Random m_random = new Random(1);
 		// A new user's starting exp and gold (GAME_START_EXP, GAME_START_GOLD): by default level 1 with 3,000 gold.
 		private readonly int m_start_exp = Start("GAME_START_EXP", 0);
 		private readonly int m_start_gold = Start("GAME_START_GOLD", 3000);

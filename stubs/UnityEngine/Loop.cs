@@ -11,7 +11,9 @@
 //                                        "tag:T" tags that root object T (a root script that sits on the main camera).
 //   EngineLoop.Frame()                   runs one frame: pending scene load, Start, FixedUpdate, Update, Invoke,
 //                                        coroutines, LateUpdate, WaitForEndOfFrame, pending Destroy.
-//   EngineLoop.FrameTime                 seconds one Frame() advances (before Time.timeScale); default 1/60.
+//   EngineLoop.FrameTime                 seconds one Frame() advances (before Time.timeScale); default 1/60. The real time
+//                                        (Time.realtimeSinceStartup) goes on by as much a frame; a frame starts when the web
+//                                        transfers started before it are done, so a run goes alike every time.
 //   EngineLoop.QuitRequested             true once Application.Quit() was called.
 //   EngineLoop.Reset()                   destroys every object, forgets scenes, time, input and the quit flag (tests).
 //   EngineLoop.SetKey(KeyCode, bool)     holds / releases a key from the next Frame() on.
@@ -89,6 +91,8 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			// a device's frame takes real time, in which the web transfers started before it go on
+			WWW.FinishPending();
 			Time.Advance(FrameTime);
 			Input.NextFrame();
 			if (s_pendingScene != null)
@@ -642,7 +646,8 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		private static Stopwatch s_clock = Stopwatch.StartNew();
+		// The device's real time: each frame takes its frame time, whatever the time scale.
+		private static float s_realtime;
 		private static float s_levelLoadTime;
 
 		public static float time { get; private set; }
@@ -651,12 +656,13 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
+		public static float realtimeSinceStartup { get { return s_realtime; } }
 		public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
 
 		internal static void Advance(float frameTime)
 		{
 			frameCount++;
+			s_realtime += frameTime;
 			deltaTime = frameTime * timeScale;
 			smoothDeltaTime = smoothDeltaTime == 0f ? deltaTime : smoothDeltaTime * 0.8f + deltaTime * 0.2f;
 			time += deltaTime;
@@ -673,7 +679,7 @@ namespace UnityEngine
 			fixedDeltaTime = 0.02f;
 			frameCount = 0;
 			s_levelLoadTime = 0f;
-			s_clock = Stopwatch.StartNew();
+			s_realtime = 0f;
 		}
 	}
 }

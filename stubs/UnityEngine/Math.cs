@@ -325,7 +325,10 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random rng = new System.Random();
+		// one seed, drawn afresh from each scene on, so that a scene goes alike every run, whatever
+		// the scenes before it drew
+		private static System.Random rng = new System.Random(1);
+		internal static void Restart() { rng = new System.Random(1); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 	}

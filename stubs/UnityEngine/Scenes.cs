@@ -38,6 +38,7 @@ namespace UnityEngine.SceneManagement
 			}
 			EngineLoop.s_activeScene = sceneName;
 			Time.LevelLoaded();
+			Random.Restart();
 			GameObject root = new GameObject(sceneName);
 			root.m_placeholder = true;   // the scene's other components (its camera) are not here: asked for, they are added
 			GameObject camera = new GameObject("Camera");   // and the object it sits under (scripts ask their parent's camera)

@@ -13,6 +13,7 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		private static readonly HttpClient s_http = new HttpClient();
+		private static readonly List<Task> s_pending = new List<Task>();
 		private readonly Task m_task;
 		private byte[] m_bytes = new byte[0];
 		private string m_error;
@@ -24,6 +25,20 @@ namespace UnityEngine
 		{
 			this.url = url;
 			m_task = Task.Run(() => Transfer(url, postData));
+			lock (s_pending) s_pending.Add(m_task);
+		}
+
+		// The transfers under way end before the next frame (EngineLoop.Frame), as they would in the
+		// real time a device's frame takes; so an answer comes the same frame every run.
+		internal static void FinishPending()
+		{
+			Task[] tasks;
+			lock (s_pending)
+			{
+				tasks = s_pending.ToArray();
+				s_pending.Clear();
+			}
+			Task.WaitAll(tasks, 30000);
 		}
 
 		private async Task Transfer(string address, byte[] postData)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 // The world map, fishing and skill practice (issue 15), played from the start as the README's job lines
@@ -31,6 +32,39 @@ public class WorldMapTests
 		Assert.Contains("text: M_0002_01_Name", spot);
 		// the spot is above the new user's level: its open condition answers
 		Assert.Contains("popup: PopupWorldmapUnlockCamera", HostSession.After(output, "pressed m_buttonParent"));
+	}
+
+	// The reeling that lands the first spot's fish (README): the reel held and let go by turns while the
+	// fish fights (the tension kept between slack and the line's break), then held long as the tired fish
+	// is drawn in.
+	private static string[] Reeling()
+	{
+		List<string> presses = new List<string>();
+		for (int i = 0; i < 14; i++) presses.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 6; i++) presses.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
+		return presses.ToArray();
+	}
+
+	// A new user casts, reels the fish in and lands it; kept in the aquarium, the catch pays its gold and
+	// experience (both shown up).
+	[Fact]
+	public void Fishing_ReelingByTheTensionLandsAFishThatPays()
+	{
+		List<string> commands = new List<string>(From("press Loc01", "wait 100",
+			"press m_buttonParent", "wait 1500", "look", "press CastingBtn", "wait 250"));
+		commands.AddRange(Reeling());
+		commands.AddRange(new[] { "look", "press m_btnAqua", "wait 300", "look" });
+		string output = HostSession.Play(5600, commands.ToArray());
+		string before = HostSession.After(output, "pressed m_buttonParent");
+		before = before.Substring(0, before.IndexOf("pressed CastingBtn"));
+		Assert.Contains("text: 3,000", before);
+		Assert.Contains("text: 0%", before);
+		string landed = HostSession.After(output, "release ReelSpool");
+		Assert.Contains("popup: PopupLandingSuccessCamera", landed);
+		Assert.Contains("  text: Fi_0001_01", landed);
+		string kept = HostSession.After(output, "pressed m_btnAqua");
+		Assert.Matches(@"text: 3,0(0[1-9]|[1-9]\d)\n", kept);
+		Assert.Matches(@"text: [1-9]\d*%\n", kept);
 	}
 
 	// A new user enters fishing from the first spot (not "Aqua Full"), casts with the casting gauge's
