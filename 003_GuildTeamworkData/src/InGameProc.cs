@@ -663,6 +663,9 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 	private void LoadingRod()
 	{
+		// Waits for the load callback, which sets the next state; set first, since a model
+		// already loaded answers at once.
+		m_eLoadingState = LOADING_STATE.LoadWaiting;
 		LoadRod(delegate()
 		{
 			// nextState
@@ -670,12 +673,13 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 			UpdateProgressRate();
 			DebugUtil.Log("LoadingRod OK");
 		});
-		// Waits for the rod load callback, which sets LoadReel as the next state.
-		m_eLoadingState = LOADING_STATE.LoadWaiting;
 	}
 
 	private void LoadingReel()
 	{
+		// Waits for the load callback, which sets the next state; set first, since a model
+		// already loaded answers at once.
+		m_eLoadingState = LOADING_STATE.LoadWaiting;
 		LoadReel(delegate ()
 		{
 			// nextState
@@ -683,7 +687,6 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 			UpdateProgressRate();
 			DebugUtil.Log("LoadingReel OK");
 		});
-		m_eLoadingState = LOADING_STATE.LoadWaiting;
 	}
 
 	private void LoadingCastingBar()
@@ -699,6 +702,9 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 	private void LoadingLure()
 	{
+		// Waits for the load callback, which sets the next state; set first, since a model
+		// already loaded answers at once.
+		m_eLoadingState = LOADING_STATE.LoadWaiting;
 		LoadLure(delegate ()
 		{
 			// nextState
@@ -706,7 +712,6 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 			UpdateProgressRate();
 			DebugUtil.Log("LoadingLure OK");
 		});
-		m_eLoadingState = LOADING_STATE.LoadWaiting;
 	}
 
 	private void LoadingEffect()

@@ -81,6 +81,8 @@ namespace GameServer
 				return;
 			}
 			c.user.energy -= energy;
+			// each area's part of the cast (the shop's: the equipped gear's wear)
+			Each("Cast_", c);
 			JsonObject fish = rows[m_random.Next(rows.Count)];
 			double min = Num(fish, "m5");
 			double len = min + (Num(fish, "m6") - min) * m_random.NextDouble();

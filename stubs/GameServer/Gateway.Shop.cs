@@ -96,6 +96,8 @@ namespace GameServer
 				item.upgrade = (int)Num(c.req, "item_upgrade");
 				item.attr = Str(c.req, "item_attr");
 			}
+			else if (action == "REPAIR_ROD")
+				item.count = Math.Max(item.count, (int)Num(c.req, "item_count"));
 			else if (action == "RESET_RODOPTION" || action == "RESET_RODOPTION_COUPON")
 			{
 				long use_uid = (long)Num(c.req, "use_item_uid");
@@ -107,6 +109,28 @@ namespace GameServer
 			}
 			AnswerItem(c.res, item);
 			return true;
+		}
+
+		/// <summary>
+		/// A cast wears the equipped rod and reel (equip_rod_uid, equip_reel_uid): one point of
+		/// durability each, where its row has a durability (m36); answers their counts (list_equip_item).
+		/// </summary>
+		private void Cast_Shop(Call c)
+		{
+			JsonArray list = new JsonArray();
+			foreach (string key in new[] { "equip_rod_uid", "equip_reel_uid" })
+			{
+				long uid = (long)Num(c.req, key);
+				Item item = c.user.items.Find(i => i.uid == uid);
+				JsonObject data = item == null ? null : Row("ItemRodData", "m2", item.id) ?? Row("ItemReelData", "m2", item.id);
+				if (data == null || Num(data, "m36") <= 0 || item.count <= 0) continue;
+				item.count--;
+				JsonObject jitem = new JsonObject();
+				jitem["uid"] = item.uid;
+				jitem["count"] = item.count;
+				list.Add(jitem);
+			}
+			c.res["list_equip_item"] = list;
 		}
 
 		// New options for a rod or reel, as many as its grade (m30), drawn by ratio (m4) from
