@@ -33,7 +33,7 @@ namespace GameServer
 			}
 			// the areas' own buys (an aquarium, its slots), which may refuse before anything is taken
 			Each("Buy_", c);
-			if (c.code != 0) return;
+			if (c.code != RETURN_SUCCESS) return;
 			user.gold -= gold_price;
 			user.cash -= cash_price;
 			res["gold_price"] = gold_price;   // what was charged, which the client shows taken off
