@@ -67,6 +67,44 @@ public class AquaGachaMailTests
 		Assert.DoesNotContain("popup: PopupAquaListCamera", shown);
 	}
 
+	// The list's add-slot button buys the next upgrade's slots (10 to 12), a sale row's buy button a
+	// second aquarium, each for its gold; the next slots, dearer than the gold left, show its message.
+	[Fact]
+	public void Aquarium_ListBuysSlotsAndASecondAquarium()
+	{
+		string output = HostSession.Play(3500, Start("press m_btnMainAqua", "wait 400", "look",
+			"press m_btnAddSlot", "wait 100", "press m_arrBtn3", "wait 200",
+			"press m_btnBuyAqua", "wait 100", "press m_arrBtn3", "wait 200", "look",
+			"press m_btnAddSlot 2", "wait 100", "press m_arrBtn3", "wait 100", "look",
+			"press m_buttonYes", "press m_btnClose", "wait 300", "look"));
+		Assert.Contains("button: m_btnBuyAqua", output);
+		string bought = HostSession.After(output, "pressed m_btnBuyAqua");
+		Assert.Contains("text: (0/12)", bought);
+		Assert.Contains("text: (0/10)", bought);
+		Assert.DoesNotContain("button: m_btnBuyAqua", bought);
+		string poor = HostSession.After(output, "pressed m_btnAddSlot 2");
+		Assert.Contains("text: Not Enough Gold", poor);
+		Assert.Contains("text: 1,500", HostSession.After(output, "pressed m_btnClose"));
+	}
+
+	// A friend's info popup (a tap on the friend in the friends list) visits the friend's aquarium:
+	// its fish are shown, and a fish there is not the player's to sell.
+	[Fact]
+	public void Aquarium_FriendsAquariumIsVisited()
+	{
+		string output = HostSession.Play(5500, new[] { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotFriend", "wait 200", "press m_btnHub", "wait 600", "press m_btnBackground", "wait 900",
+			"press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotFriend", "wait 300", "press m_btnSlideArea 2", "wait 300", "look",
+			"press m_btnGoAqua", "wait 600", "look", "press m_btnBackground 2", "wait 200", "press m_btnSellFish", "wait 100", "look" });
+		Assert.Contains("popup: PopupUserInfoCamera", output);
+		string visit = HostSession.After(output, "pressed m_btnGoAqua");
+		Assert.Contains("gateway: FishingReqVisitFriendAqua", visit);
+		Assert.Contains("text: Fi_0001_01", visit);
+		Assert.Contains("text: Fi_0006_01", visit);
+		Assert.DoesNotContain("popup: PopupAquaCamera", HostSession.After(output, "pressed m_btnSellFish"));
+	}
+
 	// The gateway's rules these jobs rest on, through its own envelope (a seq text request, as the
 	// client's sends it) for one user (the sid).
 	private static JsonObject Ask(GameServer.Gateway gateway, string api, string fields = "")
@@ -121,6 +159,29 @@ public class AquaGachaMailTests
 		string id = (string)paid["item_id"];
 		Assert.Contains(id, new[] { "lure_001", "line_002" });
 		Assert.Contains(((JsonArray)paid["item_list"]), i => (string)i["item_id"] == id);
+	}
+
+	// An aquarium is bought once, and its slots only to the next upgrade the game data holds; a refused
+	// buy takes no gold.
+	[Fact]
+	public void BuyAquarium_OnceAndSlotsToTheNextUpgrade()
+	{
+		GameServer.Gateway gateway = NewGateway();
+		Ask(gateway, "FishingReqLogin");
+		JsonObject bought = (JsonObject)Ask(gateway, "FishingReqBuyCashItem", ",\"action\":\"BUY_AQUA\",\"aqua_id\":\"Aq_0002_01\",\"gold_price\":1000")["res"];
+		Assert.Equal(2000, (int)bought["gold"]);
+		Assert.Equal(10, (int)bought["aqua_size"]);
+		JsonObject again = Ask(gateway, "FishingReqBuyCashItem", ",\"action\":\"BUY_AQUA\",\"aqua_id\":\"Aq_0002_01\",\"gold_price\":1000");
+		Assert.Equal(-4, (int)again["result"]["code"]);
+		Assert.Equal(2000, (int)again["res"]["gold"]);
+		string slot = ",\"action\":\"BUY_AQUASLOT\",\"aqua_id\":\"Aq_0001_01\",\"gold_price\":500,\"aqua_upgrade\":";
+		Assert.Equal(-4, (int)Ask(gateway, "FishingReqBuyCashItem", slot + "3")["result"]["code"]);
+		JsonObject slots = (JsonObject)Ask(gateway, "FishingReqBuyCashItem", slot + "2")["res"];
+		Assert.Equal(1500, (int)slots["gold"]);
+		Assert.Equal(12, (int)slots["aqua_size"]);
+		JsonArray aquas = (JsonArray)Ask(gateway, "FishingReqSyncLive")["res"]["aquarium_list"];
+		Assert.Contains(aquas, a => (string)a["aqua_id"] == "Aq_0001_01" && (int)a["aqua_upgrade"] == 2);
+		Assert.Contains(aquas, a => (string)a["aqua_id"] == "Aq_0002_01" && (int)a["aqua_upgrade"] == 1);
 	}
 
 	// A fish kept from a catch is listed in its aquarium and sold once for its gold.
