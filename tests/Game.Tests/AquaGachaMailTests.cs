@@ -105,6 +105,46 @@ public class AquaGachaMailTests
 		Assert.DoesNotContain("popup: PopupAquaCamera", HostSession.After(output, "pressed m_btnSellFish"));
 	}
 
+	// The README's reeling that lands the fish cast for (Fi_0001_01 on the first map's first spot).
+	private static readonly string[] s_reeling = Reeling();
+
+	private static string[] Reeling()
+	{
+		System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < 14; i++) list.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 6; i++) list.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
+		return list.ToArray();
+	}
+
+	// Two fish landed and kept, the pause's aquarium button, a second aquarium bought from the list: one
+	// fish tapped is moved there (its count drops), the other tapped is sold (the gold rises by its gold).
+	[Fact]
+	public void Aquarium_KeptFishIsMovedAndSold()
+	{
+		System.Collections.Generic.List<string> commands = new System.Collections.Generic.List<string>(Start(
+			"press m_buttonGo", "wait 600", "press Loc01", "wait 100", "press m_buttonParent", "wait 1500", "press CastingBtn", "wait 250"));
+		commands.AddRange(s_reeling);
+		commands.AddRange(new[] { "press m_btnAqua", "wait 300", "press CastingBtn", "wait 250" });
+		commands.AddRange(s_reeling);
+		commands.AddRange(new[] { "press m_btnAqua", "wait 300", "press m_btnBack", "wait 100", "press m_buttons2", "wait 500", "look",
+			"press m_btnBuyAqua", "wait 100", "press m_arrBtn3", "wait 200", "press m_btnEnterAqua", "wait 200", "look",
+			"press m_btnBackground", "wait 200", "press m_btnMoveFish", "wait 100", "look", "press m_btnAction 2", "wait 200", "look",
+			"press m_btnBackground", "wait 200", "press m_btnSellFish", "wait 100", "press m_arrBtn0", "wait 200", "look" });
+		string output = HostSession.Play(9500, commands.ToArray());
+		Assert.Contains("text: (2/10)", HostSession.After(output, "pressed m_buttons2"));
+		string entered = HostSession.After(output, "pressed m_btnEnterAqua");
+		Assert.Contains("text: 2,015", entered);
+		Assert.Contains("popup: PopupAquaMoveListCamera", entered);
+		Assert.Contains("(0/10)", HostSession.After(output, "popup: PopupAquaMoveListCamera"));
+		string moved = HostSession.After(output, "pressed m_btnAction 2");
+		Assert.Contains("gateway: FishingReqMoveAquaFish2", moved);
+		Assert.Contains("text: Aq_0001_01\ntext: 1\n", moved);
+		string sold = HostSession.After(output, "pressed m_arrBtn0");
+		Assert.Contains("gateway: FishingReqSellAquaFish2", sold);
+		Assert.Contains("text: 2,024", sold);
+		Assert.Contains("text: Aq_0001_01\ntext: 0\n", sold);
+	}
+
 	// The gateway's rules these jobs rest on, through its own envelope (a seq text request, as the
 	// client's sends it) for one user (the sid).
 	private static JsonObject Ask(GameServer.Gateway gateway, string api, string fields = "")
