@@ -179,6 +179,8 @@ namespace UnityEngine
 					// a blank the scene or prefab holds under the field's name, below c's object, or the script of the
 					// field's type the scene holds, is the one set in the editor
 					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(owner.transform, f.Name) : null;
+					// a camera the host gives the script's own object (path "") is the one its camera field was set to
+					if (held == null && ft == typeof(Camera) && target is Component && Authored.HoldsOwn(type, ft)) held = owner;
 					Object o = held != null ? (ft == typeof(GameObject) ? held : held.GetComponent(ft)) : (Object)SceneManagement.SceneManager.Script(ft) ?? (Object)MakeValue(ft, f.Name, owner, depth, key);
 					if ((object)o != null) f.SetValue(target, o);
 				}
@@ -300,6 +302,17 @@ namespace UnityEngine
 				if (s_lengths.ContainsKey(key)) return key;
 			}
 			return null;
+		}
+
+		// Whether the host gives the script's own object (path "") a component of that type.
+		internal static bool HoldsOwn(Type script, Type component)
+		{
+			List<KeyValuePair<string, Type[]>> list;
+			for (Type t = script; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			{
+				if (s_held.TryGetValue(t.Name, out list) && list.Exists(h => h.Key.Length == 0 && Array.IndexOf(h.Value, component) >= 0)) return true;
+			}
+			return false;
 		}
 
 		// Makes what the owner holds below go (a script's type and its base types hold theirs).

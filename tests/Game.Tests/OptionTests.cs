@@ -55,6 +55,36 @@ public class OptionTests
 		Assert.DoesNotContain("text: English", HostSession.After(output, "pressed m_btnClose"));
 	}
 
+	// The account: the hub's sign-in from the options starts the game again as the member, and the
+	// options then offer the sign-out.
+	[Fact]
+	public void Options_HubSignsInAsTheMember()
+	{
+		string output = HostSession.Play(5000, Then("look", "press m_btnHub", "wait 600", "press m_btnBackground", "wait 900",
+			"press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_btnMenu", "wait 200", "press m_buttons3", "wait 400", "look"));
+		Assert.Contains("button: m_btnHub \"Hub Login\"", output.Substring(0, output.IndexOf("pressed m_btnHub")));
+		string member = HostSession.After(output, "pressed m_buttons3");
+		Assert.Contains("== scene OptionScene", member);
+		Assert.Contains("button: m_btnHub \"Hub Logout\"", member);
+	}
+
+	// In game, the pause popup's option button opens the options over the fishing; a toggle changes,
+	// and the back key closes them back to the pause popup.
+	[Fact]
+	public void Options_InGameFromThePauseAndBack()
+	{
+		string output = HostSession.Play(5000, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_buttonGo", "wait 600",
+			"press Loc01", "wait 100", "press m_buttonParent", "wait 1500", "press m_btnBack", "wait 100", "press m_buttons5", "wait 300",
+			"press m_objBGMOffBtn", "wait 50", "look", "escape", "wait 200", "look");
+		string options = HostSession.After(output, "pressed m_objBGMOffBtn");
+		Assert.Contains("== scene InGameScene", options);
+		Assert.Contains("popup: PopupOptionV2Camera", options);
+		Assert.Contains("button: m_objBGMOnBtn", options);
+		string back = HostSession.After(options, "== scene");
+		Assert.Contains("popup: PopupInGamePauseCamera", back);
+		Assert.DoesNotContain("popup: PopupOptionV2Camera", back);
+	}
+
 	// The credits from the options: their blocks, each with all its names, roll up to the last line,
 	// without a fault, and the back key returns to the options.
 	[Fact]
