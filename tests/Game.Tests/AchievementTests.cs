@@ -58,8 +58,9 @@ public class AchievementTests
 	public void ACaughtFish_ShowsInItsBookAndItsAchievementRewardIsTaken()
 	{
 		List<string> commands = new List<string> { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
-			"press m_buttonGo", "wait 600", "press Loc01", "wait 100", "press m_buttonParent", "wait 1500", "press CastingBtn", "wait 500" };
-		for (int i = 0; i < 25; i++) commands.AddRange(new string[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 20" });
+			"press m_buttonGo", "wait 600", "press Loc01", "wait 100", "press m_buttonParent", "wait 1500", "press CastingBtn", "wait 250" };
+		for (int i = 0; i < 14; i++) commands.AddRange(new string[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 6; i++) commands.AddRange(new string[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
 		commands.AddRange(new string[] { "press m_btnSell", "wait 300", "press m_btnBack", "wait 100", "press m_buttons7", "wait 300",
 			"press m_btnEnter", "wait 300", "look", "escape", "wait 100", "press m_btnBack", "wait 100", "press m_buttons8", "wait 600", "look",
 			"press m_tmItemParent", "wait 300", "look" });
