@@ -26,6 +26,8 @@ namespace GameServer
 			string id = Str(c.req, "event_id");
 			JsonObject achievement = Row("AchievementData", "m1", id);
 			if (achievement == null) return;
+			// an achievement's reward is no event seen
+			c.res.Remove("insert_event");
 			if (c.user.achievements.Contains(id))
 			{
 				c.code = RETURN_FAIL_ALREADY_EXISTS;
