@@ -1,7 +1,7 @@
 using Xunit;
 
 // The guild from the main title at level 17 (GAME_START_EXP=14000): the create popup's messages, a create that
-// makes the user the guild's master, and its board.
+// makes the user the guild's master, its board and buffs, and a joined guild's battle.
 public class GuildTests
 {
 	static string[] ToCreatePopup(params string[] more)
@@ -32,7 +32,7 @@ public class GuildTests
 	{
 		string output = HostSession.Play(5500, new[] { "GAME_START_EXP=14000" }, ToCreatePopup(
 			"press m_buttonYes", "wait 100", "press m_btnYes", "wait 300", "look", "press m_btnBG", "wait 200",
-			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "look"));
+			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "press UITab_Btn 1", "wait 100", "look"));
 		string found = HostSession.After(output, "pressed m_btnYes");
 		Assert.Contains("text: 1 / 100", found);
 		Assert.Contains("text: 1 / 0", found);
@@ -46,7 +46,7 @@ public class GuildTests
 	{
 		string output = HostSession.Play(5000, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, ToCreatePopup(
 			"press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers", "press m_buttonYes", "wait 400", "look",
-			"press m_buttonClose", "wait 400", "escape", "wait 300", "look"));
+			"press m_buttonClose", "wait 400", "escape", "wait 300", "press UITab_Btn 1", "wait 100", "look"));
 		string created = HostSession.After(output, "pressed m_buttonYes");
 		Assert.Contains("text: GUILD CREATE COMPLETE", created);
 		Assert.Contains("text: 1,000,000", created);
@@ -81,5 +81,20 @@ public class GuildTests
 		Assert.Equal(2, bought.Split("text: In Use").Length - 1);
 		Assert.DoesNotContain("text: 5,000,000", bought);
 		Assert.Contains("text: Not Enough Guild Gold", HostSession.After(output, "pressed m_imgBGListItem 3"));
+	}
+
+	[Fact]
+	public void Battle_AJoinedGuildsRunningBattle_ShowsItsStateAndRival()
+	{
+		string output = HostSession.Play(5400, new[] { "GAME_START_EXP=14000" }, ToCreatePopup(
+			"press m_buttonYes", "wait 100", "press m_btnYes", "wait 300", "press m_btnBG", "wait 200",
+			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "escape", "wait 100",
+			"press m_buttonGo", "wait 700", "press m_btnOK", "wait 200", "press m_btnOK", "wait 200", "escape", "wait 30",
+			"press m_btnBotGuildBattle", "wait 300", "look"));
+		string battle = HostSession.After(output, "pressed m_btnBotGuildBattle");
+		Assert.Contains("popup: PopupGuildBattleCamera", battle);
+		Assert.Contains("text: Guild Battle State 2 Time", battle);
+		Assert.Contains("text: Bluefin", battle);
+		Assert.Contains("text: Riverside", battle);
 	}
 }
