@@ -489,5 +489,78 @@ namespace GameServer
 				c.message = "no guild";
 			}
 		}
+
+		// The guild's teamwork: a round an hour from the server's start, open its first fifty minutes, on the
+		// first map; a member tries the chest a few times a day.
+		public const int TEAMWORK_TRY_MAX = 5;
+		private readonly DateTimeOffset m_teamwork_start = DateTimeOffset.UtcNow;
+
+		partial class User
+		{
+			public int teamwork_tries;
+		}
+
+		/// <summary>
+		/// The guild's teamwork round (its times and map), its chest and the member's tries, and whether the
+		/// round is open to join.
+		/// </summary>
+		private void FishingReqGuildTeamworkUpdate(Call c)
+		{
+			if (c.user.guild == null)
+			{
+				c.code = -4;
+				c.message = "no guild";
+				return;
+			}
+			double now = (DateTimeOffset.UtcNow - m_teamwork_start).TotalSeconds;
+			int round = (int)(now / 3600);
+			// as the client reads a time (UnityUtil.GetLeftTimeDate): seconds since it, negative ahead
+			JsonArray times = new JsonArray();
+			for (int i = round; i < round + 2; i++)
+			{
+				JsonObject time = new JsonObject();
+				time["uid"] = i + 1;
+				time["left_base_start"] = (int)(now - i * 3600);
+				time["left_base_end"] = (int)(now - i * 3600 - 3000);
+				time["is_event"] = false;
+				time["map_id"] = "M_0001_01";
+				times.Add(time);
+			}
+			c.res["time"] = times;
+			c.res["chest_max_level"] = 1;
+			JsonObject chest = new JsonObject();
+			chest["level"] = 1;
+			chest["cur_exp"] = 0;
+			chest["left_exp"] = 100;
+			chest["try_count"] = TEAMWORK_TRY_MAX;
+			chest["left_count"] = TEAMWORK_TRY_MAX - c.user.teamwork_tries;
+			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+			chest["daily_end_time"] = 86400;
+			c.res["chest"] = chest;
+			JsonObject item = new JsonObject();
+			item["id"] = "Ie_9998_01";
+			item["count"] = 1000;
+			JsonObject levels = new JsonObject();
+			levels["min_level"] = 1;
+			levels["max_level"] = 99;
+			levels["item_list"] = new JsonArray(item);
+			JsonObject reward = new JsonObject();
+			reward["chest_level"] = 1;
+			reward["model_id"] = "Gc_0001_01";
+			reward["model_no"] = 1;
+			reward["reward_list"] = new JsonArray(levels);
+			c.res["reward_list"] = new JsonArray(reward);
+			JsonArray points = new JsonArray();
+			foreach (GuildMember m in c.user.guild.members)
+			{
+				JsonObject point = new JsonObject();
+				point["hub_uid"] = m.hub_uid;
+				point["hub_id"] = m.hub_id;
+				point["level"] = m.level;
+				points.Add(point);
+			}
+			c.res["point_list"] = points;
+			c.res["is_enter_golden"] = now - round * 3600 < 3000;
+		}
 	}
 }
