@@ -1,7 +1,7 @@
 using Xunit;
 
 // The guild from the main title at level 17 (GAME_START_EXP=14000): the create popup's messages, a create that
-// makes the user the guild's master, its board and buffs, and a joined guild's battle.
+// makes the user the guild's master, its board, buffs and teamwork, and a joined guild's battle.
 public class GuildTests
 {
 	static string[] ToCreatePopup(params string[] more)
@@ -96,5 +96,18 @@ public class GuildTests
 		Assert.Contains("text: Guild Battle State 2 Time", battle);
 		Assert.Contains("text: Bluefin", battle);
 		Assert.Contains("text: Riverside", battle);
+	}
+
+	[Fact]
+	public void Teamwork_ShowsTheOpenRoundAndTheMembersTries()
+	{
+		string output = HostSession.Play(4000, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, ToCreatePopup(
+			"press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers", "press m_buttonYes", "wait 400",
+			"press m_buttonClose", "wait 400", "escape", "wait 300", "press m_tmBtnGuildShop", "wait 300", "look"));
+		string teamwork = HostSession.After(output, "pressed m_tmBtnGuildShop");
+		Assert.Contains("popup: PopupGuildTeamworkCamera", teamwork);
+		Assert.Contains("text: Try Count", teamwork);
+		Assert.Contains("text: /5", teamwork);
+		Assert.Matches("text: 00:[0-4][0-9]:[0-5][0-9]", teamwork);
 	}
 }
