@@ -35,16 +35,22 @@ public class ContestDungeonTests
 		Assert.Matches(@"text: Lv 13\n  text: 0\.0 in\n  text: 4\n", shown);
 	}
 
+	// the turn's fish, reeled in short pulls (held 30 frames, let go 15), lands and is sold: gold 3,000 + 10
 	[Fact]
-	public void Dungeon_EnteredAndATurnCast()
+	public void Dungeon_ATurnFishedLandedAndSold()
 	{
 		List<string> commands = new List<string>(ToFirstPage);
 		commands.AddRange(new[] { "press m_btnNextMap", "wait 100", "press m_tmBtn", "wait 200", "escape", "wait 30", "press m_btnEnter", "wait 1000",
-			"press CastingBtn", "wait 500", "hold ReelSpool", "wait 60", "look" });
-		string output = HostSession.Play(4500, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+			"press CastingBtn", "wait 100" });
+		for (int i = 0; i < 40; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 15" });
+		commands.AddRange(new[] { "look", "press m_btnSell", "wait 300", "look" });
+		string output = HostSession.Play(6200, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
 		string cast = HostSession.After(output, "pressed CastingBtn");
 		Assert.Contains("gateway: FishingReqDungeonTry", cast);
-		Assert.Contains("== scene InGameScene", cast);
+		Assert.Contains("popup: PopupLandingSuccessCamera\n  text: Fi_0001_01", cast);
+		string sold = HostSession.After(output, "pressed m_btnSell");
+		Assert.Contains("gateway: FishingReqFishReward2", sold);
+		Assert.Contains("text: 3,010", sold);
 		Assert.DoesNotContain("Exception", output);
 	}
 }
