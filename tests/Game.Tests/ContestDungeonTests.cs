@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // The contest and the dungeon from the world map, played as a person would (README, "Division, contest, dungeon").
@@ -8,17 +9,25 @@ public class ContestDungeonTests
 	static readonly string[] ToFirstPage = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_buttonGo", "wait 600",
 		"wait 100", "escape", "wait 30", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap", "press m_btnPrevMap" };
 
-	// (the catch that changes the row depends on when the fish bites, which follows the real clock: the README
-	// line plays it; this test stops at the ranking the contest's fishing starts with)
+	// the contest's fishing starts with no record of the user's; a catch, reeled in short pulls and sold, becomes
+	// the user's record in the live ranking (its length, as the landing showed it)
 	[Fact]
-	public void Contest_EnteredAndItsRankingShows()
+	public void Contest_EnteredFishedAndTheCatchRanks()
 	{
 		List<string> commands = new List<string>(ToFirstPage);
-		commands.AddRange(new[] { "wait 100", "press Loc04", "wait 200", "press m_objBtnBlue", "wait 200", "press m_btnEnter", "wait 1000", "look" });
-		string output = HostSession.Play(4500, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+		commands.AddRange(new[] { "wait 100", "press Loc04", "wait 200", "press m_objBtnBlue", "wait 200", "press m_btnEnter", "wait 1000", "look",
+			"press CastingBtn", "wait 100" });
+		for (int i = 0; i < 40; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 15" });
+		commands.AddRange(new[] { "look", "press m_btnSell", "wait 300", "look" });
+		string output = HostSession.Play(6400, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
 		string entered = HostSession.After(output, "pressed m_btnEnter");
 		Assert.Contains("== scene InGameScene", entered);
 		Assert.Matches(@"text: Contest Ranking My Rank\n(text: .*\n){0,2}text: ---\n", entered);
+		Match landed = Regex.Match(HostSession.After(output, "pressed CastingBtn"), @"popup: PopupLandingSuccessCamera\n  text: Fi_0001_01\n  text: (\S+ ft)\n");
+		Assert.True(landed.Success, "no catch landed");
+		string sold = HostSession.After(output, "pressed m_btnSell");
+		Assert.Contains("gateway: FishingReqFishReward2", sold);
+		Assert.Matches(@"text: Contest Ranking My Rank\n(text: .*\n){0,2}text: " + Regex.Escape(landed.Groups[1].Value) + "\n", sold);
 	}
 
 	// the results tab lists the contest that ended before the server's start; its ranking holds the results
