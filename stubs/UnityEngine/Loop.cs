@@ -646,8 +646,9 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		// The device's real time: each frame takes its frame time, whatever the time scale.
-		private static float s_realtime;
+		// The device's real time: each frame takes its frame time, whatever the time scale, and each
+		// reading of the clock a microsecond (a wait that reads it over and over within a frame ends).
+		private static double s_realtime;
 		private static float s_levelLoadTime;
 
 		public static float time { get; private set; }
@@ -656,7 +657,7 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return s_realtime; } }
+		public static float realtimeSinceStartup { get { s_realtime += 1e-6; return (float)s_realtime; } }
 		public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
 
 		internal static void Advance(float frameTime)
@@ -679,7 +680,7 @@ namespace UnityEngine
 			fixedDeltaTime = 0.02f;
 			frameCount = 0;
 			s_levelLoadTime = 0f;
-			s_realtime = 0f;
+			s_realtime = 0d;
 		}
 	}
 }
