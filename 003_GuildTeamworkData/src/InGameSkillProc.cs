@@ -363,16 +363,26 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 	}
 
 	/// <summary>
-	/// Reeling against the fish: health and tension follow the reel, and the line breaks once
-	/// over-tension lasts past the limit.
+	/// Reeling against the fish: health, tension and distance follow the reel, and the line breaks
+	/// once over-tension lasts past the limit.
 	/// </summary>
 	private void UpdateFighting()
 	{
 		float fReelAngle = GetReelRotAngle();
+		// Whole turns held weigh the distance reeled in, from 3 turns on (as in the fishing's fight).
+		float fRotAngWeight = Mathf.Max(1f, Mathf.Floor(m_uiInGamePanel.GetReelTotRotAngle() * MathUtil.m_fInv360) * 0.5f);
 		if (fReelAngle > 0f)
 			FightingUtil.UpdateHealth(fReelAngle);
 		FightingUtil.UpdateTension(fReelAngle);
+		FightingUtil.UpdateFishDistance(fReelAngle, fRotAngWeight);
 		m_InGameTension.SetTension(EquipInfo.m_fCurrTensionRatio);
+
+		// The tired fish stops its runs and jumps and is drawn in.
+		if (TargetFishInfo.m_fCurrHP <= 0.001f && TargetFishInfo.m_eCycleState != FIGHTING_CYCLE_STATE.GroggyCycle)
+		{
+			m_FishObject.StopFishJump();
+			m_FishObject.SetFightingCycleState(FIGHTING_CYCLE_STATE.GroggyCycle);
+		}
 
 		if (EquipInfo.m_fOverTensionTime > InGameData.fLineBreakTime)
 			ChangeSkillState(SKILL_STATE.LineBreaking);
