@@ -76,6 +76,52 @@ namespace GameServer
 		{
 			public bool locked;
 			public int evo_grade;
+			public long socket_target;   // a pearl's: the rod or reel it is set in
+		}
+
+		/// <summary>
+		/// Sets a pearl (socket_item_uid, a JewelleryData item) in a rod or reel (target_item_uid),
+		/// while the item's row (m47) has a free socket. Answers the pearl (updated_socket) and the
+		/// pearls the item holds (socket_equip_info).
+		/// </summary>
+		private void FishingReqSocketEquip(Call c)
+		{
+			long socket_uid = (long)Num(c.req, "socket_item_uid");
+			long target_uid = (long)Num(c.req, "target_item_uid");
+			Item pearl = c.user.items.Find(i => i.uid == socket_uid && Row("JewelleryData", "m1", i.id) != null);
+			Item target = c.user.items.Find(i => i.uid == target_uid);
+			JsonObject data = target == null ? null : Row("ItemRodData", "m2", target.id) ?? Row("ItemReelData", "m2", target.id);
+			if (pearl == null || data == null)
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no such pearl or item";
+				return;
+			}
+			if (pearl.socket_target != target.uid && c.user.items.FindAll(i => i.socket_target == target.uid).Count >= (int)Num(data, "m47"))
+			{
+				c.code = RETURN_FAIL_NO_ITEM;
+				c.message = "no free socket";
+				return;
+			}
+			pearl.socket_target = target.uid;
+			JsonObject socket = new JsonObject();
+			socket["socket_item_uid"] = pearl.uid;
+			socket["target_item_uid"] = target.uid;
+			socket["item_id"] = pearl.id;
+			socket["attribute"] = pearl.attr;
+			socket["count"] = pearl.count;
+			socket["grade"] = pearl.upgrade;
+			socket["exp"] = 0;
+			c.res["updated_socket"] = socket;
+			JsonArray equipped = new JsonArray();
+			foreach (Item i in c.user.items)
+			{
+				if (i.socket_target == target.uid) equipped.Add(i.uid);
+			}
+			JsonObject info = new JsonObject();
+			info["target_item_uid"] = target.uid;
+			info["equip_item_list"] = equipped;
+			c.res["socket_equip_info"] = info;
 		}
 
 		/// <summary>

@@ -116,6 +116,22 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void PearlFromTheGacha_SetInTheRod()
+	{
+		string output = HostSession.Play(6400, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_btnBotGacha", "wait 300", "press m_btnGachaBoxs4", "wait 200", "press m_btnPlayGacha", "wait 800", "press m_btnYes", "wait 100",
+			"escape", "wait 600", "press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 4", "wait 100", "press m_btnGold", "wait 300",
+			"escape", "wait 100", "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100",
+			"press m_button 2", "wait 100", "press m_btnBG", "wait 300", "press 01_PopupPearlEquipItem", "wait 100", "look",
+			"press m_btnBottomBlue", "wait 300", "press m_btnBG", "wait 300", "look");
+		Assert.Contains("text: Sub Title Selected Pearl", HostSession.After(output, "pressed 01_PopupPearlEquipItem"));
+		string after = HostSession.After(output, "pressed m_btnBottomBlue");
+		Assert.Contains("text: Sub Title Equipped Pearl", after);
+		Assert.Contains("text: Je_1001_01", after);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	[Fact]
 	public void CashShop_ListsThePacks_ABuyAnswersUnpaid()
 	{
 		string output = HostSession.Play(2600, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
