@@ -80,6 +80,29 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// The login's pearls (socket_item_data): each pearl the user holds, with the rod or reel it is set in.
+		/// </summary>
+		private void Login_Shop(Call c)
+		{
+			JsonArray list = new JsonArray();
+			foreach (Item pearl in c.user.items)
+			{
+				if (Row("JewelleryData", "m1", pearl.id) == null) continue;
+				JsonObject socket = new JsonObject();
+				socket["socket_item_uid"] = pearl.uid;
+				socket["target_item_uid"] = pearl.socket_target;
+				socket["item_id"] = pearl.id;
+				socket["attribute"] = pearl.attr;
+				socket["count"] = pearl.count;
+				socket["grade"] = pearl.upgrade;
+				socket["exp"] = 0;
+				socket["favorite"] = false;
+				list.Add(socket);
+			}
+			c.res["socket_item_data"] = list;
+		}
+
+		/// <summary>
 		/// Sets a pearl (socket_item_uid, a JewelleryData item) in a rod or reel (target_item_uid),
 		/// while the item's row (m47) has a free socket. Answers the pearl (updated_socket) and the
 		/// pearls the item holds (socket_equip_info).
