@@ -91,6 +91,40 @@ namespace GameServer
 			c.res["new_mail"] = mail_list.Count + energy_list.Count > 0;
 		}
 
+		partial class User
+		{
+			// the daily mission's days whose reward went out by mail
+			public HashSet<int> daily_rewarded = new HashSet<int>();
+		}
+
+		/// <summary>
+		/// A daily mission day's reward (m1 the day, m2 the missions done, the day's mission the last):
+		/// once the mission's target is reached and the day not yet paid, its item goes to the mail box.
+		/// </summary>
+		private void FishingReqDailyMissionReward2(Call c)
+		{
+			User user = c.user;
+			int day = (int)Num(c.req, "m1"), success = (int)Num(c.req, "m2");
+			List<JsonObject> missions = DailyMissions(user);
+			if (day < 1 || day > DailyDay(user) || success < 1 || success > missions.Count || user.daily_rewarded.Contains(day)
+				|| DailyValue(user, day, missions) < (int)Num(missions[success - 1], "m3"))
+			{
+				c.code = RETURN_FAIL_NOT_DONE;
+				c.message = "no mission done for day " + day;
+				return;
+			}
+			JsonObject mission = missions[success - 1];
+			user.daily_rewarded.Add(day);
+			if (user.mails == null) user.mails = new List<Mail>();
+			user.mails.Add(NewMail("NPC01", "#Error_NewMail_DailyMissionEvent", Str(mission, "m5"), (int)Num(mission, "m6"), MAIL_CREATE_REWARD, 0));
+			c.res["m2"] = 0;
+			c.res["m3"] = 0;
+			c.res["m4"] = 0;
+			c.res["m12"] = true;
+			c.res["m13"] = success;
+			c.res["m14"] = day;
+		}
+
 		/// <summary>
 		/// Takes the mails named in take_mail_uids ("12,15,"): each is removed and paid, gold, cash and
 		/// energy to the user's totals, an item into the bag (reward_item_list). A uid the user does

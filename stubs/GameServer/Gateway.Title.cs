@@ -156,7 +156,7 @@ namespace GameServer
 
 		/// <summary>
 		/// The daily mission event (seven days from the user's first day in it): its day, the level it
-		/// was entered at, each day's progress (fish landed); no day is paid yet.
+		/// was entered at, each day's progress (fish landed), the days paid.
 		/// </summary>
 		private void FishingReqDailyMission(Call c)
 		{
@@ -238,7 +238,7 @@ namespace GameServer
 			for (int d = 1; d <= 7; d++)
 			{
 				info["value_" + d] = d <= missions.Count && d <= day ? DailyValue(user, d, missions) : 0;
-				info["reward_" + d] = false;
+				info["reward_" + d] = user.daily_rewarded.Contains(d);
 			}
 			info["remain_end"] = (int)(user.created.Date.AddDays(7) - DateTime.Now).TotalSeconds;
 			info["remain_next_day"] = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
