@@ -145,6 +145,28 @@ public class AquaGachaMailTests
 		Assert.Contains("text: Aq_0001_01\ntext: 0\n", sold);
 	}
 
+	// At level 6 a fish landed completes the daily mission's first day: its reward (100 gold) comes by
+	// mail, which is listed and taken.
+	[Fact]
+	public void DailyMission_RewardComesByMail()
+	{
+		System.Collections.Generic.List<string> commands = new System.Collections.Generic.List<string>(Start(
+			"press m_buttonGo", "wait 600", "escape", "wait 50", "press m_btnPrevMap", "wait 100", "press m_btnPrevMap", "wait 100",
+			"press Loc01", "wait 100", "press m_buttonParent", "wait 1500", "press CastingBtn", "wait 250"));
+		commands.AddRange(s_reeling);
+		commands.AddRange(new[] { "press m_btnSell", "wait 300", "press m_btnBack", "wait 100", "press m_buttons0", "wait 700",
+			"press m_buttonYes", "wait 50", "press m_button", "wait 300", "look", "press m_buttonYes", "wait 300",
+			"press m_btnMailBox", "wait 300", "look", "press m_btnTakeItem 3", "wait 100", "press m_buttonYes", "wait 50", "look" });
+		string output = HostSession.Play(8000, new[] { "GAME_START_EXP=1500" }, commands.ToArray());
+		string reward = HostSession.After(output, "pressed m_button\n");
+		Assert.Contains("gateway: FishingReqDailyMissionReward2", reward);
+		Assert.Contains("text: New Mail Daily Mission Event", reward);
+		string mails = HostSession.After(output, "pressed m_btnMailBox");
+		Assert.Contains("text: 100\n", mails);
+		Assert.Contains("text: 3,006", mails);
+		Assert.Contains("text: 3,106", HostSession.After(output, "pressed m_btnTakeItem 3"));
+	}
+
 	// The gateway's rules these jobs rest on, through its own envelope (a seq text request, as the
 	// client's sends it) for one user (the sid).
 	private static JsonObject Ask(GameServer.Gateway gateway, string api, string fields = "")
