@@ -49,15 +49,29 @@ public class FriendTests
 	}
 
 	[Fact]
-	public void Member_TriesABattleAndTakesItsReward()
+	public void Member_CatchesABattleFishAndTakesAReward()
 	{
-		string output = HostSession.Play(6000, new string[] { "GAME_START_EXP=12000" }, After(s_signIn,
+		var commands = new System.Collections.Generic.List<string>(After(s_signIn,
 			"press m_buttonGo", "wait 600", "escape", "wait 100", "press m_btnBotBattle", "wait 400", "escape", "wait 100",
-			"press m_objBtnBattle", "wait 200", "look", "press m_btnClose", "wait 100",
-			"press m_objBtnReward", "wait 200", "look"));
+			"press m_objBtnBattle", "wait 200", "look", "press m_btnStart", "wait 500", "escape", "wait 50",
+			"press CastingBtn", "wait 250"));
+		for (int i = 0; i < 14; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 5; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
+		commands.AddRange(new[] { "wait 100", "look", "press m_buttonYes", "wait 300", "look", "press m_objBtnReward", "wait 200", "look" });
+		string output = HostSession.Play(7800, new string[] { "GAME_START_EXP=12000" }, commands.ToArray());
 		string tried = HostSession.After(output, "pressed m_objBtnBattle");
 		Assert.Contains("popup: PopupFishingBattleDetailCamera", tried);
-		Assert.Contains("text: fish_003", tried);
+		Assert.Contains("text: Fi_0001_01", tried);
+		// the battle's fish landed: its result (the relay's second turn, its reward), then the list
+		// shows Mina's battle waiting for her turn
+		string caught = HostSession.After(output, "pressed CastingBtn");
+		int closed = caught.IndexOf("pressed m_buttonYes", System.StringComparison.Ordinal);
+		Assert.True(closed > 0);
+		caught = caught.Substring(0, closed);
+		Assert.Contains("popup: PopupBattleResultCamera", caught);
+		Assert.Contains("text: 11.8 in", caught);
+		Assert.Contains("text: lure_001", caught);
+		Assert.Contains("text: Battle Wait", HostSession.After(output, "pressed m_buttonYes"));
 		string result = HostSession.After(output, "pressed m_objBtnReward");
 		Assert.Contains("popup: PopupBattleResultCamera", result);
 		Assert.Contains("text: lure_001", result);
