@@ -491,7 +491,7 @@ namespace GameServer
 		}
 
 		// The guild's teamwork: a round an hour from the server's start, open its first fifty minutes, on the
-		// first map; a member tries the chest a few times a day.
+		// guild area (M_0000_01, InGameInfo.IsTeamworkMode); a member tries the chest a few times a day.
 		public const int TEAMWORK_TRY_MAX = 5;
 		private readonly DateTimeOffset m_teamwork_start = DateTimeOffset.UtcNow;
 
@@ -523,7 +523,7 @@ namespace GameServer
 				time["left_base_start"] = (int)(now - i * 3600);
 				time["left_base_end"] = (int)(now - i * 3600 - 3000);
 				time["is_event"] = false;
-				time["map_id"] = "M_0001_01";
+				time["map_id"] = "M_0000_01";
 				times.Add(time);
 			}
 			c.res["time"] = times;
