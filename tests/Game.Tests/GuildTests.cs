@@ -84,18 +84,22 @@ public class GuildTests
 	}
 
 	[Fact]
-	public void Battle_AJoinedGuildsRunningBattle_ShowsItsStateAndRival()
+	public void Battle_AJoinedGuildsRunningBattle_ShowsItsStateAndRivalWithItsInfo()
 	{
-		string output = HostSession.Play(5400, new[] { "GAME_START_EXP=14000" }, ToCreatePopup(
+		string output = HostSession.Play(5800, new[] { "GAME_START_EXP=14000" }, ToCreatePopup(
 			"press m_buttonYes", "wait 100", "press m_btnYes", "wait 300", "press m_btnBG", "wait 200",
 			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "escape", "wait 100",
 			"press m_buttonGo", "wait 700", "press m_btnOK", "wait 200", "press m_btnOK", "wait 200", "escape", "wait 30",
-			"press m_btnBotGuildBattle", "wait 300", "look"));
+			"press m_btnBotGuildBattle", "wait 300", "look", "press m_btnRivalGuildInfo", "wait 300", "look"));
 		string battle = HostSession.After(output, "pressed m_btnBotGuildBattle");
+		battle = battle.Substring(0, battle.IndexOf("pressed m_btnRivalGuildInfo"));
 		Assert.Contains("popup: PopupGuildBattleCamera", battle);
 		Assert.Contains("text: Guild Battle State 2 Time", battle);
 		Assert.Contains("text: Bluefin", battle);
 		Assert.Contains("text: Riverside", battle);
+		string rival = HostSession.After(output, "pressed m_btnRivalGuildInfo");
+		Assert.Contains("popup: PopupGuildInfoV2Camera", rival);
+		Assert.Contains("text: Calm waters", rival);
 	}
 
 	[Fact]
