@@ -437,6 +437,7 @@ namespace GameServer
 
 		private Guild Rival(Guild guild)
 		{
+			// those created in this run have uids from 900001 on
 			List<Guild> kept = Guilds().FindAll(g => g.uid < 900001);
 			int at = kept.IndexOf(guild);
 			if (at < 0 || (at ^ 1) >= kept.Count) return null;
@@ -495,11 +496,6 @@ namespace GameServer
 		public const int TEAMWORK_TRY_MAX = 5;
 		private readonly DateTimeOffset m_teamwork_start = DateTimeOffset.UtcNow;
 
-		partial class User
-		{
-			public int teamwork_tries;
-		}
-
 		/// <summary>
 		/// The guild's teamwork round (its times and map), its chest and the member's tries, and whether the
 		/// round is open to join.
@@ -533,7 +529,7 @@ namespace GameServer
 			chest["cur_exp"] = 0;
 			chest["left_exp"] = 100;
 			chest["try_count"] = TEAMWORK_TRY_MAX;
-			chest["left_count"] = TEAMWORK_TRY_MAX - c.user.teamwork_tries;
+			chest["left_count"] = TEAMWORK_TRY_MAX;
 			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 			chest["daily_end_time"] = 86400;
 			c.res["chest"] = chest;
