@@ -437,6 +437,7 @@ namespace GameServer
 
 		private Guild Rival(Guild guild)
 		{
+			// those created in this run have uids from 900001 on
 			List<Guild> kept = Guilds().FindAll(g => g.uid < 900001);
 			int at = kept.IndexOf(guild);
 			if (at < 0 || (at ^ 1) >= kept.Count) return null;
@@ -491,14 +492,9 @@ namespace GameServer
 		}
 
 		// The guild's teamwork: a round an hour from the server's start, open its first fifty minutes, on the
-		// first map; a member tries the chest a few times a day.
+		// guild area (M_0000_01, InGameInfo.IsTeamworkMode); a member tries the chest a few times a day.
 		public const int TEAMWORK_TRY_MAX = 5;
 		private readonly DateTimeOffset m_teamwork_start = DateTimeOffset.UtcNow;
-
-		partial class User
-		{
-			public int teamwork_tries;
-		}
 
 		/// <summary>
 		/// The guild's teamwork round (its times and map), its chest and the member's tries, and whether the
@@ -523,7 +519,7 @@ namespace GameServer
 				time["left_base_start"] = (int)(now - i * 3600);
 				time["left_base_end"] = (int)(now - i * 3600 - 3000);
 				time["is_event"] = false;
-				time["map_id"] = "M_0001_01";
+				time["map_id"] = "M_0000_01";
 				times.Add(time);
 			}
 			c.res["time"] = times;
@@ -533,7 +529,7 @@ namespace GameServer
 			chest["cur_exp"] = 0;
 			chest["left_exp"] = 100;
 			chest["try_count"] = TEAMWORK_TRY_MAX;
-			chest["left_count"] = TEAMWORK_TRY_MAX - c.user.teamwork_tries;
+			chest["left_count"] = TEAMWORK_TRY_MAX;
 			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 			chest["daily_end_time"] = 86400;
 			c.res["chest"] = chest;
