@@ -49,11 +49,13 @@ public class ContestDungeonTests
 	public void Dungeon_ATurnFishedLandedAndSold()
 	{
 		List<string> commands = new List<string>(ToFirstPage);
-		commands.AddRange(new[] { "press m_btnNextMap", "wait 100", "press m_tmBtn", "wait 200", "escape", "wait 30", "press m_btnEnter", "wait 1000",
-			"press CastingBtn", "wait 100" });
+		commands.AddRange(new[] { "press m_btnNextMap", "wait 100", "press m_tmBtn", "wait 200", "escape", "wait 30",
+			"press m_btnReward", "wait 100", "look", "press m_buttonYes", "wait 30", "press m_btnEnter", "wait 1000", "press CastingBtn", "wait 100" });
 		for (int i = 0; i < 40; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 15" });
 		commands.AddRange(new[] { "look", "press m_btnSell", "wait 300", "look" });
-		string output = HostSession.Play(6200, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+		string output = HostSession.Play(6400, new[] { "GAME_START_EXP=7800" }, commands.ToArray());
+		// the turn's reward asked for before the turn is cleared
+		Assert.Contains("popup: PopupCamera\n  text: Notice\n  text: Need Clear", HostSession.After(output, "pressed m_btnReward"));
 		string cast = HostSession.After(output, "pressed CastingBtn");
 		Assert.Contains("gateway: FishingReqDungeonTry", cast);
 		Assert.Contains("popup: PopupLandingSuccessCamera\n  text: Fi_0001_01", cast);
