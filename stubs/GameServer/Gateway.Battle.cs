@@ -61,8 +61,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// "refresh" tells the battle's state; "try" starts the user's catch of the battle's fish
-		/// (-2 when there is none to catch).
+		/// "refresh" tells the battle's state; "try" starts the user's catch of the battle's fish, of
+		/// the length its BattleData row gives the relay's turn (-2 when there is none to catch).
 		/// </summary>
 		private void FishingReqBattleTry(Call c)
 		{
@@ -82,7 +82,22 @@ namespace GameServer
 				c.message = "no battle fish";
 				return;
 			}
-			c.res["m3"] = (float)(40 + m_random.NextDouble() * 20);
+			// the fish grows with the relay: its BattleData base length and an increase a relay
+			JsonObject row = Row("BattleData", "m2", battle.fish_id);
+			c.res["m3"] = row == null ? 0f : (float)(Num(row, "m5") + Num(row, "m6") * battle.count);
+			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.3.cs)
+			JsonObject user_status = new JsonObject();
+			user_status["hit_rate"] = 1.0;
+			user_status["stamina"] = 60.0;
+			user_status["critical_chance"] = 0.0;
+			user_status["critical_damage"] = 0.0;
+			c.res["user_status_value"] = user_status;
+			JsonObject fish_status = new JsonObject();
+			fish_status["attack"] = 1.0;
+			fish_status["dodge"] = 0.0;
+			fish_status["defense"] = 0.0;
+			fish_status["critical_dodge"] = 0.0;
+			c.res["fish_status_value"] = fish_status;
 		}
 
 		private void FishingReqBattleFighting(Call c)
@@ -90,7 +105,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The end of the user's turn: "success" takes the reward of a caught battle fish (its
+		/// The end of the user's turn: "success" (the battle's fish landed in the fishing scene, or
+		/// a caught battle's reward taken from the list) gives the reward of the battle fish (its
 		/// BattleRewardData item, from the client's own table) and the battle goes back to the
 		/// friend; "fail" and "giveup" end the turn with none.
 		/// </summary>
@@ -99,7 +115,7 @@ namespace GameServer
 			long friend = (long)Num(c.req, "friend_hubuid");
 			string action = Str(c.req, "action");
 			Battle battle;
-			if (!Battles(c).TryGetValue(friend, out battle) || (action == "success" ? battle.state != BATTLE_REWARD : battle.state != BATTLE_BATTLE))
+			if (!Battles(c).TryGetValue(friend, out battle) || (battle.state != BATTLE_BATTLE && (action != "success" || battle.state != BATTLE_REWARD)))
 			{
 				c.code = -2;
 				c.message = "no battle";

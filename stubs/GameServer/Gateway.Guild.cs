@@ -33,6 +33,14 @@ namespace GameServer
 			public DateTime date;
 		}
 
+		class GuildBuff
+		{
+			public int id;
+			public DateTime start;
+			public DateTime end;
+			public DateTime resume;
+		}
+
 		class Guild
 		{
 			public long uid;
@@ -51,6 +59,7 @@ namespace GameServer
 			public DateTime created = DateTime.Now;
 			public List<GuildMember> members = new List<GuildMember>();
 			public List<GuildPost> board = new List<GuildPost>();
+			public List<GuildBuff> buffs = new List<GuildBuff>();
 		}
 
 		partial class User
@@ -137,7 +146,18 @@ namespace GameServer
 				members.Add(jm);
 			}
 			j["member_list"] = members;
-			j["buff_list"] = new JsonArray();
+			// a buff's times as seconds ago (negative: to come), as GuildInfo.JSONtoGuildBuff reads them
+			JsonArray buffs = new JsonArray();
+			foreach (GuildBuff b in g.buffs)
+			{
+				JsonObject jb = new JsonObject();
+				jb["buff_id"] = b.id;
+				jb["left_time_start"] = (int)(DateTime.Now - b.start).TotalSeconds;
+				jb["left_time_end"] = (int)(DateTime.Now - b.end).TotalSeconds;
+				jb["left_time_resume"] = (int)(DateTime.Now - b.resume).TotalSeconds;
+				buffs.Add(jb);
+			}
+			j["buff_list"] = buffs;
 			return j;
 		}
 
@@ -243,6 +263,8 @@ namespace GameServer
 			guild.zone = (int)Num(c.req, "m8");
 			guild.is_private = Str(c.req, "m9") == "true";
 			guild.join_free = (int)Num(c.req, "m10");
+			// the price paid is the guild's gold (what its buffs are bought with)
+			guild.gold = price;
 			guild.members.Add(new GuildMember { hub_uid = HubUID(), hub_id = "G" + HubUID(), grade = GUILD_GRADE_MASTER, level = Level(c.user.exp) });
 			Guilds().Add(guild);
 			c.user.guild = guild;
@@ -357,6 +379,188 @@ namespace GameServer
 			JsonArray list = new JsonArray();
 			foreach (GuildPost p in guild.board) list.Add(BoardPost(p));
 			c.res["guild_board"] = list;
+		}
+
+		/// <summary>
+		/// A buff (GuildBuffData m1) bought by a master for its price in the guild's gold (GC_GOLD_01, m8) or
+		/// the user's cash (Ie_9999_01, m9); it runs its minutes (m6), then waits its minutes (m7) before it
+		/// can be bought again.
+		/// </summary>
+		private void FishingReqGuildBuffBuy(Call c)
+		{
+			Guild guild = c.user.guild;
+			GuildMember me = guild == null ? null : guild.members.Find(m => m.hub_uid == HubUID());
+			if (me == null)
+			{
+				c.code = -4;
+				c.message = "no guild";
+				return;
+			}
+			JsonObject row = Row("GuildBuffData", "m1", ((int)Num(c.req, "buy_buff_id")).ToString());
+			bool cash = Str(c.req, "buy_currency_id") == "Ie_9999_01";
+			int price = (int)Num(c.req, "buy_currency_count");
+			if (row == null || me.grade < 300 || guild.level < (int)Num(row, "m2") || guild.buffs.Exists(b => b.id == (int)Num(row, "m1") && b.resume > DateTime.Now))
+			{
+				c.code = -1;
+				c.message = "can't buy";
+				return;
+			}
+			if (price <= 0 || price != (int)Num(row, cash ? "m9" : "m8"))
+			{
+				c.code = -3;
+				c.message = "price";
+				return;
+			}
+			if (cash ? c.user.cash < price : guild.gold < price)
+			{
+				c.code = -2;
+				c.message = "not enough";
+				return;
+			}
+			c.res["cash_prev"] = c.user.cash;
+			c.res["guild_gold_prev"] = guild.gold;
+			if (cash) c.user.cash -= price;
+			else guild.gold -= price;
+			guild.buffs.RemoveAll(b => b.id == (int)Num(row, "m1"));
+			DateTime now = DateTime.Now;
+			GuildBuff buff = new GuildBuff { id = (int)Num(row, "m1"), start = now, end = now.AddMinutes(Num(row, "m6")), resume = now.AddMinutes(Num(row, "m6") + Num(row, "m7")) };
+			guild.buffs.Add(buff);
+			JsonObject data = GuildData(guild);
+			c.res["new_buff"] = ((JsonArray)data["buff_list"])[guild.buffs.Count - 1].DeepClone();
+			c.res["guild_data"] = data;
+		}
+
+		// The guild battle: the guilds the server keeps were matched in pairs (in their order) when it started,
+		// and fight for a day; a guild created since waits for the next battle (an hour to apply, ten minutes
+		// of matching, a day of fishing, a day of results, as the division's season).
+		private readonly DateTimeOffset m_battle_start = DateTimeOffset.UtcNow.AddSeconds(-(3600 + 600));
+
+		private Guild Rival(Guild guild)
+		{
+			List<Guild> kept = Guilds().FindAll(g => g.uid < 900001);
+			int at = kept.IndexOf(guild);
+			if (at < 0 || (at ^ 1) >= kept.Count) return null;
+			return kept[at ^ 1];
+		}
+
+		// A world map's answer carries the user's guild battle (PhpManager_user2.cs: GuildBattleInfo.JsonToData).
+		private void WorldMapEnter_Guild(Call c)
+		{
+			Guild guild = c.user.guild;
+			if (guild == null) return;
+			Guild rival = Rival(guild);
+			double now = (DateTimeOffset.UtcNow - m_battle_start).TotalSeconds;
+			c.res["exists_guildbattle_update"] = true;
+			// a guild without a rival applies for the next battle
+			c.res["state"] = rival != null ? SeasonState(m_battle_start) : 0;
+			c.res["is_apply"] = rival != null;
+			c.res["is_auto_apply"] = false;
+			c.res["disabled_auto_apply"] = false;
+			c.res["league_change"] = 0;
+			c.res["guildbattle_uid"] = m_battle_start.ToUnixTimeSeconds();
+			// as the client reads a time (UnityUtil.GetLeftTimeDate): seconds since it, negative ahead
+			c.res["guildbattle_begin_left"] = (int)(now - s_season_ends[0]);
+			c.res["guildbattle_match_left"] = (int)(now - s_season_ends[1]);
+			c.res["guildbattle_end_left"] = (int)(now - s_season_ends[2]);
+			c.res["guildbattle_result_left"] = (int)(now - s_season_ends[3]);
+			c.res["guildbattle_next_match_left"] = (int)(now - s_season_ends[3] - s_season_ends[1]);
+			JsonObject target = new JsonObject();
+			if (rival != null)
+			{
+				target["guild_uid"] = rival.uid;
+				target["name"] = rival.name;
+				target["icon"] = rival.icon;
+				target["level"] = rival.level;
+				target["league"] = rival.league;
+			}
+			c.res["target_guild_info"] = target;
+			c.res["map_record_list"] = new JsonArray();
+			c.res["reward_exist"] = false;
+		}
+
+		/// <summary>
+		/// The user's guild battle, asked by a member (its state and rival come with the world map's answer).
+		/// </summary>
+		private void FishingReqGuildBattleUpdate(Call c)
+		{
+			if (c.user.guild == null)
+			{
+				c.code = -4;
+				c.message = "no guild";
+			}
+		}
+
+		// The guild's teamwork: a round an hour from the server's start, open its first fifty minutes, on the
+		// first map; a member tries the chest a few times a day.
+		public const int TEAMWORK_TRY_MAX = 5;
+		private readonly DateTimeOffset m_teamwork_start = DateTimeOffset.UtcNow;
+
+		partial class User
+		{
+			public int teamwork_tries;
+		}
+
+		/// <summary>
+		/// The guild's teamwork round (its times and map), its chest and the member's tries, and whether the
+		/// round is open to join.
+		/// </summary>
+		private void FishingReqGuildTeamworkUpdate(Call c)
+		{
+			if (c.user.guild == null)
+			{
+				c.code = -4;
+				c.message = "no guild";
+				return;
+			}
+			double now = (DateTimeOffset.UtcNow - m_teamwork_start).TotalSeconds;
+			int round = (int)(now / 3600);
+			// as the client reads a time (UnityUtil.GetLeftTimeDate): seconds since it, negative ahead
+			JsonArray times = new JsonArray();
+			for (int i = round; i < round + 2; i++)
+			{
+				JsonObject time = new JsonObject();
+				time["uid"] = i + 1;
+				time["left_base_start"] = (int)(now - i * 3600);
+				time["left_base_end"] = (int)(now - i * 3600 - 3000);
+				time["is_event"] = false;
+				time["map_id"] = "M_0001_01";
+				times.Add(time);
+			}
+			c.res["time"] = times;
+			c.res["chest_max_level"] = 1;
+			JsonObject chest = new JsonObject();
+			chest["level"] = 1;
+			chest["cur_exp"] = 0;
+			chest["left_exp"] = 100;
+			chest["try_count"] = TEAMWORK_TRY_MAX;
+			chest["left_count"] = TEAMWORK_TRY_MAX - c.user.teamwork_tries;
+			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+			chest["daily_end_time"] = 86400;
+			c.res["chest"] = chest;
+			JsonObject item = new JsonObject();
+			item["id"] = "Ie_9998_01";
+			item["count"] = 1000;
+			JsonObject levels = new JsonObject();
+			levels["min_level"] = 1;
+			levels["max_level"] = 99;
+			levels["item_list"] = new JsonArray(item);
+			JsonObject reward = new JsonObject();
+			reward["chest_level"] = 1;
+			reward["model_id"] = "Gc_0001_01";
+			reward["model_no"] = 1;
+			reward["reward_list"] = new JsonArray(levels);
+			c.res["reward_list"] = new JsonArray(reward);
+			JsonArray points = new JsonArray();
+			foreach (GuildMember m in c.user.guild.members)
+			{
+				JsonObject point = new JsonObject();
+				point["hub_uid"] = m.hub_uid;
+				point["hub_id"] = m.hub_id;
+				point["level"] = m.level;
+				points.Add(point);
+			}
+			c.res["point_list"] = points;
+			c.res["is_enter_golden"] = now - round * 3600 < 3000;
 		}
 	}
 }

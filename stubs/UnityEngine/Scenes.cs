@@ -133,7 +133,8 @@ namespace UnityEngine
 			FillFields(c, c.GetType(), c.gameObject, depth);
 		}
 
-		private static void FillFields(object target, Type type, GameObject owner, int depth)
+		// entry: the key of the list entry target is ("Script.field[2]"), whose own fields the host may give lengths of
+		private static void FillFields(object target, Type type, GameObject owner, int depth, string entry = null)
 		{
 			foreach (FieldInfo f in SerializedFields(type))
 			{
@@ -143,6 +144,7 @@ namespace UnityEngine
 				if (v != null && !(v is Array && ((Array)v).Length == 0) && !slots && !(v is IList && ((IList)v).Count == 0 && !f.FieldType.IsArray)) continue;
 				Type ft = f.FieldType;
 				string key = target is Component ? Authored.Key((Component)target, f.Name) ?? Authored.Key(type, f.Name) : Authored.Key(type, f.Name);
+				if (entry != null && Authored.s_lengths.ContainsKey(entry + "." + f.Name)) key = entry + "." + f.Name;
 				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
 				if (element != null)
 				{
@@ -178,6 +180,8 @@ namespace UnityEngine
 					// a blank the scene or prefab holds under the field's name, below c's object, or the script of the
 					// field's type the scene holds, is the one set in the editor
 					GameObject held = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Held(owner.transform, f.Name) : null;
+					// a camera the host gives the script's own object (path "") is the one its camera field was set to
+					if (held == null && ft == typeof(Camera) && target is Component && Authored.HoldsOwn(type, ft)) held = owner;
 					Object o = held != null ? (ft == typeof(GameObject) ? held : held.GetComponent(ft)) : (Object)SceneManagement.SceneManager.Script(ft) ?? (Object)MakeValue(ft, f.Name, owner, depth, key);
 					if ((object)o != null) f.SetValue(target, o);
 				}
@@ -202,7 +206,7 @@ namespace UnityEngine
 			if (type.IsValueType || type == typeof(string) || !Serializable(type) || depth <= 0) return null;
 			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			object value = ctor != null ? ctor.Invoke(null) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-			FillFields(value, type, owner, depth - 1);
+			FillFields(value, type, owner, depth - 1, keys.Length > 1 ? keys[1] : null);
 			return value;
 		}
 
@@ -299,6 +303,17 @@ namespace UnityEngine
 				if (s_lengths.ContainsKey(key)) return key;
 			}
 			return null;
+		}
+
+		// Whether the host gives the script's own object (path "") a component of that type.
+		internal static bool HoldsOwn(Type script, Type component)
+		{
+			List<KeyValuePair<string, Type[]>> list;
+			for (Type t = script; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			{
+				if (s_held.TryGetValue(t.Name, out list) && list.Exists(h => h.Key.Length == 0 && Array.IndexOf(h.Value, component) >= 0)) return true;
+			}
+			return false;
 		}
 
 		// Makes what the owner holds below go (a script's type and its base types hold theirs).
