@@ -84,12 +84,25 @@ public class WorldMapTests
 		Assert.Contains("== scene WorldMapScene", HostSession.After(output, "pressed m_buttons1"));
 	}
 
-	// The practice spot on the first page opens its popup, whose yes enters the practice scene.
+	// The practice spot on the first page opens its popup, whose yes enters the practice scene; a round is
+	// cast, fought and landed and shows its record; the next round's pause menu goes back to the world map.
 	[Fact]
-	public void SkillPractice_SpotEntersThePracticeScene()
+	public void SkillPractice_RunsToItsRecordAndBackToTheWorldMap()
 	{
-		string output = HostSession.Play(3500, From("press LocPractice", "wait 100", "look", "press m_buttonParent", "wait 600"));
+		List<string> commands = new List<string>(From("press LocPractice", "wait 100", "look", "press m_buttonParent", "wait 1000",
+			"press ReelSpool", "wait 300"));
+		for (int i = 0; i < 10; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 6; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
+		commands.AddRange(new[] { "wait 200", "look", "escape", "wait 300", "press ReelSpool", "wait 100", "escape", "wait 200", "look",
+			"press m_btnGoMain", "wait 300", "look" });
+		string output = HostSession.Play(6000, commands.ToArray());
 		Assert.Contains("popup: PopupGoSkillPracticeCamera", HostSession.After(output, "pressed LocPractice"));
 		Assert.Contains("== scene InGameSkillScene", HostSession.After(output, "pressed m_buttonParent"));
+		string landed = HostSession.After(output, "release ReelSpool");
+		Assert.Contains("popup: PopupSkillRecordCamera", landed);
+		Assert.Contains("  text: My Record", landed);
+		Assert.Contains("popup: PopupSkillStartCamera", HostSession.After(output, "pressed ReelSpool"));
+		Assert.Contains("== scene WorldMapScene", HostSession.After(output, "pressed m_btnGoMain"));
+		Assert.DoesNotContain("Exception", output);
 	}
 }
