@@ -139,11 +139,27 @@ public class InGamePanel : MonoBehaviour
 			case POINTER_INFO.INPUT_EVENT.RELEASE_OFF:
 				m_eReelBtnState = ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF ? REEL_BTN_STATE.ReleaseOff : REEL_BTN_STATE.Release;
 				ReleaseReel();
+				if (m_InGameProc.m_eFishingState == FISHING_STATE.LineBreakingNoti)
+					EndLineBreakNoti();
 				break;
 			case POINTER_INFO.INPUT_EVENT.DRAG:
 				m_eReelBtnState = REEL_BTN_STATE.Drag;
 				break;
 		}
+	}
+
+	/// <summary>
+	/// The line-break notice of a beginner's first casts (the fight paused at over-tension) asks to let
+	/// the reel go: once it is, the notice closes and the fight goes on from where it stood.
+	/// </summary>
+	private void EndLineBreakNoti()
+	{
+		m_InGameProc.m_npcDialog.Hide();
+		m_InGameProc.m_FishObject.Resume();
+		m_InGameProc.m_RodObject.Resume();
+		m_InGameProc.m_FishObject.IsPauseForBeginner = false;
+		EquipInfo.m_fOverTensionTime = 0f;
+		m_InGameProc.ChangeFishingState(FISHING_STATE.Fighting);
 	}
 
 	private bool IsReeling()

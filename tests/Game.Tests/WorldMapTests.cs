@@ -67,6 +67,25 @@ public class WorldMapTests
 		Assert.Matches(@"text: [1-9]\d*%\n", kept);
 	}
 
+	// On a beginner's first casts the reel held too long pauses the fight at over-tension with the line-break
+	// notice (for half a second it takes no input); letting the reel go then closes it and the fight goes on,
+	// so the fish is still landed.
+	[Fact]
+	public void Fishing_TheLineBreakNoticeEndsWhenTheReelIsLetGo()
+	{
+		List<string> commands = new List<string>(From("press Loc01", "wait 100", "press m_buttonParent", "wait 1500",
+			"press CastingBtn", "wait 250", "hold ReelSpool", "wait 40", "release ReelSpool", "wait 15", "hold ReelSpool", "wait 40",
+			"release ReelSpool", "wait 15", "hold ReelSpool", "wait 40",
+			"release ReelSpool", "wait 15", "hold ReelSpool", "wait 40", "look", "wait 40", "release ReelSpool", "wait 15", "look"));
+		commands.AddRange(Reeling());
+		commands.Add("look");
+		string output = HostSession.Play(5600, commands.ToArray());
+		string[] looks = HostSession.After(output, "pressed CastingBtn").Split("== scene ");
+		Assert.Contains("text: Real Time Line Break Noti 01", looks[1]);
+		Assert.DoesNotContain("text: Real Time Line Break Noti 01", looks[2]);
+		Assert.Contains("popup: PopupLandingSuccessCamera", HostSession.After(output, "release ReelSpool"));
+	}
+
 	// A new user enters fishing from the first spot (not "Aqua Full"), casts with the casting gauge's
 	// button (energy falls), reels against the fish as it runs and breaks the line, gives up and goes back
 	// to the world map through the pause popup.
