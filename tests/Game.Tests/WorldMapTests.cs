@@ -67,6 +67,25 @@ public class WorldMapTests
 		Assert.Matches(@"text: [1-9]\d*%\n", kept);
 	}
 
+	// On a beginner's first casts the reel held too long pauses the fight at over-tension with the line-break
+	// notice (for half a second it takes no input); letting the reel go then closes it and the fight goes on,
+	// so the fish is still landed.
+	[Fact]
+	public void Fishing_TheLineBreakNoticeEndsWhenTheReelIsLetGo()
+	{
+		List<string> commands = new List<string>(From("press Loc01", "wait 100", "press m_buttonParent", "wait 1500",
+			"press CastingBtn", "wait 250", "hold ReelSpool", "wait 40", "release ReelSpool", "wait 15", "hold ReelSpool", "wait 40",
+			"release ReelSpool", "wait 15", "hold ReelSpool", "wait 40",
+			"release ReelSpool", "wait 15", "hold ReelSpool", "wait 40", "look", "wait 40", "release ReelSpool", "wait 15", "look"));
+		commands.AddRange(Reeling());
+		commands.Add("look");
+		string output = HostSession.Play(5600, commands.ToArray());
+		string[] looks = HostSession.After(output, "pressed CastingBtn").Split("== scene ");
+		Assert.Contains("text: Real Time Line Break Noti 01", looks[1]);
+		Assert.DoesNotContain("text: Real Time Line Break Noti 01", looks[2]);
+		Assert.Contains("popup: PopupLandingSuccessCamera", HostSession.After(output, "release ReelSpool"));
+	}
+
 	// A new user enters fishing from the first spot (not "Aqua Full"), casts with the casting gauge's
 	// button (energy falls), reels against the fish as it runs and breaks the line, gives up and goes back
 	// to the world map through the pause popup.
@@ -84,12 +103,25 @@ public class WorldMapTests
 		Assert.Contains("== scene WorldMapScene", HostSession.After(output, "pressed m_buttons1"));
 	}
 
-	// The practice spot on the first page opens its popup, whose yes enters the practice scene.
+	// The practice spot on the first page opens its popup, whose yes enters the practice scene; a round is
+	// cast, fought and landed and shows its record; the next round's pause menu goes back to the world map.
 	[Fact]
-	public void SkillPractice_SpotEntersThePracticeScene()
+	public void SkillPractice_RunsToItsRecordAndBackToTheWorldMap()
 	{
-		string output = HostSession.Play(3500, From("press LocPractice", "wait 100", "look", "press m_buttonParent", "wait 600"));
+		List<string> commands = new List<string>(From("press LocPractice", "wait 100", "look", "press m_buttonParent", "wait 1000",
+			"press ReelSpool", "wait 300"));
+		for (int i = 0; i < 10; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 6; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
+		commands.AddRange(new[] { "wait 200", "look", "escape", "wait 300", "press ReelSpool", "wait 100", "escape", "wait 200", "look",
+			"press m_btnGoMain", "wait 300", "look" });
+		string output = HostSession.Play(6000, commands.ToArray());
 		Assert.Contains("popup: PopupGoSkillPracticeCamera", HostSession.After(output, "pressed LocPractice"));
 		Assert.Contains("== scene InGameSkillScene", HostSession.After(output, "pressed m_buttonParent"));
+		string landed = HostSession.After(output, "release ReelSpool");
+		Assert.Contains("popup: PopupSkillRecordCamera", landed);
+		Assert.Contains("  text: My Record", landed);
+		Assert.Contains("popup: PopupSkillStartCamera", HostSession.After(output, "pressed ReelSpool"));
+		Assert.Contains("== scene WorldMapScene", HostSession.After(output, "pressed m_btnGoMain"));
+		Assert.DoesNotContain("Exception", output);
 	}
 }
