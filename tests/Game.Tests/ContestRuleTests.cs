@@ -3,6 +3,7 @@ using Xunit;
 
 // The contests' results tab (PopupContestCamera.SetContestResultData): it lists a map's contests that have
 // ended, latest first; the running contest and the coming ones are on the schedule tab only.
+[Collection("engine")]
 public class ContestRuleTests
 {
 	static FishingContest Contest(string id, string map, int begin, int end)

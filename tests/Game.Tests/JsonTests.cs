@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 // Game data read from JSON text the way the game reads its tables.
+[Collection("engine")]
 public class JsonTests
 {
 	const string Table = "{\"AquaData\":[{\"m2\":\"aq\\\"01\\\\\\u00e9\\n\",\"m3\":12,\"m4\":-3000,\"m5\":2147483647,"

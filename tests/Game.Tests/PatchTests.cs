@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 // The patch lists and the compressed data the patch and the server send.
+[Collection("engine")]
 public class PatchTests
 {
 	[Fact]

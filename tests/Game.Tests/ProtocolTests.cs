@@ -1,6 +1,7 @@
 using Xunit;
 
 // The game's packets written to the binary stream or JSON and read back.
+[Collection("engine")]
 public class ProtocolTests
 {
 	// The game's packet list, registered once (a second registration throws).

@@ -4,6 +4,7 @@ using Xunit;
 
 // The quest table's rows as the game reads them: the quest popup shows the first reward item with its
 // count, so every reward item has a count beside it, and a quest's goal is a number its progress reaches.
+[Collection("engine")]
 public class QuestRowTests
 {
 	[Fact]
