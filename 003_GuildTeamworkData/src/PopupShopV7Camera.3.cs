@@ -60,6 +60,10 @@ public partial class PopupShopV7Camera
 	/// </summary>
 	public UIButton[] m_btnTab;
 	public UIButton m_btnPearlBag;
+	/// <summary>
+	/// The Acc tab's page: the accessory's stats and their upgrade, shown in place of the item list.
+	/// </summary>
+	public PopupShopStatusDetail m_statusDetail;
 
 	public SpriteRoot m_imgBottomBGFull;
 	public SpriteRoot m_imgBottomBGRight;
@@ -98,6 +102,7 @@ public partial class PopupShopV7Camera
 	static readonly Category[] TAB_CATEGORY = { Category.Hit, Category.Rod, Category.Reel, Category.Lure, Category.Line, Category.Etc, Category.Acc };
 	static readonly string[] TAB_NAME = { "#S7_Tab_Feature", "#S7_Tab_Rod", "#S7_Tab_Reel", "#S7_Tab_Lure", "#S7_Tab_Line", "#S7_Tab_Etc", "#AccessoryTitle" };
 	List<ShopV7TabButton> m_listTab = null;
+	bool m_bStatusDetailInit = false;
 
 	InGameProc m_InGameProc = null;
 	PopupUpgradeV3Camera m_popupUpgrade = null;
@@ -397,6 +402,19 @@ public partial class PopupShopV7Camera
 			item.UpdateUI(m_listDoingQuest);
 		}
 		m_list.PositionItems();
+
+		// The Acc tab shows the accessory's stats, built the first time it is shown.
+		bool bStatus = ShopPanel.s_category == Category.Acc;
+		m_statusDetail.gameObject.SetActive(bStatus);
+		if (!bStatus)
+			return;
+		if (!m_bStatusDetailInit)
+		{
+			m_bStatusDetailInit = true;
+			m_statusDetail.Init();
+		}
+		m_statusDetail.CheckLevelLimit();
+		m_statusDetail.UpdateUI();
 	}
 
 	static List<ShopItemData> GetMyItemList(Category category)

@@ -82,6 +82,64 @@ namespace GameServer
 			public long socket_target;   // a pearl's: the rod or reel it is set in
 		}
 
+		partial class User
+		{
+			public int pearl_flour;
+			// the accessory's stat levels (user_status_grade), by the client's stat type: 1 critical
+			// damage, 2 critical chance, 3 hit rate, 4 stamina
+			public int[] stat_levels = new int[5];
+		}
+
+		JsonObject StatusGrade(User user)
+		{
+			JsonObject grade = new JsonObject();
+			grade["status_level"] = 0;
+			grade["critical_damage"] = user.stat_levels[1];
+			grade["critical_chance"] = user.stat_levels[2];
+			grade["hit_rate"] = user.stat_levels[3];
+			grade["stamina"] = user.stat_levels[4];
+			return grade;
+		}
+
+		/// <summary>
+		/// A stat of the accessory raised (stat_type) to its next grade (next_grade, an AccessoryData
+		/// level, m2 its gold, m3 its pearl flour): the prices are taken from the user's pearl flour
+		/// and gold; with too little of either nothing changes.
+		/// </summary>
+		private void FishingReqUpgradeUserStatus(Call c)
+		{
+			User user = c.user;
+			int stat = (int)Num(c.req, "stat_type");
+			int grade = (int)Num(c.req, "next_grade");
+			JsonObject row = Row("AccessoryData", "m1", grade.ToString());
+			if (stat < 1 || stat > 4 || row == null || grade != user.stat_levels[stat] + 1)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH;
+				c.message = "no such grade";
+				return;
+			}
+			int gold_price = (int)Num(row, "m2"), flour_price = (int)Num(row, "m3");
+			if (user.pearl_flour < flour_price)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH_FLOUR;
+				c.message = "not enough pearl flour";
+				return;
+			}
+			if (user.gold < gold_price)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH_GOLD;
+				c.message = "not enough gold";
+				return;
+			}
+			user.pearl_flour -= flour_price;
+			user.gold -= gold_price;
+			user.stat_levels[stat] = grade;
+			c.res["user_status_grade"] = StatusGrade(user);
+			c.res["pearl_flour"] = user.pearl_flour;
+		}
+
+		public const int RETURN_FAIL_NOT_ENOUGH_FLOUR = -6;
+
 		/// <summary>
 		/// The login's pearls (socket_item_data): each pearl the user holds, with the rod or reel it is set in.
 		/// </summary>
@@ -103,6 +161,8 @@ namespace GameServer
 				list.Add(socket);
 			}
 			c.res["socket_item_data"] = list;
+			c.res["user_status_grade"] = StatusGrade(c.user);
+			c.res["pearl_flour"] = c.user.pearl_flour;
 		}
 
 		/// <summary>
