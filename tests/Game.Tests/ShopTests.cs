@@ -142,6 +142,22 @@ public class ShopTests
 		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnBuy 2"));
 	}
 
+	// The Acc tab at level 10: a stat's upgrade after its tutorial (Lv.1, gold 3,000 to 1,000), then another
+	// stat's with the gold left too little.
+	[Fact]
+	public void AccTab_AStatUpgraded_AnotherWithTooLittleGoldIsShown()
+	{
+		string output = HostSession.Play(4000, new[] { "GAME_START_EXP=4500" }, "wait 900", "press m_btnSkip", "wait 100",
+			"press m_btnYes1", "wait 200", "press m_btnBotShop", "wait 200", "press m_btnTab6", "wait 100",
+			"press m_btnUpgrade 2", "wait 200", "escape", "wait 200", "press m_btnUpgrade 2", "wait 200", "press m_buttonYes", "wait 400", "look",
+			"press m_btnUpgrade 3", "wait 200", "escape", "wait 200", "press m_btnUpgrade 3", "wait 200", "press m_buttonYes", "wait 300", "look");
+		string upgraded = HostSession.After(output, "pressed m_buttonYes");
+		Assert.Contains("text: Lv.1", upgraded);
+		Assert.Contains("text: 160", upgraded);
+		Assert.Contains("text: 1,000", upgraded);
+		Assert.Contains("text: Not Enough Gold", HostSession.After(output, "pressed m_btnUpgrade 3"));
+	}
+
 	[Fact]
 	public void PriorityQueue_ARequestOverAnOpenPopupOpensOverIt()
 	{
