@@ -184,6 +184,8 @@ namespace UnityEngine
 					if (held == null && ft == typeof(Camera) && target is Component && Authored.HoldsOwn(type, ft)) held = owner;
 					Object o = held != null ? (ft == typeof(GameObject) ? held : held.GetComponent(ft)) : (Object)SceneManagement.SceneManager.Script(ft) ?? (Object)MakeValue(ft, f.Name, owner, depth, key);
 					if ((object)o != null) f.SetValue(target, o);
+					// a [Serializable] entry's other objects sit under its own transform (the parent that moves them)
+					if (entry != null && o is Transform) owner = ((Transform)o).gameObject;
 				}
 			}
 		}
@@ -333,6 +335,9 @@ namespace UnityEngine
 					{
 						FieldInfo f = c.GetType().GetField(value.Key);
 						if (f != null && f.FieldType.IsInstanceOfType(value.Value)) f.SetValue(c, value.Value);
+						// or its property of that name (a transform's place)
+						PropertyInfo p = f == null ? c.GetType().GetProperty(value.Key) : null;
+						if (p != null && p.CanWrite && p.PropertyType.IsInstanceOfType(value.Value)) p.SetValue(c, value.Value);
 					}
 				}
 			}
