@@ -40,16 +40,20 @@ public class AchievementTests
 	}
 
 	// The fish book shows its main book with the fish count of its books, and entering it shows
-	// both sub-books.
+	// both sub-books; a fish tapped there opens its info (its habitat).
 	[Fact]
 	public void FishBook_ShowsTheMainBookAndEntersItsSubBooks()
 	{
-		string output = HostSession.Play(3000, Then("press m_buttons0", "wait 300", "press m_btnEnter", "wait 300", "look"));
+		string output = HostSession.Play(3000, Then("press m_buttons0", "wait 300", "press m_btnEnter", "wait 300", "look", "press m_btn 3", "wait 300", "look"));
 		string book = HostSession.After(output, "pressed m_btnEnter");
 		Assert.Contains("text: fb_main", book);
 		Assert.Contains("text: [#73EAFF]0[#FFFFFF]/4", book);
 		Assert.Contains("text: fb_001", book);
 		Assert.Contains("text: fb_002", book);
+		string info = HostSession.After(output, "pressed m_btn 3");
+		Assert.Contains("popup: PopupFishBookInfoCamera", info);
+		Assert.Contains("text: habitat_Fi_0001_01", info);
+		Assert.DoesNotContain("is inactive", info);
 	}
 
 	// A fish landed (the README's fishing presses), then from the in-game pause: the fish book shows
