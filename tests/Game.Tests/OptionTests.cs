@@ -85,8 +85,8 @@ public class OptionTests
 		Assert.DoesNotContain("popup: PopupOptionV2Camera", back);
 	}
 
-	// The credits from the options: their blocks, each with all its names, roll up to the last line,
-	// without a fault, and the back key returns to the options.
+	// The credits from the options: their blocks, each with all its names, stacked one below the other,
+	// roll up to the last line, without a fault, and the back key returns to the options.
 	[Fact]
 	public void Credits_RollAndTheBackKeyReturnsToOptions()
 	{
@@ -99,6 +99,10 @@ public class OptionTests
 		Assert.Contains("text: Harper Ashford", credits);
 		Assert.Contains("text: GalraRex", credits);
 		Assert.Contains("text: Thank you for playing", credits);
+		// each block is laid out below the names of the one before it (its names sit under its own object)
+		Assert.Contains("Art Director(0.0, -78.0, 0.0)", credits);
+		Assert.Contains("Lead Programmer(0.0, -196.0, 0.0)", credits);
+		Assert.Contains("Thank you for playing(0.0, -1470.0, 0.0)", credits);
 		Assert.DoesNotContain("Exception:", credits);
 		Assert.Contains("== scene OptionScene", HostSession.After(output, "OnSceneEscape"));
 	}
