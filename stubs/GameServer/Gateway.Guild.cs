@@ -529,7 +529,7 @@ namespace GameServer
 			chest["cur_exp"] = 0;
 			chest["left_exp"] = 100;
 			chest["try_count"] = TEAMWORK_TRY_MAX;
-			chest["left_count"] = TEAMWORK_TRY_MAX;
+			chest["left_count"] = TEAMWORK_TRY_MAX - c.user.teamwork_tries;
 			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 			chest["daily_end_time"] = 86400;
 			c.res["chest"] = chest;
@@ -557,6 +557,36 @@ namespace GameServer
 			}
 			c.res["point_list"] = points;
 			c.res["is_enter_golden"] = now - round * 3600 < 3000;
+		}
+
+		partial class User
+		{
+			public int teamwork_tries;
+		}
+
+		/// <summary>
+		/// A cast in the teamwork round (the guild area): one of the member's tries while the round is open,
+		/// then a bite as on any map (its fish and pay: FishingReqFish; FishingReqFishReward2 pays it), with
+		/// the fish's strength as the client reckons it for a map (WaitingState.ComputeTargetFishHP).
+		/// </summary>
+		private void FishingReqGuildGoldenTry(Call c)
+		{
+			double now = (DateTimeOffset.UtcNow - m_teamwork_start).TotalSeconds;
+			if (c.user.guild == null || now % 3600 >= 3000 || c.user.teamwork_tries >= TEAMWORK_TRY_MAX)
+			{
+				c.code = -5;
+				c.message = "teamwork finished";
+				c.res["is_finish"] = true;
+				return;
+			}
+			FishingReqFish(c);
+			if (c.code != RETURN_SUCCESS) return;
+			c.user.teamwork_tries++;
+			double len = Num(c.res, "fish_len");
+			JsonObject fish = Row("FishData", "m2", c.user.catch_fish_id);
+			double hp = 4.1887903 * (len / 2 * Num(fish, "m6")) * (len * Num(fish, "m7")) * 5000000;
+			c.res["fish_hp"] = Math.Min(Math.Max(hp, 0.01), 4879909.0);
+			c.res["point"] = (int)Math.Round(len * 100);
 		}
 	}
 }
