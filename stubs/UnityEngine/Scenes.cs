@@ -266,7 +266,8 @@ namespace UnityEngine
 
 		public static void SetListLength(string field, int length) { s_lengths[field] = length; }
 
-		// A value the editor set on the owner's object: the field of that name of its component that has one.
+		// A value the editor set on the owner's object: the field of that name of its component that has one,
+		// or of the object itself ("active": its active checkbox).
 		public static void SetValue(string owner, string field, object value)
 		{
 			List<KeyValuePair<string, object>> list;
@@ -331,7 +332,9 @@ namespace UnityEngine
 			{
 				foreach (KeyValuePair<string, object> value in values)
 				{
-					foreach (Component c in go.GetComponents(typeof(Component)))
+					List<Object> targets = new List<Object>(go.GetComponents(typeof(Component)));
+					targets.Add(go);
+					foreach (Object c in targets)
 					{
 						FieldInfo f = c.GetType().GetField(value.Key);
 						if (f != null && f.FieldType.IsInstanceOfType(value.Value)) f.SetValue(c, value.Value);

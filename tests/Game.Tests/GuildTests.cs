@@ -119,15 +119,13 @@ public class GuildTests
 	public void TeamworkRound_EnteredFromTheGuild_IsFishedAndItsCatchSold()
 	{
 		var commands = new System.Collections.Generic.List<string> { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1",
-			"wait 200", "press m_buttonGo", "wait 700", "escape", "wait 30", "escape", "wait 600", "press m_buttonYes", "wait 200",
-			"press m_buttonYes", "wait 100", "press m_button", "wait 100", "press m_btnOK", "wait 100",
-			"press m_btnGuild", "wait 300", "escape", "wait 300", "press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers",
+			"wait 200", "press m_btnGuild", "wait 300", "escape", "wait 300", "press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers",
 			"press m_buttonYes", "wait 400", "press m_buttonClose", "wait 400", "escape", "wait 300", "press m_tmBtnGuildShop",
 			"wait 300", "press m_buttonYes 2", "wait 1500", "press CastingBtn", "wait 250" };
 		for (int i = 0; i < 14; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
 		for (int i = 0; i < 6; i++) commands.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
 		commands.AddRange(new[] { "look", "press m_btnSell", "wait 300", "look" });
-		string output = HostSession.Play(9300, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, commands.ToArray());
+		string output = HostSession.Play(7800, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, commands.ToArray());
 		Assert.DoesNotContain("Exception", HostSession.After(output, "pressed m_buttonYes 2"));
 		Assert.Contains("gateway: FishingReqGuildGoldenTry", output);
 		string landed = HostSession.After(output, "pressed CastingBtn");
