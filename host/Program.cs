@@ -33,7 +33,7 @@ public static partial class Program
 		long max_frames = args.Length > 0 ? long.Parse(args[0]) : long.MaxValue;
 
 		string data = Path.Combine(AppContext.BaseDirectory, "data");
-		Environment.SetEnvironmentVariable("GAME_GATEWAY_URL", GameServer.Servers.Start(8590, 8591, data));
+		Environment.SetEnvironmentVariable("GAME_GATEWAY_URL", GameServer.Servers.Start(8590, 8591, data, GameServer.Servers.KeepFolder()));
 
 		EngineLoop.RegisterScene(UnityScene.First, typeof(FirstScene));
 		// Besides its root script, a scene holds the named objects its scripts find (GameObject.Find)

@@ -1,5 +1,5 @@
 // Stand-in for the game's gateway server (gateway4.php): answers each api the game sends from the
-// request and from what this run has stored (the user that logged in, what it bought).
+// request and from what it keeps (the user that logged in, what it bought; Gateway.Keep.cs).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -37,7 +37,7 @@ namespace GameServer
 		}
 
 		private readonly object m_lock = new object();
-		private readonly Dictionary<string, User> m_users = new Dictionary<string, User>();
+		private Dictionary<string, User> m_users = new Dictionary<string, User>();
 		private long m_next_user_uid = 1000;
 		private long m_next_item_uid = 1;
 		private int m_next_duid = 1;
@@ -86,11 +86,13 @@ namespace GameServer
 					JsonObject answer = new JsonObject();
 					answer["code"] = RETURN_SUCCESS;
 					answer["data"] = Simple(api, jreq);
+					Save();
 					return env.Write(RETURN_SUCCESS, answer.ToJsonString(), key_dec);
 				}
 				int code = RETURN_SUCCESS;
 				string message = string.Empty;
 				JsonObject res = Game(api, jreq, ref code, ref message);
+				Save();
 				JsonObject result = new JsonObject();
 				result["code"] = code;
 				result["message"] = message;

@@ -20,7 +20,7 @@ namespace GameServer
 		private readonly object m_lock = new object();
 		private readonly Gateway m_gateway;
 		// did of the device -> the member signed in on it
-		private readonly Dictionary<string, Member> m_members = new Dictionary<string, Member>();
+		private Dictionary<string, Member> m_members = new Dictionary<string, Member>();
 
 		public Hub(Gateway gateway)
 		{
@@ -81,6 +81,7 @@ namespace GameServer
 					break;
 				}
 			}
+			m_gateway.Save();
 			return res.ToJsonString();
 		}
 

@@ -2,11 +2,12 @@
 // its check.php), the patch server (under /patch/) on one HTTP port, and the chat server on a TCP
 // port, all listening on 127.0.0.1 only.
 //   dotnet run --project stubs/GameServer -- [--http PORT] [--chat PORT] [--data DIR] [--start-exp N] [--start-gold N]
-// Defaults: 8590, 8591, game/data. A new user starts with the exp and gold of --start-exp and
-// --start-gold, or of the environment variables GAME_START_EXP and GAME_START_GOLD (by default 0
-// and 3000). The game finds the gateway through the environment variable
-// GAME_GATEWAY_URL=http://127.0.0.1:PORT/fs_html/gateway.php; the patch and chat addresses are in
-// the gateway's answers.
+// Defaults: 8590, 8591, game/data. What the gateway keeps (its users, ...) is in gateway.json under
+// $XDG_DATA_HOME/unity-standin, the game's data folder (a fresh folder is a fresh server). A new user
+// starts with the exp and gold of --start-exp and --start-gold, or of the environment variables
+// GAME_START_EXP and GAME_START_GOLD (by default 0 and 3000). The game finds the gateway through the
+// environment variable GAME_GATEWAY_URL=http://127.0.0.1:PORT/fs_html/gateway.php; the patch and chat
+// addresses are in the gateway's answers.
 using System;
 using System.IO;
 using System.Net;
@@ -30,7 +31,7 @@ namespace GameServer
 				else if (args[i] == "--start-exp") Environment.SetEnvironmentVariable("GAME_START_EXP", args[i + 1]);
 				else if (args[i] == "--start-gold") Environment.SetEnvironmentVariable("GAME_START_GOLD", args[i + 1]);
 			}
-			Console.WriteLine("GAME_GATEWAY_URL=" + Servers.Start(http_port, chat_port, data));
+			Console.WriteLine("GAME_GATEWAY_URL=" + Servers.Start(http_port, chat_port, data, Servers.KeepFolder()));
 			Thread.Sleep(Timeout.Infinite);
 			return 0;
 		}
@@ -38,17 +39,25 @@ namespace GameServer
 
 	/// <summary>
 	/// Starts the three servers on background threads (the host starts them this way in its own
-	/// process) and returns the gateway address to give the game.
+	/// process) and returns the gateway address to give the game. The gateway keeps its users in the
+	/// folder keep (KeepFolder() as the game's saves), or nowhere when none is given.
 	/// </summary>
 	public static class Servers
 	{
-		public static string Start(int http_port, int chat_port, string data)
+		// The game's data folder, where the engine's stand-in keeps the saves (unity-standin under $XDG_DATA_HOME).
+		public static string KeepFolder()
+		{
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity-standin");
+		}
+
+		public static string Start(int http_port, int chat_port, string data, string keep = null)
 		{
 			ChatServer chat = new ChatServer();
 			chat_port = chat.Start(chat_port);
 			string base_url = "http://127.0.0.1:" + http_port;
 			Gateway gateway = new Gateway(base_url, chat_port, data);
 			gateway.hub = new Hub(gateway);
+			if (keep != null) gateway.Keep(keep);
 			PatchServer patch = new PatchServer(data);
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add(base_url + "/");
