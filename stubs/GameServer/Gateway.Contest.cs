@@ -238,7 +238,8 @@ namespace GameServer
 				return;
 			}
 			c.user.dungeon_rewards.Add(level);
-			Give(c.user, Str(turn, "m8"), (int)Num(turn, "m9"));
+			// the item reaches the bag as any answer's reward items do (PhpManager.3.cs)
+			c.res["reward_item_list"] = new JsonArray(Give(c.user, Str(turn, "m8"), (int)Num(turn, "m9")));
 			c.res["m2"] = 0;   // the reward is the turn's item: no pearl flour added
 		}
 

@@ -7,11 +7,21 @@ namespace GameServer
 {
 	public partial class Gateway
 	{
+		partial class User
+		{
+			// the day of the user's daily quests (from midnight; its date is the login's dailyquest_reset_date14)
+			public DateTime dailyquest_day;
+		}
+
 		private void FishingReqLogin(Call c)
 		{
 			c.res["max_energy"] = 30;
 			c.res["energy_left_time"] = 0;
-			c.res["dailyquest_reset_left_time"] = 86400;
+			// the daily quests' day: the user's, until it is over, then today; the login tells its end as a
+			// time since (ahead: negative), as UnityUtil.GetLeftTimeDate reads it, and its date
+			if (DateTime.Now >= c.user.dailyquest_day.AddDays(1)) c.user.dailyquest_day = DateTime.Today;
+			c.res["dailyquest_reset_left_time"] = -(int)(c.user.dailyquest_day.AddDays(1) - DateTime.Now).TotalSeconds;
+			c.res["dailyquest_reset_date14"] = c.user.dailyquest_day.ToString("yyyyMMddHHmmss");
 			c.res["slot_size"] = 50;
 			c.res["socket_slot_size"] = 20;
 			c.res["socket_slot_size_max"] = 100;
