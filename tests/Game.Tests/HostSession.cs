@@ -46,6 +46,28 @@ public static class HostSession
 		}
 	}
 
+	// Plays one start after the other on one save folder (the game's saves and what the servers' stand-ins
+	// keep), each start's commands an entry of starts; returns what each printed.
+	public static string[] PlayStarts(int frames, string[] env, params string[][] starts)
+	{
+		string save = Path.Combine(Path.GetTempPath(), "host-starts-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(save, "tmp"));
+		string[] all = new string[(env ?? new string[0]).Length + 2];
+		(env ?? new string[0]).CopyTo(all, 2);
+		all[0] = "XDG_DATA_HOME=" + save;
+		all[1] = "TMPDIR=" + Path.Combine(save, "tmp");
+		try
+		{
+			string[] outputs = new string[starts.Length];
+			for (int i = 0; i < starts.Length; i++) outputs[i] = Play(frames, all, starts[i]);
+			return outputs;
+		}
+		finally
+		{
+			Directory.Delete(save, true);
+		}
+	}
+
 	// The lines of the last "look" (or scene change) before the end of output that follow the marker.
 	public static string After(string output, string marker)
 	{
