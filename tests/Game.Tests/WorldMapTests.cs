@@ -74,7 +74,7 @@ public class WorldMapTests
 	public void Fishing_TheLineBreakNoticeEndsWhenTheReelIsLetGo()
 	{
 		List<string> commands = new List<string>(From("press Loc01", "wait 100", "press m_buttonParent", "wait 1500",
-			"press CastingBtn", "wait 250", "hold ReelSpool", "wait 40", "release ReelSpool", "wait 15", "hold ReelSpool", "wait 40",
+			"press CastingBtn", "wait 275", "hold ReelSpool", "wait 40", "release ReelSpool", "wait 15", "hold ReelSpool", "wait 40",
 			"release ReelSpool", "wait 15", "hold ReelSpool", "wait 40",
 			"release ReelSpool", "wait 15", "hold ReelSpool", "wait 40", "look", "wait 40", "release ReelSpool", "wait 15", "look"));
 		commands.AddRange(Reeling());
