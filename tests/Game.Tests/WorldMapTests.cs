@@ -31,13 +31,16 @@ public class WorldMapTests
 		Assert.Contains("popup: PopupWorldmapCamera", spot);
 		Assert.Contains("text: M_0002_01_Name", spot);
 		// the spot is above the new user's level: its open condition answers
-		Assert.Contains("popup: PopupWorldmapUnlockCamera", HostSession.After(output, "pressed m_buttonParent"));
+		string unlock = HostSession.After(output, "pressed m_buttonParent");
+		Assert.Contains("popup: PopupWorldmapUnlockCamera", unlock);
+		// its unlock's cash price (the map's row)
+		Assert.Contains("button: m_btnBuyCash \"30\"", unlock);
 	}
 
 	// The reeling that lands the first spot's fish (README): the reel held and let go by turns while the
 	// fish fights (the tension kept between slack and the line's break), then held long as the tired fish
 	// is drawn in.
-	private static string[] Reeling()
+	internal static string[] Reeling()
 	{
 		List<string> presses = new List<string>();
 		for (int i = 0; i < 14; i++) presses.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
