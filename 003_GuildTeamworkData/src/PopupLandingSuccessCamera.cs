@@ -293,13 +293,30 @@ public class PopupLandingSuccessCamera : MonoBehaviour, IPopupCamera
 	/// <summary>
 	/// Sends the reward request for the landed fish. iRewardAction: 1 keep in the aquarium
 	/// strAquaID, 2 sell, 3 make bait. iAquaLeftCount is the number of free places left in that
-	/// aquarium.
+	/// aquarium. In the guild's teamwork round the catch is claimed as the round's reward.
 	/// </summary>
 	public void SendFishReward(string strAquaID, int iAquaLeftCount, int iRewardAction)
 	{
 		if (m_bSending)
 			return;
 		m_bSending = true;
+
+		// A catch of the guild's teamwork round is the round's reward: its answer carries the round's
+		// chest with the tries left, which the round's screen shows next.
+		if (InGameInfo.IsTeamworkMode)
+		{
+			PhpManager.Instance.SendRequest(new FishingReqGuildGoldenReward(), (FishingResGuildGoldenReward res) =>
+			{
+				m_bSending = false;
+				if (res.IsReturnFail)
+				{
+					PopupCamera.ShowProtocolErrorMsg(res);
+					return;
+				}
+				Hide();
+			});
+			return;
+		}
 
 		FishingReqFishReward2 req = new FishingReqFishReward2();
 		req.m_iLevel = UserInfo.Data.m_iLevel;

@@ -524,15 +524,7 @@ namespace GameServer
 			}
 			c.res["time"] = times;
 			c.res["chest_max_level"] = 1;
-			JsonObject chest = new JsonObject();
-			chest["level"] = 1;
-			chest["cur_exp"] = 0;
-			chest["left_exp"] = 100;
-			chest["try_count"] = TEAMWORK_TRY_MAX;
-			chest["left_count"] = TEAMWORK_TRY_MAX - c.user.teamwork_tries;
-			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
-			chest["daily_end_time"] = 86400;
-			c.res["chest"] = chest;
+			c.res["chest"] = TeamworkChest(c.user);
 			JsonObject item = new JsonObject();
 			item["id"] = "Ie_9998_01";
 			item["count"] = 1000;
@@ -557,6 +549,20 @@ namespace GameServer
 			}
 			c.res["point_list"] = points;
 			c.res["is_enter_golden"] = now - round * 3600 < 3000;
+		}
+
+		// The round's chest and the member's tries: the most a day and those left.
+		private static JsonObject TeamworkChest(User user)
+		{
+			JsonObject chest = new JsonObject();
+			chest["level"] = 1;
+			chest["cur_exp"] = 0;
+			chest["left_exp"] = 100;
+			chest["try_count"] = TEAMWORK_TRY_MAX;
+			chest["left_count"] = TEAMWORK_TRY_MAX - user.teamwork_tries;
+			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+			chest["daily_end_time"] = 86400;
+			return chest;
 		}
 
 		partial class User
@@ -587,6 +593,29 @@ namespace GameServer
 			double hp = 4.1887903 * (len / 2 * Num(fish, "m6")) * (len * Num(fish, "m7")) * 5000000;
 			c.res["fish_hp"] = Math.Min(Math.Max(hp, 0.01), 4879909.0);
 			c.res["point"] = (int)Math.Round(len * 100);
+		}
+
+		/// <summary>
+		/// The teamwork round's catch landed: the bite its try answered is paid (gold and experience), once;
+		/// the answer carries the round's chest with the member's tries left.
+		/// </summary>
+		private void FishingReqGuildGoldenReward(Call c)
+		{
+			User user = c.user;
+			if (user.guild == null || user.catch_fish_id == null)
+			{
+				c.code = -1;
+				c.message = "no fish to reward";
+				return;
+			}
+			user.gold += user.catch_gold;
+			user.exp += user.catch_exp;
+			c.res["add_gold"] = user.catch_gold;
+			c.res["add_exp"] = user.catch_exp;
+			user.catch_fish_id = null;
+			Each("Caught_", c);
+			c.res["is_finish"] = false;
+			c.res["chest"] = TeamworkChest(user);
 		}
 	}
 }
