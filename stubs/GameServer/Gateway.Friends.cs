@@ -161,6 +161,49 @@ namespace GameServer
 			data["list_random_user"] = list;
 		}
 
+		/// <summary>
+		/// The point ranking's friends: each hub user asked for (friend_list) whom the server knows, with
+		/// their points.
+		/// </summary>
+		private void Simple_point_ranking(JsonObject jreq, JsonObject data)
+		{
+			JsonArray list = new JsonArray();
+			foreach (JsonNode n in jreq["friend_list"] as JsonArray ?? new JsonArray())
+			{
+				JsonObject other = OtherUser(long.Parse(n.ToString()));
+				if (other == null) continue;
+				JsonObject j = new JsonObject();
+				j["hub_uid"] = (long)Num(other, "hub_uid");
+				j["point"] = (int)Num(other, "point");
+				list.Add(j);
+			}
+			data["list_point_rank_friend"] = list;
+		}
+
+		/// <summary>
+		/// Another user's info (m1 their hub uid): the rod, reel and line they fish with, their tier and
+		/// division points, from others.json.
+		/// </summary>
+		private void FishingReqUserEquipExtend(Call c)
+		{
+			JsonObject other = OtherUser((long)Num(c.req, "m1"));
+			if (other == null)
+			{
+				c.code = -1;
+				c.message = "no user";
+				return;
+			}
+			c.res["m3"] = Str(other, "rod");
+			c.res["m4"] = string.Empty;
+			c.res["m5"] = (int)Num(other, "rod_upgrade");
+			c.res["m8"] = Str(other, "reel");
+			c.res["m9"] = string.Empty;
+			c.res["m13"] = Str(other, "line");
+			c.res["m14"] = string.Empty;
+			c.res["m30"] = (int)Num(other, "tier");
+			c.res["m31"] = (int)Num(other, "division_point");
+		}
+
 		private void FishingReqFriendV4Sync(Call c)
 		{
 		}
