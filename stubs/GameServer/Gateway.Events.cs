@@ -14,6 +14,8 @@ namespace GameServer
 		{
 			public Dictionary<string, int> store_bought = new Dictionary<string, int>();
 			public bool comeback_received;
+			// the level-up event's steps whose rewards went out by mail
+			public List<int> levelup_rewarded = new List<int>();
 		}
 
 		// A user who comes back after this many days away gets the comeback event.
@@ -92,14 +94,24 @@ namespace GameServer
 			jlimited["bonus_package"] = jbonus;
 			if (TimedEvents()) c.res["limited_inapp_package"] = jlimited;
 
-			// The level-up event: a step is done once its reward was taken (sent by mail on reaching it).
+			// The level-up event: a step is done once the user's level reaches it; its rewards are then sent
+			// by mail, once.
 			JsonArray levelup = new JsonArray();
 			foreach (JsonNode n in TimedEvents() ? events["levelup_event"] as JsonArray : new JsonArray())
 			{
 				JsonObject step = n.DeepClone() as JsonObject;
 				step["left_time"] = -(int)Num(step, "days") * 86400;
 				step.Remove("days");
-				step["state"] = false;
+				int level = (int)Num(step, "level");
+				step["state"] = Level(c.user.exp) >= level;
+				if (Level(c.user.exp) >= level && !c.user.levelup_rewarded.Contains(level))
+				{
+					c.user.levelup_rewarded.Add(level);
+					// the welcome gifts come first in a new user's mail box
+					if (c.user.mails == null) Login_Mail(c);
+					foreach (JsonNode r in step["reward_list"] as JsonArray)
+						c.user.mails.Add(NewMail("NPC01", "#PopupLevelUpReward", Str(r as JsonObject, "item_id"), (int)Num(r as JsonObject, "item_count"), MAIL_CREATE_REWARD, 0));
+				}
 				levelup.Add(step);
 			}
 			c.res["levelup_event_list"] = levelup;
