@@ -184,7 +184,8 @@ namespace GameServer
 			JsonObject info = new JsonObject();
 			DateTime now = DateTime.Now;
 			DateTime next = now.Date.AddDays(((int)DayOfWeek.Monday - (int)now.DayOfWeek + 7) % 7 == 0 ? 7 : ((int)DayOfWeek.Monday - (int)now.DayOfWeek + 7) % 7);
-			info["remain_left"] = (int)(next - now).TotalSeconds;
+			// as the client reads a time (UnityUtil.GetLeftTimeDate): seconds since it, negative ahead
+			info["remain_left"] = -(int)(next - now).TotalSeconds;
 			JsonArray list = new JsonArray();
 			for (int i = 0; i < s_weekly_missions.Length; i++)
 			{
