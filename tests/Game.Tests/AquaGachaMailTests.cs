@@ -101,7 +101,7 @@ public class AquaGachaMailTests
 		string visit = HostSession.After(output, "pressed m_btnGoAqua");
 		Assert.Contains("gateway: FishingReqVisitFriendAqua", visit);
 		Assert.Contains("text: Fi_0001_01", visit);
-		Assert.Contains("text: Fi_0006_01", visit);
+		Assert.Contains("text: Fi_0001_01\ntext: 1.39 ft\ntext: Fi_0006_01\ntext: 1.80 ft", visit);
 		Assert.DoesNotContain("popup: PopupAquaCamera", HostSession.After(output, "pressed m_btnSellFish"));
 	}
 

@@ -23,6 +23,7 @@ public class ContestDungeonTests
 		string entered = HostSession.After(output, "pressed m_btnEnter");
 		Assert.Contains("== scene InGameScene", entered);
 		Assert.Matches(@"text: Contest Ranking My Rank\n(text: .*\n){0,2}text: ---\n", entered);
+		Assert.Contains("text: 2.00 ft\ntext: Tae\ntext: 1.71 ft\ntext: Mina\n", entered);
 		Match landed = Regex.Match(HostSession.After(output, "pressed CastingBtn"), @"popup: PopupLandingSuccessCamera\n  text: Fi_0001_01\n  text: (\S+ ft)\n");
 		Assert.True(landed.Success, "no catch landed");
 		string sold = HostSession.After(output, "pressed m_btnSell");

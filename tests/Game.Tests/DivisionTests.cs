@@ -16,7 +16,10 @@ public class DivisionTests
 		Assert.Contains("popup: PopupDivisionCamera", applied);
 		Assert.Contains("text: Guild Battle Cancel Btn", applied);
 		Assert.Contains("text: Popup Division Apply Done", applied);
-		Assert.Contains("text: Last Contest Ranking My Rank", HostSession.After(output, "pressed BtnResult"));
+		string ranking = HostSession.After(output, "pressed BtnResult");
+		Assert.Contains("text: Last Contest Ranking My Rank", ranking);
+		Assert.Contains("text: Tae\n  text: Lv 20\n  text: 90\n", ranking);
+		Assert.Contains("text: Mina\n  text: Lv 18\n  text: 60\n", ranking);
 		Assert.Contains("text: x300", HostSession.After(output, "pressed BtnReward"));
 	}
 

@@ -35,7 +35,7 @@ public class GuildTests
 			"press m_buttonYes 2", "wait 300", "press m_buttonYes", "wait 400", "press UITab_Btn 1", "wait 100", "look"));
 		string found = HostSession.After(output, "pressed m_btnYes");
 		Assert.Contains("text: 1 / 100", found);
-		Assert.Contains("text: 1 / 0", found);
+		Assert.DoesNotContain("text: 1 / 0\n", found);
 		string joined = HostSession.After(output, "pressed m_buttonYes 2");
 		Assert.Contains("popup: PopupGuildMgrV2Camera", joined);
 		Assert.Contains("text: MEMBER GRADE 200", joined);
@@ -132,6 +132,8 @@ public class GuildTests
 		Assert.Contains("text: Guild Teamwork Try Count", landed);
 		Assert.Contains("popup: PopupLandingSuccessCamera", landed);
 		Assert.Contains("text: Fi_0001_01", landed);
+		Assert.Contains("text: Guild Teamwork Try Count\ntext: 5\ntext: /5", landed);
 		Assert.Contains("text: 1,000,006", HostSession.After(output, "pressed m_btnSell"));
+		Assert.Contains("text: Guild Teamwork Try Count\ntext: 4\ntext: /5", HostSession.After(output, "pressed m_btnSell"));
 	}
 }

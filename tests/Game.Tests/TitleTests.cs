@@ -50,6 +50,7 @@ public class TitleTests
 		Assert.Contains("popup: PopupWeeklyMissionCamera", weekly);
 		Assert.Contains("  text: Weekly Mission Type 01", weekly);
 		Assert.Contains("  text: 1/1", weekly);
+		Assert.Matches(@"text: ([1-6]D \d+H|(?!00:00:00)\d\d:\d\d:\d\d)\n  text: REMAIN TIME", weekly);
 		Assert.Contains("  text: Notice Title 01", weekly);
 		string taken = HostSession.After(output, "pressed m_button\n");
 		Assert.Contains("text: 3,100", taken);
