@@ -22,6 +22,7 @@ public class iQuariumV2UICamera : MonoBehaviour
 
 	private string m_strCurrAquaId;
 	private FishingAquaFish m_selectFish;
+	private TopbarCommonUI m_commonTopbar;
 
 	/// <summary>
 	/// Data of the aquarium on show, with its upgrade; null before one is shown.
@@ -42,6 +43,14 @@ public class iQuariumV2UICamera : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
+	}
+
+	// The aquarium's own top bar, whose back button leaves it.
+	private void Start()
+	{
+		m_commonTopbar = TopbarCommonUI.Instantiate();
+		m_commonTopbar.Init();
+		m_commonTopbar.Show(TopbarUIType.Aqua, OnTopbarBack);
 	}
 
 	private void OnDestroy()

@@ -29,20 +29,15 @@ public class UIManager : MonoBehaviour
 			if (s_instance == null)
 			{
 				s_instance = FindObjectOfType<UIManager>();
-				if (s_instance == null)
-				{
-					GameObject go = new GameObject("UIManager");
-					DontDestroyOnLoad(go);
-					s_instance = go.AddComponent<UIManager>();
-				}
+				// each scene holds its own, which goes with it
+				if (s_instance == null) s_instance = new GameObject("UIManager").AddComponent<UIManager>();
 			}
 			if (s_instance.uiCameras.Length == 0)
 			{
 				// The UI has its own camera, never the scene's main camera (the scenes disable the UI
-				// camera while they load).
-				GameObject go = new GameObject("UI Camera");
-				DontDestroyOnLoad(go);
-				Camera cam = go.AddComponent<Camera>();
+				// camera while they load): the scene's "UI Camera", or one made in the scene.
+				GameObject go = GameObject.Find("UI Camera") ?? new GameObject("UI Camera");
+				Camera cam = go.GetComponent<Camera>() ?? go.AddComponent<Camera>();
 				s_instance.uiCameras = new EZCameraSettings[] { new EZCameraSettings { camera = cam } };
 			}
 			return s_instance;
