@@ -35,6 +35,17 @@ public class EventTests
 		Assert.Contains("text: Sold Out", HostSession.After(output, "pressed m_btnSoldOutCover"));
 	}
 
+	// Without the timed events, the world map hides their buttons (their groups off).
+	[Fact]
+	public void WithoutEvents_TheWorldMapHidesTheirButtons()
+	{
+		string shown = HostSession.After(HostSession.Play(2500, Lines(Lines(Start, WorldMap), "look")), "pressed m_buttonGo");
+		Assert.Contains("button: m_btnBotLowPriceEvent", shown);
+		Assert.DoesNotContain("button: m_btnBotInappEvent", shown);
+		Assert.DoesNotContain("button: m_btnBotHolidayEvent", shown);
+		Assert.DoesNotContain("button: m_btnBotLvUpEvent", shown);
+	}
+
 	[Fact]
 	public void LowPriceStore_ShowsItsItems_BuyIsUnpaid()
 	{

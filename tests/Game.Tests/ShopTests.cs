@@ -108,9 +108,9 @@ public class ShopTests
 			"press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100", "press m_button 4", "wait 100", "press m_btnGold", "wait 300",
 			"press m_btnYes", "wait 200", "escape", "wait 100", "escape", "wait 200", "press m_buttonGo", "wait 600", "press Loc01", "wait 100",
 			"press m_buttonParent", "wait 1500", "press CastingBtn", "wait 500", "press m_btnBack", "wait 100", "press m_buttons3", "wait 200",
-			"press m_button 2", "wait 100", "look", "press m_btnRodRepair", "wait 200", "press m_btnBuyGold 3", "wait 400", "look");
+			"press m_button 2", "wait 100", "look", "press m_btnRodRepair", "wait 200", "press m_btnBuyGold 2", "wait 400", "look");
 		Assert.Contains("text: 99/100", HostSession.After(output, "pressed m_button 2"));
-		string after = HostSession.After(output, "pressed m_btnBuyGold 3");
+		string after = HostSession.After(output, "pressed m_btnBuyGold 2");
 		Assert.Contains("text: 100/100", after);
 		Assert.Contains("text: 2,800", after);
 	}

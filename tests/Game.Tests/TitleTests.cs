@@ -34,8 +34,15 @@ public class TitleTests
 		string output = HostSession.Play(3500, FromTitle("press m_btnMenu", "wait 200", "press m_buttons1", "wait 200",
 			"press UITab_Btn", "wait 100", "look", "press UITab_Btn", "wait 100", "press m_daily2", "wait 200", "look",
 			"press m_btn1", "wait 200", "look"));
-		Assert.Contains("  text: map_001_Name", HostSession.After(output, "pressed UITab_Btn"));
+		// each tab shows its own rows only
+		int main = output.IndexOf("pressed UITab_Btn"), daily = output.LastIndexOf("pressed UITab_Btn");
+		string mainTab = output.Substring(main, daily - main);
+		Assert.Contains("  text: map_001_Name", mainTab);
+		Assert.DoesNotContain("  button: m_daily1", mainTab);
 		string quest = HostSession.After(output, "pressed m_daily2");
+		Assert.Contains("  button: m_daily1", quest);
+		Assert.DoesNotContain("  text: map_001_Name", quest);
+		Assert.DoesNotContain("  text: Complete", quest);
 		Assert.Contains("popup: PopupQuestDescV2Camera", quest);
 		Assert.Contains("  text: 0 / 100", quest);
 		Assert.DoesNotContain("popup: PopupQuestDescV2Camera", HostSession.After(output, "pressed m_btn1"));
