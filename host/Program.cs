@@ -11,6 +11,8 @@
 //   type NAME TEXT   types TEXT into the shown text field or edit box NAME and commits it, as the
 //                    device's keyboard does
 //   tilt X Y Z       the device's acceleration, held until the next tilt
+//   swipe X1 Y1 X2 Y2 [FRAMES]  a finger put down on the screen at X1 Y1 (screen points), moved to X2 Y2
+//                    over FRAMES frames (10 by default) and lifted, as Input.touches gives it
 //   escape           sends the Escape key (the device's back key)
 //   wait N           runs N frames
 //   look             prints the screen: the scene, its texts, its gauges, its buttons, the popups shown
@@ -27,6 +29,8 @@ using UnityEngine.SceneManagement;
 public static partial class Program
 {
 	private static readonly BlockingCollection<string> s_commands = new BlockingCollection<string>();
+	// The touches of a swipe under way, one entry a frame.
+	private static readonly Queue<Touch[]> s_swipe = new Queue<Touch[]>();
 
 	public static int Main(string[] args)
 	{
@@ -68,6 +72,7 @@ public static partial class Program
 			{
 				if (!Act(command.Trim(), ref wait)) break;
 			}
+			if (s_swipe.Count > 0) EngineLoop.SetTouches(s_swipe.Dequeue());
 			EngineLoop.Frame();
 			EngineLoop.SetKey(KeyCode.Escape, false);
 			if (wait > 0) wait--;
@@ -147,6 +152,28 @@ public static partial class Program
 				EngineLoop.SetAcceleration(new Vector3(x, y, z));
 				break;
 			}
+		case "swipe":
+			{
+				string[] args = command.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				float[] p = new float[4];
+				int frames = 10;
+				bool ok = args.Length == 5 || args.Length == 6 && int.TryParse(args[5], out frames) && frames > 0;
+				for (int i = 0; ok && i < 4; i++) ok = float.TryParse(args[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out p[i]);
+				if (!ok)
+				{
+					Console.WriteLine("swipe X1 Y1 X2 Y2 [FRAMES]");
+					break;
+				}
+				// put down, moved a step each frame, lifted where it ends; the next frame has no finger
+				Vector2 from = new Vector2(p[0], p[1]), step = new Vector2((p[2] - p[0]) / frames, (p[3] - p[1]) / frames);
+				s_swipe.Enqueue(new Touch[] { new Touch { position = from, phase = TouchPhase.Began } });
+				for (int i = 1; i <= frames; i++) s_swipe.Enqueue(new Touch[] { new Touch { position = from + step * i, deltaPosition = step, phase = TouchPhase.Moved } });
+				s_swipe.Enqueue(new Touch[] { new Touch { position = from + step * frames, phase = TouchPhase.Ended } });
+				s_swipe.Enqueue(new Touch[0]);
+				Console.WriteLine("swiped " + string.Join(" ", args, 1, 4));
+				wait = s_swipe.Count;
+				break;
+			}
 		case "escape":
 			EngineLoop.SetKey(KeyCode.Escape, true);
 			wait = 30;
@@ -162,7 +189,7 @@ public static partial class Program
 		case "":
 			break;
 		default:
-			Console.WriteLine("commands: press NAME [N], hold NAME, release NAME, type NAME TEXT, tilt X Y Z, escape, wait N, look, quit");
+			Console.WriteLine("commands: press NAME [N], hold NAME, release NAME, type NAME TEXT, tilt X Y Z, swipe X1 Y1 X2 Y2 [FRAMES], escape, wait N, look, quit");
 			break;
 		}
 		return true;
