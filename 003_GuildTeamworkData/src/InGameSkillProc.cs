@@ -407,6 +407,9 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 				m_fWaitingTime = 0f;
 				if (eState == SKILL_STATE.Hooking)
 					EnterHooking();
+				// The free style practice is timed from the fight's start (and on from its total after a pause).
+				if (eState == SKILL_STATE.Fighting && SkillInfo.GetCurrSkillType() == SKILL_TYPE.Shaking)
+					SkillInfo.StartFreeStylePractice();
 				break;
 		}
 	}
