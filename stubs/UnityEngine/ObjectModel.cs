@@ -211,7 +211,7 @@ namespace UnityEngine
 			{
 				if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
 			}
-			if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+			if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !Authored.s_addedByCode.Contains(type))
 			{
 				// Collider is only a base: the blank's collider is a box, as on EZ GUI controls
 				if (type == typeof(Collider)) type = typeof(BoxCollider);

@@ -266,6 +266,10 @@ namespace UnityEngine
 
 		public static void SetListLength(string field, int length) { s_lengths[field] = length; }
 
+		// The scripts no scene or prefab holds: the code adds them itself, so a blank asked for one does not make it.
+		internal static readonly HashSet<Type> s_addedByCode = new HashSet<Type>();
+		public static void AddedByCode(Type script) { s_addedByCode.Add(script); }
+
 		// A value the editor set on the owner's object: the field of that name of its component that has one,
 		// or of the object itself ("active": its active checkbox).
 		public static void SetValue(string owner, string field, object value)
