@@ -12,6 +12,7 @@ partial class PhpManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator SendPacketAfter<T>(BProtocolBase req, System.Action<T> func) where T : BProtocolBase, new()
 	{
+		Vector3 gp_pos = GParticleCamera.LastInputPosition;
 		UIManager.SafeLockInput();
 		PluginManager.Instance.ShowLoading();
 
@@ -67,11 +68,22 @@ partial class PhpManager : MonoBehaviour
 		T res = new T();
 		res.Read(jres);
 		res.SetCommonRes(jres);
+		// The user's gold as the server keeps it after the packet (an evolve's price taken), applied
+		// as the other answers apply theirs: the total taken, its change played on the top bars (not
+		// in the first scene, whose login sets the gold).
+		int iAddGold = 0;
+		if (!res.IsReturnFail && !UnityScene.IsInFirst && jres.IsExists("gold"))
+		{
+			iAddGold = jres["gold"].safeInt - UserInfo.Data.m_iGold;
+			UserInfo.Data.m_iGold = jres["gold"].safeInt;
+		}
 
 		yield return StartCoroutine(ProcResponseAfter(res, jres, delegate
 		{
 			func(res);
 		}));
+
+		GParticleCamera.PlayGold(iAddGold, gp_pos);
 	}
 
 	private IEnumerator SendAfter(FishingReqBattleTry req, FishingReqBattleTry.ResFunc func)
