@@ -93,7 +93,9 @@ public class PopupAccUpgradeCamera : MonoBehaviour, IPopupCamera
 		}
 		m_textMaterial.Text = sb.ToString();
 
-		m_btnOK.controlIsEnabled = info.m_eEnableState == AccessoryLimitPassInfo.EnableState.Enable;
+		// Open while there is a next accessory; the server checks the materials, and its refusal
+		// (ReturnCode_Fail_NotEnoughMaterial) shows as its message.
+		m_btnOK.controlIsEnabled = next != null;
 	}
 
 	void OnOK()
@@ -102,7 +104,8 @@ public class PopupAccUpgradeCamera : MonoBehaviour, IPopupCamera
 			return;
 
 		AccessoryLimitPassInfo info = AccessoryLimitPassInfo.Instance;
-		if (!info.IsEnable)
+		info.UpdateAccData();
+		if (StatusInfo.IsLimitLevel() || info.GetNextAccData() == null)
 			return;
 
 		List<MaterialInfo> listMat = info.GetMaterialList();

@@ -25,6 +25,22 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// A gacha box's key bought in the shop (item_id Ie_0001_01, the ticket box's) adds to the user's
+		/// keys, not to the bag; the client learns the count by the command currency_change.
+		/// </summary>
+		private void Buy_Gacha(Call c)
+		{
+			if (Str(c.req, "action") != "BUY_ITEM" || Str(c.req, "item_id") != "Ie_0001_01") return;
+			c.user.gacha_ticket += Math.Max(1, (int)Num(c.req, "item_count"));
+			JsonObject key = new JsonObject();
+			key["cmd"] = "currency_change";
+			key["id"] = "Ie_0001_01";
+			key["cur"] = c.user.gacha_ticket;
+			c.res["cmd_list"] = new JsonArray(key);
+			c.res["item_id"] = "Ie_0001_01";
+		}
+
+		/// <summary>
 		/// Opens a gacha box: the prices the client sends are taken (gold, cash, keys); as many
 		/// items as the price pays single opens of the gacha's row are drawn from its item rows
 		/// (GachaItemData, or GachaJewelleryItemData for a pearl box), each by its ratio with a count

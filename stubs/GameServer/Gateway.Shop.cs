@@ -50,7 +50,8 @@ namespace GameServer
 			res["add_energy"] = add_energy;
 			if (BuyOnOwned(c)) return;
 			string item_id = Str(jreq, "item_id");
-			if (item_id.Length == 0) return;
+			// none, or one an area's buy answered (a gacha key)
+			if (item_id.Length == 0 || res["item_id"] != null) return;
 			int count = Math.Max(1, (int)Num(jreq, "item_count"));
 			Item item = new Item();
 			item.uid = m_next_item_uid++;
@@ -88,12 +89,14 @@ namespace GameServer
 			// the accessory's stat levels (user_status_grade), by the client's stat type: 1 critical
 			// damage, 2 critical chance, 3 hit rate, 4 stamina
 			public int[] stat_levels = new int[5];
+			// the accessory's level (status_level): its ItemAccData row is As_<level, four digits>_01
+			public int acc_level;
 		}
 
 		JsonObject StatusGrade(User user)
 		{
 			JsonObject grade = new JsonObject();
-			grade["status_level"] = 0;
+			grade["status_level"] = user.acc_level;
 			grade["critical_damage"] = user.stat_levels[1];
 			grade["critical_chance"] = user.stat_levels[2];
 			grade["hit_rate"] = user.stat_levels[3];
@@ -139,6 +142,75 @@ namespace GameServer
 		}
 
 		public const int RETURN_FAIL_NOT_ENOUGH_FLOUR = -6;
+		public const int RETURN_FAIL_NOT_ENOUGH_MATERIAL = -7;
+
+		/// <summary>
+		/// The accessory's limit pass to the next level (level_status, the user's level plus one): the
+		/// materials of its ItemAccData row (m7/m8 .. m13/m14, an id and its count; "0" none) and its
+		/// gold (m3, a column the client does not read) are taken, and the level kept. Answers the level
+		/// (level_status), the materials' items (update_item_list) and the gold by the command
+		/// currency_change. With too few materials or too little gold nothing changes.
+		/// </summary>
+		private void FishingReqUpgradeAccLevel(Call c)
+		{
+			User user = c.user;
+			int level = (int)Num(c.req, "level_status");
+			JsonObject row = Row("ItemAccData", "m1", string.Format("As_{0:0000}_01", level));
+			if (row == null || level != user.acc_level + 1)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH;
+				c.message = "no such level";
+				return;
+			}
+			for (int m = 7; m <= 13; m += 2)
+			{
+				string id = Str(row, "m" + m);
+				int held = 0;
+				foreach (Item item in user.items) if (item.id == id) held += item.count;
+				if (id.Length > 0 && id != "0" && held < (int)Num(row, "m" + (m + 1)))
+				{
+					c.code = RETURN_FAIL_NOT_ENOUGH_MATERIAL;
+					c.message = "not enough " + id;
+					return;
+				}
+			}
+			int gold_price = (int)Num(row, "m3");
+			if (user.gold < gold_price)
+			{
+				c.code = RETURN_FAIL_NOT_ENOUGH_GOLD;
+				c.message = "not enough gold";
+				return;
+			}
+			JsonArray update = new JsonArray();
+			for (int m = 7; m <= 13; m += 2)
+			{
+				string id = Str(row, "m" + m);
+				int need = (int)Num(row, "m" + (m + 1));
+				foreach (Item item in user.items.FindAll(i => i.id == id))
+				{
+					if (need <= 0) break;
+					int take = Math.Min(need, item.count);
+					item.count -= take;
+					need -= take;
+					if (item.count <= 0) user.items.Remove(item);
+					JsonObject jitem = new JsonObject();
+					jitem["uid"] = item.uid;
+					jitem["id"] = item.id;
+					jitem["count"] = item.count;
+					jitem["action"] = item.count > 0 ? "update" : "delete";
+					update.Add(jitem);
+				}
+			}
+			user.gold -= gold_price;
+			user.acc_level = level;
+			c.res["level_status"] = level;
+			c.res["update_item_list"] = update;
+			JsonObject gold = new JsonObject();
+			gold["cmd"] = "currency_change";
+			gold["id"] = "Ie_9998_01";
+			gold["cur"] = user.gold;
+			c.res["cmd_list"] = new JsonArray(gold);
+		}
 
 		/// <summary>
 		/// The login's pearls (socket_item_data): each pearl the user holds, with the rod or reel it is set in.
