@@ -15,9 +15,11 @@ namespace GameServer
 		public const int GACHA_FAIL_NOT_ENOUGH_CASH_TICKET = -6;
 		public const int GACHA_FAIL_NO_GACHA = -7;
 
+		// the ticket box's key: an item of the bag (bought in the shop), one used up by a draw of the box
+		public const string GACHA_KEY_ID = "Ie_0001_01";
+
 		partial class User
 		{
-			public int gacha_ticket;
 			public int gacha_gold_ticket;
 			public int gacha_cash_ticket;
 			public int gacha_pearl_normal_ticket;
@@ -25,19 +27,24 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A gacha box's key bought in the shop (item_id Ie_0001_01, the ticket box's) adds to the user's
-		/// keys, not to the bag; the client learns the count by the command currency_change.
+		/// A key bought in the shop goes to the bag; the client learns the keys it holds by the command
+		/// currency_change.
 		/// </summary>
 		private void Buy_Gacha(Call c)
 		{
-			if (Str(c.req, "action") != "BUY_ITEM" || Str(c.req, "item_id") != "Ie_0001_01") return;
-			c.user.gacha_ticket += Math.Max(1, (int)Num(c.req, "item_count"));
+			if (Str(c.req, "action") != "BUY_ITEM" || Str(c.req, "item_id") != GACHA_KEY_ID) return;
 			JsonObject key = new JsonObject();
 			key["cmd"] = "currency_change";
-			key["id"] = "Ie_0001_01";
-			key["cur"] = c.user.gacha_ticket;
+			key["id"] = GACHA_KEY_ID;
+			key["cur"] = Keys(c.user) + Math.Max(1, (int)Num(c.req, "item_count"));
 			c.res["cmd_list"] = new JsonArray(key);
-			c.res["item_id"] = "Ie_0001_01";
+		}
+
+		private static int Keys(User user)
+		{
+			int keys = 0;
+			foreach (Item item in user.items) if (item.id == GACHA_KEY_ID) keys += item.count;
+			return keys;
 		}
 
 		/// <summary>
@@ -86,7 +93,7 @@ namespace GameServer
 			}
 			if (user.cash < cash_price) c.code = GACHA_FAIL_NOT_ENOUGH_CASH;
 			else if (user.gold < gold_price) c.code = GACHA_FAIL_NOT_ENOUGH_GOLD;
-			else if (user.gacha_ticket < ticket || user.gacha_pearl_normal_ticket < pearl_normal) c.code = GACHA_FAIL_NOT_ENOUGH_TICKET;
+			else if (Keys(user) < ticket || user.gacha_pearl_normal_ticket < pearl_normal) c.code = GACHA_FAIL_NOT_ENOUGH_TICKET;
 			else if (user.gacha_gold_ticket < gold_ticket) c.code = GACHA_FAIL_NOT_ENOUGH_GOLD_TICKET;
 			else if (user.gacha_cash_ticket < cash_ticket || user.gacha_pearl_premium_ticket < pearl_premium) c.code = GACHA_FAIL_NOT_ENOUGH_CASH_TICKET;
 			if (c.code != RETURN_SUCCESS)
@@ -100,7 +107,18 @@ namespace GameServer
 			opens = Math.Max(1, opens);
 			user.gold -= gold_price;
 			user.cash -= cash_price;
-			user.gacha_ticket -= ticket;
+			// the keys used up, each key item's count answered (update_item_list)
+			JsonArray used = new JsonArray();
+			foreach (Item key in user.items.FindAll(i => i.id == GACHA_KEY_ID))
+			{
+				int take = Math.Min(ticket, key.count);
+				if (take <= 0) break;
+				ticket -= take;
+				key.count -= take;
+				if (key.count <= 0) user.items.Remove(key);
+				used.Add(new JsonObject { ["uid"] = key.uid, ["id"] = key.id, ["count"] = key.count, ["action"] = key.count > 0 ? "update" : "delete" });
+			}
+			res["update_item_list"] = used;
 			user.gacha_gold_ticket -= gold_ticket;
 			user.gacha_cash_ticket -= cash_ticket;
 			user.gacha_pearl_normal_ticket -= pearl_normal;
@@ -145,7 +163,7 @@ namespace GameServer
 			res["reward_item_list"] = rewards;
 			res["gold_price"] = gold_price;
 			res["cash_price"] = cash_price;
-			res["gacha_ticket"] = user.gacha_ticket;
+			res["gacha_ticket"] = Keys(user);
 			res["gacha_gold_ticket"] = user.gacha_gold_ticket;
 			res["gacha_cash_ticket"] = user.gacha_cash_ticket;
 			res["gacha_pearl_normal_ticket"] = user.gacha_pearl_normal_ticket;

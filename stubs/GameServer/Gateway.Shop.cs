@@ -50,8 +50,7 @@ namespace GameServer
 			res["add_energy"] = add_energy;
 			if (BuyOnOwned(c)) return;
 			string item_id = Str(jreq, "item_id");
-			// none, or one an area's buy answered (a gacha key)
-			if (item_id.Length == 0 || res["item_id"] != null) return;
+			if (item_id.Length == 0) return;
 			int count = Math.Max(1, (int)Num(jreq, "item_count"));
 			Item item = new Item();
 			item.uid = m_next_item_uid++;
