@@ -83,6 +83,7 @@ public class ShopTests
 		string after = HostSession.After(output, "pressed m_tmBtnGold");
 		Assert.Contains("popup: PopupItemEvolutionResultCamera", after);
 		Assert.Contains("rod_002", after);
+		Assert.Contains("text: 2,799", after);
 		Assert.DoesNotContain("Exception", output);
 	}
 
