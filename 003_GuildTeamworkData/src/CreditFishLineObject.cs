@@ -36,13 +36,14 @@ public class CreditFishLineObject : MonoBehaviour
         m_bEmitParticle = false;
         m_eLineState = LINE_STATE.InvalidState;
         // The table must have a slot for every state that can be used as an index.
-        m_delUpdateLineFunc = new UpdateLineFunc[6];
+        m_delUpdateLineFunc = new UpdateLineFunc[10];
         m_delUpdateLineFunc[(int)LINE_STATE.Ready] = UpdateReady;
         m_delUpdateLineFunc[(int)LINE_STATE.Straight] = UpdateStraight;
         m_delUpdateLineFunc[(int)LINE_STATE.Curve] = UpdateCurve;
         m_delUpdateLineFunc[(int)LINE_STATE.CurveCalc] = UpdateCurveCalc;
         m_delUpdateLineFunc[(int)LINE_STATE.CurveToStraight] = UpdateCurveToStraight;
         m_delUpdateLineFunc[(int)LINE_STATE.LerpCurveToStraight] = UpdateLerpCurveToStraight;
+        m_delUpdateLineFunc[(int)LINE_STATE.Landing] = UpdateLanding;
 	}
 
     void LateUpdate()
@@ -514,6 +515,20 @@ public class CreditFishLineObject : MonoBehaviour
         m_vPrevStart = m_tmStartPt.position;
 
         UpdateCurveCalc();
+    }
+
+    /// <summary>
+    /// The fish is landed: the chain's points are put away and the line runs straight to the
+    /// mouth's dummy.
+    /// </summary>
+    private void UpdateLanding()
+    {
+        int lineCount = 15;
+        for (int i = 0; i < lineCount; i++)
+        {
+            m_objLinePoint[i].SetActive(false);
+        }
+        SetLineState(LINE_STATE.Straight);
     }
 
     #endregion

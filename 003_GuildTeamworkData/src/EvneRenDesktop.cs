@@ -145,12 +145,15 @@ public class EvneRenDesktop : EvneRen.IEvneRen
 			json.SetField("is_registered", MemberUID != 0);
 			break;
 		case "guest/create":
-			json.SetField("guest_uid", uid);
-			json.SetField("did", Hub2Manager.EditorDID);
-			break;
 		case "guest/auth":
-			JSONObject jparam = new JSONObject(param);
-			json.SetField("is_auth", jparam["guest_uid"].safeLong == GuestUID);
+			// the hub service is told which guest this device is (its users' records name it)
+			JSONObject jguest = JSONObject.obj;
+			jguest.SetField("guest_uid", GuestUID);
+			Service("guest", jguest);
+			if (requestName == "guest/create")
+				json.SetField("guest_uid", uid);
+			else
+				json.SetField("is_auth", new JSONObject(param)["guest_uid"].safeLong == GuestUID);
 			json.SetField("did", Hub2Manager.EditorDID);
 			break;
 		case "user/me":

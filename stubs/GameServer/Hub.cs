@@ -1,5 +1,5 @@
 // Stand-in for the sign-in hub's service (under /hub/ on the gateway's HTTP port): the members signed in
-// on each device, the hub users it knows (the other users the game server keeps and the members), and
+// on each device and the devices' guests, the hub users it knows (the other users the game server keeps and the members), and
 // the friend requests between them. The device's side (its guest, its member) is the game's desktop
 // form, EvneRenDesktop, which asks this service for what only the service knows.
 using System;
@@ -21,6 +21,8 @@ namespace GameServer
 		private readonly Gateway m_gateway;
 		// did of the device -> the member signed in on it
 		private readonly Dictionary<string, Member> m_members = new Dictionary<string, Member>();
+		// did of the device -> its guest's uid
+		private readonly Dictionary<string, long> m_guests = new Dictionary<string, long>();
 
 		public Hub(Gateway gateway)
 		{
@@ -40,6 +42,18 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// The hub uid of the guest of the device did, 0 when the hub does not know it.
+		/// </summary>
+		public long GuestUID(string did)
+		{
+			lock (m_lock)
+			{
+				long uid;
+				return m_guests.TryGetValue(did, out uid) ? uid : 0;
+			}
+		}
+
+		/// <summary>
 		/// One hub request (its name, the JSON the device sends): the answer's fields beside error_code.
 		/// </summary>
 		public string Handle(string request, string body)
@@ -55,6 +69,9 @@ namespace GameServer
 				{
 				case "auth":
 					m_members[did] = new Member { uid = Long(jreq, "uid"), id = Str(jreq, "id"), name = Str(jreq, "name") };
+					break;
+				case "guest":
+					m_guests[did] = Long(jreq, "guest_uid");
 					break;
 				case "users":
 					JsonArray list = new JsonArray();
