@@ -66,6 +66,9 @@ public class EventTests
 		Assert.Contains("popup: PopupInAppCashCamera", shown);
 		Assert.Contains("text: lure_001 x2", shown);
 		Assert.Contains("text: etc_001 x1", shown);
+		// the texts the code fills with the bonus's count show it
+		Assert.Contains("text: Event Remain Count 3", shown);
+		Assert.Contains("button: m_btnBotInappEvent \"In App Event 3\"", shown);
 		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_btnInputArea"));
 	}
 
