@@ -36,7 +36,7 @@ public class ServerAnswerTests
 		string output = HostSession.Play(4000, new[] { "GAME_EVENTS=1", "GAME_START_EXP=12000" }, Lines(Start, new[] { "press m_btnMailBox", "wait 300",
 			"look", "escape", "wait 100", "press m_buttonGo", "wait 600", "look" }));
 		string mails = HostSession.After(output, "pressed m_btnMailBox");
-		Assert.Contains("text: 3\n  text: Day Amount\n  text: Popup Level Up Reward", mails.Substring(0, mails.IndexOf("pressed m_buttonGo")));
+		Assert.Contains("text: 3\n  text: Day Amount 14\n  text: Popup Level Up Reward", mails.Substring(0, mails.IndexOf("pressed m_buttonGo")));
 		string shown = HostSession.After(output, "pressed m_buttonGo");
 		Assert.Contains("popup: PopupLevelUpEvent2Camera", shown);
 		Assert.Contains("text: Lv 20", shown);
