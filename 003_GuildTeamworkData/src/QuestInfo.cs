@@ -814,7 +814,7 @@ public class QuestInfo : QuestAndAchievementCommon
 			FishingQuestParam fq = null;
 			foreach (QuestDataAndParam value in m_dicCurrDailyQuest.Values)
 			{
-				fq = new FishingQuestParam();
+				fq = value.m_param;
 				fq.m_strQuestID = value.m_param.m_strQuestID;
 				fq.m_strParam = string.Empty;
 				UserInfo.Data.m_listQuestDailyParam.Add(fq);

@@ -32,16 +32,18 @@ public class KeepTests
 		Assert.Contains("text: #S7_OptionTitle_D_rod_001", bag);
 	}
 
-	// The gold quest's reward taken (through the weekly mission at level 5) counts on the next start: the
-	// weekly mission of daily quests shows it done.
+	// The gold quest's reward taken (through the weekly mission at level 5) shows in that start's quest
+	// list, and counts on the next start: the weekly mission of daily quests shows it done.
 	[Fact]
 	public void DailyQuest_ARewardTakenStaysTakenOnTheNextStart()
 	{
 		string[] env = { "GAME_START_EXP=1000" };
 		string[] starts = HostSession.PlayStarts(4000, env,
-			FromTitle("press m_btnWeeklyMissionEvent", "wait 300", "press m_buttonYes", "press m_button", "wait 400", "press m_buttonYes", "press m_btn1", "wait 400", "look"),
+			FromTitle("press m_btnWeeklyMissionEvent", "wait 300", "press m_buttonYes", "press m_button", "wait 400", "press m_buttonYes", "press m_btn1", "wait 400", "look",
+				"escape", "wait 200", "press m_btnMenu", "wait 200", "press m_buttons1", "wait 200", "look"),
 			FromTitle("press m_btnWeeklyMissionEvent", "wait 300", "look"));
 		Assert.Contains("text: 3,150", HostSession.After(starts[0], "pressed m_btn1"));
+		Assert.Contains("  text: Complete\n  text: Quest dq_12", HostSession.After(starts[0], "pressed m_buttons1"));
 		string weekly = HostSession.After(starts[1], "pressed m_btnWeeklyMissionEvent");
 		Assert.Contains("popup: PopupWeeklyMissionCamera", weekly);
 		Assert.Contains("  text: Weekly Mission Type 08\n  text: 1/3", weekly);
