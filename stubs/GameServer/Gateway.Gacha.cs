@@ -40,12 +40,7 @@ namespace GameServer
 			c.res["cmd_list"] = new JsonArray(key);
 		}
 
-		private static int Keys(User user)
-		{
-			int keys = 0;
-			foreach (Item item in user.items) if (item.id == GACHA_KEY_ID) keys += item.count;
-			return keys;
-		}
+		private static int Keys(User user) { return Held(user, GACHA_KEY_ID); }
 
 		/// <summary>
 		/// Opens a gacha box: the prices the client sends are taken (gold, cash, keys); as many
@@ -109,15 +104,7 @@ namespace GameServer
 			user.cash -= cash_price;
 			// the keys used up, each key item's count answered (update_item_list)
 			JsonArray used = new JsonArray();
-			foreach (Item key in user.items.FindAll(i => i.id == GACHA_KEY_ID))
-			{
-				int take = Math.Min(ticket, key.count);
-				if (take <= 0) break;
-				ticket -= take;
-				key.count -= take;
-				if (key.count <= 0) user.items.Remove(key);
-				used.Add(new JsonObject { ["uid"] = key.uid, ["id"] = key.id, ["count"] = key.count, ["action"] = key.count > 0 ? "update" : "delete" });
-			}
+			Take(user, GACHA_KEY_ID, ticket, used);
 			res["update_item_list"] = used;
 			user.gacha_gold_ticket -= gold_ticket;
 			user.gacha_cash_ticket -= cash_ticket;

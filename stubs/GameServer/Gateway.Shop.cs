@@ -164,9 +164,7 @@ namespace GameServer
 			for (int m = 7; m <= 13; m += 2)
 			{
 				string id = Str(row, "m" + m);
-				int held = 0;
-				foreach (Item item in user.items) if (item.id == id) held += item.count;
-				if (id.Length > 0 && id != "0" && held < (int)Num(row, "m" + (m + 1)))
+				if (id.Length > 0 && id != "0" && Held(user, id) < (int)Num(row, "m" + (m + 1)))
 				{
 					c.code = RETURN_FAIL_NOT_ENOUGH_MATERIAL;
 					c.message = "not enough " + id;
@@ -181,25 +179,7 @@ namespace GameServer
 				return;
 			}
 			JsonArray update = new JsonArray();
-			for (int m = 7; m <= 13; m += 2)
-			{
-				string id = Str(row, "m" + m);
-				int need = (int)Num(row, "m" + (m + 1));
-				foreach (Item item in user.items.FindAll(i => i.id == id))
-				{
-					if (need <= 0) break;
-					int take = Math.Min(need, item.count);
-					item.count -= take;
-					need -= take;
-					if (item.count <= 0) user.items.Remove(item);
-					JsonObject jitem = new JsonObject();
-					jitem["uid"] = item.uid;
-					jitem["id"] = item.id;
-					jitem["count"] = item.count;
-					jitem["action"] = item.count > 0 ? "update" : "delete";
-					update.Add(jitem);
-				}
-			}
+			for (int m = 7; m <= 13; m += 2) Take(user, Str(row, "m" + m), (int)Num(row, "m" + (m + 1)), update);
 			user.gold -= gold_price;
 			user.acc_level = level;
 			c.res["level_status"] = level;
@@ -209,6 +189,29 @@ namespace GameServer
 			gold["id"] = "Ie_9998_01";
 			gold["cur"] = user.gold;
 			c.res["cmd_list"] = new JsonArray(gold);
+		}
+
+		// How many of the item id the user's bag holds.
+		private static int Held(User user, string id)
+		{
+			int held = 0;
+			foreach (Item item in user.items) if (item.id == id) held += item.count;
+			return held;
+		}
+
+		// Takes count of the item id from the user's bag; each item changed is answered in update
+		// (update_item_list: its count left, or deleted).
+		private static void Take(User user, string id, int count, JsonArray update)
+		{
+			foreach (Item item in user.items.FindAll(i => i.id == id))
+			{
+				if (count <= 0) break;
+				int take = Math.Min(count, item.count);
+				item.count -= take;
+				count -= take;
+				if (item.count <= 0) user.items.Remove(item);
+				update.Add(new JsonObject { ["uid"] = item.uid, ["id"] = item.id, ["count"] = item.count, ["action"] = item.count > 0 ? "update" : "delete" });
+			}
 		}
 
 		/// <summary>
