@@ -93,9 +93,7 @@ public class PopupAccUpgradeCamera : MonoBehaviour, IPopupCamera
 		}
 		m_textMaterial.Text = sb.ToString();
 
-		// Open while there is a next accessory; the server checks the materials, and its refusal
-		// (ReturnCode_Fail_NotEnoughMaterial) shows as its message.
-		m_btnOK.controlIsEnabled = next != null;
+		m_btnOK.controlIsEnabled = info.m_eEnableState == AccessoryLimitPassInfo.EnableState.Enable;
 	}
 
 	void OnOK()
@@ -104,8 +102,7 @@ public class PopupAccUpgradeCamera : MonoBehaviour, IPopupCamera
 			return;
 
 		AccessoryLimitPassInfo info = AccessoryLimitPassInfo.Instance;
-		info.UpdateAccData();
-		if (StatusInfo.IsLimitLevel() || info.GetNextAccData() == null)
+		if (!info.IsEnable)
 			return;
 
 		List<MaterialInfo> listMat = info.GetMaterialList();

@@ -5,7 +5,7 @@ using Xunit;
 public class ShopPassKeyTests
 {
 	// A resolved rod's mat_001 passes the accessory to As_0001_01 (its 500 gold taken, each stat's maximum 10);
-	// the next pass, wanting two, is refused with its code's message.
+	// the next pass, wanting two, is not offered (its materials short, the OK button off).
 	[Fact]
 	public void AccLimitPass_TakesMaterialAndGold_TheNextRefusedForWantOfMaterials()
 	{
@@ -19,7 +19,7 @@ public class ShopPassKeyTests
 		Assert.Contains("text: Max.10", passed);
 		Assert.Contains("text: 2,400", passed);
 		Assert.Contains("text: mat_001 0/2", passed);
-		Assert.Contains("text: Fishing Res Upgrade Acc Level -7", HostSession.After(output, "pressed m_btnOK"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "gateway: FishingReqUpgradeAccLevel"));
 	}
 
 	// The shop's stat rows and Acc tab join StatUpgradeEvent; leaving the title for the world map and fishing unjoins them.
