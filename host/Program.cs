@@ -43,8 +43,8 @@ public static partial class Program
 		// Besides its root script, a scene holds the named objects its scripts find (GameObject.Find)
 		// and its other scripts.
 		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene), "feb_effect_maintitle_ship", "UI Camera", typeof(MainTitleBottomUI));
-		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI), typeof(WorldMapBottomUI), typeof(GuideObject),
-			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI));
+		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI),
+			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), typeof(WorldMapBottomUI), typeof(GuideObject));
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3),
 			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), "FishingInfoObject/InfoFrame", "FishingInfoObject/InfoFrame_Big",
 			"OrthoCamera", typeof(PopupInGamePauseCamera));
