@@ -19,7 +19,7 @@ public class AquaGachaMailTests
 	}
 
 	// The welcome gifts are listed and taken: the gold gift raises the gold, the lure goes to the bag; the
-	// energy tab shows its (empty) list.
+	// energy tab shows its (empty) list. "Empty" shows only there, and each mail's row only its state.
 	[Fact]
 	public void MailBox_ListsAndTakesTheWelcomeGifts()
 	{
@@ -31,6 +31,14 @@ public class AquaGachaMailTests
 		Assert.Contains("text: 500", output);
 		Assert.Contains("text: 5\n", output);
 		Assert.Contains("text: ITEM GET", output);
+		string listed = output.Substring(output.IndexOf("pressed m_btnMailBox"), output.IndexOf("pressed m_btnTakeItem") - output.IndexOf("pressed m_btnMailBox"));
+		Assert.Contains("  text: Receive\n", listed);
+		Assert.DoesNotContain("text: Complete", listed);
+		Assert.DoesNotContain("text: Empty", listed);
+		string taken = HostSession.After(output, "pressed m_btnTakeItem");
+		taken = taken.Substring(0, taken.IndexOf("pressed m_btnEnergyTap"));
+		Assert.Contains("  text: Complete", taken);
+		Assert.DoesNotContain("  text: Receive\n", taken);
 		Assert.Contains("text: 3,500", HostSession.After(output, "pressed m_btnTakeItem"));
 		Assert.Contains("text: Empty", HostSession.After(output, "pressed m_btnEnergyTap"));
 	}

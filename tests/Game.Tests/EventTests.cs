@@ -58,6 +58,16 @@ public class EventTests
 		Assert.Contains("text: Buy Wait Fail", HostSession.After(output, "pressed m_bottomButton"));
 	}
 
+	// The world map's first visit keeps its top bar (energy, gold, pause) once the event popups are closed.
+	[Fact]
+	public void WorldMapFirstVisit_KeepsItsTopBarPastTheEventPopups()
+	{
+		string shown = HostSession.After(HostSession.Play(3000, Events, Lines(Lines(Start, WorldMapEvents), "look")), "== scene");
+		Assert.Contains("button: m_btnPause", shown);
+		Assert.Contains("text: 30/30", shown);
+		Assert.Contains("text: 3,000", shown);
+	}
+
 	[Fact]
 	public void LevelUpEvent_ShowsItsStepAndTwoRewards()
 	{

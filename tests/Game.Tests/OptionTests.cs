@@ -106,4 +106,12 @@ public class OptionTests
 		Assert.DoesNotContain("Exception:", credits);
 		Assert.Contains("== scene OptionScene", HostSession.After(output, "OnSceneEscape"));
 	}
+
+	// The credits' own back button returns to the options too.
+	[Fact]
+	public void Credits_BackButtonReturnsToOptions()
+	{
+		string output = HostSession.Play(3500, Then("press m_btnCredit", "wait 300", "press m_tmBack", "wait 400", "look"));
+		Assert.Contains("== scene OptionScene", HostSession.After(output, "pressed m_tmBack"));
+	}
 }

@@ -39,6 +39,7 @@ public class TitleTests
 		string mainTab = output.Substring(main, daily - main);
 		Assert.Contains("  text: map_001_Name", mainTab);
 		Assert.DoesNotContain("  button: m_daily1", mainTab);
+		Assert.DoesNotContain("  text: lure_001", mainTab);
 		string quest = HostSession.After(output, "pressed m_daily2");
 		Assert.Contains("  button: m_daily1", quest);
 		Assert.DoesNotContain("  text: map_001_Name", quest);
@@ -46,6 +47,20 @@ public class TitleTests
 		Assert.Contains("popup: PopupQuestDescV2Camera", quest);
 		Assert.Contains("  text: 0 / 100", quest);
 		Assert.DoesNotContain("popup: PopupQuestDescV2Camera", HostSession.After(output, "pressed m_btn1"));
+	}
+
+	// A map's main quests (the main tab's first row): the quest under way shows "Ing", the next its lock, and
+	// none "Complete".
+	[Fact]
+	public void MapQuests_EachRowShowsOnlyItsState()
+	{
+		string output = HostSession.Play(3000, FromTitle("press m_btnMenu", "wait 200", "press m_buttons1", "wait 200",
+			"press UITab_Btn", "wait 100", "press m_btnBG", "wait 200", "look"));
+		string map = HostSession.After(output, "popup: PopupMapQuestCamera");
+		Assert.Contains("  text: Quest q_002", map);
+		Assert.Single(map.Split('\n'), line => line == "  text: Ing");
+		Assert.Single(map.Split('\n'), line => line == "  text: Lock");
+		Assert.DoesNotContain("  text: Complete", map);
 	}
 
 	[Fact]

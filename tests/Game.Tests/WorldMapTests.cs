@@ -37,6 +37,19 @@ public class WorldMapTests
 		Assert.Contains("button: m_btnBuyCash \"30\"", unlock);
 	}
 
+	// The unlock's buy (the popup's m_btnBuyCash; the top bar's comes first), confirmed, asks the gateway for the
+	// map's ticket with cash; a new user holds none: the not-enough-cash message.
+	[Fact]
+	public void WorldMap_UnlockBuyAsksForTheTicketAndShowsTooLittleCash()
+	{
+		string output = HostSession.Play(3300, From("press Loc02", "wait 100", "press m_buttonParent", "wait 200",
+			"press m_btnBuyCash 2", "wait 200", "press m_buttonYes", "wait 200", "look"));
+		string bought = HostSession.After(output, "pressed m_buttonYes");
+		Assert.Contains("gateway: FishingReqBuyCashItem", bought);
+		Assert.Contains("\"action\":\"BUY_TICKET\"", bought);
+		Assert.Contains("  text: Not Enough Cash", bought);
+	}
+
 	// The reeling that lands the first spot's fish (README): the reel held and let go by turns while the
 	// fish fights (the tension kept between slack and the line's break), then held long as the tired fish
 	// is drawn in.
