@@ -43,6 +43,8 @@ public static partial class Program
 		// Besides its root script, a scene holds the named objects its scripts find (GameObject.Find)
 		// and its other scripts.
 		EngineLoop.RegisterScene(UnityScene.Main, typeof(MainTitleScene), "feb_effect_maintitle_ship", "UI Camera", typeof(MainTitleBottomUI));
+		// The world map's scripts start in this order: its top bar takes the UI camera before the bottom bar's Start
+		// may open the level-up event's popup over it.
 		EngineLoop.RegisterScene(UnityScene.World, typeof(WorldMapSceneManager), "UI Camera", typeof(WorldMapUI),
 			"TopbarV2UI/m_tmRightTop/m_imgExpbarBG", typeof(TopbarV2UI), typeof(WorldMapBottomUI), typeof(GuideObject));
 		EngineLoop.RegisterScene(UnityScene.InGame, typeof(InGameSceneManager), "AchieveMessage", typeof(InGameEquipUI3),
