@@ -304,11 +304,15 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 
 	private void LoadingMissionData()
 	{
-		// Waits for the sound callback before play can start.
+		// Waits for the sound callback, then for the practices' records and design table (SkillInfo).
 		if (m_bLoadSound == false)
 			return;
-		m_eLoadingState = SKILL_LOADING_STATE.PostLoadComplete;
-		Resources.UnloadUnusedAssets();
+		m_eLoadingState = SKILL_LOADING_STATE.LoadWaiting;
+		PhpManager.Instance.SendRequest(new FishingReqSkillPractice(), delegate(FishingResSkillPractice res)
+		{
+			m_eLoadingState = SKILL_LOADING_STATE.PostLoadComplete;
+			Resources.UnloadUnusedAssets();
+		});
 	}
 
 	private void PostLoadingComplete()
