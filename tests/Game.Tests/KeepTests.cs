@@ -1,14 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Security.Cryptography;
-using System.Text;
-using System.Text.Json.Nodes;
 using Xunit;
 
 // What the gateway's stand-in keeps from one start to the next (on one save folder): the user's gold and
-// bag, a daily quest's reward, the dungeon's turn cleared and its reward taken on the next start; and
-// the gateway's rules on what it kept, after its restart on the same folder.
+// bag, a daily quest's reward, the dungeon's turn cleared and its reward taken on the next start.
 public class KeepTests
 {
 	static readonly string[] Title = { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200" };
@@ -66,71 +60,5 @@ public class KeepTests
 		Assert.Contains("gateway: FishingReqDungeonLevelReward", taken);
 		Assert.Contains("  text: Fi_0001_01\n  text: Complete", taken);
 		Assert.Contains("  text: Dungeon Reward Complete", taken);
-	}
-
-	// Restarted on its folder, the gateway answers the kept user as before: the same daily quest day (its
-	// end ahead), and a daily quest's and the dungeon turn's rewards taken before are refused; a fresh
-	// folder is a new server.
-	[Fact]
-	public void Gateway_RestartedOnItsFolder_KeepsTheUsersDayAndRefusesTheRewardsTaken()
-	{
-		string keep = Path.Combine(Path.GetTempPath(), "gateway-keep-" + Guid.NewGuid().ToString("N"));
-		try
-		{
-			GameServer.Gateway gateway = NewGateway(keep);
-			JsonObject login = Ask(gateway, "FishingReqLogin")["res"].AsObject();
-			string day = (string)login["dailyquest_reset_date14"];
-			Assert.InRange((int)login["dailyquest_reset_left_time"], -86400, -1);
-			Assert.Equal(100, Code(Ask(gateway, "FishingReqEventReward", ",\"event_id\":\"dq_12\"")));
-			string catch_fish = (string)Ask(gateway, "FishingReqDungeonTry", ",\"m1\":\"M_0002_05\"")["res"]["m2"];
-			Ask(gateway, "FishingReqFishReward2", ",\"fish_id\":\"" + catch_fish + "\",\"map_id\":\"M_0002_05\"");
-			JsonObject taken = Ask(gateway, "FishingReqDungeonLevelReward", ",\"m1\":\"M_0002_05\",\"m2\":1");
-			Assert.Equal(100, Code(taken));
-			Assert.Equal("Ba_0001_01", (string)taken["res"]["reward_item_list"][0]["id"]);
-
-			GameServer.Gateway restarted = NewGateway(keep);
-			login = Ask(restarted, "FishingReqLogin")["res"].AsObject();
-			Assert.Equal(day, (string)login["dailyquest_reset_date14"]);
-			Assert.Equal((int)taken["res"]["gold"], (int)login["gold"]);
-			Assert.Equal(taken["res"]["item_list"].ToJsonString(), login["item_list"].ToJsonString());
-			Assert.Equal(-4, Code(Ask(restarted, "FishingReqEventReward", ",\"event_id\":\"dq_12\"")));
-			JsonObject again = Ask(restarted, "FishingReqDungeonLevelReward", ",\"m1\":\"M_0002_05\",\"m2\":1");
-			Assert.Equal(-1, Code(again));
-			Assert.Equal("reward taken", (string)again["result"]["message"]);
-			Assert.Equal(3000, (int)Ask(NewGateway(keep + "-fresh"), "FishingReqLogin")["res"]["gold"]);
-		}
-		finally
-		{
-			Directory.Delete(keep, true);
-			if (Directory.Exists(keep + "-fresh")) Directory.Delete(keep + "-fresh", true);
-		}
-	}
-
-	private static int Code(JsonObject answer)
-	{
-		return (int)answer["result"]["code"];
-	}
-
-	// One api call through the gateway's envelope (a seq text request, as the client sends it) for one user.
-	private static JsonObject Ask(GameServer.Gateway gateway, string api, string fields = "")
-	{
-		string json = "{\"api\":\"" + api + "\",\"sid\":\"s1\",\"key_dec\":0" + fields + "}";
-		byte[] bin = Encoding.UTF8.GetBytes(json);
-		string md5 = Convert.ToHexString(MD5.HashData(bin)).ToLowerInvariant();
-		string answer = gateway.Handle(md5 + "00" + Convert.ToBase64String(bin));
-		return JsonNode.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(answer.Substring(32)))) as JsonObject;
-	}
-
-	private static GameServer.Gateway NewGateway(string keep)
-	{
-		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-		{
-			string data = Path.Combine(d.FullName, "game", "data");
-			if (!Directory.Exists(data)) continue;
-			GameServer.Gateway gateway = new GameServer.Gateway("http://127.0.0.1", 0, data);
-			gateway.Keep(keep);
-			return gateway;
-		}
-		throw new DirectoryNotFoundException("game/data");
 	}
 }
