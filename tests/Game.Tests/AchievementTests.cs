@@ -23,17 +23,20 @@ public class AchievementTests
 	}
 
 	// The achievements list both of the game data's achievements, none done yet, with their
-	// rewards; the guild tab without a guild tells so.
+	// rewards; the second's reward (the cash item) tapped shows its detail with its name; the guild
+	// tab without a guild tells so.
 	[Fact]
 	public void Achievements_ListTwoAndTheGuildTabWithoutAGuildShowsItsNotice()
 	{
-		string output = HostSession.Play(3000, Then("press m_buttons6", "wait 400", "look", "press UITab_Btn", "wait 100", "look"));
+		string output = HostSession.Play(3000, Then("press m_buttons6", "wait 400", "look", "press m_tmItemParent 2", "wait 200", "look",
+			"press m_btnClose", "wait 100", "press UITab_Btn", "wait 100", "look"));
 		string list = HostSession.After(output, "pressed m_buttons6");
 		Assert.Contains("== scene AchievementScene", list);
 		Assert.Contains("text: Catch a fish", list);
 		Assert.Contains("text: Equip a special item", list);
 		Assert.Contains("text: x100", list);
 		Assert.Contains("text: 0 / 1", list);
+		Assert.Contains("popup: PopupItemDetailCamera\n  text: Ie_9999_01", HostSession.After(output, "pressed m_tmItemParent 2"));
 		string guild = HostSession.After(output, "pressed UITab_Btn");
 		Assert.Contains("popup: PopupCamera", guild);
 		Assert.Contains("text: Achievement Notice", guild);

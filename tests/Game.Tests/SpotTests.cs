@@ -52,14 +52,16 @@ public class SpotTests
 		Assert.Matches(@"text: 3,0(1[7-9]|2\d|30)\n", HostSession.After(output, "pressed m_btnSell"));
 	}
 
-	// The fifth map's first spot (level 9, the page the world map opens on, past its NPC's dialog).
+	// The last level (20, from 19,000 exp; LevelData's last row reaches to 21,000): its exp shows from its own
+	// start, and a fish sold there adds its exp with no level-up (the seventh map's first spot, the page the
+	// world map opens on, past its NPC's dialog).
 	[Fact]
-	public void FifthMapFirstSpot_ItsFishIsLandedAndPaid()
+	public void LastLevel_ItsExpShowsFromItsStartAndASalePopsNoLevelUp()
 	{
-		string output = CastLandAndSell(5800, "3600", ToSpot("Loc01", "wait 100", "escape", "wait 30"));
-		Assert.Contains("text: M_0005_01_Name", HostSession.After(output, "pressed Loc01"));
-		string landed = HostSession.After(output, "release ReelSpool");
-		Assert.Contains("popup: PopupLandingSuccessCamera", landed);
-		Assert.Matches(@"text: 3,0(0[5-9]|10)\n", HostSession.After(output, "pressed m_btnSell"));
+		string output = CastLandAndSell(5800, "20000", ToSpot("Loc01", "wait 100", "escape", "wait 30"));
+		Assert.Contains("text: M_0007_01_Name", HostSession.After(output, "pressed Loc01"));
+		string sold = HostSession.After(output, "pressed m_btnSell");
+		Assert.Contains("text: 20\ntext: 50%\n", sold);
+		Assert.DoesNotContain("PopupLevelUpV2Camera", sold);
 	}
 }
