@@ -16,6 +16,20 @@ namespace GameServer
 			public List<string> achievements = new List<string>();
 		}
 
+		// The device's achievements done: those whose reward the user has taken.
+		private void SyncDevice_Achievements(Call c)
+		{
+			JsonArray list = new JsonArray();
+			foreach (string id in c.user.achievements)
+			{
+				JsonObject achievement = new JsonObject();
+				achievement["id"] = id;
+				achievement["left"] = 0;
+				list.Add(achievement);
+			}
+			c.res["achievement_list"] = list;
+		}
+
 		/// <summary>
 		/// A reward taken (FishingReqEventReward, for an id that is no quest's): for an achievement of the game data (AchievementData, m1 its id, m6 its
 		/// reward item, m7 the count), the reward in gold or cash goes to the user once, and the

@@ -110,7 +110,11 @@ namespace GameServer
 					// the welcome gifts come first in a new user's mail box
 					if (c.user.mails == null) Login_Mail(c);
 					foreach (JsonNode r in step["reward_list"] as JsonArray)
-						c.user.mails.Add(NewMail("NPC01", "#PopupLevelUpReward", Str(r as JsonObject, "item_id"), (int)Num(r as JsonObject, "item_count"), MAIL_CREATE_REWARD, 0));
+					{
+						Mail mail = NewMail("NPC01", "#PopupLevelUpReward", Str(r as JsonObject, "item_id"), (int)Num(r as JsonObject, "item_count"), MAIL_CREATE_REWARD, 0);
+						mail.item_attr = Str(r as JsonObject, "item_attr");
+						c.user.mails.Add(mail);
+					}
 				}
 				levelup.Add(step);
 			}
@@ -159,7 +163,8 @@ namespace GameServer
 
 		/// <summary>
 		/// The events the user has completed: a comeback user played before, so its tutorial was
-		/// completed (EV_TUT_C_A) when it was last here.
+		/// completed (EV_TUT_C_A) when it was last here. Each area adds what it keeps of the user's
+		/// play (the fish book's records, the achievements taken).
 		/// </summary>
 		private void FishingReqSyncDevice(Call c)
 		{
@@ -173,6 +178,7 @@ namespace GameServer
 				events.Add(tutorial);
 			}
 			c.res["event_list"] = events;
+			Each("SyncDevice_", c);
 		}
 
 		private void SyncLive_Events(Call c)

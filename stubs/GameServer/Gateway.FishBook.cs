@@ -31,6 +31,23 @@ namespace GameServer
 			c.user.best_fish[fish_id] = new FishRecord { fish_len = len, caught = DateTime.UtcNow };
 		}
 
+		// The device's records: each fish's best (left: seconds since its catch). The fish books'
+		// rewards (fishbook_list) are none that this server keeps.
+		private void SyncDevice_FishBook(Call c)
+		{
+			JsonArray records = new JsonArray();
+			foreach (KeyValuePair<string, FishRecord> best in c.user.best_fish)
+			{
+				JsonObject record = new JsonObject();
+				record["fish_id"] = best.Key;
+				record["fish_len"] = best.Value.fish_len;
+				record["left"] = (int)(DateTime.UtcNow - best.Value.caught).TotalSeconds;
+				records.Add(record);
+			}
+			c.res["record_list"] = records;
+			c.res["fishbook_list"] = new JsonArray();
+		}
+
 		/// <summary>
 		/// A fish's best records: the asking user's (by hub_uid; is_record when it is longer than the
 		/// best the client holds) and the world's, the longest of all users with its catcher.

@@ -19,6 +19,8 @@ namespace GameServer
 			public string catch_fish_id;
 			public int catch_gold;
 			public int catch_exp;
+			public int catch_point;
+			public double catch_len;
 		}
 
 		class Aquarium
@@ -91,11 +93,13 @@ namespace GameServer
 			JsonObject fish_data = Row("FishData", "m2", Str(fish, "m3"));
 			double share = Num(fish, "m6") > 0 ? len / Num(fish, "m6") : 1;
 			c.user.catch_fish_id = Str(fish, "m3");
+			c.user.catch_len = len;
 			c.user.catch_gold = Math.Max(1, (int)Math.Round((fish_data != null ? Num(fish_data, "m16") : 0) * share));
 			c.user.catch_exp = c.user.catch_gold;
 			res["fish_gold"] = c.user.catch_gold;
 			res["fish_exp"] = c.user.catch_exp;
-			res["fish_point"] = (int)Math.Round(len * 100);
+			c.user.catch_point = (int)Math.Round(len * 100);
+			res["fish_point"] = c.user.catch_point;
 			res["fish_id"] = Str(fish, "m3");
 			res["fish_len"] = len;
 			res["fish_len_for_hp"] = len;

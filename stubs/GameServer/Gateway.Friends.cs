@@ -20,6 +20,8 @@ namespace GameServer
 			// friend's hub uid -> when a gift was last sent to them
 			public Dictionary<long, DateTime> sent = new Dictionary<long, DateTime>();
 			public int day_energy_send_count;
+			// the ranking's points: each landed catch's fish_point
+			public int point;
 		}
 
 		// The sign-in hub's stand-in, which knows the member signed in on each device.
@@ -178,6 +180,47 @@ namespace GameServer
 				list.Add(j);
 			}
 			data["list_point_rank_friend"] = list;
+			// The world's ranking: the users kept (a member's play, or the guest the hub knows on the user's
+			// device) and the other users, by their points; the asking user (user_uid) is ranked once a
+			// catch has given it points.
+			User me = null;
+			JsonArray world = new JsonArray();
+			foreach (KeyValuePair<string, User> kept in m_users)
+			{
+				if (kept.Value.user_uid == (long)Num(jreq, "user_uid")) me = kept.Value;
+				if (kept.Value.point == 0) continue;
+				long uid = kept.Value.hub_uid != 0 || hub == null ? kept.Value.hub_uid : hub.GuestUID(kept.Key);
+				world.Add(PointRankRow(uid, Level(kept.Value.exp), kept.Value.point, kept.Value.guild != null ? kept.Value.guild.name : string.Empty, 1));
+			}
+			foreach (JsonNode n in OtherUsers())
+			{
+				JsonObject other = (JsonObject)n;
+				world.Add(PointRankRow((long)Num(other, "hub_uid"), (int)Num(other, "level"), (int)Num(other, "point"), Str(other, "guild_name"), (int)Num(other, "tier")));
+			}
+			List<JsonNode> sorted = new List<JsonNode>(world);
+			sorted.Sort((a, b) => ((int)b["point"]).CompareTo((int)a["point"]));
+			world.Clear();
+			foreach (JsonNode row in sorted) world.Add(row);
+			data["list_point_rank"] = world;
+			data["my_point"] = me != null ? me.point : 0;
+			data["my_rank"] = me != null && me.point > 0 ? 1 + sorted.FindIndex(row => (int)row["point"] <= me.point) : 0;
+		}
+
+		private static JsonObject PointRankRow(long hub_uid, int level, int point, string guild_name, int tier)
+		{
+			JsonObject row = new JsonObject();
+			row["hub_uid"] = hub_uid;
+			row["level"] = level;
+			row["point"] = point;
+			row["guild_name"] = guild_name;
+			row["tier"] = tier;
+			return row;
+		}
+
+		// A landed catch adds its points (the bite's fish_point) to the user's.
+		private void Caught_Ranking(Call c)
+		{
+			c.user.point += c.user.catch_point;
 		}
 
 		/// <summary>

@@ -20,6 +20,8 @@ namespace GameServer
 			public string hub_id = string.Empty;
 			public int grade;
 			public int level;
+			// the member's teamwork points: its catches' in the guild's rounds
+			public int point;
 		}
 
 		class GuildPost
@@ -60,6 +62,9 @@ namespace GameServer
 			public List<GuildMember> members = new List<GuildMember>();
 			public List<GuildPost> board = new List<GuildPost>();
 			public List<GuildBuff> buffs = new List<GuildBuff>();
+			// the teamwork chest: its level and the exp its catches gave on that level
+			public int chest_level = 1;
+			public int chest_exp;
 		}
 
 		partial class User
@@ -523,21 +528,16 @@ namespace GameServer
 				times.Add(time);
 			}
 			c.res["time"] = times;
-			c.res["chest_max_level"] = 1;
+			c.res["chest_max_level"] = ChestLevels().Count;
 			c.res["chest"] = TeamworkChest(c.user);
-			JsonObject item = new JsonObject();
-			item["id"] = "Ie_9998_01";
-			item["count"] = 1000;
-			JsonObject levels = new JsonObject();
-			levels["min_level"] = 1;
-			levels["max_level"] = 99;
-			levels["item_list"] = new JsonArray(item);
-			JsonObject reward = new JsonObject();
-			reward["chest_level"] = 1;
-			reward["model_id"] = "Gc_0001_01";
-			reward["model_no"] = 1;
-			reward["reward_list"] = new JsonArray(levels);
-			c.res["reward_list"] = new JsonArray(reward);
+			JsonArray rewards = new JsonArray();
+			foreach (JsonNode n in ChestLevels())
+			{
+				JsonObject reward = n.DeepClone() as JsonObject;
+				reward.Remove("exp");
+				rewards.Add(reward);
+			}
+			c.res["reward_list"] = rewards;
 			JsonArray points = new JsonArray();
 			foreach (GuildMember m in c.user.guild.members)
 			{
@@ -545,21 +545,31 @@ namespace GameServer
 				point["hub_uid"] = m.hub_uid;
 				point["hub_id"] = m.hub_id;
 				point["level"] = m.level;
+				point["point"] = m.point;
 				points.Add(point);
 			}
 			c.res["point_list"] = points;
 			c.res["is_enter_golden"] = now - round * 3600 < 3000;
 		}
 
-		// The round's chest and the member's tries: the most a day and those left.
-		private static JsonObject TeamworkChest(User user)
+		// The chest's levels (events.json "teamwork_chest"), each with the exp that fills it and its
+		// reward_list row.
+		private JsonArray ChestLevels()
 		{
+			return Events()["teamwork_chest"] as JsonArray;
+		}
+
+		// The guild's chest (the exp left to its next level; none at the last) and the member's tries:
+		// the most a day and those left.
+		private JsonObject TeamworkChest(User user)
+		{
+			Guild guild = user.guild;
 			JsonObject chest = new JsonObject();
-			chest["level"] = 1;
-			chest["cur_exp"] = 0;
-			chest["left_exp"] = 100;
+			chest["level"] = guild.chest_level;
+			chest["cur_exp"] = guild.chest_exp;
+			chest["left_exp"] = guild.chest_level < ChestLevels().Count ? (int)Num(ChestLevels()[guild.chest_level - 1] as JsonObject, "exp") - guild.chest_exp : 0;
 			chest["try_count"] = TEAMWORK_TRY_MAX;
-			chest["left_count"] = TEAMWORK_TRY_MAX - user.teamwork_tries;
+			chest["left_count"] = TEAMWORK_TRY_MAX - TeamworkTries(user);
 			chest["left_time"] = (int)-(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 			chest["daily_end_time"] = 86400;
 			return chest;
@@ -567,7 +577,27 @@ namespace GameServer
 
 		partial class User
 		{
+			// the tries of the day teamwork_day (they count again from the day's end)
 			public int teamwork_tries;
+			public DateTime teamwork_day;
+		}
+
+		// The member's tries today.
+		private static int TeamworkTries(User user)
+		{
+			if (user.teamwork_day != DateTime.Today)
+			{
+				user.teamwork_day = DateTime.Today;
+				user.teamwork_tries = 0;
+			}
+			return user.teamwork_tries;
+		}
+
+		// Whether the member's teamwork is over for now: no guild, the round closed or the day's tries taken.
+		private bool TeamworkFinished(User user)
+		{
+			double now = (DateTimeOffset.UtcNow - m_teamwork_start).TotalSeconds;
+			return user.guild == null || now % 3600 >= 3000 || TeamworkTries(user) >= TEAMWORK_TRY_MAX;
 		}
 
 		/// <summary>
@@ -577,8 +607,7 @@ namespace GameServer
 		/// </summary>
 		private void FishingReqGuildGoldenTry(Call c)
 		{
-			double now = (DateTimeOffset.UtcNow - m_teamwork_start).TotalSeconds;
-			if (c.user.guild == null || now % 3600 >= 3000 || c.user.teamwork_tries >= TEAMWORK_TRY_MAX)
+			if (TeamworkFinished(c.user))
 			{
 				c.code = -5;
 				c.message = "teamwork finished";
@@ -592,12 +621,13 @@ namespace GameServer
 			JsonObject fish = Row("FishData", "m2", c.user.catch_fish_id);
 			double hp = 4.1887903 * (len / 2 * Num(fish, "m6")) * (len * Num(fish, "m7")) * 5000000;
 			c.res["fish_hp"] = Math.Min(Math.Max(hp, 0.01), 4879909.0);
-			c.res["point"] = (int)Math.Round(len * 100);
+			c.res["point"] = c.user.catch_point;
 		}
 
 		/// <summary>
-		/// The teamwork round's catch landed: the bite its try answered is paid (gold and experience), once;
-		/// the answer carries the round's chest with the member's tries left.
+		/// The teamwork round's catch landed: the bite its try answered is paid (gold and experience), once,
+		/// and counted as any catch; its point fills the guild's chest (up its levels) and the member's
+		/// points. The answer carries the round's chest with the member's tries left.
 		/// </summary>
 		private void FishingReqGuildGoldenReward(Call c)
 		{
@@ -612,9 +642,21 @@ namespace GameServer
 			user.exp += user.catch_exp;
 			c.res["add_gold"] = user.catch_gold;
 			c.res["add_exp"] = user.catch_exp;
+			// the hooks read the catch as a landing's request carries it
+			c.req["fish_id"] = user.catch_fish_id;
+			c.req["fish_len"] = user.catch_len;
 			user.catch_fish_id = null;
 			Each("Caught_", c);
-			c.res["is_finish"] = false;
+			Guild guild = user.guild;
+			GuildMember member = guild.members.Find(m => m.hub_uid == HubUID());
+			if (member != null) member.point += user.catch_point;
+			guild.chest_exp += user.catch_point;
+			while (guild.chest_level < ChestLevels().Count && guild.chest_exp >= Num(ChestLevels()[guild.chest_level - 1] as JsonObject, "exp"))
+			{
+				guild.chest_exp -= (int)Num(ChestLevels()[guild.chest_level - 1] as JsonObject, "exp");
+				guild.chest_level++;
+			}
+			c.res["is_finish"] = TeamworkFinished(user);
 			c.res["chest"] = TeamworkChest(user);
 		}
 	}

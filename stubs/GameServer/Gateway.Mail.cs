@@ -19,6 +19,7 @@ namespace GameServer
 			public string name;
 			public string contents;
 			public string item_id;
+			public string item_attr = string.Empty;
 			public int item_count;
 			public int create_type;
 			public long from_hub_uid;
@@ -77,7 +78,7 @@ namespace GameServer
 				j["name"] = mail.name;
 				j["contents"] = mail.contents;
 				j["item_id"] = mail.item_id;
-				j["item_attr"] = string.Empty;
+				j["item_attr"] = mail.item_attr;
 				j["item_count"] = mail.item_count;
 				j["item_upgrade"] = 0;
 				j["left_time"] = (int)(DateTime.UtcNow - mail.sent).TotalSeconds;
@@ -149,7 +150,7 @@ namespace GameServer
 				else if (mail.item_id == MAIL_ENERGY_ID) add_energy += mail.item_count;
 				else
 				{
-					Item item = new Item { uid = m_next_item_uid++, id = mail.item_id, count = mail.item_count };
+					Item item = new Item { uid = m_next_item_uid++, id = mail.item_id, attr = mail.item_attr, count = mail.item_count };
 					user.items.Add(item);
 					JsonObject j = new JsonObject();
 					j["uid"] = item.uid;

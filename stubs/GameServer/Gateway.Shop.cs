@@ -455,8 +455,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Resolves an item into one material (mat_001): the item goes, the material is added; answers
-		/// the material picked (pick_item_list).
+		/// Resolves an item into one material (mat_001): the item goes, the material is added to the one
+		/// held (or is a new item); answers the material picked (pick_item_list).
 		/// </summary>
 		private void FishingReqItemDisassemble2(Call c)
 		{
@@ -469,15 +469,19 @@ namespace GameServer
 				return;
 			}
 			c.user.items.Remove(item);
-			Item material = new Item();
-			material.uid = m_next_item_uid++;
-			material.id = "mat_001";
-			material.count = 1;
-			c.user.items.Add(material);
+			Item material = c.user.items.Find(i => i.id == "mat_001");
+			if (material == null)
+			{
+				material = new Item();
+				material.uid = m_next_item_uid++;
+				material.id = "mat_001";
+				c.user.items.Add(material);
+			}
+			material.count++;
 			AnswerItem(c.res, material);
 			JsonObject jpick = new JsonObject();
 			jpick["item_id"] = material.id;
-			jpick["item_count"] = material.count;
+			jpick["item_count"] = 1;
 			jpick["item_attr"] = material.attr;
 			jpick["item_upgrade"] = material.upgrade;
 			c.res["pick_item_list"] = new JsonArray(jpick);
