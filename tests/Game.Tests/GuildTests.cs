@@ -115,6 +115,30 @@ public class GuildTests
 		Assert.Matches("text: 00:[0-4][0-9]:[0-5][0-9]", teamwork);
 	}
 
+	// Two catches in the round fill the guild's chest (33 of its first level's 50, then its second level) and the
+	// member's points, which the next start's teamwork popup shows on its point tab.
+	[Fact]
+	public void TeamworkRound_CatchesFillTheChestUpItsLevelsAndTheMembersPoints()
+	{
+		var first = new System.Collections.Generic.List<string>(ToCreatePopup("press UITab_Btn", "wait 50", "type m_txtfd_GuildName Anglers",
+			"press m_buttonYes", "wait 400", "press m_buttonClose", "wait 400", "escape", "wait 300", "press m_tmBtnGuildShop", "wait 300",
+			"press m_buttonYes 2", "wait 1500"));
+		for (int cast = 0; cast < 2; cast++)
+		{
+			first.AddRange(new[] { "press CastingBtn", "wait 250" });
+			for (int i = 0; i < 14; i++) first.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+			for (int i = 0; i < 6; i++) first.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
+			first.AddRange(new[] { "press m_btnSell", "wait 300", "look" });
+		}
+		string[] starts = HostSession.PlayStarts(11000, new[] { "GAME_START_EXP=14000", "GAME_START_GOLD=6000000" }, first.ToArray(),
+			new[] { "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200", "press m_btnGuild", "wait 300",
+				"press m_tmBtnGuildShop", "wait 300", "press UITab_Btn 8", "wait 100", "look" });
+		string caught = HostSession.After(starts[0], "pressed m_btnSell");
+		Assert.Contains("text: Gc_0001_02\ntext: 36/100", caught);
+		Assert.Contains("text: Gc_0001_01\ntext: 33/50", starts[0].Substring(0, starts[0].Length - caught.Length));
+		Assert.Contains("text: Lv 17\n  text: 86", HostSession.After(starts[1], "pressed UITab_Btn 8"));
+	}
+
 	[Fact]
 	public void TeamworkRound_EnteredFromTheGuild_IsFishedAndItsCatchSold()
 	{

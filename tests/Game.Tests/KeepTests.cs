@@ -20,6 +20,25 @@ public class KeepTests
 		return all.ToArray();
 	}
 
+	// A fish landed and the first-catch achievement's reward taken: the next start's fish book shows the
+	// fish, and its achievements the first catch done (the sync's records and achievements).
+	[Fact]
+	public void FishBookAndAchievement_TheNextStartShowsTheCatchAndTheRewardTaken()
+	{
+		List<string> first = new List<string> { "press m_buttonGo", "wait 600", "press Loc01", "wait 100", "press m_buttonParent", "wait 1500", "press CastingBtn", "wait 250" };
+		for (int i = 0; i < 14; i++) first.AddRange(new[] { "hold ReelSpool", "wait 30", "release ReelSpool", "wait 20" });
+		for (int i = 0; i < 6; i++) first.AddRange(new[] { "hold ReelSpool", "wait 60", "release ReelSpool", "wait 5" });
+		first.AddRange(new[] { "press m_btnSell", "wait 300", "press m_btnBack", "wait 100", "press m_buttons8", "wait 600", "press m_tmItemParent", "wait 300" });
+		string[] starts = HostSession.PlayStarts(9000, null, FromTitle(first.ToArray()),
+			FromTitle("press m_btnMenu", "wait 200", "press m_buttons0", "wait 300", "press m_btnEnter", "wait 300", "look",
+				"escape", "wait 100", "escape", "wait 300", "press m_buttons6", "wait 400", "look"));
+		Assert.Contains("gateway: FishingReqEventReward", starts[0]);
+		string book = HostSession.After(starts[1], "pressed m_btnEnter");
+		Assert.Contains("text: [#73EAFF]1[#FFFFFF]/4", book);
+		Assert.Contains("text: Fi_0001_01", book);
+		Assert.Contains("text: Caught a fish\n  text: Catch a fish\n  text: x100\n", HostSession.After(starts[1], "pressed m_buttons6"));
+	}
+
 	[Fact]
 	public void Keep_TheNextStartShowsTheGoldAndTheBagTheFirstLeft()
 	{

@@ -22,6 +22,23 @@ public class ShopPassKeyTests
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "gateway: FishingReqUpgradeAccLevel"));
 	}
 
+	// Three rods resolved add up to one mat_001 of 3: the first pass takes one, the second the two left (each stat's
+	// maximum 15).
+	[Fact]
+	public void AccLimitPass_TheSecondTakenWithTheMaterialsHeld()
+	{
+		System.Collections.Generic.List<string> commands = new System.Collections.Generic.List<string> { "wait 900", "press m_btnSkip", "wait 100",
+			"press m_btnYes1", "wait 200", "press m_btnBotShop", "wait 200", "press m_btnTab1", "wait 100" };
+		for (int i = 0; i < 3; i++) commands.AddRange(new[] { "press m_button 4", "wait 100", "press m_btnGold", "wait 300", "escape", "wait 100" });
+		commands.AddRange(new[] { "escape", "wait 100", "escape", "wait 200", "press m_btnBotMyBag", "wait 200", "press m_btnTab1", "wait 100" });
+		for (int i = 0; i < 3; i++) commands.AddRange(new[] { "press m_button 2", "wait 100", "press m_btnDisassembleEquipment", "wait 200", "press m_buttonYes", "wait 600", "escape", "wait 100" });
+		commands.AddRange(new[] { "escape", "wait 200", "press m_btnBotShop", "wait 200", "press m_btnTab6", "wait 100", "press m_btnUpgrade 1", "wait 200",
+			"escape", "wait 200", "press m_btnOK", "wait 400", "look", "press m_btnOK", "wait 400", "look" });
+		string output = HostSession.Play(9000, new[] { "GAME_START_EXP=4500" }, commands.ToArray());
+		Assert.Contains("text: mat_001 2/2", HostSession.After(output, "\"level_status\":1"));
+		Assert.Contains("text: Max.15", HostSession.After(output, "\"level_status\":2"));
+	}
+
 	// The shop's stat rows and Acc tab join StatUpgradeEvent; leaving the title for the world map and fishing unjoins them.
 	[Fact]
 	public void ShopOpened_ThenFishing_NoException()
