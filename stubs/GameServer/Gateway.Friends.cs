@@ -184,7 +184,7 @@ namespace GameServer
 			// device) and the other users, by their points; the asking user (user_uid) is ranked once a
 			// catch has given it points.
 			User me = null;
-			JsonArray world = new JsonArray();
+			List<JsonObject> world = new List<JsonObject>();
 			foreach (KeyValuePair<string, User> kept in m_users)
 			{
 				if (kept.Value.user_uid == (long)Num(jreq, "user_uid")) me = kept.Value;
@@ -197,13 +197,10 @@ namespace GameServer
 				JsonObject other = (JsonObject)n;
 				world.Add(PointRankRow((long)Num(other, "hub_uid"), (int)Num(other, "level"), (int)Num(other, "point"), Str(other, "guild_name"), (int)Num(other, "tier")));
 			}
-			List<JsonNode> sorted = new List<JsonNode>(world);
-			sorted.Sort((a, b) => ((int)b["point"]).CompareTo((int)a["point"]));
-			world.Clear();
-			foreach (JsonNode row in sorted) world.Add(row);
-			data["list_point_rank"] = world;
+			world.Sort((a, b) => ((int)b["point"]).CompareTo((int)a["point"]));
+			data["list_point_rank"] = new JsonArray(world.ToArray());
 			data["my_point"] = me != null ? me.point : 0;
-			data["my_rank"] = me != null && me.point > 0 ? 1 + sorted.FindIndex(row => (int)row["point"] <= me.point) : 0;
+			data["my_rank"] = me != null && me.point > 0 ? 1 + world.FindIndex(row => (int)row["point"] <= me.point) : 0;
 		}
 
 		private static JsonObject PointRankRow(long hub_uid, int level, int point, string guild_name, int tier)

@@ -648,8 +648,7 @@ namespace GameServer
 			user.catch_fish_id = null;
 			Each("Caught_", c);
 			Guild guild = user.guild;
-			GuildMember member = guild.members.Find(m => m.hub_uid == HubUID());
-			if (member != null) member.point += user.catch_point;
+			guild.members.Find(m => m.hub_uid == HubUID()).point += user.catch_point;
 			guild.chest_exp += user.catch_point;
 			while (guild.chest_level < ChestLevels().Count && guild.chest_exp >= Num(ChestLevels()[guild.chest_level - 1] as JsonObject, "exp"))
 			{
