@@ -1,6 +1,6 @@
 using Xunit;
 
-// The 001_part library: flags 0-61 over two words, named settings in the shared JSON object, bit masks.
+// The mod library (ModVars, ModMisc): flags 0-61 over two words, named settings in the shared JSON object, bit masks.
 [Collection("engine")]
 public class ModTests
 {
