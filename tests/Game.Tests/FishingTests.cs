@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-// The fishing scene (issue 7): set up as the game has it before the scene (the game data loaded from
+// The fishing scene: set up as the game has it before the scene (the game data loaded from
 // the shipped data, the user logged in), loaded as the world map loads it, and driven by the input
 // its code reads; its fishing state machine steps from casting through hooking and fighting to landing.
 [Collection("engine")]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Sign-in as a member, friends, the fishing battle and chat (issue 20), each played from the README's
+// Sign-in as a member, friends, the fishing battle and chat, each played from the README's
 // start by a person's input.
 public class FriendTests
 {

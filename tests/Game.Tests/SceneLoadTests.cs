@@ -1,6 +1,6 @@
 using Xunit;
 
-// A scene's objects go when the next scene loads (issue 32), as the README's fishing and aquarium lines play
+// A scene's objects go when the next scene loads, as the README's fishing and aquarium lines play
 // it: the fishing scene shows its own top bar only (the world map's pause is gone), and the aquarium entered
 // from its pause shows its own, whose back button leaves it for the fishing scene.
 public class SceneLoadTests

@@ -1,6 +1,6 @@
 using Xunit;
 
-// What the gateway stand-in answers from the users it keeps (issue 31), played as the README's lines play it:
+// What the gateway stand-in answers from the users it keeps, played as the README's lines play it:
 // the member's friends ranked by their points and each one's own equipment; the member's points and rank after a
 // catch; the level-up event's steps reached at the user's level, their rewards by mail with their items' attributes.
 public class ServerAnswerTests

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// Skill practice's records (issue 27), played from the start as the README's job lines play them.
+// Skill practice's records, played from the start as the README's job lines play them.
 public class SkillPracticeTests
 {
 	private static List<string> InPractice()

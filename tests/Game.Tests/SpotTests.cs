@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// Every spot of the world map fished (issue 28): a spot beyond the first map's first opens its fishing
+// Every spot of the world map fished: a spot beyond the first map's first opens its fishing
 // scene from its map's file, and its fish (MapFishData) is cast for, landed and sold, as the README's lines
 // play it with the level the spot needs.
 public class SpotTests

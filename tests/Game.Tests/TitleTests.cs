@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// The main title (issue 14), played from the README's start (the tutorial skipped): the menu and the
+// The main title, played from the README's start (the tutorial skipped): the menu and the
 // screens its buttons open, the quest list, the notices, the weekly mission at level 5 whose reward
 // completes a daily quest whose reward is then taken, and the daily mission; and the pop-up queue's rule
 // that a quest's pop-up asked for from the quest list opens over it.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// The world map, fishing and skill practice (issue 15), played from the start as the README's job lines
+// The world map, fishing and skill practice, played from the start as the README's job lines
 // play them.
 public class WorldMapTests
 {
