@@ -85,7 +85,7 @@ namespace GameServer
 			// the fish grows with the relay: its BattleData base length and an increase a relay
 			JsonObject row = Row("BattleData", "m2", battle.fish_id);
 			c.res["m3"] = row == null ? 0f : (float)(Num(row, "m5") + Num(row, "m6") * battle.count);
-			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.3.cs)
+			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.Response.cs)
 			JsonObject user_status = new JsonObject();
 			user_status["hit_rate"] = 1.0;
 			user_status["stamina"] = 60.0;

@@ -238,7 +238,7 @@ namespace GameServer
 				return;
 			}
 			c.user.dungeon_rewards.Add(level);
-			// the item reaches the bag as any answer's reward items do (PhpManager.3.cs)
+			// the item reaches the bag as any answer's reward items do (PhpManager.Response.cs)
 			c.res["reward_item_list"] = new JsonArray(Give(c.user, Str(turn, "m8"), (int)Num(turn, "m9")));
 			c.res["m2"] = 0;   // the reward is the turn's item: no pearl flour added
 		}
@@ -284,7 +284,7 @@ namespace GameServer
 			c.res["m11"] = (int)Math.Round(len * 100);
 			c.res["m14"] = 1;
 			c.res["m15"] = len;
-			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.3.cs)
+			// the fight's numbers, as the map's bite answers them (read from any answer: PhpManager.Response.cs)
 			JsonObject user_status = new JsonObject();
 			user_status["hit_rate"] = 1.0;
 			user_status["stamina"] = 60.0;

@@ -88,7 +88,7 @@ namespace GameServer
 			return list;
 		}
 
-		// The world map's answer carries the season too (PhpManager_user2.cs reads division_base), so that the
+		// The world map's answer carries the season too (PhpManager.UserBuffWorldMap.cs reads division_base), so that the
 		// contest's fishing, which shows the division, finds it.
 		private void WorldMapEnter_Division(Call c)
 		{

@@ -449,7 +449,7 @@ namespace GameServer
 			return kept[at ^ 1];
 		}
 
-		// A world map's answer carries the user's guild battle (PhpManager_user2.cs: GuildBattleInfo.JsonToData).
+		// A world map's answer carries the user's guild battle (PhpManager.UserBuffWorldMap.cs: GuildBattleInfo.JsonToData).
 		private void WorldMapEnter_Guild(Call c)
 		{
 			Guild guild = c.user.guild;
