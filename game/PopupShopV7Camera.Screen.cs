@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The shop / bag screen itself: its state, showing and hiding, the item list of the current box
 /// and category, the detail panel and the preview models. PopupShopV7Camera.cs handles the detail
-/// panel's actions (OnEvent) and PopupShopV7Camera.2.cs the buy, reset and model loading.
+/// panel's actions (OnEvent) and PopupShopV7Camera.Buy.cs the buy, reset and model loading.
 /// ShopInfo.Instance creates the screen from its prefab; Awake makes it the Instance.
 /// </summary>
 public partial class PopupShopV7Camera
