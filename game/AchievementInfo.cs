@@ -67,39 +67,39 @@ public class AchievementInfo : QuestAndAchievementCommon
 			}
 			else
 			{
-				string text = achievementData.m_strGooglePlayID;
+				string googlePlayID = achievementData.m_strGooglePlayID;
 				AchievementDataAndParam qp = new AchievementDataAndParam(achievementData, 0f);
 				string strCategory = achievementData.m_strCategory;
 				switch (strCategory)
 				{
 				case PerformCategory_RarityOver:
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveRarityOver, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveRarityOver, googlePlayID, 0f, qp);
 					break;
 				case PerformCategory_Gold:
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveGold, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveGold, googlePlayID, 0f, qp);
 					break;
 				case "ConsecutiveSpins":
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveSpins, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveSpins, googlePlayID, 0f, qp);
 					break;
 				case PerformCategory_Item:
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveItem, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveItem, googlePlayID, 0f, qp);
 					break;
 				case PerformCategory_Stun:
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveStun, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveStun, googlePlayID, 0f, qp);
 					break;
 				case PerformCategory_Jerking:
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveJerking, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveJerking, googlePlayID, 0f, qp);
 					break;
 				case PerformCategory_FishTank:
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveFishTank, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveFishTank, googlePlayID, 0f, qp);
 					break;
 				case "Lv":
-					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchievePlayerLv, text, 0f, qp);
+					AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchievePlayerLv, googlePlayID, 0f, qp);
 					break;
 				default:
 					if (D.L)
 					{
-						Debug.Log("No found. id : " + text);
+						Debug.Log("No found. id : " + googlePlayID);
 					}
 					break;
 				}
@@ -181,14 +181,14 @@ public class AchievementInfo : QuestAndAchievementCommon
 			return 0;
 		}
 		string strTarget = achievement.m_strTarget;
-		int num;
-		// A target that fails to parse leaves num at 0, which matches none of the numeric branches
+		int iTarget;
+		// A target that fails to parse leaves iTarget at 0, which matches none of the numeric branches
 		// below.
-		int.TryParse(strTarget, out num);
+		int.TryParse(strTarget, out iTarget);
 		switch (achievement.m_strCategory)
 		{
 		case PerformCategory_RarityOver:
-			if (num == 4)
+			if (iTarget == 4)
 			{
 				return UserInfo.PlayData.m_iAchieveLandingLv4FishX5000;
 			}
@@ -203,11 +203,11 @@ public class AchievementInfo : QuestAndAchievementCommon
 			}
 			return UserInfo.Data.m_iGold;
 		case "ConsecutiveSpins":
-			if (num == 9)
+			if (iTarget == 9)
 			{
 				return UserInfo.PlayData.m_iAchieve9CycleX100;
 			}
-			if (num == 15)
+			if (iTarget == 15)
 			{
 				return UserInfo.PlayData.m_iAchieve15CycleX1000;
 			}
@@ -215,21 +215,21 @@ public class AchievementInfo : QuestAndAchievementCommon
 		case PerformCategory_Item:
 			// Item categories report 1 only when the matching grade flag is set. Any other grade
 			// falls through to 0.
-			if (num == 3)
+			if (iTarget == 3)
 			{
 				if (UserInfo.PlayData.m_bAchieveSetSpecialItem)
 				{
 					return 1;
 				}
 			}
-			else if (num == 4)
+			else if (iTarget == 4)
 			{
 				if (UserInfo.PlayData.m_bAchieveSetNamedItem)
 				{
 					return 1;
 				}
 			}
-			else if (num == 5 && UserInfo.PlayData.m_bAchieveSetLegendItem)
+			else if (iTarget == 5 && UserInfo.PlayData.m_bAchieveSetLegendItem)
 			{
 				return 1;
 			}
@@ -361,9 +361,9 @@ public class AchievementInfo : QuestAndAchievementCommon
 		{
 			return;
 		}
-		int num2 = 0;
-		int num3 = 0;
-		string a = null;
+		int targetCount = 0;
+		int targetRarity = 0;
+		string target = null;
 		List<string> list = new List<string>();
 		// The counters go up before the loop so the equality tests below see the new total. Only
 		// the landing that brings a counter exactly to a target fires that entry.
@@ -372,53 +372,53 @@ public class AchievementInfo : QuestAndAchievementCommon
 		{
 			UserInfo.PlayData.m_iAchieveLandingLv4FishX5000++;
 		}
-		string text = string.Empty;
-		string text2 = string.Empty;
-		bool flag = false;
+		string achieveID = string.Empty;
+		string googlePlayID = string.Empty;
+		bool fired = false;
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveRarityOver.Values)
 		{
-			num2 = achievementDataAndParam.m_data.m_iTargetParam;
-			a = achievementDataAndParam.m_data.m_strTarget;
-			int.TryParse(a, out num3);
+			targetCount = achievementDataAndParam.m_data.m_iTargetParam;
+			target = achievementDataAndParam.m_data.m_strTarget;
+			int.TryParse(target, out targetRarity);
 			// A landing with rarity 4 or more checks only entries whose target parses to 4. A
-			// landing below 4 checks only the other entries. Each entry is re-armed with flag
+			// landing below 4 checks only the other entries. Each entry is re-armed with fired
 			// false after use, so several entries can fire in one call.
-			if (TargetFishInfo.currentFish.m_iRareRate >= 4 && num3 == 4)
+			if (TargetFishInfo.currentFish.m_iRareRate >= 4 && targetRarity == 4)
 			{
-				if (UserInfo.PlayData.m_iAchieveLandingLv4FishX5000 == num2)
+				if (UserInfo.PlayData.m_iAchieveLandingLv4FishX5000 == targetCount)
 				{
-					text2 = achievementDataAndParam.m_data.m_strGooglePlayID;
-					flag = true;
-					text = achievementDataAndParam.m_data.m_strID;
+					googlePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
+					fired = true;
+					achieveID = achievementDataAndParam.m_data.m_strID;
 				}
-				if (flag)
+				if (fired)
 				{
-					if (text2 != null)
+					if (googlePlayID != null)
 					{
-						string str = Localization.Get(text + "_BE", new object[0]);
-						AchievementInfo.SendAchieveMsg(false, str, text + "_BE");
-						list.Add(text);
+						string str = Localization.Get(achieveID + "_BE", new object[0]);
+						AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE");
+						list.Add(achieveID);
 					}
-					flag = false;
+					fired = false;
 				}
 			}
-			if (TargetFishInfo.currentFish.m_iRareRate < 4 && num3 != 4)
+			if (TargetFishInfo.currentFish.m_iRareRate < 4 && targetRarity != 4)
 			{
-				if (UserInfo.PlayData.m_iAchieveLandingFishX10000 == num2)
+				if (UserInfo.PlayData.m_iAchieveLandingFishX10000 == targetCount)
 				{
-					text = achievementDataAndParam.m_data.m_strID;
-					text2 = achievementDataAndParam.m_data.m_strGooglePlayID;
-					flag = true;
+					achieveID = achievementDataAndParam.m_data.m_strID;
+					googlePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
+					fired = true;
 				}
-				if (flag)
+				if (fired)
 				{
-					if (text2 != null)
+					if (googlePlayID != null)
 					{
-						string str2 = Localization.Get(text + "_BE", new object[0]);
-						AchievementInfo.SendAchieveMsg(false, str2, text + "_BE");
-						list.Add(text);
+						string str = Localization.Get(achieveID + "_BE", new object[0]);
+						AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE");
+						list.Add(achieveID);
 					}
-					flag = false;
+					fired = false;
 				}
 			}
 		}
@@ -432,20 +432,20 @@ public class AchievementInfo : QuestAndAchievementCommon
 
 	public static void UpdateAchievementLvUp()
 	{
-		int num = 0;
+		int targetLevel = 0;
 		List<string> list = new List<string>();
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchievePlayerLv.Values)
 		{
-			num = achievementDataAndParam.m_data.m_iTargetParam;
-			bool flag = false;
+			targetLevel = achievementDataAndParam.m_data.m_iTargetParam;
+			bool fired = false;
 			// Only levels that are multiples of 10 in the range 0 to 80 can match, and the level
 			// must equal the target. Example: level 30 fires target 30, and level 35 fires
 			// nothing.
-			if (UserInfo.Data.m_iLevel % 10 == 0 && UserInfo.Data.m_iLevel >= 0 && UserInfo.Data.m_iLevel <= AchievementInfo.m_maximumLv && num == UserInfo.Data.m_iLevel)
+			if (UserInfo.Data.m_iLevel % 10 == 0 && UserInfo.Data.m_iLevel >= 0 && UserInfo.Data.m_iLevel <= AchievementInfo.m_maximumLv && targetLevel == UserInfo.Data.m_iLevel)
 			{
-				flag = true;
+				fired = true;
 			}
-			if (flag)
+			if (fired)
 			{
 				string googlePlayID = null;
 				googlePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
@@ -454,7 +454,7 @@ public class AchievementInfo : QuestAndAchievementCommon
 					string str = Localization.Get(achievementDataAndParam.m_data.m_strID + "_BE", new object[0]);
 					AchievementInfo.SendAchieveMsg(false, str, achievementDataAndParam.m_data.m_strID + "_BE");
 					list.Add(achievementDataAndParam.m_data.m_strID);
-					flag = false;
+					fired = false;
 				}
 			}
 		}
@@ -467,51 +467,51 @@ public class AchievementInfo : QuestAndAchievementCommon
 	public static void UpdateAchievementGold(int iEarnGold)
 	{
 		List<string> list = new List<string>();
-		int num2 = 0;
-		int num3 = 0;
-		string text = string.Empty;
-		string text2 = string.Empty;
-		bool flag = false;
+		int targetGold = 0;
+		int highestTarget = 0;
+		string achieveID = string.Empty;
+		string foundGooglePlayID = string.Empty;
+		bool fired = false;
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveGold.Values)
 		{
-			num2 = achievementDataAndParam.m_data.m_iTargetParam;
+			targetGold = achievementDataAndParam.m_data.m_iTargetParam;
 			// A target fires when it is above the stored gold milestone and no more than the gold
 			// earned. The milestone is raised to that target at once, so a lower target visited
 			// later in the same pass fails the first test. Example: targets 10000 and 100000,
 			// earned 150000. If 100000 is visited first, 10000 is then skipped because 10000 is
 			// not above 100000.
-			if (UserInfo.PlayData.m_iAchieveMillionG < num2 && num2 <= iEarnGold)
+			if (UserInfo.PlayData.m_iAchieveMillionG < targetGold && targetGold <= iEarnGold)
 			{
-				UserInfo.PlayData.m_iAchieveMillionG = num2;
+				UserInfo.PlayData.m_iAchieveMillionG = targetGold;
 				// Only the highest fired target is kept for the banner and for removal. Lower
 				// fired targets stay in the dictionary but cannot fire again while the milestone
 				// is above them.
-				if (num3 <= num2)
+				if (highestTarget <= targetGold)
 				{
-					num3 = num2;
-					text = achievementDataAndParam.m_data.m_strID;
-					text2 = achievementDataAndParam.m_data.m_strGooglePlayID;
+					highestTarget = targetGold;
+					achieveID = achievementDataAndParam.m_data.m_strID;
+					foundGooglePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
 				}
-				PopupAchievementCamera.AddResentlyAchieveText(text + "_BE");
-				flag = true;
+				PopupAchievementCamera.AddResentlyAchieveText(achieveID + "_BE");
+				fired = true;
 			}
 		}
-		if (flag)
+		if (fired)
 		{
 			string googlePlayID = null;
-			googlePlayID = text2;
+			googlePlayID = foundGooglePlayID;
 			if (googlePlayID != null)
 			{
-				string str = Localization.Get(text + "_BE", new object[0]);
+				string str = Localization.Get(achieveID + "_BE", new object[0]);
 				// This overload is called with b_addMileStone false because the milestone text was
 				// already added inside the loop.
-				AchievementInfo.SendAchieveMsg(false, str, text + "_BE", false);
+				AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE", false);
 				if (D.L)
 				{
 					Debug.Log("check achievement gamecenter id :" + googlePlayID);
 				}
-				list.Add(text);
-				flag = false;
+				list.Add(achieveID);
+				fired = false;
 			}
 		}
 		foreach (string key in list)
@@ -527,33 +527,33 @@ public class AchievementInfo : QuestAndAchievementCommon
 		{
 			return;
 		}
-		int num = 0;
-		string a = null;
+		int targetGrade = 0;
+		string target = null;
 		List<string> list = new List<string>();
 		int grade = GameData.GetGrade(strItemID);
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveItem.Values)
 		{
-			a = achievementDataAndParam.m_data.m_strTarget;
-			int.TryParse(a, out num);
-			bool flag = false;
+			target = achievementDataAndParam.m_data.m_strTarget;
+			int.TryParse(target, out targetGrade);
+			bool fired = false;
 			// Each grade flag (3, 4, 5) is set only once. Once a flag is set, no later item
 			// re-fires that grade.
-			if (grade == num && num == 3 && !UserInfo.PlayData.m_bAchieveSetSpecialItem)
+			if (grade == targetGrade && targetGrade == 3 && !UserInfo.PlayData.m_bAchieveSetSpecialItem)
 			{
 				UserInfo.PlayData.m_bAchieveSetSpecialItem = true;
-				flag = true;
+				fired = true;
 			}
-			else if (grade == num && num == 4 && !UserInfo.PlayData.m_bAchieveSetNamedItem)
+			else if (grade == targetGrade && targetGrade == 4 && !UserInfo.PlayData.m_bAchieveSetNamedItem)
 			{
 				UserInfo.PlayData.m_bAchieveSetNamedItem = true;
-				flag = true;
+				fired = true;
 			}
-			else if (grade == num && num == 5 && !UserInfo.PlayData.m_bAchieveSetLegendItem)
+			else if (grade == targetGrade && targetGrade == 5 && !UserInfo.PlayData.m_bAchieveSetLegendItem)
 			{
 				UserInfo.PlayData.m_bAchieveSetLegendItem = true;
-				flag = true;
+				fired = true;
 			}
-			if (flag)
+			if (fired)
 			{
 				string googlePlayID = null;
 				googlePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
@@ -566,7 +566,7 @@ public class AchievementInfo : QuestAndAchievementCommon
 						Debug.Log("check achievement gamecenter id :" + googlePlayID);
 					}
 					list.Add(achievementDataAndParam.m_data.m_strID);
-					flag = false;
+					fired = false;
 				}
 			}
 		}
@@ -584,122 +584,122 @@ public class AchievementInfo : QuestAndAchievementCommon
 		{
 			return;
 		}
-		int num = 0;
-		string text = string.Empty;
-		string text2 = string.Empty;
-		bool flag = false;
-		string a = null;
+		int targetCount = 0;
+		string achieveID = string.Empty;
+		string foundGooglePlayID = string.Empty;
+		bool fired = false;
+		string target = null;
 		List<string> list = new List<string>();
 		UserInfo.PlayData.m_iAchievePutFishAquariumX1000++;
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveFishTank.Values)
 		{
-			num = achievementDataAndParam.m_data.m_iTargetParam;
-			a = achievementDataAndParam.m_data.m_strTarget;
-			if (a == "all")
+			targetCount = achievementDataAndParam.m_data.m_iTargetParam;
+			target = achievementDataAndParam.m_data.m_strTarget;
+			if (target == "all")
 			{
-				if (UserInfo.PlayData.m_iAchievePutFishAquariumX1000 == num)
+				if (UserInfo.PlayData.m_iAchievePutFishAquariumX1000 == targetCount)
 				{
-					text = achievementDataAndParam.m_data.m_strID;
-					text2 = achievementDataAndParam.m_data.m_strGooglePlayID;
-					flag = true;
+					achieveID = achievementDataAndParam.m_data.m_strID;
+					foundGooglePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
+					fired = true;
 				}
 			}
-			else if (a != "all" && TargetFishInfo.currentFish.m_strID == a)
+			else if (target != "all" && TargetFishInfo.currentFish.m_strID == target)
 			{
 				if (string.Compare(MapInfo.currentMap.m_strID, "M_0001_01", true) == 0 && !UserInfo.PlayData.m_bPutWaikikiBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutWaikikiBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0001_02", true) == 0 && !UserInfo.PlayData.m_bPutHanaumaBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutHanaumaBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0001_03", true) == 0 && !UserInfo.PlayData.m_bPutLahainaBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutLahainaBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0002_01", true) == 0 && !UserInfo.PlayData.m_bPutLowerLakeBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutLowerLakeBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0002_02", true) == 0 && !UserInfo.PlayData.m_bPutBigIslandBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutBigIslandBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0002_03", true) == 0 && !UserInfo.PlayData.m_bPutCristalBayBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutCristalBayBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0003_01", true) == 0 && !UserInfo.PlayData.m_bPutChallengerDeepBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutChallengerDeepBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0003_02", true) == 0 && !UserInfo.PlayData.m_bPutPhillippineSeaBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutPhillippineSeaBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0003_03", true) == 0 && !UserInfo.PlayData.m_bPutPacificOceanBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutPacificOceanBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0004_01", true) == 0 && !UserInfo.PlayData.m_bPutAmazonDeltaBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutAmazonDeltaBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0004_02", true) == 0 && !UserInfo.PlayData.m_bPutAmazonRiverBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutAmazonRiverBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				else if (string.Compare(MapInfo.currentMap.m_strID, "M_0004_03", true) == 0 && !UserInfo.PlayData.m_bPutNegroBoss)
 				{
 					bool bPut = true;
 					UserInfo.PlayData.m_bPutNegroBoss = bPut;
-					flag = bPut;
+					fired = bPut;
 				}
 				// The id is taken from the matching entry even when its flag was already set. A
 				// banner follows only if a flag was newly set in this call.
-				text = achievementDataAndParam.m_data.m_strID;
-				text2 = achievementDataAndParam.m_data.m_strGooglePlayID;
+				achieveID = achievementDataAndParam.m_data.m_strID;
+				foundGooglePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
 			}
 		}
-		// At most one banner per call, for the last entry that set flag. A later non-firing boss
+		// At most one banner per call, for the last entry that set fired. A later non-firing boss
 		// match can overwrite the ids used here.
-		if (flag)
+		if (fired)
 		{
 			string googlePlayID = null;
-			googlePlayID = text2;
+			googlePlayID = foundGooglePlayID;
 			if (googlePlayID != null)
 			{
-				string str = Localization.Get(text + "_BE", new object[0]);
-				AchievementInfo.SendAchieveMsg(false, str, text + "_BE");
+				string str = Localization.Get(achieveID + "_BE", new object[0]);
+				AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE");
 				if (D.L)
 				{
 					Debug.Log("check achievement gamecenter id :" + googlePlayID);
 				}
-				list.Add(text);
-				flag = false;
+				list.Add(achieveID);
+				fired = false;
 			}
 		}
 		foreach (string key in list)
@@ -748,13 +748,13 @@ public class AchievementInfo : QuestAndAchievementCommon
 			"M_0004_02",
 			"M_0004_03"
 		};
-		foreach (string text in array)
+		foreach (string mapID in array)
 		{
-			string mapBossID = GameData.GetMapBossID(text);
+			string mapBossID = GameData.GetMapBossID(mapID);
 			// Maps with no boss id, or with no best record for that boss, are skipped.
 			if (!(mapBossID == string.Empty) && mapBossID != null && UserInfo.GetMyBestRecord(mapBossID) != null)
 			{
-				AchievementInfo.RestoreAchievementFishInTank(text, mapBossID);
+				AchievementInfo.RestoreAchievementFishInTank(mapID, mapBossID);
 			}
 		}
 	}
@@ -766,7 +766,7 @@ public class AchievementInfo : QuestAndAchievementCommon
 	/// </summary>
 	public static void RestoreAchievementFishInTank(string map_id, string fish_id)
 	{
-		string text = string.Empty;
+		string achieveID = string.Empty;
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveFishTank.Values)
 		{
 			AchievementData data = achievementDataAndParam.m_data;
@@ -792,7 +792,7 @@ public class AchievementInfo : QuestAndAchievementCommon
 					data.m_strTarget
 				}));
 			}
-			text = data.m_strID;
+			achieveID = data.m_strID;
 			if (map_id == "M_0001_01" && !UserInfo.PlayData.m_bPutWaikikiBoss)
 			{
 				UserInfo.PlayData.m_bPutWaikikiBoss = true;
@@ -843,13 +843,13 @@ public class AchievementInfo : QuestAndAchievementCommon
 			}
 			else
 			{
-				text = string.Empty;
+				achieveID = string.Empty;
 			}
 			break;
 		}
-		if (AchievementInfo.m_dicAchieveFishTank.ContainsKey(text))
+		if (AchievementInfo.m_dicAchieveFishTank.ContainsKey(achieveID))
 		{
-			AchievementInfo.m_dicAchieveFishTank.Remove(text);
+			AchievementInfo.m_dicAchieveFishTank.Remove(achieveID);
 		}
 	}
 
@@ -859,12 +859,12 @@ public class AchievementInfo : QuestAndAchievementCommon
 		{
 			return;
 		}
-		int num = 0;
-		string text = null;
+		int targetCount = 0;
+		string target = null;
 		List<string> list = new List<string>();
-		string text2 = string.Empty;
+		string achieveID = string.Empty;
 		string googlePlayID = string.Empty;
-		bool flag = false;
+		bool fired = false;
 		// i_Target 2 advances the 9-cycle counter and 3 advances the 15-cycle counter. Any other
 		// value returns with nothing changed.
 		if (i_Target == 2)
@@ -881,39 +881,39 @@ public class AchievementInfo : QuestAndAchievementCommon
 		}
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveSpins.Values)
 		{
-			int num2 = 0;
-			text = achievementDataAndParam.m_data.m_strTarget;
-			num = achievementDataAndParam.m_data.m_iTargetParam;
-			int.TryParse(text, out num2);
+			int targetCycle = 0;
+			target = achievementDataAndParam.m_data.m_strTarget;
+			targetCount = achievementDataAndParam.m_data.m_iTargetParam;
+			int.TryParse(target, out targetCycle);
 			// The parsed target must agree with which counter was advanced, so a 9-cycle entry
 			// never fires on a 15-cycle spin.
-			if (num == UserInfo.PlayData.m_iAchieve9CycleX100 && num2 == 9 && i_Target == 2)
+			if (targetCount == UserInfo.PlayData.m_iAchieve9CycleX100 && targetCycle == 9 && i_Target == 2)
 			{
-				flag = true;
-				text2 = achievementDataAndParam.m_data.m_strID;
+				fired = true;
+				achieveID = achievementDataAndParam.m_data.m_strID;
 				googlePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
 			}
-			else if (num == UserInfo.PlayData.m_iAchieve15CycleX1000 && num2 == 15 && i_Target == 3)
+			else if (targetCount == UserInfo.PlayData.m_iAchieve15CycleX1000 && targetCycle == 15 && i_Target == 3)
 			{
-				flag = true;
-				text2 = achievementDataAndParam.m_data.m_strID;
+				fired = true;
+				achieveID = achievementDataAndParam.m_data.m_strID;
 				googlePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
 			}
-			if (flag)
+			if (fired)
 			{
 				string googlePlayID2 = null;
 				googlePlayID2 = googlePlayID;
 				if (googlePlayID2 != null)
 				{
-					string str = Localization.Get(text2 + "_BE", new object[0]);
-					AchievementInfo.SendAchieveMsg(false, str, text2 + "_BE");
+					string str = Localization.Get(achieveID + "_BE", new object[0]);
+					AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE");
 					if (D.L)
 					{
 						Debug.Log("check achievement gamecenter id :" + googlePlayID2);
 					}
-					list.Add(text2);
+					list.Add(achieveID);
 				}
-				flag = false;
+				fired = false;
 			}
 		}
 		foreach (string key in list)
@@ -928,38 +928,38 @@ public class AchievementInfo : QuestAndAchievementCommon
 		{
 			return;
 		}
-		int num2 = 0;
+		int targetCount = 0;
 		List<string> list = new List<string>();
-		bool flag = false;
-		string a2 = string.Empty;
-		string text = string.Empty;
+		bool fired = false;
+		string achieveID = string.Empty;
+		string foundGooglePlayID = string.Empty;
 		// The counter goes up before the scan, and only an exact match to a target fires. When
 		// several entries match in one call, only the last one found gets the banner.
 		UserInfo.PlayData.m_iAchieveActivePowerSkillX1000++;
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveStun.Values)
 		{
-			num2 = achievementDataAndParam.m_data.m_iTargetParam;
-			if (num2 == UserInfo.PlayData.m_iAchieveActivePowerSkillX1000)
+			targetCount = achievementDataAndParam.m_data.m_iTargetParam;
+			if (targetCount == UserInfo.PlayData.m_iAchieveActivePowerSkillX1000)
 			{
-				flag = true;
-				a2 = achievementDataAndParam.m_data.m_strID;
-				text = achievementDataAndParam.m_data.m_strGooglePlayID;
+				fired = true;
+				achieveID = achievementDataAndParam.m_data.m_strID;
+				foundGooglePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
 			}
 		}
-		if (flag)
+		if (fired)
 		{
 			string googlePlayID = null;
-			googlePlayID = text;
+			googlePlayID = foundGooglePlayID;
 			if (googlePlayID != null)
 			{
-				string str = Localization.Get(a2 + "_BE", new object[0]);
-				AchievementInfo.SendAchieveMsg(false, str, a2 + "_BE");
+				string str = Localization.Get(achieveID + "_BE", new object[0]);
+				AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE");
 				if (D.L)
 				{
 					Debug.Log("check achievement gamecenter id :" + googlePlayID);
 				}
-				list.Add(a2);
-				flag = false;
+				list.Add(achieveID);
+				fired = false;
 			}
 		}
 		foreach (string key in list)
@@ -974,46 +974,46 @@ public class AchievementInfo : QuestAndAchievementCommon
 		{
 			return;
 		}
-		int num2 = 0;
-		bool flag = false;
-		string a2 = string.Empty;
-		string text = string.Empty;
+		int targetCount = 0;
+		bool fired = false;
+		string achieveID = string.Empty;
+		string foundGooglePlayID = string.Empty;
 		List<string> list = new List<string>();
 		// Same exact-match rule as the stun count. Only the last matching entry is announced and
 		// removed.
 		UserInfo.PlayData.m_iAchieveActiveJerkX1000++;
 		foreach (AchievementDataAndParam achievementDataAndParam in AchievementInfo.m_dicAchieveJerking.Values)
 		{
-			num2 = achievementDataAndParam.m_data.m_iTargetParam;
-			if (num2 == UserInfo.PlayData.m_iAchieveActiveJerkX1000)
+			targetCount = achievementDataAndParam.m_data.m_iTargetParam;
+			if (targetCount == UserInfo.PlayData.m_iAchieveActiveJerkX1000)
 			{
-				flag = true;
-				a2 = achievementDataAndParam.m_data.m_strID;
-				text = achievementDataAndParam.m_data.m_strGooglePlayID;
+				fired = true;
+				achieveID = achievementDataAndParam.m_data.m_strID;
+				foundGooglePlayID = achievementDataAndParam.m_data.m_strGooglePlayID;
 			}
 			if (D.L)
 			{
 				Debug.Log("ap.m_data.m_strGameCenterID id :" + achievementDataAndParam.m_data.m_strGameCenterID);
 			}
 		}
-		if (flag)
+		if (fired)
 		{
 			string googlePlayID = null;
-			googlePlayID = text;
+			googlePlayID = foundGooglePlayID;
 			if (D.L)
 			{
 				Debug.Log("strGameCenterId id :" + googlePlayID);
 			}
 			if (googlePlayID != null)
 			{
-				string str = Localization.Get(a2 + "_BE", new object[0]);
-				AchievementInfo.SendAchieveMsg(false, str, a2 + "_BE");
+				string str = Localization.Get(achieveID + "_BE", new object[0]);
+				AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE");
 				if (D.L)
 				{
 					Debug.Log("check achievement gamecenter id :" + googlePlayID);
 				}
-				list.Add(a2);
-				flag = false;
+				list.Add(achieveID);
+				fired = false;
 			}
 		}
 		foreach (string key in list)
