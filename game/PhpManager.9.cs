@@ -152,8 +152,8 @@ internal partial class PhpManager : MonoBehaviour
 			{
 				long nItemUID = jitem["uid"].safeLong;
 				int iCount = jitem["count"].safeInt;
-				FishingItem item2 = UserInfo.Instance.GetItem(nItemUID);
-				if (item2 == null)
+				FishingItem updatedItem = UserInfo.Instance.GetItem(nItemUID);
+				if (updatedItem == null)
 				{
 					if (D.L)
 					{
@@ -162,8 +162,8 @@ internal partial class PhpManager : MonoBehaviour
 				}
 				else
 				{
-					item2.m_iCount = iCount;
-					res.m_NewItem.Set(item2);
+					updatedItem.m_iCount = iCount;
+					res.m_NewItem.Set(updatedItem);
 				}
 			}
 			bool insert_event = jres["insert_event"].safeBool;
@@ -176,23 +176,23 @@ internal partial class PhpManager : MonoBehaviour
 			// SaveNow.
 			if (insert_event)
 			{
-				FishingKeyValue item3 = new FishingKeyValue();
-				item3.m_strID = req.m_strEventID;
-				item3.m_strValue = UnityUtil.GetLeftTimeDateStr(0);
-				UserInfo.Data.m_listEventComplete.Add(item3);
+				FishingKeyValue eventComplete = new FishingKeyValue();
+				eventComplete.m_strID = req.m_strEventID;
+				eventComplete.m_strValue = UnityUtil.GetLeftTimeDateStr(0);
+				UserInfo.Data.m_listEventComplete.Add(eventComplete);
 				UserInfo.Save();
 			}
 			if (insert_achievement)
 			{
-				FishingKeyValue item4 = new FishingKeyValue();
-				item4.m_strID = req.m_strEventID;
-				UserInfo.Data.m_listAchievementComplete.Add(item4);
+				FishingKeyValue achievementComplete = new FishingKeyValue();
+				achievementComplete.m_strID = req.m_strEventID;
+				UserInfo.Data.m_listAchievementComplete.Add(achievementComplete);
 			}
 			if (insert_fishbook)
 			{
-				FishingKeyValue item5 = new FishingKeyValue();
-				item5.m_strID = req.m_strEventID;
-				UserInfo.Data.m_listFishbook.Add(item5);
+				FishingKeyValue fishbookEntry = new FishingKeyValue();
+				fishbookEntry.m_strID = req.m_strEventID;
+				UserInfo.Data.m_listFishbook.Add(fishbookEntry);
 				UserInfo.Save();
 			}
 			if (change_quest)
@@ -243,9 +243,9 @@ internal partial class PhpManager : MonoBehaviour
 		else if (res.m_iReturnCode == -4)
 		{
 			bool found = false;
-			foreach (FishingKeyValue item2 in UserInfo.Data.m_listEventComplete)
+			foreach (FishingKeyValue entry in UserInfo.Data.m_listEventComplete)
 			{
-				if (item2.m_strID != req.m_strEventID)
+				if (entry.m_strID != req.m_strEventID)
 				{
 					continue;
 				}
@@ -254,10 +254,10 @@ internal partial class PhpManager : MonoBehaviour
 			}
 			if (!found)
 			{
-				FishingKeyValue item6 = new FishingKeyValue();
-				item6.m_strID = req.m_strEventID;
-				item6.m_strValue = UnityUtil.GetLeftTimeDateStr(0);
-				UserInfo.Data.m_listEventComplete.Add(item6);
+				FishingKeyValue eventComplete = new FishingKeyValue();
+				eventComplete.m_strID = req.m_strEventID;
+				eventComplete.m_strValue = UnityUtil.GetLeftTimeDateStr(0);
+				UserInfo.Data.m_listEventComplete.Add(eventComplete);
 				if (D.L)
 				{
 					Debug.Log("ReqEventReward: already complete, id=" + req.m_strEventID);

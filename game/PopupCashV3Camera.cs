@@ -178,10 +178,10 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 	{
 		// Rows more than 18 units past either edge of the viewable area count as off screen; the
 		// margin keeps a row that is only partly visible active.
-		float num = 18f;
-		float num2 = this.m_ScorllList.viewableArea.y / 2f;
-		float num3 = this.m_ScorllList.transform.position.y + num2 + num;
-		float num4 = this.m_ScorllList.transform.position.y - num2 - num;
+		float fMargin = 18f;
+		float fHalfHeight = this.m_ScorllList.viewableArea.y / 2f;
+		float fTop = this.m_ScorllList.transform.position.y + fHalfHeight + fMargin;
+		float fBottom = this.m_ScorllList.transform.position.y - fHalfHeight - fMargin;
 		this.m_showitems.Clear();
 		for (int i = 0; i < this.m_realitems.Count; i++)
 		{
@@ -191,14 +191,14 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 			popupInAppCashScorllItem.m_fOldY = y;
 			// A row whose Y lies between the two bounds is in the band and is collected into
 			// m_showitems, which is rebuilt from scratch on every call.
-			bool flag = y > num3 || y < num4;
-			bool flag2 = fOldY > num3 || fOldY < num4;
+			bool bOutside = y > fTop || y < fBottom;
+			bool bWasOutside = fOldY > fTop || fOldY < fBottom;
 			// SetActive is called only when a row crosses the band edge, compared with its
 			// position at the previous call, so rows that stay inside or outside are not touched
 			// every move.
-			if (flag != flag2)
+			if (bOutside != bWasOutside)
 			{
-				if (flag)
+				if (bOutside)
 				{
 					popupInAppCashScorllItem.m_gameObj.SetActive(false);
 				}
@@ -207,7 +207,7 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 					popupInAppCashScorllItem.m_gameObj.SetActive(true);
 				}
 			}
-			if (!flag)
+			if (!bOutside)
 			{
 				this.m_showitems.Add(popupInAppCashScorllItem);
 			}
@@ -224,20 +224,20 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		{
 			return " ";
 		}
-		string text;
+		string strPrice;
 		switch (OptionInfo.eLanguage)
 		{
 		case LANGUAGE_OPTION.EN_KO:
-			text = this.m_data.PriceKO;
+			strPrice = this.m_data.PriceKO;
 			break;
 		case LANGUAGE_OPTION.EN_US:
-			text = this.m_data.PriceEN;
+			strPrice = this.m_data.PriceEN;
 			break;
 		case LANGUAGE_OPTION.EN_JP:
-			text = this.m_data.PriceJP;
+			strPrice = this.m_data.PriceJP;
 			break;
 		default:
-			text = this.m_data.PriceEN;
+			strPrice = this.m_data.PriceEN;
 			break;
 		}
 		string result;
@@ -248,13 +248,13 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 			ItemList itemList = PluginManager.FindInAppItem(this.m_data.ItemID);
 			if (itemList != null && itemList.formattedString.Length > 0)
 			{
-				text = itemList.formattedString;
+				strPrice = itemList.formattedString;
 			}
-			result = text + " " + Localization.Get("#S7_Lebi", new object[0]);
+			result = strPrice + " " + Localization.Get("#S7_Lebi", new object[0]);
 		}
 		else
 		{
-			result = text;
+			result = strPrice;
 		}
 		return result;
 	}
@@ -280,17 +280,17 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		}
 		GameObject original = Resources.Load("UI/PopupPanel/PopupCashV3Item") as GameObject;
 		this.m_realitems.Clear();
-		int num = 0;
+		int iRow = 0;
 		for (int i = 0; i < InappShopInfo.InstanceList.Count; i++)
 		{
 			InappShopInfo inappShopInfo = InappShopInfo.InstanceList[i];
-			int num2 = Convert.ToInt32(inappShopInfo.ItemID);
-			if (num2 >= 201)
+			int iItemID = Convert.ToInt32(inappShopInfo.ItemID);
+			if (iItemID >= 201)
 			{
 				if (inappShopInfo.Order == 0)
 				{
 					IUIListObject iUIListObject = this.m_ScorllList.CreateItem(original);
-					iUIListObject.gameObject.name = num + "_PopupCashV3Item";
+					iUIListObject.gameObject.name = iRow + "_PopupCashV3Item";
 					PopupCashV3Item component = iUIListObject.gameObject.GetComponent<PopupCashV3Item>();
 					component.SetInappShopInfo(inappShopInfo, new PopupCashV3Item.DelegatePurchase(this.OnPurchase));
 					PopupCashV3Camera.PopupInAppCashScorllItem popupInAppCashScorllItem = new PopupCashV3Camera.PopupInAppCashScorllItem();
@@ -302,16 +302,16 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 						// Korean builds hide rows from index 3 on and other builds from index 4
 						// on; DelegateListMove at the end of LoadSlot then shows whichever rows
 						// lie in the band.
-						if (num > 2)
+						if (iRow > 2)
 						{
 							popupInAppCashScorllItem.m_gameObj.SetActive(false);
 						}
 					}
-					else if (num > 3)
+					else if (iRow > 3)
 					{
 						popupInAppCashScorllItem.m_gameObj.SetActive(false);
 					}
-					num++;
+					iRow++;
 				}
 			}
 		}
@@ -324,32 +324,32 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 			}
 			return;
 		}
-		bool flag = false;
+		bool bLastMarked = false;
 		int j = 0;
 		// Each pass of the outer loop makes one group row, scanning forward until it has taken two
 		// qualifying entries or reaching the end; ID 207 is skipped when IsLebi is set.
 		while (j < InappShopInfo.InstanceList.Count)
 		{
-			InappShopInfo inappShopInfo2 = null;
-			InappShopInfo inappShopInfo3 = null;
+			InappShopInfo firstInfo = null;
+			InappShopInfo secondInfo = null;
 			while (j < InappShopInfo.InstanceList.Count)
 			{
-				int num3 = Convert.ToInt32(InappShopInfo.InstanceList[j].ItemID);
-				if (num3 >= 201)
+				int iItemID = Convert.ToInt32(InappShopInfo.InstanceList[j].ItemID);
+				if (iItemID >= 201)
 				{
-					if (!InAppCallBack.IsLebi || num3 != 207)
+					if (!InAppCallBack.IsLebi || iItemID != 207)
 					{
 						if (InappShopInfo.InstanceList[j].Order != 0)
 						{
-							if (inappShopInfo2 == null)
+							if (firstInfo == null)
 							{
-								inappShopInfo2 = InappShopInfo.InstanceList[j];
+								firstInfo = InappShopInfo.InstanceList[j];
 							}
 							else
 							{
-								if (inappShopInfo3 == null)
+								if (secondInfo == null)
 								{
-									inappShopInfo3 = InappShopInfo.InstanceList[j];
+									secondInfo = InappShopInfo.InstanceList[j];
 									j++;
 									break;
 								}
@@ -360,47 +360,47 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 				j++;
 			}
 			IUIListObject iUIListObject2 = this.m_ScorllList.CreateItem(original);
-			iUIListObject2.gameObject.name = num + "_PopupCashV3ItemGroup";
-			PopupCashV3ItemGroup component2 = iUIListObject2.gameObject.GetComponent<PopupCashV3ItemGroup>();
-			// The flag is set when the list ran out without a second entry, so that row is passed
+			iUIListObject2.gameObject.name = iRow + "_PopupCashV3ItemGroup";
+			PopupCashV3ItemGroup itemGroup = iUIListObject2.gameObject.GetComponent<PopupCashV3ItemGroup>();
+			// bLastMarked is set when the list ran out without a second entry, so that row is passed
 			// as the last one; a row with a second entry that ends exactly at the list end leaves
-			// the flag false.
-			if (inappShopInfo3 == null && j == InappShopInfo.InstanceList.Count)
+			// bLastMarked false.
+			if (secondInfo == null && j == InappShopInfo.InstanceList.Count)
 			{
-				flag = true;
+				bLastMarked = true;
 			}
-			component2.SetCashShopInfo(inappShopInfo2, inappShopInfo3, new PopupInAppCashItem.DelegatePurchase(this.OnPurchase), flag);
+			itemGroup.SetCashShopInfo(firstInfo, secondInfo, new PopupInAppCashItem.DelegatePurchase(this.OnPurchase), bLastMarked);
 			PopupCashV3Camera.PopupInAppCashScorllItem popupInAppCashScorllItem2 = new PopupCashV3Camera.PopupInAppCashScorllItem();
 			popupInAppCashScorllItem2.m_gameObj = iUIListObject2.gameObject;
 			popupInAppCashScorllItem2.m_fOldY = iUIListObject2.gameObject.transform.position.y;
 			this.m_realitems.Add(popupInAppCashScorllItem2);
 			if (Localization.IsKO)
 			{
-				if (num > 2)
+				if (iRow > 2)
 				{
 					popupInAppCashScorllItem2.m_gameObj.SetActive(false);
 				}
 			}
-			else if (num > 3)
+			else if (iRow > 3)
 			{
 				popupInAppCashScorllItem2.m_gameObj.SetActive(false);
 			}
-			num++;
+			iRow++;
 		}
 		// If no group row was marked last, an empty hidden group row is appended and marked last
 		// instead.
-		if (!flag)
+		if (!bLastMarked)
 		{
 			IUIListObject iUIListObject3 = this.m_ScorllList.CreateItem(original);
-			iUIListObject3.gameObject.name = num + "_PopupCashV3ItemGroup";
-			PopupCashV3ItemGroup component3 = iUIListObject3.gameObject.GetComponent<PopupCashV3ItemGroup>();
-			component3.SetCashShopInfo(null, null, new PopupInAppCashItem.DelegatePurchase(this.OnPurchase), true);
+			iUIListObject3.gameObject.name = iRow + "_PopupCashV3ItemGroup";
+			PopupCashV3ItemGroup emptyGroup = iUIListObject3.gameObject.GetComponent<PopupCashV3ItemGroup>();
+			emptyGroup.SetCashShopInfo(null, null, new PopupInAppCashItem.DelegatePurchase(this.OnPurchase), true);
 			PopupCashV3Camera.PopupInAppCashScorllItem popupInAppCashScorllItem3 = new PopupCashV3Camera.PopupInAppCashScorllItem();
 			popupInAppCashScorllItem3.m_gameObj = iUIListObject3.gameObject;
 			popupInAppCashScorllItem3.m_fOldY = iUIListObject3.gameObject.transform.position.y;
 			this.m_realitems.Add(popupInAppCashScorllItem3);
 			popupInAppCashScorllItem3.m_gameObj.SetActive(false);
-			num++;
+			iRow++;
 		}
 		this.m_btnCheckBox.gameObject.SetActive(false);
 		// This must run after every row exists so that the initial active state and m_showitems
@@ -418,17 +418,17 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 
 	public void UpdateCurLebi()
 	{
-		int num = 0;
+		int iBalance = 0;
 		if (PluginManager.Instance.InAppPlugIn)
 		{
 			// A negative balance hides the balance text by moving it to layer 14; when there is no
 			// plugin the balance stays 0 and is shown.
-			num = PluginManager.Instance.InAppPlugIn.iapRequestBalance(UserInfo.HubUID.ToString());
+			iBalance = PluginManager.Instance.InAppPlugIn.iapRequestBalance(UserInfo.HubUID.ToString());
 		}
-		if (num >= 0)
+		if (iBalance >= 0)
 		{
 			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, 13);
-			this.m_textLebi.LocalizedText = Localization.Get("#S7_Lebi", new object[0]) + " " + num;
+			this.m_textLebi.LocalizedText = Localization.Get("#S7_Lebi", new object[0]) + " " + iBalance;
 		}
 		else
 		{
@@ -671,12 +671,12 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		{
 			// Drops the first character of PriceEN and then any "$"; double.Parse throws when what
 			// remains is not a number, such as an empty price.
-			string text = this.m_data.PriceEN;
-			if (text.Length > 0)
+			string strPrice = this.m_data.PriceEN;
+			if (strPrice.Length > 0)
 			{
-				text = text.Substring(1);
+				strPrice = strPrice.Substring(1);
 			}
-			string s = text;
+			string s = strPrice;
 			s = s.Replace("$", string.Empty);
 			double amount = double.Parse(s);
 			if (PluginManager.Instance.InAppPlugIn != null)
@@ -685,8 +685,8 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 			}
 			this.OnBuyEnd();
 			bool isGuest = Hub2Manager.Instance.IsGuest;
-			bool flag = UserInfo.GetFirstEnter("rec_hub_by_inapp") != null;
-			bool flag2 = isGuest && !flag;
+			bool bRecommended = UserInfo.GetFirstEnter("rec_hub_by_inapp") != null;
+			bool bShowRecommend = isGuest && !bRecommended;
 		}
 	}
 
@@ -694,14 +694,14 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 	{
 		UIManager.SafeUnlockInput();
 		PluginManager.Instance.HideLoading();
-		string text = string.Empty;
+		string strArgs = string.Empty;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] != null)
 			{
-				text = string.Concat(new object[]
+				strArgs = string.Concat(new object[]
 				{
-					text,
+					strArgs,
 					string.Empty,
 					i,
 					"=",
@@ -712,7 +712,7 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		}
 		if (D.L)
 		{
-			Debug.Log("PluginInApp_EndBuySuccess:" + text);
+			Debug.Log("PluginInApp_EndBuySuccess:" + strArgs);
 		}
 		ItemList itemList = PluginManager.FindInAppItem(this.m_data.ItemID);
 		if (D.L)

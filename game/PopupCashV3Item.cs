@@ -38,17 +38,17 @@ public class PopupCashV3Item : MonoBehaviour
 
 	public string GetItemDesc(string strItemID, int iCount)
 	{
-		string text = Localization.Get(strItemID, new object[0]);
+		string strDesc = Localization.Get(strItemID, new object[0]);
 		// Item IDs containing "Ie_9998" are shown with " + n"; all others are shown with " xn".
 		if (strItemID.Contains("Ie_9998"))
 		{
-			text = text + " + " + iCount;
+			strDesc = strDesc + " + " + iCount;
 		}
 		else
 		{
-			text = text + " x" + iCount;
+			strDesc = strDesc + " x" + iCount;
 		}
-		return text;
+		return strDesc;
 	}
 
 	public void LoadIcon(string strItemID)
@@ -99,86 +99,86 @@ public class PopupCashV3Item : MonoBehaviour
 		this.m_textCash.Text = this.m_data.CashBase.ToString();
 		this.m_textCashBonus.Text = this.m_data.CashBonus1.ToString();
 		this.m_textItemName.LocalizedText = "#InApp_" + this.m_data.ItemID;
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		string text = null;
-		string text2 = null;
-		string text3 = null;
-		string text4 = null;
-		text = Localization.Get("Ie_9999_01", new object[0]);
-		num = this.m_data.CashBase;
-		num2 = this.m_data.CashBonus1;
-		num3 = this.m_data.CashBonus2;
+		float fCashBase = 0f;
+		float fCashBonus1 = 0f;
+		float fCashBonus2 = 0f;
+		string strCashUnit = null;
+		string strBonus1 = null;
+		string strBonus2 = null;
+		string strCash = null;
+		strCashUnit = Localization.Get("Ie_9999_01", new object[0]);
+		fCashBase = this.m_data.CashBase;
+		fCashBonus1 = this.m_data.CashBonus1;
+		fCashBonus2 = this.m_data.CashBonus2;
 		StringBuilder stringBuilder = new StringBuilder();
-		stringBuilder.Append(Localization.GetRealCurrency(num));
+		stringBuilder.Append(Localization.GetRealCurrency(fCashBase));
 		stringBuilder.Append(" ");
-		stringBuilder.Append(text);
-		text4 = stringBuilder.ToString();
-		this.m_textCash.LocalizedText = text4;
-		text2 = Localization.GetRealCurrency(num2);
-		text3 = Localization.GetRealCurrency(num3);
-		string text5;
+		stringBuilder.Append(strCashUnit);
+		strCash = stringBuilder.ToString();
+		this.m_textCash.LocalizedText = strCash;
+		strBonus1 = Localization.GetRealCurrency(fCashBonus1);
+		strBonus2 = Localization.GetRealCurrency(fCashBonus2);
+		string strBonus;
 		StringBuilder stringBuilder2 = new StringBuilder();
 		stringBuilder2.Append("+");
-		stringBuilder2.Append(text2);
+		stringBuilder2.Append(strBonus1);
 		stringBuilder2.Append(" ");
-		stringBuilder2.Append(text);
+		stringBuilder2.Append(strCashUnit);
 		StringBuilder stringBuilder3 = new StringBuilder();
 		stringBuilder3.Append("+");
-		stringBuilder3.Append(text3);
+		stringBuilder3.Append(strBonus2);
 		stringBuilder3.Append(" ");
-		stringBuilder3.Append(text);
-		text2 = stringBuilder2.ToString();
-		text3 = stringBuilder3.ToString();
+		stringBuilder3.Append(strCashUnit);
+		strBonus1 = stringBuilder2.ToString();
+		strBonus2 = stringBuilder3.ToString();
 		// With a second bonus both bonus lines are shown at character size 4; otherwise one line
 		// or nothing is shown at size 5, and a first bonus of 0 gives empty text.
-		if (num3 > 0f)
+		if (fCashBonus2 > 0f)
 		{
-			text5 = text2 + "\n" + text3;
+			strBonus = strBonus1 + "\n" + strBonus2;
 			this.m_textCashBonus.characterSize = 4f;
 		}
 		else
 		{
-			if (num2 == 0f)
+			if (fCashBonus1 == 0f)
 			{
-				text5 = string.Empty;
+				strBonus = string.Empty;
 			}
 			else
 			{
-				text5 = text2;
+				strBonus = strBonus1;
 			}
 			this.m_textCashBonus.characterSize = 5f;
 		}
-		this.m_textCashBonus.LocalizedText = text5;
-		string text6 = " ";
+		this.m_textCashBonus.LocalizedText = strBonus;
+		string strPrice = " ";
 		switch (OptionInfo.eLanguage)
 		{
 		case LANGUAGE_OPTION.EN_KO:
-			text6 = this.m_data.PriceKO;
+			strPrice = this.m_data.PriceKO;
 			break;
 		case LANGUAGE_OPTION.EN_JP:
-			text6 = this.m_data.PriceJP;
+			strPrice = this.m_data.PriceJP;
 			break;
 		default:
-			text6 = this.m_data.PriceEN;
+			strPrice = this.m_data.PriceEN;
 			break;
 		}
 		// The table price for the language is passed to GetInAppPrice as the fallback value.
-		text6 = PluginManager.GetInAppPrice(this.m_data.ItemID.ToString(), text6);
+		strPrice = PluginManager.GetInAppPrice(this.m_data.ItemID.ToString(), strPrice);
 		if (InAppCallBack.IsLebi)
 		{
 			ItemList itemList = PluginManager.FindInAppItem(this.m_data.ItemID.ToString());
 			if (itemList != null && itemList.formattedString.Length > 0)
 			{
-				text6 = itemList.formattedString;
+				strPrice = itemList.formattedString;
 			}
 			this.m_textBuyPrice.alignment = SpriteText.Alignment_Type.Center;
-			this.m_textBuyPrice.LocalizedText = text6 + " " + Localization.Get("#S7_Lebi", new object[0]);
+			this.m_textBuyPrice.LocalizedText = strPrice + " " + Localization.Get("#S7_Lebi", new object[0]);
 		}
 		else
 		{
-			this.m_textBuyPrice.LocalizedText = text6;
+			this.m_textBuyPrice.LocalizedText = strPrice;
 		}
 	}
 
