@@ -406,18 +406,18 @@ public class InGameSkillPanel : MonoBehaviour
 				m_tmReelButton.parent = GetTransform();
 				m_tmReelButton.localScale = new Vector3(m_fReelScaleOrg, m_fReelScaleOrg, 1f);
 				m_tmReelButton.localPosition = TackleData.vReelButtonPos;
-				GameObject gameObject = Object.Instantiate(Resources.Load("UI/InGamePanel/Re_Handle")) as GameObject;
-				if (gameObject == null && D.L)
+				GameObject goReelHandle = Object.Instantiate(Resources.Load("UI/InGamePanel/Re_Handle")) as GameObject;
+				if (goReelHandle == null && D.L)
 				{
 					Debug.LogError("Couldn't Load Reel Handle");
 				}
 				// The handle is instantiated fresh for each load and parented under the button, 25
 				// units above its centre.
-				m_tmReelHandle = gameObject.transform;
+				m_tmReelHandle = goReelHandle.transform;
 				m_tmReelHandle.parent = m_tmReelButton;
 				m_tmReelHandle.localScale = Vector3.one;
 				m_tmReelHandle.localPosition = new Vector3(0f, 25f, 2f);
-				m_spriteReelHandle = gameObject.GetComponent<PackedSprite>();
+				m_spriteReelHandle = goReelHandle.GetComponent<PackedSprite>();
 				// The panel's own position is saved here, with x forced to 0, so the tutorial
 				// methods can move it forward and restore it.
 				m_vOrgInGameSkillPanelPos = GetTransform().localPosition;
@@ -452,32 +452,32 @@ public class InGameSkillPanel : MonoBehaviour
 	public void LoadReelEffect()
 	{
 		string path = "Effect/Prefabs/feb_aura";
-		GameObject gameObject = Object.Instantiate(Resources.Load(path)) as GameObject;
-		gameObject.transform.parent = m_tmReelButton;
+		GameObject goAura = Object.Instantiate(Resources.Load(path)) as GameObject;
+		goAura.transform.parent = m_tmReelButton;
 		Vector3 localPosition = Vector3.zero;
 		localPosition.z = -1f;
-		gameObject.transform.localPosition = localPosition;
-		m_AuraParticleSys = gameObject.GetComponent<ParticleSystem>();
+		goAura.transform.localPosition = localPosition;
+		m_AuraParticleSys = goAura.GetComponent<ParticleSystem>();
 		// Each effect is played and then stopped at once, which leaves it loaded and idle until it
 		// is needed.
 		m_AuraParticleSys.Play();
 		m_AuraParticleSys.Stop();
 		path = "Effect/Prefabs/feb_rotate";
-		GameObject gameObject2 = Object.Instantiate(Resources.Load(path)) as GameObject;
-		gameObject2.transform.parent = m_tmReelButton;
+		GameObject goRotate = Object.Instantiate(Resources.Load(path)) as GameObject;
+		goRotate.transform.parent = m_tmReelButton;
 		localPosition = Vector3.zero;
 		localPosition.z = 0.5f;
-		gameObject2.transform.localPosition = localPosition;
-		m_RotateParticleSys = gameObject2.GetComponent<ParticleSystem>();
+		goRotate.transform.localPosition = localPosition;
+		m_RotateParticleSys = goRotate.GetComponent<ParticleSystem>();
 		m_RotateParticleSys.Play();
 		m_RotateParticleSys.Stop();
 		path = "Effect/Prefabs/eff_touch";
-		GameObject gameObject3 = Object.Instantiate(Resources.Load(path)) as GameObject;
-		gameObject3.transform.parent = m_tmReelButton;
+		GameObject goTouch = Object.Instantiate(Resources.Load(path)) as GameObject;
+		goTouch.transform.parent = m_tmReelButton;
 		localPosition = Vector3.zero;
 		localPosition.z = 0.5f;
-		gameObject3.transform.localPosition = localPosition;
-		m_TouchParticleSys = gameObject3.GetComponent<ParticleSystem>();
+		goTouch.transform.localPosition = localPosition;
+		m_TouchParticleSys = goTouch.GetComponent<ParticleSystem>();
 		m_TouchParticleSys.Play();
 		m_TouchParticleSys.Stop();
 	}
@@ -952,17 +952,17 @@ public class InGameSkillPanel : MonoBehaviour
 		// The swipe length is a fraction of the screen width, and its sign gives the direction.
 		// For example, a 324-pixel drag on a 1080-pixel screen gives 0.3, which is then compared
 		// with fPortraitJerkRatio.
-		float num = (fDevicePosX - fOrgPosX) * m_fInvScreenWidth;
+		float fSwipeRatio = (fDevicePosX - fOrgPosX) * m_fInvScreenWidth;
 		// Only a swipe in the direction the fish is moving counts. A swipe the other way leaves
 		// m_bJerkOK unchanged.
 		if (TargetFishInfo.m_bMoveRight)
 		{
-			if (num > InGameData.fPortraitJerkRatio)
+			if (fSwipeRatio > InGameData.fPortraitJerkRatio)
 			{
 				m_bJerkOK = true;
 			}
 		}
-		else if (num < 0f - InGameData.fPortraitJerkRatio)
+		else if (fSwipeRatio < 0f - InGameData.fPortraitJerkRatio)
 		{
 			m_bJerkOK = true;
 		}
@@ -999,16 +999,16 @@ public class InGameSkillPanel : MonoBehaviour
 		else
 		{
 			EquipAbilityInfo currentAbility = EquipInfo.currentAbility;
-			float num = 0f;
-			num += currentAbility.BaseRodDamageNoUpgrade * currentAbility.RodOptionDamageJerking;
-			num += currentAbility.BaseReelDamageNoUpgrade * currentAbility.ReelOptionDamageJerking;
+			float fJerkingOptionDamage = 0f;
+			fJerkingOptionDamage += currentAbility.BaseRodDamageNoUpgrade * currentAbility.RodOptionDamageJerking;
+			fJerkingOptionDamage += currentAbility.BaseReelDamageNoUpgrade * currentAbility.ReelOptionDamageJerking;
 			// The base jerk damage is power times the tackle constant. The rod and reel jerking
 			// option damage is added on top of it.
-			float num2 = EquipInfo.m_fPower * TackleData.fDamageConst;
-			FightingUtil.DecreaseHealth(num2 + num);
+			float fJerkingBasicDamage = EquipInfo.m_fPower * TackleData.fDamageConst;
+			FightingUtil.DecreaseHealth(fJerkingBasicDamage + fJerkingOptionDamage);
 			if (D.L)
 			{
-				Debug.LogError("fJerkingOptionDamage=" + num + ", fJerkingBasicDamage=" + num2);
+				Debug.LogError("fJerkingOptionDamage=" + fJerkingOptionDamage + ", fJerkingBasicDamage=" + fJerkingBasicDamage);
 			}
 		}
 		// A successful jerk pulls the fish in by a tenth of its run-away distance. This can push
@@ -1419,9 +1419,9 @@ public class InGameSkillPanel : MonoBehaviour
 		{
 			// Both animations are evaluated every frame, so scale and alpha keep moving together.
 			// The state ends only when both have arrived.
-			bool flag = AnimateReelScaleDown();
-			bool flag2 = AnimateReelAlphaDown();
-			if (flag && flag2)
+			bool bScaleDone = AnimateReelScaleDown();
+			bool bAlphaDone = AnimateReelAlphaDown();
+			if (bScaleDone && bAlphaDone)
 			{
 				m_fAccumInactiveTime = 0f;
 				SetReelUIAniState(REEL_UI_ANI_STATE.ReelUIIdle);
@@ -1467,7 +1467,7 @@ public class InGameSkillPanel : MonoBehaviour
 	private void UpdateReelUIJerkingBack()
 	{
 		CheckBoostInput();
-		bool flag = false;
+		bool bStopped = false;
 		Vector3 position = m_tmReelButton.position;
 		if (TargetFishInfo.m_bMoveRight)
 		{
@@ -1481,7 +1481,7 @@ public class InGameSkillPanel : MonoBehaviour
 				m_vAngle.x = 270f;
 				m_vAngleIncVal = Vector3.zero;
 				m_vAngleIncVal.x = 45f;
-				flag = true;
+				bStopped = true;
 			}
 		}
 		else
@@ -1494,10 +1494,10 @@ public class InGameSkillPanel : MonoBehaviour
 				m_vAngle.x = 90f;
 				m_vAngleIncVal = Vector3.zero;
 				m_vAngleIncVal.x = 45f;
-				flag = true;
+				bStopped = true;
 			}
 		}
-		if (flag)
+		if (bStopped)
 		{
 			m_fVibAmp = 5f;
 			m_fDecAmpVal = 1.5f;
@@ -1567,7 +1567,7 @@ public class InGameSkillPanel : MonoBehaviour
 	private void UpdateReelUIStunBack()
 	{
 		CheckBoostInput();
-		bool flag = false;
+		bool bStopped = false;
 		Vector3 position = m_tmReelButton.position;
 		// The button eases towards -80 but is stopped at -70, then shakes vertically with the same
 		// decay as the jerk shake.
@@ -1579,9 +1579,9 @@ public class InGameSkillPanel : MonoBehaviour
 			m_vAngle.y = 270f;
 			m_vAngleIncVal = Vector3.zero;
 			m_vAngleIncVal.y = 45f;
-			flag = true;
+			bStopped = true;
 		}
-		if (flag)
+		if (bStopped)
 		{
 			m_fVibAmp = 5f;
 			m_fDecAmpVal = 1.5f;

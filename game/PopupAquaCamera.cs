@@ -244,29 +244,29 @@ public class PopupAquaCamera : MonoBehaviour, IPopupCamera
 	/// </summary>
 	private void ResizeForBuySpecialAqua()
 	{
-		float num = this.m_textSpecialDesc.GetDisplayLineCount();
-		float num2 = num * this.m_textSpecialDesc.characterSize;
-		num2 += (num - 1f) * this.m_textSpecialDesc.lineSpacing;
+		float fLineCount = this.m_textSpecialDesc.GetDisplayLineCount();
+		float fTextHeight = fLineCount * this.m_textSpecialDesc.characterSize;
+		fTextHeight += (fLineCount - 1f) * this.m_textSpecialDesc.lineSpacing;
 		Vector3 localPosition = this.m_tmUnderline.localPosition;
 		Vector3 localPosition2 = this.m_textBuyAquaDesc.transform.localPosition;
-		if (num2 > 11.55f)
+		if (fTextHeight > 11.55f)
 		{
-			float d = num2 - 11.55f;
-			Transform transform = this.m_arrBg3x3[3].transform;
-			Vector3 localPosition3 = transform.localPosition;
+			float d = fTextHeight - 11.55f;
+			Transform tmBg3 = this.m_arrBg3x3[3].transform;
+			Vector3 localPosition3 = tmBg3.localPosition;
 			localPosition3.y += d;
-			transform.localPosition = localPosition3;
-			Transform transform2 = this.m_arrBg3x3[0].transform;
-			Vector3 localPosition4 = transform2.localPosition;
+			tmBg3.localPosition = localPosition3;
+			Transform tmBg0 = this.m_arrBg3x3[0].transform;
+			Vector3 localPosition4 = tmBg0.localPosition;
 			localPosition4.y -= d;
-			transform2.localPosition = localPosition4;
+			tmBg0.localPosition = localPosition4;
 			Vector3 localPosition5 = this.m_tmAquaImgPos.localPosition;
 			localPosition5.y += d;
 			this.m_tmAquaImgPos.localPosition = localPosition5;
 			localPosition.y = -16f - d;
 			localPosition2.y = -16.5f - d;
-			float num3 = localPosition3.y - localPosition4.y;
-			this.m_arrBg3x3[1].SetSize(this.m_arrBg3x3[1].width, num3);
+			float fMiddleHeight = localPosition3.y - localPosition4.y;
+			this.m_arrBg3x3[1].SetSize(this.m_arrBg3x3[1].width, fMiddleHeight);
 			this.m_arrBg3x3[1].SetCustomMeshResize3x3();
 		}
 		else
@@ -400,24 +400,24 @@ public class PopupAquaCamera : MonoBehaviour, IPopupCamera
 	/// </summary>
 	private void SetButtonUI()
 	{
-		int num = 2;
-		int num2 = 3;
-		Vector3 localPosition = this.m_arrBtn[num].gameObject.transform.localPosition;
+		int iCashBtn = 2;
+		int iGoldBtn = 3;
+		Vector3 localPosition = this.m_arrBtn[iCashBtn].gameObject.transform.localPosition;
 		if (this.m_data.m_iGoldPrice > 0 && this.m_data.m_iCashPrice > 0)
 		{
-			this.m_arrBtn[num2].gameObject.SetActive(true);
-			this.m_arrBtn[num].gameObject.SetActive(true);
+			this.m_arrBtn[iGoldBtn].gameObject.SetActive(true);
+			this.m_arrBtn[iCashBtn].gameObject.SetActive(true);
 		}
 		else if (this.m_data.m_iGoldPrice == 0 && this.m_data.m_iCashPrice > 0)
 		{
-			this.m_arrBtn[num2].gameObject.SetActive(false);
-			this.m_arrBtn[num].gameObject.SetActive(true);
-			this.m_arrBtn[num].gameObject.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
+			this.m_arrBtn[iGoldBtn].gameObject.SetActive(false);
+			this.m_arrBtn[iCashBtn].gameObject.SetActive(true);
+			this.m_arrBtn[iCashBtn].gameObject.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
 		}
 		else if (this.m_data.m_iGoldPrice > 0 && this.m_data.m_iCashPrice == 0)
 		{
-			this.m_arrBtn[num].gameObject.SetActive(false);
-			this.m_arrBtn[num2].gameObject.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
+			this.m_arrBtn[iCashBtn].gameObject.SetActive(false);
+			this.m_arrBtn[iGoldBtn].gameObject.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
 		}
 	}
 

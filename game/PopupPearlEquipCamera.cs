@@ -105,20 +105,20 @@ public class PopupPearlEquipCamera : MonoBehaviour, IPopupCamera
 	private void Awake()
 	{
 		Object @object = Resources.Load("UI/PopupPanel/PopupPearlIndicator");
-		GameObject gameObject = Object.Instantiate(@object) as GameObject;
-		gameObject.name = "1_Pearl_Indicator";
-		gameObject.transform.parent = m_imgBG.transform;
-		gameObject.transform.localPosition = new Vector3(0f, 67f, -0.1f);
-		m_pearlIndicator = gameObject.GetComponent<PopupPearlIndicator>();
+		GameObject goIndicator = Object.Instantiate(@object) as GameObject;
+		goIndicator.name = "1_Pearl_Indicator";
+		goIndicator.transform.parent = m_imgBG.transform;
+		goIndicator.transform.localPosition = new Vector3(0f, 67f, -0.1f);
+		m_pearlIndicator = goIndicator.GetComponent<PopupPearlIndicator>();
 
 		m_pearlIndicator.m_delUnequip = DelegateUnequip;
 		m_pearlIndicator.m_delEvolution = DelegateEvolution;
 		m_pearlIndicator.m_delRefreshData = DelegateRefreshData;
 
 		@object = Resources.Load("UI/PopupPanel/PopupPearlEquipItemList");
-		GameObject gameObject2 = Object.Instantiate(@object) as GameObject;
-		gameObject2.name = "PopupPearlEquipItemList";
-		m_PearlItemList = gameObject2.GetComponent<PopupPearlEquipItemList>();
+		GameObject goItemList = Object.Instantiate(@object) as GameObject;
+		goItemList.name = "PopupPearlEquipItemList";
+		m_PearlItemList = goItemList.GetComponent<PopupPearlEquipItemList>();
 		m_PearlItemList.m_delSelectChild2 = DelegateSelect;
 		m_PearlItemList.transform.parent = m_tmPearlListWrapper;
 		m_PearlItemList.transform.localPosition = new Vector3(0f, -4f, 0f);
@@ -127,12 +127,12 @@ public class PopupPearlEquipCamera : MonoBehaviour, IPopupCamera
 		m_PearlItemList.Init(-0.1f, 5, 2, PEARL_LIST_TYPE.ALL_DIM_SELECTED_EQUIP, true);
 
 		@object = Resources.Load("UI/PopupPanel/PopupPageControl");
-		GameObject gameObject3 = Object.Instantiate(@object) as GameObject;
-		gameObject3.name = "4_PageControl";
-		m_tmPageControl = gameObject3.transform;
+		GameObject goPageControl = Object.Instantiate(@object) as GameObject;
+		goPageControl.name = "4_PageControl";
+		m_tmPageControl = goPageControl.transform;
 		m_tmPageControl.parent = m_imgBG.transform;
 		m_tmPageControl.localPosition = new Vector3(0f, -64f, -0.1f);
-		m_pageControl = gameObject3.GetComponent<PopupPageControl>();
+		m_pageControl = goPageControl.GetComponent<PopupPageControl>();
 		m_pageControl.SetPage(m_PearlItemList.GetPageText(), m_PearlItemList.IsEnablePrev,
 			m_PearlItemList.IsEnableNext);
 
@@ -140,9 +140,9 @@ public class PopupPearlEquipCamera : MonoBehaviour, IPopupCamera
 		m_pageControl.m_delRight = OnNextPage;
 
 		@object = Resources.Load("UI/PopupPanel/PopupPearlSortExtend");
-		GameObject gameObject4 = Object.Instantiate(@object) as GameObject;
-		gameObject4.name = "PopupPearlSortExtend";
-		m_PearSortExtend = gameObject4.GetComponent<PopupPearlEquipItemSortExtend>();
+		GameObject goSortExtend = Object.Instantiate(@object) as GameObject;
+		goSortExtend.name = "PopupPearlSortExtend";
+		m_PearSortExtend = goSortExtend.GetComponent<PopupPearlEquipItemSortExtend>();
 		m_PearSortExtend.transform.parent = m_tmPearlListWrapper;
 		m_PearSortExtend.transform.localPosition = new Vector3(0f, -14f, 0f);
 		m_PearSortExtend.m_ChangeSortOrderFunc = ChangeSortOrder;
@@ -752,21 +752,21 @@ public class PopupPearlEquipCamera : MonoBehaviour, IPopupCamera
 			popup.Init("#PopupPearlChangeTitle", "#PopupPearlChangeMsg", jewelleryInfo.m_iDisassemble_Gold, jewelleryInfo.m_iDisassemble_Cash);
 			popup.m_delCommand = delegate(PopupSimpleCurrencyCommandType type)
 			{
-				int num = 0;
-				int num2 = 0;
+				int goldPrice = 0;
+				int cashPrice = 0;
 				if (type == PopupSimpleCurrencyCommandType.Cash)
 				{
-					num2 = jewelleryInfo.m_iDisassemble_Cash;
+					cashPrice = jewelleryInfo.m_iDisassemble_Cash;
 				}
 				else
 				{
-					num = jewelleryInfo.m_iDisassemble_Gold;
+					goldPrice = jewelleryInfo.m_iDisassemble_Gold;
 				}
 				PopupPearlEquipCommandData popupPearlEquipCommandData = new PopupPearlEquipCommandData();
 				popupPearlEquipCommandData.pearlData = m_data;
 				popupPearlEquipCommandData.changeData = data;
-				popupPearlEquipCommandData.goldPrice = num;
-				popupPearlEquipCommandData.cashPrice = num2;
+				popupPearlEquipCommandData.goldPrice = goldPrice;
+				popupPearlEquipCommandData.cashPrice = cashPrice;
 				m_delCommand(PopupPearlEquipCommandType.Change, popupPearlEquipCommandData);
 				SubPopup.Hide();
 			};
@@ -784,20 +784,20 @@ public class PopupPearlEquipCamera : MonoBehaviour, IPopupCamera
 		popup.Init("#PopupPearl_ButtonUnequip", "#PopupPearlUnequipMsg", jewelleryInfo.m_iDisassemble_Gold, jewelleryInfo.m_iDisassemble_Cash);
 		popup.m_delCommand = delegate(PopupSimpleCurrencyCommandType type)
 		{
-			int num = 0;
-			int num2 = 0;
+			int goldPrice = 0;
+			int cashPrice = 0;
 			if (type == PopupSimpleCurrencyCommandType.Cash)
 			{
-				num2 = jewelleryInfo.m_iDisassemble_Cash;
+				cashPrice = jewelleryInfo.m_iDisassemble_Cash;
 			}
 			else
 			{
-				num = jewelleryInfo.m_iDisassemble_Gold;
+				goldPrice = jewelleryInfo.m_iDisassemble_Gold;
 			}
 			PopupPearlEquipCommandData popupPearlEquipCommandData = new PopupPearlEquipCommandData();
 			popupPearlEquipCommandData.pearlData = m_data;
-			popupPearlEquipCommandData.goldPrice = num;
-			popupPearlEquipCommandData.cashPrice = num2;
+			popupPearlEquipCommandData.goldPrice = goldPrice;
+			popupPearlEquipCommandData.cashPrice = cashPrice;
 			m_delCommand(PopupPearlEquipCommandType.Unequip, popupPearlEquipCommandData);
 			
 		};
