@@ -361,8 +361,8 @@ public class GameData : MonoBehaviour {
 				break;
 			}
 
-			string text = PhpManagerUtil.BytesToString(bin_raw);
-			JSONObject json = new JSONObject(text);
+			string json_text = PhpManagerUtil.BytesToString(bin_raw);
+			JSONObject json = new JSONObject(json_text);
 			yield return StartCoroutine(SeperateRead(json));
 		}
 
@@ -2300,10 +2300,10 @@ public class GameData : MonoBehaviour {
 			return false;
 		}
 		
-		int val1 = GetItemCompareData(strDestID);
-		int val2 = GetItemCompareData(strCompareID);
+		int iDestValue = GetItemCompareData(strDestID);
+		int iCompareValue = GetItemCompareData(strCompareID);
 		
-		if(val1 > val2)
+		if(iDestValue > iCompareValue)
 		{
 			return true;
 		}
@@ -2322,10 +2322,10 @@ public class GameData : MonoBehaviour {
 			return false;
 		}
 		
-		int val1 = GetItemCompareData(strDestID);
-		int val2 = GetItemCompareData(strCompareID);
+		int iDestValue = GetItemCompareData(strDestID);
+		int iCompareValue = GetItemCompareData(strCompareID);
 		
-		if(val1 > val2)
+		if(iDestValue > iCompareValue)
 		{
 			return true;
 		}
@@ -2344,10 +2344,10 @@ public class GameData : MonoBehaviour {
 			return false;
 		}
 		
-		int val1 = GetItemCompareData(strDestID);
-		int val2 = GetItemCompareData(strCompareID);
+		int iDestValue = GetItemCompareData(strDestID);
+		int iCompareValue = GetItemCompareData(strCompareID);
 		
-		if(val1 > val2)
+		if(iDestValue > iCompareValue)
 		{
 			return true;
 		}
@@ -2366,10 +2366,10 @@ public class GameData : MonoBehaviour {
 			return false;
 		}
 		
-		int val1 = GetItemCompareData(strDestID);
-		int val2 = GetItemCompareData(strCompareID);
+		int iDestValue = GetItemCompareData(strDestID);
+		int iCompareValue = GetItemCompareData(strCompareID);
 		
-		if(val1 > val2)
+		if(iDestValue > iCompareValue)
 		{
 			return true;
 		}

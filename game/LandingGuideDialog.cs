@@ -127,9 +127,9 @@ public class LandingGuideDialog : MonoBehaviour
 	{
 		if (InGameInfo.IsBattleMode)
 		{
-			float num = 6f;
+			float fMargin = 6f;
 			// Leaves room for the NPC face and a 6-unit margin inside 90% of the background width.
-			m_textBattleTip.maxWidth = m_imgDescBGForBattle.width * 0.9f - m_NpcFaceForBattle.width - num;
+			m_textBattleTip.maxWidth = m_imgDescBGForBattle.width * 0.9f - m_NpcFaceForBattle.width - fMargin;
 			// Random.Range with int bounds excludes the upper bound, so a tip from 01 to 10 is
 			// chosen.
 			string tKey = string.Format("#BattleTip_{0:00}", UnityEngine.Random.Range(1, 11));
@@ -602,37 +602,37 @@ public class LandingGuideDialog : MonoBehaviour
 	/// </summary>
 	private List<string> MakeGuideTextList(string localizeTextName)
 	{
-		string text = Localization.Get(localizeTextName, new object[0]);
-		if (text != null)
+		string fullText = Localization.Get(localizeTextName, new object[0]);
+		if (fullText != null)
 		{
-			List<string> list = new List<string>();
-			int num = 0;
-			string[] array = text.Split(new char[]
+			List<string> chunks = new List<string>();
+			int chunkLength = 0;
+			string[] words = fullText.Split(new char[]
 			{
 				' '
 			});
-			string text2 = string.Empty;
-			foreach (string text3 in array)
+			string chunk = string.Empty;
+			foreach (string word in words)
 			{
-				if (num < 1000)
+				if (chunkLength < 1000)
 				{
-					text2 = text2 + text3 + " ";
-					num += text3.Length;
-					if (num >= 1000)
+					chunk = chunk + word + " ";
+					chunkLength += word.Length;
+					if (chunkLength >= 1000)
 					{
-						num = 0;
-						list.Add(text2);
-						text2 = string.Empty;
+						chunkLength = 0;
+						chunks.Add(chunk);
+						chunk = string.Empty;
 					}
 				}
 			}
 			// Adds the last partial chunk. Text that fills chunks exactly adds no empty chunk at
 			// the end.
-			if (num > 0)
+			if (chunkLength > 0)
 			{
-				list.Add(text2);
+				chunks.Add(chunk);
 			}
-			return list;
+			return chunks;
 		}
 		if (D.L)
 		{

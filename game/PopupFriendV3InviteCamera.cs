@@ -1220,13 +1220,13 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		{
 			wait = true;
 			int max_gamefriend = 30;
-			Hub2Manager.Instance.Request_FriendsGame(0, max_gamefriend, (bool success2, List<Hub2Friend> list2) =>
+			Hub2Manager.Instance.Request_FriendsGame(0, max_gamefriend, (bool ok, List<Hub2Friend> friends) =>
 			{
 				wait = false;
-				success = success2;
-				if (list2 != null)
+				success = ok;
+				if (friends != null)
 				{
-					UserInfo.ListFriendGameHub = list2;
+					UserInfo.ListFriendGameHub = friends;
 				}
 			});
 			while (wait)
@@ -1340,12 +1340,12 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		{
 			wait = true;
 			success = false;
-			Hub2Manager.Instance.Request_facebook_received_invitation((bool success2, bool cancel2, List<FriendFacebookReceivedInvite> list2) =>
+			Hub2Manager.Instance.Request_facebook_received_invitation((bool ok, bool cancelled, List<FriendFacebookReceivedInvite> invites) =>
 			{
 				wait = false;
-				success = success2;
-				facebook_auth_cancel = cancel2;
-				LastFacebookReceivedInvite = list2;
+				success = ok;
+				facebook_auth_cancel = cancelled;
+				LastFacebookReceivedInvite = invites;
 			});
 			while (wait)
 			{
@@ -1443,9 +1443,9 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 			if (D.L) Debug.LogError("check Request_FriendsOther");
 			List<Hub2Friend> listOther = null;
 			{
-				Hub2Manager.Instance.Request_FriendsOther(0, 100, (bool success2, List<Hub2Friend> list2) =>
+				Hub2Manager.Instance.Request_FriendsOther(0, 100, (bool ok, List<Hub2Friend> friends) =>
 				{
-					listOther = list2;
+					listOther = friends;
 				});
 			}
 			while (listOther == null)
