@@ -145,9 +145,9 @@ public class FishingChatCommonUI : MonoBehaviour
         // offset grows with how much aspect exceeds 0.66. At aspect 0.66 it is 4, and at 1.0 it is
         // 38.
         float scaleY = cameraUI.orthographicSize / 100f;
-        float num2 = (cameraUI.aspect - 0.66f) * 100f + 4f;
+        float offsetX = (cameraUI.aspect - 0.66f) * 100f + 4f;
         base.transform.localScale = new Vector3(scaleY, scaleY, scaleY);
-        base.transform.localPosition = new Vector3(num2, 0f, 0f);
+        base.transform.localPosition = new Vector3(offsetX, 0f, 0f);
     }
 
     public void SetSizeIngame()
@@ -155,9 +155,9 @@ public class FishingChatCommonUI : MonoBehaviour
         Camera cameraUI = UIManager.instance.uiCameras[0].camera;
         // The offset works like the world map one but with a gentler slope. At aspect 0.66 it is
         // 5, and at 1.0 it is 25.4.
-        float num = (cameraUI.aspect - 0.66f) * 60f + 5f;
+        float offsetX = (cameraUI.aspect - 0.66f) * 60f + 5f;
         base.transform.localScale = Vector3.one;
-        base.transform.localPosition = new Vector3(num, 0f, 0f);
+        base.transform.localPosition = new Vector3(offsetX, 0f, 0f);
     }
 
     public void SetHideAll()

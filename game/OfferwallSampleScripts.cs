@@ -59,26 +59,26 @@ public class OfferwallSampleScripts : MonoBehaviour
 	/// </summary>
 	static OfferwallSampleScripts()
 	{
-		int num;
+		int width;
 		if (Screen.width > Screen.height)
 		{
-			num = Screen.width;
+			width = Screen.width;
 		}
 		else
 		{
-			num = Screen.height;
+			width = Screen.height;
 		}
-		screenWidth = num;
-		int num2;
+		screenWidth = width;
+		int height;
 		if (Screen.height > Screen.width)
 		{
-			num2 = Screen.height;
+			height = Screen.height;
 		}
 		else
 		{
-			num2 = Screen.width;
+			height = Screen.width;
 		}
-		screenHeight = num2;
+		screenHeight = height;
 		BTN_WIDTH = 150;
 		BTN_HEIGHT = 50;
 	}
@@ -118,29 +118,29 @@ public class OfferwallSampleScripts : MonoBehaviour
 
 	private void OnGUI()
 	{
-		int num = 0;
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "initialize"))
+		int row = 0;
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "initialize"))
 		{
 			Debug.Log("initialize");
 			// The second argument is false here and true for the "initialize test" button.
 			offerwallObject.initialize("uid", false, offerwallCallback);
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "initialize test"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "initialize test"))
 		{
 			Debug.Log("initialize test");
 			offerwallObject.initialize("uid", true, offerwallCallback);
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "show"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "show"))
 		{
 			Debug.Log("show");
 			offerwallObject.show();
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "destroy"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "destroy"))
 		{
 			Debug.Log("destroy");
 			offerwallObject.destroy();
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "Exit"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "Exit"))
 		{
 			Debug.Log("Exit");
 			// The plugin is destroyed before the app quits.

@@ -82,20 +82,20 @@ internal partial class PhpManager : MonoBehaviour
         if (fishingReelItem != null)
         {
             // Same rule as the rod: only sockets that target this reel are sent.
-            using (List<EquipSocketItemInfo>.Enumerator enumerator2 = fishingReelItem.m_listSocketItemInfo.GetEnumerator())
+            using (List<EquipSocketItemInfo>.Enumerator enumerator = fishingReelItem.m_listSocketItemInfo.GetEnumerator())
             {
-                while (enumerator2.MoveNext())
+                while (enumerator.MoveNext())
                 {
-                    EquipSocketItemInfo info2 = enumerator2.Current;
-                    if (info2.m_nTargetItemUID == req.m_equipment.m_nReelUID)
+                    EquipSocketItemInfo info = enumerator.Current;
+                    if (info.m_nTargetItemUID == req.m_equipment.m_nReelUID)
                     {
                         JSONObject jitem = JSONObject.obj;
-                        jitem.SetField("target_item_uid", info2.m_nTargetItemUID);
-                        jitem.SetField("socket_item_uid", info2.m_nSocketItemUID);
-                        jitem.SetField("attribute", info2.m_strAttr);
-                        jitem.SetField("count", info2.m_iCount);
-                        jitem.SetField("grade", info2.m_iGrade);
-                        jitem.SetField("exp", info2.m_iExp);
+                        jitem.SetField("target_item_uid", info.m_nTargetItemUID);
+                        jitem.SetField("socket_item_uid", info.m_nSocketItemUID);
+                        jitem.SetField("attribute", info.m_strAttr);
+                        jitem.SetField("count", info.m_iCount);
+                        jitem.SetField("grade", info.m_iGrade);
+                        jitem.SetField("exp", info.m_iExp);
                         jlist_item.Add(jitem);
                     }
                 }
@@ -117,11 +117,11 @@ internal partial class PhpManager : MonoBehaviour
         jlist_item = JSONObject.arr;
         // Sends the whole inventory with uid, id and count. Entries with a uid of zero or below
         // are skipped.
-        using (List<FishingItem>.Enumerator enumerator3 = UserInfo.Data.m_listItem.GetEnumerator())
+        using (List<FishingItem>.Enumerator enumerator = UserInfo.Data.m_listItem.GetEnumerator())
         {
-            while (enumerator3.MoveNext())
+            while (enumerator.MoveNext())
             {
-                FishingItem item = enumerator3.Current;
+                FishingItem item = enumerator.Current;
                 if (item.m_nItemUID <= 0)
                 {
                     continue;

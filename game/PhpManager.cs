@@ -124,11 +124,11 @@ partial class PhpManager : MonoBehaviour
     }
     private int RandVal(bool is_simple)
     {
-        int num1 = UnityEngine.Random.Range(0, 9999999);
+        int rand_val = UnityEngine.Random.Range(0, 9999999);
         string randstr = is_simple ? "1" : "2";
-        randstr += num1.ToString();
-        int.TryParse(randstr, out num1);
-        return num1;
+        randstr += rand_val.ToString();
+        int.TryParse(randstr, out rand_val);
+        return rand_val;
     }
     private string DeviceUID()
     {

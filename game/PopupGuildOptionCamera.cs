@@ -160,15 +160,15 @@ public class PopupGuildOptionCamera : MonoBehaviour, IPopupCamera
 	/// </summary>
 	private int UTF8Counter(string str)
 	{
-		int num = 0;
+		int iLength = 0;
 		if (str == string.Empty || str == null || str == " ")
 		{
 			return 0;
 		}
 		byte[] bytes = System.Text.Encoding.Default.GetBytes(str);
-		string @string = System.Text.Encoding.UTF8.GetString(bytes);
-		num = @string.Length;
-		return num;
+		string strText = System.Text.Encoding.UTF8.GetString(bytes);
+		iLength = strText.Length;
+		return iLength;
 	}
 
 	private void InitText()
@@ -202,11 +202,11 @@ public class PopupGuildOptionCamera : MonoBehaviour, IPopupCamera
 				this.GuildIntroHelpChange();
 			});
 			// Width 90 and 80 characters are applied both to the edit box fields and to SetText.
-			int num = 90;
-			int num2 = 80;
-			this.m_txtfd_GuildExplain.maxWidth = num;
-			this.m_txtfd_GuildExplain.maxCharacter = num2;
-			this.m_txtfd_GuildExplain.SetText(this.m_FishingGuild.m_strInfo, true, num, num2, 2.5f);
+			int iMaxWidth = 90;
+			int iMaxCharacter = 80;
+			this.m_txtfd_GuildExplain.maxWidth = iMaxWidth;
+			this.m_txtfd_GuildExplain.maxCharacter = iMaxCharacter;
+			this.m_txtfd_GuildExplain.SetText(this.m_FishingGuild.m_strInfo, true, iMaxWidth, iMaxCharacter, 2.5f);
 			this.GuildIntroHelpChange();
 		}
 		this.UpdateEmblemUI();
@@ -236,7 +236,7 @@ public class PopupGuildOptionCamera : MonoBehaviour, IPopupCamera
 		string strIcon = this.m_FishingGuild.m_strIcon;
 		if (this.m_txtfd_GuildExplain != null)
 		{
-			int num = 0;
+			int iLength = 0;
 			strInfo = this.m_txtfd_GuildExplain.GetFilteredText();
 			if (strInfo == null)
 			{
@@ -253,11 +253,11 @@ public class PopupGuildOptionCamera : MonoBehaviour, IPopupCamera
 			}
 			if (strInfo != null)
 			{
-				num = strInfo.Length;
+				iLength = strInfo.Length;
 			}
 			// 80 matches the maxCharacter set in InitText, so text that passed the edit box still
 			// gets this check on its filtered length.
-			if (num > 80)
+			if (iLength > 80)
 			{
 				this.ShowPopupCamera("#ErrorMsg_FishingResGuildCreate-7", delegate
 				{
@@ -325,8 +325,8 @@ public class PopupGuildOptionCamera : MonoBehaviour, IPopupCamera
 		{
 			return;
 		}
-		string text = Localization.Get("#GUILD_CREATE_EXP_02", new object[0]);
-		GParticleCamera.ShowToolTip(text, childObjGameObj.transform, TextAnchor.MiddleRight);
+		string strTip = Localization.Get("#GUILD_CREATE_EXP_02", new object[0]);
+		GParticleCamera.ShowToolTip(strTip, childObjGameObj.transform, TextAnchor.MiddleRight);
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 	}
 

@@ -141,7 +141,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 		PopupCameraManager.Push(this, GetType().ToString());
 		m_data = ShopItemData.Create(strItemID);
 		m_data.m_iUpgrade = iUpgrade;
-		bool flag = GameData.IsPearl(strItemID);
+		bool bPearl = GameData.IsPearl(strItemID);
 		Box box;
 		// Invalid means no caller choice and becomes Shop; only None selects the gacha layout.
 		if (eBoxType == Box.Invalid)
@@ -166,7 +166,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 			uIScrollList = m_listForGacha;
 			Localization.ResizeToSinglelineLocalizeText(m_textDetailTitle, "#GachaItemInfo");
 			m_textDetailItemName.LocalizedText = m_data.m_strName;
-			if (flag)
+			if (bPearl)
 			{
 				// Pearl colour follows the upgrade level, not the item's grade.
 				m_textDetailItemName.Color = ShopInfo.GetGradeColor(iUpgrade);
@@ -194,12 +194,12 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 				{
 					// Option lines appear only for rods and reels with a grade above 0; a socket
 					// line is added only when sockets are above 0.
-					string text = Localization.Get("#S7_Option_Unknown", m_data.m_iGrade);
+					string strOption = Localization.Get("#S7_Option_Unknown", m_data.m_iGrade);
 					if (m_data.m_iSocket > 0)
 					{
-						text = text + "\n" + Localization.Get("#S7_Socket_Cnt", m_data.m_iSocket);
+						strOption = strOption + "\n" + Localization.Get("#S7_Socket_Cnt", m_data.m_iSocket);
 					}
-					m_textDetailBuyOption.LocalizedText = text;
+					m_textDetailBuyOption.LocalizedText = strOption;
 				}
 				else
 				{
@@ -223,12 +223,12 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 			m_data.m_iBuyCount = iCount1;
 			m_data.m_iDuration = iCount1;
 		}
-		float num = 0.75f;
+		float fIconScale = 0.75f;
 		Vector3 zero = Vector3.zero;
 		if (GameData.IsPearl(m_data.m_strItemID))
 		{
 			// Pearl icons use 0.6 scale instead of 0.75.
-			num = 0.6f;
+			fIconScale = 0.6f;
 		}
 		// Removes the previous icon and cancels any pending load so a late callback from an
 		// earlier Show cannot attach a stale icon.
@@ -245,7 +245,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 			if (m_goIcon != null)
 			{
 				m_goIcon.transform.parent = m_imgIcon.transform;
-				m_goIcon.transform.localScale = new Vector3(num, num, num);
+				m_goIcon.transform.localScale = new Vector3(fIconScale, fIconScale, fIconScale);
 				m_goIcon.transform.localRotation = Quaternion.Euler(zero);
 				m_goIcon.transform.localPosition = new Vector3(0f, 0f, -0.5f);
 				m_goIcon.layer = 13;
@@ -255,7 +255,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 		}, true);
 		m_textDetailCount.Text = string.Empty;
 		// The "+ n" label is for non-pearl items; pearls show their upgrade as stars instead.
-		if (!flag && m_iUpgrade > 0)
+		if (!bPearl && m_iUpgrade > 0)
 		{
 			m_textDetailCount.OutlineTextColor = Color.white;
 			m_textDetailCount.OutlineLineColor = Color.black;
@@ -270,7 +270,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 		else
 		{
 			UnityUtil.SetLayerRecursively(m_imgIconOutline, 8);
-			if (flag)
+			if (bPearl)
 			{
 				m_imgIconOutline.Color = ShopInfo.GetGradeOutlineColor(m_iUpgrade);
 			}
@@ -292,20 +292,20 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 		}
 		if (iCount1 > 0 && iCount2 > 0)
 		{
-			string empty = string.Empty;
+			string strCount = string.Empty;
 			// Equal counts print as one grouped number, 1500 becomes "1,500"; unequal ones print
 			// as a range such as "a - b".
 			if (iCount1 == iCount2)
 			{
-				empty = string.Format("{0:n0}", iCount1);
+				strCount = string.Format("{0:n0}", iCount1);
 			}
 			else
 			{
-				string arg = GameData.ChangeValueString(iCount1);
-				string arg2 = GameData.ChangeValueString(iCount2);
-				empty = string.Format("{0} - {1}", arg, arg2);
+				string strCount1 = GameData.ChangeValueString(iCount1);
+				string strCount2 = GameData.ChangeValueString(iCount2);
+				strCount = string.Format("{0} - {1}", strCount1, strCount2);
 			}
-			m_contents.m_textCount.LocalizedText = Localization.Get("#S7_Duration_Count", empty);
+			m_contents.m_textCount.LocalizedText = Localization.Get("#S7_Duration_Count", strCount);
 		}
 		else if (iCount1 == 0 && iCount2 == 0)
 		{

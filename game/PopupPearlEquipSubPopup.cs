@@ -286,19 +286,19 @@ public class PopupPearlEquipSubPopup : MonoBehaviour
 	/// </summary>
 	private void SetStarByGrade(int grade)
 	{
-		float num = 4.4f;
+		float spacing = 4.4f;
 		for (int i = 0; i < 5; i++)
 		{
-			int num2 = i + 1;
-			GameObject gameObject = m_tmStar.FindChild(num2 + "_Star").gameObject;
+			int starNo = i + 1;
+			GameObject star = m_tmStar.FindChild(starNo + "_Star").gameObject;
 			if (i < grade)
 			{
-				gameObject.SetActive(true);
-				gameObject.transform.localPosition = new Vector3((0f - num) * 0.5f * (float)(grade - 1) + num * (float)i, 0f, -0.1f);
+				star.SetActive(true);
+				star.transform.localPosition = new Vector3((0f - spacing) * 0.5f * (float)(grade - 1) + spacing * (float)i, 0f, -0.1f);
 			}
 			else
 			{
-				gameObject.SetActive(false);
+				star.SetActive(false);
 			}
 		}
 		// Grade 0 or below hides the grade glow and skips the colour lookup.
@@ -316,30 +316,30 @@ public class PopupPearlEquipSubPopup : MonoBehaviour
 		m_imgExpBar.resizeBarValue = GameData.GetJewelleryExpProgress(m_data.m_iGrade, m_data.m_iExp);
 		m_imgExpBar.SetCustomMeshResizeBar();
 		int jewelleryExpPercent = GameData.GetJewelleryExpPercent(m_data.m_iGrade, m_data.m_iExp);
-		string text = "0%";
+		string expText = "0%";
 		// Grade 5 shows MAX with the pulse stopped at full alpha. A lower grade at 100% shows MAX
 		// with the pulse running.
 		if (m_data.m_iGrade == 5)
 		{
-			text = "MAX";
+			expText = "MAX";
 			m_aniMaxExp.Reset();
 			m_aniMaxExp.Stop();
 			DelegateAniMaxExp(0f);
 		}
 		else if (jewelleryExpPercent == 100)
 		{
-			text = "MAX";
+			expText = "MAX";
 			m_aniMaxExp.Play();
 		}
 		else
 		{
-			text = $"{jewelleryExpPercent}%";
+			expText = $"{jewelleryExpPercent}%";
 			m_aniMaxExp.Reset();
 			m_aniMaxExp.Stop();
 			DelegateAniMaxExp(0f);
 		}
-		m_textExp.Text = text;
-		m_textExpShadow.Text = text;
+		m_textExp.Text = expText;
+		m_textExpShadow.Text = expText;
 	}
 
 	private void SetNameAndOptions()

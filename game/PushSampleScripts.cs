@@ -46,26 +46,26 @@ public class PushSampleScripts : MonoBehaviour
 	/// </summary>
 	static PushSampleScripts()
 	{
-		int num;
+		int width;
 		if (Screen.width > Screen.height)
 		{
-			num = Screen.width;
+			width = Screen.width;
 		}
 		else
 		{
-			num = Screen.height;
+			width = Screen.height;
 		}
-		screenWidth = num;
-		int num2;
+		screenWidth = width;
+		int height;
 		if (Screen.height > Screen.width)
 		{
-			num2 = Screen.height;
+			height = Screen.height;
 		}
 		else
 		{
-			num2 = Screen.width;
+			height = Screen.width;
 		}
-		screenHeight = num2;
+		screenHeight = height;
 		BTN_WIDTH = 150;
 		BTN_HEIGHT = 50;
 	}
@@ -86,31 +86,31 @@ public class PushSampleScripts : MonoBehaviour
 
 	private void OnGUI()
 	{
-		int num = 0;
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "registerLocalpush"))
+		int row = 0;
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "registerLocalpush"))
 		{
 			Debug.Log("registerLocalpush");
 			// Registers local push id 1, and the next button removes it by the same id. The final
 			// argument is 5L.
 			pushObject.registerLocalpush(1, "I'mTitle", "thisis MSG", "that's Ticker", "bar,popup", string.Empty, string.Empty, "app", 5L);
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "unRegisterLocalpush"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "unRegisterLocalpush"))
 		{
 			Debug.Log("unRegisterLocalpush");
 			pushObject.unRegisterLocalpush(1);
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "registerUnityCallbackHandler"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "registerUnityCallbackHandler"))
 		{
 			Debug.Log("registerUnityCallbackHandler");
 			// The callbacks only log anything after this handler has been registered.
 			pushObject.registerUnityCallbackHandler(pushCallback);
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "unRegisterUnityCallbackHandler"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "unRegisterUnityCallbackHandler"))
 		{
 			Debug.Log("unRegisterUnityCallbackHandler");
 			pushObject.unRegisterUnityCallbackHandler();
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "setOperationOnRunning"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "setOperationOnRunning"))
 		{
 			Debug.Log("setOperationOnRunning");
 			Debug.Log("testOperationOnRunningFlag : " + testOperationOnRunningFlag);
@@ -119,7 +119,7 @@ public class PushSampleScripts : MonoBehaviour
 			pushObject.setOperationOnRunning(testOperationOnRunningFlag);
 			testOperationOnRunningFlag = !testOperationOnRunningFlag;
 		}
-		if (GUI.Button(new Rect(xPosition, computePosY(num++), BTN_WIDTH, BTN_HEIGHT), "Exit"))
+		if (GUI.Button(new Rect(xPosition, computePosY(row++), BTN_WIDTH, BTN_HEIGHT), "Exit"))
 		{
 			Debug.Log("Exit");
 			pushObject.destroy();
