@@ -541,14 +541,14 @@ public class DynamicFontLoader : MonoBehaviour
 				}
 				string[] arr_equal = val.Split('=');
 				string key = arr_equal[0];
-				string val2 = arr_equal[1];
+				string value = arr_equal[1];
 				if (false == s_map_proc_chcmd.ContainsKey(key))
 				{
 					if (D.L) Debug.LogError("ProcessCHCommandAfter: not found key=" + key + ", cmd=" + real_line);
 					continue;
 				}
 				if (D.L) Debug.Log("LoadCHCommand: parsing, data=" + val);
-				s_map_proc_chcmd[key](cache, val2);
+				s_map_proc_chcmd[key](cache, value);
 			}
 		}
 	}

@@ -137,23 +137,23 @@ public class MyAquaListInfo : MonoBehaviour
 		{
 			Debug.Log("Upgrade cnt : " + iLevel);
 		}
-		int num = 1;
-		string b = null;
-		// Computes a 1-based ordinal of distinct ids: num advances only when the id differs from
+		int iOrdinal = 1;
+		string strPrevBaseID = null;
+		// Computes a 1-based ordinal of distinct ids: iOrdinal advances only when the id differs from
 		// the previous row, so consecutive rows sharing an id (upgrade levels) count once. If
 		// strAquaId is never found, m_iAquaIndex keeps its old value.
 		foreach (AquariumData item in GameData.ListAquarium)
 		{
 			if (item.m_strBaseID.CompareTo(strAquaId) == 0)
 			{
-				m_iAquaIndex = num;
+				m_iAquaIndex = iOrdinal;
 				break;
 			}
-			if (b == null || b.CompareTo(item.m_strBaseID) != 0)
+			if (strPrevBaseID == null || strPrevBaseID.CompareTo(item.m_strBaseID) != 0)
 			{
-				num++;
+				iOrdinal++;
 			}
-			b = item.m_strBaseID;
+			strPrevBaseID = item.m_strBaseID;
 		}
 		m_iUpgradeCnt = iLevel;
 		m_strAquaId = strAquaId;
@@ -185,19 +185,19 @@ public class MyAquaListInfo : MonoBehaviour
 	public void SetCurrFishCnt(int iCurrFishCnt)
 	{
 		m_iCurrFishCnt = iCurrFishCnt;
-		string text = Localization.Get("#AquaListFishQuantity");
+		string strQuantity = Localization.Get("#AquaListFishQuantity");
 		string textKey;
 		// Reaching or passing the maximum counts as full, and the full flag blocks moving fish
 		// into this tank in OnTapButton.
 		if (m_iCurrFishCnt >= m_iMaxSlotCnt)
 		{
 			m_bFullSlotCnt = true;
-			textKey = string.Format("[#82E6FF]{0} [#FFF2DE](MAX)", text);
+			textKey = string.Format("[#82E6FF]{0} [#FFF2DE](MAX)", strQuantity);
 		}
 		else
 		{
 			m_bFullSlotCnt = false;
-			textKey = string.Format("[#82E6FF]{0} [#FFF2DE]({1}/{2})", text, m_iCurrFishCnt, m_iMaxSlotCnt);
+			textKey = string.Format("[#82E6FF]{0} [#FFF2DE]({1}/{2})", strQuantity, m_iCurrFishCnt, m_iMaxSlotCnt);
 		}
 		Localization.SetSpriteText(m_textSlot, textKey);
 	}
@@ -240,8 +240,8 @@ public class MyAquaListInfo : MonoBehaviour
 		}
 		else if (m_goDefaultCheck != null)
 		{
-			bool flag = m_bActive && m_bDefaultAqua;
-			if (flag)
+			bool bDefaultActive = m_bActive && m_bDefaultAqua;
+			if (bDefaultActive)
 			{
 				m_btnAquaPicture.controlIsEnabled = false;
 			}
@@ -249,7 +249,7 @@ public class MyAquaListInfo : MonoBehaviour
 			{
 				m_btnAquaPicture.controlIsEnabled = true;
 			}
-			if (flag)
+			if (bDefaultActive)
 			{
 				UnityUtil.SetLayerRecursively(m_goDefaultCheck, 13);
 			}
@@ -459,21 +459,21 @@ public class MyAquaListInfo : MonoBehaviour
 		}
 		// The popup shows how many slots the purchase adds: from 14 to an upgrade row of 16 gives
 		// 2.
-		int num = m_aqdUpgrade.m_iMaxSize - m_iMaxSlotCnt;
-		int num2 = m_aqdUpgrade.m_iMaxSize;
-		string text = Localization.Get("#PauseV2Aquarium");
-		string text2 = string.Format("{0} [#FFFFFF]({1}/{2})", text, m_iCurrFishCnt, m_iMaxSlotCnt);
+		int iAddSlot = m_aqdUpgrade.m_iMaxSize - m_iMaxSlotCnt;
+		int iMaxSize = m_aqdUpgrade.m_iMaxSize;
+		string strAquarium = Localization.Get("#PauseV2Aquarium");
+		string strAquaName = string.Format("{0} [#FFFFFF]({1}/{2})", strAquarium, m_iCurrFishCnt, m_iMaxSlotCnt);
 		PopupAquaCamera popupAquaCamera = PopupAquaCamera.Instantiate();
 		popupAquaCamera.Init(m_aqdUpgrade);
 		popupAquaCamera.m_delegateHide = DelegateAquaHide;
 		popupAquaCamera.m_delegateCommand2 = DelegateAquaCommand2;
 		popupAquaCamera.m_iAquaImgNum = m_iAquaIndex;
 		popupAquaCamera.m_textAquaName1.LocalizedText = Localization.Get(m_strAquaId);
-		popupAquaCamera.m_textAquaName2.LocalizedText = text2;
+		popupAquaCamera.m_textAquaName2.LocalizedText = strAquaName;
 		popupAquaCamera.m_textAquaGold.Text = string.Format("{0:n0}", m_aqdUpgrade.m_iGoldPrice);
 		popupAquaCamera.m_textAquaCash.Text = string.Format("{0:n0}", m_aqdUpgrade.m_iCashPrice);
-		popupAquaCamera.m_textBuySlotDesc1.LocalizedText = Localization.Get("#BuyAquaSlot", num);
-		popupAquaCamera.m_textBuySlotDesc2.LocalizedText = Localization.Get("#BuyAquaSlotDESC", num2);
+		popupAquaCamera.m_textBuySlotDesc1.LocalizedText = Localization.Get("#BuyAquaSlot", iAddSlot);
+		popupAquaCamera.m_textBuySlotDesc2.LocalizedText = Localization.Get("#BuyAquaSlotDESC", iMaxSize);
 		popupAquaCamera.Show(PopupAquaUIType.BuySlot);
 	}
 

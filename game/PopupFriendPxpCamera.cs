@@ -284,16 +284,16 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
 
     public static void InstantiateAndShow(DelegateHide funcHide)
     {
-        Object obj = (Resources.Load("UI/PopupPanel/PopupFriendPxpCamera"));
+        Object prefab = (Resources.Load("UI/PopupPanel/PopupFriendPxpCamera"));
 
-        GameObject obj2 = Instantiate(obj) as GameObject;
-        PopupFriendPxpCamera inst = obj2.GetComponent<PopupFriendPxpCamera>();
+        GameObject go = Instantiate(prefab) as GameObject;
+        PopupFriendPxpCamera inst = go.GetComponent<PopupFriendPxpCamera>();
 
         if (null == inst)
         {
             if (D.L)
                 Debug.LogError("Resources.Load(PopupFriendPxpCamera) -> GetComponent<PopupFriendPxpCamera>() fail");
-            Destroy(obj2);
+            Destroy(go);
 
             if (funcHide != null)
                 funcHide();

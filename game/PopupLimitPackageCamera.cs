@@ -441,28 +441,28 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 				Debug.Log("inapp source : " + PluginManager.GetInAppProductID(this.m_PackageStoreInfo.m_strID));
 			}
 			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
-			string text = null;
+			string strPrice = null;
 			switch (OptionInfo.eLanguage)
 			{
 			case LANGUAGE_OPTION.EN_KO:
-				text = this.m_PackageStoreInfo.m_strPrice_KO;
+				strPrice = this.m_PackageStoreInfo.m_strPrice_KO;
 				break;
 			case LANGUAGE_OPTION.EN_JP:
-				text = this.m_PackageStoreInfo.m_strPrice_JP;
+				strPrice = this.m_PackageStoreInfo.m_strPrice_JP;
 				break;
 			default:
-				text = this.m_PackageStoreInfo.m_strPrice_EN;
+				strPrice = this.m_PackageStoreInfo.m_strPrice_EN;
 				break;
 			}
-			text = PluginManager.GetInAppPrice(this.m_PackageStoreInfo.m_strID, text);
+			strPrice = PluginManager.GetInAppPrice(this.m_PackageStoreInfo.m_strID, strPrice);
 			if (InAppCallBack.IsLebi)
 			{
 				ItemList itemList = PluginManager.FindInAppItem(this.m_PackageStoreInfo.m_strID);
 				if (itemList != null && 0 < itemList.formattedString.Length)
 				{
-					text = itemList.formattedString;
+					strPrice = itemList.formattedString;
 				}
-				text = text + " " + Localization.Get("#S7_Lebi");
+				strPrice = strPrice + " " + Localization.Get("#S7_Lebi");
 			}
             // On a device the purchase goes through the store plugin. In the editor the server is
             // told directly with a fixed transaction and market ID, so rewards can be tested
@@ -521,7 +521,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 			{
 				FishingReqPurchaseEnd3 fishingReqPurchaseEnd = new FishingReqPurchaseEnd3();
 				fishingReqPurchaseEnd.m_strItemID = this.m_PackageStoreInfo.m_strID;
-				fishingReqPurchaseEnd.m_strPrice = text;
+				fishingReqPurchaseEnd.m_strPrice = strPrice;
 				fishingReqPurchaseEnd.m_strProductID = PluginManager.GetInAppProductID(this.m_PackageStoreInfo.m_strID);
 				fishingReqPurchaseEnd.m_strTransactionID = "editor";
 				fishingReqPurchaseEnd.m_strMarketID = "ED";
@@ -573,10 +573,10 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			// Energy is added on the client from the package data, while gold and cash amounts
 			// come from the server reply; each effect plays only for a positive amount.
-			int num = this.m_PackageStoreInfo.AddEnergy();
-			if (num > 0)
+			int iAddEnergy = this.m_PackageStoreInfo.AddEnergy();
+			if (iAddEnergy > 0)
 			{
-				GParticleCamera.PlayEnergy(num, new Vector3(0f, 0f, 0f));
+				GParticleCamera.PlayEnergy(iAddEnergy, new Vector3(0f, 0f, 0f));
 			}
 			if (res.m_iAddGold > 0)
 			{
@@ -597,8 +597,8 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 				this.m_delBuyEnd();
 			}
 			bool isGuest = Hub2Manager.Instance.IsGuest;
-			bool flag = null != UserInfo.GetFirstEnter("rec_hub_by_inapp");
-			bool flag2 = isGuest && !flag;
+			bool bRecommended = null != UserInfo.GetFirstEnter("rec_hub_by_inapp");
+			bool bShowRecommend = isGuest && !bRecommended;
 		}
 	}
 
@@ -767,8 +767,8 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 	{
 		// The counter animation starts from the number shown now; removing the group separators
 		// lets int.Parse read "1,234" as 1234.
-		string text = this.m_textGold.Text.Replace(",", string.Empty);
-		int start = int.Parse(text);
+		string strGold = this.m_textGold.Text.Replace(",", string.Empty);
+		int start = int.Parse(strGold);
 		base.StartCoroutine(this.SetGoldAfter(start, UserInfo.Data.m_iGold));
 	}
 
@@ -787,8 +787,8 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 
 	public void SetCash()
 	{
-		string text = this.m_textCash.Text.Replace(",", string.Empty);
-		int start = int.Parse(text);
+		string strCash = this.m_textCash.Text.Replace(",", string.Empty);
+		int start = int.Parse(strCash);
 		base.StartCoroutine(this.SetCashAfter(start, UserInfo.Data.m_iCash));
 		if (InAppCallBack.IsLebi)
 		{

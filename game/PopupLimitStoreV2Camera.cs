@@ -215,12 +215,12 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			}
 		}
 
-		string text = Localization.Get("#DailyStore_Notice00", dailystroeinfo.m_iEventDay);
-		m_textNotice.Text = text;
-		m_textNotice_Shadow.Text = text; 
-		m_textNotice_Shadow2.Text = text; 
-		m_textNotice_Shadow3.Text = text; 
-		m_textNotice_Shadow4.Text = text; 
+		string strNotice = Localization.Get("#DailyStore_Notice00", dailystroeinfo.m_iEventDay);
+		m_textNotice.Text = strNotice;
+		m_textNotice_Shadow.Text = strNotice; 
+		m_textNotice_Shadow2.Text = strNotice; 
+		m_textNotice_Shadow3.Text = strNotice; 
+		m_textNotice_Shadow4.Text = strNotice; 
 
 
 		Reflash();
@@ -336,9 +336,9 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			// the popup shows the closed-sale message and no payment is attempted.
 			m_DailyStoreinfo = DailyStoreData.SetBuyCount(m_DailyStoreinfo.m_strID, res.m_iDailyStoreLeftCount);
 
-			string text = Localization.Get("#DailyStore_Notice00", m_DailyStoreinfo.m_iEventDay);
-			m_textNotice.Text = text;
-			m_textNotice_Shadow.Text = text;
+			string strNotice = Localization.Get("#DailyStore_Notice00", m_DailyStoreinfo.m_iEventDay);
+			m_textNotice.Text = strNotice;
+			m_textNotice_Shadow.Text = strNotice;
 
 			if (res.m_iDailyStoreLeftCount > 0)
 			{
@@ -380,23 +380,23 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 		
-		string text;
+		string strPrice;
 		switch ( OptionInfo.eLanguage )
 		{
-		case LANGUAGE_OPTION.EN_KO:	text = m_DailyStoreinfo.m_strPrice_KO; break;
-		case LANGUAGE_OPTION.EN_JP:	text = m_DailyStoreinfo.m_strPrice_JP; break;
-		default:						text = m_DailyStoreinfo.m_strPrice_EN; break;
+		case LANGUAGE_OPTION.EN_KO:	strPrice = m_DailyStoreinfo.m_strPrice_KO; break;
+		case LANGUAGE_OPTION.EN_JP:	strPrice = m_DailyStoreinfo.m_strPrice_JP; break;
+		default:						strPrice = m_DailyStoreinfo.m_strPrice_EN; break;
 		}
 
-		text = PluginManager.GetInAppPrice(m_DailyStoreinfo.m_strID, text);
+		strPrice = PluginManager.GetInAppPrice(m_DailyStoreinfo.m_strID, strPrice);
 
 		if (InAppCallBack.IsLebi)
 		{
 			ItemList item = PluginManager.FindInAppItem(m_DailyStoreinfo.m_strID);
 			if (item != null && item.formattedString.Length > 0)
-				text = item.formattedString;
+				strPrice = item.formattedString;
 
-			text = text + " " + Localization.Get("#S7_Lebi");
+			strPrice = strPrice + " " + Localization.Get("#S7_Lebi");
 		}
 
 		if(!Application.isEditor)
@@ -445,7 +445,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			FishingReqPurchaseEnd3 req = new FishingReqPurchaseEnd3();
 			
 			req.m_strItemID	= m_DailyStoreinfo.m_strID;
-			req.m_strPrice	= text;
+			req.m_strPrice	= strPrice;
 			req.m_strProductID  = PluginManager.GetInAppProductID( m_DailyStoreinfo.m_strID );
 			req.m_strTransactionID	= "editor";
 			req.m_strMarketID	= "ED";
@@ -478,9 +478,9 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		// and server agree on the remaining count after every purchase.
 		m_DailyStoreinfo = DailyStoreData.SetBuyCount(m_DailyStoreinfo.m_strID, res.m_iDailyStoreLeftCount);
 		
-		string text = Localization.Get("#DailyStore_Notice00", m_DailyStoreinfo.m_iEventDay);
-		m_textNotice.Text	= text;
-		m_textNotice_Shadow.Text	= text;
+		string strNotice = Localization.Get("#DailyStore_Notice00", m_DailyStoreinfo.m_iEventDay);
+		m_textNotice.Text	= strNotice;
+		m_textNotice_Shadow.Text	= strNotice;
 
 		if (PluginManager.Instance.InAppPlugIn != null)
 		{
@@ -610,15 +610,15 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 	/// </summary>
 	public static PopupLimitStoreV2Camera Instantiate( bool bDoNotShowAgain )
 	{
-		UnityEngine.Object obj = Resources.Load("UI/PopupPanel/PopupLimitStoreV2Camera");
+		UnityEngine.Object prefab = Resources.Load("UI/PopupPanel/PopupLimitStoreV2Camera");
 		
-		GameObject obj2 = UnityEngine.Object.Instantiate(obj) as GameObject;
-		PopupLimitStoreV2Camera ui = obj2.GetComponent<PopupLimitStoreV2Camera>();
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		PopupLimitStoreV2Camera ui = go.GetComponent<PopupLimitStoreV2Camera>();
 		
 		if (null == ui)
 		{
 			if(D.L) Debug.LogError("Resources.Load(PopupLimitStoreV2Camera) -> GetComponent<PopupLimitStoreV2Camera>() fail");
-			UnityEngine.Object.Destroy(obj2);
+			UnityEngine.Object.Destroy(go);
 			return null;
 		}
 		

@@ -416,13 +416,13 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 		{
 			m_iReqLoadFish--;
 
-			UnityEngine.Object obj1 = result.go;
-			if (obj1 == null)
+			UnityEngine.Object objPrefab = result.go;
+			if (objPrefab == null)
 			{
                 return;
             }
 
-            GameObject objFish = Instantiate(obj1) as GameObject;
+            GameObject objFish = Instantiate(objPrefab) as GameObject;
 			delLoadAfter(objFish);
 		});
 	}
