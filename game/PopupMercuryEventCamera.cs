@@ -174,17 +174,17 @@ public class PopupMercuryEventCamera : MonoBehaviour, IPopupCamera {
 				// The scroll list creates its own item from the loaded template, so the templates
 				// in m_listItem are destroyed once all banners are in.
 				IUIListObject item = m_sclBanner.CreateItem(m_listItem[idx]);
-				PopupMercuryEventItem popup2 = item.gameObject.GetComponent <PopupMercuryEventItem>();
-				popup2.SetEventUrlInfo(data);
+				PopupMercuryEventItem listedItem = item.gameObject.GetComponent <PopupMercuryEventItem>();
+				listedItem.SetEventUrlInfo(data);
 				if(idx < (m_listCurrEvent.Count - 1))
 				{
 					LoadBanner(idx+1, DelegateBannerLoadComplete);
 				}
 				else
 				{
-					foreach(GameObject item2 in m_listItem)
+					foreach(GameObject template in m_listItem)
 					{
-						GameObject.Destroy(item2);
+						GameObject.Destroy(template);
 					}
 					m_listItem.Clear();
 					// Only the last banner's aspect is passed on, so all banners are sized as if
@@ -198,9 +198,9 @@ public class PopupMercuryEventCamera : MonoBehaviour, IPopupCamera {
 		{
 				// With an empty event list the popup destroys itself at once and closes the
 				// loading indicator.
-				foreach(GameObject item2 in m_listItem)
+				foreach(GameObject template in m_listItem)
 				{
-					GameObject.Destroy(item2);
+					GameObject.Destroy(template);
 				}
 				m_listItem.Clear();
 				GameObject.DestroyImmediate(gameObject);

@@ -306,14 +306,14 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
         IUIListObject iUIListObject = null;
         MapQuestListItem mapQuestListItem = null;
         List<MapData> mapDataList = GameData.GetMapDataList();
-        int num = 0;
-        bool flag = true;
+        int rowIndex = 0;
+        bool reuseRows = true;
         // Rows are created only on the first fill after Init. Later fills reuse m_listMapQuestItem
         // by index. This assumes the same maps pass the filters each time, otherwise
-        // m_listMapQuestItem[num] can go past the cached count.
+        // m_listMapQuestItem[rowIndex] can go past the cached count.
         if (m_listMapQuestItem.Count == 0)
         {
-            flag = false;
+            reuseRows = false;
         }
         for (int i = 0; i < mapDataList.Count; i++)
         {
@@ -325,7 +325,7 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
             {
                 continue;
             }
-            // Maps with no quest data get no row and do not advance num. Row indices therefore
+            // Maps with no quest data get no row and do not advance rowIndex. Row indices therefore
             // stay contiguous, for example maps A, B(no quests), C become rows 0 and 1.
             if (QuestInfo.Instance.GetByMapID(m_strID).Count == 0)
             {
@@ -335,7 +335,7 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
                 }
                 continue;
             }
-            if (!flag)
+            if (!reuseRows)
             {
                 iUIListObject = m_scrollMainList.CreateItem(prefab, (string)null);
                 mapQuestListItem = ((IUIObject)iUIListObject).gameObject.GetComponent<MapQuestListItem>();
@@ -343,9 +343,9 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
             }
             else
             {
-                mapQuestListItem = m_listMapQuestItem[num];
+                mapQuestListItem = m_listMapQuestItem[rowIndex];
             }
-            mapQuestListItem.Init(num++, m_strID);
+            mapQuestListItem.Init(rowIndex++, m_strID);
             // A row is locked only when the player is under the required level and the map is also
             // locked. Meeting either condition leaves the row open.
             if (UserInfo.Data.m_iLevel < item.m_iRequiresLevel && UserInfo.Instance.IsLock(m_strID))
@@ -363,7 +363,7 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
     {
         List<QuestDataAndParam> list = null;
         list = QuestInfo.Instance.GetDaily();
-        bool flag = true;
+        bool allComplete = true;
         m_daily1.Init(0, list[0]);
         m_daily2.Init(1, list[1]);
         m_daily3.Init(2, list[2]);
@@ -372,8 +372,8 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
         m_daily3.m_delSelect = DelegateSelectDailyItem;
         // Non-short-circuit & evaluates IsComplete on all three items. The refresh panel replaces
         // the daily panel only when every one is done.
-        flag = (m_daily1.IsComplete() & m_daily2.IsComplete() & m_daily3.IsComplete());
-        if (flag)
+        allComplete = (m_daily1.IsComplete() & m_daily2.IsComplete() & m_daily3.IsComplete());
+        if (allComplete)
         {
             m_DailyPanel.gameObject.SetActive(false);
             m_RefreshPanel.gameObject.SetActive(true);
@@ -445,13 +445,13 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
     {
         // Placeholder zero countdown. UpdateQuestTimeLimit rewrites this text every frame while
         // the refresh popup is open.
-        string text = Localization.Get("#DailyQuestRefresh_02", 0, 0, 0);
-        string text2 = Localization.Get("#DailyQuestRefresh_03");
+        string timeText = Localization.Get("#DailyQuestRefresh_02", 0, 0, 0);
+        string refreshMsg = Localization.Get("#DailyQuestRefresh_03");
         m_refreshPopup = PopupCamera.Instantiate();
         m_refreshPopup.m_delegateHide = DelegateRefreshQuestHide;
         m_refreshPopup.m_delegateCommand = DelegateRefreshQuestCommand;
         m_refreshPopup.m_textContents.alignment = SpriteText.Alignment_Type.Center;
-        m_refreshPopup.m_textContents.LocalizedText = text + "\n\n" + text2;
+        m_refreshPopup.m_textContents.LocalizedText = timeText + "\n\n" + refreshMsg;
         m_refreshPopup.m_buttonYes.LocalizedText = "#DailyQuestRefreshButton";
         m_refreshPopup.Show();
     }
@@ -775,9 +775,9 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
         m_strRemainTime = $"{hours:00}:{minutes:00}:{seconds:00}";
         if (m_refreshPopup != null)
         {
-            string text = Localization.Get("#DailyQuestRefresh_02", hours, minutes, seconds);
-            string text2 = Localization.Get("#DailyQuestRefresh_03");
-            m_refreshPopup.m_textContents.LocalizedText = text + "\n\n" + text2;
+            string timeText = Localization.Get("#DailyQuestRefresh_02", hours, minutes, seconds);
+            string refreshMsg = Localization.Get("#DailyQuestRefresh_03");
+            m_refreshPopup.m_textContents.LocalizedText = timeText + "\n\n" + refreshMsg;
         }
         if (m_textDailyInfo2 != null)
         {
@@ -865,33 +865,33 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
         m_textRewardCount.OutlineTextColor = Color.white;
         // Grade 0 is used when the id matches no item category, including an empty id when reset
         // data is missing.
-        int num = 0;
+        int grade = 0;
         if (GameData.IsRod(m_strItemId))
         {
-            num = GameData.GetItemRod(m_strItemId).m_iGrade;
+            grade = GameData.GetItemRod(m_strItemId).m_iGrade;
         }
         else if (GameData.IsReel(m_strItemId))
         {
-            num = GameData.GetItemReel(m_strItemId).m_iGrade;
+            grade = GameData.GetItemReel(m_strItemId).m_iGrade;
         }
         else if (GameData.IsLine(m_strItemId))
         {
-            num = GameData.GetItemLine(m_strItemId).m_iGrade;
+            grade = GameData.GetItemLine(m_strItemId).m_iGrade;
         }
         else if (GameData.IsLure(m_strItemId))
         {
-            num = GameData.GetItemLure(m_strItemId).m_iGrade;
+            grade = GameData.GetItemLure(m_strItemId).m_iGrade;
         }
         else if (GameData.IsEtc(m_strItemId))
         {
-            num = GameData.GetItemEtc(m_strItemId).m_iGrade;
+            grade = GameData.GetItemEtc(m_strItemId).m_iGrade;
         }
         else if (D.L)
         {
             Debug.LogError("Not Found Item! m_strItemId = " + m_strItemId);
         }
         m_textRewardItemName.LocalizedText = m_strItemId;
-        m_imgItemGrade.Color = ShopInfo.GetGradeColor(num);
+        m_imgItemGrade.Color = ShopInfo.GetGradeColor(grade);
         m_textReward_notchange.LocalizedText = "#Reward";
     }
 

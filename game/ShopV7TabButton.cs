@@ -44,8 +44,8 @@ public class ShopV7TabButton
     pos.y -= h * idx;
     this.m_button.transform.localPosition = pos;
     // Icon scale is proportional to button height; a button 17.82849 tall gives scale 1.
-    float num = 17.82849f;
-    float magnitude = this.m_button.height / num;
+    float fBaseHeight = 17.82849f;
+    float magnitude = this.m_button.height / fBaseHeight;
     this.m_icon.transform.localScale = new Vector3(magnitude, magnitude, 1f);
     Vector3 localPosition = this.m_text.transform.localPosition;
     localPosition.x = 0.0f;
@@ -119,12 +119,12 @@ public class ShopV7TabButton
   {
     this.m_bEnable = bEnable;
     Vector3 localPosition = this.m_icon.transform.localPosition;
-    float num = this.m_button.height;
+    float fHeight = this.m_button.height;
     // The bag view sits the icon slightly higher: height / 2.3 instead of height / 2.
     if (ShopPanel.s_box == Box.MyKit)
-      localPosition.y = -(num / 2.3f);
+      localPosition.y = -(fHeight / 2.3f);
     else
-      localPosition.y = -(num / 2f);
+      localPosition.y = -(fHeight / 2f);
     this.m_icon.transform.localPosition = localPosition;
     this.m_text.LocalizedText = strHaveCount;
     this.m_strTabName = strTapName;
@@ -244,8 +244,8 @@ public class ShopV7TabButton
   public void CheckQuestMark()
   {
     Dictionary<string, QuestDataAndParam>.ValueCollection valueCollection = QuestInfo.Instance.PeekDoingQuestList();
-    bool flag1 = false;
-    bool flag2 = false;
+    bool bKitMark = false;
+    bool bShopMark = false;
     foreach (QuestDataAndParam current in valueCollection)
     {
       if (current.m_data.m_strCategory != "item")
@@ -263,7 +263,7 @@ public class ShopV7TabButton
         {
           if (strPerformCondition == "equipment" || strPerformCondition == "upgrade")
           {
-            flag1 = true;
+            bKitMark = true;
             this.ShowQuestMark(true);
           }
           else
@@ -274,7 +274,7 @@ public class ShopV7TabButton
         {
           if (strPerformCondition == "buying")
           {
-            flag2 = true;
+            bShopMark = true;
             this.ShowQuestMark(true);
           }
           else
@@ -283,7 +283,7 @@ public class ShopV7TabButton
         }
       }
     }
-    if (flag2 || flag1)
+    if (bShopMark || bKitMark)
       return;
     this.ShowQuestMark(false);
   }
