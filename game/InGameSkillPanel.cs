@@ -1700,15 +1700,15 @@ public class InGameSkillPanel : MonoBehaviour
 	{
 		if (m_tmReelButton != null)
 		{
-			float num = m_tmReelButton.localScale.x;
-			if (MathUtil.IsFloatValueEqual(num, m_fReelScaleMin, 0.001f))
+			float fScale = m_tmReelButton.localScale.x;
+			if (MathUtil.IsFloatValueEqual(fScale, m_fReelScaleMin, 0.001f))
 			{
 				m_tmReelButton.localScale = new Vector3(m_fReelScaleMin, m_fReelScaleMin, 1f);
 				return true;
 			}
 			// This eases the scale back to the minimum and snaps once within 0.001.
-			num = MathUtil.SimpleFeedbackFloat(num, m_fReelScaleMin, 5f, Time.deltaTime);
-			m_tmReelButton.localScale = new Vector3(num, num, num);
+			fScale = MathUtil.SimpleFeedbackFloat(fScale, m_fReelScaleMin, 5f, Time.deltaTime);
+			m_tmReelButton.localScale = new Vector3(fScale, fScale, fScale);
 			return false;
 		}
 		return true;

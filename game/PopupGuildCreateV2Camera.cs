@@ -304,31 +304,31 @@ public class PopupGuildCreateV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 
 	void InitToolTipUI()
 	{
-		GameObject goText01 = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_Emblem/06_Text_Guild_Emblem");
-		GameObject goBtn01 = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_Emblem/06_Text_Guild_Emblem/13_BTN_ToolTip");
-		GameObject goText02 = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_JoinFree/Text_JoinFree");
-		GameObject goBtn02 = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_JoinFree/Text_JoinFree/BTN_ToolTip_JoinFree");
+		GameObject goEmblemText = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_Emblem/06_Text_Guild_Emblem");
+		GameObject goEmblemBtn = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_Emblem/06_Text_Guild_Emblem/13_BTN_ToolTip");
+		GameObject goJoinFreeText = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_JoinFree/Text_JoinFree");
+		GameObject goJoinFreeBtn = UnityUtil.GetChildObjGameObj(m_tmTabs[1], "TM_JoinFree/Text_JoinFree/BTN_ToolTip_JoinFree");
 
-		if (null != goText01 && null != goBtn01 )
+		if (null != goEmblemText && null != goEmblemBtn )
 		{
-			SpriteText text01 = goText01.GetComponent<SpriteText>();
-			SpriteBase btn01 = goBtn01.GetComponent<SpriteBase>();
+			SpriteText emblemText = goEmblemText.GetComponent<SpriteText>();
+			SpriteBase emblemBtn = goEmblemBtn.GetComponent<SpriteBase>();
 			// 텍스트 가로 길이 + 물음표 이미지 가로 길이 
-			if (null != text01 && null != btn01)
+			if (null != emblemText && null != emblemBtn)
 			{
 				// The help icon is placed after the label: text width plus half the icon width.
 				// For example, a 60-wide label and a 20-wide icon give x = 70.
-				TransformUtil.LocalPositionX(goBtn01.transform, text01.Size.x + btn01.width / 2);
+				TransformUtil.LocalPositionX(goEmblemBtn.transform, emblemText.Size.x + emblemBtn.width / 2);
 			}
 		}
 
-		if (null != goText02 && null != goBtn02)
+		if (null != goJoinFreeText && null != goJoinFreeBtn)
 		{
-			SpriteText text02 = goText02.GetComponent<SpriteText>();
-			SpriteBase btn02 = goBtn02.GetComponent<SpriteBase>();
-			if (null != text02 && null != btn02)
+			SpriteText joinFreeText = goJoinFreeText.GetComponent<SpriteText>();
+			SpriteBase joinFreeBtn = goJoinFreeBtn.GetComponent<SpriteBase>();
+			if (null != joinFreeText && null != joinFreeBtn)
 			{
-				TransformUtil.LocalPositionX(goBtn02.transform, text02.Size.x + btn02.width / 2);
+				TransformUtil.LocalPositionX(goJoinFreeBtn.transform, joinFreeText.Size.x + joinFreeBtn.width / 2);
 			}
 		}
 	}

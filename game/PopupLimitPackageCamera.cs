@@ -892,16 +892,16 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 
 	public void UpdateCurLebi()
 	{
-		int num = 0;
+		int iBalance = 0;
 		if (PluginManager.Instance.InAppPlugIn)
 		{
-			num = PluginManager.Instance.InAppPlugIn.iapRequestBalance(UserInfo.HubUID.ToString());
+			iBalance = PluginManager.Instance.InAppPlugIn.iapRequestBalance(UserInfo.HubUID.ToString());
 		}
 		// A negative balance from the plugin hides the Lebi text; zero or more shows it.
-		if (0 <= num)
+		if (0 <= iBalance)
 		{
             UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 13);
-			this.m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + num.ToString();
+			this.m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + iBalance.ToString();
 		}
 		else
 		{
