@@ -595,26 +595,26 @@ public class FishingResUserEquipExtend : BProtocolBase {
     json.SetField( "m14", m_strLineAttr );
     // Each socket entry becomes its own JSON object inside an array, matching what Read expects
     // under "m15" and "m16".
-    JSONObject js15 = JSONObject.arr;
+    JSONObject jsRodSockets = JSONObject.arr;
 
-    foreach ( EquipSocketItemInfo i in m_listRodSocketInfo )
+    foreach ( EquipSocketItemInfo rodSocket in m_listRodSocketInfo )
     {
-      JSONObject js16 = JSONObject.obj;
+      JSONObject jsRodSocket = JSONObject.obj;
 
-      i.Write( js16 );
-      js15.Add( js16 );
+      rodSocket.Write( jsRodSocket );
+      jsRodSockets.Add( jsRodSocket );
     }
-    json.SetField( "m15", js15 );
-    JSONObject js17 = JSONObject.arr;
+    json.SetField( "m15", jsRodSockets );
+    JSONObject jsReelSockets = JSONObject.arr;
 
-    foreach ( EquipSocketItemInfo j in m_listReelSocketInfo )
+    foreach ( EquipSocketItemInfo reelSocket in m_listReelSocketInfo )
     {
-      JSONObject js18 = JSONObject.obj;
+      JSONObject jsReelSocket = JSONObject.obj;
 
-      j.Write( js18 );
-      js17.Add( js18 );
+      reelSocket.Write( jsReelSocket );
+      jsReelSockets.Add( jsReelSocket );
     }
-    json.SetField( "m16", js17 );
+    json.SetField( "m16", jsReelSockets );
     json.SetField( "m17", m_strCountry );
     json.SetField( "m18", m_iPoint );
     json.SetField( "m19", m_iPointRank );
@@ -656,38 +656,38 @@ public class FishingResUserEquipExtend : BProtocolBase {
     // accumulates sockets across reads.
     if ( json["m15"].type == JSONObject.Type.ARRAY)
     {
-      JSONObject js16 = json["m15"];
-      foreach ( JSONObject arrayElement16 in js16.list )
+      JSONObject jsRodSockets = json["m15"];
+      foreach ( JSONObject jsRodSocket in jsRodSockets.list )
       {
         // A non-object entry is skipped and logged only when D.L is set; remaining entries are
         // still read.
-        if ( arrayElement16.type != JSONObject.Type.OBJECT )
+        if ( jsRodSocket.type != JSONObject.Type.OBJECT )
         {
           if ( D.L )
-            UnityEngine.Debug.LogError( "json is not object," + arrayElement16.type );
+            UnityEngine.Debug.LogError( "json is not object," + jsRodSocket.type );
           continue;
         }
 
-        EquipSocketItemInfo arg16 = new EquipSocketItemInfo();
-        arg16.Read( arrayElement16 );
-        m_listRodSocketInfo.Add(arg16);
+        EquipSocketItemInfo rodSocket = new EquipSocketItemInfo();
+        rodSocket.Read( jsRodSocket );
+        m_listRodSocketInfo.Add(rodSocket);
       }
     }
     if ( json["m16"].type == JSONObject.Type.ARRAY)
     {
-      JSONObject js18 = json["m16"];
-      foreach ( JSONObject arrayElement18 in js18.list )
+      JSONObject jsReelSockets = json["m16"];
+      foreach ( JSONObject jsReelSocket in jsReelSockets.list )
       {
-        if ( arrayElement18.type != JSONObject.Type.OBJECT )
+        if ( jsReelSocket.type != JSONObject.Type.OBJECT )
         {
           if ( D.L )
-            UnityEngine.Debug.LogError( "json is not object," + arrayElement18.type );
+            UnityEngine.Debug.LogError( "json is not object," + jsReelSocket.type );
           continue;
         }
 
-        EquipSocketItemInfo arg18 = new EquipSocketItemInfo();
-        arg18.Read( arrayElement18 );
-        m_listReelSocketInfo.Add(arg18);
+        EquipSocketItemInfo reelSocket = new EquipSocketItemInfo();
+        reelSocket.Read( jsReelSocket );
+        m_listReelSocketInfo.Add(reelSocket);
       }
     }
     m_strCountry = json["m17"].str;

@@ -120,16 +120,16 @@ FishingResGuildMemberRanking : BProtocolBase
 
         // Each entry is encoded as its own JSON object, and the objects are collected into one
         // array stored at "m3".
-        JSONObject arr1 = JSONObject.arr;
+        JSONObject jsRankingList = JSONObject.arr;
 
-        foreach(FishingGuildMemberRankingData item1 in m_listRankingData)
+        foreach(FishingGuildMemberRankingData rankingData in m_listRankingData)
         {
-            JSONObject ob1  = JSONObject.obj;
-            item1           .Write(ob1);
-            arr1            .Add(ob1);
+            JSONObject jsRanking = JSONObject.obj;
+            rankingData          .Write(jsRanking);
+            jsRankingList        .Add(jsRanking);
         }
 
-        json.SetField("m3", arr1);
+        json.SetField("m3", jsRankingList);
     }
 
     public override
@@ -142,24 +142,24 @@ FishingResGuildMemberRanking : BProtocolBase
         if (json["m3"].type == JSONObject.Type.ARRAY)
         {
             
-        JSONObject arr1 = json["m3"];
+        JSONObject jsRankingList = json["m3"];
 
         // Entries are appended to the list, not replacing it. Reading into an instance that
         // already holds entries will keep them.
-        foreach (JSONObject obj1 in arr1.list)
+        foreach (JSONObject jsRanking in jsRankingList.list)
         {
             // Elements that are not objects are logged when D.L is on, then skipped. The remaining
             // elements are still read.
-            if (obj1.type != JSONObject.Type.OBJECT)
+            if (jsRanking.type != JSONObject.Type.OBJECT)
             {
-                if (D.L) UnityEngine.Debug.LogError("json is not object," + obj1.type);
+                if (D.L) UnityEngine.Debug.LogError("json is not object," + jsRanking.type);
             }
             else
             {
-                FishingGuildMemberRankingData item1 = new FishingGuildMemberRankingData();
-                item1.Read(obj1);
+                FishingGuildMemberRankingData rankingData = new FishingGuildMemberRankingData();
+                rankingData.Read(jsRanking);
                 
-                m_listRankingData.Add(item1);
+                m_listRankingData.Add(rankingData);
             }
         }
         
