@@ -69,11 +69,11 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		}
 		// Escape pauses only after the in-game tutorial has ended and post-load is complete;
 		// before that the key is ignored here.
-		if (UserInfo.pod != UserInfo.InGameTutorialV2.InGameTutorialEnd)
+		if (UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorialV2.InGameTutorialEnd)
 		{
 			return;
 		}
-		if (m_inGameProc.gxi == LOADING_STATE.PostLoadComplete)
+		if (m_inGameProc.m_eLoadingState == LOADING_STATE.PostLoadComplete)
 		{
 			OnPause();
 		}
@@ -90,7 +90,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	/// </summary>
 	private void OnDestroy()
 	{
-		m_SceneProc.ChangeState(Singleton<EndProc>.ࢰ);
+		m_SceneProc.ChangeState(Singleton<EndProc>.Instance);
 		PopupCameraManager.PopAll();
 		HangTestManager.Instance = null;
 	}
@@ -102,25 +102,25 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 			UnityEngine.Debug.Log("InGameScenManager Start");
 		}
 		AppQuitCheckObject.On();
-		PluginManager pluginManager = PluginManager.ࠕ;
+		PluginManager pluginManager = PluginManager.Instance;
 		// Replaces any earlier shop-hide callback with one that does nothing; each shop entry sets
 		// its own.
-		ShopInfo.ppn.m_delegateHide = delegate
+		ShopInfo.Instance.m_delegateHide = delegate
 		{
 		};
 		InGameEquipUI3.SetDelegateEvent(DelegateInGameEquipEvent);
 		m_SceneProc = new SceneProcedure();
 		m_SceneProc.Init(SCENE_PROC.InGame);
 		// Initial snapshot of equipped ids.
-		m_lEquipRodId = UserInfo.poa.ࢽ.oes;
-		m_lEquipReelId = UserInfo.poa.ࢽ.oev;
-		m_lEquipLureId = UserInfo.poa.ࢽ.oet;
-		m_lEquipLineId = UserInfo.poa.ࢽ.ࢿ;
+		m_lEquipRodId = UserInfo.Data.m_equipment.m_nRodUID;
+		m_lEquipReelId = UserInfo.Data.m_equipment.m_nReelUID;
+		m_lEquipLureId = UserInfo.Data.m_equipment.m_nLureUID;
+		m_lEquipLineId = UserInfo.Data.m_equipment.m_nLineUID;
 		PopupLandingFailCamera.Create();
 		PopupLandingSuccessCamera.Create();
-		TopbarV2UI.pyd = OnPause;
-		m_inGameProc = Singleton<InGameProc>.ࢰ;
-		InGameData.ࣈ = false;
+		TopbarV2UI.DelegatePause = OnPause;
+		m_inGameProc = Singleton<InGameProc>.Instance;
+		InGameData.bInputLock = false;
 		if (D.L)
 		{
 			UnityEngine.Debug.Log("InGameScenManager End");
@@ -135,14 +135,14 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		}
 		if (evt == EQUIP_UI_EVENT.TapKeys)
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 			UnityScene.GoGacha();
 			return;
 		}
 		if (evt == EQUIP_UI_EVENT.TapRod)
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
-			FishingItem item = UserInfo.cgu.GetItem(UserInfo.poa.ࢽ.oes);
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
+			FishingItem item = UserInfo.Instance.GetItem(UserInfo.Data.m_equipment.m_nRodUID);
 			PopupEquipDetailCamera popupEquipDetailCamera = PopupEquipDetailCamera.Instantiate();
 			popupEquipDetailCamera.Init(item);
 			popupEquipDetailCamera.m_delegateUpdateUI = delegate
@@ -157,15 +157,15 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 			};
 			popupEquipDetailCamera.m_delegateUpgradeGuide = delegate
 			{
-				StartCoroutine(GoShopWithMybox(UserInfo.poa.ࢽ.oes, Category.Rod));
+				StartCoroutine(GoShopWithMybox(UserInfo.Data.m_equipment.m_nRodUID, Category.Rod));
 			};
 			popupEquipDetailCamera.Show();
 			return;
 		}
 		if (evt == EQUIP_UI_EVENT.TapReel)
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
-			FishingItem item2 = UserInfo.cgu.GetItem(UserInfo.poa.ࢽ.oev);
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
+			FishingItem item2 = UserInfo.Instance.GetItem(UserInfo.Data.m_equipment.m_nReelUID);
 			PopupEquipDetailCamera popupEquipDetailCamera3 = PopupEquipDetailCamera.Instantiate();
 			popupEquipDetailCamera3.Init(item2);
 			popupEquipDetailCamera3.m_delegateUpdateUI = delegate
@@ -178,19 +178,19 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 			};
 			popupEquipDetailCamera3.m_delegateUpgradeGuide = delegate
 			{
-				StartCoroutine(GoShopWithMybox(UserInfo.poa.ࢽ.oev, Category.Reel));
+				StartCoroutine(GoShopWithMybox(UserInfo.Data.m_equipment.m_nReelUID, Category.Reel));
 			};
 			popupEquipDetailCamera3.Show();
 			return;
 		}
 		if (evt == EQUIP_UI_EVENT.TapLine)
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 			// Line and lure may be unequipped; with nothing owned under the equipped id, the tap
 			// goes straight to the shop's buy detail rather than the detail popup.
-			if (UserInfo.cgu.IsExists(UserInfo.poa.ࢽ.ࢿ))
+			if (UserInfo.Instance.IsExists(UserInfo.Data.m_equipment.m_nLineUID))
 			{
-				FishingItem item3 = UserInfo.cgu.GetItem(UserInfo.poa.ࢽ.ࢿ);
+				FishingItem item3 = UserInfo.Instance.GetItem(UserInfo.Data.m_equipment.m_nLineUID);
 				PopupEquipDetailCamera popupEquipDetailCamera5 = PopupEquipDetailCamera.Instantiate();
 				popupEquipDetailCamera5.Init(item3);
 				popupEquipDetailCamera5.m_delegateUpdateUI = delegate
@@ -205,16 +205,16 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				StartCoroutine(GoShopWithBuyDetail(EquipInfo.pln));
+				StartCoroutine(GoShopWithBuyDetail(EquipInfo.m_strLastLineID));
 			}
 			return;
 		}
 		if (evt == EQUIP_UI_EVENT.TapLure)
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
-			if (UserInfo.cgu.IsExists(UserInfo.poa.ࢽ.oet))
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
+			if (UserInfo.Instance.IsExists(UserInfo.Data.m_equipment.m_nLureUID))
 			{
-				FishingItem item4 = UserInfo.cgu.GetItem(UserInfo.poa.ࢽ.oet);
+				FishingItem item4 = UserInfo.Instance.GetItem(UserInfo.Data.m_equipment.m_nLureUID);
 				PopupEquipDetailCamera popupEquipDetailCamera7 = PopupEquipDetailCamera.Instantiate();
 				popupEquipDetailCamera7.Init(item4);
 				popupEquipDetailCamera7.m_delegateUpdateUI = delegate
@@ -229,24 +229,24 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				StartCoroutine(GoShopWithBuyDetail(EquipInfo.ࡹ));
+				StartCoroutine(GoShopWithBuyDetail(EquipInfo.m_strLastLureID));
 			}
 			return;
 		}
 		if (evt == EQUIP_UI_EVENT.TapMission)
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonNotYet);
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonNotYet);
 			return;
 		}
 		if (evt == EQUIP_UI_EVENT.TapQuest)
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 			OnQuest();
 			return;
 		}
 		if (evt == EQUIP_UI_EVENT.TapBooster1)
 		{
-			long booster1 = UserInfo.poa.ࢽ.ࣅ;
+			long booster1 = UserInfo.Data.m_equipment.m_nBoosterUID_1;
 			// A booster slot value of 0 means the slot is empty, so the tap opens the buy detail
 			// for "bs_0000_01"; otherwise it opens that booster in the player's box.
 			if (booster1 == 0L)
@@ -261,7 +261,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		}
 		if (evt == EQUIP_UI_EVENT.TapBooster2)
 		{
-			long booster2 = UserInfo.poa.ࢽ.ࡋ;
+			long booster2 = UserInfo.Data.m_equipment.m_nBoosterUID_2;
 			if (booster2 == 0L)
 			{
 				StartCoroutine(GoShopWithBuyDetail("bs_0000_01"));
@@ -274,7 +274,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		}
 		if (evt == EQUIP_UI_EVENT.TapBooster3)
 		{
-			long booster3 = UserInfo.poa.ࢽ.ࡲ;
+			long booster3 = UserInfo.Data.m_equipment.m_nBoosterUID_3;
 			if (booster3 == 0L)
 			{
 				StartCoroutine(GoShopWithBuyDetail("bs_0000_01"));
@@ -287,7 +287,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		}
 		if (evt == EQUIP_UI_EVENT.TapBooster4)
 		{
-			long booster4 = UserInfo.poa.ࢽ.oew;
+			long booster4 = UserInfo.Data.m_equipment.m_nBoosterUID_4;
 			if (booster4 == 0L)
 			{
 				StartCoroutine(GoShopWithBuyDetail("bs_0000_01"));
@@ -308,7 +308,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		yield return null;
 		// Returns without doing anything if the check on the shop is already true, so a second tap
 		// during the one-frame wait does not dismiss the panel or pause casting again.
-		if (ShopInfo.ppn.ࠄ)
+		if (ShopInfo.Instance.IsShow)
 		{
 			yield break;
 		}
@@ -323,17 +323,17 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		}
 		// Snapshots the equipped rod, reel, lure and line ids just before the shop opens;
 		// OnShopHide compares against these to decide whether gear must be reloaded.
-		m_lEquipRodId = UserInfo.poa.ࢽ.oes;
-		m_lEquipReelId = UserInfo.poa.ࢽ.oev;
-		m_lEquipLureId = UserInfo.poa.ࢽ.oet;
-		m_lEquipLineId = UserInfo.poa.ࢽ.ࢿ;
-		ShopPanel.ࢨ = Box.Shop;
-		ShopPanel.ࠈ = Category.Hit;
-		ShopInfo.ppn.m_delegateHide = OnShopHide;
-		ShopInfo.ppn.Show();
-		if (UserInfo.pod == UserInfo.InGameTutorialV2.InGameEquip)
+		m_lEquipRodId = UserInfo.Data.m_equipment.m_nRodUID;
+		m_lEquipReelId = UserInfo.Data.m_equipment.m_nReelUID;
+		m_lEquipLureId = UserInfo.Data.m_equipment.m_nLureUID;
+		m_lEquipLineId = UserInfo.Data.m_equipment.m_nLineUID;
+		ShopPanel.s_box = Box.Shop;
+		ShopPanel.s_category = Category.Hit;
+		ShopInfo.Instance.m_delegateHide = OnShopHide;
+		ShopInfo.Instance.Show();
+		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameEquip)
 		{
-			m_inGameProc.gxh.Hide();
+			m_inGameProc.m_npcDialog.Hide();
 		}
 	}
 
@@ -344,7 +344,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	private System.Collections.IEnumerator GoShopInLanding()
 	{
 		yield return null;
-		if (ShopInfo.ppn.ࠄ)
+		if (ShopInfo.Instance.IsShow)
 		{
 			yield break;
 		}
@@ -355,18 +355,18 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		{
 			yield return null;
 		}
-		m_lEquipRodId = UserInfo.poa.ࢽ.oes;
-		m_lEquipReelId = UserInfo.poa.ࢽ.oev;
-		m_lEquipLureId = UserInfo.poa.ࢽ.oet;
-		m_lEquipLineId = UserInfo.poa.ࢽ.ࢿ;
-		ShopInfo.ppn.m_delegateHide = OnShopHideInLanding;
-		ShopInfo.ppn.Show();
+		m_lEquipRodId = UserInfo.Data.m_equipment.m_nRodUID;
+		m_lEquipReelId = UserInfo.Data.m_equipment.m_nReelUID;
+		m_lEquipLureId = UserInfo.Data.m_equipment.m_nLureUID;
+		m_lEquipLineId = UserInfo.Data.m_equipment.m_nLineUID;
+		ShopInfo.Instance.m_delegateHide = OnShopHideInLanding;
+		ShopInfo.Instance.Show();
 	}
 
 	private System.Collections.IEnumerator GoShopWithMybox(long itemId, Category category)
 	{
 		yield return null;
-		if (ShopInfo.ppn.ࠄ)
+		if (ShopInfo.Instance.IsShow)
 		{
 			yield break;
 		}
@@ -377,18 +377,18 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		{
 			yield return null;
 		}
-		m_lEquipRodId = UserInfo.poa.ࢽ.oes;
-		m_lEquipReelId = UserInfo.poa.ࢽ.oev;
-		m_lEquipLureId = UserInfo.poa.ࢽ.oet;
-		m_lEquipLineId = UserInfo.poa.ࢽ.ࢿ;
-		ShopInfo.ppn.m_delegateHide = OnShopHide;
-		ShopInfo.ppn.ShowGotoInMy(itemId, category);
+		m_lEquipRodId = UserInfo.Data.m_equipment.m_nRodUID;
+		m_lEquipReelId = UserInfo.Data.m_equipment.m_nReelUID;
+		m_lEquipLureId = UserInfo.Data.m_equipment.m_nLureUID;
+		m_lEquipLineId = UserInfo.Data.m_equipment.m_nLineUID;
+		ShopInfo.Instance.m_delegateHide = OnShopHide;
+		ShopInfo.Instance.ShowGotoInMy(itemId, category);
 	}
 
 	private System.Collections.IEnumerator GoShopWithBuyDetail(string itemCode)
 	{
 		yield return null;
-		if (ShopInfo.ppn.ࠄ)
+		if (ShopInfo.Instance.IsShow)
 		{
 			yield break;
 		}
@@ -399,12 +399,12 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		{
 			yield return null;
 		}
-		m_lEquipRodId = UserInfo.poa.ࢽ.oes;
-		m_lEquipReelId = UserInfo.poa.ࢽ.oev;
-		m_lEquipLureId = UserInfo.poa.ࢽ.oet;
-		m_lEquipLineId = UserInfo.poa.ࢽ.ࢿ;
-		ShopInfo.ppn.m_delegateHide = OnShopHide;
-		ShopInfo.ppn.ShowGotoInShop(itemCode);
+		m_lEquipRodId = UserInfo.Data.m_equipment.m_nRodUID;
+		m_lEquipReelId = UserInfo.Data.m_equipment.m_nReelUID;
+		m_lEquipLureId = UserInfo.Data.m_equipment.m_nLureUID;
+		m_lEquipLineId = UserInfo.Data.m_equipment.m_nLineUID;
+		ShopInfo.Instance.m_delegateHide = OnShopHide;
+		ShopInfo.Instance.ShowGotoInShop(itemCode);
 	}
 
 	public void DelegateCheckQuestComplete()
@@ -414,7 +414,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	private void Update()
 	{
 		m_SceneProc.Update();
-		m_inGameProc.gxa.Update();
+		m_inGameProc.m_InGameCastingUI.Update();
 	}
 
 	/// <summary>
@@ -422,11 +422,11 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	/// </summary>
 	public bool IsShopAvailable()
 	{
-		if (m_inGameProc.ࠃ != FISHING_STATE.Ready)
+		if (m_inGameProc.m_eFishingState != FISHING_STATE.Ready)
 		{
 			if (D.L)
 			{
-				UnityEngine.Debug.Log(m_inGameProc.ࠃ);
+				UnityEngine.Debug.Log(m_inGameProc.m_eFishingState);
 			}
 			return false;
 		}
@@ -435,7 +435,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 
 	private bool IsQuestAvailable()
 	{
-		if (m_inGameProc.ࠃ != FISHING_STATE.Ready)
+		if (m_inGameProc.m_eFishingState != FISHING_STATE.Ready)
 		{
 			return false;
 		}
@@ -456,7 +456,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.Debug.Log("OnShop");
 		}
-		SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 		StartCoroutine(GoShop());
 	}
 
@@ -469,7 +469,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.Debug.Log("OnShop");
 		}
-		SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 		StartCoroutine(OnShopEnterFromRetry());
 	}
 
@@ -479,14 +479,14 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.Debug.Log("OnShopInLanding");
 		}
-		SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 		StartCoroutine(GoShopInLanding());
 	}
 
 	private System.Collections.IEnumerator OnShopEnterFromRetry()
 	{
 		yield return null;
-		if (ShopInfo.ppn.ࠄ)
+		if (ShopInfo.Instance.IsShow)
 		{
 			yield break;
 		}
@@ -496,23 +496,23 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		{
 			yield return null;
 		}
-		m_lEquipRodId = UserInfo.poa.ࢽ.oes;
-		m_lEquipReelId = UserInfo.poa.ࢽ.oev;
-		m_lEquipLureId = UserInfo.poa.ࢽ.oet;
-		m_lEquipLineId = UserInfo.poa.ࢽ.ࢿ;
+		m_lEquipRodId = UserInfo.Data.m_equipment.m_nRodUID;
+		m_lEquipReelId = UserInfo.Data.m_equipment.m_nReelUID;
+		m_lEquipLureId = UserInfo.Data.m_equipment.m_nLureUID;
+		m_lEquipLineId = UserInfo.Data.m_equipment.m_nLineUID;
 		// Saves the shop's current box and category so the hide delegate can put them back; this
 		// path forces the Shop box but leaves the category as it was.
-		Box prevBox = ShopPanel.ࢨ;
-		Category prevCategory = ShopPanel.ࠈ;
-		ShopPanel.ࢨ = Box.Shop;
-		ShopInfo.ppn.m_delegateHide = delegate
+		Box prevBox = ShopPanel.s_box;
+		Category prevCategory = ShopPanel.s_category;
+		ShopPanel.s_box = Box.Shop;
+		ShopInfo.Instance.m_delegateHide = delegate
 		{
-			ShopPanel.ࢨ = prevBox;
-			ShopPanel.ࠈ = prevCategory;
+			ShopPanel.s_box = prevBox;
+			ShopPanel.s_category = prevCategory;
 			// Reloads and saves only when one of the four equipped ids differs from the snapshot
 			// taken before the shop opened; closing the shop without a change just resumes
 			// casting.
-			if (m_lEquipRodId != UserInfo.poa.ࢽ.oes || m_lEquipReelId != UserInfo.poa.ࢽ.oev || m_lEquipLureId != UserInfo.poa.ࢽ.oet || m_lEquipLineId != UserInfo.poa.ࢽ.ࢿ)
+			if (m_lEquipRodId != UserInfo.Data.m_equipment.m_nRodUID || m_lEquipReelId != UserInfo.Data.m_equipment.m_nReelUID || m_lEquipLureId != UserInfo.Data.m_equipment.m_nLureUID || m_lEquipLineId != UserInfo.Data.m_equipment.m_nLineUID)
 			{
 				m_inGameProc.LoadRod();
 				m_inGameProc.LoadReel();
@@ -524,7 +524,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 			}
 			m_inGameProc.ResumeInGameCastingUI();
 		};
-		ShopInfo.ppn.Show();
+		ShopInfo.Instance.Show();
 		// Keeps the coroutine alive 0.5s after showing the shop.
 		timer.Reset(0.5f);
 		while (timer.Update())
@@ -539,7 +539,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	/// </summary>
 	public void ShopHideInFromRecommand()
 	{
-		if (m_lEquipRodId != UserInfo.poa.ࢽ.oes || m_lEquipReelId != UserInfo.poa.ࢽ.oev || m_lEquipLureId != UserInfo.poa.ࢽ.oet || m_lEquipLineId != UserInfo.poa.ࢽ.ࢿ)
+		if (m_lEquipRodId != UserInfo.Data.m_equipment.m_nRodUID || m_lEquipReelId != UserInfo.Data.m_equipment.m_nReelUID || m_lEquipLureId != UserInfo.Data.m_equipment.m_nLureUID || m_lEquipLineId != UserInfo.Data.m_equipment.m_nLineUID)
 		{
 			m_inGameProc.LoadRod();
 			m_inGameProc.LoadReel();
@@ -553,7 +553,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 
 	private void OnShopHide()
 	{
-		if (m_lEquipRodId != UserInfo.poa.ࢽ.oes || m_lEquipReelId != UserInfo.poa.ࢽ.oev || m_lEquipLureId != UserInfo.poa.ࢽ.oet || m_lEquipLineId != UserInfo.poa.ࢽ.ࢿ)
+		if (m_lEquipRodId != UserInfo.Data.m_equipment.m_nRodUID || m_lEquipReelId != UserInfo.Data.m_equipment.m_nReelUID || m_lEquipLureId != UserInfo.Data.m_equipment.m_nLureUID || m_lEquipLineId != UserInfo.Data.m_equipment.m_nLineUID)
 		{
 			m_inGameProc.LoadRod();
 			m_inGameProc.LoadReel();
@@ -565,7 +565,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		InGameEquipUI3.Refresh();
 		// Input stays locked until OnShopHideAfter brings the main panel back in and unlocks it.
 		UIManager.instance.LockInput();
-		if (UserInfo.pod != UserInfo.InGameTutorialV2.InGameTutorialEnd)
+		if (UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorialV2.InGameTutorialEnd)
 		{
 			// During the tutorial, a completed equip step chains into the jerking tutorial when
 			// its NPC dialog is hidden.
@@ -579,18 +579,18 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 
 	private void OnShopHideInTutorial()
 	{
-		if (UserInfo.ࢬ == UserInfo.InGameEquipTutorial.Complete)
+		if (UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.Complete)
 		{
-			m_inGameProc.gxh.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
-			m_inGameProc.gxh.m_delHide = delegate
+			m_inGameProc.m_npcDialog.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
+			m_inGameProc.m_npcDialog.m_delHide = delegate
 			{
 				// Moves the tutorial on to the jerking stage, shows its dialog, hides the equip
 				// UI, and clears this delegate so it runs once.
-				UserInfo.pod = UserInfo.InGameTutorialV2.InGameJerking;
-				UserInfo.pof = UserInfo.InGameJerkingTutorial.Start;
-				m_inGameProc.gxh.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
+				UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameJerking;
+				UserInfo.eCurrInGameJerkingTut = UserInfo.InGameJerkingTutorial.Start;
+				m_inGameProc.m_npcDialog.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
 				m_inGameProc.SetEquipUIState(EQUIP_UI_STATE.Hide);
-				m_inGameProc.gxh.m_delHide = null;
+				m_inGameProc.m_npcDialog.m_delHide = null;
 			};
 		}
 		StartCoroutine(OnShopHideAfter(0.3f));
@@ -613,18 +613,18 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		UnityEngine.Camera.mainCamera.enabled = true;
 		UIManager.instance.UnlockInput();
 		// After the tutorial, a new main quest is shown 0.5s after the panel returns.
-		if (UserInfo.pod == UserInfo.InGameTutorialV2.InGameTutorialEnd && PopupQuestV2Camera.ࢎ.CheckNewMainQuest())
+		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd && PopupQuestV2Camera.instance.CheckNewMainQuest())
 		{
-			PopupQuestV2Camera.ࢎ.SetShowDelay(0.5f);
-			PopupQuestV2Camera.ࢎ.SetPopupMode(QUEST_MODE.CurrMainQuest);
-			PopupQuestV2Camera.ࢎ.Show();
+			PopupQuestV2Camera.instance.SetShowDelay(0.5f);
+			PopupQuestV2Camera.instance.SetPopupMode(QUEST_MODE.CurrMainQuest);
+			PopupQuestV2Camera.instance.Show();
 		}
 	}
 
 	private void OnShopHideInLanding()
 	{
 		UnityEngine.Camera.mainCamera.enabled = true;
-		SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
+		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 	}
 
 	/// <summary>
@@ -633,7 +633,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	/// </summary>
 	public void LandingAfterEquipChange()
 	{
-		if (m_lEquipRodId != UserInfo.poa.ࢽ.oes || m_lEquipReelId != UserInfo.poa.ࢽ.oev || m_lEquipLureId != UserInfo.poa.ࢽ.oet || m_lEquipLineId != UserInfo.poa.ࢽ.ࢿ)
+		if (m_lEquipRodId != UserInfo.Data.m_equipment.m_nRodUID || m_lEquipReelId != UserInfo.Data.m_equipment.m_nReelUID || m_lEquipLureId != UserInfo.Data.m_equipment.m_nLureUID || m_lEquipLineId != UserInfo.Data.m_equipment.m_nLineUID)
 		{
 			m_inGameProc.LoadRod();
 			m_inGameProc.LoadReel();
@@ -650,7 +650,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	{
 		// Suspending the app pauses only while waiting for a bite or fighting a fish; other states
 		// are left running.
-		if (pause && (m_inGameProc.ࠃ == FISHING_STATE.Waiting || m_inGameProc.ࠃ == FISHING_STATE.Fighting))
+		if (pause && (m_inGameProc.m_eFishingState == FISHING_STATE.Waiting || m_inGameProc.m_eFishingState == FISHING_STATE.Fighting))
 		{
 			OnPause();
 		}
@@ -674,7 +674,7 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 				UnityEngine.Debug.LogWarning("InGameSceneManager OnPause: m_bPauseShow == true");
 			}
 		}
-		else if (PopupInGamePauseCamera.ࢱ == null)
+		else if (PopupInGamePauseCamera.Instance == null)
 		{
 			if (D.L)
 			{
@@ -684,18 +684,18 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 		else
 		{
 			// No pause during first ready, landing or post-landing.
-			if (m_inGameProc.ࠃ == FISHING_STATE.FirstReady || m_inGameProc.ࠃ == FISHING_STATE.Landing || m_inGameProc.ࠃ == FISHING_STATE.PostLanding)
+			if (m_inGameProc.m_eFishingState == FISHING_STATE.FirstReady || m_inGameProc.m_eFishingState == FISHING_STATE.Landing || m_inGameProc.m_eFishingState == FISHING_STATE.PostLanding)
 			{
 				return;
 			}
 			// In the Ready state nothing is in progress, so only the casting UI is paused.
-			if (m_inGameProc.ࠃ != FISHING_STATE.Ready)
+			if (m_inGameProc.m_eFishingState != FISHING_STATE.Ready)
 			{
 				m_inGameProc.Pause();
 			}
 			m_inGameProc.PauseInGameCastingUI();
-			PopupInGamePauseCamera.ࢱ.m_delegateHide = DelegatePauseContinue;
-			PopupInGamePauseCamera.ࢱ.Show();
+			PopupInGamePauseCamera.Instance.m_delegateHide = DelegatePauseContinue;
+			PopupInGamePauseCamera.Instance.Show();
 			m_panelMain.Dismiss();
 			// Set last so a repeated OnPause before the popup closes is rejected by the check
 			// above.
@@ -737,12 +737,12 @@ public class HangTestManager : UnityEngine.MonoBehaviour
 	{
 		if (!IsQuestAvailable())
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonNotYet);
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonNotYet);
 		}
 		else
 		{
-			SoundManager.ࢩ.PlayUISound(UI_SOUND.ButtonConfirm);
-			if (null != PopupQuestV2Camera.ࢎ)
+			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
+			if (null != PopupQuestV2Camera.instance)
 			{
 			}
 		}
