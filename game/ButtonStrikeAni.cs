@@ -64,7 +64,7 @@ public class ButtonStrikeAni : MonoBehaviour {
 
         float fCurrTime = 0;
         while( fCurrTime < fDuration){
-            float fRes = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Strong_EaseIn, fCurrTime, fDuration, 0.0f, 1.0f);
+            float fRes = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticIn, fCurrTime, fDuration, 0.0f, 1.0f);
 
             Vector3 dist = m_vEnd - m_vStart;
             dist *= fRes;

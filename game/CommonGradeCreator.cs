@@ -326,7 +326,7 @@ public class CommonGradeCreator : MonoBehaviour {
 
             // Over 0.3 seconds the star shrinks from 40 times size to normal and falls 28 units
             // into place, both easing out.
-            float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Cubic_EaseOut, timer.Ratio, 1.0f, 40.0f, 1.0f);
+            float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, timer.Ratio, 1.0f, 40.0f, 1.0f);
             if (timer.Ratio < 0.5f)
             {
                 // Alpha rises to full by the halfway point and stays there.
@@ -336,7 +336,7 @@ public class CommonGradeCreator : MonoBehaviour {
             {
                 c.a = 1f;
             }
-            float posY = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Cubic_EaseOut, timer.Ratio, 1.0f, pos.y + 28.0f, pos.y);
+            float posY = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, timer.Ratio, 1.0f, pos.y + 28.0f, pos.y);
             tmStar.localPosition = new Vector3(pos.x, posY, -20.0f);
             tmStar.localScale = Vector3.one * scale;
             sprStar.Color = c;

@@ -211,7 +211,7 @@ public class CreditLureObject : MonoBehaviour
 	private IEnumerator StartLureAnimate()
 	{
 		yield return new WaitForSeconds(1.0f);
-		EZAnimation.EASING_TYPE eType = EZAnimation.EASING_TYPE.OutBounce;
+		EZAnimation.EASING_TYPE eType = EZAnimation.EASING_TYPE.BounceOut;
 		m_aniLure.Play();
 		m_aniLure.SetAni((float fV) => {
 			// Negative progress is clamped to 0 before interpolating.

@@ -680,7 +680,7 @@ public class GParticleCamera : MonoBehaviour
         cText.a = 0;
         cOutline.a = 0;
 
-        float fAlpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, Time.time, 0.20f, 0, 1.0f);
+        float fAlpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, Time.time, 0.20f, 0, 1.0f);
 
         while (cText.a < 1)
         {
@@ -753,12 +753,12 @@ public class GParticleCamera : MonoBehaviour
         {
             timer.Update();
             float r = timer.Ratio;
-            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, r, 1.0f, 1.0f, 0.6f);
+            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, 1.0f, 0.6f);
             Vector3 pos;
             // x and y follow a bounce ease-out from the touch point to the bar, while the scale
             // changes linearly.
-            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.x, pos2.x);
-            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.y, pos2.y);
+            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.x, pos2.x);
+            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.y, pos2.y);
             pos.z = z;
 
             tm.position = pos;
@@ -868,10 +868,10 @@ public class GParticleCamera : MonoBehaviour
         {
             timer.Update();
             float r = timer.Ratio;
-            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, r, 1.0f, 1.0f, 0.6f);
+            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, 1.0f, 0.6f);
             Vector3 pos;
-            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.x, pos2.x);
-            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.y, pos2.y);
+            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.x, pos2.x);
+            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.y, pos2.y);
             pos.z = z;
 
             tm.position = pos;
@@ -959,10 +959,10 @@ public class GParticleCamera : MonoBehaviour
         {
             timer.Update();
             float r = timer.Ratio;
-            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, r, 1.0f, 1.0f, 0.5f);
+            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, 1.0f, 0.5f);
             Vector3 pos;
-            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.x, pos2.x);
-            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.y, pos2.y);
+            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.x, pos2.x);
+            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.y, pos2.y);
             pos.z = z;
 
             tm.position = pos;
@@ -1025,10 +1025,10 @@ public class GParticleCamera : MonoBehaviour
         {
             timer.Update();
             float r = timer.Ratio;
-            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, r, 1.0f, 1.0f, 0.5f);
+            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, 1.0f, 0.5f);
             Vector3 pos;
-            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.x, pos2.x);
-            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.y, pos2.y);
+            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.x, pos2.x);
+            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.y, pos2.y);
             pos.z = z;
 
             tm.position = pos;
@@ -1087,10 +1087,10 @@ public class GParticleCamera : MonoBehaviour
         {
             timer.Update();
             float r = timer.Ratio;
-            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, r, 1.0f, 1.0f, 0.6f);
+            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, 1.0f, 0.6f);
             Vector3 pos;
-            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.x, pos2.x);
-            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.y, pos2.y);
+            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.x, pos2.x);
+            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.y, pos2.y);
             pos.z = z;
 
             tm.position = pos;
@@ -1184,10 +1184,10 @@ public class GParticleCamera : MonoBehaviour
         {
             timer.Update();
             float r = timer.Ratio;
-            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, r, 1.0f, 1.0f, 0.6f);
+            float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, 1.0f, 0.6f);
             Vector3 pos;
-            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.x, pos2.x);
-            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_EASE_OUT, r, 1.0f, pos1.y, pos2.y);
+            pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.x, pos2.x);
+            pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, pos1.y, pos2.y);
             pos.z = z;
 
             tm.position = pos;

@@ -63,9 +63,9 @@ public class GParticleFlowText : MonoBehaviour
         m_ani = new TimeAnimation(.5f, (float v, TimeAnimation.Ani ani) =>
         {
             if (m_ani.IsShowing)
-                pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ElasticEaseOut, v, 1, m_start_x, m_end_x);
+                pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ElasticOut, v, 1, m_start_x, m_end_x);
             else
-                pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceEaseOut, v, 1, m_start_x, m_end_x);
+                pos.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, v, 1, m_start_x, m_end_x);
             m_tm.localPosition = pos;
         });
 

@@ -231,7 +231,7 @@ public class GachaV2ListItem : MonoBehaviour
 
 	void MoveBall2()
 	{
-		MoveBall(1, EZAnimation.EASING_TYPE.Bounce_easeOut);
+		MoveBall(1, EZAnimation.EASING_TYPE.BounceOut);
 	}
 
 	void MoveBall(int idx, EZAnimation.EASING_TYPE eType)

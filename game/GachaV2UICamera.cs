@@ -218,10 +218,10 @@ public class GachaV2UICamera : MonoBehaviour
 
 			// Both alphas follow the same elapsed time and differ only in the last argument, 1
 			// against 3.5.
-			m_fEffectAlpha1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.sinerp,
+			m_fEffectAlpha1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SinusOut,
 												m_fElapsedTime,
 												1, 0, 1);
-			m_fEffectAlpha2 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.sinerp,
+			m_fEffectAlpha2 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SinusOut,
 														m_fElapsedTime,
 														1, 0, 3.5f);
 		}, () =>
@@ -1433,7 +1433,7 @@ public class GachaV2UICamera : MonoBehaviour
 		do
 		{
 			timer.Update();
-			scale.x = scale.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.linear,
+			scale.x = scale.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear,
 										timer.Ratio,
 										1, 1, 1.1f);
 			m_btnSelectCashGacha.transform.localScale = scale;
@@ -1444,7 +1444,7 @@ public class GachaV2UICamera : MonoBehaviour
 		do
 		{
 			timer.Update();
-			scale.x = scale.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.linear,
+			scale.x = scale.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear,
 										timer.Ratio,
 										1, 1.1f, 1);
 			m_btnSelectCashGacha.transform.localScale = scale;

@@ -99,7 +99,7 @@ public class GuildBattleScorePanel : MonoBehaviour
         }
         else
         {
-            float fSize = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExpoEaseOut, v, m_aniPunch.Max, 5f, 1f);
+            float fSize = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialOut, v, m_aniPunch.Max, 5f, 1f);
             m_panelWinPoint.transform.localScale = new Vector3(fSize, fSize, 1f);
         }
     }
@@ -109,7 +109,7 @@ public class GuildBattleScorePanel : MonoBehaviour
     private void DelegateFadeInOutAni(float v)
     {
         m_panelWinPoint.gameObject.SetActive(true);
-        float fAlpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExpoEaseIn, v, m_aniWinPoint.Max, 0.2f, 1f);
+        float fAlpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialIn, v, m_aniWinPoint.Max, 0.2f, 1f);
         COLOR_TEXT.a = fAlpha;
         COLOR_OUTLINE.a = fAlpha;
         m_textWinPoint.OutlineTextColor = COLOR_TEXT;

@@ -73,8 +73,8 @@ public class GuildBattleVisualComponent : MonoBehaviour
     {
         // Both bars ease from 0.4 to their target ratio over the animation length, ending on the
         // values SetData computed.
-        float left = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.easeInOutCubic, v, m_aniGraph.Max, 0.4f, m_fLeftRatio );
-        float right = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.easeInOutCubic, v, m_aniGraph.Max, 0.4f, m_fRightRatio );
+        float left = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.CubicInOut, v, m_aniGraph.Max, 0.4f, m_fLeftRatio );
+        float right = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.CubicInOut, v, m_aniGraph.Max, 0.4f, m_fRightRatio );
         m_imgLeftBar.UpdateImageX( CutDir.LtoR, left );
         m_imgRightBar.UpdateImageX( CutDir.RtoL, right );
 

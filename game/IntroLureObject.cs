@@ -220,25 +220,25 @@ public class IntroLureObject : MonoBehaviour
 	private IEnumerator StartLureAnimate()
 	{
 		yield return new WaitForSeconds(1.0f);
-		EZAnimation.EASING_TYPE eType = EZAnimation.EASING_TYPE.InQuart;;
+		EZAnimation.EASING_TYPE eType = EZAnimation.EASING_TYPE.QuarticIn;;
 		// With nRand fixed at 3, the easing used is OutBounce.
 		int nRand = 3;
 		switch(nRand)
 		{
 		case 0 :
-			eType = EZAnimation.EASING_TYPE.InBack;
+			eType = EZAnimation.EASING_TYPE.BackIn;
 			break;
 		case 1 :
-			eType = EZAnimation.EASING_TYPE.InBack;	
+			eType = EZAnimation.EASING_TYPE.BackIn;	
 			break;
 		case 2 :
-			eType = EZAnimation.EASING_TYPE.OutInCubic;	
+			eType = EZAnimation.EASING_TYPE.CubicOutIn;	
 			break;
 		case 3 :
-			eType = EZAnimation.EASING_TYPE.OutBounce;	
+			eType = EZAnimation.EASING_TYPE.BounceOut;	
 			break;		
 		case 4 :
-			eType = EZAnimation.EASING_TYPE.OutElastic;	
+			eType = EZAnimation.EASING_TYPE.ElasticOut;	
 			break;		
 		default :
 			eType = EZAnimation.EASING_TYPE.Spring;

@@ -287,8 +287,8 @@ public class LureObject : MonoBehaviour
             case 1: eType = EZAnimation.EASING_TYPE.Linear; break;
             case 2: eType = EZAnimation.EASING_TYPE.BackOut; break;
             case 3: eType = EZAnimation.EASING_TYPE.ElasticOut; break;
-            case 4: eType = EZAnimation.EASING_TYPE.ExpoOut; break;
-            default: eType = EZAnimation.EASING_TYPE.QuadOut; break;
+            case 4: eType = EZAnimation.EASING_TYPE.ExponentialOut; break;
+            default: eType = EZAnimation.EASING_TYPE.QuadraticOut; break;
         }
 
         m_aniLure.Play();

@@ -508,7 +508,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
 
 		m_aniShip = new LoopAnimation(1.7f, delegate(float v) {
 			Vector3 m = m_posShip;
-			m.y += UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceEaseInOut, v, 1.0f, 0.0f, 1.0f);
+			m.y += UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceInOut, v, 1.0f, 0.0f, 1.0f);
 			m_spriteShip.transform.localPosition = m;
 		});
         
@@ -540,7 +540,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
 
         m_aniShipForward = new TimeAnimation(4.0f, delegate(float v, TimeAnimation.Ani ani)
         {
-            float m = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadEaseInOut, v, 1.0f, 0.0f, 1.0f);
+            float m = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticInOut, v, 1.0f, 0.0f, 1.0f);
 
             m_spriteShip.transform.localPosition = begin + (delta * m);
 

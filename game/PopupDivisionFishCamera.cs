@@ -896,8 +896,8 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
 
         while (elapsedTime < maxTime)
         {
-            float y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_OUT, elapsedTime, maxTime, animStartY, animEndY);
-            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_OUT, elapsedTime, maxTime, 0f, 1f);
+            float y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, elapsedTime, maxTime, animStartY, animEndY);
+            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, elapsedTime, maxTime, 0f, 1f);
             c = m_textPointUP.Color;
             c.a = alpha;
             elapsedTime += Time.deltaTime;
@@ -922,7 +922,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         while (elapsedTime < maxTime)
         {
             Color c = m_textPointUP.Color;
-            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, elapsedTime, maxTime, 1f, 0f);
+            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, elapsedTime, maxTime, 1f, 0f);
 
             elapsedTime += Time.deltaTime;
 
@@ -984,7 +984,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
                 // the scroll to finish.
                 if (bScroll)
                 {
-                    m_list.ScrollToItem(obj, animScrollTime, EZAnimation.EASING_TYPE.BOUNCE_IN_OUT);
+                    m_list.ScrollToItem(obj, animScrollTime, EZAnimation.EASING_TYPE.BounceInOut);
                     if (m_bFirstOpen == false)
                     { 
                         yield return new WaitForSeconds(animScrollTime + 0.1f);

@@ -974,7 +974,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 			// there is no jump, and the end sets baseScale again.
 			while (elapsedTime < animTimeMax)
 			{
-				float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SpringOut, elapsedTime, animTimeMax, maxScale, 1);
+				float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Spring, elapsedTime, animTimeMax, maxScale, 1);
 				
 				if (elapsedTime == 0)
 				{

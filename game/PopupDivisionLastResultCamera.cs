@@ -380,7 +380,7 @@ public class PopupDivisionLastResultCamera : MonoBehaviour, IPopupCamera
 		{
 			timer.Update();
 			// The glow fades in from 0 to 1 over 0.2 s with sine easing.
-			c.a = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Sin_In, timer.Ratio, 1f, 0f, 1f);
+			c.a = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SinusIn, timer.Ratio, 1f, 0f, 1f);
 			m_imgStarGlow.Color = c;
 			yield return null;
 
@@ -554,7 +554,7 @@ public class PopupDivisionLastResultCamera : MonoBehaviour, IPopupCamera
 				float s = 1f;
 				if(timer.Ratio < 0.7f)
 				{
-					s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Back_Out, timer.Ratio/0.7f, 1f, 5f, 1f);
+					s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackOut, timer.Ratio/0.7f, 1f, 5f, 1f);
 				}
 				else
 				{
@@ -647,12 +647,12 @@ public class PopupDivisionLastResultCamera : MonoBehaviour, IPopupCamera
 			{
 				timer.Update();
 				
-				m_cTPAdd.a = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Sin_Out, timer.Ratio, 1f, 0f, 1f);
+				m_cTPAdd.a = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SinusOut, timer.Ratio, 1f, 0f, 1f);
 				m_textTierPointAdd.Color = m_cTPAdd;
 
 				// The "+N" label fades in while rising 4 units, then fades out over 0.3 s in
 				// parallel.
-				vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Sin_Out, timer.Ratio, 1f, 0f, 4f);
+				vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SinusOut, timer.Ratio, 1f, 0f, 4f);
 				tmAdd.localPosition = vPos;
 
 				yield return null;

@@ -118,12 +118,12 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 			// While moving, the panel grows by moveLenth in total. At v = 0 the height is 58, the
 			// bottom is at -57 and the background at 30. At v = 1 they are 130, -129 and 70. At
 			// the eased midpoint they are about 94, -93 and 50.
-			float v1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseInOut, v, 1f, 0f, moveLenth);
+			float v1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticInOut, v, 1f, 0f, moveLenth);
 			m_imgBG.SetSize(m_imgBG.width, 130 - moveLenth + v1);
 			m_imgBgCover.SetSize(m_imgBgCover.width, 130 - moveLenth + v1);
 			Vector3 posV1 = m_tmBottom.localPosition; posV1.y = -57 - v1; m_tmBottom.localPosition = posV1; 
 				
-			v1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseInOut, v, 1f, 30f, 70f);
+			v1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticInOut, v, 1f, 30f, 70f);
 			posV1 = m_tmBG.localPosition; posV1.y = v1; m_tmBG.localPosition = posV1;
 		}
 	}
@@ -145,7 +145,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 	void DelegateAniBigFish(float v, TimeAnimation.Ani ani)
 	{
 		// The scale eases out from 5 down to 1, so the fish shrinks into place instead of growing.
-		float v1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutExpo, v, 1f, 5f, 1f);
+		float v1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialOut, v, 1f, 5f, 1f);
 		m_tmBigFishWrapper.localScale = new Vector3(v1, v1, v1); 
 		if (ani == TimeAnimation.Ani.Begin)
 		{
@@ -494,7 +494,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 		while (sumDeltaTime < 1.0f)
 		{
 			sumDeltaTime += Time.deltaTime;
-			float r = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseInOut, sumDeltaTime, 1f, 0f, 1f);
+			float r = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticInOut, sumDeltaTime, 1f, 0f, 1f);
 			// A rod is lifted 2 up and 0.5 deeper. Anything else is treated as a reel and moved to
 			// the upgrade centre point.
 			if (GameData.IsRod(disassembleItemInfo.ItemID))

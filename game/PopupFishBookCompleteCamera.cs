@@ -135,7 +135,7 @@ public class PopupFishBookCompleteCamera : MonoBehaviour, IPopupCamera
 		c.a = v;
 		m_textTitle.Color = c;
 
-		float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SingleElastic, v, 1f, 0f, 1f);
+		float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ElasticOut, v, 1f, 0f, 1f);
 		m_textTitle.transform.localScale = new Vector3(scale, scale, 1.0f);
 
 		if (ani == TimeAnimation.Ani.BeginShow)
@@ -159,7 +159,7 @@ public class PopupFishBookCompleteCamera : MonoBehaviour, IPopupCamera
 	private void DelegateAniClose(float v, TimeAnimation.Ani ani)
 	{
 		m_btnGoFishBook.Color = new Color (1, 1, 1, v);
-		float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.SingleElastic, v, 1f, 0f, 1f);
+		float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ElasticOut, v, 1f, 0f, 1f);
 		m_btnGoFishBook.transform.localScale = new Vector3(scale, scale, 1.0f);
 
 		if (ani == TimeAnimation.Ani.BeginShow)

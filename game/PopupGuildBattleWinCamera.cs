@@ -293,7 +293,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 			{
 				timer.Update();
 
-				int mp = ( int )UnityUtil.Interpolation( EZAnimation.EASING_TYPE.REGULAR_EASE_OUT, timer.Ratio, 1.0f, gmpBefore, gmpAfter );
+				int mp = ( int )UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticOut, timer.Ratio, 1.0f, gmpBefore, gmpAfter );
 				m_textMatchPoint.TextSP = mp.ToString();
 				yield return null;
 			}
@@ -314,12 +314,12 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 				do
 				{
 					timer.Update();
-					cMPAdd.a = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.REGULAR_EASE_IN_OUT, timer.Ratio, 1.0f, 0.0f, 1.0f );
+					cMPAdd.a = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticInOut, timer.Ratio, 1.0f, 0.0f, 1.0f );
 					m_textMatchPointAdd.Color = cMPAdd;
 
 					// The "+" text rises 4 units while fading in, then HideMatchPointAdd fades it
 					// out over 0.30 s.
-					vPos.y = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.REGULAR_EASE_IN_OUT, timer.Ratio, 1.0f, 0.0f, 4.0f );
+					vPos.y = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticInOut, timer.Ratio, 1.0f, 0.0f, 4.0f );
 					tmAdd.localPosition = vPos;
 					yield return null;
 				}
@@ -388,7 +388,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 		do
 		{
 			timer.Update();
-			cMPAdd.a = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.REGULAR_EASE_OUT, timer.Ratio, 1.0f, 1.0f, 0.0f );
+			cMPAdd.a = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticOut, timer.Ratio, 1.0f, 1.0f, 0.0f );
 			m_textMatchPointAdd.Color = cMPAdd;
 			yield return null;
 		}
@@ -535,7 +535,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 			do
 			{
 				timer.Update();
-				int rank = ( int )UnityUtil.Interpolation( EZAnimation.EASING_TYPE.REGULAR_EASE_OUT, timer.Ratio, 
+				int rank = ( int )UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticOut, timer.Ratio, 
 				                                          1.0f, rankBefore, rankAfter );
 				m_textLeagueRankVal.TextSP = rank.ToString();
 				yield return null;
@@ -564,7 +564,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 				float scale			= 1.0f;
 				
 				if ( timer.Ratio < 0.70f )
-					scale			= UnityUtil.Interpolation( EZAnimation.EASING_TYPE.ELASTIC_EASE_OUT, timer.Ratio / 0.70f, 1.0f, 20.0f, 1.0f );
+					scale			= UnityUtil.Interpolation( EZAnimation.EASING_TYPE.ElasticOut, timer.Ratio / 0.70f, 1.0f, 20.0f, 1.0f );
 				else
 					scale			= Mathf.Abs( f - 0.15f ) / 0.20f + 0.25f;
 				
@@ -574,7 +574,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 				else
 					c.a				= 1.0f;
 				
-				float posY			= UnityUtil.Interpolation( EZAnimation.EASING_TYPE.BACK_EASE_OUT, 
+				float posY			= UnityUtil.Interpolation( EZAnimation.EASING_TYPE.BackOut, 
 				                                              timer.Ratio, 1.0f, pos.y + 5.0f, pos.y );
 				// Z is forced to -20 during the stamp and restored to the saved position
 				// afterwards.
@@ -605,7 +605,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 		do
 		{
 			timer.Update();
-			float scale					= UnityUtil.Interpolation( EZAnimation.EASING_TYPE.REGULAR_EASE_OUT, timer.Ratio, 1.0f, 1.0f, 1.20f );
+			float scale					= UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticOut, timer.Ratio, 1.0f, 1.0f, 1.20f );
 			
 			// The old rank is fully faded by half of its 0.20 s, while it grows to 1.2x.
 			if ( timer.Ratio < 0.50f )

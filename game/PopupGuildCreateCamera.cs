@@ -1298,7 +1298,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
         {
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Cubic_EaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
 
             if (m_textGold.GetDisplayLineCount() > 1)
@@ -1332,7 +1332,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
         {
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Cubic_EaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
             yield return null;
         } while (delta < life);

@@ -243,7 +243,7 @@ public class PopupGuildCreateNoticeCamera : MonoBehaviour, IPopupCamera
 	{
 		m_buttonClose.Color = new Color(1f, 1f, 1f, v);
 		// OutBack easing overshoots, so the scale briefly goes above 1 before settling at 1.
-		float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.OutBack, v, 1f, 0f, 1f);
+		float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackOut, v, 1f, 0f, 1f);
 		m_buttonClose.transform.localScale = new Vector3(s, s, 1f);
 		if( ani == TimeAnimation.Ani.StartShow )
 		{

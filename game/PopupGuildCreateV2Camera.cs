@@ -1477,7 +1477,7 @@ public class PopupGuildCreateV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			// The ExpoOut count runs for one second of real time, so it ignores Time.timeScale.
 			// The last frame can stop before ratio reaches 1, so the exact end value is written
 			// after the loop.
-			int cur = (int) UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExpoOut, ratio, 1f, start, end);
+			int cur = (int) UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialOut, ratio, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			if (1 < m_textGold.GetDisplayLineCount())
 			{
@@ -1512,7 +1512,7 @@ public class PopupGuildCreateV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			delta = Time.realtimeSinceStartup - lastTime;
 			float ratio = delta / life;
-			int cur = (int) UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExpoOut, ratio, 1f, start, end);
+			int cur = (int) UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialOut, ratio, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		}while (delta < life);

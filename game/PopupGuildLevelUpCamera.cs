@@ -177,7 +177,7 @@ public class PopupGuildLevelUpCamera : PopupGuildShopLevelUpCamera, IPopupCamera
 	{
 		m_buttonClose.Color = new Color(1, 1, 1, v);
 		// Elastic easing makes the close button overshoot and settle at scale 1.
-		float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutElastic, v, 1.0f, 0.0f, 1.0f);
+		float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ElasticOut, v, 1.0f, 0.0f, 1.0f);
 		m_buttonClose.transform.localScale = new Vector3(scale,scale,1);
 
 		if(ani == TimeAnimation.Ani.BeginShow)

@@ -137,7 +137,7 @@ public class PopupJsonTopCurrency : MonoBehaviour, ITopbar
         {
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, start, end);
             text.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
             yield return null;
         }
@@ -168,7 +168,7 @@ public class PopupJsonTopCurrency : MonoBehaviour, ITopbar
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
             // Gold uses the InterpolationD variant, while energy and cash use Interpolation.
-            int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.BOUNCE, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
             yield return null;
         }
@@ -196,7 +196,7 @@ public class PopupJsonTopCurrency : MonoBehaviour, ITopbar
         {
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
             yield return null;
         }

@@ -106,7 +106,7 @@ public class PopupLandingDropCamera : MonoBehaviour, IPopupCamera
   {
     m_textItemName.Color = new Color(1f, 1f, 1f, v);
     // IN_ELASTIC easing drives the scale from v, so the name pops in as it fades.
-    float fScale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.IN_ELASTIC, v, 1f, 0f, 1f);
+    float fScale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ElasticIn, v, 1f, 0f, 1f);
     m_textItemName.transform.localScale = new Vector3(fScale, fScale, 1f);
 
     if (ani == TimeAnimation.Ani.BeginShow)
@@ -127,7 +127,7 @@ public class PopupLandingDropCamera : MonoBehaviour, IPopupCamera
   private void DelegateAniClose(float v, TimeAnimation.Ani ani)
   {
     m_buttonClose.Color = new Color(1f, 1f, 1f, v);
-    float fScale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.IN_ELASTIC, v, 1f, 0f, 1f);
+    float fScale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ElasticIn, v, 1f, 0f, 1f);
     m_buttonClose.transform.localScale = new Vector3(fScale, fScale, 1f);
 
     if (ani == TimeAnimation.Ani.BeginShow)

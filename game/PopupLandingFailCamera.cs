@@ -205,7 +205,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         m_aniLeft = new TimeAnimation(0.5f, delegate(float _fValue, TimeAnimation.Ani _eAni)
         {
             Vector3 v3 = m_tmLeftBottom.localPosition;
-            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuintOut, _fValue, 1.0f, -205f, -66.666f);
+            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuinticOut, _fValue, 1.0f, -205f, -66.666f);
             m_tmLeftBottom.localPosition = v3;
         });
         m_aniLeft.HideJust();
@@ -213,7 +213,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         m_aniRight = new TimeAnimation(0.5f, delegate(float _fValue, TimeAnimation.Ani _eAni)
         {
             Vector3 v3 = m_tmRightBottom.localPosition;
-            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuintOut, _fValue, 1.0f, 266.6666f, 66.666f);
+            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuinticOut, _fValue, 1.0f, 266.6666f, 66.666f);
             m_tmRightBottom.localPosition = v3;
         });
         m_aniRight.HideJust();
@@ -221,7 +221,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         m_aniRightButtons = new TimeAnimation(0.5f, delegate(float _fValue, TimeAnimation.Ani _eAni)
         {
             Vector3 v3 = m_buttonParent.transform.localPosition;
-            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuintOut, _fValue, 1.0f, 66.6666f, -4.5f);
+            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuinticOut, _fValue, 1.0f, 66.6666f, -4.5f);
             m_buttonParent.transform.localPosition = v3;
         });
         m_aniRight.HideJust();
@@ -229,7 +229,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         m_aniNamedRewardBG = new TimeAnimation(0.5f, delegate(float _fValue, TimeAnimation.Ani _eAni)
         {
             Vector3 v3 = m_tmNamedRewardBG.localPosition;
-            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuintOut, _fValue, 1.0f, -80.0f, 4.0f);
+            v3.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuinticOut, _fValue, 1.0f, -80.0f, 4.0f);
             m_tmNamedRewardBG.localPosition = v3;
         });
         m_aniNamedRewardBG.HideJust();

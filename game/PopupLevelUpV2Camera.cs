@@ -150,7 +150,7 @@ public class PopupLevelUpV2Camera : MonoBehaviour, IPopupCamera
 	{
 		m_buttonClose.Color = new Color(1f, 1f, 1f, v);
 		// The close button scales with a back-ease curve from 0 to 1 while its alpha follows v.
-		float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackEaseInOut, v, 1.0f, 0f, 1.0f);
+		float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackInOut, v, 1.0f, 0f, 1.0f);
 		m_buttonClose.transform.localScale = new Vector3(s, s, 1f);
 
 		if (ani == TimeAnimation.Ani.BeginShow)

@@ -973,7 +973,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
 
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticEaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticOut, r, 1.0f, start, end);
             text.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
             yield return null;
         } while (delta < life);
@@ -1005,7 +1005,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
 
-            int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.QuarticEaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.QuarticOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
             yield return null;
         } while (delta < life);
@@ -1036,7 +1036,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
 
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticEaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
             yield return null;
         } while (delta < life);

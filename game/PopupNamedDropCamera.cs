@@ -101,7 +101,7 @@ public class PopupNamedDropCamera : MonoBehaviour, IPopupCamera
 		{
 			// easeOutBack overshoots, so w can briefly pass 66 and the frame stretches past 140
 			// before settling.
-			float w = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.easeOutBack, v, 1f, 0f, imageHeight);
+			float w = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackOut, v, 1f, 0f, imageHeight);
 			m_imgBG.SetSize(m_imgBG.width, 140f - imageHeight + w);
 			m_imgBgCover.SetSize(m_imgBgCover.width, 140f - imageHeight + w);
 
@@ -109,7 +109,7 @@ public class PopupNamedDropCamera : MonoBehaviour, IPopupCamera
 			v1.y = -73 - w;
 			m_tmBottom.localPosition = v1;
 
-			w = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.easeOutBack, v, 1f, 46f, 72f);
+			w = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackOut, v, 1f, 46f, 72f);
 			v1 = m_tmBG.localPosition;
 			v1.y = w;
 			m_tmBG.localPosition = v1;
@@ -133,7 +133,7 @@ public class PopupNamedDropCamera : MonoBehaviour, IPopupCamera
 	void DelegateAniBigFish(float v, TimeAnimation.Ani ani)
 	{
 		// Scale eases from 5 down to 1, so the fish zooms in from five times its size.
-		float w = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.easeOutExpo, v, 1f, 5f, 1f);
+		float w = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialOut, v, 1f, 5f, 1f);
 		m_tmBigFishWrapper.localScale = new Vector3(w, w, w);
 
 		if (ani == TimeAnimation.Ani.BeginShow)

@@ -17,7 +17,7 @@ public class PopupNewMark : MonoBehaviour
 		m_ani = new LoopAnimation(1f, delegate(float v) {
 			// Each one-second loop eases the angle from -5 to +5 degrees (start -5, span 10),
 			// overshooting a little at both ends.
-			float degree = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.easeInOutBack, v, 1f, -5f, 10f);
+			float degree = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackInOut, v, 1f, -5f, 10f);
 			m_tm.localRotation = Quaternion.Euler(0f, 0f, degree);
 		});
 	}

@@ -77,7 +77,7 @@ public class PopupPearlDisassembleCamera : MonoBehaviour, IPopupCamera
 
         // 컬러
         Color c = m_textTip1.Color;
-        c.a = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadOut, v, 0.7f, 0.3f, 1.0f );
+        c.a = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticOut, v, 0.7f, 0.3f, 1.0f );
         m_textTip1.Color = c;
 
         // scale

@@ -442,11 +442,11 @@ public class PopupPearlIndicator : MonoBehaviour
 	void DelegateAniMaxExp( float v )
 	{
 		// 컬러를 깜박여준다.
-		float val = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.EaseInOutCubic, v, 1.0f, 1.0f, 0.4f );
+		float val = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.CubicInOut, v, 1.0f, 1.0f, 0.4f );
 		Color c = m_textExp.Color;
 		c.a = val;
 		m_textExp.Color = c;
-		val = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.EaseInOutCubic, v, 1.0f, 1.0f, 0.0f );
+		val = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.CubicInOut, v, 1.0f, 1.0f, 0.0f );
 		c = m_textExpShadow.Color;
 		c.a = val;
 		m_textExpShadow.Color = c;
@@ -1435,7 +1435,7 @@ public class PopupPearlIndicator : MonoBehaviour
 				
 				float ratio = 1 - timer.Ratio;
 				// 크기 축소
-				float scale = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.EaseOutElastic, timer.Ratio, 1, 20, 1.0f );
+				float scale = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.ElasticOut, timer.Ratio, 1, 20, 1.0f );
 				
 				if( timer.Ratio < 0.5f ) {
 					// Alpha rises linearly over the first half of the 0.3s timer and then stays at
@@ -1445,7 +1445,7 @@ public class PopupPearlIndicator : MonoBehaviour
 					c.a = 1.0f;
 				}
 				
-				float posY = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.EaseOutElastic, timer.Ratio, 1, pos.y + 28, pos.y );
+				float posY = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.ElasticOut, timer.Ratio, 1, pos.y + 28, pos.y );
 				sprStar.transform.localPosition = new Vector3( pos.x, posY, -20f );
 				sprStar.transform.localScale = Vector3.one * scale;
 				

@@ -317,7 +317,7 @@ public class PopupTeamworkRewardCamera : MonoBehaviour, IPopupCamera
 		if (!m_bSkip)
 		{
 			s_soundObject.PlayEffectSound(GACHA_EFFECT_SOUND.Shine);
-			m_whiteOut.Play(0.3f, 0.3f, EZAnimation.EASING_TYPE.QuintEaseOut, EZAnimation.EASING_TYPE.QuintEaseIn);
+			m_whiteOut.Play(0.3f, 0.3f, EZAnimation.EASING_TYPE.QuinticOut, EZAnimation.EASING_TYPE.QuinticIn);
 			yield return new WaitForSeconds(0.3f);
 		}
 
@@ -356,15 +356,15 @@ public class PopupTeamworkRewardCamera : MonoBehaviour, IPopupCamera
 			float time = Time.timeSinceLevelLoad - fStart;
 			
 			Vector3 pos = m_tmBoxLightRoot.localPosition;
-			pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExpoEaseOut, time, fRange, -10f, -25f);
+			pos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialOut, time, fRange, -10f, -25f);
 			m_tmBoxLightRoot.localPosition = pos;
 			
-			float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadEaseIn, time, fRange, 0f, 70f);
+			float scale = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticIn, time, fRange, 0f, 70f);
 			m_tmBoxScaleRot.localScale = Vector3.one * scale;
 			
 			Vector3 rot = Vector3.zero;
-			rot.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuartEaseOut, time, fRange, 0f, m_vecBoxRotOpen.x);
-			rot.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackEaseOut, time, fRange, 0f, 720f);
+			rot.x = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticOut, time, fRange, 0f, m_vecBoxRotOpen.x);
+			rot.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackOut, time, fRange, 0f, 720f);
 			m_tmBoxScaleRot.localEulerAngles = rot;
 			
 			yield return null;

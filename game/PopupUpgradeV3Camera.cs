@@ -808,7 +808,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			r = timer.Ratio;
 
 			pos = posSrc;
-			pos.x = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuintEaseIn, r, 1f, posSrc.y, posSrc.x + 200f );
+			pos.x = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuinticIn, r, 1f, posSrc.y, posSrc.x + 200f );
 			tmPanel.localPosition = pos;
             
 			c = m_imgBlack.Color;
@@ -1081,7 +1081,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			r = timer.Ratio;
 
 			pos = posSrc;
-			pos.x = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuintEaseIn, r, 1f, posSrc.y, posSrc.x + 200f );
+			pos.x = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuinticIn, r, 1f, posSrc.y, posSrc.x + 200f );
 			tmPanel.localPosition = pos;
 
 			c = m_imgBlack.Color;
@@ -1305,7 +1305,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			delta = Time.realtimeSinceStartup - start;
 			r = delta / 0.3f;
 
-			float sc = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CircInversed, (1f-r), 1f, -5f, 5f);
+			float sc = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CircularOut, (1f-r), 1f, -5f, 5f);
 			icon_position.x = sc;
 
 			PopupShopV7Camera.Instance.m_detail.m_imgIcon.transform.position = first_position + icon_position;
@@ -1334,7 +1334,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			delta = Time.realtimeSinceStartup - start;
 			r = delta / 0.3f;
 
-			float sc = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.SineEaseInOut, (1f-r), 1f, 1f, 4f);
+			float sc = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.SinusInOut, (1f-r), 1f, 1f, 4f);
 
 			Vector3 scale = m_tmIcon.localScale;
 			scale.x = sc;
@@ -1644,7 +1644,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 				
 				r = timer.Ratio;
 				
-				float fheight = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuintEaseOut, r, 1f, bg_height_1, bg_height_2);
+				float fheight = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuinticOut, r, 1f, bg_height_1, bg_height_2);
 				m_imgBG.SetHeight( fheight );
 
 				pos = m_tmBottom.transform.localPosition;
@@ -1722,7 +1722,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 				
 				r = timer.Ratio;
 				
-				float fheight = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuintEaseOut, r, 1f, bg_height_1, bg_height_2);
+				float fheight = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuinticOut, r, 1f, bg_height_1, bg_height_2);
 				m_imgBG.SetHeight( fheight );
 
 				pos = m_tmBottom.transform.localPosition;

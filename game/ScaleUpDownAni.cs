@@ -26,7 +26,7 @@ public class ScaleUpDownAni : MonoBehaviour {
 		{
 			timer.Update();
 			
-			s.x = s.y = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadOut, timer.Ratio, 1.0f, 1.0f, fMaxScale);
+			s.x = s.y = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticOut, timer.Ratio, 1.0f, 1.0f, fMaxScale);
 			tm.localScale = s; 
 			
 			yield return null;
@@ -38,7 +38,7 @@ public class ScaleUpDownAni : MonoBehaviour {
 		{
 			timer.Update();
 			
-			s.x = s.y = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadIn, timer.Ratio, 1.0f, fMaxScale , 1.0f);
+			s.x = s.y = UnityUtil.Interpolation( EZAnimation.EASING_TYPE.QuadraticIn, timer.Ratio, 1.0f, fMaxScale , 1.0f);
 			tm.localScale = s; 
 			
 			yield return null;

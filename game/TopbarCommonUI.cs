@@ -824,7 +824,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
         {
             timer.Update();
 
-            s.x = s.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.dampstop_sharp, timer.Ratio, 1f, 1.2f, m_fScale);
+            s.x = s.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticOut, timer.Ratio, 1f, 1.2f, m_fScale);
 
             foreach (Transform t in arr)
             {

@@ -209,7 +209,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 			timer.Update();
 			// Gold uses InterpolationD while cash and energy use Interpolation; the cast to int
 			// truncates each frame's value.
-			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.EaseOutCubic, timer.Ratio, 1, start, end);
+			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.CubicOut, timer.Ratio, 1, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		} while (timer.IsLive);
@@ -238,7 +238,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		SpriteText text = m_textCash;
 		do {
 			timer.Update();
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutCubic, timer.Ratio, 1, start, end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, timer.Ratio, 1, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		} while (timer.IsLive);
@@ -270,7 +270,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		TimeHolder timer = new TimeHolder(1f);
 		do {
 			timer.Update();
-			float cur = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutCubic, timer.Ratio, 1, old, end);
+			float cur = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, timer.Ratio, 1, old, end);
 			m_imgExpbarFG.SetCustomMeshResizeBar(cur);
 			m_textLevelPercent.Text = string.Format("{0}%", (int)(cur * 100.0f));
 
@@ -405,7 +405,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		SpriteText textEnergy = m_textEnergy;
 		do {
 			timer.Update();
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutCubic, timer.Ratio, 1, start, end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, timer.Ratio, 1, start, end);
 			textEnergy.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
 			UpdateEnergyTextPos();
 			yield return null;
@@ -580,7 +580,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 
 		m_aniPanelEnergy = new TimeAnimation(0.3f, delegate(float v, TimeAnimation.Ani ani) {
 			Vector3 vPos = m_tmEnergy.position;
-			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutQuad, v, 1, m_yHide, m_yShow);
+			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, v, 1, m_yHide, m_yShow);
 			m_tmEnergy.position = vPos;
 			switch (ani) {
 			case TimeAnimation.Ani.StartShow:
@@ -594,7 +594,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 
 		m_aniPanelGold = new TimeAnimation(0.3f, delegate(float v, TimeAnimation.Ani ani) {
 			Vector3 vPos = m_tmGold.position;
-			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutQuad, v, 1, m_yHide, m_yShow);
+			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, v, 1, m_yHide, m_yShow);
 			m_tmGold.position = vPos;
 			switch (ani) {
 			case TimeAnimation.Ani.StartShow:
@@ -608,7 +608,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 
 		m_aniPanelCash = new TimeAnimation(0.3f, delegate(float v, TimeAnimation.Ani ani) {
 			Vector3 vPos = m_tmCash.position;
-			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutQuad, v, 1, m_yHide, m_yShow);
+			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, v, 1, m_yHide, m_yShow);
 			m_tmCash.position = vPos;
 			switch (ani) {
 			case TimeAnimation.Ani.StartShow:
@@ -640,7 +640,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 
 		m_aniRightTopTension = new TimeAnimation(0.3f, delegate(float v, TimeAnimation.Ani ani) {
 			Vector3 vPos = m_tmRightTopTension.localPosition;
-			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.EaseOutCubic, v, 1, 0f, -2.5f);
+			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.CubicOut, v, 1, 0f, -2.5f);
 			m_tmRightTopTension.localPosition = vPos;
 		});
 

@@ -1919,7 +1919,7 @@ public class UnityUtil
         ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.EaseInOutBack, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = vFrom
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = vFrom
         }};
         list[0].list[0] = ezt;
         list[0].CloneAll(0);
@@ -1928,7 +1928,7 @@ public class UnityUtil
         ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.EaseInOutBack, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = vTo
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = vTo
         }};
         list[2].list[0] = ezt;
         list[2].CloneAll(0);
@@ -1964,7 +1964,7 @@ public class UnityUtil
         ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.EaseInOutBack, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = new Vector3(1, 1, 1)
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = new Vector3(1, 1, 1)
         }};
         list[0].list[0] = ezt;
         list[0].CloneAll(0);
@@ -1973,7 +1973,7 @@ public class UnityUtil
         ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.EaseInOutBack, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = new Vector3(scalex, scaley, scalez)
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = new Vector3(scalex, scaley, scalez)
         }};
         list[2].list[0] = ezt;
         list[2].CloneAll(0);
@@ -2507,7 +2507,7 @@ public class UnityUtil
 			}
 			else {
 				// 1.0 ~ 0.0f
-				float o = Interpolation(EZAnimation.EASING_TYPE.EaseInOutCubic, v - 0.5f, 0.5f, 1f, 0f);
+				float o = Interpolation(EZAnimation.EASING_TYPE.CubicInOut, v - 0.5f, 0.5f, 1f, 0f);
 				c.a = o;
 			}
 			text.Color = c;

@@ -30,37 +30,36 @@ public class EZAnimation
 		BY_SPEED = To
 	}
 
-	// Several spellings name the same curve; each alias has the value of the curve it names.
 	public enum EASING_TYPE
 	{
-		Linear, LINEAR = Linear, linear = Linear, Default = Linear,
-		QuadIn, QuadEaseIn = QuadIn,
-		QuadOut, QuadraticOut = QuadOut, EaseOutQuad = QuadOut, REGULAR_EASE_OUT = QuadOut,
-		QuadEaseInOut, REGULAR_EASE_IN_OUT = QuadEaseInOut, EaseInOut = QuadEaseInOut,
+		Linear, Default = Linear,
+		QuadraticIn,
+		QuadraticOut,
+		QuadraticInOut,
 		CubicIn,
-		CubicOut, Cubic_EaseOut = CubicOut, EaseOutCubic = CubicOut,
-		EaseInOutCubic, easeInOutCubic = EaseInOutCubic,
-		OutInCubic,
-		InQuart, Strong_EaseIn = InQuart,
-		QuarticEaseOut, QuartEaseOut = QuarticEaseOut, dampstop_sharp = QuarticEaseOut,
+		CubicOut,
+		CubicInOut,
+		CubicOutIn,
+		QuarticIn,
+		QuarticOut,
 		QuarticInOut,
-		QuintEaseIn,
-		QuintEaseOut, QuintOut = QuintEaseOut, QuinticOut = QuintEaseOut,
-		Sin_In,
-		Sin_Out, sinerp = Sin_Out,
-		SineEaseInOut,
-		ExponentialIn, ExpoEaseIn = ExponentialIn,
-		ExponentialOut, ExpoOut = ExponentialOut, ExpoEaseOut = ExponentialOut, EaseOutExpo = ExponentialOut, easeOutExpo = ExponentialOut,
-		CircInversed,
+		QuinticIn,
+		QuinticOut,
+		SinusIn,
+		SinusOut,
+		SinusInOut,
+		ExponentialIn,
+		ExponentialOut,
+		CircularOut,
 		CircularInOut,
-		IN_ELASTIC,
-		ElasticOut, EaseOutElastic = ElasticOut, ElasticEaseOut = ElasticOut, ELASTIC_EASE_OUT = ElasticOut, OutElastic = ElasticOut, SingleElastic = ElasticOut,
-		BackIn, InBack = BackIn,
-		BackOut, Back_Out = BackOut, BackEaseOut = BackOut, BACK_EASE_OUT = BackOut, OutBack = BackOut, easeOutBack = BackOut,
-		EaseInOutBack, BackEaseInOut = EaseInOutBack, easeInOutBack = EaseInOutBack,
-		BOUNCE_EASE_OUT, BOUNCE = BOUNCE_EASE_OUT, BOUNCE_OUT = BOUNCE_EASE_OUT, BounceEaseOut = BOUNCE_EASE_OUT, Bounce_easeOut = BOUNCE_EASE_OUT, OutBounce = BOUNCE_EASE_OUT,
-		BounceEaseInOut, BOUNCE_IN_OUT = BounceEaseInOut,
-		Spring, SpringOut = Spring,
+		ElasticIn,
+		ElasticOut,
+		BackIn,
+		BackOut,
+		BackInOut,
+		BounceOut,
+		BounceInOut,
+		Spring,
 		Punch,
 		dampstep1
 	}
@@ -76,36 +75,36 @@ public class EZAnimation
 		const float PI = Mathf.PI;
 		switch (type)
 		{
-			case EASING_TYPE.QuadIn: return r * r;
-			case EASING_TYPE.QuadOut: return -r * (r - 2f);
-			case EASING_TYPE.QuadEaseInOut: return r < 0.5f ? 2f * r * r : -2f * r * r + 4f * r - 1f;
+			case EASING_TYPE.QuadraticIn: return r * r;
+			case EASING_TYPE.QuadraticOut: return -r * (r - 2f);
+			case EASING_TYPE.QuadraticInOut: return r < 0.5f ? 2f * r * r : -2f * r * r + 4f * r - 1f;
 			case EASING_TYPE.CubicIn: return r * r * r;
 			case EASING_TYPE.CubicOut: return 1f + Mathf.Pow(r - 1f, 3f);
-			case EASING_TYPE.EaseInOutCubic: return r < 0.5f ? 4f * r * r * r : 1f + 4f * Mathf.Pow(r - 1f, 3f);
-			case EASING_TYPE.OutInCubic: return r < 0.5f ? 0.5f * (1f + Mathf.Pow(2f * r - 1f, 3f)) : 0.5f + 0.5f * Mathf.Pow(2f * r - 1f, 3f);
-			case EASING_TYPE.InQuart: return Mathf.Pow(r, 4f);
-			case EASING_TYPE.QuarticEaseOut: return 1f - Mathf.Pow(1f - r, 4f);
+			case EASING_TYPE.CubicInOut: return r < 0.5f ? 4f * r * r * r : 1f + 4f * Mathf.Pow(r - 1f, 3f);
+			case EASING_TYPE.CubicOutIn: return r < 0.5f ? 0.5f * (1f + Mathf.Pow(2f * r - 1f, 3f)) : 0.5f + 0.5f * Mathf.Pow(2f * r - 1f, 3f);
+			case EASING_TYPE.QuarticIn: return Mathf.Pow(r, 4f);
+			case EASING_TYPE.QuarticOut: return 1f - Mathf.Pow(1f - r, 4f);
 			case EASING_TYPE.QuarticInOut: return r < 0.5f ? 8f * Mathf.Pow(r, 4f) : 1f - 8f * Mathf.Pow(1f - r, 4f);
-			case EASING_TYPE.QuintEaseIn: return Mathf.Pow(r, 5f);
-			case EASING_TYPE.QuintEaseOut: return 1f - Mathf.Pow(1f - r, 5f);
-			case EASING_TYPE.Sin_In: return 1f - Mathf.Cos(r * PI / 2f);
-			case EASING_TYPE.Sin_Out: return Mathf.Sin(r * PI / 2f);
-			case EASING_TYPE.SineEaseInOut: return 0.5f - 0.5f * Mathf.Cos(r * PI);
+			case EASING_TYPE.QuinticIn: return Mathf.Pow(r, 5f);
+			case EASING_TYPE.QuinticOut: return 1f - Mathf.Pow(1f - r, 5f);
+			case EASING_TYPE.SinusIn: return 1f - Mathf.Cos(r * PI / 2f);
+			case EASING_TYPE.SinusOut: return Mathf.Sin(r * PI / 2f);
+			case EASING_TYPE.SinusInOut: return 0.5f - 0.5f * Mathf.Cos(r * PI);
 			case EASING_TYPE.ExponentialIn: return r <= 0f ? 0f : Mathf.Pow(2f, 10f * (r - 1f));
 			case EASING_TYPE.ExponentialOut: return r >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * r);
-			case EASING_TYPE.CircInversed: return Mathf.Sqrt(1f - (r - 1f) * (r - 1f));
+			case EASING_TYPE.CircularOut: return Mathf.Sqrt(1f - (r - 1f) * (r - 1f));
 			case EASING_TYPE.CircularInOut: return r < 0.5f ? 0.5f * (1f - Mathf.Sqrt(1f - 4f * r * r)) : 0.5f * (1f + Mathf.Sqrt(1f - 4f * (1f - r) * (1f - r)));
-			case EASING_TYPE.IN_ELASTIC: return 1f - Ease(EASING_TYPE.ElasticOut, 1f - r);
+			case EASING_TYPE.ElasticIn: return 1f - Ease(EASING_TYPE.ElasticOut, 1f - r);
 			case EASING_TYPE.ElasticOut: return r <= 0f || r >= 1f ? r : Mathf.Pow(2f, -10f * r) * Mathf.Sin((r - 0.075f) * 2f * PI / 0.3f) + 1f;
 			case EASING_TYPE.BackIn: return r * r * (2.70158f * r - 1.70158f);
 			case EASING_TYPE.BackOut: return 1f - Ease(EASING_TYPE.BackIn, 1f - r);
-			case EASING_TYPE.EaseInOutBack: return r < 0.5f ? 0.5f * Ease(EASING_TYPE.BackIn, 2f * r) : 0.5f + 0.5f * Ease(EASING_TYPE.BackOut, 2f * r - 1f);
-			case EASING_TYPE.BOUNCE_EASE_OUT:
+			case EASING_TYPE.BackInOut: return r < 0.5f ? 0.5f * Ease(EASING_TYPE.BackIn, 2f * r) : 0.5f + 0.5f * Ease(EASING_TYPE.BackOut, 2f * r - 1f);
+			case EASING_TYPE.BounceOut:
 				if (r < 1f / 2.75f) return 7.5625f * r * r;
 				if (r < 2f / 2.75f) { r -= 1.5f / 2.75f; return 7.5625f * r * r + 0.75f; }
 				if (r < 2.5f / 2.75f) { r -= 2.25f / 2.75f; return 7.5625f * r * r + 0.9375f; }
 				r -= 2.625f / 2.75f; return 7.5625f * r * r + 0.984375f;
-			case EASING_TYPE.BounceEaseInOut: return r < 0.5f ? 0.5f * (1f - Ease(EASING_TYPE.BOUNCE_EASE_OUT, 1f - 2f * r)) : 0.5f + 0.5f * Ease(EASING_TYPE.BOUNCE_EASE_OUT, 2f * r - 1f);
+			case EASING_TYPE.BounceInOut: return r < 0.5f ? 0.5f * (1f - Ease(EASING_TYPE.BounceOut, 1f - 2f * r)) : 0.5f + 0.5f * Ease(EASING_TYPE.BounceOut, 2f * r - 1f);
 			case EASING_TYPE.Spring: return (Mathf.Sin(r * PI * (0.2f + 2.5f * r * r * r)) * Mathf.Pow(1f - r, 2.2f) + r) * (1f + 1.2f * (1f - r));
 			case EASING_TYPE.Punch: return punch(1f, r);
 			case EASING_TYPE.dampstep1: return r * r * (3f - 2f * r);
@@ -126,14 +125,14 @@ public class EZAnimation
 	}
 
 	public static float backOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.BackOut, Ratio(t, d)); }
-	public static float bounceIn(float t, float b, float c, float d) { return b + c * (1f - Ease(EASING_TYPE.BOUNCE_EASE_OUT, 1f - Ratio(t, d))); }
+	public static float bounceIn(float t, float b, float c, float d) { return b + c * (1f - Ease(EASING_TYPE.BounceOut, 1f - Ratio(t, d))); }
 	public static float circIn(float t, float b, float c, float d) { float r = Ratio(t, d); return b + c * (1f - Mathf.Sqrt(1f - r * r)); }
 	public static float cubicIn(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.CubicIn, Ratio(t, d)); }
 	public static float expOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.ExponentialOut, Ratio(t, d)); }
-	public static float quadraticOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.QuadOut, Ratio(t, d)); }
-	public static float quarticOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.QuarticEaseOut, Ratio(t, d)); }
-	public static float sinusIn(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.Sin_In, Ratio(t, d)); }
-	public static float sinusOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.Sin_Out, Ratio(t, d)); }
+	public static float quadraticOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.QuadraticOut, Ratio(t, d)); }
+	public static float quarticOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.QuarticOut, Ratio(t, d)); }
+	public static float sinusIn(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.SinusIn, Ratio(t, d)); }
+	public static float sinusOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.SinusOut, Ratio(t, d)); }
 
 	// A decaying shake of the given amplitude: zero at the start and at the end (value 0..1).
 	public static float punch(float amplitude, float value)
