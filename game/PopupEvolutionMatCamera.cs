@@ -417,7 +417,7 @@ public class PopupEvolutionMatCamera : MonoBehaviour, IPopupCamera
 			m_textRateValue.ResizeByLineCount( 1 );
 
 
-			pos.y					= EZAnimation.expOut( timer.Ratio, yStart, yDelta, 1.0f );
+			pos.y					= EZAnimation.exponentialOut( timer.Ratio, yStart, yDelta, 1.0f );
 			m_tmImgArrow.localPosition= pos;
 			
 			yield return null;

@@ -311,7 +311,7 @@ public class PopupItemEvolutionInfo : MonoBehaviour
 				do {
 					timer.Update();
 					Color c = img.Color;
-					c.a = EZAnimation.expOut( timer.Ratio, fMin, 1.0f - fMin, 1.0f );
+					c.a = EZAnimation.exponentialOut( timer.Ratio, fMin, 1.0f - fMin, 1.0f );
 					img.Color = c;
 					yield return null;
 				} while( timer.IsLive );

@@ -91,8 +91,8 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 
 	void DelegateAniStarGlow(float v, TimeAnimation.Ani ani)
 	{
-		// circIn keeps the glow faint for most of the fade and brightens it near the end.
-		float alpha = EZAnimation.circIn(v, 0.0f, 1.0f, 1.0f);
+		// circularIn keeps the glow faint for most of the fade and brightens it near the end.
+		float alpha = EZAnimation.circularIn(v, 0.0f, 1.0f, 1.0f);
 		m_imgItemGlow.Color = new Color(1f, 1f, 1f, alpha);
 		if( TimeAnimation.Ani.Show == ani )
 		{

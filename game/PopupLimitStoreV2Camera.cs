@@ -725,7 +725,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
 			
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.GANIM_LINEAR, r, 1.0f, start, end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, start, end);
 			text.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
 			
 			yield return null;
@@ -750,7 +750,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
 			
-			int cur = (int)UnityUtil.InterpolationD(EZAnimation.GANIM_LINEAR, r, 1.0f, start, end);
+			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.Linear, r, 1.0f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			
 			yield return null;
@@ -775,7 +775,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
 			
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.GANIM_LINEAR, r, 1.0f, start, end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, r, 1.0f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			
 			yield return null;

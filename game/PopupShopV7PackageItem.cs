@@ -345,7 +345,7 @@ public class PopupShopV7PackageItem : MonoBehaviour
 
 		// Reads m_data outside the null check above, so m_data must be set before this point.
 		m_textPackageName.LocalizedText = m_data.m_strName;
-		m_textPackageName.SetAlignment( SpriteText.Alignment_Type.LEFT );
+		m_textPackageName.SetAlignment( SpriteText.Alignment_Type.Left );
 
 		if( ShopPanel.s_box == Box.Shop || ShopPanel.s_box == Box.GuildShop)
 		{
@@ -359,7 +359,7 @@ public class PopupShopV7PackageItem : MonoBehaviour
 			localPos.x = -width * 0.5f;
 			m_textPackageName.SetAnchor(SpriteText.Anchor_Pos.Middle_Center);
 			m_imgName.SetHeight(17f);
-			m_textPackageName.SetAlignment(SpriteText.Alignment_Type.LEFT);
+			m_textPackageName.SetAlignment(SpriteText.Alignment_Type.Left);
 			m_textPackageName.transform.localPosition = localPos;
 
 			m_textPackageCash.Text = string.Format("{0:n0}", m_data.m_iCashPrice);

@@ -1916,19 +1916,19 @@ public class UnityUtil
                                   };
 
         EZTransition ezt = new EZTransition("From Over");
-        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
+        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.Scale, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = vFrom
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.To, duration = 0.3f, vec = vFrom
         }};
         list[0].list[0] = ezt;
         list[0].CloneAll(0);
 
         ezt = new EZTransition("From Normal");
-        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
+        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.Scale, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = vTo
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.To, duration = 0.3f, vec = vTo
         }};
         list[2].list[0] = ezt;
         list[2].CloneAll(0);
@@ -1961,19 +1961,19 @@ public class UnityUtil
                                   };
 
         EZTransition ezt = new EZTransition("From Over");
-        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
+        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.Scale, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = new Vector3(1, 1, 1)
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.To, duration = 0.3f, vec = new Vector3(1, 1, 1)
         }};
         list[0].list[0] = ezt;
         list[0].CloneAll(0);
 
         ezt = new EZTransition("From Normal");
-        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.SCALE, };
+        ezt.animationTypes = new EZAnimation.ANIM_TYPE[] { EZAnimation.ANIM_TYPE.Scale, };
         ezt.animParams = new AnimParams[] { new AnimParams(ezt)
         {
-            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.BY_SPEED, duration = 0.3f, vec = new Vector3(scalex, scaley, scalez)
+            easing = EZAnimation.EASING_TYPE.BackInOut, mode = EZAnimation.ANIM_MODE.To, duration = 0.3f, vec = new Vector3(scalex, scaley, scalez)
         }};
         list[2].list[0] = ezt;
         list[2].CloneAll(0);

@@ -17,8 +17,7 @@ public class EZAnimation
 {
 	public enum ANIM_TYPE
 	{
-		SCALE,
-		Scale = SCALE,
+		Scale,
 		SIZE,
 		Translate     // a panel's default bring-in/dismiss slide
 	}
@@ -26,8 +25,7 @@ public class EZAnimation
 	public enum ANIM_MODE
 	{
 		To,
-		By,
-		BY_SPEED = To
+		By
 	}
 
 	public enum EASING_TYPE
@@ -63,8 +61,6 @@ public class EZAnimation
 		Punch,
 		dampstep1
 	}
-
-	public const EASING_TYPE GANIM_LINEAR = EASING_TYPE.Linear;
 
 	public delegate float Interpolator(float time, float start, float delta, float duration);
 	public delegate double InterpolatorD(double time, double start, double delta, double duration);
@@ -126,9 +122,9 @@ public class EZAnimation
 
 	public static float backOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.BackOut, Ratio(t, d)); }
 	public static float bounceIn(float t, float b, float c, float d) { return b + c * (1f - Ease(EASING_TYPE.BounceOut, 1f - Ratio(t, d))); }
-	public static float circIn(float t, float b, float c, float d) { float r = Ratio(t, d); return b + c * (1f - Mathf.Sqrt(1f - r * r)); }
+	public static float circularIn(float t, float b, float c, float d) { float r = Ratio(t, d); return b + c * (1f - Mathf.Sqrt(1f - r * r)); }
 	public static float cubicIn(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.CubicIn, Ratio(t, d)); }
-	public static float expOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.ExponentialOut, Ratio(t, d)); }
+	public static float exponentialOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.ExponentialOut, Ratio(t, d)); }
 	public static float quadraticOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.QuadraticOut, Ratio(t, d)); }
 	public static float quarticOut(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.QuarticOut, Ratio(t, d)); }
 	public static float sinusIn(float t, float b, float c, float d) { return b + c * Ease(EASING_TYPE.SinusIn, Ratio(t, d)); }
@@ -290,7 +286,7 @@ public class EZTransition
 			Action<float> step = null;
 			bool by = p.mode == EZAnimation.ANIM_MODE.By;
 			if (!p.m_set) { }
-			else if (animationTypes[i] == EZAnimation.ANIM_TYPE.SCALE)
+			else if (animationTypes[i] == EZAnimation.ANIM_TYPE.Scale)
 			{
 				Vector3 from = by ? p.vec : tm.localScale, to = by ? p.vec2 : p.vec;
 				step = r => tm.localScale = Lerp(f, r, from, to);

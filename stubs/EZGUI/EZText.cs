@@ -26,8 +26,7 @@ public class SpriteText : MonoBehaviour
 	{
 		Left,
 		Center,
-		Right,
-		LEFT = Left
+		Right
 	}
 
 	public string text = "";
