@@ -117,7 +117,7 @@ public class Gacha3dBoxCamera : MonoBehaviour
     private float m_fDragDist = 0;
     private bool m_bPlayShakeSound = false;
 
-    static SoundObject.DelegateAudioClipReault cpm;
+    static SoundObject.DelegateAudioClipReault s_delAudioClipResult;
 
     private class BoxTmData
     {

@@ -7,7 +7,7 @@ using System.Text;
 /// on every pending request, not just the visible page.
 /// </summary>
 public class GuildReqJoinPanel : MonoBehaviour {
-	private static PopupCamera.DelegateHide dcu = null;
+	private static PopupCamera.DelegateHide s_delHide = null;
 
 	private static Vector3 HSL_BTN_GRAY = new Vector3(0f, -100f, 8f);
 	private static Color COLOR_TEXT_GRAY = new Color(0.52156866f, 0.52156866f, 0.52156866f);

@@ -34,7 +34,7 @@ public class NamedHelper
 	private const string HELP_TEXT_ARROW_SERVER_KEY = "EV_TUT_NAMED_2";
 
 	// ===================================
-	private static PopupNpcDialogCamera.DelegateClose bor;
+	private static PopupNpcDialogCamera.DelegateClose s_delClose;
 	
 	public static void Reset() {
 		

@@ -40,8 +40,8 @@ public class PopupCamera2 : MonoBehaviour, IPopupCamera
 	/// <summary>
 	/// Never read in the shown code.
 	/// </summary>
-	static private DelegateHide die;
-	static private DelegateCommand dif;
+	static private DelegateHide s_delegateHide;
+	static private DelegateCommand s_delegateCommand;
 	/// <summary>
 	/// Empty defaults, so callers can skip setting callbacks without a null check.
 	/// </summary>

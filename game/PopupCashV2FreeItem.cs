@@ -14,7 +14,7 @@ public class PopupCashV2FreeItem : MonoBehaviour {
 
 	public Transform		m_btnFreeParent;
 
-	static DelegateSelectFree	dii;
+	static DelegateSelectFree	s_delSelectFree;
 	public DelegateSelectFree m_delSelectFree = delegate(PopupCashV2FreeItem item)
 		{
 			if(D.L)

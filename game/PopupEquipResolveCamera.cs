@@ -3,8 +3,8 @@ using System.Collections;
 
 public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 {
-	static private DelegateCommand dqs;		// yes=true, nothing=false
-	static private DelegateHide dqt;
+	static private DelegateCommand s_delCommand;		// yes=true, nothing=false
+	static private DelegateHide s_delHide;
 
 	public Camera m_camera;
 

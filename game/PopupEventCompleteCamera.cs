@@ -27,7 +27,7 @@ public class PopupEventCompleteCamera : MonoBehaviour, IPopupCamera
 	/// </summary>
 	public DelegateClose m_delClose = new DelegateClose(delegate { return; });
 	
-	static DelegateClose dre;
+	static DelegateClose s_delClose;
 	
 	TimeAnimation m_aniBlack = TimeAnimation.Empty;
 	

@@ -24,7 +24,7 @@ public class PopupFishBookMapRewardCamera : MonoBehaviour, IPopupCamera
     private Camera m_Camera = null;
     private string m_strTicket = null;
     private string m_strNewMapId = null;
-    private static DelegateClose dsg;
+    private static DelegateClose s_delClose;
 
     public DelegateClose m_delClose = delegate() { };
     public delegate void DelegateClose();

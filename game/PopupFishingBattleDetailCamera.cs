@@ -57,7 +57,7 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 	private int			m_iItemCnt = 0;				// give up reward 아이템 개수
 
 	private GameObject  m_objArrow			= null;
-	private static DelegateHide dsp;
+	private static DelegateHide s_delHide;
 
 	Quaternion 		m_qtArrow	= Quaternion.Euler(new Vector3(0f, 0f, 0f));
 	Vector3 		m_vGuideArrowPos = new Vector3(0f, 4.5f, -2f);

@@ -60,7 +60,7 @@ public class PopupFriendV2Item : MonoBehaviour
 	private bool m_bInviteQuestMark = false;
 
 
-	private static PopupCamera.DelegateHide dtp;
+	private static PopupCamera.DelegateHide s_delHide;
 
 	void Awake()
 	{

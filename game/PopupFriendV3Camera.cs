@@ -1130,5 +1130,5 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
     // ( DELEGATE ) CLOSE
     public delegate void DelegateHide();
 
-    static Comparison<FriendV4Info> dtx;
+    static Comparison<FriendV4Info> s_compareFriend;
 }

@@ -29,10 +29,10 @@ public class PopupGTPCamera : MonoBehaviour, IPopupCamera
 	/// These no-op defaults let the buttons and HideAfter call both delegates without null checks.
 	/// The static Show never sets m_delegateClose, so it stays a no-op unless set directly.
 	/// </summary>
-	private static PopupDelegateClose dum = new PopupDelegateClose( () => {} );
-	private static DelegateButtonEvent dun = new DelegateButtonEvent( (ButtonEvent a) => { } );
-	public PopupDelegateClose m_delegateClose							= dum;
-	public DelegateButtonEvent m_delegateButtonEvent					= dun;
+	private static PopupDelegateClose s_emptyClose = new PopupDelegateClose( () => {} );
+	private static DelegateButtonEvent s_emptyButtonEvent = new DelegateButtonEvent( (ButtonEvent a) => { } );
+	public PopupDelegateClose m_delegateClose							= s_emptyClose;
+	public DelegateButtonEvent m_delegateButtonEvent					= s_emptyButtonEvent;
 	
 	private TimeAnimation m_aniBlack	= TimeAnimation.Empty;
 	
