@@ -133,15 +133,15 @@ public class PopupBoxItemInfoItem : MonoBehaviour
 		{
 			JewelleryData jewelinfo = GameData.GetJewelleryInfo(strItemId, 0);
 			option1 = "#Jewel_Desc_Disassemble";
-			int ierad = 0;
+			int iSuffix = 0;
 
 			// A percent value of 1 or less keeps the base description; 2 selects suffix 01, 3
 			// selects 02.
 			if (jewelinfo.m_iPercentValue > 1)
 			{
-				ierad = jewelinfo.m_iPercentValue - 1;
+				iSuffix = jewelinfo.m_iPercentValue - 1;
 
-				option1 = "#Jewel_Desc_Disassemble_0" + ierad.ToString();
+				option1 = "#Jewel_Desc_Disassemble_0" + iSuffix.ToString();
 			}
 			// Pearl descriptions are anchored top-left at a fixed spot with tighter spacing to fit
 			// multiple lines.

@@ -259,12 +259,12 @@ public class PopupGuildShopLevelUpCamera : MonoBehaviour, IPopupCamera
 	/// </summary>
 	public static PopupGuildShopLevelUpCamera Instantiate()
 	{
-		Object biz = Resources.Load("UI/PopupPanel/PopupGuildShopLevelUpCamera");
+		Object prefab = Resources.Load("UI/PopupPanel/PopupGuildShopLevelUpCamera");
 
-		if(UnityUtil.IsNull("Resources.Load(PopupGuildShopLevelUpCamera) fail", biz))
+		if(UnityUtil.IsNull("Resources.Load(PopupGuildShopLevelUpCamera) fail", prefab))
 			return null;
 
-		GameObject goPopup = Object.Instantiate(biz) as GameObject;
+		GameObject goPopup = Object.Instantiate(prefab) as GameObject;
 
 		if(UnityUtil.IsNull("Instantiate(PopupGuildShopLevelUpCamera) fail", goPopup))
 			return null;

@@ -276,15 +276,15 @@ public class PopupGuildStorageCamera : MonoBehaviour, IPopupCamera
 	{
 		if(m_PopupGuildStorage == null)
 		{
-			Object biz = Resources.Load("UI/PopupPanel/PopupGuildStorageCamera");
+			Object prefab = Resources.Load("UI/PopupPanel/PopupGuildStorageCamera");
 
-			if(null == biz)
+			if(null == prefab)
 			{
 				if(D.L)	D.debug.LogError("Resources.Load(PopupGuildStorageCamera) fail");
 				return null;
 			}
 
-			GameObject goPopup = Object.Instantiate(biz) as GameObject;
+			GameObject goPopup = Object.Instantiate(prefab) as GameObject;
 
 			m_PopupGuildStorage = goPopup.GetComponent<PopupGuildStorageCamera>();
 

@@ -269,15 +269,15 @@ public class PopupGuildTeamworkCamera : MonoBehaviour, IPopupCamera
 	
 	public static PopupGuildTeamworkCamera Instantiate()
 	{
-		Object biz = Resources.Load("UI/PopupPanel/PopupGuildTeamworkCamera");
+		Object prefab = Resources.Load("UI/PopupPanel/PopupGuildTeamworkCamera");
 		
-		if(null == biz)
+		if(null == prefab)
 		{
 			if(D.L)	D.debug.LogError("Resources.Load(PopupGuildTeamworkCamera) fail");
 			return null;
 		}
 		
-		GameObject goPopup = Object.Instantiate(biz) as GameObject;
+		GameObject goPopup = Object.Instantiate(prefab) as GameObject;
 		
 		PopupGuildTeamworkCamera popup = goPopup.GetComponent<PopupGuildTeamworkCamera>();
 		

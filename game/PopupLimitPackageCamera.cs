@@ -198,15 +198,15 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			UnityUtil.SetLayerRecursively(this.m_imgCheck, 14);
 		}
-        PopupLimitPackageItem puri = this.LoadItemUI(this.m_tmItemLeft);
-        if (puri != null)
+        PopupLimitPackageItem item = this.LoadItemUI(this.m_tmItemLeft);
+        if (item != null)
         {
-            this.m_LimitStoreItem.Add(puri);
+            this.m_LimitStoreItem.Add(item);
         }
-        puri = this.LoadItemUI(this.m_tmItemRight);
-        if (puri != null)
+        item = this.LoadItemUI(this.m_tmItemRight);
+        if (item != null)
         {
-            this.m_LimitStoreItem.Add(puri);
+            this.m_LimitStoreItem.Add(item);
         }
     }
 
