@@ -12,22 +12,7 @@ public class TimeAnimation
     EndShow,
     BeginHide,
     EndHide,
-    Moving,
-    // Other names the screens use for the start of a show (BeginShow).
-    Start = BeginShow,
-    Begin = BeginShow,
-    StartShow = BeginShow,
-    Show = BeginShow,
-    Hide = BeginShow,
-    StartHide = BeginShow,
-    Init = BeginShow,
-    ReadyShow = BeginShow,
-    BeHide = BeginShow,
-    Enter = BeginShow,
-    Visible = BeginShow,
-    Intro = BeginShow,
-    ShowJust = BeginShow,
-    StartView = BeginShow,
+    Moving
   }
 
   public delegate void DelegateAni(float v, Ani ani);

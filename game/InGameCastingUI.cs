@@ -95,7 +95,7 @@ public partial class InGameCastingUI : MonoBehaviour
     // >> HP Count Animation
     private void DelegateAniHPCountFrameOpen(float v, TimeAnimation.Ani ani)
     {
-        if(ani == TimeAnimation.Ani.Start)
+        if(ani == TimeAnimation.Ani.BeginShow)
         {
             m_imgHPBackground.gameObject.layer = 13;
             m_tmHPBackgroundUp.gameObject.layer = 13;
@@ -167,7 +167,7 @@ public partial class InGameCastingUI : MonoBehaviour
 
     private void DelegateAniHPCountText(float v, TimeAnimation.Ani ani)
     {
-        if(ani == TimeAnimation.Ani.Start)
+        if(ani == TimeAnimation.Ani.BeginShow)
         {
             m_textHPCount.gameObject.layer = 13;
             m_textHPShadow.gameObject.layer = 13;
@@ -206,7 +206,7 @@ public partial class InGameCastingUI : MonoBehaviour
 
     private void DelegateAniHPCountFx(float v, TimeAnimation.Ani ani)
     {
-        if(ani == TimeAnimation.Ani.Start)
+        if(ani == TimeAnimation.Ani.BeginShow)
         {
             m_tmHPEffectDown.gameObject.layer = 13;
             m_tmHPEffectUp.gameObject.layer = 13;

@@ -64,7 +64,7 @@ public class InGameFishingInfoFrame : MonoBehaviour {
 		float scalev = 4f-3f*vs*vs*vs*vs;
 		float diff = 0;diff = v;
 		m_imgOutline.transform.localScale = new Vector3(scalev+diff, scalev-diff*2f, scalev);
-		if(ani==TimeAnimation.Ani.StartView)
+		if(ani==TimeAnimation.Ani.BeginShow)
 		{
 			m_imgOutline.gameObject.SetActive(true);
 		}

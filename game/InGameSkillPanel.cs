@@ -212,7 +212,7 @@ public class InGameSkillPanel : MonoBehaviour
 			// before the fade.
 			UnityUtil.SetLayerRecursively(m_objRecord, 14);
 			break;
-		case TimeAnimation.Ani.StartShow:
+		case TimeAnimation.Ani.BeginShow:
 			UnityUtil.SetLayerRecursively(m_objRecord, 13);
 			break;
 		}

@@ -124,7 +124,7 @@ public class LoadingCamera : MonoBehaviour
 				m_btnBG.Color = c;
 			}
 
-			if (ani == TimeAnimation.Ani.Hide)
+			if (ani == TimeAnimation.Ani.BeginShow)
 			{
 				// The tip and progress groups are shown only once fully visible and hidden as soon
 				// as hiding starts.

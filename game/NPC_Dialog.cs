@@ -158,7 +158,7 @@ public class NPC_Dialog : MonoBehaviour
     {
         m_imgBlackScreen.Color = new Color(1.0f, 1.0f, 1.0f, v * m_fBlackScreenAlpha);
 
-        if (ani == TimeAnimation.Ani.StartShow)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             UnityUtil.SetFullSizeMore(m_imgBlackScreen, 1.1f);
             m_imgBlackScreen.gameObject.SetActive(true);
@@ -173,7 +173,7 @@ public class NPC_Dialog : MonoBehaviour
     {
         m_imgBlueCircle.Color = new Color(1.0f, 1.0f, 1.0f, v * m_fBlackScreenAlpha);
 
-        if (ani == TimeAnimation.Ani.StartShow)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             m_imgBlueCircle.gameObject.SetActive(true);
         }

@@ -40,7 +40,7 @@ public class PearlFlourCountUI : MonoBehaviour
 		// Callback
 	void DelegateAniDiffPlus(float v, TimeAnimation.Ani ani)	//	+ ani
 	{
-		if( ani == TimeAnimation.Ani.Start ) {
+		if( ani == TimeAnimation.Ani.BeginShow ) {
 			if( D.L ) Debug.Log("DelegateAniDiffPlus");
 			
 			m_textPearlFlourCount.OutlineTextColor = cTextPlusFlour;
@@ -83,7 +83,7 @@ public class PearlFlourCountUI : MonoBehaviour
 				
 		// The Start step resets the position that the interpolation above has already set, so the
 		// first frame begins at the init point.
-		if( ani == TimeAnimation.Ani.Start ) {
+		if( ani == TimeAnimation.Ani.BeginShow ) {
 			if( D.L ) Debug.Log("DelegateAniDiffMinus");
 			
 			m_tmDiffFlour.localPosition = m_posDiffMinusInit;
@@ -102,7 +102,7 @@ public class PearlFlourCountUI : MonoBehaviour
 		
 		m_textPearlFlourCount.Text = string.Format("{0:#,##0}", iFlourCount);
 		
-		if( ani == TimeAnimation.Ani.Start ) {
+		if( ani == TimeAnimation.Ani.BeginShow ) {
 			// The counting sound plays only for gains, and the EndShow branch stops it under the
 			// same test.
 			if( m_iDiffFlour > 0 ) PlayCountLengthSound();

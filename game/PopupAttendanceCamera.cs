@@ -60,7 +60,7 @@ public class PopupAttendanceCamera : MonoBehaviour, IPopupCamera
 	{
 		// The overlay alpha tops out at 0.5, so at v = 1 the screen behind is only half darkened.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v*0.5f);
-		if (ani ==TimeAnimation.Ani.StartShow)
+		if (ani ==TimeAnimation.Ani.BeginShow)
 		{
 			// Stretched to 1.1 times full size so the overlay edges stay off screen.
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

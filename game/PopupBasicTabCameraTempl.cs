@@ -39,7 +39,7 @@ public class PopupBasicTabCameraTempl : MonoBehaviour, IPopupCamera
 	private void DelegateAniBlack(float v, TimeAnimation.Ani ani)
 	{
 		m_imgBlack.Color = new Color(1, 1, 1, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

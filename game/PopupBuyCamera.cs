@@ -41,7 +41,7 @@ public class PopupBuyCamera : MonoBehaviour,
 	{
 		// The backdrop peaks at half opacity, so v of 1 gives alpha 0.5 and v of 0.4 gives 0.2.
 		m_imgBlack.Color = new Color( 1f, 1f, 1f, v * 0.5f );
-		if ( TimeAnimation.Ani.BeHide == ani )
+		if ( TimeAnimation.Ani.BeginShow == ani )
 		{
 			m_imgBlack.gameObject.SetActive( true );
 			// Scaled past full screen by 1.1 so the dimmed image covers every edge while it is

@@ -42,7 +42,7 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 	{
 		// The dim overlay reaches at most half opacity at full animation value.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			// The overlay is enlarged slightly beyond full screen each time it shows.
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

@@ -99,7 +99,7 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 	private void DelegateAniBlack(float v, TimeAnimation.Ani ani)
 	{
 		this.m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(this.m_imgBlack, 1.1f);
 			this.m_imgBlack.gameObject.SetActive(true);

@@ -26,7 +26,7 @@ public class PopupCastingFailCamera : MonoBehaviour, IPopupCamera
     {
 		// The black backdrop fades to at most half opacity.
 		m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
-        if (ani == TimeAnimation.Ani.Show)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
             m_imgBlack.gameObject.SetActive(true);

@@ -116,7 +116,7 @@ public class PopupDivisionCamera : MonoBehaviour, IPopupCamera
         // The backdrop fades to half opacity at most.
         m_imgBlack.Color = new Color(1, 1, 1, v * 0.5f);
 
-        if (ani == TimeAnimation.Ani.StartShow)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             // The backdrop is sized slightly larger than the screen, and it is moved to the popup
             // layer while visible and to the hidden layer when hidden.

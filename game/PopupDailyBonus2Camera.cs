@@ -79,7 +79,7 @@ public class PopupDailyBonus2Camera : MonoBehaviour, IPopupCamera
 			// At v = 1 the overlay reaches alpha 0.5, a half dim.
 			m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 			
-			if ( ani == TimeAnimation.Ani.Enter )
+			if ( ani == TimeAnimation.Ani.BeginShow )
 			{
 				UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 				

@@ -83,7 +83,7 @@ public class PopupDailyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
             => {
             m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-            if (ani == TimeAnimation.Ani.StartShow)
+            if (ani == TimeAnimation.Ani.BeginShow)
             {
                 // The black overlay is sized a little over full screen before it appears, so no
                 // edges show.

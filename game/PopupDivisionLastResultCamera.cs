@@ -75,7 +75,7 @@ public class PopupDivisionLastResultCamera : MonoBehaviour, IPopupCamera
 		// The dim overlay peaks at half opacity: v runs 0..1, so alpha runs 0..0.5.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-		if(ani == TimeAnimation.Ani.Show)
+		if(ani == TimeAnimation.Ani.BeginShow)
 		{
 			// Sized slightly beyond full screen (1.1x) so the edges never show while the panel
 			// animates.

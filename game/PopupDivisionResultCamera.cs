@@ -58,7 +58,7 @@ public class PopupDivisionResultCamera : MonoBehaviour, IPopupCamera
 		// The dim overlay peaks at half opacity: v = 1 gives alpha 0.5.
 		m_imgBlack.Color = new Color(1,1,1, v*0.5f);
 
-		if(ani == TimeAnimation.Ani.StartShow)
+		if(ani == TimeAnimation.Ani.BeginShow)
 		{
 			// Sized to 1.1 times the screen so the overlay edges stay off screen during the panel
 			// transition.

@@ -22,7 +22,7 @@ public class PopupDivisionRewardTierCamera : MonoBehaviour, IPopupCamera
 	{
 		m_imgBlack.Color = new Color(1,1,1, v*0.5f);
 
-		if(ani == TimeAnimation.Ani.StartShow)
+		if(ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

@@ -55,7 +55,7 @@ public class PopupDivisionRuleCamera : MonoBehaviour, IPopupCamera
 		// The backdrop fades to at most half opacity, so v = 1 gives alpha 0.5.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-		if ( ani == TimeAnimation.Ani.Show ) {
+		if ( ani == TimeAnimation.Ani.BeginShow ) {
 			UnityUtil.SetFullSizeMore( m_imgBlack, 1.1f );
 			m_imgBlack.gameObject.SetActive(true);
 		}

@@ -77,7 +77,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
 	{
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-		if ( ani == TimeAnimation.Ani.Show ) {
+		if ( ani == TimeAnimation.Ani.BeginShow ) {
 			UnityUtil.SetFullSizeMore( m_imgBlack, 1.3f );
 			m_imgBlack.gameObject.SetActive(true);
 		}

@@ -61,7 +61,7 @@ public class PopupEmblemBuyCamera : MonoBehaviour, IPopupCamera
 		// Backdrop alpha peaks at half opacity, e.g. v = 1 gives alpha 0.5.
 		m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 
-		if ( TimeAnimation.Ani.Visible == ani)
+		if ( TimeAnimation.Ani.BeginShow == ani)
 		{
 			// Stretched slightly past screen size so edges never show during the fade.
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

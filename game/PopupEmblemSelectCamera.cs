@@ -469,7 +469,7 @@ public class PopupEmblemSelectCamera : MonoBehaviour, ITopbar, IPopupCamera
 		// Alpha goes from 0 to 0.5 as v goes from 0 to 1, so the dim backdrop is at most half
 		// opaque.
 		m_imgBlack.Color = new Color(1, 1, 1, v * 0.5f);
-		if(ani == TimeAnimation.Ani.StartShow)
+		if(ani == TimeAnimation.Ani.BeginShow)
 		{
 			// The backdrop is stretched to 1.1 times full screen before it is turned on, so no
 			// edge shows during the panel animation.

@@ -587,7 +587,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
         {
             // v runs from 0 to 1, so the backdrop alpha runs from 0 to 0.5.
             m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-            if (ani == TimeAnimation.Ani.Show)
+            if (ani == TimeAnimation.Ani.BeginShow)
             {
                 // Oversized to 1.1 of full screen and centered so no edge shows.
                 UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

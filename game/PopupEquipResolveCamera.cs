@@ -71,7 +71,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 	{
 		// The dark overlay's alpha never goes above 0.5.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Begin)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			// The overlay is sized slightly past full screen, so its edges do not show.
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
@@ -86,7 +86,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 	void DelegateAniSizeUp(float v, TimeAnimation.Ani ani)
 	{
 		float moveLenth = 72f;
-		if (ani == TimeAnimation.Ani.Begin || ani ==TimeAnimation.Ani.EndHide)
+		if (ani == TimeAnimation.Ani.BeginShow || ani ==TimeAnimation.Ani.EndHide)
 		{
 			// The collapsed layout is used both before showing and after hiding, so a replay
 			// starts from the same place.
@@ -96,7 +96,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 			Vector3 pos3 = m_tmBottom.localPosition; pos3.y = -57f; m_tmBottom.localPosition = pos3; 
 			pos3 = m_tmBG.localPosition; pos3.y = 30; m_tmBG.localPosition = pos3;
 
-			if(ani == TimeAnimation.Ani.Begin)
+			if(ani == TimeAnimation.Ani.BeginShow)
 				UnityUtil.SetLayerRecursively(m_sclItem, 14);
 		}
 		else if (ani == TimeAnimation.Ani.EndShow || ani==TimeAnimation.Ani.BeginHide)
@@ -132,7 +132,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 	{
 		// The glow's alpha peaks at 0.8.
 		m_imgStarGlow.Color = new Color(1f, 1f, 1f, v  * 0.8f);
-		if (ani == TimeAnimation.Ani.Begin)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			m_imgStarGlow.gameObject.SetActive(true);
 		}
@@ -147,7 +147,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 		// The scale eases out from 5 down to 1, so the fish shrinks into place instead of growing.
 		float v1 = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.ExponentialOut, v, 1f, 5f, 1f);
 		m_tmBigFishWrapper.localScale = new Vector3(v1, v1, v1); 
-		if (ani == TimeAnimation.Ani.Begin)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			m_tmBigFishWrapper.gameObject.SetActive(true);
 		}

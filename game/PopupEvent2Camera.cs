@@ -70,7 +70,7 @@ public class PopupEvent2Camera : MonoBehaviour, IPopupCamera
 		// The dimmer peaks at half opacity: v = 1 gives alpha 0.5.
 		m_imgBlack.Color = new Color( 1f, 1f, 1f, v*0.5f );
 
-		if( ani == TimeAnimation.Ani.Hide )
+		if( ani == TimeAnimation.Ani.BeginShow )
 		{
 			m_imgBlack.gameObject.SetActive( true );
 			// Scaled to 1.1 times full size so the dimmer still covers the screen edges while

@@ -36,7 +36,7 @@ public class PopupFirstSceneCamera : MonoBehaviour, IPopupCamera
         // The backdrop fades up to at most half opacity.
         m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-        if (ani == TimeAnimation.Ani.StartShow)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
             m_imgBlack.gameObject.SetActive(true);

@@ -531,7 +531,7 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 		switch (ani)
 		{
-		case TimeAnimation.Ani.Start:
+		case TimeAnimation.Ani.BeginShow:
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);
 			break;

@@ -33,11 +33,11 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 		// delta 1 the alpha is 0.5.
 		m_imgBlack.Color = new Color(1, 1, 1, delta * 0.5f);
 		
-		if (aniType == TimeAnimation.Ani.Hide)
+		if (aniType == TimeAnimation.Ani.BeginShow)
 		{
 			// 숨길 때 풀 사이즈로 설정하면 페이드아웃 되는 모습이 이상해보인다!
 		}
-		else if (aniType == TimeAnimation.Ani.Show)
+		else if (aniType == TimeAnimation.Ani.BeginShow)
 		{
 			// The dimmer is switched on and stretched to 1.1 times full size only when showing,
 			// and switched off again only once the hide animation has ended.

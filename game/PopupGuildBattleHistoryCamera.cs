@@ -54,7 +54,7 @@ public class PopupGuildBattleHistoryCamera : MonoBehaviour, IPopupCamera {
 	{
 		m_imgBlack.Color = new Color( 1f, 1f, 1f, v * 0.5f );
 		
-		if( ani == TimeAnimation.Ani.Start )
+		if( ani == TimeAnimation.Ani.BeginShow )
 		{
 			UnityUtil.SetFullSizeMore( m_imgBlack, 1.1f );
 			m_imgBlack.gameObject.SetActive( true );

@@ -28,7 +28,7 @@ public class PopupGuildBattleLoseCamera : MonoBehaviour, IPopupCamera
         // The backdrop reaches at most half opacity: v of 1 gives alpha 0.5.
         m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-        if (ani == TimeAnimation.Ani.Begin)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             // Scaled to 1.1 times full size so the edges stay covered during the animation.
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

@@ -40,7 +40,7 @@ public class PopupGuildBattleRankCamera : MonoBehaviour, IPopupCamera
     {
         m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-        if (ani == TimeAnimation.Ani.Begin)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
             m_imgBlack.gameObject.SetActive(true);

@@ -93,7 +93,7 @@ public class PopupGuildBuffBuyCamera : MonoBehaviour, IPopupCamera
 	private void DelegateAniBlack(float v, TimeAnimation.Ani ani)
 	{
 		m_imgBlack.Color = new Color(1f, 1f, 1f,  v*0.5f);
-		if ( ani == TimeAnimation.Ani.Hide )
+		if ( ani == TimeAnimation.Ani.BeginShow )
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1f);
 			m_imgBlack.gameObject.SetActive( true );

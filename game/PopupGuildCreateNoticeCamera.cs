@@ -184,7 +184,7 @@ public class PopupGuildCreateNoticeCamera : MonoBehaviour, IPopupCamera
 		// The dimmer reaches at most half opacity: v = 1 gives alpha 0.5.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-		if( ani == TimeAnimation.Ani.StartShow )
+		if( ani == TimeAnimation.Ani.BeginShow )
 		{
 			// The dimmer is sized past full screen by a factor of 1.1 before it is shown.
 			UnityUtil.SetFullSizeMore( m_imgBlack, 1.1f );
@@ -245,7 +245,7 @@ public class PopupGuildCreateNoticeCamera : MonoBehaviour, IPopupCamera
 		// OutBack easing overshoots, so the scale briefly goes above 1 before settling at 1.
 		float s = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BackOut, v, 1f, 0f, 1f);
 		m_buttonClose.transform.localScale = new Vector3(s, s, 1f);
-		if( ani == TimeAnimation.Ani.StartShow )
+		if( ani == TimeAnimation.Ani.BeginShow )
 		{
 			m_buttonClose.gameObject.SetActive(true);
 			// The button sits on layer 13 while it animates and moves to layer 8 only when EndShow

@@ -211,7 +211,7 @@ public class PopupGuildMemberRankingCamera : MonoBehaviour, IPopupCamera
         // Alpha is v * 0.5, so a fully shown backdrop reaches 50% opacity. For example, v = 0.4
         // gives 0.2.
         m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-        if (ani == TimeAnimation.Ani.StartShow)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             // Sized 1.1 times beyond full screen so no edge of the backdrop shows.
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

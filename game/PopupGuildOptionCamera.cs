@@ -72,7 +72,7 @@ public class PopupGuildOptionCamera : MonoBehaviour, IPopupCamera
 		// The fade value v runs from 0 to 1, so the overlay alpha runs from 0 to 0.5. The overlay
 		// is sized to 1.1 times full size to cover the screen edges.
 		this.m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(this.m_imgBlack, 1.1f);
 			this.m_imgBlack.gameObject.SetActive(true);

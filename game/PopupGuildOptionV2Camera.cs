@@ -63,7 +63,7 @@ public class PopupGuildOptionV2Camera : MonoBehaviour, IPopupCamera
 		// The overlay fades to at most half alpha (v runs 0..1, so v = 1 gives alpha 0.5).
 		m_imgBlack.Color = new Color(1, 1, 1, v * 0.5f);
 
-		if ( ani == TimeAnimation.Ani.Show )
+		if ( ani == TimeAnimation.Ani.BeginShow )
 		{
 			// The overlay is sized slightly beyond full screen (1.1) before it is shown, so it
 			// covers the edges while animating.

@@ -57,7 +57,7 @@ public class PopupGuildReqJoinListCamera : MonoBehaviour, IPopupCamera
 		// Full fade gives 0.5 alpha, so the backdrop dims the scene by half, never fully black.
 		m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 
-		if (TimeAnimation.Ani.ReadyShow == ani)
+		if (TimeAnimation.Ani.BeginShow == ani)
 		{
 			// Stretched to 1.1 times screen size so no edge shows through while it fades.
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

@@ -50,7 +50,7 @@ public class PopupGuildSearchCamera : MonoBehaviour, IPopupCamera
 	{
 		m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 
-		if (TimeAnimation.Ani.ReadyShow == ani)
+		if (TimeAnimation.Ani.BeginShow == ani)
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

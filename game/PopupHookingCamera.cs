@@ -83,7 +83,7 @@ public class PopupHookingCamera : MonoBehaviour, IPopupCamera
   {
     // The overlay fades to at most half alpha, e.g. v=1 gives alpha 0.5.
     m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-    if (ani == TimeAnimation.Ani.Intro)
+    if (ani == TimeAnimation.Ani.BeginShow)
     {
       m_imgBlack.gameObject.SetActive(true);
       UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

@@ -58,7 +58,7 @@ public class PopupInGameGuildCamera : MonoBehaviour, IPopupCamera
 		// The backdrop fades in to half opacity at most, e.g. v = 1 gives alpha 0.5.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v*0.5f);
 		
-		if( ani == TimeAnimation.Ani.Init ) {
+		if( ani == TimeAnimation.Ani.BeginShow ) {
 			UnityUtil.SetFullSizeMore (m_imgBlack,1.1f);
             m_imgBlack.gameObject.SetActive(true);
 		} else if( ani == TimeAnimation.Ani.EndHide ) {

@@ -72,7 +72,7 @@ public class PopupInstantShopCamera : MonoBehaviour, IPopupCamera
 	{
 		// Dims to at most half opacity: v of 1 gives alpha 0.5.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			// Resized on each show so the overlay still covers the screen if its size changed
 			// since Init.

@@ -89,7 +89,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 	{
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.8f);
 
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

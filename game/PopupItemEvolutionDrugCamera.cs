@@ -50,7 +50,7 @@ public class PopupItemEvolutionDrugCamera : MonoBehaviour, IPopupCamera
 		m_imgBlack.Color = new Color(1, 1, 1, v * 0.5f);
 
 		switch (ani) {
-		case TimeAnimation.Ani.Show:
+		case TimeAnimation.Ani.BeginShow:
 			// The overlay is sized to 1.1 times full size so its edges stay off screen.
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

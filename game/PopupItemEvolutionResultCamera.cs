@@ -62,7 +62,7 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 	{
 		// The black cover reaches at most 80% alpha, so the scene stays faintly visible behind it.
 		m_imgBlack.Color = new Color(1f,1f,1f,v*0.8f);
-		if( TimeAnimation.Ani.Show == ani )
+		if( TimeAnimation.Ani.BeginShow == ani )
 		{
 			// 반드시 검정판은 카메라 시야보다 커야만 한다~
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
@@ -77,7 +77,7 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 	void DelegateAniWhite(float v, TimeAnimation.Ani ani)
 	{
 		m_imgWhite.Color = new Color(1f,1f,1f,v);
-		if( TimeAnimation.Ani.Show == ani )
+		if( TimeAnimation.Ani.BeginShow == ani )
 		{
 			// 반드시 검정판은 카메라 시야보다 커야만 한다~
 			UnityUtil.SetFullSizeMore(m_imgWhite, 1.1f);
@@ -94,7 +94,7 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 		// circularIn keeps the glow faint for most of the fade and brightens it near the end.
 		float alpha = EZAnimation.circularIn(v, 0.0f, 1.0f, 1.0f);
 		m_imgItemGlow.Color = new Color(1f, 1f, 1f, alpha);
-		if( TimeAnimation.Ani.Show == ani )
+		if( TimeAnimation.Ani.BeginShow == ani )
 		{
 			m_imgItemGlow.gameObject.SetActive(true);
 		}

@@ -101,7 +101,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 	{
 		// The dim layer reaches at most half opacity, since v goes up to 1.
 		this.m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			// Scaled a little past full screen so no edges show during the fade.
 			UnityUtil.SetFullSizeMore(this.m_imgBlack, 1.1f);

@@ -54,7 +54,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
         // Alpha runs from 0 to 0.5, so the backdrop is at most half opaque.
         m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 
-        if (ani == TimeAnimation.Ani.Show)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             // The backdrop is scaled to 1.1 times full screen so its edges stay off-screen.
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

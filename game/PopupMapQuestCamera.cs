@@ -30,7 +30,7 @@ public class PopupMapQuestCamera : MonoBehaviour, IPopupCamera
 		// The black backdrop fades up to 65% alpha at most.
 		m_imgBlack.Color = new Color(1, 1, 1, v * 0.65f);
 
-		if (ani == TimeAnimation.Ani.Start)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

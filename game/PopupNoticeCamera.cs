@@ -52,7 +52,7 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 	private void DelegateAniBlack( float v, TimeAnimation.Ani ani )
 	{
 		m_imgBlack.Color = new Color( 1f, 1f, 1f, v * 0.5f );
-		if(ani == TimeAnimation.Ani.Show)
+		if(ani == TimeAnimation.Ani.BeginShow)
 		{
 			// Oversized by 1.1 so the backdrop also covers screen edges.
 			UnityUtil.SetFullSizeMore( m_imgBlack, 1.1f );

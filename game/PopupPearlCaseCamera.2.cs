@@ -327,7 +327,7 @@ public class PopupPearlCaseCamera : MonoBehaviour, IPopupCamera
 		// Alpha goes from 0 to 0.5, so the backdrop is at most half opaque. It is resized to 1.1x
 		// full screen each time it starts showing.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if(ani == TimeAnimation.Ani.Show){
+		if(ani == TimeAnimation.Ani.BeginShow){
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);
 		}else if( ani == TimeAnimation.Ani.EndHide){

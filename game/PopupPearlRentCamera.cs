@@ -317,7 +317,7 @@ public class PopupPearlRentCamera : MonoBehaviour, IPopupCamera
 	{
 		// Alpha runs from 0 to 0.5 as v goes from 0 to 1.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-		if (ani == TimeAnimation.Ani.Show)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			// Scaled to 1.1× full size so the dim covers the screen edges.
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

@@ -78,7 +78,7 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 
 	void DelegateAniBlack( float v, TimeAnimation.Ani ani ) {
 		m_imgBlack.Color = new Color( 1f, 1f, 1f, v * 0.8f );
-		if( ani == TimeAnimation.Ani.Show ) {
+		if( ani == TimeAnimation.Ani.BeginShow ) {
 			UnityUtil.SetFullSizeMore( m_imgBlack, 1.1f );
 			m_imgBlack.gameObject.SetActive( true );
 		}

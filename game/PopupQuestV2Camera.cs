@@ -140,7 +140,7 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
     {
         // Alpha is half the animation value, so the dim overlay never goes above 0.5 opacity.
         m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-        if (ani == TimeAnimation.Ani.StartShow)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             // The overlay is sized to the screen with 10% extra, and only at the start of the show
             // animation. This way it covers the edges even if the screen size changed since the

@@ -66,7 +66,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         // Alpha is half the animation value, so the backdrop reaches at most 50% opacity.
         m_imgBlack.Color = new Color(1, 1, 1, v * 0.5f);
 
-        if (ani == TimeAnimation.Ani.Show) {
+        if (ani == TimeAnimation.Ani.BeginShow) {
             // Stretched 10% beyond full screen and recentred at the origin so no edge shows while
             // it fades.
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);

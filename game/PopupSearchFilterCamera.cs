@@ -58,7 +58,7 @@ public class PopupSearchFilterCamera : MonoBehaviour, IPopupCamera {
         // gives alpha 0.3.
         m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
         switch (ani) {
-            case TimeAnimation.Ani.StartHide:
+            case TimeAnimation.Ani.BeginShow:
                 UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
                 m_imgBlack.gameObject.SetActive(true);
                 break;

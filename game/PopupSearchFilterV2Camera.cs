@@ -152,7 +152,7 @@ public class PopupSearchFilterV2Camera : MonoBehaviour, IPopupCamera
 	void DelegateAniBlack(float v, TimeAnimation.Ani ani) {
 		m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 		switch (ani) {
-		case TimeAnimation.Ani.StartHide:
+		case TimeAnimation.Ani.BeginShow:
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);
 			break;

@@ -84,7 +84,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 		switch (ani)
 		{
-		case TimeAnimation.Ani.Hide:
+		case TimeAnimation.Ani.BeginShow:
 		{
 			// At the start of the show the backdrop is stretched to 1.1 times full size and
 			// centred, so it covers the whole screen before it fades in.

@@ -34,7 +34,7 @@ public class PopupSimpleConfirmCamera : MonoBehaviour, IPopupCamera
 	{
 		// Backdrop alpha tops out at half: v runs 0..1, so a fully shown fade gives alpha 0.5.
 		m_imgBlack.Color = new Color( 1,1,1, v * 0.5f );
-		if( TimeAnimation.Ani.StartShow == ani )
+		if( TimeAnimation.Ani.BeginShow == ani )
 		{
 			// Stretched to 1.1 times full size before it becomes visible, so no edge of the screen
 			// shows through.

@@ -65,7 +65,7 @@ public class PopupSimpleCurrencyCamera : MonoBehaviour, IPopupCamera
 	void DelegateAniBlack( float v, TimeAnimation.Ani ani )
 	{
 		m_imgBlack.Color = new Color( 1,1,1, v * 0.5f );
-		if( TimeAnimation.Ani.StartShow == ani )
+		if( TimeAnimation.Ani.BeginShow == ani )
 		{
 			UnityUtil.SetFullSizeMore( m_imgBlack, 1.1f );
 			m_imgBlack.gameObject.SetActive(true);

@@ -29,7 +29,7 @@ public class PopupTTFCamera : MonoBehaviour, IPopupCamera
 		// The black overlay tops out at half opacity.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-		if(ani == TimeAnimation.Ani.Begin)
+		if(ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

@@ -113,7 +113,7 @@ public class PopupTeamworkRewardCamera : MonoBehaviour, IPopupCamera
 	{
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * m_fBlackAlpha);
 
-		if(ani == TimeAnimation.Ani.Begin)
+		if(ani == TimeAnimation.Ani.BeginShow)
 		{
 			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 			m_imgBlack.gameObject.SetActive(true);

@@ -81,7 +81,7 @@ public class PopupUpgradeResetV2ResultCamera : MonoBehaviour, IPopupCamera
         // The overlay stays half-transparent at most; v = 1 gives alpha 0.5.
         m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-        if (TimeAnimation.Ani.Show == ani)
+        if (TimeAnimation.Ani.BeginShow == ani)
         {
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
             m_imgBlack.gameObject.SetActive(true);

@@ -115,7 +115,7 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 		// The backdrop's alpha runs from 0 up to half opacity as v goes from 0 to 1.
 		m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
 
-		if (ani == TimeAnimation.Ani.ShowJust)
+		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			m_imgBlack.gameObject.SetActive(true);
 			// The backdrop is stretched 1.1 times the full screen size so its edges stay off

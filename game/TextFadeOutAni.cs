@@ -13,7 +13,7 @@ public class TextFadeOutAni : MonoBehaviour {
 		// Animation Delegate
 	void DelegateAniFadeOut(float v, TimeAnimation.Ani ani)	//	fadeOut ani
 	{
-		if( ani == TimeAnimation.Ani.Start ) {
+		if( ani == TimeAnimation.Ani.BeginShow ) {
 			if( D.L ) Debug.Log("DelegateAniFadeOut");
 			
 			m_bUpdateAlpha = true;

@@ -583,7 +583,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, v, 1, m_yHide, m_yShow);
 			m_tmEnergy.position = vPos;
 			switch (ani) {
-			case TimeAnimation.Ani.StartShow:
+			case TimeAnimation.Ani.BeginShow:
 				m_tmEnergy.gameObject.SetActive(true);
 				break;
 			case TimeAnimation.Ani.EndHide:
@@ -597,7 +597,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, v, 1, m_yHide, m_yShow);
 			m_tmGold.position = vPos;
 			switch (ani) {
-			case TimeAnimation.Ani.StartShow:
+			case TimeAnimation.Ani.BeginShow:
 				m_tmGold.gameObject.SetActive(true);
 				break;
 			case TimeAnimation.Ani.EndHide:
@@ -611,7 +611,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 			vPos.y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, v, 1, m_yHide, m_yShow);
 			m_tmCash.position = vPos;
 			switch (ani) {
-			case TimeAnimation.Ani.StartShow:
+			case TimeAnimation.Ani.BeginShow:
 				m_tmCash.gameObject.SetActive(true);
 				break;
 			case TimeAnimation.Ani.EndHide:
@@ -631,7 +631,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 				m_btnBack.gameObject.SetActive(false);
 				m_btnPause.gameObject.SetActive(false);
 				break;
-			case TimeAnimation.Ani.StartShow:
+			case TimeAnimation.Ani.BeginShow:
 				m_btnBack.gameObject.SetActive(true);
 				m_btnPause.gameObject.SetActive(true);
 				break;
