@@ -576,15 +576,15 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
             }
         }
 
-        EZTransition transition = m_uiPanel.GetTransition(UIPanelManager.SHOW_MODE.CURRENT_COMPONENT);
+        EZTransition transition = m_uiPanel.GetTransition(UIPanelManager.SHOW_MODE.BringInForward);
 
         if (transition != null)
         {
             for (int i = 0; i < transition.animationTypes.Length; i++)
             {
-                if (transition.animationTypes[i] == EZAnimation.ANIM_TYPE.SIZE)
+                if (transition.animationTypes[i] == EZAnimation.ANIM_TYPE.Scale)
                 {
-                    // The scale is written into the panel's SIZE transition, so it applies as the
+                    // The scale is written into the panel's Scale animation, so it applies as the
                     // panel's show animation plays.
                     transition.animParams[i].vec2 = new Vector3(v.x, v.y, 1.0f);
                 }

@@ -18,7 +18,6 @@ public class EZAnimation
 	public enum ANIM_TYPE
 	{
 		Scale,
-		SIZE,
 		Translate     // a panel's default bring-in/dismiss slide
 	}
 
@@ -296,15 +295,6 @@ public class EZTransition
 				Vector3 from = by ? p.vec : tm.localPosition, to = by ? p.vec2 : p.vec;
 				step = r => tm.localPosition = Lerp(f, r, from, to);
 			}
-			else
-			{
-				SpriteRoot s = go.GetComponent<SpriteRoot>();
-				if (s != null)
-				{
-					Vector3 from = by ? p.vec : new Vector3(s.width, s.height, 0f), to = by ? p.vec2 : p.vec;
-					step = r => { Vector3 v = Lerp(f, r, from, to); s.SetSize(v.x, v.y); };
-				}
-			}
 			EZAnimator.instance.Run(go, p.duration, step, () => { if (--m_running == 0) Ended(); });
 		}
 	}
@@ -370,8 +360,7 @@ public class UIPanelManager : MonoBehaviour
 {
 	public enum SHOW_MODE
 	{
-		BringInForward,
-		CURRENT_COMPONENT   // the transition the panel played last
+		BringInForward
 	}
 }
 
@@ -424,7 +413,6 @@ public class UIPanel : UIPanelBase
 	public event EventHandler<PCEventArgs> PopupComponentEvent;
 
 	readonly List<GameObject> m_subjects = new List<GameObject>();
-	EZTransition m_current;
 
 	static EZTransition DefaultSlide(string name)
 	{
@@ -436,15 +424,13 @@ public class UIPanel : UIPanelBase
 
 	public EZTransition GetTransition(UIPanelManager.SHOW_MODE mode)
 	{
-		if (mode == UIPanelManager.SHOW_MODE.CURRENT_COMPONENT && m_current != null) return m_current;
 		return transitions.list.Length > 0 ? transitions.list[0] : null;
 	}
 
 	protected override EZTransition TransitionFor(bool bringIn)
 	{
 		int i = bringIn ? 0 : 2;
-		m_current = i < transitions.list.Length ? transitions.list[i] : null;
-		return m_current;
+		return i < transitions.list.Length ? transitions.list[i] : null;
 	}
 
 	protected override void Raise(PCEventType type)
