@@ -381,10 +381,10 @@ public class CreditProc : MonoBehaviour {
 		if( m_objRod )
 			Destroy( m_objRod );
 		
-		string iItemCode = "Ro_0014_01";
+		string strItemCode = "Ro_0014_01";
 		// Rod, reel and lure load in a chain: each callback starts the next, even when its own
 		// load failed.
-		ItemLoader.LoadItem(this, iItemCode, (ItemLoadResult result) => {
+		ItemLoader.LoadItem(this, strItemCode, (ItemLoadResult result) => {
 			if ( result.go )
 			{
 				Quaternion qRod = Quaternion.identity;
@@ -414,8 +414,8 @@ public class CreditProc : MonoBehaviour {
 		if( m_objReel )
 			Destroy( m_objReel );
 		
-		string iItemCode = "Re_0014_01";
-		ItemLoader.LoadItem(this, iItemCode, (ItemLoadResult result) => {
+		string strItemCode = "Re_0014_01";
+		ItemLoader.LoadItem(this, strItemCode, (ItemLoadResult result) => {
 			if ( result.go )
 			{
 				m_objReel			= result.go;
@@ -437,8 +437,8 @@ public class CreditProc : MonoBehaviour {
 		if( m_objLure )
 			Destroy( m_objLure );
 		
-		string iItemCode   = "Ba_0016_01";
-		ItemLoader.LoadItem(this, iItemCode, (ItemLoadResult result) => {
+		string strItemCode   = "Ba_0016_01";
+		ItemLoader.LoadItem(this, strItemCode, (ItemLoadResult result) => {
 			if ( result.go )
 			{
 				// 인스턴스 생성하고 초기화.

@@ -72,20 +72,20 @@ public class PearlAddExpEffect : MonoBehaviour
 		// 타겟위치
 		Vector3 posTarget = m_posTarget;
 		
-		// 타겟과의 거리                         = bEct
-		Vector3 bEct = posTarget - posSelf;
+		// 타겟과의 거리                         = vToTarget
+		Vector3 vToTarget = posTarget - posSelf;
 		
 		// 거리에 따른 중력                      = G = velAdd * Magnitude
-		float gravity = G_Vel / bEct.magnitude;
+		float gravity = G_Vel / vToTarget.magnitude;
 
 		// 타겟방향벡터에 중력을 곱함            = VelAdd
-		Vector3 velAdd = bEct.normalized*gravity;
+		Vector3 velAdd = vToTarget.normalized*gravity;
 		
 		// 가속도를 증가시킴                     = vel
 		m_vel = velAdd + m_vel;
 
 		// 타겟과의 거리가 30이하면 가속 보정     = Project
-		if (bEct.magnitude <= 30)
+		if (vToTarget.magnitude <= 30)
 			m_vel = Vector3.Project (m_vel, velAdd);
 
 		// 가속도에 따른 다음 위치로 갱신         = posNext

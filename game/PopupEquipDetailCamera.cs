@@ -897,11 +897,11 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
         m_list.PositionItems();
         if (m_eUIType == UIType.FriendItem)
         {
-            m_contents.IsShowDurationCount(false);
+            m_contents.SetShowDurationCount(false);
         }
         else
         {
-            m_contents.IsShowDurationCount(true);
+            m_contents.SetShowDurationCount(true);
         }
         // The list size is passed before Set so the contents lay out against the visible area.
         m_contents.SetParentListSize(m_list.viewableArea);

@@ -217,7 +217,7 @@ public class PopupEquipDetailOtherCamera : MonoBehaviour, IPopupCamera
 		IUIListObject io = m_list.CreateItem(m_prefabContents);
 
 		m_contents = io.gameObject.GetComponent<PopupShopV7Contents2>();
-		m_contents.IsShowDurationCount(false);
+		m_contents.SetShowDurationCount(false);
 		m_contents.Set(m_data, Box.MyKit);
 
 		List<SpriteText> listText = new List<SpriteText>();

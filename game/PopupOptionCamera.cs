@@ -86,7 +86,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
 
    
 
-    float m_bLastPlayTime;
+    float m_fLastPlayTime;
 
     static public bool USE_UNPACK
     {
@@ -390,9 +390,9 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
         // The click sound plays at most once every 0.2 seconds of real time while dragging, so a
         // drag does not fire a sound on every value change. The check uses realtimeSinceStartup,
         // so it still works when Time.timeScale is 0.
-        if (Time.realtimeSinceStartup - m_bLastPlayTime > 0.2f)
+        if (Time.realtimeSinceStartup - m_fLastPlayTime > 0.2f)
         {
-            m_bLastPlayTime = Time.realtimeSinceStartup;
+            m_fLastPlayTime = Time.realtimeSinceStartup;
             SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
         }
     }

@@ -348,7 +348,7 @@ public class PopupOptionV2Camera : MonoBehaviour, IPopupCamera
 		m_arrSlider[1].Value = OptionInfo.nVolumeSFX * 0.01f;
 	}
 
-	float m_bLastPlayTime;
+	float m_fLastPlayTime;
 
 	void ValueChangedDelegateSliderBGM(IUIObject obj)
 	{
@@ -385,9 +385,9 @@ public class PopupOptionV2Camera : MonoBehaviour, IPopupCamera
 		// it on every value change. Real time is used so the limit still works when Time.timeScale
 		// is changed.
 		float timeNow = Time.realtimeSinceStartup;
-		if(timeNow - m_bLastPlayTime > 0.2f)
+		if(timeNow - m_fLastPlayTime > 0.2f)
 		{
-			m_bLastPlayTime = timeNow;
+			m_fLastPlayTime = timeNow;
 			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
 		}
 

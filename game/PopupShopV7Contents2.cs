@@ -29,7 +29,7 @@ public class PopupShopV7Contents2 : MonoBehaviour
 
 	bool m_bShowDurationCount = true;
 
-	public void IsShowDurationCount(bool bShow)
+	public void SetShowDurationCount(bool bShow)
 	{
 		m_bShowDurationCount = bShow;
 		m_textCount.gameObject.SetActive(bShow);

@@ -197,8 +197,8 @@ public class ShopInfo
 			else
 			{
 				Object prefabObj = Resources.Load("UI/PopupPanel/PopupShopV7Camera");
-				GameObject strOpen = GameObject.Instantiate(prefabObj) as GameObject;
-				PopupShopV7Camera popshop7 = strOpen.GetComponent<PopupShopV7Camera>();
+				GameObject goShop = GameObject.Instantiate(prefabObj) as GameObject;
+				PopupShopV7Camera popshop7 = goShop.GetComponent<PopupShopV7Camera>();
 				return popshop7;
 			}
 		}
