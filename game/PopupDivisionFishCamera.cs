@@ -576,15 +576,15 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
             }
         }
 
-        EZTransition transition = m_uiPanel.GetTransition(UIPanelManager.SHOW_MODE.CURRENT_COMPONENT);
+        EZTransition transition = m_uiPanel.GetTransition(UIPanelManager.SHOW_MODE.BringInForward);
 
         if (transition != null)
         {
             for (int i = 0; i < transition.animationTypes.Length; i++)
             {
-                if (transition.animationTypes[i] == EZAnimation.ANIM_TYPE.SIZE)
+                if (transition.animationTypes[i] == EZAnimation.ANIM_TYPE.Scale)
                 {
-                    // The scale is written into the panel's SIZE transition, so it applies as the
+                    // The scale is written into the panel's Scale animation, so it applies as the
                     // panel's show animation plays.
                     transition.animParams[i].vec2 = new Vector3(v.x, v.y, 1.0f);
                 }
@@ -896,8 +896,8 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
 
         while (elapsedTime < maxTime)
         {
-            float y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_OUT, elapsedTime, maxTime, animStartY, animEndY);
-            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BOUNCE_OUT, elapsedTime, maxTime, 0f, 1f);
+            float y = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, elapsedTime, maxTime, animStartY, animEndY);
+            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.BounceOut, elapsedTime, maxTime, 0f, 1f);
             c = m_textPointUP.Color;
             c.a = alpha;
             elapsedTime += Time.deltaTime;
@@ -922,7 +922,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         while (elapsedTime < maxTime)
         {
             Color c = m_textPointUP.Color;
-            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.LINEAR, elapsedTime, maxTime, 1f, 0f);
+            float alpha = UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Linear, elapsedTime, maxTime, 1f, 0f);
 
             elapsedTime += Time.deltaTime;
 
@@ -984,7 +984,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
                 // the scroll to finish.
                 if (bScroll)
                 {
-                    m_list.ScrollToItem(obj, animScrollTime, EZAnimation.EASING_TYPE.BOUNCE_IN_OUT);
+                    m_list.ScrollToItem(obj, animScrollTime, EZAnimation.EASING_TYPE.BounceInOut);
                     if (m_bFirstOpen == false)
                     { 
                         yield return new WaitForSeconds(animScrollTime + 0.1f);

@@ -587,7 +587,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
         {
             // v runs from 0 to 1, so the backdrop alpha runs from 0 to 0.5.
             m_imgBlack.Color = new Color(1f, 1f, 1f, v * 0.5f);
-            if (ani == TimeAnimation.Ani.Show)
+            if (ani == TimeAnimation.Ani.BeginShow)
             {
                 // Oversized to 1.1 of full screen and centered so no edge shows.
                 UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
@@ -897,11 +897,11 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
         m_list.PositionItems();
         if (m_eUIType == UIType.FriendItem)
         {
-            m_contents.IsShowDurationCount(false);
+            m_contents.SetShowDurationCount(false);
         }
         else
         {
-            m_contents.IsShowDurationCount(true);
+            m_contents.SetShowDurationCount(true);
         }
         // The list size is passed before Set so the contents lay out against the visible area.
         m_contents.SetParentListSize(m_list.viewableArea);

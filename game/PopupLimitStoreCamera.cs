@@ -54,7 +54,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
         // Alpha runs from 0 to 0.5, so the backdrop is at most half opaque.
         m_imgBlack.Color = new Color(1.0f, 1.0f, 1.0f, v * 0.5f);
 
-        if (ani == TimeAnimation.Ani.Show)
+        if (ani == TimeAnimation.Ani.BeginShow)
         {
             // The backdrop is scaled to 1.1 times full screen so its edges stay off-screen.
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
@@ -973,7 +973,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
 
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticEaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticOut, r, 1.0f, start, end);
             text.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
             yield return null;
         } while (delta < life);
@@ -1005,7 +1005,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
 
-            int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.QuarticEaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.QuarticOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
             yield return null;
         } while (delta < life);
@@ -1036,7 +1036,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
             delta = Time.realtimeSinceStartup - last;
             float r = delta / life;
 
-            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticEaseOut, r, 1.0f, start, end);
+            int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuarticOut, r, 1.0f, start, end);
             text.Text = string.Format("{0:n0}", cur);
             yield return null;
         } while (delta < life);
