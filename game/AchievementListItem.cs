@@ -256,7 +256,7 @@ public class AchievementListItem : MonoBehaviour
             iTarget = m_guildAchievedata.m_iTarget;
             // With iTarget 0 this float division yields infinity or NaN rather than throwing;
             // UpdateProgressImgUI clamps it with Mathf.Min, e.g. 5/0 becomes 1.
-            fPercent = (float)iCurrent / (float)iTarget;
+            fPercent = iCurrent / (float)iTarget;
 
             // The server's rewarded flag takes priority over progress, so a claimed row shows the
             // stamp even if progress data lags.
@@ -283,7 +283,7 @@ public class AchievementListItem : MonoBehaviour
             iTarget = m_userAchieveData.m_iTargetParam;
             // iCurrent is already capped at the target by GetUserAchieveCount, so the percent is
             // at most 1 here, e.g. 7 of 10 gives 0.7 and the label shows "70%".
-            fPercent = (float)iCurrent / (float)iTarget;
+            fPercent = iCurrent / (float)iTarget;
             
             // Already claimed ids come from the user's completed list, matched case-insensitively,
             // and override the counted progress.

@@ -276,7 +276,7 @@ public class AquaRenderCamera : MonoBehaviour
         FishLoader.LoadFish(fishData, delegate(FishLoaderResult result)
         {
             // ロードしたGameObject
-            GameObject objRes = Instantiate(result.go) as GameObject;
+            GameObject objRes = Instantiate(result.go);
 
             // The callback can arrive after this component is destroyed; the new instance is then
             // discarded instead of being parented to a dead object.

@@ -105,7 +105,7 @@ public class BonusEarnObject : MonoBehaviour
 	public void Show(int cur, int max)
 	{
 		// With max of zero the ratio is not a number, so max must be positive.
-		float r = (float)cur/(float)max;
+		float r = cur/(float)max;
 		m_times[1] = r * 1.0f;		// 회색에서 튀어오르기까지 시간~
 		m_time = 0;
 		m_state = (int)State.Idle;

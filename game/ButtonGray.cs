@@ -124,7 +124,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGray");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)UnityLayer.Show_Input;
+        btn.gameObject.layer = UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -175,7 +175,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGray");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)UnityLayer.Show_Input;
+        btn.gameObject.layer = UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -212,7 +212,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGrayRoundRect");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)UnityLayer.Show_Input;
+        btn.gameObject.layer = UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -270,12 +270,12 @@ public class ButtonGray : MonoBehaviour
         GameObject objOriginal = btn_orig.gameObject;
 
         // This backup is taken before anything is changed and becomes the new btn_orig at the end.
-        GameObject gameBackup = Instantiate(objOriginal) as GameObject;
+        GameObject gameBackup = Instantiate(objOriginal);
 
-        GameObject gameOrigin = Instantiate(objOriginal) as GameObject;
+        GameObject gameOrigin = Instantiate(objOriginal);
 
         UIButton btn = gameOrigin.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)UnityLayer.Show_Input;
+        btn.gameObject.layer = UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_LANDING_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -347,9 +347,9 @@ public class ButtonGray : MonoBehaviour
     public static UIButton CreateButton_Currency(UIButton btn_orig, UIButton gray_btn_for_tex)
     {
         GameObject objOriginal = btn_orig.gameObject;
-        GameObject obj = Instantiate(objOriginal) as GameObject;
+        GameObject obj = Instantiate(objOriginal);
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)UnityLayer.Show_Input;
+        btn.gameObject.layer = UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -406,7 +406,7 @@ public class ButtonGray : MonoBehaviour
         Object resObj = Resources.Load("UI/Common/ButtonGrayRoundRect");
         GameObject obj = Instantiate(resObj) as GameObject;
         UIButton btn = obj.GetComponent<UIButton>();
-        btn.gameObject.layer = (int)UnityLayer.Show_Input;
+        btn.gameObject.layer = UnityLayer.Show_Input;
         btn.gameObject.name = btn_orig.name + "_GRAY";
         btn.Transitions = UnityUtil.DefaultButtonAnimation();
 
@@ -437,13 +437,13 @@ public class ButtonGray : MonoBehaviour
             if (tmSub.gameObject.name.Contains("mark"))
                 continue;
 
-            GameObject subObj = (GameObject)Instantiate(tmSub.gameObject);
+            GameObject subObj = Instantiate(tmSub.gameObject);
             subObj.transform.parent = btn.transform;
             subObj.transform.localPosition = tmSub.localPosition;
             subObj.transform.localScale = tmSub.localScale;
             // Clones go on the UI category layer directly; their own children keep the layer they
             // had.
-            subObj.layer = (int)UnityLayer.Show_NoInput;
+            subObj.layer = UnityLayer.Show_NoInput;
         }
 
         // The copied children supply the visible content, so the prefab's built-in label would

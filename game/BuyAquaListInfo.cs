@@ -103,7 +103,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 		m_spriteIconGold.PlayAnim( iAnimIndex );
 		m_spriteIconGold.PauseAnim();
 		
-		if ( (int)m_eUIType == (int)AquaShopUIType.Buy)
+		if (m_eUIType == (int)AquaShopUIType.Buy)
 			m_textBuyBtnName.Color = new Color(1, 0.87f, 0 );
 		else
 			m_textBuyBtnName.Color = new Color(0.5f, 0.5f, 0.5f);

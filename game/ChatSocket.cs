@@ -265,7 +265,7 @@ public class ChatPacketBuffer
 			return null;
 		}
 		//バッファ長を減らす
-		int all_size = (int)size - 2;
+		int all_size = size - 2;
 		//バイトいないよ
 		if( m_buf.Count < 2+all_size ){
 			return null;

@@ -34,7 +34,7 @@ public class CommonGradeCreator : MonoBehaviour {
 
     public void HideObjs(){
         gameObject.SetActive( false );
-        UnityUtil.SetLayerRecursively(m_tm, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_tm, UnityLayer.Hide);
     }
 
     public void DestroyObjs()
@@ -107,7 +107,7 @@ public class CommonGradeCreator : MonoBehaviour {
     {
         foreach (Transform the_star in m_listStar)
         {
-            SpriteBase sprite = the_star.GetComponent<SpriteBase>() as SpriteBase;
+            SpriteBase sprite = the_star.GetComponent<SpriteBase>();
             if (sprite)
             {
                 sprite.Color = bOn ? Color.white : Color.black;
@@ -208,12 +208,12 @@ public class CommonGradeCreator : MonoBehaviour {
             if (i < grade)
             {
                 m_listStar[i].gameObject.SetActive(true);
-                UnityUtil.SetLayerRecursively(m_listStar[i], (int)UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_listStar[i], UnityLayer.Show_NoInput);
             }
             else
             {
                 m_listStar[i].gameObject.SetActive(false);
-                UnityUtil.SetLayerRecursively(m_listStar[i], (int)UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_listStar[i], UnityLayer.Hide);
             }
 
             c.a = 1.0f;
@@ -261,12 +261,12 @@ public class CommonGradeCreator : MonoBehaviour {
             if (i < grade)
             {
                 m_listStar[i].gameObject.SetActive(true);
-                UnityUtil.SetLayerRecursively(m_listStar[i], (int)UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_listStar[i], UnityLayer.Show_NoInput);
             }
             else
             {
                 m_listStar[i].gameObject.SetActive(false);
-                UnityUtil.SetLayerRecursively(m_listStar[i], (int)UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_listStar[i], UnityLayer.Hide);
             }
 
             c.a = 1.0f;
@@ -285,7 +285,7 @@ public class CommonGradeCreator : MonoBehaviour {
         if (D.L) { Debug.Log("PrepareForLastStamp " + m_iGrade); }
         // The last star moves to the ignore-raycast layer so it is not shown until PlayLastStamp
         // reveals it.
-        UnityUtil.SetLayerRecursively(m_listStar[m_iGrade - 1], (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_listStar[m_iGrade - 1], UnityLayer.Hide);
     }
 
     public void PlayLastStamp( Action delDone )
@@ -311,7 +311,7 @@ public class CommonGradeCreator : MonoBehaviour {
         Vector3 pos = tmStar.localPosition;
         // A depth of -20 draws the star in front of the row while it drops.
         tmStar.localPosition = new Vector3(pos.x, pos.y, -20.0f);
-        UnityUtil.SetLayerRecursively(tmStar, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(tmStar, UnityLayer.Show_NoInput);
         Color c = sprStar.Color;
         c.a = 0f;
         sprStar.Color = c;

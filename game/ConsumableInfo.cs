@@ -73,8 +73,8 @@ public class ConsumableInfo : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_nItemUID = (long)json["m1"].l;
-		m_strItemID = (string)json["m2"].str;
-		m_iItemCount = (int)json["m3"].i;
+		m_nItemUID = json["m1"].l;
+		m_strItemID = json["m2"].str;
+		m_iItemCount = json["m3"].i;
 	}
 }

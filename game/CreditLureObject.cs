@@ -52,7 +52,7 @@ public class CreditLureObject : MonoBehaviour
 		// Adding a SpringJoint also adds the Rigidbody that the rest of this class reads with
 		// GetComponent.
 		gameObject.AddComponent<SphereCollider>();
-		m_sjLure = (SpringJoint)gameObject.AddComponent<SpringJoint>();
+		m_sjLure = gameObject.AddComponent<SpringJoint>();
 
 		// camera
 		GameObject camera = GameObject.FindWithTag("MainCamera");

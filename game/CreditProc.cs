@@ -196,7 +196,7 @@ public class CreditProc : MonoBehaviour {
 		string strMapName = "M_0002_02";
 		
 		MapLoader.LoadMap( strMapName, delegate( MapLoaderResult result ) {
-			m_objMap = (GameObject)GameObject.Instantiate( result.goMap );
+			m_objMap = GameObject.Instantiate( result.goMap );
 			m_objMap.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
 			
 			//------------------------------------------------------------
@@ -281,11 +281,11 @@ public class CreditProc : MonoBehaviour {
 	private void SetBoat()
 	{
 		if ( m_objBoat != null )
-			Destroy( (Object)m_objBoat );
+			Destroy( m_objBoat );
 		
         string strBoatName = "M_0002_02";
 		MapLoader.LoadBoat( strBoatName, delegate (MapLoaderResult result){
-			m_objBoat = (GameObject)Instantiate( result.goBoat );
+			m_objBoat = Instantiate( result.goBoat );
 			m_objBoat.AddComponent<BoatObject>();
 			
 			// Boat loading is what sets the "water" loading flag.
@@ -313,7 +313,7 @@ public class CreditProc : MonoBehaviour {
 		
 		//--------------------------------------------------------
 		// 낚시 라이트 (정)
-		GameObject ObjLandingLight1st = (GameObject)Instantiate( ObjMainLight );
+		GameObject ObjLandingLight1st = Instantiate( ObjMainLight );
 		ObjLandingLight1st.layer	= 18;
 		m_tm1stLandingLight			= ObjLandingLight1st.transform;
 		m_tm1stLandingLight.name = "LandingLight1st";
@@ -330,7 +330,7 @@ public class CreditProc : MonoBehaviour {
 		
 		//--------------------------------------------------------
 		// 낚시 라이트 (반)
-		GameObject ObjLandingLight2nd = (GameObject)Instantiate( ObjMainLight );
+		GameObject ObjLandingLight2nd = Instantiate( ObjMainLight );
 		ObjLandingLight2nd.layer	= 18;
 		m_tm2ndLandingLight			= ObjLandingLight2nd.transform;
 		m_tm2ndLandingLight.name = "LandingLight2nd";
@@ -535,7 +535,7 @@ public class CreditProc : MonoBehaviour {
 		
 		FishLoader.LoadFish( GameData.GetFish( strFishName ), delegate(FishLoaderResult result)
 		{
-			m_objFish = (GameObject)Instantiate( result.go );
+			m_objFish = Instantiate( result.go );
 			m_FishObject = m_objFish.AddComponent<CreditFishObject>();
 			m_FishObject.Init( Vector3.zero );
 			

@@ -152,7 +152,7 @@ public class DailyMissionEventInfo
         {
             // m_iEventDay is 1-based, so day 1 reads index 0. Returns 0 without data and -1 for a
             // null entry.
-            DailyMissionEventInfoData mission = missionData.m_listEventInfo[(int)resData.m_iEventDay -1];
+            DailyMissionEventInfoData mission = missionData.m_listEventInfo[resData.m_iEventDay -1];
             int type = mission != null ? mission.m_iType : -1;
             return type;
         }
@@ -165,8 +165,8 @@ public class DailyMissionEventInfo
             return false;
         int nTodayProgressTarget = 0;
         // TryParse sets the target to 0 on failure, so an unparsable value counts as complete.
-        int.TryParse(m_data.m_listEventInfo[(int)resData.m_iEventDay -1].m_strValue1,out nTodayProgressTarget);
-        if((int)m_iTodayProgress >= nTodayProgressTarget)
+        int.TryParse(m_data.m_listEventInfo[resData.m_iEventDay -1].m_strValue1,out nTodayProgressTarget);
+        if(m_iTodayProgress >= nTodayProgressTarget)
         {
             return true;
         }
@@ -205,7 +205,7 @@ public class DailyMissionEventInfo
         int nTargetVal = 0;
 
 
-        for(int i = 0; i < (int)m_lastRes.m_iSuccessCnt; i++)
+        for(int i = 0; i < m_lastRes.m_iSuccessCnt; i++)
         {
             // Each success i is checked against mission i's target. A parse failure makes the
             // target 0.
@@ -213,7 +213,7 @@ public class DailyMissionEventInfo
             int idx = i;
             // Covers the last m_iSuccessCnt days ending today. With day 5 and 3 successes, i = 0,
             // 1, 2 give days 3, 4, 5.
-            idx = (int)m_lastRes.m_iEventDay + i - ((int)m_lastRes.m_iSuccessCnt -1);
+            idx = m_lastRes.m_iEventDay + i - (m_lastRes.m_iSuccessCnt -1);
             // Days before day 1 are raised to 1. With day 2 and 3 successes, the days are 1, 1, 2.
             idx = Mathf.Max(1,idx);
             if( progressValList[idx - 1] >= nTargetVal )
@@ -228,7 +228,7 @@ public class DailyMissionEventInfo
             }
         }
         // Today's progress, at 1-based day m_iEventDay.
-        m_iTodayProgress = progressValList[(int)res.m_iEventDay -1];
+        m_iTodayProgress = progressValList[res.m_iEventDay -1];
 
         if(m_listRewardReqInfo.Count > 0)
         {
@@ -247,7 +247,7 @@ public class DailyMissionEventInfo
             else{}
             return false;
         }
-        return m_listRewardState[(int)m_lastRes.m_iEventDay -1];
+        return m_listRewardState[m_lastRes.m_iEventDay -1];
     }
 
     public bool GetRewardState(int iDay)

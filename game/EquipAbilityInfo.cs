@@ -672,8 +672,8 @@ public class EquipAbilityInfo
 	public void SetRod_Evo(string strItemID, string option, int upgrade, int iEvoGrade, string socket_option)
 	{
 		// The cast to int truncates toward zero, so 12.9 becomes 12.
-		BaseRodDamage = (int)GameData.GetEvolutionTotalDamage(strItemID, upgrade, iEvoGrade);
-		BaseRodDamageNoUpgrade = (int)GameData.GetEvolutionTotalDamage(strItemID, 0, iEvoGrade);
+		BaseRodDamage = GameData.GetEvolutionTotalDamage(strItemID, upgrade, iEvoGrade);
+		BaseRodDamageNoUpgrade = GameData.GetEvolutionTotalDamage(strItemID, 0, iEvoGrade);
 		BaseRodTension = 0;
 		RodUpgrade = upgrade;
 
@@ -686,8 +686,8 @@ public class EquipAbilityInfo
 	/// </summary>
 	public void SetReel_Evo(string strItemID, string option, int upgrade, int iEvoGrade, string socket_option)
 	{
-		BaseReelDamage = (int)GameData.GetEvolutionTotalDamage(strItemID, upgrade, iEvoGrade);
-		BaseReelDamageNoUpgrade = (int)GameData.GetEvolutionTotalDamage(strItemID, 0, iEvoGrade);
+		BaseReelDamage = GameData.GetEvolutionTotalDamage(strItemID, upgrade, iEvoGrade);
+		BaseReelDamageNoUpgrade = GameData.GetEvolutionTotalDamage(strItemID, 0, iEvoGrade);
 		BaseReelTension = 0;
 		ReelUpgrade = upgrade;
 
@@ -720,7 +720,7 @@ public class EquipAbilityInfo
 	public void SetLine(ItemLineData line)
 	{
 		BaseLineTension = GameData.GetLineAttr1Val(line);
-		BaseLineLength = (int)GameData.GetLineAttr2Val(line);
+		BaseLineLength = GameData.GetLineAttr2Val(line);
 	}
 
 	/// <summary>

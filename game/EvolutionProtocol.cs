@@ -25,7 +25,7 @@ public class FishingReqItemEvolution : BProtocolBase
 
     public static UInt16 PACKET_ID
     {
-        get { return (UInt16)204; }
+        get { return 204; }
     }
 
     /// <summary>
@@ -99,13 +99,13 @@ public class FishingReqItemEvolution : BProtocolBase
 
     public override void Read(JSONObject json)
     {
-        m_nItemUID = (long)json["m1"].l;
-        m_iGoldPrice = (int)json["m2"].i;
+        m_nItemUID = json["m1"].l;
+        m_iGoldPrice = json["m2"].i;
         // Non-object elements are skipped with a log. Valid ones are appended to
         // m_listEvoMaterials without clearing it first.
         if (json["m3"].type == JSONObject.Type.ARRAY) { JSONObject _j = json["m3"]; foreach (JSONObject _json in _j.list) { if (_json.type != JSONObject.Type.OBJECT) { if (D.L) Debug.LogError("json is not object," + _json.type); continue; } FishingUID _v = new FishingUID(); _v.Read(_json); m_listEvoMaterials.Add(_v); } }
-        m_strEvoDrugID = (string)json["m5"].str;
-        m_iEvoDrugCount = (int)json["m6"].i;
+        m_strEvoDrugID = json["m5"].str;
+        m_iEvoDrugCount = json["m6"].i;
     }
 
     /// <summary>
@@ -139,7 +139,7 @@ public class FishingResItemEvolution : BProtocolBase
 
     public static UInt16 PACKET_ID
     {
-        get { return (UInt16)205; }
+        get { return 205; }
     }
 
     public int m_iReturnCode { get { return __iReturnCode.val; } set { __iReturnCode.val = value; } }
@@ -193,9 +193,9 @@ public class FishingResItemEvolution : BProtocolBase
 
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
-        m_bSuccess = (bool)json["m2"].b;
-        m_nItemUID = (long)json["m3"].l;
+        m_iReturnCode = json["m1"].i;
+        m_bSuccess = json["m2"].b;
+        m_nItemUID = json["m3"].l;
     }
 }
 /// <summary>
@@ -217,7 +217,7 @@ public class FishingReqItemLock : BProtocolBase
 
     public static UInt16 PACKET_ID
     {
-        get { return (UInt16)206; }
+        get { return 206; }
     }
 
     public FishingResItemLock NewRes { get { return new FishingResItemLock(); } }
@@ -271,9 +271,9 @@ public class FishingReqItemLock : BProtocolBase
 
     public override void Read(JSONObject json)
     {
-        m_nItemUID = (long)json["m1"].l;
-        m_strItemID = (string)json["m2"].str;
-        m_bLock = (bool)json["m3"].b;
+        m_nItemUID = json["m1"].l;
+        m_strItemID = json["m2"].str;
+        m_bLock = json["m3"].b;
     }
 
     public delegate void ResFunc(FishingResItemLock res);
@@ -298,7 +298,7 @@ public class FishingResItemLock : BProtocolBase
 
     public static UInt16 PACKET_ID
     {
-        get { return (UInt16)207; }
+        get { return 207; }
     }
 
     public int m_iReturnCode { get { return __iReturnCode.val; } set { __iReturnCode.val = value; } }
@@ -349,7 +349,7 @@ public class FishingResItemLock : BProtocolBase
 
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
-        m_nItemUID = (long)json["m2"].l;
+        m_iReturnCode = json["m1"].i;
+        m_nItemUID = json["m2"].l;
     }
 }

@@ -205,7 +205,7 @@ public class FeverTimeInfo
 		if( m_iFeverStatus == 0 && m_iMaxAmount > 0 ) {
 			// Shows the gauge before the latest gain, e.g. cur 80, add 20, max 100 gives 0.6, so
 			// the added part can be shown separately.
-			float percend = (float)(m_iCurAmount-m_iAddAmount)/(float)m_iMaxAmount;
+			float percend = (m_iCurAmount-m_iAddAmount)/(float)m_iMaxAmount;
 			return percend;
 		}
 		return 0.0f;

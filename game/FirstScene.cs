@@ -1755,7 +1755,7 @@ public class FirstScene : MonoBehaviour
                     if (yield_count > 10)
                     {
                         yield_count = 0;
-                        float value = UnityUtil.MakeRatio(count, (float)dic_web.Count);
+                        float value = UnityUtil.MakeRatio(count, dic_web.Count);
                         m_imgLoadingFull.SetCustomMeshResizeBar(value);
                         SetLoadingText(string.Format("{0} {1:#0.0}% (1/4)", GetFontMiniLocal("#FirstScene_Downloading"), (float)value * 100.0f));
                         yield return null;
@@ -1839,7 +1839,7 @@ public class FirstScene : MonoBehaviour
             {
                 PluginManager.Instance.ShowLoading();
                 float count = 0;
-                float total_progress = (float)dic_need.Count;
+                float total_progress = dic_need.Count;
                 foreach (KeyValuePair<string, PatchInfo> kv in dic_need)
                 {
                     DateTime begin_date = DateTime.Now;

@@ -424,7 +424,7 @@ public class FishAI : MonoBehaviour
             Vector2 up = colvec2 - closethit;
             float overlap = Vector3.Distance(Vector3.zero, up);
 
-            m_steer_wall_avoid = (Vector2)colWall.N * overlap;
+            m_steer_wall_avoid = colWall.N * overlap;
         }
 
         return;

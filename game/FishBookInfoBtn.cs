@@ -145,7 +145,7 @@ public class FishBookInfoBtn : MonoBehaviour {
 				result.go = Resources.Load("FishSilhouette/Prefabs/Fi_0006_01") as GameObject;
 			}
 			
-			objFish = (GameObject) GameObject.Instantiate(result.go);
+			objFish = GameObject.Instantiate(result.go);
 			
 			string strShader = string.Empty;
 			// Uncaught fish are drawn with the silhouette shader and caught fish with the normal

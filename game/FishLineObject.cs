@@ -637,7 +637,7 @@ public class FishLineObject : MonoBehaviour
         {
             // Points near the rod follow the rod's movement more. The weight is (16 - i) / 16, so
             // 1.0 for point 0 and 0.125 for point 14.
-            fWeight = (m_fTotLineNum - (float)i) * fWeight2;
+            fWeight = (m_fTotLineNum - i) * fWeight2;
             m_tmLinePoint[i].position += startDiffPos * fWeight;
 
             m_vTargetPos[i] = m_tmStartPt.position + vLenDir * ((1 + i) * fWeight2);

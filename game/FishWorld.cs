@@ -57,7 +57,7 @@ public class FishWorld : MonoBehaviour
         // 移動方向も決める
         Vector2 dir = new Vector2(Random.Range(-1,1),Random.Range(-1,1));
         // インスタンス生成して
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         // 親にFishWorldいれて
         go.transform.parent = transform;
         // 決めたランダムな位置と方向をそれぞれ設定する

@@ -77,7 +77,7 @@ public class FishingAchievement : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iAchievementID = (int)json["m1"].i;
+		m_iAchievementID = json["m1"].i;
 		m_strDate = json["m2"].str;
 		// Progress is read through the float accessor to match the float written by Write.
 		m_fPrgress = json["m3"].f;

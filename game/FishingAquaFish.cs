@@ -155,7 +155,7 @@ public class FishingAquaFish : BProtocolBase
 	}
 	public override void Read(JSONObject json)
 	{
-		m_nAquaFishUID = (long)json["m1"].l;
+		m_nAquaFishUID = json["m1"].l;
 		m_strAquariumID = json["m2"].str;
 		m_strFishID = json["m3"].str;
 		m_strMapID = json["m4"].str;

@@ -62,7 +62,7 @@ public class FishingBattleFishInfo : MonoBehaviour
                     m_objFish = null;
                 }
 
-                m_objFish = Instantiate(result.go) as GameObject;
+                m_objFish = Instantiate(result.go);
 
                 UnityUtil.SetLayerRecursively(m_objFish.transform, 13);
 

@@ -178,7 +178,7 @@ public class FishingChatClient : MonoBehaviour
 		m_writer.Write((UInt16)0 );
 		// Protocol numbers of 32768 and up pass through the Int16 cast bit for bit, so the value
 		// on the wire is unchanged.
-		m_writer.Write((Int16)IPAddress.HostToNetworkOrder((Int16)protocol));
+		m_writer.Write(IPAddress.HostToNetworkOrder((Int16)protocol));
 	}
 
 	public void EndPack()
@@ -191,7 +191,7 @@ public class FishingChatClient : MonoBehaviour
 		m_writer.Seek(0, SeekOrigin.Begin);
 		// The length counts the whole frame, header included; a 10-byte body gives 14. Frames of
 		// 32768 bytes or more wrap in the Int16 cast.
-		m_writer.Write((Int16)IPAddress.HostToNetworkOrder((Int16)ms.Length) );
+		m_writer.Write(IPAddress.HostToNetworkOrder((Int16)ms.Length) );
 	}
 
 	public void SendPacket()

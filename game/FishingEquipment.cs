@@ -173,16 +173,16 @@ public class FishingEquipment : BProtocolBase
 		m_strLastLineID = json["m4"].str;
 		// UIDs are read through .l and kept as 64-bit values; going through the int accessor would
 		// truncate them.
-		m_nRodUID = (long)json["m5"].l;
-		m_nLureUID = (long)json["m6"].l;
-		m_nLineUID = (long)json["m7"].l;
-		m_nBoosterUID_1 = (long)json["m8"].l;
-		m_nBoosterUID_2 = (long)json["m9"].l;
-		m_nBoosterUID_3 = (long)json["m10"].l;
+		m_nRodUID = json["m5"].l;
+		m_nLureUID = json["m6"].l;
+		m_nLineUID = json["m7"].l;
+		m_nBoosterUID_1 = json["m8"].l;
+		m_nBoosterUID_2 = json["m9"].l;
+		m_nBoosterUID_3 = json["m10"].l;
 		m_strLastReelID = json["m11"].str;
-		m_nReelUID = (long)json["m12"].l;
-		m_nBoosterUID_4 = (long)json["m13"].l;
-		m_nBoosterUID_5 = (long)json["m14"].l;
-		m_nBoosterUID_6 = (long)json["m15"].l;
+		m_nReelUID = json["m12"].l;
+		m_nBoosterUID_4 = json["m13"].l;
+		m_nBoosterUID_5 = json["m14"].l;
+		m_nBoosterUID_6 = json["m15"].l;
 	}
 }

@@ -673,15 +673,15 @@ public class FishingGuild : BProtocolBase
 		m_strIcon = json["m5"].str;
 		// The value is read as a long and cast to int. Anything outside the int range wraps
 		// silently.
-		m_iLanguageCode = (int)json["m6"].i;
-		m_iRule = (int)json["m7"].i;
-		m_iZone = (int)json["m8"].i;
+		m_iLanguageCode = json["m6"].i;
+		m_iRule = json["m7"].i;
+		m_iZone = json["m8"].i;
 		m_bPrivate = json["m9"].b;
 		m_strCreateDate = json["m11"].str;
-		m_iLevel = (int)json["m12"].i;
+		m_iLevel = json["m12"].i;
 		m_nExp = json["m13"].l;
 		m_nGold = json["m14"].l;
-		m_iMemberCount = (int)json["m16"].i;
+		m_iMemberCount = json["m16"].i;
 
 		// If the key is absent or not an array, the member list is left as it is rather than
 		// cleared.
@@ -708,7 +708,7 @@ public class FishingGuild : BProtocolBase
 		}
 		// This read sits between two list blocks only to follow tag order; changing the order of
 		// reads has no effect.
-		m_iUnlockLevel = (int)json["m18"].i;
+		m_iUnlockLevel = json["m18"].i;
 
 		if(json["m19"].type == JSONObject.Type.ARRAY)
 		{
@@ -789,12 +789,12 @@ public class FishingGuild : BProtocolBase
 				m_listGuildLogInfoNormal.Add(obj22);
 			}
 		}
-		m_iWin = (int)json["m24"].i;
-		m_iDraw = (int)json["m25"].i;
-		m_iLose = (int)json["m26"].i;
-		m_iRank = (int)json["m27"].i;
-		m_iLeague = (int)json["m28"].i;
-		m_iGroup = (int)json["m29"].i;
+		m_iWin = json["m24"].i;
+		m_iDraw = json["m25"].i;
+		m_iLose = json["m26"].i;
+		m_iRank = json["m27"].i;
+		m_iLeague = json["m28"].i;
+		m_iGroup = json["m29"].i;
 
 		if(json["m30"].type == JSONObject.Type.ARRAY)
 		{
@@ -817,6 +817,6 @@ public class FishingGuild : BProtocolBase
 		}
 		// Gets the same int cast as the other int fields. A value above the int range from the
 		// server wraps.
-		m_iJoinFree = (int)json["m31"].i;
+		m_iJoinFree = json["m31"].i;
 	}
 }

@@ -337,18 +337,18 @@ public class FishingGuildMember : BProtocolBase
 	public override void Read(JSONObject json)
 	{
 		m_nHubUID = json["m1"].l;
-		m_iGrade = (int)json["m2"].i;
+		m_iGrade = json["m2"].i;
 		m_nGoldEarn = json["m3"].l;
 		m_strHubID = json["m4"].str;
 		m_strPicture = json["m5"].str;
 		m_strCountry = json["m6"].str;
-		m_iLevel = (int)json["m7"].i;
+		m_iLevel = json["m7"].i;
 		m_strLastLogin = json["m8"].str;
-		m_iRankingPoint = (int)json["m9"].i;
+		m_iRankingPoint = json["m9"].i;
 		m_bOnline = json["m10"].b;
 		m_bOldOnline = json["m11"].b;
-		m_iPriority = (int)json["m12"].i;
+		m_iPriority = json["m12"].i;
 		m_strBattleTitle = json["m13"].str;
-		m_iTier = (int)json["m14"].i;
+		m_iTier = json["m14"].i;
 	}
 }

@@ -176,10 +176,10 @@ public class FishingItem : BProtocolBase
 	public override void Read(JSONObject json)
 	{
 		m_strItemID = json["m1"].str;
-		m_iCount = (int)json["m2"].i;
+		m_iCount = json["m2"].i;
 		m_strAttr = json["m3"].str;
-		m_nItemUID = (long)json["m4"].l;
-		m_iUpgrade = (int)json["m5"].i;
+		m_nItemUID = json["m4"].l;
+		m_iUpgrade = json["m5"].i;
 		// A missing or non-array m6 leaves the socket list as it was rather than clearing it.
 		if (json["m6"].type == JSONObject.Type.ARRAY)
 		{
@@ -216,7 +216,7 @@ public class FishingItem : BProtocolBase
 			}
 		}
 		m_bLock = json["m8"].b;
-		m_iEvoGrade = (int)json["m9"].i;
-		m_iFailCount = (int)json["m10"].i;
+		m_iEvoGrade = json["m9"].i;
+		m_iFailCount = json["m10"].i;
 	}
 }

@@ -166,31 +166,31 @@ public class FishingReqBattleFighting : BProtocolBase {
 	
 
 	public override void Write(JSONObject json) {
-		json.SetField("m1", (long)m_nFriendHubUID);
+		json.SetField("m1", m_nFriendHubUID);
 		
-		json.SetField("m2", (long)m_nRodUID);
+		json.SetField("m2", m_nRodUID);
 		
-		json.SetField("m3", (long)m_nReelUID);
+		json.SetField("m3", m_nReelUID);
 		
-		json.SetField("m4", (long)m_nLineUID);
+		json.SetField("m4", m_nLineUID);
 		
-		json.SetField("m5", (string)m_strFishID);
+		json.SetField("m5", m_strFishID);
 		
 		// The length is sent as a float, so JSON round-trips can lose precision beyond float
 		// range.
 		json.SetField("m6", (float)m_fFishLen);
 		
-		json.SetField("m7", (string)m_strAction);
+		json.SetField("m7", m_strAction);
 	}
 
 	public override void Read(JSONObject json) {
-		m_nFriendHubUID = (long)json["m1"].l;
-		m_nRodUID = (long)json["m2"].l;
-		m_nReelUID = (long)json["m3"].l;
-		m_nLineUID = (long)json["m4"].l;
-		m_strFishID = (string)json["m5"].str;
+		m_nFriendHubUID = json["m1"].l;
+		m_nRodUID = json["m2"].l;
+		m_nReelUID = json["m3"].l;
+		m_nLineUID = json["m4"].l;
+		m_strFishID = json["m5"].str;
 		m_fFishLen = (float)json["m6"].f;
-		m_strAction = (string)json["m7"].str;
+		m_strAction = json["m7"].str;
 	}
 
 	public delegate void ResFunc( FishingResBattleFighting res );

@@ -204,11 +204,11 @@ public class FishingResChatServerInfo : BProtocolBase {
   /// </summary>
   public override void Read( JSONObject json )
   {
-    m_iReturnCode = (int) json["m1"].i;
+    m_iReturnCode = json["m1"].i;
     m_strSeverIP = json["m2"].str;
-    m_iSeverPort = (int) json["m3"].i;
-    m_iGameSeverId = (int) json["m4"].i;
-    m_iLoginKey = (int) json["m5"].i;
+    m_iSeverPort = json["m3"].i;
+    m_iGameSeverId = json["m4"].i;
+    m_iLoginKey = json["m5"].i;
 
   }
 }

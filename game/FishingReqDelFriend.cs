@@ -55,6 +55,6 @@ public class FishingReqDelFriend : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_nFriendHubUID = (long)json["m1"].l;
+		m_nFriendHubUID = json["m1"].l;
 	}
 }

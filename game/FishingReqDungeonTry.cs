@@ -70,7 +70,7 @@ public class FishingReqDungeonTry : BProtocolBase {
 	public override void Read(JSONObject json) {
 		m_strMapID = json["m1"].str;
 		m_equipment.Read(json["m2"]);
-		m_iConsumeEnergy = (int)json["m3"].i;
+		m_iConsumeEnergy = json["m3"].i;
 		m_bNight = json["m4"].b;
 	}
 }

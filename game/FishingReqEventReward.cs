@@ -61,17 +61,17 @@ public class FishingReqEventReward : BProtocolBase
 	/// </summary>
 	public override bool Write (BProtocolStreamWrite s)
 	{
-		if (false == s.Write(__strEventID, (byte)1)) return false;
-		if (false == s.Write(__iCashPrice, (byte)2)) return false;
-		if (false == s.Write(__bDoNotSessionClear, (byte)3)) return false;
+		if (false == s.Write(__strEventID, 1)) return false;
+		if (false == s.Write(__iCashPrice, 2)) return false;
+		if (false == s.Write(__bDoNotSessionClear, 3)) return false;
 		return true;
 	}
 
 	public override bool Read (BProtocolStreamRead s)
 	{
-		if (false == s.Read(__strEventID, (byte)1)) return false;
-		if (false == s.Read(__iCashPrice, (byte)2)) return false;
-		if (false == s.Read(__bDoNotSessionClear, (byte)3)) return false;
+		if (false == s.Read(__strEventID, 1)) return false;
+		if (false == s.Read(__iCashPrice, 2)) return false;
+		if (false == s.Read(__bDoNotSessionClear, 3)) return false;
 		return true;
 	}
 
@@ -88,7 +88,7 @@ public class FishingReqEventReward : BProtocolBase
 	public override void Read (JSONObject json)
 	{
 		m_strEventID = json["m1"].str;
-		m_iCashPrice = (int)json["m2"].i;
+		m_iCashPrice = json["m2"].i;
 		m_bDoNotSessionClear = json["m3"].b;
 	}
 }

@@ -313,7 +313,7 @@ public class FishingReqFish : BProtocolBase {
 	/// </summary>
 	public override void Read ( JSONObject json ) {
 		m_strMapID = json[ "m1" ].str;
-		m_equipment.Read( (JSONObject)json[ "m2" ] );
+		m_equipment.Read( json[ "m2" ] );
 		m_iLevel = json[ "m6" ].i;
 		m_bCastingMission = json[ "m7" ].b;
 		m_bNight = json[ "m10" ].b;
@@ -328,7 +328,7 @@ public class FishingReqFish : BProtocolBase {
 		// If "m20" is missing or not an array, the rod list is left untouched. Items are appended,
 		// not swapped in, so reading into a used object adds to its existing entries.
 		if ( json[ "m20" ].type == JSONObject.Type.ARRAY ) {
-			JSONObject j = (JSONObject)json[ "m20" ];
+			JSONObject j = json[ "m20" ];
 			foreach ( JSONObject j_ in j.list ) {
 				// Any entry that is not an object is skipped. An error is logged only when D.L is
 				// set, so the list can silently come out shorter than the JSON array.
@@ -344,7 +344,7 @@ public class FishingReqFish : BProtocolBase {
 		// Same rules as "m20": a missing or non-array key leaves the reel list untouched, and
 		// items are appended to it.
 		if ( json[ "m21" ].type == JSONObject.Type.ARRAY ) {
-			JSONObject j = (JSONObject)json[ "m21" ];
+			JSONObject j = json[ "m21" ];
 			foreach ( JSONObject j_ in j.list ) {
 				if ( j_.type != JSONObject.Type.OBJECT ) {
 					if ( D.L ) Debug.LogError( "json is not object," + j_.type );

@@ -122,14 +122,14 @@ public class FishingReqFishRewardNamed : BProtocolBase {
 		
 		json.SetField("m4", (float)m_fDecHp);
 		
-		json.SetField("m5", (bool)m_bCatch);
+		json.SetField("m5", m_bCatch);
 	}
 
 	public override void Read(JSONObject json) {
 		m_fMaxHp = (float)json["m2"].f;
 		m_fCurHp = (float)json["m3"].f;
 		m_fDecHp = (float)json["m4"].f;
-		m_bCatch = (bool)json["m5"].b;
+		m_bCatch = json["m5"].b;
 	}
 
 	public delegate void ResFunc( FishingResFishRewardNamed res );

@@ -58,6 +58,6 @@ public class FishingReqFriendAccept : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_nFriendHubUID = (long)json["m2"].l;
+		m_nFriendHubUID = json["m2"].l;
 	}
 }

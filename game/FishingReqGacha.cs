@@ -118,18 +118,18 @@ public class FishingReqGacha : BProtocolBase
 	/// </summary>
 	public override bool Write (BProtocolStreamWrite s)
 	{
-		if (false == s.Write(__strGachaID, (byte)1)) return false;
-		if (false == s.Write(__iCashPrice, (byte)2)) return false;
-		if (false == s.Write(__iGoldPrice, (byte)3)) return false;
-		if (false == s.Write(__iGachaTicketPrice, (byte)4)) return false;
-		if (false == s.Write(__strItemID, (byte)5)) return false;
-		if (false == s.Write(__iItemUpgrade, (byte)6)) return false;
-		if (false == s.Write(__iItemCount, (byte)7)) return false;
-		if (false == s.Write(__strItemAttr, (byte)8)) return false;
-		if (false == s.Write(__iGachaGoldTicketPrice, (byte)9)) return false;
-		if (false == s.Write(__iGachaCashTicketPrice, (byte)10)) return false;
-		if (false == s.Write(__iGachaPearlGoldTicketPrice, (byte)11)) return false;
-		if (false == s.Write(__iGachaPearlCashTicketPrice, (byte)12)) return false;
+		if (false == s.Write(__strGachaID, 1)) return false;
+		if (false == s.Write(__iCashPrice, 2)) return false;
+		if (false == s.Write(__iGoldPrice, 3)) return false;
+		if (false == s.Write(__iGachaTicketPrice, 4)) return false;
+		if (false == s.Write(__strItemID, 5)) return false;
+		if (false == s.Write(__iItemUpgrade, 6)) return false;
+		if (false == s.Write(__iItemCount, 7)) return false;
+		if (false == s.Write(__strItemAttr, 8)) return false;
+		if (false == s.Write(__iGachaGoldTicketPrice, 9)) return false;
+		if (false == s.Write(__iGachaCashTicketPrice, 10)) return false;
+		if (false == s.Write(__iGachaPearlGoldTicketPrice, 11)) return false;
+		if (false == s.Write(__iGachaPearlCashTicketPrice, 12)) return false;
 		return true;
 	}
 
@@ -138,18 +138,18 @@ public class FishingReqGacha : BProtocolBase
 	/// </summary>
 	public override bool Read (BProtocolStreamRead s)
 	{
-		if (false == s.Read(__strGachaID, (byte)1)) return false;
-		if (false == s.Read(__iCashPrice, (byte)2)) return false;
-		if (false == s.Read(__iGoldPrice, (byte)3)) return false;
-		if (false == s.Read(__iGachaTicketPrice, (byte)4)) return false;
-		if (false == s.Read(__strItemID, (byte)5)) return false;
-		if (false == s.Read(__iItemUpgrade, (byte)6)) return false;
-		if (false == s.Read(__iItemCount, (byte)7)) return false;
-		if (false == s.Read(__strItemAttr, (byte)8)) return false;
-		if (false == s.Read(__iGachaGoldTicketPrice, (byte)9)) return false;
-		if (false == s.Read(__iGachaCashTicketPrice, (byte)10)) return false;
-		if (false == s.Read(__iGachaPearlGoldTicketPrice, (byte)11)) return false;
-		if (false == s.Read(__iGachaPearlCashTicketPrice, (byte)12)) return false;
+		if (false == s.Read(__strGachaID, 1)) return false;
+		if (false == s.Read(__iCashPrice, 2)) return false;
+		if (false == s.Read(__iGoldPrice, 3)) return false;
+		if (false == s.Read(__iGachaTicketPrice, 4)) return false;
+		if (false == s.Read(__strItemID, 5)) return false;
+		if (false == s.Read(__iItemUpgrade, 6)) return false;
+		if (false == s.Read(__iItemCount, 7)) return false;
+		if (false == s.Read(__strItemAttr, 8)) return false;
+		if (false == s.Read(__iGachaGoldTicketPrice, 9)) return false;
+		if (false == s.Read(__iGachaCashTicketPrice, 10)) return false;
+		if (false == s.Read(__iGachaPearlGoldTicketPrice, 11)) return false;
+		if (false == s.Read(__iGachaPearlCashTicketPrice, 12)) return false;
 		return true;
 	}
 
@@ -179,16 +179,16 @@ public class FishingReqGacha : BProtocolBase
 	public override void Read (JSONObject json)
 	{
 		m_strGachaID = json["m1"].str;
-		m_iCashPrice = (int)json["m2"].i;
-		m_iGoldPrice = (int)json["m3"].i;
-		m_iGachaTicketPrice = (int)json["m4"].i;
+		m_iCashPrice = json["m2"].i;
+		m_iGoldPrice = json["m3"].i;
+		m_iGachaTicketPrice = json["m4"].i;
 		m_strItemID = json["m5"].str;
-		m_iItemUpgrade = (int)json["m6"].i;
-		m_iItemCount = (int)json["m7"].i;
+		m_iItemUpgrade = json["m6"].i;
+		m_iItemCount = json["m7"].i;
 		m_strItemAttr = json["m8"].str;
-		m_iGachaGoldTicketPrice = (int)json["m9"].i;
-		m_iGachaCashTicketPrice = (int)json["m10"].i;
-		m_iGachaPearlGoldTicketPrice = (int)json["m11"].i;
-		m_iGachaPearlCashTicketPrice = (int)json["m12"].i;
+		m_iGachaGoldTicketPrice = json["m9"].i;
+		m_iGachaCashTicketPrice = json["m10"].i;
+		m_iGachaPearlGoldTicketPrice = json["m11"].i;
+		m_iGachaPearlCashTicketPrice = json["m12"].i;
 	}
 }

@@ -55,6 +55,6 @@ public class FishingReqGetAquaFishes : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_nHubUID = (long)json["m2"].l;
+		m_nHubUID = json["m2"].l;
 	}
 }

@@ -131,7 +131,7 @@ public class FishingResGuildBattleHistory : BProtocolBase
 	{
 		// "m1" must be present in the JSON, because the indexer result is used directly to read
 		// the return code.
-		m_iReturnCode = (int) json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}
 }
 
@@ -205,8 +205,8 @@ public class FishingReqGuildBattleMapRecord : BProtocolBase
 	{
 		// The JSON key numbers mirror the binary tags: "m1" is the battle UID and "m2" is the map
 		// IDs.
-		m_nBattleUID = (long) json["m1"].l;
-		m_strMapIDS = (string) json["m2"].str;
+		m_nBattleUID = json["m1"].l;
+		m_strMapIDS = json["m2"].str;
 	}
 }
 
@@ -267,7 +267,7 @@ public class FishingResGuildBattleMapRecord : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int) json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}
 }
 
@@ -339,8 +339,8 @@ public class FishingReqGuildBattleRewardList2 : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_nBattleUID = (long) json["m1"].l;
-		m_iLeague = (int) json["m2"].i;
+		m_nBattleUID = json["m1"].l;
+		m_iLeague = json["m2"].i;
 	}
 }
 
@@ -401,7 +401,7 @@ public class FishingResGuildBattleRewardList2 : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int) json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}
 }
 public class FishingGuildBoardData : BProtocolBase
@@ -527,14 +527,14 @@ public class FishingGuildBoardData : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_nHubUID = (long) json["m1"].l;
-		m_strHubID = (string) json["m2"].str;
-		m_strContents = (string) json["m3"].str;
-		m_iGrade = (int) json["m4"].i;
-		m_iLevel = (int) json["m5"].i;
-		m_iIndex = (int) json["m6"].i;
-		m_iDate = (int) json["m7"].i;
-		m_strDate = (string) json["m8"].str;
+		m_nHubUID = json["m1"].l;
+		m_strHubID = json["m2"].str;
+		m_strContents = json["m3"].str;
+		m_iGrade = json["m4"].i;
+		m_iLevel = json["m5"].i;
+		m_iIndex = json["m6"].i;
+		m_iDate = json["m7"].i;
+		m_strDate = json["m8"].str;
 	}
 }
 
@@ -597,7 +597,7 @@ public class FishingReqGuildBoardRegist : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_strContents = (string) json["m1"].str;
+		m_strContents = json["m1"].str;
 	}
 }
 
@@ -696,7 +696,7 @@ public class FishingResGuildBoardRegist : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int) json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// If "m2" is missing or not an array, the list is left as it was and no error is raised.
 		// Entries are appended, not replaced, so reading twice into the same object doubles the
 		// list.
@@ -800,9 +800,9 @@ public class FishingReqGuildBoardModify : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iIndex = (int) json["m1"].i;
-		m_iType = (int) json["m2"].i;
-		m_strContents = (string) json["m3"].str;
+		m_iIndex = json["m1"].i;
+		m_iType = json["m2"].i;
+		m_strContents = json["m3"].str;
 	}
 }
 
@@ -883,7 +883,7 @@ public class FishingResGuildBoardModify : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int) json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// If "m2" is missing or not an array, the list is left untouched. Entries are appended to
 		// what is already there, so reuse an instance only after its list is empty.
 		if( json["m2"].type == JSONObject.Type.ARRAY)
@@ -974,8 +974,8 @@ public class FishingReqGuildBattleRankList : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_nBattleUID = (long) json["m1"].l;
-		m_iLeague = (int) json["m2"].i;
+		m_nBattleUID = json["m1"].l;
+		m_iLeague = json["m2"].i;
 	}
 }
 
@@ -1036,7 +1036,7 @@ public class FishingResGuildBattleRankList : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int) json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}
 }
 

@@ -70,7 +70,7 @@ public class FishingReqGuildBattleRewardList : BProtocolBase
 		// The UID is read with the long accessor and kept as Int64; an int cast like the league's
 		// would cut it short.
 		m_nBattleUID	= json["m1"].l;
-		m_iLeague		= (int)json["m2"].i;
+		m_iLeague		= json["m2"].i;
 	}
 }
 
@@ -125,6 +125,6 @@ public class FishingResGuildBattleRewardList : BProtocolBase
 
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode	= (int)json["m1"].i;
+		m_iReturnCode	= json["m1"].i;
 	}
 }

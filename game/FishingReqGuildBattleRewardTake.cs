@@ -54,11 +54,11 @@ public class FishingReqGuildBattleRewardTake : BProtocolBase
   public override bool Write(BProtocolStreamWrite s)
   {
     // m1
-    if (!s.Write(__nBattleUID, (byte)1)) { return false; }
+    if (!s.Write(__nBattleUID, 1)) { return false; }
     // m2
-    if (!s.Write(__nResultID, (byte)2)) { return false; }
+    if (!s.Write(__nResultID, 2)) { return false; }
     // m3
-    if (!s.Write(__bMemberReward, (byte)3)) { return false; }
+    if (!s.Write(__bMemberReward, 3)) { return false; }
 
     return true;
   }
@@ -66,11 +66,11 @@ public class FishingReqGuildBattleRewardTake : BProtocolBase
   public override bool Read(BProtocolStreamRead s)
   {
     // m1
-    if (!s.Read(__nBattleUID, (byte)1)) { return false; }
+    if (!s.Read(__nBattleUID, 1)) { return false; }
     // m2
-    if (!s.Read(__nResultID, (byte)2)) { return false; }
+    if (!s.Read(__nResultID, 2)) { return false; }
     // m3
-    if (!s.Read(__bMemberReward, (byte)3)) { return false; }
+    if (!s.Read(__bMemberReward, 3)) { return false; }
 
     return true;
   }

@@ -58,7 +58,7 @@ public class FishingReqGuildBuyIcon : BProtocolBase
     // m2
     if (!s.WriteArray<FishingItem>(m_listCurrency, 2)) { return false; }
     // m3
-    if (!s.Write(__strAchieveID, (byte)3)) { return false; }
+    if (!s.Write(__strAchieveID, 3)) { return false; }
 
     return true;
   }
@@ -70,7 +70,7 @@ public class FishingReqGuildBuyIcon : BProtocolBase
     // m2
     if (!s.ReadArray<FishingItem>(m_listCurrency, 2)) { return false; }
     // m3
-    if (!s.Read(__strAchieveID, (byte)3)) { return false; }
+    if (!s.Read(__strAchieveID, 3)) { return false; }
 
     return true;
   }

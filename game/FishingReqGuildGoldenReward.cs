@@ -156,12 +156,12 @@ public class FishingResGuildGoldenReward : BProtocolBase
 	/// existing list, and elements that are not objects are skipped.
 	/// </summary>
 	public override void Read(JSONObject json){ 
-		m_iReturnCode = (int)json["m1"].i; 
-		m_iAddCash = (int)json["m2"].i; 
-		m_iAddGold = (int)json["m3"].i; 
-		m_iAddExp = (int)json["m4"].i; 
-		m_bNewMail = (bool)json["m5"].b; 
-		m_bNewMailPearl = (bool)json["m6"].b; 
+		m_iReturnCode = json["m1"].i; 
+		m_iAddCash = json["m2"].i; 
+		m_iAddGold = json["m3"].i; 
+		m_iAddExp = json["m4"].i; 
+		m_bNewMail = json["m5"].b; 
+		m_bNewMailPearl = json["m6"].b; 
 		if( json["m7"].type == JSONObject.Type.ARRAY ){
 			for(int ii_7 =0; ii_7 < json["m7"].Count ; ++ii_7){
 				if( json["m7"][ii_7].type != JSONObject.Type.OBJECT ) { if( D.L ) Debug.LogError("json is not object,"   + json["m7"][ii_7].type) ; continue; }
@@ -170,7 +170,7 @@ public class FishingResGuildGoldenReward : BProtocolBase
 				m_listDropItems.Add( tempvalue );
 			}
 		}
-		m_isFinish = (bool)json["m8"].b; 
+		m_isFinish = json["m8"].b; 
 	}
 
 }

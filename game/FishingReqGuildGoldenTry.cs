@@ -120,9 +120,9 @@ public class FishingReqGuildGoldenTry : BProtocolBase
 	public override void Read(JSONObject json){ 
 		m_strMapID = json["m1"].str; 
 		m_equipment.Read(json["m2"]); 
-		m_iConsumeEnergy = (int)json["m3"].i; 
-		m_bNight = (bool)json["m4"].b; 
-		m_iDifficulty = (int)json["m5"].i; 
+		m_iConsumeEnergy = json["m3"].i; 
+		m_bNight = json["m4"].b; 
+		m_iDifficulty = json["m5"].i; 
 	}
 
 }
@@ -373,16 +373,16 @@ public class FishingResGuildGoldenTry : BProtocolBase
 		json.SetField("m22", m_fFishFleeDist );
 	}
 	public override void Read(JSONObject json){ 
-		m_iReturnCode = (int)json["m1"].i; 
+		m_iReturnCode = json["m1"].i; 
 		m_strFishID = json["m2"].str; 
 		m_fHP = json["m3"].f; 
 		m_fFishLength = json["m4"].f; 
-		m_iRewardGold = (int)json["m5"].i; 
-		m_iRewardCash = (int)json["m6"].i; 
+		m_iRewardGold = json["m5"].i; 
+		m_iRewardCash = json["m6"].i; 
 		m_strRewardItemID = json["m7"].str; 
-		m_iRewardExp = (int)json["m8"].i; 
-		m_iRewardPoint = (int)json["m9"].i; 
-		m_bNight = (bool)json["m10"].b; 
+		m_iRewardExp = json["m8"].i; 
+		m_iRewardPoint = json["m9"].i; 
+		m_bNight = json["m10"].b; 
 		// A missing or non-array m11 leaves the list as it was. Items are only appended, so
 		// reading into a used object keeps its old entries.
 		if( json["m11"].type == JSONObject.Type.ARRAY ){
@@ -395,15 +395,15 @@ public class FishingResGuildGoldenTry : BProtocolBase
 				m_listEquipItem.Add( tempvalue );
 			}
 		}
-		m_iFishGrade = (int)json["m12"].i; 
+		m_iFishGrade = json["m12"].i; 
 		m_fFishLengthForHP = json["m13"].f; 
-		m_iRewardExpBefore = (int)json["m14"].i; 
-		m_iRewardGoldBefore = (int)json["m15"].i; 
-		m_iRewardItemCount = (int)json["m16"].i; 
-		m_iRewardItemUpgrade = (int)json["m17"].i; 
+		m_iRewardExpBefore = json["m14"].i; 
+		m_iRewardGoldBefore = json["m15"].i; 
+		m_iRewardItemCount = json["m16"].i; 
+		m_iRewardItemUpgrade = json["m17"].i; 
 		m_iRewardItemAttr = json["m18"].str; 
-		m_iRewardPxp = (int)json["m19"].i; 
-		m_iRewardPxpBefore = (int)json["m20"].i; 
+		m_iRewardPxp = json["m19"].i; 
+		m_iRewardPxpBefore = json["m20"].i; 
 		// Same rules as m11: non-array input is ignored, bad elements are skipped, and items are
 		// appended.
 		if( json["m21"].type == JSONObject.Type.ARRAY ){

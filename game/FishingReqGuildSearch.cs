@@ -119,11 +119,11 @@ public class FishingReqGuildSearch : BProtocolBase
     public override void Read(JSONObject json)
     {
         m_strName       = json["m1"].str;
-        m_iLanguageCode = (int)json["m5"].i;
-        m_iRule         = (int)json["m6"].i;
-        m_iZone         = (int)json["m7"].i;
-        m_iPage         = (int)json["m8"].i;
-        m_iRecommend    = (int)json["m9"].i;
+        m_iLanguageCode = json["m5"].i;
+        m_iRule         = json["m6"].i;
+        m_iZone         = json["m7"].i;
+        m_iPage         = json["m8"].i;
+        m_iRecommend    = json["m9"].i;
     }
 }
 
@@ -207,8 +207,8 @@ public class FishingResGuildSearch : BProtocolBase
 
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
-        m_iEndPage = (int)json["m3"].i;
+        m_iReturnCode = json["m1"].i;
+        m_iEndPage = json["m3"].i;
         // A missing or non-array "m4" leaves the list untouched. Entries are appended to whatever
         // the list already holds, and non-object entries are logged and skipped instead of
         // stopping the read.

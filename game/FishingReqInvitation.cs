@@ -177,7 +177,7 @@ public class FishingResInvitation : BProtocolBase
 
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
+        m_iReturnCode = json["m1"].i;
         m_bNewMail = json["m2"].b;
     }
 }

@@ -112,6 +112,6 @@ public class FishingResInvitationGetList : BProtocolBase
 
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
+        m_iReturnCode = json["m1"].i;
     }
 }

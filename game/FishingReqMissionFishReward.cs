@@ -61,11 +61,11 @@ public class FishingReqMissionFishReward : BProtocolBase {
 	
 
 	public override void Write(JSONObject json) {
-		json.SetField("m1", (string)m_strMapID);
+		json.SetField("m1", m_strMapID);
 	}
 
 	public override void Read(JSONObject json) {
-		m_strMapID = (string)json["m1"].str;
+		m_strMapID = json["m1"].str;
 	}
 
 	public delegate void ResFunc( FishingResMissionFishReward res );

@@ -209,9 +209,9 @@ public class FishingResPearlDisassemble : BProtocolBase
     public override void Read(JSONObject json)
     {
         // The cast to int drops the high bits if the JSON value is outside the int range.
-        m_iReturnCode = (int)json["m1"].i;
-        m_iAddPearlFlour = (int)json["m2"].i;
-        m_iPearlFlour = (int)json["m3"].i;
+        m_iReturnCode = json["m1"].i;
+        m_iAddPearlFlour = json["m2"].i;
+        m_iPearlFlour = json["m3"].i;
         // If "m4" is missing or is not an array, the list is left as it was. Items are added to
         // the existing list, so it should be read into a fresh instance.
         if (json["m4"].type == JSONObject.Type.ARRAY)
@@ -230,7 +230,7 @@ public class FishingResPearlDisassemble : BProtocolBase
             }
         }
         // The uid is read as a long so it matches the 64-bit field.
-        m_nDeletedPearlUID = (long)json["m5"].l;
+        m_nDeletedPearlUID = json["m5"].l;
     }
 }
 
@@ -320,10 +320,10 @@ public class FishingReqUpgradeUserStatus : BProtocolBase
     public override void Read(JSONObject json)
     {
         // All four values are narrowed from the JSON integer to int.
-        m_iStatType = (int)json["m1"].i; 
-        m_iNextGrade = (int)json["m2"].i; 
-        m_iPearlFlourPrice = (int)json["m3"].i; 
-        m_iGoldPrice = (int)json["m4"].i;
+        m_iStatType = json["m1"].i; 
+        m_iNextGrade = json["m2"].i; 
+        m_iPearlFlourPrice = json["m3"].i; 
+        m_iGoldPrice = json["m4"].i;
     }
 }
 
@@ -387,7 +387,7 @@ public class FishingResUpgradeUserStatus : BProtocolBase
     }
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
+        m_iReturnCode = json["m1"].i;
     }
 }
 
@@ -540,7 +540,7 @@ public class FishingResGetMail2 : BProtocolBase
     }
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
+        m_iReturnCode = json["m1"].i;
         // Each array is checked on its own, so a bad "m2" does not stop "m3" from being read.
         if (json["m2"].type == JSONObject.Type.ARRAY)
         {
@@ -685,7 +685,7 @@ public class FishingResSyncInventory : BProtocolBase
     }
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
+        m_iReturnCode = json["m1"].i;
     }
 }
 
@@ -786,9 +786,9 @@ public class FishingReqTakeMailItem2 : BProtocolBase
     {
         m_strTakeMailUIDS = json["m1"].str; 
         m_strReplyEnergyMailUIDS = json["m2"].str; 
-        m_iSocketItemLeftSlot = (int)json["m3"].i; 
+        m_iSocketItemLeftSlot = json["m3"].i; 
         // The key is "m6", matching Write. Reading "m4" instead would not find the flag.
-        m_bEnergyAll = (bool)json["m6"].b;
+        m_bEnergyAll = json["m6"].b;
     }
 }
 
@@ -869,10 +869,10 @@ public class FishingResTakeMailItem2 : BProtocolBase
     }
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
-        m_bFullSlotMailReceived = (bool)json["m2"].b;
+        m_iReturnCode = json["m1"].i;
+        m_bFullSlotMailReceived = json["m2"].b;
         // The uid is read as a 64-bit value.
-        m_nFullSlotMailUID = (long)json["m3"].l;
+        m_nFullSlotMailUID = json["m3"].l;
     }
 }
 
@@ -1012,16 +1012,16 @@ public class FishingReqUpgradeAccLevel : BProtocolBase
     }
     public override void Read(JSONObject json)
     {
-        m_iNextLevel = (int)json["m1"].i; 
+        m_iNextLevel = json["m1"].i; 
         m_strItemID1 = json["m2"].str; 
         m_strItemID2 = json["m3"].str; 
         m_strItemID3 = json["m4"].str; 
         m_strItemID4 = json["m5"].str; 
         // Counts are narrowed to int like the other integer fields.
-        m_iItemCount1 = (int)json["m6"].i; 
-        m_iItemCount2 = (int)json["m7"].i; 
-        m_iItemCount3 = (int)json["m8"].i; 
-        m_iItemCount4 = (int)json["m9"].i;
+        m_iItemCount1 = json["m6"].i; 
+        m_iItemCount2 = json["m7"].i; 
+        m_iItemCount3 = json["m8"].i; 
+        m_iItemCount4 = json["m9"].i;
     }
 }
 
@@ -1088,6 +1088,6 @@ public class FishingResUpgradeAccLevel : BProtocolBase
     }
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
+        m_iReturnCode = json["m1"].i;
     }
 }

@@ -154,26 +154,26 @@ public class FishingReqRandomStoreReward : BProtocolBase
 	/// </summary>
 	public override bool Write( BProtocolStreamWrite s)
 	{
-		if( false == s.Write( __strSelectItemID, ( byte)1 ) ) { // 선택한 아이템 ID
+		if( false == s.Write( __strSelectItemID, 1 ) ) { // 선택한 아이템 ID
 			return false;
 		}
-		if( false == s.Write( __iCashPrice, ( byte)2 ) ) { // 소비 캐쉬
+		if( false == s.Write( __iCashPrice, 2 ) ) { // 소비 캐쉬
 			return false;
 		}
-		if( false == s.Write( __iGoldPrice, ( byte)3 ) ) { // 소비 골드
+		if( false == s.Write( __iGoldPrice, 3 ) ) { // 소비 골드
 			return false;
 		}
 		// The list is written as one tagged array rather than as separate fields.
-		if( false == s.WriteArray( m_listConsumableItem, ( byte)4 ) ) { // 소비재 아이템 리스트
+		if( false == s.WriteArray( m_listConsumableItem, 4 ) ) { // 소비재 아이템 리스트
 			return false;
 		}
-		if( false == s.Write( __iItemLeftSlot, ( byte)5 ) ) { // 연장가능한 아이템 슬롯수
+		if( false == s.Write( __iItemLeftSlot, 5 ) ) { // 연장가능한 아이템 슬롯수
 			return false;
 		}
-		if( false == s.Write( __iSocketLeftSlot, ( byte)6 ) ) { // 연장 가능한 소켓 슬롯수
+		if( false == s.Write( __iSocketLeftSlot, 6 ) ) { // 연장 가능한 소켓 슬롯수
 			return false;
 		}
-		if( false == s.Write( __bNewMail, ( byte)7 ) ) { // 아이템 우편도착 유무
+		if( false == s.Write( __bNewMail, 7 ) ) { // 아이템 우편도착 유무
 			return false;
 		}
 		return true;
@@ -185,25 +185,25 @@ public class FishingReqRandomStoreReward : BProtocolBase
 	/// </summary>
 	public override bool Read( BProtocolStreamRead s)
 	{
-		if( false == s.Read( __strSelectItemID, ( byte)1 ) ) { // 선택한 아이템 ID
+		if( false == s.Read( __strSelectItemID, 1 ) ) { // 선택한 아이템 ID
 			return false;
 		}
-		if( false == s.Read( __iCashPrice, ( byte)2 ) ) { // 소비 캐쉬
+		if( false == s.Read( __iCashPrice, 2 ) ) { // 소비 캐쉬
 			return false;
 		}
-		if( false == s.Read( __iGoldPrice, ( byte)3 ) ) { // 소비 골드
+		if( false == s.Read( __iGoldPrice, 3 ) ) { // 소비 골드
 			return false;
 		}
-		if( false == s.ReadArray( m_listConsumableItem, ( byte)4 ) ) { // 소비재 아이템 리스트
+		if( false == s.ReadArray( m_listConsumableItem, 4 ) ) { // 소비재 아이템 리스트
 			return false;
 		}
-		if( false == s.Read( __iItemLeftSlot, ( byte)5 ) ) { // 연장가능한 아이템 슬롯수
+		if( false == s.Read( __iItemLeftSlot, 5 ) ) { // 연장가능한 아이템 슬롯수
 			return false;
 		}
-		if( false == s.Read( __iSocketLeftSlot, ( byte)6 ) ) { // 연장 가능한 소켓 슬롯수
+		if( false == s.Read( __iSocketLeftSlot, 6 ) ) { // 연장 가능한 소켓 슬롯수
 			return false;
 		}
-		if( false == s.Read( __bNewMail, ( byte)7 ) ) { // 아이템 우편도착 유무
+		if( false == s.Read( __bNewMail, 7 ) ) { // 아이템 우편도착 유무
 			return false;
 		}
 		return true;
@@ -240,10 +240,10 @@ public class FishingReqRandomStoreReward : BProtocolBase
 			m_strSelectItemID = json["m1"].str;
 		}
 		{ // m2:소비 캐쉬
-			m_iCashPrice = (int) json["m2"].i;
+			m_iCashPrice = json["m2"].i;
 		}
 		{ // m3:소비 골드
-			m_iGoldPrice = (int) json["m3"].i;
+			m_iGoldPrice = json["m3"].i;
 		}
 		{ // m4:소비재 아이템 리스트
 			if( json["m4"].type == JSONObject.Type.NULL )
@@ -262,10 +262,10 @@ public class FishingReqRandomStoreReward : BProtocolBase
 			}
 		}
 		{ // m5:연장가능한 아이템 슬롯수
-			m_iItemLeftSlot = (int) json["m5"].i;
+			m_iItemLeftSlot = json["m5"].i;
 		}
 		{ // m6:연장 가능한 소켓 슬롯수
-			m_iSocketLeftSlot = (int) json["m6"].i;
+			m_iSocketLeftSlot = json["m6"].i;
 		}
 		{ // m7:아이템 우편도착 유무
 			m_bNewMail = json["m7"].b;

@@ -83,8 +83,8 @@ public class FishingReqSellAquaFish2 : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_nAquaFishUID = (long)json["m3"].l;
-		m_strAquaID = (string)json["m4"].str;
-		m_bSellMaxFishOnly = (bool)json["m5"].b;
+		m_nAquaFishUID = json["m3"].l;
+		m_strAquaID = json["m4"].str;
+		m_bSellMaxFishOnly = json["m5"].b;
 	}
 }

@@ -71,6 +71,6 @@ public class FishingReqSetMainPearl : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_nMainSocketItemUID = (long)json["m1"].l;
+		m_nMainSocketItemUID = json["m1"].l;
 	}
 }

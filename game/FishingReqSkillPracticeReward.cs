@@ -135,8 +135,8 @@ public class FishingReqSkillPracticeReward : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iSkillType = (int)json["m1"].i;
-		m_strRewardType = (string)json["m2"].str;
+		m_iSkillType = json["m1"].i;
+		m_strRewardType = json["m2"].str;
 		// A non-array m3 leaves the consumables unchanged. The slot counts m4 and m5 are still
 		// read afterwards.
 		if(json["m3"].type == JSONObject.Type.ARRAY)
@@ -154,7 +154,7 @@ public class FishingReqSkillPracticeReward : BProtocolBase {
 				m_listConsumableItem.Add(nn);
 			}
 		}
-		m_iItemLeftSlot = (int)json["m4"].i;
-		m_iSocketItemLeftSlot = (int)json["m5"].i;
+		m_iItemLeftSlot = json["m4"].i;
+		m_iSocketItemLeftSlot = json["m5"].i;
 	}
 }

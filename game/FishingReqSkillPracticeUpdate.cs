@@ -80,7 +80,7 @@ public class FishingReqSkillPracticeUpdate : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iSkillType = (int)json["m1"].i;
+		m_iSkillType = json["m1"].i;
 		m_fRecord = (float)json["m2"].f;
 	}
 }

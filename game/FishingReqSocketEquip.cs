@@ -58,19 +58,19 @@ public class FishingReqSocketEquip : BProtocolBase
 	/// </summary>
 	public override bool Write(BProtocolStreamWrite s)
 	{
-		if (!s.Write(__nSocketItemID, (byte)1)) { return false; }
-		if (!s.Write(__nTargetItemID, (byte)2)) { return false; }
-		if (!s.Write(__strSocketItemID, (byte)3)) { return false; }
-		if (!s.Write(__iSlotIndex, (byte)4)) { return false; }
+		if (!s.Write(__nSocketItemID, 1)) { return false; }
+		if (!s.Write(__nTargetItemID, 2)) { return false; }
+		if (!s.Write(__strSocketItemID, 3)) { return false; }
+		if (!s.Write(__iSlotIndex, 4)) { return false; }
 		return true;
 	}
 
 	public override bool Read(BProtocolStreamRead s)
 	{
-		if (!s.Read(__nSocketItemID, (byte)1)) { return false; }
-		if (!s.Read(__nTargetItemID, (byte)2)) { return false; }
-		if (!s.Read(__strSocketItemID, (byte)3)) { return false; }
-		if (!s.Read(__iSlotIndex, (byte)4)) { return false; }
+		if (!s.Read(__nSocketItemID, 1)) { return false; }
+		if (!s.Read(__nTargetItemID, 2)) { return false; }
+		if (!s.Read(__strSocketItemID, 3)) { return false; }
+		if (!s.Read(__iSlotIndex, 4)) { return false; }
 		return true;
 	}
 

@@ -80,14 +80,14 @@ public class FishingReqSyncFriend : BProtocolBase {
 	
 
 	public override void Write(JSONObject json) {
-		json.SetField("m1", (string)m_strAction);
+		json.SetField("m1", m_strAction);
 		
-		json.SetField("m2", (string)m_strFriendHubUIDS);
+		json.SetField("m2", m_strFriendHubUIDS);
 	}
 
 	public override void Read(JSONObject json) {
-		m_strAction = (string)json["m1"].str;
-		m_strFriendHubUIDS = (string)json["m2"].str;
+		m_strAction = json["m1"].str;
+		m_strFriendHubUIDS = json["m2"].str;
 	}
 
 	public delegate void ResFunc( FishingResSyncFriend res );

@@ -98,11 +98,11 @@ public class FishingReqTakeMailItem : BProtocolBase
 	/// </summary>
 	public override bool Write(BProtocolStreamWrite outstream)
 	{
-		if(!outstream.Write(_uid,(byte)4)) return false;
-		if(!outstream.Write(_atype,(byte)5)) return false;
-		if(!outstream.Write(_token,(byte)7)) return false;
-		if(!outstream.WriteArray<ConsumableInfo>(takeInfo,(byte)8)) return false;
-		if(!outstream.Write(_takeCount,(byte)9)) return false;
+		if(!outstream.Write(_uid,4)) return false;
+		if(!outstream.Write(_atype,5)) return false;
+		if(!outstream.Write(_token,7)) return false;
+		if(!outstream.WriteArray<ConsumableInfo>(takeInfo,8)) return false;
+		if(!outstream.Write(_takeCount,9)) return false;
 		return true;
 	}
 	/// <summary>
@@ -110,11 +110,11 @@ public class FishingReqTakeMailItem : BProtocolBase
 	/// </summary>
 	public override bool Read(BProtocolStreamRead instream)
 	{
-		if(!instream.Read(_uid,(byte)4)) return false;
-		if(!instream.Read(_atype,(byte)5)) return false;
-		if(!instream.Read(_token,(byte)7)) return false;
-		if(!instream.ReadArray<ConsumableInfo>(takeInfo,(byte)8)) return false;
-		if(!instream.Read(_takeCount,(byte)9)) return false;
+		if(!instream.Read(_uid,4)) return false;
+		if(!instream.Read(_atype,5)) return false;
+		if(!instream.Read(_token,7)) return false;
+		if(!instream.ReadArray<ConsumableInfo>(takeInfo,8)) return false;
+		if(!instream.Read(_takeCount,9)) return false;
 		return true;
 	}
 

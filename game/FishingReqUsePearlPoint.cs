@@ -85,7 +85,7 @@ public class FishingReqUsePearlPoint : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_nSocketItemUID = (long)json["m1"].l;
-		m_iAddExp = (int)json["m2"].i;
+		m_nSocketItemUID = json["m1"].l;
+		m_iAddExp = json["m2"].i;
 	}
 }

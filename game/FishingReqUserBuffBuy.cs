@@ -52,7 +52,7 @@ public class FishingReqUserBuffBuy : BProtocolBase
   public override bool Write(BProtocolStreamWrite s)
   {
     // m1
-    if (!s.Write(__iBuffID, (byte)1)) { return false; }
+    if (!s.Write(__iBuffID, 1)) { return false; }
     // m2
     if (!s.WriteClass<FishingItem>(m_currency, 2)) { return false; }
 
@@ -62,7 +62,7 @@ public class FishingReqUserBuffBuy : BProtocolBase
   public override bool Read(BProtocolStreamRead s)
   {
     // m1
-    if (!s.Read(__iBuffID, (byte)1)) { return false; }
+    if (!s.Read(__iBuffID, 1)) { return false; }
     // m2
     if (!s.ReadClass<FishingItem>(m_currency, 2)) { return false; }
 

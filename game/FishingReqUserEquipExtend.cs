@@ -76,7 +76,7 @@ public class FishingReqUserEquipExtend : BProtocolBase {
   {
     // Read through the long accessor so 64-bit ids keep all their bits rather than passing through
     // the int path.
-    m_nTargetHubUID = (long) json["m1"].l;
+    m_nTargetHubUID = json["m1"].l;
   }
 }
 
@@ -638,18 +638,18 @@ public class FishingResUserEquipExtend : BProtocolBase {
   /// </summary>
   public override void Read( JSONObject json )
   {
-    m_iReturnCode = (int) json["m1"].i;
-    m_nRodUID = (long) json["m2"].l;
+    m_iReturnCode = json["m1"].i;
+    m_nRodUID = json["m2"].l;
     m_strRodID = json["m3"].str;
     m_strRodAttr = json["m4"].str;
-    m_iRodUpgrade = (int) json["m5"].i;
-    m_iRodEvoGrade = (int) json["m6"].i;
-    m_nReelUID = (long) json["m7"].l;
+    m_iRodUpgrade = json["m5"].i;
+    m_iRodEvoGrade = json["m6"].i;
+    m_nReelUID = json["m7"].l;
     m_strReelID = json["m8"].str;
     m_strReelAttr = json["m9"].str;
-    m_iReelUpgrade = (int) json["m10"].i;
-    m_iReelEvoGrade = (int) json["m11"].i;
-    m_nLineUID = (long) json["m12"].l;
+    m_iReelUpgrade = json["m10"].i;
+    m_iReelEvoGrade = json["m11"].i;
+    m_nLineUID = json["m12"].l;
     m_strLineID = json["m13"].str;
     m_strLineAttr = json["m14"].str;
     // As in the price response, lists are appended to and never cleared, so a reused instance
@@ -691,19 +691,19 @@ public class FishingResUserEquipExtend : BProtocolBase {
       }
     }
     m_strCountry = json["m17"].str;
-    m_iPoint = (int) json["m18"].i;
-    m_iPointRank = (int) json["m19"].i;
-    m_nMainPearlUID = (long) json["m20"].l;
+    m_iPoint = json["m18"].i;
+    m_iPointRank = json["m19"].i;
+    m_nMainPearlUID = json["m20"].l;
     m_strMainPearlID = json["m21"].str;
     m_strMainPearlAttr = json["m22"].str;
-    m_iMainPearlGrade = (int) json["m23"].i;
-    m_iMainPearlExp = (int) json["m24"].i;
+    m_iMainPearlGrade = json["m23"].i;
+    m_iMainPearlExp = json["m24"].i;
     m_bGuest = json["m25"].b;
     m_strGuildName = json["m26"].str;
-    m_nGuildUID = (long) json["m27"].l;
+    m_nGuildUID = json["m27"].l;
     m_bCanNotGuildInvite = json["m28"].b;
     m_strGuildTitleList = json["m29"].str;
-    m_iTier = (int) json["m30"].i;
-    m_iTierPoint = (int) json["m31"].i;
+    m_iTier = json["m30"].i;
+    m_iTierPoint = json["m31"].i;
   }
 }

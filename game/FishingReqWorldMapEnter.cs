@@ -66,15 +66,15 @@ public class FishingReqWorldMapEnter : BProtocolBase
   public override bool Write(BProtocolStreamWrite s)
   {
     // m1
-    if (!s.Write(__strGradeALastMapId, (byte)1)) { return false; }
+    if (!s.Write(__strGradeALastMapId, 1)) { return false; }
     // m2
-    if (!s.Write(__bReqNewMapByFishBook, (byte)2)) { return false; }
+    if (!s.Write(__bReqNewMapByFishBook, 2)) { return false; }
     // m3
-    if (!s.Write(__bReqLevelUpReward, (byte)3)) { return false; }
+    if (!s.Write(__bReqLevelUpReward, 3)) { return false; }
     // m4
-    if (!s.Write(__bReqGuildBattleUpdate, (byte)4)) { return false; }
+    if (!s.Write(__bReqGuildBattleUpdate, 4)) { return false; }
     // m5
-    if (!s.Write(__bReqGuildBattleResult, (byte)5)) { return false; }
+    if (!s.Write(__bReqGuildBattleResult, 5)) { return false; }
 
     return true;
   }
@@ -85,15 +85,15 @@ public class FishingReqWorldMapEnter : BProtocolBase
   public override bool Read(BProtocolStreamRead s)
   {
     // m1
-    if (!s.Read(__strGradeALastMapId, (byte)1)) { return false; }
+    if (!s.Read(__strGradeALastMapId, 1)) { return false; }
     // m2
-    if (!s.Read(__bReqNewMapByFishBook, (byte)2)) { return false; }
+    if (!s.Read(__bReqNewMapByFishBook, 2)) { return false; }
     // m3
-    if (!s.Read(__bReqLevelUpReward, (byte)3)) { return false; }
+    if (!s.Read(__bReqLevelUpReward, 3)) { return false; }
     // m4
-    if (!s.Read(__bReqGuildBattleUpdate, (byte)4)) { return false; }
+    if (!s.Read(__bReqGuildBattleUpdate, 4)) { return false; }
     // m5
-    if (!s.Read(__bReqGuildBattleResult, (byte)5)) { return false; }
+    if (!s.Read(__bReqGuildBattleResult, 5)) { return false; }
 
     return true;
   }

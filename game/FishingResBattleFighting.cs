@@ -103,16 +103,16 @@ public class FishingResBattleFighting : BProtocolBase {
 	
 
 	public override void Write(JSONObject json) {
-		json.SetField("m1", (int)m_iReturnCode);
+		json.SetField("m1", m_iReturnCode);
 		
-		json.SetField("m2", (string)m_strFishID);
+		json.SetField("m2", m_strFishID);
 		
 		json.SetField("m3", (float)m_fFishLen);
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
-		m_strFishID = (string)json["m2"].str;
+		m_iReturnCode = json["m1"].i;
+		m_strFishID = json["m2"].str;
 		m_fFishLen = (float)json["m3"].f;
 	}
 

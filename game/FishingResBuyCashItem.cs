@@ -409,7 +409,7 @@ public class FishingResBuyCashItem : BProtocolBase
         /// 아이템ID
         m_strItemID = json["m5"].str;
         /// 집사이즈
-        m_iAquaSize = (int)json["m6"].i;
+        m_iAquaSize = json["m6"].i;
         /// 아이템UID
         m_nItemUID = json["m7"].l;
         /// 골드

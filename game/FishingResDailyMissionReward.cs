@@ -201,38 +201,38 @@ public class FishingResDailyMissionReward : BProtocolBase
 	/// </summary>
 	public override bool Write(BProtocolStreamWrite s)
 	{
-		if (!s.Write(__iReturnCode, (byte)1)) { return false; }
-		if (!s.Write(__nItemUID, (byte)2)) { return false; }
-		if (!s.Write(__strItemID, (byte)3)) { return false; }
-		if (!s.Write(__iItemCount, (byte)4)) { return false; }
-		if (!s.Write(__strItemAttr, (byte)5)) { return false; }
-		if (!s.Write(__iItemUpgrade, (byte)6)) { return false; }
-		if (!s.Write(__iAddGold, (byte)7)) { return false; }
-		if (!s.Write(__iAddCash, (byte)8)) { return false; }
-		if (!s.Write(__iAddGachaTicket, (byte)9)) { return false; }
-		if (!s.Write(__iAddGachaGoldTicket, (byte)10)) { return false; }
-		if (!s.Write(__iAddGachaCashTicket, (byte)11)) { return false; }
-		if (!s.Write(__bNewMail, (byte)12)) { return false; }
-		if (!s.Write(__strRewardItemID, (byte)13)) { return false; }
-		if (!s.Write(__iRewardItemCount, (byte)14)) { return false; }
-		if (!s.Write(__iSuccessCnt, (byte)15)) { return false; }
-		if (!s.Write(__iEventDay, (byte)16)) { return false; }
+		if (!s.Write(__iReturnCode, 1)) { return false; }
+		if (!s.Write(__nItemUID, 2)) { return false; }
+		if (!s.Write(__strItemID, 3)) { return false; }
+		if (!s.Write(__iItemCount, 4)) { return false; }
+		if (!s.Write(__strItemAttr, 5)) { return false; }
+		if (!s.Write(__iItemUpgrade, 6)) { return false; }
+		if (!s.Write(__iAddGold, 7)) { return false; }
+		if (!s.Write(__iAddCash, 8)) { return false; }
+		if (!s.Write(__iAddGachaTicket, 9)) { return false; }
+		if (!s.Write(__iAddGachaGoldTicket, 10)) { return false; }
+		if (!s.Write(__iAddGachaCashTicket, 11)) { return false; }
+		if (!s.Write(__bNewMail, 12)) { return false; }
+		if (!s.Write(__strRewardItemID, 13)) { return false; }
+		if (!s.Write(__iRewardItemCount, 14)) { return false; }
+		if (!s.Write(__iSuccessCnt, 15)) { return false; }
+		if (!s.Write(__iEventDay, 16)) { return false; }
 		// Tags 17 to 23 carry the seven progress values and 24 to 30 the seven reward flags, one
 		// per day in order.
-		if (!s.Write(__iProgress1, (byte)17)) { return false; }
-		if (!s.Write(__iProgress2, (byte)18)) { return false; }
-		if (!s.Write(__iProgress3, (byte)19)) { return false; }
-		if (!s.Write(__iProgress4, (byte)20)) { return false; }
-		if (!s.Write(__iProgress5, (byte)21)) { return false; }
-		if (!s.Write(__iProgress6, (byte)22)) { return false; }
-		if (!s.Write(__iProgress7, (byte)23)) { return false; }
-		if (!s.Write(__bReward1, (byte)24)) { return false; }
-		if (!s.Write(__bReward2, (byte)25)) { return false; }
-		if (!s.Write(__bReward3, (byte)26)) { return false; }
-		if (!s.Write(__bReward4, (byte)27)) { return false; }
-		if (!s.Write(__bReward5, (byte)28)) { return false; }
-		if (!s.Write(__bReward6, (byte)29)) { return false; }
-		if (!s.Write(__bReward7, (byte)30)) { return false; }
+		if (!s.Write(__iProgress1, 17)) { return false; }
+		if (!s.Write(__iProgress2, 18)) { return false; }
+		if (!s.Write(__iProgress3, 19)) { return false; }
+		if (!s.Write(__iProgress4, 20)) { return false; }
+		if (!s.Write(__iProgress5, 21)) { return false; }
+		if (!s.Write(__iProgress6, 22)) { return false; }
+		if (!s.Write(__iProgress7, 23)) { return false; }
+		if (!s.Write(__bReward1, 24)) { return false; }
+		if (!s.Write(__bReward2, 25)) { return false; }
+		if (!s.Write(__bReward3, 26)) { return false; }
+		if (!s.Write(__bReward4, 27)) { return false; }
+		if (!s.Write(__bReward5, 28)) { return false; }
+		if (!s.Write(__bReward6, 29)) { return false; }
+		if (!s.Write(__bReward7, 30)) { return false; }
 		return true;
 	}
 
@@ -242,36 +242,36 @@ public class FishingResDailyMissionReward : BProtocolBase
 	/// </summary>
 	public override bool Read(BProtocolStreamRead s)
 	{
-		if (!s.Read(__iReturnCode, (byte)1)) { return false; }
-		if (!s.Read(__nItemUID, (byte)2)) { return false; }
-		if (!s.Read(__strItemID, (byte)3)) { return false; }
-		if (!s.Read(__iItemCount, (byte)4)) { return false; }
-		if (!s.Read(__strItemAttr, (byte)5)) { return false; }
-		if (!s.Read(__iItemUpgrade, (byte)6)) { return false; }
-		if (!s.Read(__iAddGold, (byte)7)) { return false; }
-		if (!s.Read(__iAddCash, (byte)8)) { return false; }
-		if (!s.Read(__iAddGachaTicket, (byte)9)) { return false; }
-		if (!s.Read(__iAddGachaGoldTicket, (byte)10)) { return false; }
-		if (!s.Read(__iAddGachaCashTicket, (byte)11)) { return false; }
-		if (!s.Read(__bNewMail, (byte)12)) { return false; }
-		if (!s.Read(__strRewardItemID, (byte)13)) { return false; }
-		if (!s.Read(__iRewardItemCount, (byte)14)) { return false; }
-		if (!s.Read(__iSuccessCnt, (byte)15)) { return false; }
-		if (!s.Read(__iEventDay, (byte)16)) { return false; }
-		if (!s.Read(__iProgress1, (byte)17)) { return false; }
-		if (!s.Read(__iProgress2, (byte)18)) { return false; }
-		if (!s.Read(__iProgress3, (byte)19)) { return false; }
-		if (!s.Read(__iProgress4, (byte)20)) { return false; }
-		if (!s.Read(__iProgress5, (byte)21)) { return false; }
-		if (!s.Read(__iProgress6, (byte)22)) { return false; }
-		if (!s.Read(__iProgress7, (byte)23)) { return false; }
-		if (!s.Read(__bReward1, (byte)24)) { return false; }
-		if (!s.Read(__bReward2, (byte)25)) { return false; }
-		if (!s.Read(__bReward3, (byte)26)) { return false; }
-		if (!s.Read(__bReward4, (byte)27)) { return false; }
-		if (!s.Read(__bReward5, (byte)28)) { return false; }
-		if (!s.Read(__bReward6, (byte)29)) { return false; }
-		if (!s.Read(__bReward7, (byte)30)) { return false; }
+		if (!s.Read(__iReturnCode, 1)) { return false; }
+		if (!s.Read(__nItemUID, 2)) { return false; }
+		if (!s.Read(__strItemID, 3)) { return false; }
+		if (!s.Read(__iItemCount, 4)) { return false; }
+		if (!s.Read(__strItemAttr, 5)) { return false; }
+		if (!s.Read(__iItemUpgrade, 6)) { return false; }
+		if (!s.Read(__iAddGold, 7)) { return false; }
+		if (!s.Read(__iAddCash, 8)) { return false; }
+		if (!s.Read(__iAddGachaTicket, 9)) { return false; }
+		if (!s.Read(__iAddGachaGoldTicket, 10)) { return false; }
+		if (!s.Read(__iAddGachaCashTicket, 11)) { return false; }
+		if (!s.Read(__bNewMail, 12)) { return false; }
+		if (!s.Read(__strRewardItemID, 13)) { return false; }
+		if (!s.Read(__iRewardItemCount, 14)) { return false; }
+		if (!s.Read(__iSuccessCnt, 15)) { return false; }
+		if (!s.Read(__iEventDay, 16)) { return false; }
+		if (!s.Read(__iProgress1, 17)) { return false; }
+		if (!s.Read(__iProgress2, 18)) { return false; }
+		if (!s.Read(__iProgress3, 19)) { return false; }
+		if (!s.Read(__iProgress4, 20)) { return false; }
+		if (!s.Read(__iProgress5, 21)) { return false; }
+		if (!s.Read(__iProgress6, 22)) { return false; }
+		if (!s.Read(__iProgress7, 23)) { return false; }
+		if (!s.Read(__bReward1, 24)) { return false; }
+		if (!s.Read(__bReward2, 25)) { return false; }
+		if (!s.Read(__bReward3, 26)) { return false; }
+		if (!s.Read(__bReward4, 27)) { return false; }
+		if (!s.Read(__bReward5, 28)) { return false; }
+		if (!s.Read(__bReward6, 29)) { return false; }
+		if (!s.Read(__bReward7, 30)) { return false; }
 		return true;
 	}
 

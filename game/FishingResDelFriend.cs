@@ -59,6 +59,6 @@ public class FishingResDelFriend : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}
 }

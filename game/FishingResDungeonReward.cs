@@ -65,7 +65,7 @@ public class FishingResDungeonReward : BProtocolBase
     public static UInt16 PACKET_ID
     {
         // Must stay distinct from the other packet IDs; this file uses 203 to 208 in sequence.
-        get { return (UInt16)203; }
+        get { return 203; }
     }
 
     public int m_iReturnCode { get { return __iReturnCode.val; } set { __iReturnCode.val = value; } }
@@ -287,32 +287,32 @@ public class FishingResDungeonReward : BProtocolBase
     /// </summary>
     public override void Read(JSONObject json)
     {
-        m_iReturnCode = (int)json["m1"].i;
-        m_iAddCash = (int)json["m2"].i;
-        m_iAddGold = (int)json["m3"].i;
-        m_iAddExp = (int)json["m4"].i;
-        m_bNewMail = (bool)json["m5"].b;
-        m_bNewMailPearl = (bool)json["m6"].b;
+        m_iReturnCode = json["m1"].i;
+        m_iAddCash = json["m2"].i;
+        m_iAddGold = json["m3"].i;
+        m_iAddExp = json["m4"].i;
+        m_bNewMail = json["m5"].b;
+        m_bNewMailPearl = json["m6"].b;
         // The list is read only when m7 is an array. Elements that are not objects are logged
         // (when D.L is set) and skipped, not treated as failure. Items are appended to the
         // existing list.
         if (json["m7"].type == JSONObject.Type.ARRAY) { JSONObject _j = json["m7"]; foreach (JSONObject _json in _j.list) { if (_json.type != JSONObject.Type.OBJECT) { if (D.L) Debug.LogError("json is not object," + _json.type); continue; } FishingItem _v = new FishingItem(); _v.Read(_json); m_listDropItems.Add(_v); } }
-        m_iPrevLevel = (int)json["m8"].i;
-        m_bIsDungeonLevelUp = (bool)json["m9"].b;
-        m_bIsDungeonTimeOver = (bool)json["m10"].b;
-        m_bIsDungeonClear = (bool)json["m11"].b;
-        m_bIsNewDungeon = (bool)json["m12"].b;
-        m_strNewMapId = (string)json["m13"].str;
-        m_bIsOpen = (bool)json["m14"].b;
-        m_bNewMapGotState1 = (bool)json["m15"].b;
-        m_bNewMapGotState2 = (bool)json["m16"].b;
-        m_bNewMapGotState3 = (bool)json["m17"].b;
-        m_iNewMapLevel = (int)json["m18"].i;
-        m_iNewMapMaxLevel = (int)json["m19"].i;
-        m_strCurrMapId = (string)json["m20"].str;
-        m_bGotState1 = (bool)json["m21"].b;
-        m_bGotState2 = (bool)json["m22"].b;
-        m_bGotState3 = (bool)json["m23"].b;
-        m_iCurrLevel = (int)json["m24"].i;
+        m_iPrevLevel = json["m8"].i;
+        m_bIsDungeonLevelUp = json["m9"].b;
+        m_bIsDungeonTimeOver = json["m10"].b;
+        m_bIsDungeonClear = json["m11"].b;
+        m_bIsNewDungeon = json["m12"].b;
+        m_strNewMapId = json["m13"].str;
+        m_bIsOpen = json["m14"].b;
+        m_bNewMapGotState1 = json["m15"].b;
+        m_bNewMapGotState2 = json["m16"].b;
+        m_bNewMapGotState3 = json["m17"].b;
+        m_iNewMapLevel = json["m18"].i;
+        m_iNewMapMaxLevel = json["m19"].i;
+        m_strCurrMapId = json["m20"].str;
+        m_bGotState1 = json["m21"].b;
+        m_bGotState2 = json["m22"].b;
+        m_bGotState3 = json["m23"].b;
+        m_iCurrLevel = json["m24"].i;
     }
 }

@@ -299,14 +299,14 @@ public class FishingResDungeonTry : BProtocolBase {
 	public override void Read(JSONObject json) {
 		// Integer fields arrive as the library's integer value and are cast to int, so a value
 		// outside the int range wraps around.
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		m_strFishID = json["m2"].str;
 		m_fHP = json["m3"].f;
 		m_fFishLength = json["m4"].f;
-		m_iRewardGold = (int)json["m5"].i;
-		m_iRewardCash = (int)json["m6"].i;
+		m_iRewardGold = json["m5"].i;
+		m_iRewardCash = json["m6"].i;
 		m_strRewardItemID = json["m7"].str;
-		m_iRewardExp = (int)json["m8"].i;
+		m_iRewardExp = json["m8"].i;
 		// A missing key or non-array value leaves the list as it is instead of failing the whole
 		// read.
 		if (json["m9"].type == JSONObject.Type.ARRAY) {
@@ -336,7 +336,7 @@ public class FishingResDungeonTry : BProtocolBase {
 				m_listFriendBest.Add(v);
 			}
 		}
-		m_iRewardPoint = (int)json["m11"].i;
+		m_iRewardPoint = json["m11"].i;
 		m_bNight = json["m12"].b;
 		if (json["m13"].type == JSONObject.Type.ARRAY) {
 			JSONObject jsonm_listEquipItem = json["m13"];
@@ -350,15 +350,15 @@ public class FishingResDungeonTry : BProtocolBase {
 				m_listEquipItem.Add(v);
 			}
 		}
-		m_iFishGrade = (int)json["m14"].i;
+		m_iFishGrade = json["m14"].i;
 		m_fFishLengthForHP = json["m15"].f;
-		m_iRewardExpBefore = (int)json["m16"].i;
-		m_iRewardGoldBefore = (int)json["m17"].i;
-		m_iRewardItemCount = (int)json["m18"].i;
-		m_iRewardItemUpgrade = (int)json["m19"].i;
+		m_iRewardExpBefore = json["m16"].i;
+		m_iRewardGoldBefore = json["m17"].i;
+		m_iRewardItemCount = json["m18"].i;
+		m_iRewardItemUpgrade = json["m19"].i;
 		m_iRewardItemAttr = json["m20"].str;
-		m_iRewardPxp = (int)json["m21"].i;
-		m_iRewardPxpBefore = (int)json["m22"].i;
+		m_iRewardPxp = json["m21"].i;
+		m_iRewardPxpBefore = json["m22"].i;
 		if (json["m23"].type == JSONObject.Type.ARRAY) {
 			JSONObject jsonm_listDropItems = json["m23"];
 			foreach (JSONObject jo in jsonm_listDropItems.list) {
@@ -374,6 +374,6 @@ public class FishingResDungeonTry : BProtocolBase {
 		m_bIsLiveBait = json["m24"].b;
 		m_bDungeonTimeover = json["m25"].b;
 		m_bDungeonLevelUp = json["m26"].b;
-		m_iDivisionState = (int)json["m27"].i;
+		m_iDivisionState = json["m27"].i;
 	}
 }

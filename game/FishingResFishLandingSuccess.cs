@@ -86,11 +86,11 @@ public class FishingResFishLandingSuccess : BProtocolBase
   /// </summary>
   public override bool Write(BProtocolStreamWrite s)
   {
-    if (!s.Write(__iReturnCode, (byte)1)) { return false; }
-    if (!s.Write(__bRankChange, (byte)2)) { return false; }
-    if (!s.Write(__bRankChangeFriend, (byte)3)) { return false; }
-    if (!s.Write(__bRankChangeWorld, (byte)4)) { return false; }
-    if (!s.Write(__bRankChangeGuildBattle, (byte)5)) { return false; }
+    if (!s.Write(__iReturnCode, 1)) { return false; }
+    if (!s.Write(__bRankChange, 2)) { return false; }
+    if (!s.Write(__bRankChangeFriend, 3)) { return false; }
+    if (!s.Write(__bRankChangeWorld, 4)) { return false; }
+    if (!s.Write(__bRankChangeGuildBattle, 5)) { return false; }
     if (!s.WriteArray<FishingLandingRankData>(m_listWorldBest, 6)) { return false; }
     if (!s.WriteArray<FishingLandingRankData>(m_listFriendBest, 7)) { return false; }
     if (!s.WriteArray<FishingLandingRankData>(m_listGuildBattleBest, 8)) { return false; }
@@ -102,11 +102,11 @@ public class FishingResFishLandingSuccess : BProtocolBase
   {
     // Fields are read in the same order and with the same tags as Write. A failure stops the read
     // and leaves the later fields at their previous values.
-    if (!s.Read(__iReturnCode, (byte)1)) { return false; }
-    if (!s.Read(__bRankChange, (byte)2)) { return false; }
-    if (!s.Read(__bRankChangeFriend, (byte)3)) { return false; }
-    if (!s.Read(__bRankChangeWorld, (byte)4)) { return false; }
-    if (!s.Read(__bRankChangeGuildBattle, (byte)5)) { return false; }
+    if (!s.Read(__iReturnCode, 1)) { return false; }
+    if (!s.Read(__bRankChange, 2)) { return false; }
+    if (!s.Read(__bRankChangeFriend, 3)) { return false; }
+    if (!s.Read(__bRankChangeWorld, 4)) { return false; }
+    if (!s.Read(__bRankChangeGuildBattle, 5)) { return false; }
     // ReadArray is given the existing list. Any clearing of old entries has to happen there,
     // because nothing is cleared here first.
     if (!s.ReadArray<FishingLandingRankData>(m_listWorldBest, 6)) { return false; }

@@ -200,18 +200,18 @@ public class FishingResFishReward : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int)json["m1"].i;
-		m_iCash = (int)json["m8"].i;
-		m_strItemID = (string)json["m10"].str;
-		m_iGold = (int)json["m12"].i;
-		m_iExp = (int)json["m13"].i;
-		m_iItemCount = (int)json["m14"].i;
-		m_nAquaFishUID = (long)json["m15"].l;
-		m_nItemUID = (long)json["m16"].l;
-		m_bContestTimeover = (bool)json["m26"].b;
-		m_bNewMail = (bool)json["m27"].b;
-		m_iItemUpgrade = (int)json["m28"].i;
-		m_strItemAttr = (string)json["m29"].str;
+		m_iReturnCode = json["m1"].i;
+		m_iCash = json["m8"].i;
+		m_strItemID = json["m10"].str;
+		m_iGold = json["m12"].i;
+		m_iExp = json["m13"].i;
+		m_iItemCount = json["m14"].i;
+		m_nAquaFishUID = json["m15"].l;
+		m_nItemUID = json["m16"].l;
+		m_bContestTimeover = json["m26"].b;
+		m_bNewMail = json["m27"].b;
+		m_iItemUpgrade = json["m28"].i;
+		m_strItemAttr = json["m29"].str;
 		// If "m30" is not an array, the list is left as it was. Entries are appended, so anything
 		// already in the list stays.
 		if(json["m30"].type == JSONObject.Type.ARRAY)

@@ -93,9 +93,9 @@ public class FishingResFriendAccept : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int)json["m1"].i;
-		m_iLevel = (int)json["m2"].i;
-		m_iLeftLoginTime = (int)json["m3"].i;
-		m_iLeftEnergySendTime = (int)json["m4"].i;
+		m_iReturnCode = json["m1"].i;
+		m_iLevel = json["m2"].i;
+		m_iLeftLoginTime = json["m3"].i;
+		m_iLeftEnergySendTime = json["m4"].i;
 	}
 }

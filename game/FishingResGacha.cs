@@ -158,24 +158,24 @@ public class FishingResGacha : BProtocolBase
 	/// </summary>
 	public override bool Write (BProtocolStreamWrite s)
 	{
-		if (false == s.Write(__iReturnCode, (byte)1)) return false;
-		if (false == s.Write(__iCash, (byte)2)) return false;
-		if (false == s.Write(__iGold, (byte)3)) return false;
-		if (false == s.Write(__iGachaTicket, (byte)4)) return false;
-		if (false == s.Write(__nItemUID, (byte)5)) return false;
-		if (false == s.Write(__strItemID, (byte)6)) return false;
-		if (false == s.Write(__iItemUpgrade, (byte)7)) return false;
-		if (false == s.Write(__iItemCount, (byte)8)) return false;
-		if (false == s.Write(__strItemAttr, (byte)9)) return false;
-		if (false == s.Write(__iGachaGoldTicket, (byte)10)) return false;
-		if (false == s.Write(__iGachaCashTicket, (byte)11)) return false;
-		if (false == s.Write(__iAddGold, (byte)12)) return false;
-		if (false == s.Write(__iAddCash, (byte)13)) return false;
-		if (false == s.Write(__strAction, (byte)14)) return false;
-		if (false == s.Write(__iAddItemCount, (byte)15)) return false;
-		if (false == s.WriteArray(m_listItem, (byte)16)) return false;
-		if (false == s.Write(__iGachaPearlGoldTicket, (byte)17)) return false;
-		if (false == s.Write(__iGachaPearlCashTicket, (byte)18)) return false;
+		if (false == s.Write(__iReturnCode, 1)) return false;
+		if (false == s.Write(__iCash, 2)) return false;
+		if (false == s.Write(__iGold, 3)) return false;
+		if (false == s.Write(__iGachaTicket, 4)) return false;
+		if (false == s.Write(__nItemUID, 5)) return false;
+		if (false == s.Write(__strItemID, 6)) return false;
+		if (false == s.Write(__iItemUpgrade, 7)) return false;
+		if (false == s.Write(__iItemCount, 8)) return false;
+		if (false == s.Write(__strItemAttr, 9)) return false;
+		if (false == s.Write(__iGachaGoldTicket, 10)) return false;
+		if (false == s.Write(__iGachaCashTicket, 11)) return false;
+		if (false == s.Write(__iAddGold, 12)) return false;
+		if (false == s.Write(__iAddCash, 13)) return false;
+		if (false == s.Write(__strAction, 14)) return false;
+		if (false == s.Write(__iAddItemCount, 15)) return false;
+		if (false == s.WriteArray(m_listItem, 16)) return false;
+		if (false == s.Write(__iGachaPearlGoldTicket, 17)) return false;
+		if (false == s.Write(__iGachaPearlCashTicket, 18)) return false;
 		return true;
 	}
 
@@ -185,24 +185,24 @@ public class FishingResGacha : BProtocolBase
 	/// </summary>
 	public override bool Read (BProtocolStreamRead s)
 	{
-		if (false == s.Read(__iReturnCode, (byte)1)) return false;
-		if (false == s.Read(__iCash, (byte)2)) return false;
-		if (false == s.Read(__iGold, (byte)3)) return false;
-		if (false == s.Read(__iGachaTicket, (byte)4)) return false;
-		if (false == s.Read(__nItemUID, (byte)5)) return false;
-		if (false == s.Read(__strItemID, (byte)6)) return false;
-		if (false == s.Read(__iItemUpgrade, (byte)7)) return false;
-		if (false == s.Read(__iItemCount, (byte)8)) return false;
-		if (false == s.Read(__strItemAttr, (byte)9)) return false;
-		if (false == s.Read(__iGachaGoldTicket, (byte)10)) return false;
-		if (false == s.Read(__iGachaCashTicket, (byte)11)) return false;
-		if (false == s.Read(__iAddGold, (byte)12)) return false;
-		if (false == s.Read(__iAddCash, (byte)13)) return false;
-		if (false == s.Read(__strAction, (byte)14)) return false;
-		if (false == s.Read(__iAddItemCount, (byte)15)) return false;
-		if (false == s.ReadArray(m_listItem, (byte)16)) return false;
-		if (false == s.Read(__iGachaPearlGoldTicket, (byte)17)) return false;
-		if (false == s.Read(__iGachaPearlCashTicket, (byte)18)) return false;
+		if (false == s.Read(__iReturnCode, 1)) return false;
+		if (false == s.Read(__iCash, 2)) return false;
+		if (false == s.Read(__iGold, 3)) return false;
+		if (false == s.Read(__iGachaTicket, 4)) return false;
+		if (false == s.Read(__nItemUID, 5)) return false;
+		if (false == s.Read(__strItemID, 6)) return false;
+		if (false == s.Read(__iItemUpgrade, 7)) return false;
+		if (false == s.Read(__iItemCount, 8)) return false;
+		if (false == s.Read(__strItemAttr, 9)) return false;
+		if (false == s.Read(__iGachaGoldTicket, 10)) return false;
+		if (false == s.Read(__iGachaCashTicket, 11)) return false;
+		if (false == s.Read(__iAddGold, 12)) return false;
+		if (false == s.Read(__iAddCash, 13)) return false;
+		if (false == s.Read(__strAction, 14)) return false;
+		if (false == s.Read(__iAddItemCount, 15)) return false;
+		if (false == s.ReadArray(m_listItem, 16)) return false;
+		if (false == s.Read(__iGachaPearlGoldTicket, 17)) return false;
+		if (false == s.Read(__iGachaPearlCashTicket, 18)) return false;
 		return true;
 	}
 
@@ -243,21 +243,21 @@ public class FishingResGacha : BProtocolBase
 	/// </summary>
 	public override void Read (JSONObject json)
 	{
-		m_iReturnCode = (int)json["m1"].i;
-		m_iCash = (int)json["m2"].i;
-		m_iGold = (int)json["m3"].i;
-		m_iGachaTicket = (int)json["m4"].i;
+		m_iReturnCode = json["m1"].i;
+		m_iCash = json["m2"].i;
+		m_iGold = json["m3"].i;
+		m_iGachaTicket = json["m4"].i;
 		m_nItemUID = json["m5"].l;
 		m_strItemID = json["m6"].str;
-		m_iItemUpgrade = (int)json["m7"].i;
-		m_iItemCount = (int)json["m8"].i;
+		m_iItemUpgrade = json["m7"].i;
+		m_iItemCount = json["m8"].i;
 		m_strItemAttr = json["m9"].str;
-		m_iGachaGoldTicket = (int)json["m10"].i;
-		m_iGachaCashTicket = (int)json["m11"].i;
-		m_iAddGold = (int)json["m12"].i;
-		m_iAddCash = (int)json["m13"].i;
+		m_iGachaGoldTicket = json["m10"].i;
+		m_iGachaCashTicket = json["m11"].i;
+		m_iAddGold = json["m12"].i;
+		m_iAddCash = json["m13"].i;
 		m_strAction = json["m14"].str;
-		m_iAddItemCount = (int)json["m15"].i;
+		m_iAddItemCount = json["m15"].i;
 		// Only an array under m16 is read. Items are appended without clearing, and non-object
 		// elements are logged and skipped.
 		if( json["m16"].type == JSONObject.Type.ARRAY ) {
@@ -273,7 +273,7 @@ public class FishingResGacha : BProtocolBase
 			}
 		}
 		// The two pearl ticket fields are read after the list, in the same order as Write.
-		m_iGachaPearlGoldTicket = (int)json["m17"].i;
-		m_iGachaPearlCashTicket = (int)json["m18"].i;
+		m_iGachaPearlGoldTicket = json["m17"].i;
+		m_iGachaPearlCashTicket = json["m18"].i;
 	}
 }

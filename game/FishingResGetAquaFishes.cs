@@ -87,7 +87,7 @@ public class FishingResGetAquaFishes : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// A non-array "m3" leaves the list as it was. Otherwise each object element is appended,
 		// and other element types are skipped with a log when D.L is set.
 		if(json["m3"].type == JSONObject.Type.ARRAY)
@@ -106,6 +106,6 @@ public class FishingResGetAquaFishes : BProtocolBase
 				m_listAquaFish.Add(val);
 			}
 		}
-		m_nHubUID = (long)json["m4"].l;
+		m_nHubUID = json["m4"].l;
 	}
 }

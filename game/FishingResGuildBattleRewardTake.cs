@@ -50,9 +50,9 @@ public class FishingResGuildBattleRewardTake : BProtocolBase
   public override bool Write(BProtocolStreamWrite s)
   {
     // m1
-    if (!s.Write(__iReturnCode, (byte)1)) { return false; }
+    if (!s.Write(__iReturnCode, 1)) { return false; }
     // m2
-    if (!s.Write(__bNewMail, (byte)2)) { return false; }
+    if (!s.Write(__bNewMail, 2)) { return false; }
 
     return true;
   }
@@ -60,9 +60,9 @@ public class FishingResGuildBattleRewardTake : BProtocolBase
   public override bool Read(BProtocolStreamRead s)
   {
     // m1
-    if (!s.Read(__iReturnCode, (byte)1)) { return false; }
+    if (!s.Read(__iReturnCode, 1)) { return false; }
     // m2
-    if (!s.Read(__bNewMail, (byte)2)) { return false; }
+    if (!s.Read(__bNewMail, 2)) { return false; }
 
     return true;
   }

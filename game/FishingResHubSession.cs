@@ -66,17 +66,17 @@ public class FishingResHubSession : BProtocolBase
 	{
 		// Tags 1, 4 and 5 must stay as they are. Renumbering them to 1, 2, 3 would break agreement
 		// with the peer.
-		if (false == s.Write(__iReturnCode, (byte)1)) return false;
-		if (false == s.Write(__strUpdateUrl, (byte)4)) return false;
-		if (false == s.Write(__strBestVersionUrl, (byte)5)) return false;
+		if (false == s.Write(__iReturnCode, 1)) return false;
+		if (false == s.Write(__strUpdateUrl, 4)) return false;
+		if (false == s.Write(__strBestVersionUrl, 5)) return false;
 		return true;
 	}
 
 	public override bool Read (BProtocolStreamRead s)
 	{
-		if (false == s.Read(__iReturnCode, (byte)1)) return false;
-		if (false == s.Read(__strUpdateUrl, (byte)4)) return false;
-		if (false == s.Read(__strBestVersionUrl, (byte)5)) return false;
+		if (false == s.Read(__iReturnCode, 1)) return false;
+		if (false == s.Read(__strUpdateUrl, 4)) return false;
+		if (false == s.Read(__strBestVersionUrl, 5)) return false;
 		return true;
 	}
 
@@ -90,7 +90,7 @@ public class FishingResHubSession : BProtocolBase
 
 	public override void Read (JSONObject json)
 	{
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		m_strUpdateUrl = json["m4"].str;
 		m_strBestVersionUrl = json["m5"].str;
 	}

@@ -310,55 +310,55 @@ public class FishingResMissionFish : BProtocolBase {
 	public override void Write(JSONObject json) {
 		// The JSON keys mirror the stream tags ("m9" follows "m7"), so Read(JSONObject) and the
 		// server must use the same keys.
-		json.SetField("m1", (int)m_iReturnCode);
+		json.SetField("m1", m_iReturnCode);
 		
-		json.SetField("m2", (string)m_strFishID_1);
+		json.SetField("m2", m_strFishID_1);
 		
-		json.SetField("m3", (bool)m_bCatch_1);
+		json.SetField("m3", m_bCatch_1);
 		
-		json.SetField("m4", (string)m_strFishID_2);
+		json.SetField("m4", m_strFishID_2);
 		
-		json.SetField("m5", (bool)m_bCatch_2);
+		json.SetField("m5", m_bCatch_2);
 		
-		json.SetField("m6", (string)m_strFishID_3);
+		json.SetField("m6", m_strFishID_3);
 		
-		json.SetField("m7", (bool)m_bCatch_3);
+		json.SetField("m7", m_bCatch_3);
 		
-		json.SetField("m9", (string)m_dateFinish);
+		json.SetField("m9", m_dateFinish);
 		
-		json.SetField("m10", (string)m_strItemID);
+		json.SetField("m10", m_strItemID);
 		
-		json.SetField("m11", (int)m_iItemCount);
+		json.SetField("m11", m_iItemCount);
 		
-		json.SetField("m12", (bool)m_bRewardComplete);
+		json.SetField("m12", m_bRewardComplete);
 		
-		json.SetField("m13", (string)m_strMissionID);
+		json.SetField("m13", m_strMissionID);
 		
-		json.SetField("m14", (bool)m_bNewMission);
+		json.SetField("m14", m_bNewMission);
 		
-		json.SetField("m15", (int)m_iEventID);
+		json.SetField("m15", m_iEventID);
 		
-		json.SetField("m16", (int)m_iEventOption);
+		json.SetField("m16", m_iEventOption);
 	}
 
 	public override void Read(JSONObject json) {
 		// A missing key is not checked here; whatever the JSON accessor returns for it is assigned
 		// as is.
-		m_iReturnCode = (int)json["m1"].i;
-		m_strFishID_1 = (string)json["m2"].str;
-		m_bCatch_1 = (bool)json["m3"].b;
-		m_strFishID_2 = (string)json["m4"].str;
-		m_bCatch_2 = (bool)json["m5"].b;
-		m_strFishID_3 = (string)json["m6"].str;
-		m_bCatch_3 = (bool)json["m7"].b;
-		m_dateFinish = (string)json["m9"].str;
-		m_strItemID = (string)json["m10"].str;
-		m_iItemCount = (int)json["m11"].i;
-		m_bRewardComplete = (bool)json["m12"].b;
-		m_strMissionID = (string)json["m13"].str;
-		m_bNewMission = (bool)json["m14"].b;
-		m_iEventID = (int)json["m15"].i;
-		m_iEventOption = (int)json["m16"].i;
+		m_iReturnCode = json["m1"].i;
+		m_strFishID_1 = json["m2"].str;
+		m_bCatch_1 = json["m3"].b;
+		m_strFishID_2 = json["m4"].str;
+		m_bCatch_2 = json["m5"].b;
+		m_strFishID_3 = json["m6"].str;
+		m_bCatch_3 = json["m7"].b;
+		m_dateFinish = json["m9"].str;
+		m_strItemID = json["m10"].str;
+		m_iItemCount = json["m11"].i;
+		m_bRewardComplete = json["m12"].b;
+		m_strMissionID = json["m13"].str;
+		m_bNewMission = json["m14"].b;
+		m_iEventID = json["m15"].i;
+		m_iEventOption = json["m16"].i;
 	
 	}
 

@@ -217,40 +217,40 @@ public class FishingResMissionFishReward : BProtocolBase {
 	
 
 	public override void Write(JSONObject json) {
-		json.SetField("m1", (int)m_iReturnCode);
+		json.SetField("m1", m_iReturnCode);
 		
 		// Cast to long so a UID above the int range keeps its full value in JSON.
-		json.SetField("m2", (long)m_nItemUID);
+		json.SetField("m2", m_nItemUID);
 		
-		json.SetField("m3", (string)m_strItemID);
+		json.SetField("m3", m_strItemID);
 		
-		json.SetField("m4", (int)m_iItemCount);
+		json.SetField("m4", m_iItemCount);
 		
-		json.SetField("m5", (string)m_strItemAttr);
+		json.SetField("m5", m_strItemAttr);
 		
-		json.SetField("m6", (int)m_iItemUpgrade);
+		json.SetField("m6", m_iItemUpgrade);
 		
-		json.SetField("m7", (bool)m_bNewMail);
+		json.SetField("m7", m_bNewMail);
 		
-		json.SetField("m8", (int)m_iAddGold);
+		json.SetField("m8", m_iAddGold);
 		
-		json.SetField("m9", (int)m_iAddCash);
+		json.SetField("m9", m_iAddCash);
 		
-		json.SetField("m10", (int)m_iAddEnergy);
+		json.SetField("m10", m_iAddEnergy);
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// Read with .l rather than .i so a 64-bit UID is not truncated.
-		m_nItemUID = (long)json["m2"].l;
-		m_strItemID = (string)json["m3"].str;
-		m_iItemCount = (int)json["m4"].i;
-		m_strItemAttr = (string)json["m5"].str;
-		m_iItemUpgrade = (int)json["m6"].i;
-		m_bNewMail = (bool)json["m7"].b;
-		m_iAddGold = (int)json["m8"].i;
-		m_iAddCash = (int)json["m9"].i;
-		m_iAddEnergy = (int)json["m10"].i;
+		m_nItemUID = json["m2"].l;
+		m_strItemID = json["m3"].str;
+		m_iItemCount = json["m4"].i;
+		m_strItemAttr = json["m5"].str;
+		m_iItemUpgrade = json["m6"].i;
+		m_bNewMail = json["m7"].b;
+		m_iAddGold = json["m8"].i;
+		m_iAddCash = json["m9"].i;
+		m_iAddEnergy = json["m10"].i;
 	
 	}
 

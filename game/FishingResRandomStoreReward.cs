@@ -330,67 +330,67 @@ public class FishingResRandomStoreReward : BProtocolBase
 	/// </summary>
 	public override bool Write( BProtocolStreamWrite s)
 	{
-		if( false == s.Write( __iReturnCode, ( byte)1 ) ) { // 처리 결과값
+		if( false == s.Write( __iReturnCode, 1 ) ) { // 처리 결과값
 			return false;
 		}
-		if( false == s.Write( __iAddCash, ( byte)2 ) ) { // 증가된 캐쉬값
+		if( false == s.Write( __iAddCash, 2 ) ) { // 증가된 캐쉬값
 			return false;
 		}
-		if( false == s.Write( __iCash, ( byte)3 ) ) { // 보유 캐쉬
+		if( false == s.Write( __iCash, 3 ) ) { // 보유 캐쉬
 			return false;
 		}
-		if( false == s.Write( __iAddGold, ( byte)4 ) ) { // 증가된 골드값
+		if( false == s.Write( __iAddGold, 4 ) ) { // 증가된 골드값
 			return false;
 		}
-		if( false == s.Write( __iGold, ( byte)5 ) ) { // 보유 골드
+		if( false == s.Write( __iGold, 5 ) ) { // 보유 골드
 			return false;
 		}
-		if( false == s.Write( __iAddGacha, ( byte)6 ) ) { // 증가된 1단계 뽑기티켓
+		if( false == s.Write( __iAddGacha, 6 ) ) { // 증가된 1단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Write( __iGacha, ( byte)7 ) ) { // 보유 1단계 뽑기티켓
+		if( false == s.Write( __iGacha, 7 ) ) { // 보유 1단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Write( __iAddGachaGold, ( byte)8 ) ) { // 증가된 2단계 뽑기티켓
+		if( false == s.Write( __iAddGachaGold, 8 ) ) { // 증가된 2단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Write( __iGachaGold, ( byte)9 ) ) { // 보유 2단계 뽑기티켓
+		if( false == s.Write( __iGachaGold, 9 ) ) { // 보유 2단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Write( __iAddGachaCash, ( byte)10 ) ) { // 증가된 2단계 프리미엄 뽑기티켓
+		if( false == s.Write( __iAddGachaCash, 10 ) ) { // 증가된 2단계 프리미엄 뽑기티켓
 			return false;
 		}
-		if( false == s.Write( __iGachaCash, ( byte)11 ) ) { // 보유 2단계 프리미엄 뽑기티켓
+		if( false == s.Write( __iGachaCash, 11 ) ) { // 보유 2단계 프리미엄 뽑기티켓
 			return false;
 		}
-		if( false == s.Write( __iAddPearlGachaNormal, ( byte)12 ) ) { // 증가된 진주보상 뽑기권
+		if( false == s.Write( __iAddPearlGachaNormal, 12 ) ) { // 증가된 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Write( __iPearlGachaNormal, ( byte)13 ) ) { // 보유 진주보상 뽑기권
+		if( false == s.Write( __iPearlGachaNormal, 13 ) ) { // 보유 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Write( __iAddPearlGachaPremium, ( byte)14 ) ) { // 증가된 프리미엄 진주보상 뽑기권
+		if( false == s.Write( __iAddPearlGachaPremium, 14 ) ) { // 증가된 프리미엄 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Write( __iPearlGachaCashPremium, ( byte)15 ) ) { // 보유 프리미엄 진주보상 뽑기권
+		if( false == s.Write( __iPearlGachaCashPremium, 15 ) ) { // 보유 프리미엄 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Write( __iAddPearlPoint, ( byte)16 ) ) { // 증가된 진주
+		if( false == s.Write( __iAddPearlPoint, 16 ) ) { // 증가된 진주
 			return false;
 		}
-		if( false == s.Write( __iPearlPoint, ( byte)17 ) ) { // 보유 진주
+		if( false == s.Write( __iPearlPoint, 17 ) ) { // 보유 진주
 			return false;
 		}
-		if( false == s.Write( __iAddEnergy, ( byte)18 ) ) { // 증가된 에너지
+		if( false == s.Write( __iAddEnergy, 18 ) ) { // 증가된 에너지
 			return false;
 		}
-		if( false == s.Write( __iEnergy, ( byte)19 ) ) { // 보유 에너지
+		if( false == s.Write( __iEnergy, 19 ) ) { // 보유 에너지
 			return false;
 		}
-		if( false == s.Write( __bNewMail, ( byte)20 ) ) { // 아이템 우편도착 유무
+		if( false == s.Write( __bNewMail, 20 ) ) { // 아이템 우편도착 유무
 			return false;
 		}
-		if( false == s.Write( __iRewardAction, ( byte)21 ) ) { // 보상타입
+		if( false == s.Write( __iRewardAction, 21 ) ) { // 보상타입
 			return false;
 		}
 		return true;
@@ -402,67 +402,67 @@ public class FishingResRandomStoreReward : BProtocolBase
 	/// </summary>
 	public override bool Read( BProtocolStreamRead s)
 	{
-		if( false == s.Read( __iReturnCode, ( byte)1 ) ) { // 처리 결과값
+		if( false == s.Read( __iReturnCode, 1 ) ) { // 처리 결과값
 			return false;
 		}
-		if( false == s.Read( __iAddCash, ( byte)2 ) ) { // 증가된 캐쉬값
+		if( false == s.Read( __iAddCash, 2 ) ) { // 증가된 캐쉬값
 			return false;
 		}
-		if( false == s.Read( __iCash, ( byte)3 ) ) { // 보유 캐쉬
+		if( false == s.Read( __iCash, 3 ) ) { // 보유 캐쉬
 			return false;
 		}
-		if( false == s.Read( __iAddGold, ( byte)4 ) ) { // 증가된 골드값
+		if( false == s.Read( __iAddGold, 4 ) ) { // 증가된 골드값
 			return false;
 		}
-		if( false == s.Read( __iGold, ( byte)5 ) ) { // 보유 골드
+		if( false == s.Read( __iGold, 5 ) ) { // 보유 골드
 			return false;
 		}
-		if( false == s.Read( __iAddGacha, ( byte)6 ) ) { // 증가된 1단계 뽑기티켓
+		if( false == s.Read( __iAddGacha, 6 ) ) { // 증가된 1단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Read( __iGacha, ( byte)7 ) ) { // 보유 1단계 뽑기티켓
+		if( false == s.Read( __iGacha, 7 ) ) { // 보유 1단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Read( __iAddGachaGold, ( byte)8 ) ) { // 증가된 2단계 뽑기티켓
+		if( false == s.Read( __iAddGachaGold, 8 ) ) { // 증가된 2단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Read( __iGachaGold, ( byte)9 ) ) { // 보유 2단계 뽑기티켓
+		if( false == s.Read( __iGachaGold, 9 ) ) { // 보유 2단계 뽑기티켓
 			return false;
 		}
-		if( false == s.Read( __iAddGachaCash, ( byte)10 ) ) { // 증가된 2단계 프리미엄 뽑기티켓
+		if( false == s.Read( __iAddGachaCash, 10 ) ) { // 증가된 2단계 프리미엄 뽑기티켓
 			return false;
 		}
-		if( false == s.Read( __iGachaCash, ( byte)11 ) ) { // 보유 2단계 프리미엄 뽑기티켓
+		if( false == s.Read( __iGachaCash, 11 ) ) { // 보유 2단계 프리미엄 뽑기티켓
 			return false;
 		}
-		if( false == s.Read( __iAddPearlGachaNormal, ( byte)12 ) ) { // 증가된 진주보상 뽑기권
+		if( false == s.Read( __iAddPearlGachaNormal, 12 ) ) { // 증가된 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Read( __iPearlGachaNormal, ( byte)13 ) ) { // 보유 진주보상 뽑기권
+		if( false == s.Read( __iPearlGachaNormal, 13 ) ) { // 보유 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Read( __iAddPearlGachaPremium, ( byte)14 ) ) { // 증가된 프리미엄 진주보상 뽑기권
+		if( false == s.Read( __iAddPearlGachaPremium, 14 ) ) { // 증가된 프리미엄 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Read( __iPearlGachaCashPremium, ( byte)15 ) ) { // 보유 프리미엄 진주보상 뽑기권
+		if( false == s.Read( __iPearlGachaCashPremium, 15 ) ) { // 보유 프리미엄 진주보상 뽑기권
 			return false;
 		}
-		if( false == s.Read( __iAddPearlPoint, ( byte)16 ) ) { // 증가된 진주
+		if( false == s.Read( __iAddPearlPoint, 16 ) ) { // 증가된 진주
 			return false;
 		}
-		if( false == s.Read( __iPearlPoint, ( byte)17 ) ) { // 보유 진주
+		if( false == s.Read( __iPearlPoint, 17 ) ) { // 보유 진주
 			return false;
 		}
-		if( false == s.Read( __iAddEnergy, ( byte)18 ) ) { // 증가된 에너지
+		if( false == s.Read( __iAddEnergy, 18 ) ) { // 증가된 에너지
 			return false;
 		}
-		if( false == s.Read( __iEnergy, ( byte)19 ) ) { // 보유 에너지
+		if( false == s.Read( __iEnergy, 19 ) ) { // 보유 에너지
 			return false;
 		}
-		if( false == s.Read( __bNewMail, ( byte)20 ) ) { // 아이템 우편도착 유무
+		if( false == s.Read( __bNewMail, 20 ) ) { // 아이템 우편도착 유무
 			return false;
 		}
-		if( false == s.Read( __iRewardAction, ( byte)21 ) ) { // 보상타입
+		if( false == s.Read( __iRewardAction, 21 ) ) { // 보상타입
 			return false;
 		}
 		return true;
@@ -506,67 +506,67 @@ public class FishingResRandomStoreReward : BProtocolBase
 	public override void Read( JSONObject json)
 	{
 		{ // m1:처리 결과값
-			m_iReturnCode = (int) json["m1"].i;
+			m_iReturnCode = json["m1"].i;
 		}
 		{ // m2:증가된 캐쉬값
-			m_iAddCash = (int) json["m2"].i;
+			m_iAddCash = json["m2"].i;
 		}
 		{ // m3:보유 캐쉬
-			m_iCash = (int) json["m3"].i;
+			m_iCash = json["m3"].i;
 		}
 		{ // m4:증가된 골드값
-			m_iAddGold = (int) json["m4"].i;
+			m_iAddGold = json["m4"].i;
 		}
 		{ // m5:보유 골드
-			m_iGold = (int) json["m5"].i;
+			m_iGold = json["m5"].i;
 		}
 		{ // m6:증가된 1단계 뽑기티켓
-			m_iAddGacha = (int) json["m6"].i;
+			m_iAddGacha = json["m6"].i;
 		}
 		{ // m7:보유 1단계 뽑기티켓
-			m_iGacha = (int) json["m7"].i;
+			m_iGacha = json["m7"].i;
 		}
 		{ // m8:증가된 2단계 뽑기티켓
-			m_iAddGachaGold = (int) json["m8"].i;
+			m_iAddGachaGold = json["m8"].i;
 		}
 		{ // m9:보유 2단계 뽑기티켓
-			m_iGachaGold = (int) json["m9"].i;
+			m_iGachaGold = json["m9"].i;
 		}
 		{ // m10:증가된 2단계 프리미엄 뽑기티켓
-			m_iAddGachaCash = (int) json["m10"].i;
+			m_iAddGachaCash = json["m10"].i;
 		}
 		{ // m11:보유 2단계 프리미엄 뽑기티켓
-			m_iGachaCash = (int) json["m11"].i;
+			m_iGachaCash = json["m11"].i;
 		}
 		{ // m12:증가된 진주보상 뽑기권
-			m_iAddPearlGachaNormal = (int) json["m12"].i;
+			m_iAddPearlGachaNormal = json["m12"].i;
 		}
 		{ // m13:보유 진주보상 뽑기권
-			m_iPearlGachaNormal = (int) json["m13"].i;
+			m_iPearlGachaNormal = json["m13"].i;
 		}
 		{ // m14:증가된 프리미엄 진주보상 뽑기권
-			m_iAddPearlGachaPremium = (int) json["m14"].i;
+			m_iAddPearlGachaPremium = json["m14"].i;
 		}
 		{ // m15:보유 프리미엄 진주보상 뽑기권
-			m_iPearlGachaCashPremium = (int) json["m15"].i;
+			m_iPearlGachaCashPremium = json["m15"].i;
 		}
 		{ // m16:증가된 진주
-			m_iAddPearlPoint = (int) json["m16"].i;
+			m_iAddPearlPoint = json["m16"].i;
 		}
 		{ // m17:보유 진주
-			m_iPearlPoint = (int) json["m17"].i;
+			m_iPearlPoint = json["m17"].i;
 		}
 		{ // m18:증가된 에너지
-			m_iAddEnergy = (int) json["m18"].i;
+			m_iAddEnergy = json["m18"].i;
 		}
 		{ // m19:보유 에너지
-			m_iEnergy = (int) json["m19"].i;
+			m_iEnergy = json["m19"].i;
 		}
 		{ // m20:아이템 우편도착 유무
 			m_bNewMail = json["m20"].b;
 		}
 		{ // m21:보상타입
-			m_iRewardAction = (int) json["m21"].i;
+			m_iRewardAction = json["m21"].i;
 		}
 	} // Read
 } // public class

@@ -120,7 +120,7 @@ public class FishingResSellAquaFish2 : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// A non-array "m3" leaves the list untouched. Array entries are appended after any
 		// existing ones, and non-object entries are skipped.
 		if(json["m3"].type == JSONObject.Type.ARRAY)
@@ -141,9 +141,9 @@ public class FishingResSellAquaFish2 : BProtocolBase
 		}
 		// The currency fields are read after the list. This works because JSON lookup is by key,
 		// so their order here does not matter.
-		m_iCash = (int)json["m7"].i;
-		m_iGold = (int)json["m8"].i;
-		m_iAddGold = (int)json["m9"].i;
-		m_iAddCash = (int)json["m10"].i;
+		m_iCash = json["m7"].i;
+		m_iGold = json["m8"].i;
+		m_iAddGold = json["m9"].i;
+		m_iAddCash = json["m10"].i;
 	}
 }

@@ -73,17 +73,17 @@ public class FishingResSellItem : BProtocolBase
     {
         // Tags 1 to 3 must match Read and the peer's layout. The first failed write stops the rest
         // and returns false.
-        if (false == s.Write(__iReturnCode, (byte)1)) return false;
-        if (false == s.Write(__iGold, (byte)2)) return false;
-        if (false == s.WriteArray(m_listSocketItemInfo, (byte)3)) return false;
+        if (false == s.Write(__iReturnCode, 1)) return false;
+        if (false == s.Write(__iGold, 2)) return false;
+        if (false == s.WriteArray(m_listSocketItemInfo, 3)) return false;
         return true;
     }
     
     public override bool Read(BProtocolStreamRead s)
     {
-        if (false == s.Read(__iReturnCode, (byte)1)) return false;
-        if (false == s.Read(__iGold, (byte)2)) return false;
-        if (false == s.ReadArray(m_listSocketItemInfo, (byte)3)) return false;
+        if (false == s.Read(__iReturnCode, 1)) return false;
+        if (false == s.Read(__iGold, 2)) return false;
+        if (false == s.ReadArray(m_listSocketItemInfo, 3)) return false;
         return true;
     }
 

@@ -87,7 +87,7 @@ public class FishingResSetMainPearl : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
-		m_nMainSocketItemUID = (long)json["m2"].l;
+		m_iReturnCode = json["m1"].i;
+		m_nMainSocketItemUID = json["m2"].l;
 	}
 }

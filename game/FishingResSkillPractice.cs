@@ -113,7 +113,7 @@ public class FishingResSkillPractice : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// A non-array m2 leaves the list untouched rather than failing the whole read.
 		if(json["m2"].type == JSONObject.Type.ARRAY)
 		{

@@ -190,13 +190,13 @@ public class FishingResSkillPracticeReward : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
-		m_iCash = (int)json["m2"].i;
-		m_strItemID = (string)json["m3"].str;
-		m_iAddExp = (int)json["m4"].i;
-		m_iGold = (int)json["m5"].i;
-		m_iExp = (int)json["m6"].i;
-		m_bNewMail = (bool)json["m7"].b;
+		m_iReturnCode = json["m1"].i;
+		m_iCash = json["m2"].i;
+		m_strItemID = json["m3"].str;
+		m_iAddExp = json["m4"].i;
+		m_iGold = json["m5"].i;
+		m_iExp = json["m6"].i;
+		m_bNewMail = json["m7"].b;
 		// The reward list is only read when m8 is an array. Non-object entries are logged when D.L
 		// is set and skipped.
 		if(json["m8"].type == JSONObject.Type.ARRAY)

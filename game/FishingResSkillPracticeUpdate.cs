@@ -98,10 +98,10 @@ public class FishingResSkillPracticeUpdate : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// Reads m2 into the existing record. Its handling of a missing key rests on
 		// SkillPracticeRecordData.Read.
 		m_updatedRecordData.Read(json["m2"]);
-		m_bIsRecordOverwrite = (bool)json["m3"].b;
+		m_bIsRecordOverwrite = json["m3"].b;
 	}
 }

@@ -60,9 +60,9 @@ public class FishingResSocketEquip : BProtocolBase
 
 	public override bool Write(BProtocolStreamWrite s)
 	{
-		if (!s.Write(__nTargetItemID, (byte)1)) { return false; }
-		if (!s.Write(__strEquipItemlist, (byte)2)) { return false; }
-		if (!s.Write(__iReturnCode, (byte)3)) { return false; }
+		if (!s.Write(__nTargetItemID, 1)) { return false; }
+		if (!s.Write(__strEquipItemlist, 2)) { return false; }
+		if (!s.Write(__iReturnCode, 3)) { return false; }
 		// The list goes out as an array under tag 4, after the three scalar fields.
 		if (!s.WriteArray<EquipSocketItemInfo>(m_listUpdateSocketItemInfo, 4)) { return false; }
 		return true;
@@ -70,9 +70,9 @@ public class FishingResSocketEquip : BProtocolBase
 
 	public override bool Read(BProtocolStreamRead s)
 	{
-		if (!s.Read(__nTargetItemID, (byte)1)) { return false; }
-		if (!s.Read(__strEquipItemlist, (byte)2)) { return false; }
-		if (!s.Read(__iReturnCode, (byte)3)) { return false; }
+		if (!s.Read(__nTargetItemID, 1)) { return false; }
+		if (!s.Read(__strEquipItemlist, 2)) { return false; }
+		if (!s.Read(__iReturnCode, 3)) { return false; }
 		if (!s.ReadArray<EquipSocketItemInfo>(m_listUpdateSocketItemInfo, 4)) { return false; }
 		return true;
 	}

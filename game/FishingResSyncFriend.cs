@@ -78,7 +78,7 @@ public class FishingResSyncFriend : BProtocolBase {
 	
 
 	public override void Write(JSONObject json) {
-		json.SetField("m1", (int)m_iReturnCode);
+		json.SetField("m1", m_iReturnCode);
 		
 		JSONObject jsonArrayFriend = JSONObject.arr;
 		foreach (var v in m_listFriend) {
@@ -90,7 +90,7 @@ public class FishingResSyncFriend : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// If "m2" is not an array, the list is left unchanged.
 		if (json["m2"].type == JSONObject.Type.ARRAY) {
 			var jsonList = json["m2"];

@@ -56,12 +56,12 @@ public class FishingResTakeMailItem : BProtocolBase
 	public override bool Write(BProtocolStreamWrite outstream)
 	{
 		// The binary tag 1 matches the JSON key "m1" below.
-		if(!outstream.Write(_stat,(byte)1)) return false;
+		if(!outstream.Write(_stat,1)) return false;
 		return true;
 	}
 	public override bool Read(BProtocolStreamRead instream)
 	{
-		if(!instream.Read(_stat,(byte)1)) return false;
+		if(!instream.Read(_stat,1)) return false;
 		return true;
 	}
 

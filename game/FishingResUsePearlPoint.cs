@@ -133,12 +133,12 @@ public class FishingResUsePearlPoint : BProtocolBase {
 	}
 
 	public override void Read(JSONObject json) {
-		m_iReturnCode = (int)json["m1"].i;
-		m_nSocketItemUID = (long)json["m2"].l;
+		m_iReturnCode = json["m1"].i;
+		m_nSocketItemUID = json["m2"].l;
 		// Reads m3 into the existing instance, so a missing or odd m3 is left to
 		// EquipSocketItemInfo.Read to handle.
 		m_socketData.Read(json["m3"]);
-		m_iPearlPoint = (int)json["m4"].i;
-		m_iAddPearlPoint = (int)json["m5"].i;
+		m_iPearlPoint = json["m4"].i;
+		m_iAddPearlPoint = json["m5"].i;
 	}
 }

@@ -46,7 +46,7 @@ public class FishingResUserBuff : BProtocolBase
   public override bool Write(BProtocolStreamWrite s)
   {
     // m1
-    if (!s.Write(__iReturnCode, (byte)1)) { return false; }
+    if (!s.Write(__iReturnCode, 1)) { return false; }
 
     return true;
   }
@@ -54,7 +54,7 @@ public class FishingResUserBuff : BProtocolBase
   public override bool Read(BProtocolStreamRead s)
   {
     // m1
-    if (!s.Read(__iReturnCode, (byte)1)) { return false; }
+    if (!s.Read(__iReturnCode, 1)) { return false; }
 
     return true;
   }

@@ -60,13 +60,13 @@ public class FishingResWorldMapEnter : BProtocolBase
   public override bool Write(BProtocolStreamWrite s)
   {
     // m1
-    if (!s.Write(__iReturnCode, (byte)1)) { return false; }
+    if (!s.Write(__iReturnCode, 1)) { return false; }
     // m2
-    if (!s.Write(__strRewardMapId, (byte)2)) { return false; }
+    if (!s.Write(__strRewardMapId, 2)) { return false; }
     // m3
-    if (!s.Write(__bExistLevelUpData, (byte)3)) { return false; }
+    if (!s.Write(__bExistLevelUpData, 3)) { return false; }
     // m4
-    if (!s.Write(__bExistGuildBattleData, (byte)4)) { return false; }
+    if (!s.Write(__bExistGuildBattleData, 4)) { return false; }
 
     return true;
   }
@@ -74,13 +74,13 @@ public class FishingResWorldMapEnter : BProtocolBase
   public override bool Read(BProtocolStreamRead s)
   {
     // m1
-    if (!s.Read(__iReturnCode, (byte)1)) { return false; }
+    if (!s.Read(__iReturnCode, 1)) { return false; }
     // m2
-    if (!s.Read(__strRewardMapId, (byte)2)) { return false; }
+    if (!s.Read(__strRewardMapId, 2)) { return false; }
     // m3
-    if (!s.Read(__bExistLevelUpData, (byte)3)) { return false; }
+    if (!s.Read(__bExistLevelUpData, 3)) { return false; }
     // m4
-    if (!s.Read(__bExistGuildBattleData, (byte)4)) { return false; }
+    if (!s.Read(__bExistGuildBattleData, 4)) { return false; }
 
     return true;
   }

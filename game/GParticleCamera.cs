@@ -165,7 +165,7 @@ public class GParticleCamera : MonoBehaviour
         }
 
         // 텍스트 추가
-        GameObject go = GameObject.Instantiate(m_prefabFlowText) as GameObject;
+        GameObject go = GameObject.Instantiate(m_prefabFlowText);
         go.transform.parent = this.transform;
         go.name = "@flow_text";
         go.transform.localPosition = Vector3.zero;
@@ -1280,7 +1280,7 @@ public class GParticleCamera : MonoBehaviour
 
         // Each call instantiates a new tooltip under tmParent, and nothing here destroys it. It
         // sits at local z = -1.
-        GameObject go = GameObject.Instantiate(Instance.m_prefabTooltip) as GameObject;
+        GameObject go = GameObject.Instantiate(Instance.m_prefabTooltip);
         ToolTip tt = go.GetComponent<ToolTip>();
         tt.transform.parent = tmParent;
         tt.transform.localScale =  Vector3.one;
@@ -1299,7 +1299,7 @@ public class GParticleCamera : MonoBehaviour
             return null;
         }
 
-        GameObject go = GameObject.Instantiate(Instance.m_prefabTooltip) as GameObject;
+        GameObject go = GameObject.Instantiate(Instance.m_prefabTooltip);
         ToolTip tt = go.GetComponent<ToolTip>();
         tt.transform.parent = tmParent;
         tt.transform.localScale =  Vector3.one;

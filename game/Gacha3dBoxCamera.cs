@@ -348,7 +348,7 @@ public class Gacha3dBoxCamera : MonoBehaviour
                     Destroy(m_objKey);
                     m_objKey = null;
                 }
-                m_objKey = Instantiate(result.go) as GameObject;
+                m_objKey = Instantiate(result.go);
                 m_objKey.layer = 9;
 
                 if (m_objKeyParent != null)

@@ -160,7 +160,7 @@ public class GachaV2UICamera : MonoBehaviour
 			{
 				m_objGachaBoxsOutline[i] = ts.gameObject;
 				// Outlines start parked; ChangeGachaBoxBtnAni shows the front box's outline.
-				m_objGachaBoxsOutline[i].layer = (int)UnityLayer.Hide;
+				m_objGachaBoxsOutline[i].layer = UnityLayer.Hide;
 			}
 
 			m_GachaBoxsButtonAni[i] = m_btnGachaBoxs[i].gameObject.GetComponent<ButtonAni>();
@@ -471,7 +471,7 @@ public class GachaV2UICamera : MonoBehaviour
 	{
 		foreach (var item in m_listKeyUI)
 		{
-			UnityUtil.SetLayerRecursively(item, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(item, UnityLayer.Hide);
 		}
 
 		Vector3 vPos = m_textPrice.transform.localPosition;
@@ -479,8 +479,8 @@ public class GachaV2UICamera : MonoBehaviour
 		m_textPrice.transform.localPosition = vPos;
 		m_textPrice.SetCharacterSize(5.0f);
 
-		UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Hide);
-		UnityUtil.SetLayerRecursively(m_objEventTag, (int)UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_objEventTag, UnityLayer.Hide);
 	}
 
 
@@ -686,9 +686,9 @@ public class GachaV2UICamera : MonoBehaviour
 		StartCoroutine(OnTextColorAni(true, m_textEventTag));
 		StartCoroutine(OnTextColorAni(true, m_textEventTag10x));
 
-		UnityUtil.SetLayerRecursively(m_textPrice, (int)UnityLayer.Show_NoInput);
-		UnityUtil.SetLayerRecursively(m_textPriceFree, (int)UnityLayer.Hide);
-		UnityUtil.SetLayerRecursively(m_gacha10xBg, (int)UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_textPrice, UnityLayer.Show_NoInput);
+		UnityUtil.SetLayerRecursively(m_textPriceFree, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_gacha10xBg, UnityLayer.Hide);
 		// Must run before the switch. It parks every key and currency icon, the old price and the
 		// single-open event tag on ZoomOutBlur, and resets the price text to y 0 and size 5. Each
 		// case then brings back only what its box needs.
@@ -713,18 +713,18 @@ public class GachaV2UICamera : MonoBehaviour
 					pos.y = -5f;
 					m_btnPlayGacha.transform.localPosition = pos;
 
-					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, (int)UnityLayer.Show_Input);
-					UnityUtil.SetLayerRecursively(m_objBasicBoxKeyLarge, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_tmGlow, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textDesc.transform, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_gacha10xBg, (int)UnityLayer.Show_NoInput);
+					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_objBasicBoxKeyLarge, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_tmGlow, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textDesc.transform, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_gacha10xBg, UnityLayer.Show_NoInput);
 
-					UnityUtil.SetLayerRecursively(m_objEventTag10x, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_objTicket, (int)UnityLayer.Show_NoInput);
-					UnityUtil.SetLayerRecursively(m_text10xCount, (int)UnityLayer.Show_NoInput);
+					UnityUtil.SetLayerRecursively(m_objEventTag10x, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_objTicket, UnityLayer.Show_NoInput);
+					UnityUtil.SetLayerRecursively(m_text10xCount, UnityLayer.Show_NoInput);
 
 					if (m_obj10xIcon != null)
 					{
@@ -732,11 +732,11 @@ public class GachaV2UICamera : MonoBehaviour
 						{
 							if (i == 3)
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Show_NoInput);
 							}
 							else
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Hide);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Hide);
 							}
 						}
 					}
@@ -744,16 +744,16 @@ public class GachaV2UICamera : MonoBehaviour
 				}
 			case GachaBoxName.Gold:
 				{
-					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, (int)UnityLayer.Show_Input);
-					UnityUtil.SetLayerRecursively(m_objGoldBoxKeyLarge, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_tmGlow, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textDesc.transform, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xCount, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_gacha10xBg, (int)UnityLayer.Show_NoInput);
-					UnityUtil.SetLayerRecursively(m_objEventTag10x, (int)UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_objGoldBoxKeyLarge, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_tmGlow, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textDesc.transform, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xCount, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_gacha10xBg, UnityLayer.Show_NoInput);
+					UnityUtil.SetLayerRecursively(m_objEventTag10x, UnityLayer.Hide);
 
 					if (m_obj10xIcon != null)
 					{
@@ -761,15 +761,15 @@ public class GachaV2UICamera : MonoBehaviour
 						{
 							if (i == 2 && UserInfo.Data.m_iGachaGoldTicket > 9)
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Show_NoInput);
 							}
 							else if (i == 1 && UserInfo.Data.m_iGachaGoldTicket <= 9)
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Show_NoInput);
 							}
 							else
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Hide);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Hide);
 							}
 						}
 					}
@@ -788,7 +788,7 @@ public class GachaV2UICamera : MonoBehaviour
 						m_text10xCount.Text = "x 10";
 						m_text10xCount.SetCharacterSize(5.0f);
 						m_text10xCount.SetColor(Color.white);
-						UnityUtil.SetLayerRecursively(m_text10xCount, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_text10xCount, UnityLayer.Show_NoInput);
 					}
 					else
 					{
@@ -811,7 +811,7 @@ public class GachaV2UICamera : MonoBehaviour
 							}
 						}
 
-						UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, UnityLayer.Show_NoInput);
 					}
 
 					// Any gold key at all makes the single open cost a key. Gold and its discount
@@ -819,7 +819,7 @@ public class GachaV2UICamera : MonoBehaviour
 					if (UserInfo.Data.m_iGachaGoldTicket > 0)
 					{
 						iPrice = m_goldGachaData.m_iTicketPrice;
-						UnityUtil.SetLayerRecursively(m_objPriceGoldKey, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_objPriceGoldKey, UnityLayer.Show_NoInput);
 						m_textPrice.Text = "x " + Localization.GetRealCurrency(iPrice);
 						m_textPrice.SetCharacterSize(5.0f);
 						m_textPrice.SetColor(Color.white);
@@ -828,7 +828,7 @@ public class GachaV2UICamera : MonoBehaviour
 					{
 						gachaId = m_goldGachaData.m_strID;
 						iPrice = m_goldGachaData.m_iGoldPrice;
-						UnityUtil.SetLayerRecursively(m_objGold, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_objGold, UnityLayer.Show_NoInput);
 						m_textPrice.Text = "x " + Localization.GetRealCurrency(iPrice);
 						m_textPrice.SetCharacterSize(5.0f);
 						m_textPrice.SetColor(Color.yellow);
@@ -848,8 +848,8 @@ public class GachaV2UICamera : MonoBehaviour
 								m_textPrice.Text = "x " + Localization.GetRealCurrency(item.gold_price);
 								m_textOldPrice.Text = Localization.GetRealCurrency(iPrice);
 								m_imgOldPriceLine.SetSize(15, m_imgOldPriceLine.height);
-								UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Show_NoInput);
-								UnityUtil.SetLayerRecursively(m_objEventTag, (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_objEventTag, UnityLayer.Show_NoInput);
 							}
 						}
 					}
@@ -858,12 +858,12 @@ public class GachaV2UICamera : MonoBehaviour
 				}
 			case GachaBoxName.Cash:
 				{
-					UnityUtil.SetLayerRecursively(m_textDesc.transform, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_objCashBoxKeyLarge, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_tmGlow, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, (int)UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_textDesc.transform, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_objCashBoxKeyLarge, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_tmGlow, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, UnityLayer.Show_Input);
 
-					UnityUtil.SetLayerRecursively(m_text10xCount, (int)UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xCount, UnityLayer.Hide);
 
 					if (m_obj10xIcon != null)
 					{
@@ -871,11 +871,11 @@ public class GachaV2UICamera : MonoBehaviour
 						{
 							if (i == 0)
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Show_NoInput);
 							}
 							else
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Hide);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Hide);
 							}
 						}
 					}
@@ -893,13 +893,13 @@ public class GachaV2UICamera : MonoBehaviour
 					if (UserInfo.Data.m_iGachaCashTicket > 0)
 					{
 						iPrice = m_cashGachaData.m_iTicketPrice;
-						UnityUtil.SetLayerRecursively(m_objPriceCashKey, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_objPriceCashKey, UnityLayer.Show_NoInput);
 						m_textPrice.SetColor(Color.white);
 					}
 					else
 					{
 						iPrice = m_cashGachaData.m_iCashPrice;
-						UnityUtil.SetLayerRecursively(m_objCash, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_objCash, UnityLayer.Show_NoInput);
 					}
 					m_textPrice.Text = "x " + Localization.GetRealCurrency(iPrice);
 
@@ -919,12 +919,12 @@ public class GachaV2UICamera : MonoBehaviour
 					m_textEventTag.SetCharacterSize(4.0f);
 					m_textEventTag10x.SetCharacterSize(4.0f);
 
-					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_objEventTag, (int)UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_objEventTag, UnityLayer.Hide);
 					// For the Cash box the 10x event tag also shows whenever m_bAssuerOfGrade is
 					// set, with or without a price entry.
-					UnityUtil.SetLayerRecursively(m_objEventTag10x, GachaInfo.m_bAssuerOfGrade ? (int)UnityLayer.Show_NoInput : (int)UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_objEventTag10x, GachaInfo.m_bAssuerOfGrade ? UnityLayer.Show_NoInput : UnityLayer.Hide);
 
 					gachaId = m_cashGachaData.m_strID;
 					if (GachaPriceInfo.InstanceMap.ContainsKey(gachaId))
@@ -940,8 +940,8 @@ public class GachaV2UICamera : MonoBehaviour
 							m_textPrice.Text = "x " + Localization.GetRealCurrency(item.cash_price);
 							m_textOldPrice.Text = Localization.GetRealCurrency(m_cashGachaData.m_iCashPrice);
 							m_imgOldPriceLine.SetSize(10, m_imgOldPriceLine.height);
-							UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Show_NoInput);
-							UnityUtil.SetLayerRecursively(m_objEventTag, (int)UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_objEventTag, UnityLayer.Show_NoInput);
 						}
 						// cash10_price is the whole 10x price, not multiplied by ten. With a list
 						// price of 100 and cash10_price 900, it shows x 900 above an old price of
@@ -953,8 +953,8 @@ public class GachaV2UICamera : MonoBehaviour
 							m_text10xPrice.SetCharacterSize(5.0f);
 							m_text10xPrice.Text = "x " + Localization.GetRealCurrency(item.cash10_price);
 							m_text10xOldPrice.Text = Localization.GetRealCurrency(m_cashGachaData.m_iCashPrice * 10);
-							UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, (int)UnityLayer.Show_NoInput);
-							UnityUtil.SetLayerRecursively(m_objEventTag10x, (int)UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_objEventTag10x, UnityLayer.Show_NoInput);
 						}
 					}
 
@@ -962,31 +962,31 @@ public class GachaV2UICamera : MonoBehaviour
 				}
 			case GachaBoxName.GoldPearl:
 				{
-					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, (int)UnityLayer.Show_Input);
-					UnityUtil.SetLayerRecursively(m_objGoldBoxKeyLarge, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_tmGlow, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textDesc.transform, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_text10xCount, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_gacha10xBg, (int)UnityLayer.Show_NoInput);
-					UnityUtil.SetLayerRecursively(m_objEventTag10x, (int)UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_objGoldBoxKeyLarge, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_tmGlow, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textDesc.transform, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xCount, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_gacha10xBg, UnityLayer.Show_NoInput);
+					UnityUtil.SetLayerRecursively(m_objEventTag10x, UnityLayer.Hide);
 					if (m_obj10xIcon != null)
 					{
 						for (int i = 0; i < m_obj10xIcon.Length; i++)
 						{
 							if (i == 4 && UserInfo.Data.m_iGachaGoldPearlTicket > 9)
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Show_NoInput);
 							}
 							else if (i == 1 && UserInfo.Data.m_iGachaGoldPearlTicket <= 9)
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Show_NoInput);
 							}
 							else
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Hide);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Hide);
 							}
 						}
 					}
@@ -1002,7 +1002,7 @@ public class GachaV2UICamera : MonoBehaviour
 						m_text10xCount.Text = "x 10";
 						m_text10xCount.SetCharacterSize(5.0f);
 						m_text10xCount.SetColor(Color.white);
-						UnityUtil.SetLayerRecursively(m_text10xCount, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_text10xCount, UnityLayer.Show_NoInput);
 					}
 					else
 					{
@@ -1025,13 +1025,13 @@ public class GachaV2UICamera : MonoBehaviour
 						{
 							TransformUtil.LocalPositionY(m_text10xPrice.transform, 0f);
 						}
-						UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_text10xPrice.gameObject, UnityLayer.Show_NoInput);
 					}
 
 					if (UserInfo.Data.m_iGachaGoldPearlTicket > 0)
 					{
 						iPrice = m_goldPearlGachaData.m_iTicketPrice;
-						UnityUtil.SetLayerRecursively(m_objPriceGoldPearlKey, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_objPriceGoldPearlKey, UnityLayer.Show_NoInput);
 						m_textPrice.Text = "x " + Localization.GetRealCurrency(iPrice);
 						m_textPrice.SetCharacterSize(5.0f);
 						m_textPrice.SetColor(Color.white);
@@ -1040,7 +1040,7 @@ public class GachaV2UICamera : MonoBehaviour
 					{
 						gachaId = m_goldPearlGachaData.m_strID;
 						iPrice = m_goldPearlGachaData.m_iGoldPrice;
-						UnityUtil.SetLayerRecursively(m_objGold, (int)UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_objGold, UnityLayer.Show_NoInput);
 						m_textPrice.Text = "x " + Localization.GetRealCurrency(iPrice);
 						m_textPrice.SetCharacterSize(5.0f);
 						m_textPrice.SetColor(Color.yellow);
@@ -1057,8 +1057,8 @@ public class GachaV2UICamera : MonoBehaviour
 								m_textPrice.Text = "x " + Localization.GetRealCurrency(item.gold_price);
 								m_textOldPrice.Text = Localization.GetRealCurrency(iPrice);
 								m_imgOldPriceLine.SetSize(15, m_imgOldPriceLine.height);
-								UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Show_NoInput);
-								UnityUtil.SetLayerRecursively(m_objEventTag, (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_objEventTag, UnityLayer.Show_NoInput);
 							}
 						}
 					}
@@ -1066,12 +1066,12 @@ public class GachaV2UICamera : MonoBehaviour
 				}
 			case GachaBoxName.CashPearl:
 				{
-					UnityUtil.SetLayerRecursively(m_textDesc.transform, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_objCashPearlBoxKeyLarge, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_tmGlow, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, (int)UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_textDesc.transform, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_objCashPearlBoxKeyLarge, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_tmGlow, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_btnPlay11Gacha.transform.parent, UnityLayer.Show_Input);
 
-					UnityUtil.SetLayerRecursively(m_text10xCount, (int)UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xCount, UnityLayer.Hide);
 
 					if (m_obj10xIcon != null)
 					{
@@ -1079,11 +1079,11 @@ public class GachaV2UICamera : MonoBehaviour
 						{
 							if (i == 0)
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Show_NoInput);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Show_NoInput);
 							}
 							else
 							{
-								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], (int)UnityLayer.Hide);
+								UnityUtil.SetLayerRecursively(m_obj10xIcon[i], UnityLayer.Hide);
 							}
 						}
 					}
@@ -1103,8 +1103,8 @@ public class GachaV2UICamera : MonoBehaviour
 					// state.
 					if (!UserInfo.IsUseFreePearlTicket)
 					{
-						UnityUtil.SetLayerRecursively(m_textPriceFree, (int)UnityLayer.Show_NoInput);
-						UnityUtil.SetLayerRecursively(m_textPrice, (int)UnityLayer.Hide);
+						UnityUtil.SetLayerRecursively(m_textPriceFree, UnityLayer.Show_NoInput);
+						UnityUtil.SetLayerRecursively(m_textPrice, UnityLayer.Hide);
 						m_textPriceFree.Text = Localization.Get("#GachaCashPearlNotice_Free", 1);
 						m_textPriceFree.SetCharacterSize(4.5f);
 					}
@@ -1113,13 +1113,13 @@ public class GachaV2UICamera : MonoBehaviour
 						if (UserInfo.Data.m_iGachaCashPearlTicket > 0)
 						{
 							iPrice = m_cashPearlGachaData.m_iTicketPrice;
-							UnityUtil.SetLayerRecursively(m_objPriceCashPearlKey, (int)UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_objPriceCashPearlKey, UnityLayer.Show_NoInput);
 							m_textPrice.SetColor(Color.white);
 						}
 						else
 						{
 							iPrice = m_cashPearlGachaData.m_iCashPrice;
-							UnityUtil.SetLayerRecursively(m_objCash, (int)UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_objCash, UnityLayer.Show_NoInput);
 						}
 						m_textPrice.Text = "x " + Localization.GetRealCurrency(iPrice);
 					}
@@ -1138,10 +1138,10 @@ public class GachaV2UICamera : MonoBehaviour
 					m_textEventTag.SetCharacterSize(4.0f);
 					m_textEventTag10x.SetCharacterSize(4.0f);
 
-					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_objEventTag, (int)UnityLayer.Hide);
-					UnityUtil.SetLayerRecursively(m_objEventTag10x, (int)UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_objEventTag, UnityLayer.Hide);
+					UnityUtil.SetLayerRecursively(m_objEventTag10x, UnityLayer.Hide);
 
 					gachaId = m_cashPearlGachaData.m_strID;
 					if (GachaPriceInfo.InstanceMap.ContainsKey(gachaId))
@@ -1155,8 +1155,8 @@ public class GachaV2UICamera : MonoBehaviour
 							m_textPrice.Text = "x " + Localization.GetRealCurrency(item.cash_price);
 							m_textOldPrice.Text = Localization.GetRealCurrency(m_cashPearlGachaData.m_iCashPrice);
 							m_imgOldPriceLine.SetSize(10, m_imgOldPriceLine.height);
-							UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, (int)UnityLayer.Show_NoInput);
-							UnityUtil.SetLayerRecursively(m_objEventTag, (int)UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_textOldPrice.gameObject, UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_objEventTag, UnityLayer.Show_NoInput);
 						}
 						if (item.cash10_price > 0)
 						{
@@ -1165,8 +1165,8 @@ public class GachaV2UICamera : MonoBehaviour
 							m_text10xPrice.SetCharacterSize(5.0f);
 							m_text10xPrice.Text = "x " + Localization.GetRealCurrency(item.cash10_price);
 							m_text10xOldPrice.Text = Localization.GetRealCurrency(m_cashPearlGachaData.m_iCashPrice * 10);
-							UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, (int)UnityLayer.Show_NoInput);
-							UnityUtil.SetLayerRecursively(m_objEventTag10x, (int)UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_text10xOldPrice.gameObject, UnityLayer.Show_NoInput);
+							UnityUtil.SetLayerRecursively(m_objEventTag10x, UnityLayer.Show_NoInput);
 						}
 					}
 					break;
@@ -1190,7 +1190,7 @@ public class GachaV2UICamera : MonoBehaviour
 	{
 		if (m_gacha3dBoxUI.m_eFrontBox == GachaBoxName.Cash)
 		{
-			UnityUtil.SetLayerRecursively(m_btnSelectCashGacha, (int)UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_btnSelectCashGacha, UnityLayer.Show_Input);
 			// The button's label key is the selected cash gacha's id.
 			m_btnSelectCashGacha.LocalizedText = m_cashGachaData.m_strID;
 			m_btnSelectCashGacha.scriptWithMethodToInvoke = this;
@@ -1199,7 +1199,7 @@ public class GachaV2UICamera : MonoBehaviour
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_btnSelectCashGacha, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_btnSelectCashGacha, UnityLayer.Hide);
 		}
 	}
 
@@ -1217,11 +1217,11 @@ public class GachaV2UICamera : MonoBehaviour
 
 			if (bIsDisplay)
 			{
-				UnityUtil.SetLayerRecursively(tempSclList, (int)UnityLayer.Show_Input);
+				UnityUtil.SetLayerRecursively(tempSclList, UnityLayer.Show_Input);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(tempSclList, (int)UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(tempSclList, UnityLayer.Hide);
 			}
 
 			if (m_gacha3dBoxUI.m_eFrontBox == GachaBoxName.Cash
@@ -1230,13 +1230,13 @@ public class GachaV2UICamera : MonoBehaviour
 				|| m_gacha3dBoxUI.m_eFrontBox == GachaBoxName.Ticket
 				|| m_gacha3dBoxUI.m_eFrontBox == GachaBoxName.Gold)
 			{
-				UnityUtil.SetLayerRecursively(m_textBtn1xName.transform, (int)UnityLayer.Show_NoInput);
-				UnityUtil.SetLayerRecursively(m_gacha1xBg.transform, (int)UnityLayer.Show_NoInput);
+				UnityUtil.SetLayerRecursively(m_textBtn1xName.transform, UnityLayer.Show_NoInput);
+				UnityUtil.SetLayerRecursively(m_gacha1xBg.transform, UnityLayer.Show_NoInput);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(m_textBtn1xName.transform, (int)UnityLayer.Hide);
-				UnityUtil.SetLayerRecursively(m_gacha1xBg.transform, (int)UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_textBtn1xName.transform, UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_gacha1xBg.transform, UnityLayer.Hide);
 			}
 		}
 
@@ -1332,12 +1332,12 @@ public class GachaV2UICamera : MonoBehaviour
 			// order and hold at most five buttons.
 			if (i == (int)eBoxName)
 			{
-				m_objGachaBoxsOutline[i].layer = (int)UnityLayer.Show_NoInput;
+				m_objGachaBoxsOutline[i].layer = UnityLayer.Show_NoInput;
 				m_GachaBoxsButtonAni[i].Play();
 			}
 			else
 			{
-				m_objGachaBoxsOutline[i].layer = (int)UnityLayer.Hide;
+				m_objGachaBoxsOutline[i].layer = UnityLayer.Hide;
 				m_GachaBoxsButtonAni[i].Stop();
 			}
 		}

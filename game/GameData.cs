@@ -1627,11 +1627,11 @@ public class GameData : MonoBehaviour {
 			}
 			else if(key == "B_")
 			{
-				result = (int)(result | (int)BIG_RARE_ITEM.BIG);
+				result = result | (int)BIG_RARE_ITEM.BIG;
 			}
 			else if(key == "R_")
 			{
-				result = (int)(result | (int)BIG_RARE_ITEM.RARE);
+				result = result | (int)BIG_RARE_ITEM.RARE;
 			}
 			
 			// Stops scanning once both flags are set.
@@ -1664,11 +1664,11 @@ public class GameData : MonoBehaviour {
 					}
 					else if(key == "B_")
 					{
-						result = (int)(result | (int)BIG_RARE_ITEM.BIG);
+						result = result | (int)BIG_RARE_ITEM.BIG;
 					}
 					else if(key == "R_")
 					{
-						result = (int)(result | (int)BIG_RARE_ITEM.RARE);
+						result = result | (int)BIG_RARE_ITEM.RARE;
 					}
 					
 					// This break leaves only the inner loop. Later sockets are still visited but
@@ -1706,11 +1706,11 @@ public class GameData : MonoBehaviour {
 			}
 			else if(key == "B_")
 			{
-				result = (int)(result | (int)BIG_RARE_ITEM.BIG);
+				result = result | (int)BIG_RARE_ITEM.BIG;
 			}
 			else if(key == "R_")
 			{
-				result = (int)(result | (int)BIG_RARE_ITEM.RARE);
+				result = result | (int)BIG_RARE_ITEM.RARE;
 			}
 			
 			if(result == (int)(BIG_RARE_ITEM.BIG | BIG_RARE_ITEM.RARE))
@@ -1741,11 +1741,11 @@ public class GameData : MonoBehaviour {
 					}
 					else if(key == "B_")
 					{
-						result = (int)(result | (int)BIG_RARE_ITEM.BIG);
+						result = result | (int)BIG_RARE_ITEM.BIG;
 					}
 					else if(key == "R_")
 					{
-						result = (int)(result | (int)BIG_RARE_ITEM.RARE);
+						result = result | (int)BIG_RARE_ITEM.RARE;
 					}
 					
 					if(result == (int)(BIG_RARE_ITEM.BIG | BIG_RARE_ITEM.RARE))
@@ -1784,11 +1784,11 @@ public class GameData : MonoBehaviour {
 			}
 			else if(key == "B_")
 			{
-				result = (int)(result | (int)BIG_RARE_ITEM.BIG);
+				result = result | (int)BIG_RARE_ITEM.BIG;
 			}
 			else if(key == "R_")
 			{
-				result = (int)(result | (int)BIG_RARE_ITEM.RARE);
+				result = result | (int)BIG_RARE_ITEM.RARE;
 			}
 			
 			if(result == (int)(BIG_RARE_ITEM.BIG | BIG_RARE_ITEM.RARE))
@@ -4426,7 +4426,7 @@ public class GameData : MonoBehaviour {
 			return null;
 		}
 		
-		GameObject clone = (GameObject) Instantiate(resGo);
+		GameObject clone = Instantiate(resGo);
 		if(bShowMaker)
 		{
 			AttachMakerIcon(clone.transform, rod.m_iMaker);
@@ -4444,7 +4444,7 @@ public class GameData : MonoBehaviour {
 			return null;
 		}
 		
-		GameObject clone = (GameObject) Instantiate(resGo);
+		GameObject clone = Instantiate(resGo);
 		if(bShowMaker)
 		{
 			AttachMakerIcon(clone.transform, reel.m_iMaker);
@@ -4462,7 +4462,7 @@ public class GameData : MonoBehaviour {
 			return null;
 		}
 		
-		GameObject clone = (GameObject) Instantiate(resGo);
+		GameObject clone = Instantiate(resGo);
 		if(bShowMaker)
 		{
 			AttachMakerIcon(clone.transform, lure.m_iMaker);
@@ -4480,7 +4480,7 @@ public class GameData : MonoBehaviour {
 			return null;
 		}
 		
-		GameObject clone = (GameObject) Instantiate(resGo);
+		GameObject clone = Instantiate(resGo);
 		if(bShowMaker)
 		{
 			AttachMakerIcon(clone.transform, line.m_iMaker);
@@ -4498,7 +4498,7 @@ public class GameData : MonoBehaviour {
 			return null;
 		}
 		
-		GameObject clone = (GameObject) Instantiate(resGo);
+		GameObject clone = Instantiate(resGo);
 		if(bShowMaker)
 		{
 			AttachMakerIcon(clone.transform, etc.m_iMaker);
@@ -4516,7 +4516,7 @@ public class GameData : MonoBehaviour {
 			return null;
 		}
 		
-		GameObject clone = (GameObject) Instantiate(resGo);
+		GameObject clone = Instantiate(resGo);
 
 		return clone;
 	}
@@ -4777,7 +4777,7 @@ public class GameData : MonoBehaviour {
 
 		// Counts partial cycles, floored at the end. For example, 100 + floor(5 × 2700 / 1800) =
 		// 100 + floor(7.5) = 107.
-		float periodDuration = ((float)totalSeconds / (float)maxSec);
+		float periodDuration = (totalSeconds / (float)maxSec);
 		iOpenedFishGold = primeGold + Mathf.FloorToInt(goldPerGrowth * periodDuration);
 
 		return iOpenedFishGold;
@@ -4887,7 +4887,7 @@ public class GameData : MonoBehaviour {
 			return 0f;
 		}
 		
-		return (float)iExp / (float)curExp;
+		return iExp / (float)curExp;
 	}
 	
 	public static int GetJewelleryExpPercent(int iGrade, int iExp)
@@ -4902,7 +4902,7 @@ public class GameData : MonoBehaviour {
 			return 0;
 		}
 		
-		return (int)((float)iExp / (float)curExp * 100f);
+		return (int)(iExp / (float)curExp * 100f);
 	}
 	
 	public static bool CheckUpgradePearl(EquipSocketItemInfo info)
@@ -5332,9 +5332,9 @@ public class GameData : MonoBehaviour {
 		
 		// The evolution value is in units of 1/10000. For example, damage 1000 and value 500 give
 		// a bonus of 50.
-		float bonusratio = (float)GetEvolutionDamage(iEvoGrade) / 10000f;
+		float bonusratio = GetEvolutionDamage(iEvoGrade) / 10000f;
 		
-		int plusdmg = (int)((float)damage * bonusratio);
+		int plusdmg = (int)(damage * bonusratio);
 		
 		return plusdmg;
 	}

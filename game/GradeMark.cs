@@ -56,7 +56,7 @@ public class GradeMark : MonoBehaviour
 		foreach( SpriteRoot sprite in m_arrSpriteGrade )
 		{
 			sprite.Color = c;
-			UnityUtil.SetLayerRecursively( sprite.transform , (int)UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( sprite.transform , UnityLayer.Hide );
 		}
 		
 		// HideAllObject may run before Start, so the background sprites are fetched here if still
@@ -68,8 +68,8 @@ public class GradeMark : MonoBehaviour
 		
 		m_spirteBgGold.Color = c;
 		m_spirteBgSilver.Color = c;
-		UnityUtil.SetLayerRecursively( m_spirteBgGold.transform , (int)UnityLayer.Hide );
-		UnityUtil.SetLayerRecursively( m_spirteBgSilver.transform , (int)UnityLayer.Hide );
+		UnityUtil.SetLayerRecursively( m_spirteBgGold.transform , UnityLayer.Hide );
+		UnityUtil.SetLayerRecursively( m_spirteBgSilver.transform , UnityLayer.Hide );
 	}
 	
 	public void PlayAnimation( int iGrade , float fDelay )
@@ -83,9 +83,9 @@ public class GradeMark : MonoBehaviour
 			// The previous grade is hidden while the delay runs, so the old badge does not show
 			// until the new one appears.
 			if( m_spriteCurrMark != null )
-				UnityUtil.SetLayerRecursively( m_spriteCurrMark.transform , (int)UnityLayer.Hide );
+				UnityUtil.SetLayerRecursively( m_spriteCurrMark.transform , UnityLayer.Hide );
 			if( m_spriteCurrBG != null )
-				UnityUtil.SetLayerRecursively( m_spriteCurrBG.transform , (int)UnityLayer.Hide );
+				UnityUtil.SetLayerRecursively( m_spriteCurrBG.transform , UnityLayer.Hide );
 			
 			StartCoroutine( PlayAnimationAfter( iGrade , fDelay ) );
 		}
@@ -129,12 +129,12 @@ public class GradeMark : MonoBehaviour
 			// Grades are 1-based while the array is 0-based; grade 0 shows no mark.
 			if( i+1 == m_iGrade )
 			{
-				UnityUtil.SetLayerRecursively( m_arrSpriteGrade[i] , (int)UnityLayer.Show_NoInput );
+				UnityUtil.SetLayerRecursively( m_arrSpriteGrade[i] , UnityLayer.Show_NoInput );
 				m_spriteCurrMark = m_arrSpriteGrade[i];
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively( m_arrSpriteGrade[i] , (int)UnityLayer.Hide );
+				UnityUtil.SetLayerRecursively( m_arrSpriteGrade[i] , UnityLayer.Hide );
 			}
 		}
 		
@@ -143,20 +143,20 @@ public class GradeMark : MonoBehaviour
 		if( m_iGrade == 0 )
 		{
 			//물고기 없음
-			UnityUtil.SetLayerRecursively( m_objGradeBgGold , (int)UnityLayer.Hide );
-			UnityUtil.SetLayerRecursively( m_objGradeBgSilver , (int)UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_objGradeBgGold , UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_objGradeBgSilver , UnityLayer.Hide );
 		}
 		else if( m_iGrade >= Grade_A )
 		{
-			UnityUtil.SetLayerRecursively( m_objGradeBgGold , (int)UnityLayer.Show_NoInput );
-			UnityUtil.SetLayerRecursively( m_objGradeBgSilver , (int)UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_objGradeBgGold , UnityLayer.Show_NoInput );
+			UnityUtil.SetLayerRecursively( m_objGradeBgSilver , UnityLayer.Hide );
 			
 			m_spriteCurrBG = m_spirteBgGold;
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively( m_objGradeBgGold , (int)UnityLayer.Hide );
-			UnityUtil.SetLayerRecursively( m_objGradeBgSilver , (int)UnityLayer.Show_NoInput );
+			UnityUtil.SetLayerRecursively( m_objGradeBgGold , UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_objGradeBgSilver , UnityLayer.Show_NoInput );
 			
 			m_spriteCurrBG = m_spirteBgSilver;
 		}

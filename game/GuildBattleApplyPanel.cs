@@ -106,11 +106,11 @@ public class GuildBattleApplyPanel : MonoBehaviour, GuildBattlePanelBase {
 			// When the UI state lags the real state, the text is only shown for Waiting and then
 			// uses the UIEnd time.
 			if( GuildInfo.Battle.m_iState != GuildInfo.Battle.m_iStateForUI ) {
-				if( GuildInfo.Battle.m_iStateForUI == ( int )GuildBattleInfo.STATE_WAITING ) {
-					m_sclText.SetText( GetBeginDesc( ( int )GuildBattleInfo.NEXT_MATCHING ) );
+				if( GuildInfo.Battle.m_iStateForUI == GuildBattleInfo.STATE_WAITING ) {
+					m_sclText.SetText( GetBeginDesc( GuildBattleInfo.NEXT_MATCHING ) );
 				}
 			} else {
-				m_sclText.SetText( GetBeginDesc( ( int )GuildBattleInfo.STATE_MATCHING ) );
+				m_sclText.SetText( GetBeginDesc( GuildBattleInfo.STATE_MATCHING ) );
 			}
 		}
 	}
@@ -194,11 +194,11 @@ public class GuildBattleApplyPanel : MonoBehaviour, GuildBattlePanelBase {
 		// Apply type is only meaningful in the Apply phase; other phases leave it Unknown.
 		m_eApplyType = ApplyType.Unknown;
 		
-		if( GuildInfo.Battle.m_iStateForUI == ( int )GuildBattleInfo.STATE_MATCHING ) {
+		if( GuildInfo.Battle.m_iStateForUI == GuildBattleInfo.STATE_MATCHING ) {
 			m_eUIType = UIType.Matching;
-		} else if( GuildInfo.Battle.m_iStateForUI == ( int )GuildBattleInfo.STATE_WAITING ) {
+		} else if( GuildInfo.Battle.m_iStateForUI == GuildBattleInfo.STATE_WAITING ) {
 			m_eUIType = UIType.Waiting;
-		} else if( GuildInfo.Battle.m_iStateForUI == ( int )GuildBattleInfo.STATE_RUNNING ) {
+		} else if( GuildInfo.Battle.m_iStateForUI == GuildBattleInfo.STATE_RUNNING ) {
 			m_eUIType = UIType.Running;
 		} else {
 			m_eUIType = UIType.Apply;
@@ -228,23 +228,23 @@ public class GuildBattleApplyPanel : MonoBehaviour, GuildBattlePanelBase {
 		
 		switch( m_eUIType ) {
 		case UIType.Apply:
-			iBattleState = ( int )GuildBattleInfo.STATE_MATCHING;
+			iBattleState = GuildBattleInfo.STATE_MATCHING;
 			// Apply Timer가 종료될 때 신청한 상태라면 Matching으로, 신청안한 상태라면 매칭 예외상황으로 UI만 변경
 			m_eUIType = GuildInfo.Battle.m_bApply ? UIType.Matching : UIType.MatchingException;
 			break;
 			
 		case UIType.Matching:
-			iBattleState = ( int )GuildBattleInfo.STATE_RUNNING;
+			iBattleState = GuildBattleInfo.STATE_RUNNING;
 			m_eUIType = UIType.MatchingToRunning;
 			break;
 			
 		case UIType.Running:
-			iBattleState = ( int )GuildBattleInfo.STATE_WAITING;
+			iBattleState = GuildBattleInfo.STATE_WAITING;
 			m_eUIType = UIType.Waiting;
 			break;
 			
 		case UIType.Waiting:
-			iBattleState = ( int )GuildBattleInfo.STATE_APPLY_NOW;
+			iBattleState = GuildBattleInfo.STATE_APPLY_NOW;
 			m_eUIType = UIType.WaitingToApply;
 			break;
 		}
@@ -379,7 +379,7 @@ public class GuildBattleApplyPanel : MonoBehaviour, GuildBattlePanelBase {
 			m_timerUI.gameObject.SetActive( false );
  
 			// The time-over text uses the finished state's ID, Matching or Waiting.
-			int iStateID = ( m_eUIType == UIType.MatchingToRunning ) ? ( int )GuildBattleInfo.STATE_MATCHING : ( int )GuildBattleInfo.STATE_WAITING;
+			int iStateID = ( m_eUIType == UIType.MatchingToRunning ) ? GuildBattleInfo.STATE_MATCHING : GuildBattleInfo.STATE_WAITING;
 			m_textTimeOver.LocalizedText = string.Format( "#GuildBattleState{0}_TimeOver", iStateID );
 			
 		} else {

@@ -107,7 +107,7 @@ public class GuildBattleVisualComponent : MonoBehaviour
         {
             // Example: 30 against 10 points gives a ratio of 0.75, so the left bar gets 0.6 + 0.3
             // = 0.9 and the right bar 0.6 + 0.1 = 0.7.
-            float ratio = (float) myTotalPoint / (float) totalPoint;
+            float ratio = myTotalPoint / (float) totalPoint;
             fDefaultLeft = m_fMoveRange * ratio;
             fDefaultRight = m_fMoveRange - fDefaultLeft;
         }

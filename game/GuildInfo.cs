@@ -1606,7 +1606,7 @@ public class GuildInfo
 			myGold = 100 / guild.m_listMember.Count;
 			return myGold.ToString();
 		}
-		float percent = (float)myGold / (float)totalGold * 100f;
+		float percent = myGold / (float)totalGold * 100f;
 		return string.Format("{0:0}", percent);
 	}
 

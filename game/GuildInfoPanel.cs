@@ -737,7 +737,7 @@ public class GuildInfoPanel : MonoBehaviour
 		if(curPoint > curMaxPoint)
 			curPoint = curMaxPoint;
 		
-		float fill_value     = (float)curPoint/(float)curMaxPoint;
+		float fill_value     = curPoint/(float)curMaxPoint;
     	string progress_text = string.Format("{0:0.0}%",(GameData.GetMakeValue2(fill_value)));
 	    m_guildProgressBar.UpdateProgress(fill_value,progress_text, false);		
 	}

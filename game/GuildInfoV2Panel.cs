@@ -917,7 +917,7 @@ public class GuildInfoV2Panel : MonoBehaviour
 
         // For example, 450 of 600 gives 0.75 before GameData.GetMakeValue2 formats it with one
         // decimal.
-        float progress = (float)curPoint / (float)curMaxPoint;
+        float progress = curPoint / (float)curMaxPoint;
         string progressText = string.Format("{0:0.0}%", GameData.GetMakeValue2(progress));
 
         m_guildProgressBar.UpdateProgress(progress, progressText, false);

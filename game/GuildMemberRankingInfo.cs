@@ -133,7 +133,7 @@ public class GuildMemberRankingInfo
 			if(nTotalGold > 0)
 			{
 				// Share of the guild total, e.g. 250 of 1000 gold gives 25.0.
-				rankingData.m_fGoldPercent = ((float)(serverRankingData.m_nGold) / (float)nTotalGold) * 100.0f;
+				rankingData.m_fGoldPercent = (serverRankingData.m_nGold / (float)nTotalGold) * 100.0f;
 				rankingData.m_nGold = serverRankingData.m_nGold;
 
 				// Counts how many members share each value, so ties get the same rank.
@@ -154,7 +154,7 @@ public class GuildMemberRankingInfo
 			if(iTotalExp > 0)
 			{
 				rankingData.m_iExp = serverRankingData.m_iExp;
-				rankingData.m_fExpPercent = (((float)serverRankingData.m_iExp / (float)iTotalExp) * 100.0f);
+				rankingData.m_fExpPercent = ((serverRankingData.m_iExp / (float)iTotalExp) * 100.0f);
 
 				if(dicExpRankingTable.ContainsKey(rankingData.m_iExp) == false)
 				{
@@ -317,7 +317,7 @@ public class GuildMemberRankingInfo
 
 	int CompareData(int x, int y)
 	{
-		return CompareData((long)x,(long)y);
+		return CompareData(x,(long)y);
 	}
 
 	/// <summary>

@@ -31,7 +31,7 @@ public class GuildTitleIconAni : MonoBehaviour {
         m_fScaleTime = fScaleTime;
 		m_fMoveTime = fMoveTime;
 		m_vTargetPos = vTargetPos;
-        m_tmTitleIcon = this.transform as Transform;
+        m_tmTitleIcon = transform;
         // Init must run before Play or PlayOnlyScale, since it sets the transform and hides the
         // icon at scale zero until the delay passes.
         m_tmTitleIcon.localScale = Vector3.zero;

@@ -117,9 +117,9 @@ public class Hub2Manager : MonoBehaviour {
 			if (s_instance == null) {
 				s_instance = new GameObject("@Hub2Manager") { layer = 14 }.AddComponent<Hub2Manager>();
 				s_instance.Init();
-				GameObject.DontDestroyOnLoad(s_instance as MonoBehaviour);
+				GameObject.DontDestroyOnLoad(s_instance);
 			}
-			return s_instance as Hub2Manager;
+			return s_instance;
 		}
 	}
 	
@@ -203,7 +203,7 @@ public class Hub2Manager : MonoBehaviour {
 			int x = 0;
 			long y = 0;
 			foreach (char c in uid) {
-			    y += (long)(c * x++);
+			    y += c * x++;
 			}
 			return y.ToString();
 		}

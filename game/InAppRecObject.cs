@@ -177,8 +177,8 @@ public class InAppRecObject : MonoBehaviour
 		m_popup.m_strItemAttr = GameData.GetRandomRodOption(discountItem.m_iGrade);
 		// A rod is always sold singly, with an option rolled at random for its grade.
 		m_popup.m_iItemCount = 1;
-		m_popup.m_fCash = (float)discountItem.m_iBuyCash;
-		m_popup.m_fGold = (float)discountItem.m_iBuyGold;
+		m_popup.m_fCash = discountItem.m_iBuyCash;
+		m_popup.m_fGold = discountItem.m_iBuyGold;
 
 		m_popup.m_fDiscountRate = fDiscountRate;
 		m_popup.m_iSaleCash = InAppRecommendation.AskBuyRod.m_iDiscountCash;
@@ -228,8 +228,8 @@ public class InAppRecObject : MonoBehaviour
 		m_popup.m_delegateCommand = DelegateHookingCommand;
 		m_popup.m_strItemId = discountItem.m_strID;
 		m_popup.m_iItemCount = iItemCount;
-		m_popup.m_fCash = (float)discountItem.m_iBuyCash;
-		m_popup.m_fGold = (float)discountItem.m_iBuyGold;
+		m_popup.m_fCash = discountItem.m_iBuyCash;
+		m_popup.m_fGold = discountItem.m_iBuyGold;
 		
 		m_popup.m_iSaleCash = InAppRecommendation.AskBuyLine.m_iDiscountCash;
 		m_popup.m_iSaleGold = InAppRecommendation.AskBuyLine.m_iDiscountGold;
@@ -273,8 +273,8 @@ public class InAppRecObject : MonoBehaviour
 		m_popup.m_delegateCommand = DelegateHookingCommand;
 		m_popup.m_strItemId = discountItem.m_strID;
 		m_popup.m_iItemCount = iItemCount;
-		m_popup.m_fCash = (float)discountItem.m_iBuyCash;
-		m_popup.m_fGold = (float)discountItem.m_iBuyGold;
+		m_popup.m_fCash = discountItem.m_iBuyCash;
+		m_popup.m_fGold = discountItem.m_iBuyGold;
 
 		m_popup.m_iSaleCash = InAppRecommendation.AskBuyLure.m_iDiscountCash;
 		m_popup.m_iSaleGold = InAppRecommendation.AskBuyLure.m_iDiscountGold;

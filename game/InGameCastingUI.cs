@@ -517,7 +517,7 @@ public partial class InGameCastingUI : MonoBehaviour
 
     private IEnumerator showAfter(int delayTime)
     {
-        yield return new WaitForSeconds((float)delayTime);
+        yield return new WaitForSeconds(delayTime);
         
         UnityUtil.SetLayerRecursively(m_CastingUIPanel.gameObject, 13);
         m_CastingUIPanel.BringIn();

@@ -81,8 +81,8 @@ public class InGameContestInfo : MonoBehaviour
 
 		// Any pending silhouette load for this component is cancelled first, so an older result
 		// cannot arrive after the new request.
-		FishLoader.CancelLoadSilhouette((MonoBehaviour)this);
-		FishLoader.LoadSilhouette( (MonoBehaviour)this, m_strContestFishId,
+		FishLoader.CancelLoadSilhouette(this);
+		FishLoader.LoadSilhouette(this, m_strContestFishId,
 		( SilhouetteLoadResult result ) =>
 		{
 			if(result.go == null)
@@ -99,7 +99,7 @@ public class InGameContestInfo : MonoBehaviour
 				m_objFish = null; 
 			}
 			
-			m_objFish = (GameObject)Instantiate(result.go); 
+			m_objFish = Instantiate(result.go); 
 			UnityUtil.SetLayerRecursively(m_objFish, 13);
 			
 			Transform tmFish = m_objFish.transform;

@@ -100,7 +100,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
         // twice.
         if (m_bInit == true) return;
 
-        UnityUtil.SetLayerRecursively(m_objBtnCover, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_objBtnCover, UnityLayer.Show_NoInput);
         m_btnRecord.AddInputDelegate(OnRecordButtonInput);
 
         InitTimer();
@@ -157,7 +157,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
         objTimer.transform.localPosition    = Vector3.zero;
         objTimer.transform.localScale       = Vector3.one;
         m_timerUI = objTimer.GetComponent<TimerUI>();
-        UnityUtil.SetLayerRecursively(m_timerUI.gameObject, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_timerUI.gameObject, UnityLayer.Show_NoInput);
     }
 
     void InitStartEffect()
@@ -603,7 +603,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
         GameObjectUtil.SmartActive(m_objDivisionNew, false);
         // The new mark is moved to the button-cover layer while the record popup is open, and back
         // to the UGUI layer when it closes.
-        UnityUtil.SetLayerRecursively(m_objDivisionNew, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_objDivisionNew, UnityLayer.Show_NoInput);
         UserInfo.Division.ShowFishCamera(UserInfo.Division.DivisionUID, UserInfo.UserUID, false, (PopupDivisionFishCamera popup) =>
         {
             // If a new record arrived while the popup was open, it is consumed here; otherwise the
@@ -616,7 +616,7 @@ public class InGameDivisionRankingPanel : MonoBehaviour
             }
 
             if(m_objDivisionNew != null)
-                UnityUtil.SetLayerRecursively(m_objDivisionNew, (int)UnityLayer.Show_Input);
+                UnityUtil.SetLayerRecursively(m_objDivisionNew, UnityLayer.Show_Input);
 
             if(UserInfo.Division.CheckAni(DivisionAniType.NewRankByFishList))
             {

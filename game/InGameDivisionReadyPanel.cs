@@ -320,7 +320,7 @@ public class InGameDivisionReadyPanel : MonoBehaviour
 	void UpdateApplyBtnUI()
 	{
 		// Both buttons are shown only in Apply; in every other state they are hidden.
-		if((int)m_eUIType == (int)UIType.Apply)
+		if(m_eUIType == (int)UIType.Apply)
 		{
 			m_btnApply.gameObject.SetActive(true);
 			m_btnAutoApply.gameObject.SetActive(true);

@@ -300,7 +300,7 @@ public class InGameDungeonFishInfo : MonoBehaviour
         else
         {
             m_panelComplete.gameObject.SetActive(true);
-            UnityUtil.SetLayerRecursively(m_panelComplete.transform, (int)UnityLayer.Show_NoInput);
+            UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Show_NoInput);
         }
     }
 
@@ -309,7 +309,7 @@ public class InGameDungeonFishInfo : MonoBehaviour
         yield return new WaitForSeconds(fDelay);
 
         m_panelComplete.gameObject.SetActive(true);
-        UnityUtil.SetLayerRecursively(m_panelComplete.transform, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Show_NoInput);
 
         SoundManager.Instance.PlayUISound(UI_SOUND.RecordStamp);
 
@@ -323,7 +323,7 @@ public class InGameDungeonFishInfo : MonoBehaviour
         m_panelComplete.gameObject.SetActive(false);
         // The stamp is moved back to the GUI layer when hidden; ShowComplete puts it on UI3 again,
         // so show and hide must stay paired.
-        UnityUtil.SetLayerRecursively(m_panelComplete.transform, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Hide);
     }
 
     void LoadFishSilhouette(string strFishId, bool bGot, DelegateLoadAfter delLoadAfter)
@@ -353,7 +353,7 @@ public class InGameDungeonFishInfo : MonoBehaviour
             }
 
             // 물고기 실루엣 오브젝트 생성.
-            m_objFish = GameObject.Instantiate(result.go) as GameObject;
+            m_objFish = GameObject.Instantiate(result.go);
 
             // 물고기 등급을 표시한다.
             SetFishGrade();
@@ -368,7 +368,7 @@ public class InGameDungeonFishInfo : MonoBehaviour
             SetShader(m_objFish, bGot);
 
             // 물고기 실루엣 오브젝트 레이어 변경.
-            UnityUtil.SetLayerRecursively(m_objFish.transform, (int)UnityLayer.Show_NoInput);
+            UnityUtil.SetLayerRecursively(m_objFish.transform, UnityLayer.Show_NoInput);
 
             // 물고기 실루엣 Transform 설정.
             tmObj = m_objFish.transform;

@@ -537,7 +537,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		MapLoader.LoadMap(MapInfo.currentMap.m_strFileName,
 			delegate (MapLoaderResult result)
 		{
-			m_objMap = Instantiate(result.goMap) as GameObject;
+			m_objMap = Instantiate(result.goMap);
 			m_objMap.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 			// The water script needs the child named msh_wave000. If it is missing, the loading
 			// state never advances and loading stays on this step.
@@ -1083,7 +1083,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 		MapLoader.LoadBoat(strBoatFileName, delegate (MapLoaderResult result)
 		{
-			m_objBoat = Instantiate(result.goBoat) as GameObject;
+			m_objBoat = Instantiate(result.goBoat);
 			m_objBoat.AddComponent<BoatObject>();
 			m_bLoadEndBoad = true;
 		});
@@ -1208,7 +1208,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 		// The two landing lights are clones of the main light, on layer 18 and parented to the
 		// map. They therefore go away when Exit destroys the map.
-		GameObject landing1stLight = Instantiate(m_tmMainLight.gameObject) as GameObject;
+		GameObject landing1stLight = Instantiate(m_tmMainLight.gameObject);
 		landing1stLight.layer = 18;
 		m_tm1stLandingLight = landing1stLight.transform;
 		m_tm1stLandingLight.name = "LandingLight1st";
@@ -1221,7 +1221,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		m_tm1stLandingLight.GetComponent<Light>().cullingMask = 262656;
 
 
-		GameObject landing2ndLight = Instantiate(m_tmMainLight.gameObject) as GameObject;
+		GameObject landing2ndLight = Instantiate(m_tmMainLight.gameObject);
 		landing2ndLight.layer = 18;
 		m_tm2ndLandingLight = landing2ndLight.transform;
 		m_tm2ndLandingLight.name = "LandingLight2nd";
@@ -1538,7 +1538,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 			}
 			else
 			{
-				GameObject objNewFish = Instantiate(result.go) as GameObject;
+				GameObject objNewFish = Instantiate(result.go);
 				if (objNewFish == null)
 				{
 					DebugUtil.LogError("Error! objNewFish == null");

@@ -319,7 +319,7 @@ public class InGameSkillPanel : MonoBehaviour
 		m_uiCamera = GameObject.FindWithTag("UICamera").GetComponent<Camera>();
 		// The inverse screen width is cached so the swipe distance can be turned into a screen
 		// fraction with a multiply.
-		m_fInvScreenWidth = 1f / (float)m_uiCamera.pixelWidth;
+		m_fInvScreenWidth = 1f / m_uiCamera.pixelWidth;
 		Transform transform = m_spriteReelButton.transform;
 		Vector3 vReelButtonPos = TackleData.vReelButtonPos;
 		// The reel sprite sits at z = 1, while the cast, start and push sprites below reuse the
@@ -1661,7 +1661,7 @@ public class InGameSkillPanel : MonoBehaviour
 			Vector3 localScale = m_tmReelButton.localScale;
 			// This returns true when the button is missing or already at or above the maximum, so
 			// callers waiting on it move on immediately.
-			if (!((double)localScale.x >= (double)fScaleMax))
+			if (!(localScale.x >= (double)fScaleMax))
 			{
 				localScale += Vector3.one * (Time.deltaTime * fSpeedPerSec);
 				if (localScale.x > fScaleMax)
@@ -1681,7 +1681,7 @@ public class InGameSkillPanel : MonoBehaviour
 		if (m_tmReelButton != null)
 		{
 			Vector3 localScale = m_tmReelButton.localScale;
-			if (!((double)localScale.x <= (double)fScaleMin))
+			if (!(localScale.x <= (double)fScaleMin))
 			{
 				localScale -= Vector3.one * (Time.deltaTime * fSpeedPerSec);
 				if (localScale.x < fScaleMin)

@@ -174,12 +174,12 @@ public sealed class InGameSkillProc : FSMState<SceneProcedure>
 
 		MapLoader.LoadMap(MapInfo.currentMap.m_strFileName, delegate (MapLoaderResult result)
 		{
-			m_objMap = Object.Instantiate(result.goMap) as GameObject;
+			m_objMap = Object.Instantiate(result.goMap);
 			m_objMap.transform.localPosition = Vector3.zero;
 
 			MapLoader.LoadBoat(MapInfo.currentMap.m_strFileName, delegate (MapLoaderResult boat)
 			{
-				m_objBoat = Object.Instantiate(boat.goBoat) as GameObject;
+				m_objBoat = Object.Instantiate(boat.goBoat);
 				m_objBoat.AddComponent<BoatObject>();
 				m_eLoadingState = SKILL_LOADING_STATE.LoadRod;
 			});

@@ -135,7 +135,7 @@ public class InGameSkillTension : MonoBehaviour
 
 
 		GameObject objCamera	= GameObject.FindWithTag("UICamera");
-		m_fInvScreenWidth		= 1.0f / (float)(objCamera.GetComponent<Camera>().pixelWidth);
+		m_fInvScreenWidth		= 1.0f / objCamera.GetComponent<Camera>().pixelWidth;
 		
 		m_bSparkleEffect		= false;
 		m_bSparkleScaleUp		= false;

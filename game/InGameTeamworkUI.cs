@@ -543,8 +543,8 @@ public class InGameTeamworkUI : MonoBehaviour
 	void UpdateTryCountUI(int iLeft, int iMax)
 	{
 		// The casts are no-ops because both values are already int.
-		int iTotal = (int)iLeft;
-		int iMaxTry = (int)iMax;
+		int iTotal = iLeft;
+		int iMaxTry = iMax;
 		m_textTryLeft.TextSP = iTotal.ToString();
 		m_textTryLeftAni.TextSP = iTotal.ToString();
 		m_textTryMax.TextSP = string.Format("/{0}", iMaxTry);

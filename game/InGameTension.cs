@@ -124,7 +124,7 @@ public class InGameTension : MonoBehaviour
 
 
 		GameObject objCamera	= GameObject.FindWithTag("UICamera");
-		m_fInvScreenWidth		= 1.0f / (float)(objCamera.GetComponent<Camera>().pixelWidth);
+		m_fInvScreenWidth		= 1.0f / objCamera.GetComponent<Camera>().pixelWidth;
 		
 		m_bSparkleEffect		= false;
 		m_bSparkleScaleUp		= false;

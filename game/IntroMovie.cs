@@ -175,7 +175,7 @@ public class IntroMovie : MonoBehaviour
     {
       if( gameobj != null )
       {
-        m_objIntroMap = Instantiate(gameobj) as GameObject;
+        m_objIntroMap = Instantiate(gameobj);
         m_objIntroMap.transform.parent = m_objParent.transform;
 
         // This null check comes after the transform has already been used on the line above.
@@ -275,7 +275,7 @@ public class IntroMovie : MonoBehaviour
     {
       if( gameobj != null )
       {
-        m_objIntroBoat = Instantiate(gameobj) as GameObject;
+        m_objIntroBoat = Instantiate(gameobj);
         m_objIntroBoat.transform.parent = m_objParent.transform;
         m_objIntroBoat.AddComponent<IntroBoatObject>();
       }
@@ -304,7 +304,7 @@ public class IntroMovie : MonoBehaviour
 
 
     // 0. LandingLight, LandingLight, LandingLight
-    GameObject firstlight = (GameObject)GameObject.Instantiate( m_tmMainLight.gameObject );
+    GameObject firstlight = GameObject.Instantiate( m_tmMainLight.gameObject );
     firstlight.transform.parent = m_objParent.transform;
     firstlight.layer = 18;
 
@@ -327,7 +327,7 @@ public class IntroMovie : MonoBehaviour
 
 
     // 1. LandingLight, LandingLight, LandingLight
-    GameObject secnlight = (GameObject)GameObject.Instantiate( m_tmMainLight.gameObject );
+    GameObject secnlight = GameObject.Instantiate( m_tmMainLight.gameObject );
     secnlight.transform.parent = m_objParent.transform;
     secnlight.layer = 18;
 
@@ -492,7 +492,7 @@ public class IntroMovie : MonoBehaviour
     {
       if( gameobj != null )
       {
-        m_objIntroFish = Instantiate(gameobj) as GameObject;
+        m_objIntroFish = Instantiate(gameobj);
 
         if( m_objIntroFish == null )
         {

@@ -1232,7 +1232,7 @@ public class ItemLoader : MonoBehaviour
             for (int i = 0; i < readyQueue.Count; i++)
             {
                 T data = readyQueue[i];
-                ILoadData iData = (ILoadData)data;
+                ILoadData iData = data;
 
                 if (iData.GetState() == LoadState.Queue)
                 {

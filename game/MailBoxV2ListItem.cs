@@ -463,7 +463,7 @@ public class MailBoxV2ListItem : MonoBehaviour {
 		   && !GameData.IsRod(m_fishingMail.m_strItemID)
 		   && !GameData.IsReel(m_fishingMail.m_strItemID)     )
 		{
-			m_textCountSP.Text = GameData.ChangeValueString2((int)m_fishingMail.m_iItemCount, 2);
+			m_textCountSP.Text = GameData.ChangeValueString2(m_fishingMail.m_iItemCount, 2);
 		}
 	}
 	

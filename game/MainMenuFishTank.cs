@@ -21,7 +21,7 @@ public class MainMenuFishTank : MonoBehaviour
 			int n = Random.Range(0, m_prefabFish.Length);
 			GameObject prefab = m_prefabFish[n];
 
-			GameObject fish = Instantiate(prefab) as GameObject ;
+			GameObject fish = Instantiate(prefab) ;
 			// Each axis is a random point inside the box half-size, so fish fall within the
 			// collider around its origin.
 			Vector3 v = new Vector3(Random.Range(-m_box.size.x, m_box.size.x) / 2, 

@@ -1656,7 +1656,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
         if (D.L) { Debug.Log(D.F + "OnGo"); }
         m_aniShip.Stop();
         m_aniGo.Stop();
-        ((SpriteRoot)m_spriteWave).gameObject.layer = LAYER_INVISIBLE;
+        m_spriteWave.gameObject.layer = LAYER_INVISIBLE;
         m_aniShipForward.Show(true);
 
         if (m_particleShip != null)

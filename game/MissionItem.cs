@@ -150,7 +150,7 @@ public class MissionItem : MonoBehaviour
 
 	GameObject AttachFish(GameObject prefab, string strShader)
 	{
-		GameObject go = (GameObject)Instantiate(prefab);
+		GameObject go = Instantiate(prefab);
 		MeshRenderer renderer = go.GetComponentInChildren<MeshRenderer>();
 		if (renderer != null)
 			renderer.material.shader = Shader.Find(strShader);

@@ -141,7 +141,7 @@ public class NpcImageLoader : MonoBehaviour
 		};
 
 		// 텍스쳐 비율 구해서 세로 기준 비율 가로크기 대입.
-		float tex_ratio = (float)tex.width / (float)tex.height;
+		float tex_ratio = tex.width / (float)tex.height;
 		// Height is normalized to 1 and width scaled by the aspect ratio, so a 1024x512 texture
 		// with the full rect gives a quad 2 wide and 1 tall.
 		float height_ratio = 1.0f;	// 세로 기준 비율

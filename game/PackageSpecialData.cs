@@ -91,7 +91,7 @@ public class PackageSpecialData {
         // The lists are cleared before the checks, so a null or incomplete response leaves the
         // shop empty rather than stale.
         Clear();
-        if ((object)jres == null)
+        if (jres == null)
             return;
         // Both package keys must be present. If either is missing, nothing is loaded, not even the
         // one that exists.
@@ -255,11 +255,11 @@ public class PackageSpecialData {
             {
                 if(info1.m_iUISortOrder > info2.m_iUISortOrder)
                 {
-                    return (int)PACKAGESTORE_SORT.ORDER == 0 ? 1 : -1;
+                    return PACKAGESTORE_SORT.ORDER == 0 ? 1 : -1;
                 }
                 else  if(info1.m_iUISortOrder < info2.m_iUISortOrder)
                 {
-                    return (int)PACKAGESTORE_SORT.ORDER == 0 ? -1 : 1;
+                    return PACKAGESTORE_SORT.ORDER == 0 ? -1 : 1;
                 }
                 return 0;
             }
@@ -272,11 +272,11 @@ public class PackageSpecialData {
 
             if (info1.m_iUISortOrder > info2.m_iUISortOrder)
             {
-                return (int)PACKAGESTORE_SORT.ORDER == 0 ? 1 : -1;
+                return PACKAGESTORE_SORT.ORDER == 0 ? 1 : -1;
             }
             else if (info1.m_iUISortOrder < info2.m_iUISortOrder)
             {
-                return (int)PACKAGESTORE_SORT.ORDER == 0 ? -1 : 1;
+                return PACKAGESTORE_SORT.ORDER == 0 ? -1 : 1;
             }          
             return 0;
 
@@ -291,7 +291,7 @@ public class PackageSpecialData {
     /// </summary>
     public static void Reflash(JSONObject jres)
     {
-        if ((object)jres == null)
+        if (jres == null)
             return;
         if (jres.IsExists("limited_inapp_package_2") == false)
             return;

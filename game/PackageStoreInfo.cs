@@ -165,11 +165,11 @@ public class PackageSpecialStoreInfo
 					if ( info1.m_iUISortOrder > info2.m_iUISortOrder )
 					{
 						// Under ASC a higher m_iUISortOrder sorts later. DESC reverses this.
-						return ( int )PACKAGESTORE_SORT.ORDER == ( int )PACKAGESTORE_SORT_ORDER.ASC ? 1 : -1;
+						return PACKAGESTORE_SORT.ORDER == ( int )PACKAGESTORE_SORT_ORDER.ASC ? 1 : -1;
 					}
 					else if ( info1.m_iUISortOrder < info2.m_iUISortOrder )
 					{
-						return ( int )PACKAGESTORE_SORT.ORDER == ( int )PACKAGESTORE_SORT_ORDER.ASC ? -1 : 1;
+						return PACKAGESTORE_SORT.ORDER == ( int )PACKAGESTORE_SORT_ORDER.ASC ? -1 : 1;
 					}
 					
 					return 0;

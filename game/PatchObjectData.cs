@@ -20,7 +20,7 @@ public class PatchObjectData
     /// </summary>
     public PatchObjectData(JSONObject json)
     {
-        if ((object)json != null)
+        if (json != null)
         {
             m_jsonPatchObject = json;
         }

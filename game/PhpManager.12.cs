@@ -40,7 +40,7 @@ partial class PhpManager : MonoBehaviour
 		// fields filled in.
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResFeverStart res_err = (FishingResFeverStart)req.NewRes;
+			FishingResFeverStart res_err = req.NewRes;
 			func(res_err);
 			yield break;
 		}
@@ -53,7 +53,7 @@ partial class PhpManager : MonoBehaviour
 		if (D.L)
 			Debug.LogError("Fever");
 
-		FishingResFeverStart res = (FishingResFeverStart)req.NewRes;
+		FishingResFeverStart res = req.NewRes;
 		res.SetCommonRes(jres);
 
 		// Fever state changes only when the reply carries fever_info. Otherwise the previous
@@ -118,7 +118,7 @@ partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResFeverSync res_err = (FishingResFeverSync)req.NewRes;
+			FishingResFeverSync res_err = req.NewRes;
 			func(res_err);
 			yield break;
 		}
@@ -128,7 +128,7 @@ partial class PhpManager : MonoBehaviour
 		
 		JSONObject fervercontest = jres["fever_info"];
 
-		FishingResFeverSync res = (FishingResFeverSync)req.NewRes;
+		FishingResFeverSync res = req.NewRes;
 		res.SetCommonRes(jres);
 
 		if (fervercontest != null)
@@ -218,7 +218,7 @@ partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResFishBookReward res_err = (FishingResFishBookReward)req.NewRes;
+			FishingResFishBookReward res_err = req.NewRes;
 			// A transport failure reports code 200 to the callback, not a server code.
 			res_err.m_iReturnCode = 200;
 			func(res_err);
@@ -241,7 +241,7 @@ partial class PhpManager : MonoBehaviour
 
 		// Pending work from the reply is processed before the response object is filled in.
 		yield return StartCoroutine(ProcWaitingAfter(jres));
-		FishingResFishBookReward res = (FishingResFishBookReward)req.NewRes;
+		FishingResFishBookReward res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 
@@ -398,7 +398,7 @@ partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResFishBookSync res_err = (FishingResFishBookSync)req.NewRes;
+			FishingResFishBookSync res_err = req.NewRes;
 			func(res_err);
 			yield break;
 		}
@@ -413,7 +413,7 @@ partial class PhpManager : MonoBehaviour
 			code = jresult["code"].safeInt;
 		}
 
-		FishingResFishBookSync res = (FishingResFishBookSync)req.NewRes;
+		FishingResFishBookSync res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 
@@ -484,7 +484,7 @@ partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResDailyMission res_err = (FishingResDailyMission)req.NewRes;
+			FishingResDailyMission res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -586,7 +586,7 @@ partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResDailyMissionReward res_err = (FishingResDailyMissionReward)req.NewRes;
+			FishingResDailyMissionReward res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -606,7 +606,7 @@ partial class PhpManager : MonoBehaviour
 		CheckReturn(req, code, message);
 
 		yield return StartCoroutine(ProcWaitingAfter(jres));
-		FishingResDailyMissionReward res = (FishingResDailyMissionReward)req.NewRes;
+		FishingResDailyMissionReward res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 
@@ -773,7 +773,7 @@ partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResSocketEquip res_err = (FishingResSocketEquip)req.NewRes;
+			FishingResSocketEquip res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -792,7 +792,7 @@ partial class PhpManager : MonoBehaviour
 
 		CheckReturn(req, code, message);
 
-		FishingResSocketEquip res = (FishingResSocketEquip)req.NewRes;
+		FishingResSocketEquip res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 

@@ -212,7 +212,7 @@ partial class PhpManager
                 data.m_iRewardBronze = jRecordData["reward_bronze"].safeInt;
 
                 res.m_listSkillPractice.Add(data);
-                SkillInfo.SetRecordData((int)data.m_iSkillType, data);
+                SkillInfo.SetRecordData(data.m_iSkillType, data);
             }
 
             // 기획표 데이터
@@ -238,7 +238,7 @@ partial class PhpManager
                 data.m_iValueType = jTableData["value_type"].safeInt;
 
                 res.m_listSkillDesignTable.Add(data);
-                SkillInfo.SetTableData((int)data.m_iSkillType, data);
+                SkillInfo.SetTableData(data.m_iSkillType, data);
             }
         }
 
@@ -414,7 +414,7 @@ partial class PhpManager
                 }
 
                 // 신기록여부
-                SkillPracticeDesignTableData tableData = SkillInfo.GetTableData((int)data.m_iSkillType);
+                SkillPracticeDesignTableData tableData = SkillInfo.GetTableData(data.m_iSkillType);
                 // The comparison uses the previous best and the record this client submitted, not
                 // the record the server returned. The value type from the design table decides
                 // which direction counts as better.

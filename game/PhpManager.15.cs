@@ -55,7 +55,7 @@ internal partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres,out webtext))
 		{
-			FishingResTakeMailItem2 res_err = (FishingResTakeMailItem2)req.NewRes;
+			FishingResTakeMailItem2 res_err = req.NewRes;
 			// If the web check fails, the caller still gets a response object, with return code
 			// 200 and no fields read from the reply.
 			res_err.m_iReturnCode = 200;
@@ -83,7 +83,7 @@ internal partial class PhpManager : MonoBehaviour
 		
 		
 		
-		FishingResTakeMailItem2 res = (FishingResTakeMailItem2)req.NewRes;
+		FishingResTakeMailItem2 res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 		
@@ -257,7 +257,7 @@ internal partial class PhpManager : MonoBehaviour
 		// 웹검증
 		string webtext;
 		if (!EndWeb2(webres,out webtext)) {
-			FishingResUpgradeAccLevel res_err = (FishingResUpgradeAccLevel)req.NewRes;
+			FishingResUpgradeAccLevel res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -282,7 +282,7 @@ internal partial class PhpManager : MonoBehaviour
 		
 		
 		
-		FishingResUpgradeAccLevel res = (FishingResUpgradeAccLevel)req.NewRes;
+		FishingResUpgradeAccLevel res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 		
@@ -337,7 +337,7 @@ internal partial class PhpManager : MonoBehaviour
 		// 웹검증
 		string webtext;
 		if (!EndWeb2(webres,out webtext)) {
-			FishingResGachaProbabilityUrl res_err = (FishingResGachaProbabilityUrl)req.NewRes;
+			FishingResGachaProbabilityUrl res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -362,7 +362,7 @@ internal partial class PhpManager : MonoBehaviour
 		
 		
 		
-		FishingResGachaProbabilityUrl res = (FishingResGachaProbabilityUrl)req.NewRes;
+		FishingResGachaProbabilityUrl res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 		
@@ -422,7 +422,7 @@ internal partial class PhpManager : MonoBehaviour
 		// 웹검증
 		string webtext;
 		if (!EndWeb2(webres,out webtext)) {
-			FishingResItemDisassemble2 res_err = (FishingResItemDisassemble2)req.NewRes;
+			FishingResItemDisassemble2 res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -445,7 +445,7 @@ internal partial class PhpManager : MonoBehaviour
 		
 		
 		
-		FishingResItemDisassemble2 res = (FishingResItemDisassemble2)req.NewRes;
+		FishingResItemDisassemble2 res = req.NewRes;
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
 		// Cash, gold and new_mail are copied into the response whatever the return code. Only the
@@ -525,7 +525,7 @@ internal partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResInvitation3Update res_err = (FishingResInvitation3Update)req.NewRes;
+			FishingResInvitation3Update res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -549,7 +549,7 @@ internal partial class PhpManager : MonoBehaviour
 		yield return StartCoroutine(ProcWaitingAfter(jres));
 		
 		
-		FishingResInvitation3Update res = (FishingResInvitation3Update)req.NewRes;
+		FishingResInvitation3Update res = req.NewRes;
 		
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;
@@ -614,7 +614,7 @@ internal partial class PhpManager : MonoBehaviour
 		string webtext;
 		if (!EndWeb2(webres, out webtext))
 		{
-			FishingResInvitation3Send res_err = (FishingResInvitation3Send)req.NewRes;
+			FishingResInvitation3Send res_err = req.NewRes;
 			res_err.m_iReturnCode = 200;
 			func(res_err);
 			yield break;
@@ -638,7 +638,7 @@ internal partial class PhpManager : MonoBehaviour
 		yield return StartCoroutine(ProcWaitingAfter(jres));
 		
 		
-		FishingResInvitation3Send res = (FishingResInvitation3Send)req.NewRes;
+		FishingResInvitation3Send res = req.NewRes;
 		
 		res.SetCommonRes(jres);
 		res.m_iReturnCode = code;

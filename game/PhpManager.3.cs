@@ -213,7 +213,7 @@ internal partial class PhpManager : MonoBehaviour
 					{
 						UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
 					}
-					UnityUtil.SetLayerRecursively((MonoBehaviour)popup.m_buttonNo, 14);
+					UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
 					popup.m_delegateHide = new PopupCamera.DelegateHide(sender => { });
 					popup.m_delegateCommand = new PopupCamera.DelegateCommand((sender, yes) =>
 					{

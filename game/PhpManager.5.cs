@@ -184,7 +184,7 @@ internal partial class PhpManager : MonoBehaviour
 
         int code = -1;
         if (jresult.IsExists("code")){
-            code = (int)jresult["code"].safeInt;
+            code = jresult["code"].safeInt;
         }
         string message = jresult["message"].safeStr;
 
@@ -447,18 +447,18 @@ internal partial class PhpManager : MonoBehaviour
         {
             FishingContest c = new FishingContest();
             c.m_strID = contest["id"].safeStr;
-            c.m_iTimeBegin = (int)contest["time_begin"].safeInt;
-            c.m_iTimeEnd = (int)contest["time_end"].safeInt;
+            c.m_iTimeBegin = contest["time_begin"].safeInt;
+            c.m_iTimeEnd = contest["time_end"].safeInt;
             c.m_strDateBegin = UnityUtil.GetLeftTimeDateStr(-contest["time_begin"].safeInt);
             c.m_strDateEnd = UnityUtil.GetLeftTimeDateStr(-contest["time_end"].safeInt);
             c.m_strMapID = contest["map_id"].safeStr;
             c.m_strFishID = contest["fish_id"].safeStr;
             c.m_strRuleID = contest["rule_id"].safeStr;
-            c.m_iCostGold = (int)contest["cost_gold"].safeInt;
-            c.m_iCostCash = (int)contest["cost_cash"].safeInt;
+            c.m_iCostGold = contest["cost_gold"].safeInt;
+            c.m_iCostCash = contest["cost_cash"].safeInt;
 
-            c.m_iLevelMin = (int)contest["level_min"].safeInt;
-            c.m_iLevelMax = (int)contest["level_max"].safeInt;
+            c.m_iLevelMin = contest["level_min"].safeInt;
+            c.m_iLevelMax = contest["level_max"].safeInt;
             c.m_strCash = contest["text_cash"].safeStr;
             c.m_strGold = contest["text_gold"].safeStr;
             c.m_strEventName = contest["event"].safeStr;
@@ -488,7 +488,7 @@ internal partial class PhpManager : MonoBehaviour
             d.m_bGotFish1 = state["fish_state_1"].safeBool;
             d.m_bGotFish2 = state["fish_state_2"].safeBool;
             d.m_bGotFish3 = state["fish_state_3"].safeBool;
-            d.m_iLevel = (int)state["level"].safeInt;
+            d.m_iLevel = state["level"].safeInt;
 
             // 오픈상태 확인
             bool isOpen = state["is_open"].safeBool;
@@ -539,8 +539,8 @@ internal partial class PhpManager : MonoBehaviour
             info.m_strPrice_KO = jinfo["price_ko"].safeStr;
             info.m_strPrice_JP = jinfo["price_jp"].safeStr;
 
-            int iBeginLeftTime = (int)jinfo["begin_left_time"].safeInt;
-            int iEndLeftTime = (int)jinfo["end_left_time"].safeInt;
+            int iBeginLeftTime = jinfo["begin_left_time"].safeInt;
+            int iEndLeftTime = jinfo["end_left_time"].safeInt;
             info.m_dateBegin = UnityUtil.GetLeftTimeDate(iBeginLeftTime);
             info.m_dateEnd = UnityUtil.GetLeftTimeDate(iEndLeftTime);
 
@@ -555,7 +555,7 @@ internal partial class PhpManager : MonoBehaviour
                 DailyStoreItemInfo item = new DailyStoreItemInfo();
 
                 item.m_strItemID = jitem["id"].safeStr;
-                item.m_iNumber = (int)jitem["count"].safeInt;
+                item.m_iNumber = jitem["count"].safeInt;
                 item.m_strIconName = jitem["icon"].safeStr;
                 item.m_iPos = jitem["pos"].safeInt;
 
@@ -599,8 +599,8 @@ internal partial class PhpManager : MonoBehaviour
             info.m_strPrice_JP = jinfo["price_jp"].safeStr;
             info.m_iPercent = jinfo["percent"].safeInt;
 
-            int iBeginLeftTime = (int)jinfo["begin_left_time"].safeInt;
-            int iEndLeftTime = (int)jinfo["end_left_time"].safeInt;
+            int iBeginLeftTime = jinfo["begin_left_time"].safeInt;
+            int iEndLeftTime = jinfo["end_left_time"].safeInt;
             info.m_dateBegin = UnityUtil.GetLeftTimeDate(iBeginLeftTime);
             info.m_dateEnd = UnityUtil.GetLeftTimeDate(iEndLeftTime);
 
@@ -615,7 +615,7 @@ internal partial class PhpManager : MonoBehaviour
                 DailyStoreItemInfo item = new DailyStoreItemInfo();
 
                 item.m_strItemID = jitem["id"].safeStr;
-                item.m_iNumber = (int)jitem["count"].safeInt;
+                item.m_iNumber = jitem["count"].safeInt;
                 item.m_strIconName = jitem["icon"].safeStr;
                 item.m_iPos = jitem["pos"].safeInt;
 
@@ -665,15 +665,15 @@ internal partial class PhpManager : MonoBehaviour
             
             NoticeITem.str_EventIndex = jitem["index"].safeStr;
             
-            NoticeITem.m_BeginTimeZone = UnityUtil.GetLeftTimeDate((int)jitem["time_begin"].safeInt);
-            NoticeITem.m_EndTimeZone = UnityUtil.GetLeftTimeDate((int)jitem["time_end"].safeInt);
+            NoticeITem.m_BeginTimeZone = UnityUtil.GetLeftTimeDate(jitem["time_begin"].safeInt);
+            NoticeITem.m_EndTimeZone = UnityUtil.GetLeftTimeDate(jitem["time_end"].safeInt);
             
             NoticeITem.b_isHour = jitem["is_hour"].safeBool;
 
             foreach (JSONObject arrayItem in safeList(jitem["hour_catch"])) // 회차 정보
             {
-                int hour_begin = (int)arrayItem["time_left_begin"].safeInt;
-                int hour_end = (int)arrayItem["time_left_end"].safeInt;
+                int hour_begin = arrayItem["time_left_begin"].safeInt;
+                int hour_end = arrayItem["time_left_end"].safeInt;
                 NoticeTime noticeTimeItem = new NoticeTime();
 
                 noticeTimeItem.m_BeginTimeEvent = UnityUtil.GetLeftTimeDate(hour_begin);
@@ -695,9 +695,9 @@ internal partial class PhpManager : MonoBehaviour
         // Asset 수령 정보
         if (jres.IsExists("recv_pearl_point_list")) {
             foreach (JSONObject jitem in safeList(jres["recv_pearl_point_list"])) {
-                DateTime hour_lastReceiveTime = UnityUtil.GetLeftTimeDate((int)jitem["last_left_time"].safeInt); // 마지막 수령 일시
+                DateTime hour_lastReceiveTime = UnityUtil.GetLeftTimeDate(jitem["last_left_time"].safeInt); // 마지막 수령 일시
                 long pt_friend_Uid = jitem["rental_hub_uid"].safeLong; // 임대처 유저의 UID
-                int pt_receive = (int)jitem["sum_point"].safeInt;  // 수령 포인트(누적)
+                int pt_receive = jitem["sum_point"].safeInt;  // 수령 포인트(누적)
 
                 ReceivePearlPointInfo pearlPtItem = new ReceivePearlPointInfo();
 

@@ -424,7 +424,7 @@ internal partial class PhpManager : MonoBehaviour
         // As with purchases, a transport failure is reported to func as return code 200.
         if (EndWeb2(webres, out webtext) == false)
         {
-            FishingResBuyCashItem res_err = (FishingResBuyCashItem)req.NewRes;
+            FishingResBuyCashItem res_err = req.NewRes;
             res_err.m_iReturnCode = 200;
             func(res_err);
             yield break;
@@ -445,7 +445,7 @@ internal partial class PhpManager : MonoBehaviour
 
         yield return StartCoroutine(ProcWaitingAfter(jres));
 
-        FishingResBuyCashItem res = (FishingResBuyCashItem)req.NewRes;
+        FishingResBuyCashItem res = req.NewRes;
         res.SetCommonRes(jres);
         res.m_iReturnCode = code;
         res.m_strItemID = jres["item_id"].safeStr;

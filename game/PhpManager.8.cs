@@ -188,7 +188,7 @@ internal partial class PhpManager : MonoBehaviour
         {
             // An unreadable reply is reported to the caller as code 200, and none of the result
             // handling below runs.
-            FishingResFish res_err = (FishingResFish)req.NewRes;
+            FishingResFish res_err = req.NewRes;
             res_err.m_iReturnCode = 200;
             func(res_err);
             yield break;
@@ -208,7 +208,7 @@ internal partial class PhpManager : MonoBehaviour
         // Pending server-side work in the reply is handled before the response object is filled.
         yield return StartCoroutine(this.ProcWaitingAfter(jres));
 
-        FishingResFish res = (FishingResFish)req.NewRes;
+        FishingResFish res = req.NewRes;
         res.SetCommonRes(jres);
         res.m_iReturnCode = code;
         res.m_strFishID = jres["fish_id"].safeStr;

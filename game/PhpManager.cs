@@ -353,8 +353,8 @@ partial class PhpManager : MonoBehaviour
         j = 0;
         for(i = 0; i < bin.Length; ++i) {
             j = (j + i + key_enc) % 256;
-            int key = (int)TABLE[j];
-            int data= (int)bin[i];
+            int key = TABLE[j];
+            int data= bin[i];
             int ret = data ^ key;
             bin[i] = (byte)ret;
         }
@@ -405,8 +405,8 @@ partial class PhpManager : MonoBehaviour
         int j = 0;
         for(int i = 0; i < bin.Length; ++i) {
             j = (j + i + key_dec) % 256;
-            int enc = (int)PhpManagerUtil.EncryptTable[j];
-            int data= (int)bin[i];
+            int enc = PhpManagerUtil.EncryptTable[j];
+            int data= bin[i];
             int ret = data ^ enc;
             bin[i] = (byte)ret;
         }

@@ -437,7 +437,7 @@ public class PopupAchievementCamera : MonoBehaviour, IPopupCamera
         }
 
         // Dividing by zero guild entries gives NaN as a float result, not an exception.
-        m_fGuildCompleteRatio = (float)GuildInfo.Achievement.TotalComplete / (float)GuildInfo.Achievement.Data.Count;
+        m_fGuildCompleteRatio = GuildInfo.Achievement.TotalComplete / (float)GuildInfo.Achievement.Data.Count;
     }
 
     /// <summary>
@@ -475,7 +475,7 @@ public class PopupAchievementCamera : MonoBehaviour, IPopupCamera
         // With no achievements the ratio stays at its previous value, which is 0 on first use.
         if (listData.Count > 0)
         {
-            m_fUserCompleteRatio = (float)iCount / (float)listData.Count;
+            m_fUserCompleteRatio = iCount / (float)listData.Count;
         }
         AchievLoadLocalDevice();
     }

@@ -24,7 +24,7 @@ public class PopupAppPauseCamera : MonoBehaviour
 		int i = 0;
 		while (i < 20)
 		{
-			float d = (float)(i + 1) / 20f;
+			float d = (i + 1) / 20f;
 			c.a = 1f - d;
 			this.m_bg.Color = c;
 			yield return null;

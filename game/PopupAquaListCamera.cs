@@ -75,7 +75,7 @@ public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 			if (data == null)
 				continue;
 
-			GameObject objItem = Instantiate(m_prefabAquaItem) as GameObject;
+			GameObject objItem = Instantiate(m_prefabAquaItem);
 			AquaV2ListItem item = objItem.GetComponent<AquaV2ListItem>();
 			item.Init(i, data);
 			item.m_delEnterAqua = OnEnterAqua;
@@ -92,7 +92,7 @@ public class PopupAquaListCamera : MonoBehaviour, IPopupCamera
 			if (data.m_strID != data.m_strBaseID || GameData.IsAquaGuild(data.m_strID) || IsMyAqua(data.m_strBaseID))
 				continue;
 
-			GameObject objItem = Instantiate(m_prefabAquaItem) as GameObject;
+			GameObject objItem = Instantiate(m_prefabAquaItem);
 			AquaV2ListItem item = objItem.GetComponent<AquaV2ListItem>();
 			item.Init(m_listItem.Count, data);
 			item.SetUIType(AquaV2ListItemType.Shop);

@@ -84,7 +84,7 @@ public class PopupAquaMoveListCamera : MonoBehaviour, IPopupCamera
 		BCryptList<FishingAquarium> listAqua = UserInfo.Data.m_listAquarium;
 		for (int i = 0; i < listAqua.Count; ++i)
 		{
-			GameObject objItem = Instantiate(m_prefabAquaItem) as GameObject;
+			GameObject objItem = Instantiate(m_prefabAquaItem);
 			MyAquaListInfo item = objItem.GetComponent<MyAquaListInfo>();
 			item.Init(i, listAqua[i].m_strAquariumID, listAqua[i].m_nAquariumUpgrade, MyAquaListInfo.AquaListUIType.MoveFish);
 			item.ChangeUIType(MyAquaListInfo.AquaListUIType.MoveFish);

@@ -162,7 +162,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 				break;
 			}
 
-			GameObject ashleyItem = GameObject.Instantiate(objAshleyItem) as GameObject;
+			GameObject ashleyItem = GameObject.Instantiate(objAshleyItem);
 			ashleyItem.transform.parent = m_panel.gameObject.transform;
 			// Two rows of three: i=4 gives x=1, y=1, so localPosition (0, -5, -0.1).
 			int x = i % 3;
@@ -549,7 +549,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 	{
 		int nLebi = 0;
 		// The cast lets Unity's overloaded null check catch a destroyed plugin component.
-		if(((MonoBehaviour)PluginManager.Instance.InAppPlugIn) != null)
+		if(PluginManager.Instance.InAppPlugIn != null)
 		{
 			nLebi = PluginManager.Instance.InAppPlugIn.iapRequestBalance(UserInfo.HubUID.ToString());			
 		}

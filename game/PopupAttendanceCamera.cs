@@ -46,7 +46,7 @@ public class PopupAttendanceCamera : MonoBehaviour, IPopupCamera
 	public Camera GetCamera()
 	{
 		if( m_Camera == null )
-			m_Camera = GetComponent<Camera>() as Camera;
+			m_Camera = GetComponent<Camera>();
 		return m_Camera;
 	}
 	

@@ -54,7 +54,7 @@ public class PopupBattleResultCamera : MonoBehaviour, IPopupCamera
 	}	
     public Camera GetCamera()
     {
-        return GetComponent<Camera>() as Camera;
+        return GetComponent<Camera>();
 	}
 			
     public void OnEscape()
@@ -66,7 +66,7 @@ public class PopupBattleResultCamera : MonoBehaviour, IPopupCamera
 
     void Awake()
     {
-        UnityUtil.CheckRenderCamera(this, GetComponent<Camera>() as Camera);
+        UnityUtil.CheckRenderCamera(this, GetComponent<Camera>());
         UnityUtil.SetButtonScript(this);
         m_aniBlack = new TimeAnimation(0.2f,  DelegateAniBlack);
         m_aniBlack.HideJust();

@@ -212,7 +212,7 @@ public class PopupCameraManager : MonoBehaviour
 		}
 
 		// priority는 일반 팝업에게 낮으며 normal 팝업이 여러개 일 경우 깊이는 normla 팝업끼리만 변경.
-		popup.GetCamera().depth = (float)((high_priority ? 120 : 20) + new_stack.level);
+		popup.GetCamera().depth = (high_priority ? 120 : 20) + new_stack.level;
 
 		// 카메라의 원래 위치를 그대로 두면 안보이도록 설정.
 		int xPos = s_popup_pos_index / 1 % 100;

@@ -133,9 +133,9 @@ public class PopupCashV3Item2 : MonoBehaviour
 		string strCash = null;
 
 		suffix = Localization.Get("Ie_9999_01");
-		cashBase = (float)m_data.CashBase;
-		cashBonus = (float)m_data.CashBonus1;
-		cash2Bonus = (float)m_data.CashBonus2;
+		cashBase = m_data.CashBase;
+		cashBonus = m_data.CashBonus1;
+		cash2Bonus = m_data.CashBonus2;
 
 		strCash = Localization.GetRealCurrency((float)cashBase) + " " + suffix;
 		m_textCash.LocalizedText = strCash;

@@ -108,7 +108,7 @@ public class PopupComebackEventCamera : MonoBehaviour, IPopupCamera
 		// anchor transforms as rewards or the index runs past the array.
 		foreach(ComebackEventInfo.RewardInfo rewardInfo in dicData.Values)
 		{
-			GameObject objItem = Instantiate(m_objItem) as GameObject;
+			GameObject objItem = Instantiate(m_objItem);
 			objItem.transform.parent = m_tmArrPos[iIdx++];
 			objItem.transform.localPosition = Vector3.zero;
 			script = objItem.GetComponent<PopupComebackEventItem>();

@@ -109,11 +109,11 @@ public class PopupContestCamera : MonoBehaviour, IPopupCamera
 	{
 		// Slots moved to UI_3 are hidden and slots moved to UI_2 are shown, as the two data
 		// fillers use them.
-		UnityUtil.SetLayerRecursively(img, (int)UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(img, UnityLayer.Hide);
 	}
 	void SetHideLayer(SpriteRoot img)
 	{
-		UnityUtil.SetLayerRecursively(img, (int)UnityLayer.Show_NoInput);
+		UnityUtil.SetLayerRecursively(img, UnityLayer.Show_NoInput);
 	}
 
 	void OnChangeContestSchedule()
@@ -188,7 +188,7 @@ public class PopupContestCamera : MonoBehaviour, IPopupCamera
 		foreach (PopupContestItem item in m_listItem)
 		{
 			item.UnloadContestFish();
-			UnityUtil.SetLayerRecursively(item, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(item, UnityLayer.Hide);
 		}
 
 		List<FishingContest> listDoingContest = ContestInfo.GetDoingContestList(MapInfo.currentMap.m_strID);
@@ -200,7 +200,7 @@ public class PopupContestCamera : MonoBehaviour, IPopupCamera
 			if (i > m_listItem.Count - 1)
 				break;
 
-			UnityUtil.SetLayerRecursively(m_listItem[i], (int)UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_listItem[i], UnityLayer.Show_NoInput);
 			// Only running contests get the go-fishing callback. Result slots are filled with
 			// false and get none.
 			m_listItem[i].m_delGoFishing = DelegateGoFishing;
@@ -213,7 +213,7 @@ public class PopupContestCamera : MonoBehaviour, IPopupCamera
 		foreach (PopupContestItem item in m_listItem)
 		{
 			item.UnloadContestFish();
-			UnityUtil.SetLayerRecursively(item, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(item, UnityLayer.Hide);
 		}
 
 		List<FishingContest> listResultContest = ContestInfo.GetResultContestList(MapInfo.currentMap.m_strID);
@@ -224,7 +224,7 @@ public class PopupContestCamera : MonoBehaviour, IPopupCamera
 			if (i > m_listItem.Count - 1)
 				break;
 
-			UnityUtil.SetLayerRecursively(m_listItem[i], (int)UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_listItem[i], UnityLayer.Show_NoInput);
 			m_listItem[i++].Init(m_strContestTitle, item, false);
 		}
 	}

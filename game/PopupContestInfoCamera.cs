@@ -379,7 +379,7 @@ public class PopupContestInfoCamera : MonoBehaviour, IPopupCamera
 
 		m_objFish.transform.parent = m_tmFishParent;
 		m_objFish.transform.localScale = Vector3.one;
-		UnityUtil.SetLayerRecursively(m_objFish, (int)UnityLayer.Show_NoInput);
+		UnityUtil.SetLayerRecursively(m_objFish, UnityLayer.Show_NoInput);
 
 		UnityUtil.SetFishUITransform(m_dataFish, m_objFish, out ani, out m_rendererFish);
 

@@ -128,7 +128,7 @@ public class PopupContestInfoItem : MonoBehaviour
 		if (m_strItemId == null || m_strItemId == string.Empty || m_iItemCount == 0)
 		{
 			m_textPlus.LocalizedText = string.Empty;
-			UnityUtil.SetLayerRecursively(m_btnItemInfo.gameObject, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_btnItemInfo.gameObject, UnityLayer.Hide);
 		}
 		else
 		{

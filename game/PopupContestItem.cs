@@ -100,11 +100,11 @@ public class PopupContestItem : MonoBehaviour
                 m_textIng.Color = new Color(1f, 1f, 1f, v);
             });
             UnityUtil.SetHalfImageToBar(m_imgIngTag);
-            UnityUtil.SetLayerRecursively((MonoBehaviour)m_imgIngTag, 13);
+            UnityUtil.SetLayerRecursively(m_imgIngTag, 13);
         }
         else {
             m_aniTextIng.Stop();
-            UnityUtil.SetLayerRecursively((MonoBehaviour)m_imgIngTag, 14);
+            UnityUtil.SetLayerRecursively(m_imgIngTag, 14);
         }
 
     }
@@ -389,7 +389,7 @@ public class PopupContestItem : MonoBehaviour
                     return;
                 }
 
-                m_objContestFish = Instantiate(result.go) as GameObject;
+                m_objContestFish = Instantiate(result.go);
                 UnityUtil.SetLayerRecursively(m_objContestFish, 13);
                 Transform tmTarget = m_objContestFish.transform;
 

@@ -240,7 +240,7 @@ public class PopupContestRankingCamera : MonoBehaviour, IPopupCamera
 				// funcHide runs on every path that opens no popup, so the caller is always told.
 				funcHide();
 				
-				SResContestRanking res2 = res as SResContestRanking;
+				SResContestRanking res2 = res;
 				PopupCamera.ShowSimpleProtocolErrorMsg(res2);
 				return;
 			}

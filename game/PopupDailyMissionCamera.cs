@@ -231,14 +231,14 @@ public class PopupDailyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
         // counts as complete.
         int.TryParse(m_data.m_listEventInfo[m_resData.m_iSuccessCnt - 1].m_strValue1, out nTargetCnt);
         
-        UnityUtil.SetLayerRecursively(m_objCompleteImg, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_objCompleteImg, UnityLayer.Hide);
 
         if (nProgress >= nTargetCnt)
         {
             fPercent = 1.0f;
             // Moving the stamp image to GUILayer0 is what shows it. On GUILayer it stays hidden,
             // and it is reset to GUILayer on every call before this check.
-            UnityUtil.SetLayerRecursively(m_objCompleteImg, (int)UnityLayer.Show_NoInput);
+            UnityUtil.SetLayerRecursively(m_objCompleteImg, UnityLayer.Show_NoInput);
 
             string strKeyword = string.Format("#DailyMissionEventComplete{0}", m_resData.m_iSuccessCnt);
             m_textEventMsg.LocalizedText = strKeyword;

@@ -378,12 +378,12 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         {
             UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
             m_imgBlack.gameObject.SetActive(true);
-            m_imgBlack.gameObject.layer = (int)UnityLayer.Show_NoInput;
+            m_imgBlack.gameObject.layer = UnityLayer.Show_NoInput;
         }
         else if (ani == TimeAnimation.Ani.EndHide)
         {
             m_imgBlack.gameObject.SetActive(false);
-            m_imgBlack.gameObject.layer = (int)UnityLayer.Hide;
+            m_imgBlack.gameObject.layer = UnityLayer.Hide;
         }
     }
     #endregion
@@ -556,7 +556,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         Vector2 v = Vector2.one;
 
         h = m_cameraPopup.orthographicSize * 2.0f;
-        w = h * (float)Screen.width / (float)Screen.height;
+        w = h * Screen.width / Screen.height;
 
         // Scales only when the screen is more than 20 wider than the centre background, then takes
         // the smaller of the width and height ratios so the popup keeps its aspect and fits both
@@ -888,7 +888,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         m_textPointUP.Text = string.Format("+{0}", UserInfo.Division.AnimPoint.ToString("N0"));
         // Moved onto the render-texture cull layer so the popup camera draws it while animating;
         // PointUpAnimationAfter moves it back to PARTICLE once faded.
-        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, UnityLayer.Show_NoInput);
 
         Color c = m_textPointUP.Color;
         c.a = 0;
@@ -933,7 +933,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         // The text is faded to zero alpha through Color above; this line runs after the fade loop
         // has ended.
         m_textPointUP.color.a = 0;
-        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, (int)UnityLayer.GameParticle);
+        UnityUtil.SetLayerRecursively(m_textPointUP.gameObject, UnityLayer.GameParticle);
         yield return null;
     }
 

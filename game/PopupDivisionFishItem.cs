@@ -631,7 +631,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 					// missing model still shows something and the callbacks below still run.
 					result.go = Resources.Load("FishSilhouette/Prefabs/Fi_0006_01") as GameObject;
 				}
-				go = Instantiate(result.go) as GameObject;
+				go = Instantiate(result.go);
 
 				#region Check Status
 				string shader = string.Empty;

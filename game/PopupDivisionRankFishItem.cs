@@ -167,7 +167,7 @@ public class PopupDivisionRankFishItem : MonoBehaviour {
  			return;
  		}
  		
- 		objFish = Instantiate(result.go) as GameObject;
+ 		objFish = Instantiate(result.go);
  		
  		string strShader = string.Empty;
  		strShader = "Custom/Transparent";

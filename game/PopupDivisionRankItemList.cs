@@ -287,7 +287,7 @@ public class PopupDivisionRankItemList : MonoBehaviour
 			item.SetData( data);
 		} else {
 			GameObject goPrefabRankItem = Resources.Load( "UI/PopupPanel/PopupDivisionRankItem" ) as GameObject;
-			GameObject go = (GameObject)GameObject.Instantiate(goPrefabRankItem);
+			GameObject go = GameObject.Instantiate(goPrefabRankItem);
 			item = go.GetComponent<PopupDivisionRankItem>();
 			item.transform.parent = m_tmMyRank;
 			item.transform.LocalPosition(0,0,-0.1f);

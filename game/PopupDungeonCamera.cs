@@ -231,7 +231,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
 
         // iLevel holds the play level of the last map in the loop, not of the selected map.
         if (iLevel > 1) {
-            m_sclMap.ScrollListTo((float)m_iMapScrollIdx /(float)m_sclMap.Count);
+            m_sclMap.ScrollListTo(m_iMapScrollIdx /(float)m_sclMap.Count);
         }
 
         // Nothing is selected when no map was added, because the index 0 is then not below the
@@ -391,7 +391,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
 
         // Targets at index 0 or 1 are already in view, so no scroll happens.
         if (iTargetIdx > 1) {
-            m_sclStep.ScrollListTo((float)iTargetIdx / (float)m_sclStep.Count);
+            m_sclStep.ScrollListTo(iTargetIdx / (float)m_sclStep.Count);
         }
     }
 
@@ -555,7 +555,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
 
         // Scrolling runs again after one frame, once the lists have been laid out.
         if (m_iMapScrollIdx > 0) {
-            m_sclMap.ScrollListTo((float)m_iMapScrollIdx / (float)m_sclMap.Count);
+            m_sclMap.ScrollListTo(m_iMapScrollIdx / (float)m_sclMap.Count);
         }
 
         UpdateScrollListToTarget();

@@ -117,7 +117,7 @@ public class PopupDungeonInfoItem : MonoBehaviour
                     result.go = Resources.Load("FishSilhouette/Prefabs/Fi_0006_01") as GameObject;
                 }
 
-                obj = Instantiate(result.go as GameObject) as GameObject;
+                obj = Instantiate(result.go);
 
                 // Catchable fish draw as a silhouette; caught fish use the transparent shader.
                 if (m_eType == DungeonInfoItemType.Enable) {

@@ -540,7 +540,7 @@ public class PopupEquipDetailCamera : MonoBehaviour, IPopupCamera
             }
             else
             {
-                GameObject goOptionItem = GameObject.Instantiate(m_goRodOption) as GameObject;
+                GameObject goOptionItem = GameObject.Instantiate(m_goRodOption);
                 m_arrRodOption[i] = new PopupRodOptionItem(goOptionItem, i, false);
                 m_arrRodOption[i].m_tm.parent = m_goRodOption.transform.parent;
                 m_arrRodOption[i].Show(false);

@@ -69,7 +69,7 @@ public class PopupEquipDetailOtherCamera : MonoBehaviour, IPopupCamera
 		m_arrRodOption = new PopupRodOptionItem[5];
 		for (int i = 0; i < m_arrRodOption.Length; i++)
 		{
-			GameObject objOption = Instantiate(m_goRodOption) as GameObject;
+			GameObject objOption = Instantiate(m_goRodOption);
 			m_arrRodOption[i] = new PopupRodOptionItem(objOption, i, false);
 			m_arrRodOption[i].m_tm.parent = m_goRodOption.transform.parent;
 			m_arrRodOption[i].Show(false);

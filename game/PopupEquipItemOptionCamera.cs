@@ -145,7 +145,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 
 		for (int i=0; i<m_arrRodOption.Length; i++)
 		{
-			GameObject obj = Instantiate( m_goRodOption ) as GameObject;
+			GameObject obj = Instantiate( m_goRodOption );
 			m_arrRodOption[i] = new PopupRodOptionItem( obj, i );
 			m_arrRodOption[i].m_tm.parent = m_goRodOption.transform.parent;
 			m_arrRodOption[i].Show( false );
@@ -316,7 +316,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 
 		// The close button always reads "#ButtonClose". The description depends on whether this
 		// item UID is already equipped.
-		if ( (int)UIType.Notice == (int)m_uitype )
+		if ( (int)UIType.Notice == m_uitype )
 		{
 			m_btnYes.LocalizedText = "#ButtonClose";
 

@@ -461,7 +461,7 @@ public class PopupEvent2Camera : MonoBehaviour, IPopupCamera
 		UnityEngine.Object resource = Resources.Load("UI/PopupPanel/PopupEvent2Camera");                         
 		GameObject res = Instantiate( resource ) as GameObject;
 
-		PopupEvent2Camera popup = res.GetComponent<PopupEvent2Camera>() as PopupEvent2Camera;
+		PopupEvent2Camera popup = res.GetComponent<PopupEvent2Camera>();
 		
 		if ( null == popup )
 		{

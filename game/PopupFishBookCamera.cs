@@ -229,7 +229,7 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 			mapData = GameData.ListFishBook[idx];
 
 			IScrollList = m_sclListMainFishBook.CreateItem(go);
-			script = ((IUIObject)IScrollList).gameObject.GetComponent<FishBookMainListItem>();
+			script = IScrollList.gameObject.GetComponent<FishBookMainListItem>();
 			script.Init(i, mapData, new FishBookMainListItem.DelegateEnter(OnEnterFishBook));
 
 			fishBookDataParam = FishBookInfo.Instance.GetDataParam(mapData.m_strFishBookID);
@@ -308,7 +308,7 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
         for (int i = iStartIdx; i < iMaxIdx; ++i)
 		{
 			IScrollList = m_sclListSubFishBook.CreateItem(go);
-			script = ((IUIObject)IScrollList).gameObject.GetComponent<FishBookSubListItem>();
+			script = IScrollList.gameObject.GetComponent<FishBookSubListItem>();
 			fishBookData = GameData.ListFishBook[i];
 			script.Init(mapData.m_strFishBookID, fishBookData);
             script.m_delRewardComplete = OnFishBookRewardComplete;

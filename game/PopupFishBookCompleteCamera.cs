@@ -273,7 +273,7 @@ public class PopupFishBookCompleteCamera : MonoBehaviour, IPopupCamera
 
 	public static PopupFishBookCompleteCamera Instantiate()
 	{
-		GameObject obj = (GameObject)ObjectPool.Instantiate("UI/PopupPanel/PopupFishBookCompleteCamera");
+		GameObject obj = ObjectPool.Instantiate("UI/PopupPanel/PopupFishBookCompleteCamera");
 		
 		PopupFishBookCompleteCamera popup = obj.GetComponent<PopupFishBookCompleteCamera>();
 		if (null == popup)

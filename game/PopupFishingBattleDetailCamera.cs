@@ -176,13 +176,13 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 
 		// Scroll position runs from 1 at zero wins down to 0 at the max; with max 20 and 5 wins it
 		// is 15/20 = 0.75.
-		m_sclRewardMap.ScrollListTo((float)(iMaxRelayCount - m_iRelayCount) / (float)iMaxRelayCount);
+		m_sclRewardMap.ScrollListTo((iMaxRelayCount - m_iRelayCount) / (float)iMaxRelayCount);
 	}
 
 	private void SetDescSlider()
 	{
 		float fViewableAreaHeight = m_sclDesc.viewableArea.y;
-		float fCntLine = (float)m_textDesc.GetDisplayLineCount();
+		float fCntLine = m_textDesc.GetDisplayLineCount();
 		// Text height is one character size per line plus spacing between lines, so 3 lines use
 		// two spacings.
 		float fSizeAreaHeight = (m_textDesc.characterSize * fCntLine) + (m_textDesc.lineSpacing * (fCntLine - 1));
@@ -357,7 +357,7 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 			if (m_objFish != null)
 				Destroy(m_objFish);
 
-			m_objFish = Instantiate(result.go) as GameObject;
+			m_objFish = Instantiate(result.go);
 			UnityUtil.SetLayerRecursively(m_objFish.transform, UnityLayer.Show_NoInput);
 			
 			Transform tmFish = m_objFish.transform;

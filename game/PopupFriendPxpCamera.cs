@@ -531,7 +531,7 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
                 continue;
 
             IUIListObject obj = m_list.CreateItem(m_item.gameObject);
-            PopupFriendPxpItem item = ((IUIObject)obj).gameObject.GetComponent<PopupFriendPxpItem>();
+            PopupFriendPxpItem item = obj.gameObject.GetComponent<PopupFriendPxpItem>();
 
             // Every listed friend must have an entry keyed by hub_uid in the receive dictionary;
             // otherwise the indexer throws and the batch stops.

@@ -264,7 +264,7 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 				{
 					// Items that are neither rod nor reel get no socket list; the cast picks the
 					// matching Init overload.
-					popupEquipDetail.Init( itemInfo_, (BCryptList<EquipSocketItemInfo>)null, 
+					popupEquipDetail.Init( itemInfo_, null, 
 		                  PopupEquipDetailCamera.UIType.FriendItem );
 				}
 				

@@ -641,7 +641,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		}
 
 		m_textProgressCount.LocalizedText = string.Format("{0}/{1}", currInvitationCount, maxCount);
-		m_imgInviteProgressBar.resizeBarValue = (float)currInvitationCount / (float)maxCount;
+		m_imgInviteProgressBar.resizeBarValue = currInvitationCount / (float)maxCount;
 		m_imgInviteProgressBar.SetCustomMeshResizeBar();
 
 		// A stamp becomes active for every milestone reached, but the BringIn animation plays only

@@ -117,7 +117,7 @@ public class PopupGuildBattleHistorySubCamera : MonoBehaviour, IPopupCamera {
 				continue;
 			}
 
-			GameObject obj	= Instantiate( m_item ) as GameObject;
+			GameObject obj	= Instantiate( m_item );
 			Transform tm	= obj.transform;
 			tm.parent		= m_tmItemParent;
 			TransformUtil.LocalPosition( tm, 0f, -fOffset * i, -0.1f );

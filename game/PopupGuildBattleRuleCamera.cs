@@ -115,7 +115,7 @@ public class PopupGuildBattleRuleCamera : MonoBehaviour , IPopupCamera
 			
 			if(m_arrPanel[0].GetItem(0) != null)
 			{
-				GameObject obj = ((IUIObject)m_arrPanel[0].GetItem(0)).gameObject;
+				GameObject obj = m_arrPanel[0].GetItem(0).gameObject;
 				
 				m_scriptInScroll = obj.GetComponent<GuildBattleRulePanel1>();
 			}
@@ -137,7 +137,7 @@ public class PopupGuildBattleRuleCamera : MonoBehaviour , IPopupCamera
 			IUIListObject iObj = m_arrPanel[2].CreateItem(m_panelAboutLeague.gameObject);
 			if(m_arrPanel[2].GetItem(0) != null)
 			{
-				GameObject obj = ((IUIObject)m_arrPanel[2].GetItem(0)).gameObject;
+				GameObject obj = m_arrPanel[2].GetItem(0).gameObject;
 				
 				GuildBattleRulePanel3 script = obj.GetComponent<GuildBattleRulePanel3>();
 				script.LoadLeagueIcon();

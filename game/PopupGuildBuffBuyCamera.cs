@@ -334,7 +334,7 @@ public class PopupGuildBuffBuyCamera : MonoBehaviour, IPopupCamera
         
         if ( m_buffItem.IconObject != null )
         {
-            m_objIcon = (GameObject)Instantiate( m_buffItem.IconObject );
+            m_objIcon = Instantiate( m_buffItem.IconObject );
             
             Transform tmIcon = m_objIcon.transform;
             

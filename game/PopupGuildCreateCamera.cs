@@ -100,7 +100,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
     #region ITopBar
     public Camera GetCamera()
     {
-		return this.GetComponent<Camera>() as Camera;
+		return this.GetComponent<Camera>();
     }
     public void OnEscape()
     {
@@ -152,9 +152,9 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
             // Combo index 0 is open and index 1 is closed, matching the order of the two
             // CreateItem calls above and ClickGuildOpen.
             if (s_bPrivate == false)
-                m_ComboBoxOpen.SetCurSelectedText((int)0);
+                m_ComboBoxOpen.SetCurSelectedText(0);
             else
-                m_ComboBoxOpen.SetCurSelectedText((int)1);
+                m_ComboBoxOpen.SetCurSelectedText(1);
         }
         else if( D.L )
             UnityEngine.Debug.LogError("m_ComboBoxOpen == null");
@@ -322,7 +322,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
                 GameObject objItem = (GameObject)Resources.Load("UI/PopupPanel/PopupGuildInfoItem2");
                 if (objItem != null)
                 {
-                    tmpObj = GameObject.Instantiate(objItem) as GameObject;
+                    tmpObj = GameObject.Instantiate(objItem);
                 }
             }
 

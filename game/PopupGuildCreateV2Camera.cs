@@ -379,7 +379,7 @@ public class PopupGuildCreateV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 			{
 				GameObject goRes = Resources.Load("UI/PopupPanel/PopupGuildInfoItem2") as GameObject;
 				if( null != goRes )
-					InfoObj = GameObject.Instantiate(goRes) as GameObject;
+					InfoObj = GameObject.Instantiate(goRes);
 			}
 			if (null != InfoObj)
 			{
@@ -522,7 +522,7 @@ public class PopupGuildCreateV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 
 	void UpdateJoinFreeUI()
 	{
-		m_comboBoxJoinFree.SetCurSelectedText((int)s_iJoinFree);
+		m_comboBoxJoinFree.SetCurSelectedText(s_iJoinFree);
 	}
 
 	void UpdateEmblemUI()

@@ -532,7 +532,7 @@ public class PopupGuildInfoV2Camera : MonoBehaviour, IPopupCamera
 		
 		for( int i = 0; i < m_imgTabWhite.Length; i++ )
 		{
-			Transform TabButton = (Transform)m_tmTabButton[i];
+			Transform TabButton = m_tmTabButton[i];
 			// Tabs sit around the middle tab. Example: with item_x 33 the x positions are -33, 0
 			// and 33.
 			TransformUtil.LocalPositionX( TabButton, (i - 1) * item_x );

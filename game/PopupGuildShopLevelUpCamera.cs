@@ -111,7 +111,7 @@ public class PopupGuildShopLevelUpCamera : MonoBehaviour, IPopupCamera
 			p.Stop();
 			// Particles go to the ignore layer so a burst already emitted stops rendering while
 			// the popup fades out.
-			p.gameObject.layer = (int)UnityLayer.Hide;
+			p.gameObject.layer = UnityLayer.Hide;
 		}
 
 		Hide();
@@ -130,11 +130,11 @@ public class PopupGuildShopLevelUpCamera : MonoBehaviour, IPopupCamera
 			m_buttonClose.gameObject.SetActive(true);
 			// The button stays on an ignore layer while it animates in and only goes to NGUI at
 			// EndShow, so it can't be pressed mid-animation.
-			m_buttonClose.gameObject.layer = (int)UnityLayer.Hide;
+			m_buttonClose.gameObject.layer = UnityLayer.Hide;
 		}
 		else if(ani == TimeAnimation.Ani.EndShow)
 		{
-			m_buttonClose.gameObject.layer = (int)UnityLayer.Show_Input;
+			m_buttonClose.gameObject.layer = UnityLayer.Show_Input;
 		}
 		else if(ani == TimeAnimation.Ani.EndHide)
 		{

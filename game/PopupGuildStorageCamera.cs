@@ -335,11 +335,11 @@ public class PopupGuildStorageCamera : MonoBehaviour, IPopupCamera
 			{
 				// Items outside the band go to the ignore layer so they neither render nor take
 				// touches.
-				UnityUtil.SetLayerRecursively(iter.transform, (int)UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(iter.transform, UnityLayer.Hide);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(iter.transform, (int)UnityLayer.Show_NoInput);
+				UnityUtil.SetLayerRecursively(iter.transform, UnityLayer.Show_NoInput);
 			}
 			iter.SetClippingArea(m_Log_ScrollList);
 			iter.UpdateClipping();

@@ -117,7 +117,7 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		if(InAppCallBack.IsLebi)
 			UpdateCurLebi();
 		else
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 
 		m_btnCheckBox.spriteText.LocalizedText = "#FirstScene_NotLookBack";
 		m_btnOK.spriteText.Text = Localization.Get("#ButtonOK");
@@ -150,9 +150,9 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 
 
 		if (m_bCheck)
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
 		else
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 
 	}
 
@@ -333,9 +333,9 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		m_bCheck = !m_bCheck;
 		
 		if (m_bCheck)
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
 		else
-			UnityUtil.SetLayerRecursively(m_imgCheck, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 		
 		if (m_delegateCheckBox != null)
 			m_delegateCheckBox(this, m_bCheck);
@@ -608,12 +608,12 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 		// popup's camera does not draw that layer.
 		if (iBalance >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Show_NoInput);
 			m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + iBalance.ToString();
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 

@@ -133,9 +133,9 @@ public class PopupInAppCashItem2 : MonoBehaviour {
 
 		strCashUnit = Localization.Get("Ie_9999_01");	//캐쉬 단위
 
-		nCash = (float) m_data.CashBase;
-		nCashBonus = (float) m_data.CashBonus1;
-		nCashBonus2 = (float) m_data.CashBonus2;
+		nCash = m_data.CashBase;
+		nCashBonus = m_data.CashBonus1;
+		nCashBonus2 = m_data.CashBonus2;
 
 		//강제로 숫자 단위 변환
 		strCash = (new System.Text.StringBuilder()).Append (Localization.GetRealCurrency(nCash)).Append (" ").Append (strCashUnit).ToString();

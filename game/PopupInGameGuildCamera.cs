@@ -391,13 +391,13 @@ public class PopupInGameGuildCamera : MonoBehaviour, IPopupCamera
     {
         // Activation and the slide-in wait one frame, and the markers and tab content wait one
         // more after BringIn.
-        yield return (object)null;
+        yield return null;
         SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPopUp);
         this.gameObject.SetActive(true);
         m_aniBlack.Show(true);
         m_panel.BringIn();
 
-        yield return (object)null;
+        yield return null;
 
         SetGuildBuffNew(IsGuildNewEvent(GuildInfo.eGUILD_NEW_TYPE.GUILD_BUFF));
         SetGuildBattleNew(IsGuildNewEvent(GuildInfo.eGUILD_NEW_TYPE.GUILD_BATTLE_EXIT));

@@ -187,12 +187,12 @@ public class PopupItemEvolutionInfo : MonoBehaviour
 		}
 		
 		if( iType == 1 ) {
-			UnityUtil.SetLayerRecursively( m_objEvoDrugIconPremium, (int)UnityLayer.Hide );
-			UnityUtil.SetLayerRecursively( m_objEvoDrugIconNormal, (int)UnityLayer.Show_NoInput );
+			UnityUtil.SetLayerRecursively( m_objEvoDrugIconPremium, UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_objEvoDrugIconNormal, UnityLayer.Show_NoInput );
 		}
 		else {
-			UnityUtil.SetLayerRecursively( m_objEvoDrugIconPremium, (int)UnityLayer.Show_NoInput );
-			UnityUtil.SetLayerRecursively( m_objEvoDrugIconNormal, (int)UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_objEvoDrugIconPremium, UnityLayer.Show_NoInput );
+			UnityUtil.SetLayerRecursively( m_objEvoDrugIconNormal, UnityLayer.Hide );
 		}
 	}
 	

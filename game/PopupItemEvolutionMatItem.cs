@@ -44,7 +44,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 		if( bEnable == true ) {
 			SetBlackStarByGrade( iMatGrade );
 		} else {
-			UnityUtil.SetLayerRecursively( m_tmBlackStar, (int)UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_tmBlackStar, UnityLayer.Hide );
 		}
 		
 		SetGradeUI( 0 );
@@ -104,7 +104,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 			m_imgGradeColor.gameObject.SetActive( true );
 			m_imgGradeColor.Color = ShopInfo.GetGradeColor( grade );
 			
-			UnityUtil.SetLayerRecursively( m_tmBlackStar, (int)UnityLayer.Hide );
+			UnityUtil.SetLayerRecursively( m_tmBlackStar, UnityLayer.Hide );
 		}		
 	}
 	
@@ -147,7 +147,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 	/// centre star uses index 4 after the 2x2 grid.
 	/// </summary>
 	private void SetBlackStarByGrade( int grade ) {
-		UnityUtil.SetLayerRecursively( m_tmBlackStar, (int)UnityLayer.Hide );
+		UnityUtil.SetLayerRecursively( m_tmBlackStar, UnityLayer.Hide );
 		
 		Vector3 v3Pos;
 		Vector2 v2StarSize;
@@ -161,14 +161,14 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 		int cnt = 0;
 		switch( grade ) {
 		case 1:
-			UnityUtil.SetLayerRecursively( m_arrBlackStars[0], (int)UnityLayer.Show_NoInput );
+			UnityUtil.SetLayerRecursively( m_arrBlackStars[0], UnityLayer.Show_NoInput );
 			v3Pos = m_arrBlackStars[0].localPosition;
 			v3Pos.x = 0f;
 			m_arrBlackStars[0].localPosition = v3Pos;
 			break;
 		case 2:
 			for( int i = 0; i < grade; ++i ) {
-				UnityUtil.SetLayerRecursively( m_arrBlackStars[i], (int)UnityLayer.Show_NoInput );
+				UnityUtil.SetLayerRecursively( m_arrBlackStars[i], UnityLayer.Show_NoInput );
 				v3Pos = m_arrBlackStars[i].localPosition;
 				// Two stars side by side, centred: x = -w/2 and +w/2.
 				v3Pos.x = -v2HalfStarSize.x + (i * v2StarSize.x);
@@ -184,7 +184,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 			float overlapXdelta = v2StarSize.x + 1f;
 			for( int y = 0; y < 2; ++y ) {
 				for( int x = 0; x < (y + 1); ++x ) {
-					UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], (int)UnityLayer.Show_NoInput );
+					UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], UnityLayer.Show_NoInput );
 					v3Pos.x = -y * (overlapXdelta * 0.5f) + x * overlapXdelta;
 					m_arrBlackStars[cnt].localPosition = v3Pos;
 					cnt ++;
@@ -204,7 +204,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 				v3Pos.y = y * (v2StarSize.y + overlapYdelta);
 				v3Pos.y -= (v2HalfStarSize.y + (overlapYdelta * 0.5f));
 				for( int x = 0; x < 2; ++x ) {
-					UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], (int)UnityLayer.Show_NoInput );
+					UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], UnityLayer.Show_NoInput );
 					v3Pos.x = x * (v2StarSize.x + overlapXdelta2);
 					v3Pos.x -= (v2HalfStarSize.x + (overlapXdelta2 * 0.5f));
 					m_arrBlackStars[cnt].localPosition = v3Pos;
@@ -222,7 +222,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 				v3Pos.y = y * (v2StarSize.y + overlapYdelta);
 				v3Pos.y -= (v2HalfStarSize.y + (overlapYdelta * 0.5f));
 				for( int x = 0; x < 2; ++x ) {
-					UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], (int)UnityLayer.Show_NoInput );
+					UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], UnityLayer.Show_NoInput );
 					v3Pos.x = x * (v2StarSize.x + overlapXdelta2);
 					v3Pos.x -= (v2HalfStarSize.x + (overlapXdelta2 * 0.5f));
 					m_arrBlackStars[cnt].localPosition = v3Pos;
@@ -231,7 +231,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 			}
 			
 			// The fifth star is placed at the centre, on top of the 2x2 grid.
-			UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], (int)UnityLayer.Show_NoInput );
+			UnityUtil.SetLayerRecursively( m_arrBlackStars[cnt], UnityLayer.Show_NoInput );
 			v3Pos = Vector3.zero;
 			m_arrBlackStars[cnt].localPosition = v3Pos;
 			break;

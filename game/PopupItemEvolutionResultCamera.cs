@@ -289,10 +289,10 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 		m_listRollRodOption = new List<SpriteText>();
 		foreach(var data in GameData.ListRodOption)
 		{
-			GameObject go = (GameObject)GameObject.Instantiate(m_textRollOption.gameObject);
+			GameObject go = GameObject.Instantiate(m_textRollOption.gameObject);
 			go.transform.parent = m_textRollOption.transform.parent;
 			go.transform.localPosition = Vector3.zero;
-			UnityUtil.SetLayerRecursively(go.transform, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(go.transform, UnityLayer.Hide);
 			
 			var sprText = go.GetComponent<SpriteText>();		
 			sprText.name = string.Format("{0}_{1:000}", m_textRollOption.name, data.m_iOrder);
@@ -348,7 +348,7 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 		{
 			// The grade text is hidden by layer until ShowEvoGrade moves it back to UI and slides
 			// it in.
-			UnityUtil.SetLayerRecursively(m_textEvoGrade, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_textEvoGrade, UnityLayer.Hide);
 
 			m_itemInfo.m_equipGradeManager.PrepareForLastStamp();
 
@@ -498,7 +498,7 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 	IEnumerator RollAfter(SpriteText roll, float delay, float life)
 	{
 		yield return new WaitForSeconds(delay);
-		roll.gameObject.layer = (int)UnityLayer.Show_NoInput;
+		roll.gameObject.layer = UnityLayer.Show_NoInput;
 		
 		var tmRoll = roll.transform;
 		var pos = tmRoll.localPosition;
@@ -541,7 +541,7 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 		c.a = 0f;
 		m_textEvoGrade.Color = c;
 		
-		UnityUtil.SetLayerRecursively(m_textEvoGrade, (int)UnityLayer.Show_NoInput);
+		UnityUtil.SetLayerRecursively(m_textEvoGrade, UnityLayer.Show_NoInput);
 
 		do
 		{

@@ -217,7 +217,7 @@ public class PopupItemIconLayout : MonoBehaviour
         }
 
         m_stateBtnBg.controlIsEnabled = true;
-        ((AutoSpriteControlBase)m_stateBtnBg).AddInputDelegate(new EZInputDelegate(DelegateBtnInput));
+        m_stateBtnBg.AddInputDelegate(new EZInputDelegate(DelegateBtnInput));
         yield return null;
     }
 

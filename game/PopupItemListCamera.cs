@@ -198,7 +198,7 @@ public class PopupItemListCamera : MonoBehaviour, IPopupCamera
 			iColCount = 5;
 			// Rows are the item count divided by five, rounded up. For example, 12 items make 3
 			// rows.
-			iTotalLine = (int)Mathf.Ceil((float)count / (float)iColCount);
+			iTotalLine = (int)Mathf.Ceil(count / (float)iColCount);
 		}
 
 		// 아이템 아이콘 간격

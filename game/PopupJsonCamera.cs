@@ -540,7 +540,7 @@ public class PopupJsonCamera : MonoBehaviour, IPopupCamera
        
         GameObject go = Instantiate(obj) as GameObject;
         PopupJsonCamera camera = go.GetComponent<PopupJsonCamera>();
-        if(null == (Object)camera)
+        if(null == camera)
         {
             if (D.L)
                 Debug.LogError("Resources.Load(PopupJsonCamera) -> GetComponent<PopupJsonCamera>() fail");

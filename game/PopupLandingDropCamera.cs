@@ -112,11 +112,11 @@ public class PopupLandingDropCamera : MonoBehaviour, IPopupCamera
     if (ani == TimeAnimation.Ani.BeginShow)
     {
       m_textItemName.gameObject.SetActive(true);
-      m_textItemName.gameObject.layer = (int)UILayer.Lobby_Popup;
+      m_textItemName.gameObject.layer = UILayer.Lobby_Popup;
     }
     else if (ani == TimeAnimation.Ani.EndShow)
     {
-      m_textItemName.gameObject.layer = (int)UILayer.Touchable;
+      m_textItemName.gameObject.layer = UILayer.Touchable;
     }
     else if (ani == TimeAnimation.Ani.EndHide)
     {
@@ -133,11 +133,11 @@ public class PopupLandingDropCamera : MonoBehaviour, IPopupCamera
     if (ani == TimeAnimation.Ani.BeginShow)
     {
       m_buttonClose.gameObject.SetActive(true);
-      m_buttonClose.gameObject.layer = (int)UILayer.Lobby_Popup;
+      m_buttonClose.gameObject.layer = UILayer.Lobby_Popup;
     }
     else if (ani == TimeAnimation.Ani.EndShow)
     {
-      m_buttonClose.gameObject.layer = (int)UILayer.Touchable;
+      m_buttonClose.gameObject.layer = UILayer.Touchable;
     }
     else if (ani == TimeAnimation.Ani.EndHide)
     {

@@ -827,7 +827,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 			float r = delta / life;
 			// The value eases from start to end over one second of real time, so it still runs
 			// while the game is paused; the final value is set after the loop.
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, (float)start, (float)end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, start, end);
 			text.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
 			yield return null;
 		}
@@ -854,7 +854,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
-			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.Default, r, 1f, (float)start, (float)end);
+			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.Default, r, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		}
@@ -881,7 +881,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, (float)start, (float)end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		}

@@ -99,7 +99,7 @@ public class PopupLimitStorelistCamera : MonoBehaviour, IPopupCamera
 		int idx = 0;
 		foreach (DailyStoreInfo info in DailyStoreData.m_dicDailyStoreInfos.Values)
 		{
-			m_ItemGameObjs[idx] = GameObject.Instantiate(itemObj) as GameObject;
+			m_ItemGameObjs[idx] = GameObject.Instantiate(itemObj);
 			m_ItemGameObjs[idx].name = (idx + 1) + "_ITEM";
 			m_ItemGameObjs[idx].transform.parent = itemObj.transform.parent;
 			m_ItemGameObjs[idx].transform.localPosition = pos;
@@ -193,7 +193,7 @@ public class PopupLimitStorelistCamera : MonoBehaviour, IPopupCamera
 	public static PopupLimitStorelistCamera Instantiate()
 	{
 		GameObject prefab = Resources.Load("UI/PopupPanel/PopupLimitStorelistCamera") as GameObject;
-		GameObject obj = GameObject.Instantiate(prefab) as GameObject;
+		GameObject obj = GameObject.Instantiate(prefab);
 		PopupLimitStorelistCamera popup = obj.GetComponent<PopupLimitStorelistCamera>();
 		
 		if (null == popup)

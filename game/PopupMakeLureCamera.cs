@@ -107,7 +107,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
         {
             obj.Stop();
         }
-        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, UnityLayer.Hide);
     }
 
 
@@ -124,7 +124,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
 
         // The crafting particles go to the UIBox layer only while the effect runs. PlayAfter moves
         // them back to UI.
-        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, UnityLayer.Show_NoInput);
         foreach(var obj in m_particleMakeLure)
         {
             obj.Play();
@@ -484,7 +484,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
         Color c = m_imgWhite.Color;
         c.a = 0;
         m_imgWhite.Color = c;
-        m_imgWhite.gameObject.layer = (int)UnityLayer.Show_NoInput;
+        m_imgWhite.gameObject.layer = UnityLayer.Show_NoInput;
 
         StartCoroutine(AniBlack(0.5f, TimeAnimation.Ani.EndHide));
 
@@ -492,7 +492,7 @@ public class PopupMakeLureCamera : MonoBehaviour, IPopupCamera
         {
             obj.Stop();
         }
-        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_tm_particleMakeLure, UnityLayer.Hide);
 
         // The white flash rises for 0.5 s, reaching full at 0.5 s, then fades out over the next
         // 0.5 s. The pre-panel hide delegate runs only once, at the peak.

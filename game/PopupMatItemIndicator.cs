@@ -101,12 +101,12 @@ public class PopupMatItemIndicator : MonoBehaviour
 		if (GameData.IsRod(data.m_strItemID))
 		{
 			ItemRodData itemData = GameData.GetItemRod(data.m_strItemID);
-			SetStarByGrade((int)itemData.m_iGrade);
+			SetStarByGrade(itemData.m_iGrade);
 		}
 		else if (GameData.IsReel(data.m_strItemID))
 		{
 			ItemReelData itemData = GameData.GetItemReel(data.m_strItemID);
-			SetStarByGrade((int)itemData.m_iGrade);
+			SetStarByGrade(itemData.m_iGrade);
 		}
 		else
 		{
@@ -148,11 +148,11 @@ public class PopupMatItemIndicator : MonoBehaviour
 		{
 			if (i < grade)
 			{
-                UnityUtil.SetLayerRecursively(m_objStars[i], (int)UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_objStars[i], UnityLayer.Show_NoInput);
 			}
 			else
 			{
-                UnityUtil.SetLayerRecursively(m_objStars[i], (int)UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_objStars[i], UnityLayer.Hide);
 			}
 		}
 	}
@@ -191,7 +191,7 @@ public class PopupMatItemIndicator : MonoBehaviour
 			{
 				RodOptionValue optionValue = m_listOptionValue[i];
 
-                UnityUtil.SetLayerRecursively(m_itemOptions[i], (int)UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_itemOptions[i], UnityLayer.Show_NoInput);
                 m_itemOptions[i].spriteText.Color = c;
                 m_itemOptions[i].Text = GameData.LocalizationRodOptionNameValue(optionValue);
                 // Items already placed under the list's Mover are not added again, so repeated
@@ -203,7 +203,7 @@ public class PopupMatItemIndicator : MonoBehaviour
 			}
 			else
 			{
-                UnityUtil.SetLayerRecursively(m_itemOptions[i], (int)UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_itemOptions[i], UnityLayer.Hide);
 			}
 		}
 

@@ -128,7 +128,7 @@ public class PopupMercuryEventCamera : MonoBehaviour, IPopupCamera {
 		if(LiveMercuryEventInfo.GetMercuryEvent() != null && LiveMercuryEventInfo.GetMercuryEvent().Count > 0)
 		{
 			
-			Show((string)null);
+			Show(null);
 		}
 		else
 		{

@@ -55,7 +55,7 @@ public class PopupMercuryEventItem : MonoBehaviour {
 			Transform tm = m_picBanner.transform;
 			
 			// 이미지가 정사각형이여서... 이상
-			float fAspect = (float)tex.height / (float)tex.width;
+			float fAspect = tex.height / (float)tex.width;
 					
 			Vector3 scale = tm.localScale;
 			if (D.L) {

@@ -179,8 +179,8 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 
 				Transform pictureTransform = m_picNotice.transform;
 
-				float iheight = (float)tex.height;
-				float iwidth = (float)tex.width;
+				float iheight = tex.height;
+				float iwidth = tex.width;
 
 				// Height over width, e.g. 600x300 gives 0.5, so width stays 5.5 and height becomes
 				// 2.75; all three branches give the same result.

@@ -134,7 +134,7 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
     {
         // The layout is scaled against a 640-pixel-wide reference. Below 0.8, for example 0.5 on a
         // 320-wide screen, the ratio is reset to 1 instead of shrinking the layout.
-        m_fRatio = (float)Screen.width / 640.0f;
+        m_fRatio = Screen.width / 640.0f;
         if (m_fRatio < 0.8f) // 아이폰4 대응 자동화
             m_fRatio = 1.0f;
 

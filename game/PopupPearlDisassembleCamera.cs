@@ -123,7 +123,7 @@ public class PopupPearlDisassembleCamera : MonoBehaviour, IPopupCamera
 
         // 가루 사용.
         UnityEngine.Object obj = Resources.Load("UI/Common/PearlFlourCountUI");
-        GameObject objGO = (GameObject)GameObject.Instantiate(obj) as GameObject;
+        GameObject objGO = (GameObject)GameObject.Instantiate(obj);
         objGO.name = "PearlFlourCountUI";
         objGO.transform.parent = m_tmPearlFlour;
         objGO.transform.localPosition = new Vector3(0, 0, -1);
@@ -134,7 +134,7 @@ public class PopupPearlDisassembleCamera : MonoBehaviour, IPopupCamera
 
         // 아이템
         obj = Resources.Load("UI/Common/ItemInfoCommonUI");
-        objGO = (GameObject)GameObject.Instantiate(obj) as GameObject;
+        objGO = (GameObject)GameObject.Instantiate(obj);
         objGO.name = "ItemInfoCommonUI";
         objGO.transform.parent = m_tmItem;
         objGO.transform.localPosition = new Vector3(0, 0, -1);
@@ -229,7 +229,7 @@ public class PopupPearlDisassembleCamera : MonoBehaviour, IPopupCamera
         m_aniBlack.Show(true);
 
         // panel 등장.
-        ((UIPanelBase)m_panel).BringIn();
+        m_panel.BringIn();
     }
 
 
@@ -247,7 +247,7 @@ public class PopupPearlDisassembleCamera : MonoBehaviour, IPopupCamera
         yield return null;
 
 
-        ((UIPanelBase)m_panel).Dismiss();
+        m_panel.Dismiss();
 
         m_aniBlack.Show(false);
 
@@ -321,7 +321,7 @@ public class PopupPearlDisassembleCamera : MonoBehaviour, IPopupCamera
 	public static PopupPearlDisassembleCamera Instantiate()
 	{
 		UnityEngine.Object obj = Resources.Load("UI/PopupPanel/PopupPearlDisassembleCamera");
-		GameObject objGO = (GameObject)GameObject.Instantiate(obj) as GameObject;
+		GameObject objGO = (GameObject)GameObject.Instantiate(obj);
 		PopupPearlDisassembleCamera camera = objGO.GetComponent<PopupPearlDisassembleCamera>();
 		// If the prefab lacks this component, the new object is destroyed and the caller gets
 		// null.

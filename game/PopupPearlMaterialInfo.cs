@@ -101,18 +101,18 @@ public class PopupPearlMaterialInfo : MonoBehaviour
         float width = m_objMaterialItem.GetComponent<UIButton>().width - width_gap;
         for (int i = 0; i < 4; ++i)
         {
-            GameObject materialObj = Instantiate(m_objMaterialItem) as GameObject;
+            GameObject materialObj = Instantiate(m_objMaterialItem);
             Transform materialTrans = materialObj.transform;
             materialTrans.parent = m_tmMaterialPos;
             Vector3 localPos = materialTrans.localPosition;
-            localPos.x = 1 + (float)i * width;
+            localPos.x = 1 + i * width;
             localPos.y = 0;
             localPos.z = -1;
             materialTrans.localPosition = localPos;
             PopupPearlMaterialItem item = materialObj.GetComponent<PopupPearlMaterialItem>();
             // Unselecting a slot always clears the full state, lowers the count and forwards the
             // freed pearl to m_delUnselectAfter.
-            item.Init((int)i, iGrade, i < m_iMaxMaterialCnt ? true : false, (idx, unselectInfo) =>
+            item.Init(i, iGrade, i < m_iMaxMaterialCnt ? true : false, (idx, unselectInfo) =>
             {
                 SetFullSlot(false);
                 --m_iMaterialCnt;

@@ -23,7 +23,7 @@ public class PopupPearlOptionRoller : MonoBehaviour
         m_listRollRodOption = new List<SpriteText>();
         foreach (RodOptionData data in GameData.ListRodOption)
         {
-            GameObject objIns = Instantiate(m_textRollRodOption.gameObject) as GameObject;
+            GameObject objIns = Instantiate(m_textRollRodOption.gameObject);
             objIns.transform.parent = m_textRollRodOption.transform.parent;
             // Each text starts hidden on layer 14 and is moved to layer 13 only when its roll
             // coroutine begins.

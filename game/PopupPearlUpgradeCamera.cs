@@ -263,7 +263,7 @@ public class PopupPearlUpgradeCamera : MonoBehaviour, IPopupCamera {
 			{
 				if(m_targetInfo != null)
 				{
-					m_textMaterialSelect.Text = Localization.Get("#PearlMaterialSelect", (object)m_targetInfo.m_iGrade);
+					m_textMaterialSelect.Text = Localization.Get("#PearlMaterialSelect", m_targetInfo.m_iGrade);
 				}
 				UnityUtil.SetLayerRecursively(m_textMaterialSelect, UnityLayer.Show_NoInput);
 				m_aniSelectMaterial.Reset();

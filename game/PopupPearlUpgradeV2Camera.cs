@@ -258,7 +258,7 @@ public class PopupPearlUpgradeV2Camera : MonoBehaviour, IPopupCamera
 			// refreshed and blinks from the start.
 			if (isFull)
 			{
-				UnityUtil.SetLayerRecursively(m_textMaterialSelect, (int)UnityLayer.Show_NoInput);
+				UnityUtil.SetLayerRecursively(m_textMaterialSelect, UnityLayer.Show_NoInput);
 				m_aniSelectMaterial.Stop();
 			}
 			else
@@ -266,7 +266,7 @@ public class PopupPearlUpgradeV2Camera : MonoBehaviour, IPopupCamera
 				if (m_targetInfo != null)
 					m_textMaterialSelect.Text = Localization.Get("#PearlMaterialSelect",
 						m_targetInfo.m_iGrade);
-				UnityUtil.SetLayerRecursively(m_textMaterialSelect, (int)UnityLayer.Show_Input);
+				UnityUtil.SetLayerRecursively(m_textMaterialSelect, UnityLayer.Show_Input);
 				m_aniSelectMaterial.Reset();
 				m_aniSelectMaterial.Play();
 			}
@@ -383,7 +383,7 @@ public class PopupPearlUpgradeV2Camera : MonoBehaviour, IPopupCamera
 	{
 		// Dim every bottom button first, then re-enable only the ones for the current state.
 		// Buttons from a previous state stay dimmed.
-		UnityUtil.SetLayerRecursively(m_objBtnParent, (int)UnityLayer.Show_NoInput);
+		UnityUtil.SetLayerRecursively(m_objBtnParent, UnityLayer.Show_NoInput);
 
 		Transform tm = null;
 		if (bExtend)
@@ -393,7 +393,7 @@ public class PopupPearlUpgradeV2Camera : MonoBehaviour, IPopupCamera
 			m_btnConfirm.scriptWithMethodToInvoke = this;
 			m_btnConfirm.methodToInvoke = "OnPearlCaseExtend";
 			m_btnConfirm.LocalizedText = "#PearlCaseExtend";
-			UnityUtil.SetLayerRecursively(m_btnConfirm, (int)UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_btnConfirm, UnityLayer.Show_Input);
 		}
 		else
 		{
@@ -405,7 +405,7 @@ public class PopupPearlUpgradeV2Camera : MonoBehaviour, IPopupCamera
 					Vector3 vPos = tm.localPosition;
 					vPos.x = 0f;
 					tm.localPosition = vPos;
-					UnityUtil.SetLayerRecursively(m_btnGold, (int)UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_btnGold, UnityLayer.Show_Input);
 					break;
 				case CURRENCY_STATE.CASH:
 					m_btnCash.spriteText.Text = Localization.GetRealCurrency(m_data.m_iUpgrade_Cash);
@@ -413,12 +413,12 @@ public class PopupPearlUpgradeV2Camera : MonoBehaviour, IPopupCamera
 					vPos = tm.localPosition;
 					vPos.x = 0f;
 					tm.localPosition = vPos;
-					UnityUtil.SetLayerRecursively(m_btnCash, (int)UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_btnCash, UnityLayer.Show_Input);
 					break;
 				case CURRENCY_STATE.CONFIRM:
 					m_btnConfirm.methodToInvoke = "OnClose";
 					m_btnConfirm.LocalizedText = "#ButtonOK";
-					UnityUtil.SetLayerRecursively(m_btnConfirm, (int)UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_btnConfirm, UnityLayer.Show_Input);
 					break;
 				case CURRENCY_STATE.DUAL:
 					m_btnGold.spriteText.Text = Localization.GetRealCurrency(m_data.m_iUpgrade_Gold);
@@ -430,8 +430,8 @@ public class PopupPearlUpgradeV2Camera : MonoBehaviour, IPopupCamera
 					// middle. With a 40 wide button the x values are -21 and +21.
 					vPos.x = -(m_btnCash.width * 0.5f) - 1f;
 					tm.localPosition = vPos;
-					UnityUtil.SetLayerRecursively(m_btnGold, (int)UnityLayer.Show_Input);
-					UnityUtil.SetLayerRecursively(m_btnCash, (int)UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_btnGold, UnityLayer.Show_Input);
+					UnityUtil.SetLayerRecursively(m_btnCash, UnityLayer.Show_Input);
 
 					tm = m_btnGold.transform;
 					vPos = tm.localPosition;

@@ -337,8 +337,8 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
             }
             if (!flag)
             {
-                iUIListObject = m_scrollMainList.CreateItem(prefab, (string)null);
-                mapQuestListItem = ((IUIObject)iUIListObject).gameObject.GetComponent<MapQuestListItem>();
+                iUIListObject = m_scrollMainList.CreateItem(prefab, null);
+                mapQuestListItem = iUIListObject.gameObject.GetComponent<MapQuestListItem>();
                 m_listMapQuestItem.Add(mapQuestListItem);
             }
             else

@@ -161,7 +161,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         // least that many entries; the rest stay unset and are skipped during the reveal.
         m_arrRodOption = new PopupRodOptionItem[6];
         for (int i = 0; i < m_arrRodOption.Length; i++) {
-            GameObject go = GameObject.Instantiate(m_goRodOption) as GameObject;
+            GameObject go = GameObject.Instantiate(m_goRodOption);
             m_arrRodOption[i] = new PopupRodOptionItem(go, i, isJewellery);
             m_arrRodOption[i].m_tm.parent = m_goRodOption.transform.parent;
             m_arrRodOption[i].Show(false);
@@ -370,7 +370,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
             // One roulette text per option definition, each with a random upgrade from 1 to 9
             // (Range's int max is exclusive), used purely for the spin effect.
             foreach (RodOptionData data in GameData.ListRodOption) {
-                GameObject go = GameObject.Instantiate(m_textRollRodOption.gameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(m_textRollRodOption.gameObject);
                 go.transform.parent = m_textRollRodOption.transform.parent;
                 go.transform.localPosition = Vector3.zero;
                 go.layer = 14;
@@ -390,7 +390,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
             List<RandomJewelleryData> randomJewelleryDataList = GameData.GetRandomJewelleryDataList();
 
             foreach (RandomJewelleryData randomJewelleryData in randomJewelleryDataList) {
-                GameObject go = GameObject.Instantiate(m_textRollRodOption.gameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(m_textRollRodOption.gameObject);
                 go.transform.parent = m_textRollRodOption.transform.parent;
                 go.transform.localPosition = Vector3.zero;
                 go.layer = 14;

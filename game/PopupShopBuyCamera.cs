@@ -183,7 +183,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		{
 			if (D.L)
 			{
-				Debug.LogError((object)("PopupShopBuyCamera.Show LandingFailEvent: list.Count=" + list.Count));
+				Debug.LogError("PopupShopBuyCamera.Show LandingFailEvent: list.Count=" + list.Count);
 			}
 			m_delegateCommand(ButtonType.Close);
 			m_delegateHide(this);
@@ -327,7 +327,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 				{
 					if (D.L)
 					{
-						Debug.LogError((object)("Icon Load fail: id=" + m_strItemId));
+						Debug.LogError("Icon Load fail: id=" + m_strItemId);
 					}
 				}
 				else
@@ -359,7 +359,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 				{
 					if (D.L)
 					{
-						Debug.LogError((object)("Icon Load fail: id=" + id));
+						Debug.LogError("Icon Load fail: id=" + id);
 					}
 				}
 				else
@@ -482,7 +482,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		{
 			if (D.L)
 			{
-				Debug.LogWarning((object)"QuestMark");
+				Debug.LogWarning("QuestMark");
 			}
 			if (value)
 			{
@@ -566,7 +566,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		{
 			if (D.L)
 			{
-				Debug.LogError((object)"Resources.Load(PopupShopBuyCamera) fail");
+				Debug.LogError("Resources.Load(PopupShopBuyCamera) fail");
 			}
 			return null;
 		}
@@ -576,7 +576,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		{
 			if (D.L)
 			{
-				Debug.LogError((object)"Resources.Load(PopupShopBuyCamera) -> GetComponent<PopupCamera>() fail");
+				Debug.LogError("Resources.Load(PopupShopBuyCamera) -> GetComponent<PopupCamera>() fail");
 			}
 			Object.Destroy(gameObject);
 			return null;

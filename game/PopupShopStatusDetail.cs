@@ -353,7 +353,7 @@ public class PopupShopStatusDetail : MonoBehaviour
 	{
 		m_btnToolTip.scriptWithMethodToInvoke = this;
 
-		Transform tmBtn = m_btnToolTip.transform as Transform;
+		Transform tmBtn = m_btnToolTip.transform;
 		Vector3 vPos = tmBtn.localPosition;
 
 		// 오른쪽에서 약간 안쪽으로.
@@ -367,7 +367,7 @@ public class PopupShopStatusDetail : MonoBehaviour
 	// Set : Upgrade Btn Position.
 	private void SetUpgradeBtnPos()
 	{
-		Transform tmUpgradeBtn = m_btnUpgrade.transform as Transform;
+		Transform tmUpgradeBtn = m_btnUpgrade.transform;
 		Vector3 vPos = tmUpgradeBtn.localPosition;
 
 		// 아이콘 위치에서 버튼 크기만큼 떨어지도록.
@@ -452,7 +452,7 @@ public class PopupShopStatusDetail : MonoBehaviour
 		m_textTitle.LocalizedText = "#AccessoryTitle";
 
 		// 좌측에 가깝게 정렬.
-		Transform tmTitleText = m_textTitle.transform as Transform;
+		Transform tmTitleText = m_textTitle.transform;
 		Vector3 vPos = tmTitleText.localPosition;
 		vPos.x = -m_imgDetailBGHead.width * 0.5f + 3.0f;
 		tmTitleText.localPosition = vPos;
@@ -493,7 +493,7 @@ public class PopupShopStatusDetail : MonoBehaviour
 	private void SetListBG()
 	{
 		// pos
-		Transform tmListBG	= m_imgListBG.transform as Transform;
+		Transform tmListBG	= m_imgListBG.transform;
 		Vector3 vListBGPos	= tmListBG.localPosition;
 
 		float fListWidth;
@@ -514,7 +514,7 @@ public class PopupShopStatusDetail : MonoBehaviour
 		m_imgListCover.SetWidth( fListWidth );
 
 		// position
-		tmListBG = m_imgListCover.transform as Transform;
+		tmListBG = m_imgListCover.transform;
 		tmListBG.localPosition = new Vector3(0, m_imgListBG.height * 0.5f, -5);
 
 		vListBGPos.y = m_list.transform.localPosition.y - 1;
@@ -543,7 +543,7 @@ public class PopupShopStatusDetail : MonoBehaviour
 		m_imgSliderBG.SetWidth(fListHeight - 7.4f * m_vResizeRatio.y);
 		m_slider.SetWidth(fListHeight - 18.0f * m_vResizeRatio.y);
 
-		tmSliderBG	= m_slider.transform as Transform;
+		tmSliderBG	= m_slider.transform;
 		vTemp		= tmSliderBG.localPosition;
 		vTemp.x		= m_list.viewableArea.x * 0.5f;
 		tmSliderBG.localPosition = vTemp;

@@ -252,7 +252,7 @@ public class PopupShopStatusItem : MonoBehaviour
 	{
 		// v runs from 0 to 1. Before 100 with a gain of 20 and v = 0.5 shows 110. The cast
 		// truncates toward zero.
-		int iValue = this.m_iBeforeValue + (int)((float)this.m_iDiffCount * v);
+		int iValue = this.m_iBeforeValue + (int)(m_iDiffCount * v);
 		string strInfo = this.GetStatusInfo(iValue);
 		int i = 0;
 		while (i < this.m_arrStatInfoText.Length)
@@ -457,7 +457,7 @@ public class PopupShopStatusItem : MonoBehaviour
 		}
 		// Moves the tooltip up by half the character size for each extra line. Two lines at size 6
 		// give -3, which centres the button on the multi-line name.
-		pos.y = -textName.characterSize * 0.5f * (float)(textName.GetDisplayLineCount() - 1);
+		pos.y = -textName.characterSize * 0.5f * (textName.GetDisplayLineCount() - 1);
 		tmToolTip.localPosition = pos;
 		return;
 	}

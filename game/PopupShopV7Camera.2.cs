@@ -542,7 +542,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 			// show the same number. Only the first match is updated.
 			for (int i = 0; i < size; i++) {
 				IUIListObject o = m_list.GetItem(i);
-				PopupShopV7Item item = ((IUIObject)o).gameObject.GetComponent<PopupShopV7Item>();
+				PopupShopV7Item item = o.gameObject.GetComponent<PopupShopV7Item>();
 				if (item == null)
 					continue;
 				if (data.m_nItemUID != item.m_data.m_nItemUID)

@@ -956,7 +956,7 @@ public class PopupShopV7Item : MonoBehaviour
 	/// </summary>
 	private static float C(int i)
 	{
-		return (float)i / 255f;
+		return i / 255f;
 	}
 
 	private static T SafeSelect<T>(T[] list, int i)

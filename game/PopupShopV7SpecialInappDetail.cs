@@ -309,7 +309,7 @@ public class PopupShopV7SpecialInappDetail : MonoBehaviour, IPopupCamera
 		int count = m_list.Count;
 		if (count > 0)
 		{
-			height += ((float)(count - 1) * m_list.itemSpacing);
+			height += ((count - 1) * m_list.itemSpacing);
 
 			PopupShopV7SpecialInappDetailItem item = m_list.GetItem(0).gameObject.GetComponent<PopupShopV7SpecialInappDetailItem>();
 			if (item != null)

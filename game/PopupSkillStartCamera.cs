@@ -55,7 +55,7 @@ public class PopupSkillStartCamera : MonoBehaviour, IPopupCamera
 
 	void Start()
 	{
-		m_cam = transform.GetComponent<Camera>() as Camera;
+		m_cam = transform.GetComponent<Camera>();
 		UnityUtil.CheckRenderCamera(this, m_cam);
 		UnityUtil.SetResize3x3(this);
 
@@ -83,7 +83,7 @@ public class PopupSkillStartCamera : MonoBehaviour, IPopupCamera
 
 		if (m_cam == null)
 		{
-			m_cam = transform.GetComponent<Camera>() as Camera;
+			m_cam = transform.GetComponent<Camera>();
 		}
 
 		m_cam.enabled = false;
@@ -107,7 +107,7 @@ public class PopupSkillStartCamera : MonoBehaviour, IPopupCamera
 		for (int i = 0; i < m_listSource.Count; ++i)
 		{
 			IUIListObject itemObject = m_list.CreateItem(m_item.gameObject);
-			SkillStartListItem item = ((IUIObject)itemObject).gameObject.GetComponent<SkillStartListItem>();
+			SkillStartListItem item = itemObject.gameObject.GetComponent<SkillStartListItem>();
 
 			item.Init(m_listSource[i], new SkillStartEventHandler(StartSkillTuto));
 		}

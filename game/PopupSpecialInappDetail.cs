@@ -35,7 +35,7 @@ public class PopupSpecialInappDetail : MonoBehaviour
 		m_tm = transform;
 
 		PopupShopV7Camera cam = PopupShopV7Camera.Instance;
-		float fH = (float) (cam.m_imgBottomBGFull.height);
+		float fH = cam.m_imgBottomBGFull.height;
 		Vector3 vPos = cam.m_imgBottomBGFull.transform.position;
 		// The panel is moved down by the full background height and right by half its width. Its
 		// own z is kept so draw order stays the same.
@@ -53,7 +53,7 @@ public class PopupSpecialInappDetail : MonoBehaviour
 	void SetBackgroundUI()
 	{
 		PopupShopV7Camera cam = PopupShopV7Camera.Instance;
-		float fH = (float) (cam.m_imgBottomBGFull.height);
+		float fH = cam.m_imgBottomBGFull.height;
 
 		// The original size is stored before resizing so the scale factor can be worked out. For
 		// example, 100 wide stretched to 150 gives a ratio of 1.5, which rows use for width.
@@ -85,7 +85,7 @@ public class PopupSpecialInappDetail : MonoBehaviour
 	void CreateList()
 	{
 		PopupShopV7Camera cam = PopupShopV7Camera.Instance;
-		float fH = (float) (cam.m_imgBottomBGFull.height);
+		float fH = cam.m_imgBottomBGFull.height;
 		float fTermsH = 0f;
 
 		// The negative spacing overlaps rows by half a unit. The extra end spacing cancels it so

@@ -147,9 +147,9 @@ public class PopupUpgradeResetV2ResultCamera : MonoBehaviour, IPopupCamera
         pos.y = 0;
         m_imgBlack.transform.localPosition = pos;
 
-        UnityUtil.SetLayerRecursively(m_textDiffCurVal.transform, (int)UnityLayer.Hide);
-        UnityUtil.SetLayerRecursively(m_textRollRodOption.transform, (int)UnityLayer.Hide);
-        UnityUtil.SetLayerRecursively(m_btnOK, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_textDiffCurVal.transform, UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_textRollRodOption.transform, UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_btnOK, UnityLayer.Hide);
 
         pos = m_imgWhite.transform.localPosition;
         pos.y = 0;
@@ -258,7 +258,7 @@ public class PopupUpgradeResetV2ResultCamera : MonoBehaviour, IPopupCamera
         c.a = 0f;
         m_imgWhite.Color = c;
 
-        m_imgWhite.gameObject.layer = (int)UnityLayer.Show_NoInput;
+        m_imgWhite.gameObject.layer = UnityLayer.Show_NoInput;
         start = Time.realtimeSinceStartup;
         float r;
         do
@@ -361,7 +361,7 @@ public class PopupUpgradeResetV2ResultCamera : MonoBehaviour, IPopupCamera
             GameObject go = Instantiate<GameObject>(m_textRollRodOption.gameObject);
             go.transform.parent = m_textRollRodOption.transform.parent;
             go.transform.localPosition = Vector3.zero;
-            UnityUtil.SetLayerRecursively(go.transform, (int)UnityLayer.Hide);
+            UnityUtil.SetLayerRecursively(go.transform, UnityLayer.Hide);
             SpriteText text = go.GetComponent<SpriteText>();
             text.name = m_textRollRodOption.name + "_" + i.m_iOrder.ToString("000");
             RodOptionValue v = new RodOptionValue();
@@ -376,8 +376,8 @@ public class PopupUpgradeResetV2ResultCamera : MonoBehaviour, IPopupCamera
         m_textRollRodOption.gameObject.SetActive(false);
         TimeHolder timer = new TimeHolder(0.5f);
 
-        UnityUtil.SetLayerRecursively(m_textRollRodOption, (int)UnityLayer.Show_NoInput);
-        UnityUtil.SetLayerRecursively(m_textDiffCurVal, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_textRollRodOption, UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_textDiffCurVal, UnityLayer.Show_NoInput);
 
         float r;
         do
@@ -468,13 +468,13 @@ public class PopupUpgradeResetV2ResultCamera : MonoBehaviour, IPopupCamera
             while (timer.IsLive);
         }
         // Moving the button onto the UICam layer at the end of the reveal makes it visible.
-        UnityUtil.SetLayerRecursively(m_btnOK, (int)UnityLayer.Show_Input);
+        UnityUtil.SetLayerRecursively(m_btnOK, UnityLayer.Show_Input);
     }
 
     private IEnumerator RollAfter(SpriteText roll, float delay, float life)
     {
         yield return new WaitForSeconds(delay);
-        roll.gameObject.layer = (int)UnityLayer.Show_NoInput;
+        roll.gameObject.layer = UnityLayer.Show_NoInput;
         Transform tmRoll = roll.transform;
         Vector3 pos = tmRoll.localPosition;
         Vector3 scale = tmRoll.localScale;

@@ -169,7 +169,7 @@ public class PopupUserBuffBuyCamera : MonoBehaviour, IPopupCamera
 		if ( null != m_buffItem.IconObject )
 		{
 			// The list item's icon is cloned, not moved, so the list keeps its own copy.
-			m_objIcon = Instantiate( m_buffItem.IconObject ) as GameObject;
+			m_objIcon = Instantiate( m_buffItem.IconObject );
 			Transform tm = m_objIcon.transform;
 			tm.parent = m_tmBGIcon;
 			tm.localPosition = new Vector3( 0.0f, 0.3f, -1.0f );

@@ -647,7 +647,7 @@ public class PopupUserInfoCamera : MonoBehaviour, IPopupCamera
             // invisible and unregistered.
             if(res.IsReturnFail)
             {
-                PopupCamera.ShowProtocolErrorMsg((BProtocolBase) res );
+                PopupCamera.ShowProtocolErrorMsg(res );
                 return;
             }
 

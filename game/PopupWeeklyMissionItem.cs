@@ -315,7 +315,7 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
         int maxVal = m_data.m_iMax;
         // Division by m_iMax gives Infinity or NaN when the target is zero; only values above 1
         // are clamped, e.g. 7 of 5 shows 5/5 with a full bar.
-        float percent = (float)m_data.m_iValue / (float)m_data.m_iMax;
+        float percent = m_data.m_iValue / (float)m_data.m_iMax;
 
         if (percent > 1f)
         {
@@ -358,7 +358,7 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
 
         // Unlike SetProgress, this end value and the text are not clamped, so overshooting
         // progress is drawn past full.
-        float endPercent = (float)m_data.m_iValue / (float)m_data.m_iMax;
+        float endPercent = m_data.m_iValue / (float)m_data.m_iMax;
 
         float startPercent = m_imgProgress.resizeBarValue;
         float percent = startPercent;

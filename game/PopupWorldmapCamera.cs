@@ -990,7 +990,7 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 		}
 
 		GameObject copy1 = (GameObject)GameObject.Instantiate(res1);
-		PopupWorldmapCamera popup1 = copy1.GetComponent<PopupWorldmapCamera>() as PopupWorldmapCamera;
+		PopupWorldmapCamera popup1 = copy1.GetComponent<PopupWorldmapCamera>();
 		if (null == popup1)
 		{
 			if (D.L) Debug.LogError("Resources.Load(PopupWorldmapCamera) -> GetComponent<PopupWorldmapCamera>() fail");

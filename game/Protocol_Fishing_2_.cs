@@ -502,23 +502,23 @@ public class FishingReqBuyCashItem : BProtocolBase
     /// </summary>
     public override void Read(JSONObject json)
     {
-        m_strItemID = (string)json["m1"].str;
-        m_iCashPrice = (int)json["m2"].i;
-        m_iGoldPrice = (int)json["m3"].i;
-        m_strBaseUpgradeItemID = (string)json["m4"].str;
-        m_strAction = (string)json["m5"].str;
-        m_nItemUID = (long)json["m6"].l;
-        m_strItemAttr = (string)json["m7"].str;
-        m_iItemCount = (int)json["m8"].i;
-        m_iItemUpgrade = (int)json["m9"].i;
-        m_strAquaID = (string)json["m10"].str;
-        m_iAquaSize = (int)json["m11"].i;
-        m_iAquaUpgrade = (int)json["m12"].i;
-        m_iAddEnergy = (int)json["m14"].i;
-        m_nAquaTouchUserUID = (long)json["m15"].l;
-        m_nUseItemUID = (long)json["m16"].l;
-        m_iOriginalGoldPrice = (int)json["m17"].i;
-        m_iOriginalCashPrice = (int)json["m18"].i;
+        m_strItemID = json["m1"].str;
+        m_iCashPrice = json["m2"].i;
+        m_iGoldPrice = json["m3"].i;
+        m_strBaseUpgradeItemID = json["m4"].str;
+        m_strAction = json["m5"].str;
+        m_nItemUID = json["m6"].l;
+        m_strItemAttr = json["m7"].str;
+        m_iItemCount = json["m8"].i;
+        m_iItemUpgrade = json["m9"].i;
+        m_strAquaID = json["m10"].str;
+        m_iAquaSize = json["m11"].i;
+        m_iAquaUpgrade = json["m12"].i;
+        m_iAddEnergy = json["m14"].i;
+        m_nAquaTouchUserUID = json["m15"].l;
+        m_nUseItemUID = json["m16"].l;
+        m_iOriginalGoldPrice = json["m17"].i;
+        m_iOriginalCashPrice = json["m18"].i;
         // When "m19" is not an array, nothing is added and no error is logged.
         if(json["m19"].type == JSONObject.Type.ARRAY)
         {
@@ -539,7 +539,7 @@ public class FishingReqBuyCashItem : BProtocolBase
                 m_ListConsumableItem.Add(vvnew);
             } // end foreach
         } // end if
-        m_iItemLeftSlot = (int)json["m20"].i;
+        m_iItemLeftSlot = json["m20"].i;
         if(json["m22"].type == JSONObject.Type.ARRAY)
         {
             JSONObject m22jsonlist = json["m22"];
@@ -559,11 +559,11 @@ public class FishingReqBuyCashItem : BProtocolBase
                 m_listMaterialSocketItemInfo.Add(vvnew);
             } // end foreach
         } // end if
-        m_nEquipItemUID = (long)json["m23"].l;
-        m_iSlotIndex = (int)json["m24"].i;
-        m_iTicketPrice = (int)json["m25"].i;
-        m_nTicketUID = (long)json["m26"].l;
-        m_bContestFishCancel = (bool)json["m27"].b;
-        m_bDontPlayGold = (bool)json["m28"].b;
+        m_nEquipItemUID = json["m23"].l;
+        m_iSlotIndex = json["m24"].i;
+        m_iTicketPrice = json["m25"].i;
+        m_nTicketUID = json["m26"].l;
+        m_bContestFishCancel = json["m27"].b;
+        m_bDontPlayGold = json["m28"].b;
     }
 } // end of FishingReqBuyCashItem

@@ -47,17 +47,17 @@ public class RewardItem : BProtocolBase
 	/// </summary>
 	public override bool Write(BProtocolStreamWrite s)
 	{
-		if (!s.Write(__nItemUID, (byte)1)) { return false; }
-		if (!s.Write(__strItemID, (byte)2)) { return false; }
-		if (!s.Write(__iItemCount, (byte)3)) { return false; }
+		if (!s.Write(__nItemUID, 1)) { return false; }
+		if (!s.Write(__strItemID, 2)) { return false; }
+		if (!s.Write(__iItemCount, 3)) { return false; }
 		return true;
 	}
 
 	public override bool Read(BProtocolStreamRead s)
 	{
-		if (!s.Read(__nItemUID, (byte)1)) { return false; }
-		if (!s.Read(__strItemID, (byte)2)) { return false; }
-		if (!s.Read(__iItemCount, (byte)3)) { return false; }
+		if (!s.Read(__nItemUID, 1)) { return false; }
+		if (!s.Read(__strItemID, 2)) { return false; }
+		if (!s.Read(__iItemCount, 3)) { return false; }
 		return true;
 	}
 

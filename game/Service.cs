@@ -125,8 +125,8 @@ public class FishingReqDivisionRewardTake : BProtocolBase
 	public override void Read(JSONObject json)
 	{
 		// The key is indexed directly with no check, so the key must be present in the JSON.
-		m_nDivisionUID = (Int64)json["m1"].l;
-		m_iRewardType = (Int32)json["m2"].i;
+		m_nDivisionUID = json["m1"].l;
+		m_iRewardType = json["m2"].i;
 	}	
 
 	/// <summary>
@@ -228,8 +228,8 @@ public class FishingResDivisionRewardTake : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
-		m_bNewMail = (Boolean)json["m2"].b;
+		m_iReturnCode = json["m1"].i;
+		m_bNewMail = json["m2"].b;
 	}	
 }
 public class FishingReqGetSNSUrl : BProtocolBase
@@ -324,8 +324,8 @@ public class FishingReqGetSNSUrl : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iLangCode = (Int32)json["m1"].i;
-		m_iSocialType = (Int32)json["m2"].i;
+		m_iLangCode = json["m1"].i;
+		m_iSocialType = json["m2"].i;
 	}	
 
 	public delegate void ResFunc(FishingResGetSNSUrl res);
@@ -420,9 +420,9 @@ public class FishingResGetSNSUrl : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 		// A missing or non-string "m2" is cast straight into the URL without a check.
-		m_strURL = (String)json["m2"].str;
+		m_strURL = json["m2"].str;
 	}	
 }
 /// <summary>
@@ -553,7 +553,7 @@ public class FishingResChangeLanguage : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}	
 }
 public class FishingReqPearlFavorite : BProtocolBase
@@ -653,8 +653,8 @@ public class FishingReqPearlFavorite : BProtocolBase
 	{
 		// The 64-bit UID is read through the long accessor, so values past the Int32 range are
 		// kept.
-		m_nSocketUID = (Int64)json["m1"].l;
-		m_bFavorite = (Boolean)json["m2"].b;
+		m_nSocketUID = json["m1"].l;
+		m_bFavorite = json["m2"].b;
 	}	
 
 	public delegate void ResFunc(FishingResPearlFavorite res);
@@ -749,8 +749,8 @@ public class FishingResPearlFavorite : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
-		m_bFavorite = (Boolean)json["m2"].b;
+		m_iReturnCode = json["m1"].i;
+		m_bFavorite = json["m2"].b;
 	}	
 }
 
@@ -826,7 +826,7 @@ public class FishingReqComeBackEvent : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iTargetDay = (Int32)json["m1"].i;
+		m_iTargetDay = json["m1"].i;
 	}	
 
 	public delegate void ResFunc(FishingResComeBackEvent res);
@@ -900,7 +900,7 @@ public class FishingResComeBackEvent : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}	
 }
 
@@ -1109,13 +1109,13 @@ public class FishingWeeklyMissionRewardData : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iType = (Int32)json["m1"].i;
-		m_iValue = (Int32)json["m2"].i;
-		m_iMax = (Int32)json["m3"].i;
-		m_iReward = (Int32)json["m4"].i;
-		m_strItemID = (String)json["m5"].str;
-		m_iItemCount = (Int32)json["m6"].i;
-		m_strToolTip = (String)json["m7"].str;
+		m_iType = json["m1"].i;
+		m_iValue = json["m2"].i;
+		m_iMax = json["m3"].i;
+		m_iReward = json["m4"].i;
+		m_strItemID = json["m5"].str;
+		m_iItemCount = json["m6"].i;
+		m_strToolTip = json["m7"].str;
 	}	
 }
 
@@ -1355,10 +1355,10 @@ public class FishingResWeeklyMission : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
-		m_iStartLeft = (Int32)json["m2"].i;
-		m_iStartLevel = (Int32)json["m3"].i;
-		m_iRemainLeft = (Int32)json["m4"].i;
+		m_iReturnCode = json["m1"].i;
+		m_iStartLeft = json["m2"].i;
+		m_iStartLevel = json["m3"].i;
+		m_iRemainLeft = json["m4"].i;
 			// Only an array under "m5" is read; a missing or non-array value leaves the list as it
 			// was. Entries are appended, not replaced, so reading twice into the same instance
 			// duplicates them.
@@ -1457,7 +1457,7 @@ public class FishingReqWeeklyMissionReward : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iMissionIndex = (Int32)json["m1"].i;
+		m_iMissionIndex = json["m1"].i;
 	}	
 
 	public delegate void ResFunc(FishingResWeeklyMissionReward res);
@@ -1531,7 +1531,7 @@ public class FishingResWeeklyMissionReward : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}	
 }
 
@@ -1661,6 +1661,6 @@ public class FishingResGuildTeamworkUpdate : BProtocolBase
 	
 	public override void Read(JSONObject json)
 	{
-		m_iReturnCode = (Int32)json["m1"].i;
+		m_iReturnCode = json["m1"].i;
 	}	
 }

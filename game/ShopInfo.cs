@@ -182,7 +182,7 @@ public class ShopInfo
 	/// </summary>
 	private static float C(int i)
 	{
-		return ((float)i) / 255.0f;
+		return i / 255.0f;
 	}
 	
 	public static PopupShopV7Camera Instance
@@ -418,11 +418,11 @@ internal class ShopColorV2
 		{		//ジュエリー
 			if( upgrade <= 1 )
 			{
-				color = ShopInfo.GetGradeColor( (int)ShopInfo.GradeNormal);
+				color = ShopInfo.GetGradeColor(ShopInfo.GradeNormal);
 			}
 			else
 			{
-				color = ShopInfo.GetGradeColor( (int)upgrade);
+				color = ShopInfo.GetGradeColor(upgrade);
 			}
 			
 		}
@@ -430,7 +430,7 @@ internal class ShopColorV2
 		{		//ジュエリー以外
 			// Other items use the grade stored in their shop data.
 			ShopItemData data = ShopItemData.Create( strItemID );
-			color = ShopInfo.GetGradeColor( (int)data.m_iGrade );
+			color = ShopInfo.GetGradeColor( data.m_iGrade );
 		}
 		
 		// Channels are scaled back to bytes by truncation, so a value may come out one below its

@@ -10,7 +10,7 @@ public class ShopScroll : MonoBehaviour
         {
             string strPath = string.Format("UI/ShopPanel/ScrollItem{0:00}", i + 1);
             GameObject objTemp = (GameObject)Resources.Load(strPath);
-            GameObject objInst = (GameObject)Instantiate(objTemp);
+            GameObject objInst = Instantiate(objTemp);
             list.AddItem(objInst);
         }
     }

@@ -91,7 +91,7 @@ public class ShopV7TabButton
     // The limited tag shows only on the Etc tab in the guild shop. It is re-evaluated on every
     // Toggle because s_box can change.
     bool active = ShopPanel.s_box == Box.GuildShop && this.m_category == Category.Etc;
-    UnityUtil.SetLayerRecursively((MonoBehaviour) this.m_imgLimited, 13);
+    UnityUtil.SetLayerRecursively(m_imgLimited, 13);
     TransformUtil.LocalPositionX(this.m_imgLimited.transform, -(this.m_bg.width * 0.5f + 0.1f));
     this.m_imgLimited.gameObject.SetActive(active);
   }
@@ -151,7 +151,7 @@ public class ShopV7TabButton
   public void Hide()
   {
     this.m_button.gameObject.SetActive(false);
-    UnityUtil.SetLayerRecursively((MonoBehaviour) this.m_button, 14);
+    UnityUtil.SetLayerRecursively(m_button, 14);
   }
 
   public void Show()

@@ -98,7 +98,7 @@ public class SimpleEnvLoader : MonoBehaviour
 			MapLoader.LoadMap(strMap, delegate(MapLoaderResult result)
 			{
 				//	멥 생성
-				m_objMap = (GameObject)Instantiate(result.goMap);
+				m_objMap = Instantiate(result.goMap);
 				// Water and boat loading are asynchronous, but the lights, sky, far objects and
 				// cycle below are set up right away, before they finish.
 				m_objMap.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -257,7 +257,7 @@ public class SimpleEnvLoader : MonoBehaviour
 			// The map ID is passed on; the loader derives the boat asset name from it.
 			MapLoader.LoadBoat(strBoatID, delegate(MapLoaderResult result)
 			{
-				m_objBoat = (GameObject)Instantiate(result.goBoat);
+				m_objBoat = Instantiate(result.goBoat);
 				
 				//	스크립트를 붙인다.
 				m_objBoat.AddComponent<BoatObject>();
@@ -287,7 +287,7 @@ public class SimpleEnvLoader : MonoBehaviour
 			
 			//	착륙1용 라이트가 없다..... -_-;
 			//	착륙1용 라이트 생성을 위해 MainLight를 복제
-			GameObject objLanding1Light = (GameObject)Instantiate(m_tmMainLight.gameObject);
+			GameObject objLanding1Light = Instantiate(m_tmMainLight.gameObject);
             objLanding1Light.layer = 18;
 			m_tm1stLandingLight = objLanding1Light.transform;
 			//이름을 바꾼다.
@@ -305,7 +305,7 @@ public class SimpleEnvLoader : MonoBehaviour
 			m_tm1stLandingLight.GetComponent<Light>().cullingMask  = 262656;
 			
 			//	착륙2용 라이트 생성을 위해 마찬가지
-			GameObject objLanding2Light = (GameObject)Instantiate(m_tmMainLight.gameObject);
+			GameObject objLanding2Light = Instantiate(m_tmMainLight.gameObject);
             objLanding2Light.layer = 18;
 			m_tm2ndLandingLight = objLanding2Light.transform;
 			m_tm2ndLandingLight.name  = "LandingLight2nd";

@@ -104,7 +104,7 @@ public sealed class SkillReadyState : FSMState<SkillState>
 		string strFishIndex = "Fi_0002_01";
 
 		// An invalid current skill falls back to the casting skill.
-		int iResultSkill = (int)SkillInfo.GetCurrSkillType() == (int)SKILL_TYPE.SKILL_INVALID ? (int)SKILL_TYPE.SKILL_CASTING : (int)SkillInfo.GetCurrSkillType();
+		int iResultSkill = SkillInfo.GetCurrSkillType() == SKILL_TYPE.SKILL_INVALID ? SKILL_TYPE.SKILL_CASTING : SkillInfo.GetCurrSkillType();
 
 		// 스킬 수련일경우.
 		SkillPracticeData PTR_sldata = null;
@@ -149,7 +149,7 @@ public sealed class SkillReadyState : FSMState<SkillState>
 
 		FishLoader.LoadFish(sFishData, (result) =>
 		{
-			GameObject objNewFish = (GameObject)GameObject.Instantiate(result.go);
+			GameObject objNewFish = GameObject.Instantiate(result.go);
 			LoadFishComplete(objNewFish);
 		});
 	}

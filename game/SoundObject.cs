@@ -701,7 +701,7 @@ public class SoundObject : MonoBehaviour
 	public void ChangeVolumeBGM()
 	{
         // Settings run from 0 to 100. For example, 70 gives a volume of 0.7.
-        float fVol = (float)OptionInfo.nVolumeBGM * 0.01f;
+        float fVol = OptionInfo.nVolumeBGM * 0.01f;
 
         // Unity's object bool check is also false for a destroyed source. That skips sources not
         // created for the current scene.
@@ -744,7 +744,7 @@ public class SoundObject : MonoBehaviour
 	
 	public void ChangeVolumeSFX()
 	{
-		float fVol = (float)OptionInfo.nVolumeSFX * 0.01f;
+		float fVol = OptionInfo.nVolumeSFX * 0.01f;
 	
 		if( m_auSourceReelReleasing ) { m_auSourceReelReleasing.volume = fVol; }
 		if( m_auSourceReeling ) { m_auSourceReeling.volume = fVol; }

@@ -39,7 +39,7 @@ public class SpriteTexObject : MonoBehaviour
 		m_iTotRowNum -= 1;
 		m_iTotColumnNum -= 1;
 		// If m_iAniFramePerSec is zero, this gives infinity and frames never advance.
-		m_fAniFrameTime = 1.0f / (float)m_iAniFramePerSec;
+		m_fAniFrameTime = 1.0f / m_iAniFramePerSec;
 		// One cell step includes the padding. With unit 256 and padding 2, the step is 258.
 		m_fNextTexDist = m_fUnitTexSize + m_fPadding;
 		Init();
@@ -208,9 +208,9 @@ public class SpriteTexObject : MonoBehaviour
 			}
 		}
 		Vector2 c_v2TextureOffset;
-		c_v2TextureOffset.x = (float)m_iColumnCnt*m_fNextTexRatio;
+		c_v2TextureOffset.x = m_iColumnCnt*m_fNextTexRatio;
 		// A negative y offset moves down one row per count.
-		c_v2TextureOffset.y = (float)-m_iRowCnt*m_fNextTexRatio;
+		c_v2TextureOffset.y = -m_iRowCnt*m_fNextTexRatio;
 		m_matSprite.SetTextureOffset ("_MainTex", c_v2TextureOffset);
 	}
 

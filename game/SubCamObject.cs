@@ -13,7 +13,7 @@ public class SubCamObject : MonoBehaviour
 		// Nothing is cleared, so the image keeps what was drawn before and only adds this camera's
 		// objects. The clear background colour takes effect only if the flags are later changed.
 		SetClearFlag(CameraClearFlags.Nothing);
-		GameObject objMainCamera = GameObject.FindWithTag("MainCamera") as GameObject;
+		GameObject objMainCamera = GameObject.FindWithTag("MainCamera");
 		m_tmMainCam = objMainCamera.transform;
 		InitRenderTexture();
 

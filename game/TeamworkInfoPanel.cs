@@ -84,7 +84,7 @@ public class TeamworkInfoPanel : MonoBehaviour
 	private void LoadUI()
 	{
 		GameObject prefab = Resources.Load("UI/Common/TimerGaugeUI") as GameObject;
-		GameObject go = GameObject.Instantiate(prefab) as GameObject;
+		GameObject go = GameObject.Instantiate(prefab);
 		if (!go)
 		{
 			if (D.L) Debug.LogError("TimerGaugeUI loading fail.");
@@ -95,7 +95,7 @@ public class TeamworkInfoPanel : MonoBehaviour
 		tm.localPosition = Vector3.zero;
 		m_timerTry = go.GetComponent<TimerGaugeUI>();
 
-		go = GameObject.Instantiate(prefab) as GameObject;
+		go = GameObject.Instantiate(prefab);
 		tm = go.transform;
 		tm.parent = m_tmTimerGaugeRemain;
 		tm.localPosition = Vector3.zero;

@@ -39,7 +39,7 @@ public class TeamworkPointPanel : MonoBehaviour
         foreach (GuildTeamworkData.PointInfo pointInfo in GuildInfo.Teamwork.ListPoint)
         {
             newItem = m_sclPoint.CreateItem(pointListItem as GameObject);
-            component = (TeamworkPointItem)newItem.gameObject.GetComponent<TeamworkPointItem>();
+            component = newItem.gameObject.GetComponent<TeamworkPointItem>();
             component.Init(pointInfo);
         }
         m_sclPoint.UpdateCamera();

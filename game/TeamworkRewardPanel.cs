@@ -90,7 +90,7 @@ public class TeamworkRewardPanel : MonoBehaviour {
                 newItem = m_sclList.CreateItem(rewardlistItem as GameObject);
             }
 
-            component = (TeamworkRewardLevelItem)newItem.gameObject.GetComponent<TeamworkRewardLevelItem>();
+            component = newItem.gameObject.GetComponent<TeamworkRewardLevelItem>();
             component.Init(rewardData);
         }
 

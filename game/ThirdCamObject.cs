@@ -14,11 +14,11 @@ public class ThirdCamObject : MonoBehaviour
 		// Nothing is cleared, so this camera draws on top of earlier content. The clear colour
 		// only applies if the flags change.
 		SetClearFlag(CameraClearFlags.Nothing);
-		GameObject objMainCamera = GameObject.FindWithTag("MainCamera") as GameObject;
+		GameObject objMainCamera = GameObject.FindWithTag("MainCamera");
 		m_tmMainCam = objMainCamera.transform;
 		// An object tagged SecondCamera must exist when Start runs, or the lookup on the next line
 		// fails.
-		GameObject objSecondCamera = GameObject.FindWithTag("SecondCamera") as GameObject;
+		GameObject objSecondCamera = GameObject.FindWithTag("SecondCamera");
 		m_2ndCamObject = objSecondCamera.GetComponent<SecondCamObject>();
 		InitRenderTexture();
     }

@@ -529,12 +529,12 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
         UnityUtil.SetButtonScript(this);
         UnityUtil.SetRenderCamera(this);
 
-        UnityUtil.SetLayerRecursively(m_tm, (int)UnityLayer.Show_Input);
+        UnityUtil.SetLayerRecursively(m_tm, UnityLayer.Show_Input);
         // These objects take the UIInput layer after the recursive Top layer is set, so this loop
         // must come second.
         foreach (GameObject go in m_arrObjHideInput)
         {
-            go.layer = (int)UnityLayer.Show_Input;
+            go.layer = UnityLayer.Show_Input;
         }
 
         SetUIType2(eType);
@@ -552,7 +552,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
         m_vTopbarPos.y += 15f;
         m_tm.localPosition = m_vTopbarPos;
 
-        UnityUtil.SetLayerRecursively(m_tm, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_tm, UnityLayer.Hide);
 
         GParticleCamera.PopTopbar(this);
     }
@@ -572,7 +572,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
         // it already has.
         TopbarUICategory cate = m_eTopbarUICategory;
 
-        UnityUtil.SetLayerRecursively(m_objIconParent, (int)UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_objIconParent, UnityLayer.Hide);
 
         // The icon table is indexed by the enum value, so an unknown type returns before the
         // title, layers or category change.
@@ -656,7 +656,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
 
         m_eTopbarUIType = eType;
 
-        UnityUtil.SetLayerRecursively(objIcon, (int)UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(objIcon, UnityLayer.Show_NoInput);
         m_textTitle.LocalizedText = strTitle;
         
         // A white title background puts the solid backs on the Top layer and the alpha backs under
@@ -664,34 +664,34 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
         if (isWhiteTitle)
         {
             m_textTitle.Color = new Color(0.11f, 0.25f, 0.54f);
-            m_imgBgAlpha.gameObject.layer = (int)UnityLayer.Hide;
+            m_imgBgAlpha.gameObject.layer = UnityLayer.Hide;
 
-            m_imgGoldBgAlpha.gameObject.layer = (int)UnityLayer.Hide;
-            m_imgCashBgAlpha.gameObject.layer = (int)UnityLayer.Hide;
-            m_imgGuildGoldBgAlpha.gameObject.layer = (int)UnityLayer.Hide;
-            m_imgGuildPointBgAlpha.gameObject.layer = (int)UnityLayer.Hide;
+            m_imgGoldBgAlpha.gameObject.layer = UnityLayer.Hide;
+            m_imgCashBgAlpha.gameObject.layer = UnityLayer.Hide;
+            m_imgGuildGoldBgAlpha.gameObject.layer = UnityLayer.Hide;
+            m_imgGuildPointBgAlpha.gameObject.layer = UnityLayer.Hide;
 
-            m_btnBg.gameObject.layer = (int)UnityLayer.Show_Input;
-            m_imgGoldBg.gameObject.layer = (int)UnityLayer.Show_Input;
-            m_imgCashBg.gameObject.layer = (int)UnityLayer.Show_Input;
-            m_imgGuildGoldBg.gameObject.layer = (int)UnityLayer.Show_Input;
-            m_imgGuildPointBg.gameObject.layer = (int)UnityLayer.Show_Input;
+            m_btnBg.gameObject.layer = UnityLayer.Show_Input;
+            m_imgGoldBg.gameObject.layer = UnityLayer.Show_Input;
+            m_imgCashBg.gameObject.layer = UnityLayer.Show_Input;
+            m_imgGuildGoldBg.gameObject.layer = UnityLayer.Show_Input;
+            m_imgGuildPointBg.gameObject.layer = UnityLayer.Show_Input;
         }
         else
         {
             m_textTitle.Color = Color.white;
-            m_imgBgAlpha.gameObject.layer = (int)UnityLayer.Show_NoInput;
+            m_imgBgAlpha.gameObject.layer = UnityLayer.Show_NoInput;
 
-            m_imgGoldBgAlpha.gameObject.layer = (int)UnityLayer.Show_NoInput;
-            m_imgCashBgAlpha.gameObject.layer = (int)UnityLayer.Show_NoInput;
-            m_imgGuildGoldBgAlpha.gameObject.layer = (int)UnityLayer.Show_NoInput;
-            m_imgGuildPointBgAlpha.gameObject.layer = (int)UnityLayer.Show_NoInput;
+            m_imgGoldBgAlpha.gameObject.layer = UnityLayer.Show_NoInput;
+            m_imgCashBgAlpha.gameObject.layer = UnityLayer.Show_NoInput;
+            m_imgGuildGoldBgAlpha.gameObject.layer = UnityLayer.Show_NoInput;
+            m_imgGuildPointBgAlpha.gameObject.layer = UnityLayer.Show_NoInput;
 
-            m_btnBg.gameObject.layer = (int)UnityLayer.Hide;
-            m_imgGoldBg.gameObject.layer = (int)UnityLayer.Hide;
-            m_imgCashBg.gameObject.layer = (int)UnityLayer.Hide;
-            m_imgGuildGoldBg.gameObject.layer = (int)UnityLayer.Hide;
-            m_imgGuildPointBg.gameObject.layer = (int)UnityLayer.Hide;
+            m_btnBg.gameObject.layer = UnityLayer.Hide;
+            m_imgGoldBg.gameObject.layer = UnityLayer.Hide;
+            m_imgCashBg.gameObject.layer = UnityLayer.Hide;
+            m_imgGuildGoldBg.gameObject.layer = UnityLayer.Hide;
+            m_imgGuildPointBg.gameObject.layer = UnityLayer.Hide;
         }
         
         ChangeUICategory(cate);

@@ -277,7 +277,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 			if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd &&
 				PopupLandingSuccessCamera.Instance != null)
 			{
-				UnityUtil.SetLayerRecursively(PopupLandingSuccessCamera.Instance.m_btnLandingGuide.transform, (int)UnityLayer.Show_Input);
+				UnityUtil.SetLayerRecursively(PopupLandingSuccessCamera.Instance.m_btnLandingGuide.transform, UnityLayer.Show_Input);
 			}
 
 			yield return null;
@@ -288,7 +288,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd &&
 			PopupLandingSuccessCamera.Instance != null)
 		{
-			UnityUtil.SetLayerRecursively(PopupLandingSuccessCamera.Instance.m_btnLandingGuide.transform, (int)UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(PopupLandingSuccessCamera.Instance.m_btnLandingGuide.transform, UnityLayer.Show_Input);
 		}
 
 		if (levelup) {
@@ -384,7 +384,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd &&
 			PopupLandingSuccessCamera.Instance != null)
 		{
-			UnityUtil.SetLayerRecursively(PopupLandingSuccessCamera.Instance.m_btnLandingGuide.transform, (int)UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(PopupLandingSuccessCamera.Instance.m_btnLandingGuide.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -650,7 +650,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		m_tmCash = m_imgCash.transform;
 
 		if (UnityScene.IsInMainTitle) {
-			UnityUtil.SetLayerRecursively(gameObject, (int)UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(gameObject, UnityLayer.Show_Input);
 		}
 	}
 
@@ -771,8 +771,8 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		
 		// 배틀전에는 특별한 취급.
 		if (InGameInfo.IsBattleMode) {
-			m_btnPause.gameObject.layer = (int)UnityLayer.Show_Input;
-			m_btnBack.gameObject.layer = (int)UnityLayer.Hide;
+			m_btnPause.gameObject.layer = UnityLayer.Show_Input;
+			m_btnBack.gameObject.layer = UnityLayer.Hide;
 			return;
 		}
 
@@ -781,15 +781,15 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		if (true == InGameInfo.IsTutorialMode) {
 			// 1. 장비화면에서는 이전 화면으로 돌아가기만 있어야함.
 			if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameEquip) {
-				UnityUtil.SetLayerRecursively(m_btnPause, (int)UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_btnPause, UnityLayer.Hide);
 			} else {
 				// 2. 낚시 시작하면 일시정지가 생김으로 바뀌어야함.
-				UnityUtil.SetLayerRecursively(m_btnPause, (int)UnityLayer.Show_Input);
+				UnityUtil.SetLayerRecursively(m_btnPause, UnityLayer.Show_Input);
 			}
 		} else {
-			m_btnPause.gameObject.layer = (int)(UnityScene.IsInGame ? UnityLayer.Hide : UnityLayer.Show_Input);
+			m_btnPause.gameObject.layer = UnityScene.IsInGame ? UnityLayer.Hide : UnityLayer.Show_Input;
 		}
-		m_btnBack.gameObject.layer = (int)(UnityScene.IsInWorldMap ? UnityLayer.Hide : UnityLayer.Show_Input);
+		m_btnBack.gameObject.layer = UnityScene.IsInWorldMap ? UnityLayer.Hide : UnityLayer.Show_Input;
 		
 	}
 

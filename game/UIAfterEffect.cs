@@ -30,7 +30,7 @@ public class UIAfterEffect : MonoBehaviour
 	{
         // The clone copies this whole object, this script included. It is drawn on layer 14 until
         // an effect runs.
-        m_go = Object.Instantiate(gameObject) as GameObject;
+        m_go = Object.Instantiate(gameObject);
         m_go.name = this.name + "_effect";
         UnityUtil.SetLayerRecursively(m_go, 14);
         

@@ -2469,7 +2469,7 @@ public class UnityUtil
 		char[] chs = text.ToCharArray();
 		for (int i = 0; i < chs.Length; ++i)
 		{
-			int c = (int)chs[i];
+			int c = chs[i];
 			if (c == 1644)
 			{
 				chs[i] = ',';

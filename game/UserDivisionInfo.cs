@@ -817,7 +817,7 @@ public class UserDivisionInfo
 				{
 					if(DateTime.Now >= m_currDivisionInfo.GetRemainTime(m_iStateForUI))
 					{
-						if(D.L)	UnityEngine.Debug.LogError((object)"Check server.");
+						if(D.L)	UnityEngine.Debug.LogError("Check server.");
 					}
 					else
 					{
@@ -1335,10 +1335,10 @@ public class UserDivisionInfo
 	void UpdateTestData(string strProtocolPath, DelegateUpdateData delUpdateData) {
 		if(File.Exists(strProtocolPath)) {
 			if(D.L)
-				UnityEngine.Debug.LogError((object)("Caution! Test data. name = " + strProtocolPath));
+				UnityEngine.Debug.LogError("Caution! Test data. name = " + strProtocolPath);
 
 			string str = File.ReadAllText(strProtocolPath);
-			JSONObject jdata = new JSONObject(str) as JSONObject;
+			JSONObject jdata = new JSONObject(str);
 			delUpdateData(jdata);
 		}
 		else {

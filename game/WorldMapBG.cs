@@ -16,7 +16,7 @@ public class WorldMapBG : MonoBehaviour {
 		
 		m_camUI = GameObject.FindWithTag("UICamera").GetComponent<Camera>();
 		m_fScreenHeight = m_camUI.orthographicSize * 2;
-		m_fScreenWidth = m_fScreenHeight * ((float)Screen.width / (float)Screen.height);
+		m_fScreenWidth = m_fScreenHeight * (Screen.width / (float)Screen.height);
 
 		// Height keeps the image's aspect at the screen width: 2048/1152 times the width, so a
 		// width of 10 gives a height of about 17.8.

@@ -516,7 +516,7 @@ public sealed class iQuariumProc : FSMState<SceneProcedure>
 				return;
 			}
 			
-			GameObject CloneFish = Object.Instantiate(result.go) as GameObject;
+			GameObject CloneFish = Object.Instantiate(result.go);
 			if (CloneFish == null)
 			{
 				if (D.L)

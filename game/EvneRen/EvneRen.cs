@@ -33,7 +33,7 @@ namespace EvneRen
 		/// form elsewhere. The constructor ignores its argument, so MAIN_ACTIVITY_NAME is read
 		/// again when Initialize runs.
 		/// </summary>
-		public static IEvneRen plugin = (Application.platform == RuntimePlatform.Android) ? (IEvneRen)new EvneRenAndroid(MAIN_ACTIVITY_NAME) : new EvneRenDesktop();
+		public static IEvneRen plugin = (Application.platform == RuntimePlatform.Android) ? new EvneRenAndroid(MAIN_ACTIVITY_NAME) : new EvneRenDesktop();
 	}
 	
 	/// <summary>
