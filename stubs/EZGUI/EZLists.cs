@@ -123,7 +123,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 
 	IUIListObject CreateItem(GameObject prefab, int index, string text)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		go.SetActive(true);
 		IUIListObject item = ListObjectOf(go);
 		if (text != null && item is AutoSpriteControlBase) ((AutoSpriteControlBase)item).Text = text;
@@ -345,7 +345,7 @@ public class UIComboBox : UIScrollList
 
 	public new IUIComboBoxObject CreateItem(GameObject prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		go.SetActive(true);
 		UIComboBoxItemContainer item = go.GetComponent<UIComboBoxItemContainer>();
 		if (item == null) item = go.AddComponent<UIComboBoxItemContainer>();
