@@ -68,8 +68,7 @@ public class DailyMissionEventInfo
             {
                 if(m_iEnterLevel >= data1.m_iLevelMin && m_iEnterLevel <= data1.m_iLevelMax)
                 {
-                    DailyMissionEventData newDailyMissionEventData = new DailyMissionEventData(data1);
-                    return newDailyMissionEventData;
+                    return new DailyMissionEventData(data1);
                 }
             }
         }
@@ -79,8 +78,7 @@ public class DailyMissionEventInfo
             {
                 if(m_iEnterLevel >= data2.m_iLevelMin && m_iEnterLevel <= data2.m_iLevelMax)
                 {
-                    DailyMissionEventData newDailyMissionEventData = new DailyMissionEventData(data2);
-                    return newDailyMissionEventData;
+                    return new DailyMissionEventData(data2);
                 }
             }
         }

@@ -937,8 +937,7 @@ public class DungeonInfo : DungeonServerInfo
 		string strEnd = string.Format("{0:00}:{1:00}", iEndHour, iEndMinute);
 		string strLocalizedDay = Localization.Get(strDay);
 
-		string strReturn = Localization.Get("#Dungeon_MainDesc", strLocalizedDay, strBegin, strEnd);
-		return strReturn;
+		return Localization.Get("#Dungeon_MainDesc", strLocalizedDay, strBegin, strEnd);
 	}
 		
 	public static bool CheckLicense(string strMapID)

@@ -103,8 +103,7 @@ public class GuildMemberRankingItem : MonoBehaviour
     {
         get
         {
-            bool bRet = m_memberData == null ? false : true;
-            return bRet;
+            return m_memberData == null ? false : true;
         }
     }
 
@@ -149,8 +148,7 @@ public class GuildMemberRankingItem : MonoBehaviour
     {
         // Only the top edge is tested, so rows below the view still count as shown; the area is
         // not set until SetClippingArea is called.
-        bool bRet = fEdgeTop < clippingArea.yMax ? true : false;
-        return bRet;
+        return fEdgeTop < clippingArea.yMax ? true : false;
     }
 
     public void SetClippingArea(UIScrollList sclArea)

@@ -27,8 +27,7 @@ public class LiveAquaListInfo
 	    {
 	        return null;
 	    }
-		LiveAquaListInfo ret = InstanceList[strAquaID];
-		return ret;
+		return InstanceList[strAquaID];
     }
     
     /// <summary>

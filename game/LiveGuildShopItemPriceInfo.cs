@@ -24,7 +24,6 @@ public class LiveGuildShopItemPriceInfo
         {
             return null;
         }
-		LiveGuildShopItemPriceInfo ret = InstanceList[strItemID];
-		return ret;
+		return InstanceList[strItemID];
     }
 }

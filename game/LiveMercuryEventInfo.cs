@@ -31,8 +31,7 @@ public class LiveMercuryEventInfo
         {
             return null;
         }
-		LiveMercuryEventInfo ret = InstanceList[idx];
-		return ret;
+		return InstanceList[idx];
     }
 
 	/// <summary>

@@ -24,7 +24,6 @@ public class LiveShopItemPriceInfo
 	    {
 	        return null;
 	    }
-		LiveShopItemPriceInfo ret = InstanceList[strItemID];
-		return ret;
+		return InstanceList[strItemID];
     }
 }

@@ -24,7 +24,6 @@ public class LiveShopPackagePriceInfo
 	    {
 	        return null;
 	    }
-		LiveShopPackagePriceInfo ret = InstanceList[strItemID];
-		return ret;
+		return InstanceList[strItemID];
     }
 }

@@ -54,8 +54,7 @@ public class PatchInfo
 	static public bool IsPatchFishExists(string patch_name)
 	{
 		string fpath = Application.persistentDataPath + "/patch50/" + patch_name + ".unity3d";
-		bool ret = System.IO.File.Exists(fpath);
-		return ret;
+		return System.IO.File.Exists(fpath);
 	}
 	
 	static public string WWWFilePatchFont

@@ -138,15 +138,13 @@ partial class PhpManager : MonoBehaviour
     public static FishingReqBuyCashItem NewFishingReqBuyCashItem
     {
         get{
-            FishingReqBuyCashItem ret = new FishingReqBuyCashItem();
-            return ret;
+            return new FishingReqBuyCashItem();
         }
     }
     public static FishingReqGuildShopBuy NewFishingReqBuyGuildItem
     {
         get {
-            var ret = new FishingReqGuildShopBuy();
-            return ret;
+            return new FishingReqGuildShopBuy();
         }
     }
     void OnDestroy()

@@ -348,8 +348,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
     }
     private RankCompareRow CreateRankCompareRow()
     {
-        RankCompareRow item = new RankCompareRow();
-        return item;
+        return new RankCompareRow();
     }
     /// <summary>
     /// Used both to skip building rows and to switch the tab to its empty state.

@@ -92,8 +92,7 @@ public class PopupGuildBattleRankCamera : MonoBehaviour, IPopupCamera
     private IUIListObject CreateItem()
     {
         Object obj = Resources.Load("UI/PopupPanel/PopupGuildBattleRankItem");
-        IUIListObject item = m_sclListRank.CreateItem(obj as GameObject);
-        return item;
+        return m_sclListRank.CreateItem(obj as GameObject);
     }
 
     void Start()
@@ -266,8 +265,7 @@ public class PopupGuildBattleRankCamera : MonoBehaviour, IPopupCamera
             if (D.L) Debug.LogError("InstantiateRankItem() - load failed.");
             return null;
         }
-        GameObject go = Instantiate(obj) as GameObject;
-        return go;
+        return Instantiate(obj) as GameObject;
     }
 
     void ChangeTabObjs(int idx)

@@ -230,8 +230,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
         }
         gameObject.transform.parent = tmParent;
         gameObject.transform.localPosition = Vector3.zero;
-        PopupLimitPackageItem component = gameObject.GetComponent<PopupLimitPackageItem>();
-        return component;
+        return gameObject.GetComponent<PopupLimitPackageItem>();
     }
 
     public void Show(PackageStoreInfo packageStoreInfo, PackageStoreInfo packageStoreInfo2)

@@ -586,8 +586,7 @@ public class PopupSkillRecordCamera : MonoBehaviour, IPopupCamera
 		// Only minutes, seconds and hundredths are shown, so hours are dropped. For example,
 		// 75.456 seconds becomes "01:15.45".
 		TimeSpan timespan = TimeSpan.FromSeconds(value);
-		string strTemp = string.Format("{0:D2}:{1:D2}.{2:D2}", timespan.Minutes, timespan.Seconds, timespan.Milliseconds / 10);
-		return strTemp;
+		return string.Format("{0:D2}:{1:D2}.{2:D2}", timespan.Minutes, timespan.Seconds, timespan.Milliseconds / 10);
 	}
 
 	void SetNPC(GameObject[] arrNPC, string strNPC)

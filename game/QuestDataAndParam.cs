@@ -229,16 +229,14 @@ public class QuestDataAndParam
     {
         string strPerformParam = m_data.m_strPerformParam;
 
-        string strText = Localization.Get("#QuestDescCatchAll", strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescCatchAll", strPerformParam);
     }
 
     private string GetGoldDescText()
     {
         string strPerformParam = m_data.m_strPerformParam;
 
-        string strText = Localization.Get("#QuestDescEarn", strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescEarn", strPerformParam);
     }
 
     private string GetSpinDescText()
@@ -248,32 +246,28 @@ public class QuestDataAndParam
 
         // Both the target and the count go into the text, so the localized string needs two
         // placeholders in this order.
-        string strText = Localization.Get("#QuestDescConsecutiveSpins", strPerformTarget, strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescConsecutiveSpins", strPerformTarget, strPerformParam);
     }
 
     private string GetStunDescText()
     {
         string strPerformParam = m_data.m_strPerformParam;
 
-        string strText = Localization.Get("#QuestDescStunSuccess", strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescStunSuccess", strPerformParam);
     }
 
     private string GetJerkingDescText()
     {
         string strPerformParam = m_data.m_strPerformParam;
 
-        string strText = Localization.Get("#QuestDescJerkingSuccess", strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescJerkingSuccess", strPerformParam);
     }
 
     private string GetFishTankDescText()
     {
         string strPerformParam = m_data.m_strPerformParam;
 
-        string strText = Localization.Get("#QuestDescAddAquaAll", strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescAddAquaAll", strPerformParam);
     }
 
     private string GetRarityOverDescText()
@@ -281,8 +275,7 @@ public class QuestDataAndParam
         string strPerformTarget = m_data.m_strPerformTarget;
         string strPerformParam = m_data.m_strPerformParam;
 
-        string strText = Localization.Get("#QuestDescRarityOverCatch", strPerformTarget, strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescRarityOverCatch", strPerformTarget, strPerformParam);
     }
 
     private string GetRarityUnderDescText()
@@ -290,8 +283,7 @@ public class QuestDataAndParam
         string strPerformTarget = m_data.m_strPerformTarget;
         string strPerformParam = m_data.m_strPerformParam;
 
-        string strText = Localization.Get("#QuestDescRarityUnderCatch", strPerformTarget, strPerformParam);
-        return strText;
+        return Localization.Get("#QuestDescRarityUnderCatch", strPerformTarget, strPerformParam);
     }
 
     /// <summary>

@@ -61,8 +61,7 @@ public class ReceivePearlPointSingleton
 	public TimeSpan GetRemainTime()
 	{
 		// Negative once the reset date has passed.
-		System.TimeSpan res = m_dtResetDate - System.DateTime.Now;
-		return res;
+		return m_dtResetDate - System.DateTime.Now;
 	}
 
 

@@ -751,8 +751,7 @@ public class RichText
         s_tempParamCode[6] = ToHexChar(b, true);
         s_tempParamCode[7] = ToHexChar(a, false);
         s_tempParamCode[8] = ToHexChar(a, true);
-        string result = new string(s_tempParamCode);
-        return result;
+        return new string(s_tempParamCode);
     }
 
     /// <summary>

@@ -30,8 +30,7 @@ public class RichTextMakeHelper
 
     public static string MakeGuildShopOpenLog(int i_step)
     {
-        string str = C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_01", i_step) + C_Tag_CLOSE;
-        return str;
+        return C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_01", i_step) + C_Tag_CLOSE;
     }
     /// <summary>
     /// "[color]...[x]" -> <color=color>...</color>
@@ -126,29 +125,24 @@ public class RichTextMakeHelper
     }
 
     public static string ChangeColor(string msg, string colorCode) {
-        string ret = C_Tag(colorCode)+msg +  C_Tag_CLOSE;
-        return ret;
+        return C_Tag(colorCode)+msg +  C_Tag_CLOSE;
     }
 
 
     public static string MakeGuildBufLog(int i_step, int bufEffectPercentage)
     {
-        string str = C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_02", i_step, bufEffectPercentage) + C_Tag_CLOSE;
-        return str;
+        return C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_02", i_step, bufEffectPercentage) + C_Tag_CLOSE;
     }
     public static string MakeGuildNoticeLog(string str_notice)
     {
-        string str = C_Tag(COLOR_GUILD) + Localization.Get(str_notice) + C_Tag_CLOSE;
-        return str;
+        return C_Tag(COLOR_GUILD) + Localization.Get(str_notice) + C_Tag_CLOSE;
     }
     public static string MakeGuildLevelUpLog(int preLevel , int nowLevel)
     {
-        string str = C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_03", preLevel, nowLevel) + C_Tag_CLOSE;
-        return str;
+        return C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_03", preLevel, nowLevel) + C_Tag_CLOSE;
     }
     public static string MakeGuildGoldGiveLog(string userName, int goldMount)
     {
-        string str = C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_04", C_Tag(COLOR_USERID) + userName + C_Tag_CLOSE, C_Tag(COLOR_NOTICE) + goldMount + C_Tag_CLOSE) + C_Tag_CLOSE;
-        return str;
+        return C_Tag(COLOR_INFO) + Localization.Get("#GUILD_News_04", C_Tag(COLOR_USERID) + userName + C_Tag_CLOSE, C_Tag(COLOR_NOTICE) + goldMount + C_Tag_CLOSE) + C_Tag_CLOSE;
     }
 }

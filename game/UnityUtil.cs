@@ -2491,8 +2491,7 @@ public class UnityUtil
 				chs[i] = (char)(c - 2406 + 48);
 			}
 		}
-		string ret = new string(chs);
-		return ret;
+		return new string(chs);
 	}
 
 	/// <summary>
@@ -2573,8 +2572,7 @@ public class UnityUtil
 	        }
 
 	        string vsc = File.ReadAllText(fn);
-	        long val = UnityUtil.SafeLongParser(vsc);
-	        return val;
+	        return UnityUtil.SafeLongParser(vsc);
 	    }
 	    catch (Exception e) {
 			if (D.L) Debug.LogError("GetLongFromFile: " + user_file_name + ", exception=" + e.Message);

@@ -174,8 +174,7 @@ public class UserDivisionInfo
 			bool isStartAni = CheckStartAni();
 			bool isRankingAni = CheckRankingAni();
 
-			bool bRes = IsPlay() && (isStartAni || isRankingAni);
-			return bRes;
+			return IsPlay() && (isStartAni || isRankingAni);
 		}
 	}
 
