@@ -435,11 +435,11 @@ public class AchievementListItem : MonoBehaviour
         {
             // The stamp is shown or hidden by moving it between layers 13 and 14, not by toggling
             // the object, so BringIn can still animate it.
-            UnityUtil.SetLayerRecursively(m_stampPanel.transform, 13);
+            UnityUtil.SetLayerRecursively(m_stampPanel.transform, UnityLayer.Show_NoInput);
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_stampPanel.transform, 14);
+            UnityUtil.SetLayerRecursively(m_stampPanel.transform, UnityLayer.Hide);
         }
     }
     

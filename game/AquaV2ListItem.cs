@@ -222,7 +222,7 @@ public class AquaV2ListItem : MonoBehaviour
 		// button face.
 		trans.localScale = new Vector3(90, 90, 90);
 		trans.localPosition = new Vector3(0, 0, -0.1f);
-		UnityUtil.SetLayerRecursively(trans, 8);
+		UnityUtil.SetLayerRecursively(trans, UnityLayer.Show_Input);
 	}
 
 	void DelegateBuyBtnInput (ref POINTER_INFO ptr)
@@ -235,16 +235,16 @@ public class AquaV2ListItem : MonoBehaviour
 		else if(ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
 		{
 			// Select layer
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, 13);
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, 14);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, UnityLayer.Hide);
 		}
 		else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || 
 		         ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF ||
 		         ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			// Unselect layer
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, 14);
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, 13);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, UnityLayer.Show_NoInput);
 		}
 	}
 
@@ -254,8 +254,8 @@ public class AquaV2ListItem : MonoBehaviour
 		// here.
 		if(m_iMaxSlotCnt >= AquariumInfo.MAX_SLOT_NUM)
 		{
-			UnityUtil.SetLayerRecursively(m_imgMaxSlot, 13);
-			UnityUtil.SetLayerRecursively(m_btnAddSlot, 14);
+			UnityUtil.SetLayerRecursively(m_imgMaxSlot, UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_btnAddSlot, UnityLayer.Hide);
 		}
 	}
 
@@ -292,9 +292,9 @@ public class AquaV2ListItem : MonoBehaviour
 	void SetMainAqua()
 	{
 		if(String.Compare(UserInfo.Data.m_strMainAquaID, m_strAquaId, true) == 0) {
-			UnityUtil.SetLayerRecursively (m_objCheckMainAqua, 13);
+			UnityUtil.SetLayerRecursively (m_objCheckMainAqua, UnityLayer.Show_NoInput);
 		} else {
-			UnityUtil.SetLayerRecursively (m_objCheckMainAqua, 14);
+			UnityUtil.SetLayerRecursively (m_objCheckMainAqua, UnityLayer.Hide);
 		}
 	}
 
@@ -380,38 +380,38 @@ public class AquaV2ListItem : MonoBehaviour
 		// main-aquarium button.
 		if(m_eItemType == AquaV2ListItemType.Shop)
 		{
-			UnityUtil.SetLayerRecursively(m_textFishCount, 14);
-			UnityUtil.SetLayerRecursively(m_objPicBottomUI, 14);
-			UnityUtil.SetLayerRecursively(m_btnEnterAqua, 14);
-			UnityUtil.SetLayerRecursively(m_btnAddSlot, 14);
+			UnityUtil.SetLayerRecursively(m_textFishCount, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_objPicBottomUI, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_btnEnterAqua, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_btnAddSlot, UnityLayer.Hide);
 
-			UnityUtil.SetLayerRecursively(m_objAquaImgBlind, 13);
+			UnityUtil.SetLayerRecursively(m_objAquaImgBlind, UnityLayer.Show_NoInput);
 
-			UnityUtil.SetLayerRecursively(m_btnBuyAqua, 8);
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, 13);
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, 14);
+			UnityUtil.SetLayerRecursively(m_btnBuyAqua, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, UnityLayer.Hide);
 
 			m_btnMainAqua.controlIsEnabled = false;
 		}
 		else	// My List
 		{
-			UnityUtil.SetLayerRecursively(m_objAquaImgBlind, 14);
+			UnityUtil.SetLayerRecursively(m_objAquaImgBlind, UnityLayer.Hide);
 
-			UnityUtil.SetLayerRecursively(m_btnBuyAqua, 14);
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, 14);
-			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, 14);
+			UnityUtil.SetLayerRecursively(m_btnBuyAqua, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaUnselect, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_imgBuyAquaSelect, UnityLayer.Hide);
 
-			UnityUtil.SetLayerRecursively(m_textFishCount, 8);
-			UnityUtil.SetLayerRecursively(m_btnEnterAqua, 8);
-			UnityUtil.SetLayerRecursively(m_btnAddSlot, 8);
+			UnityUtil.SetLayerRecursively(m_textFishCount, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_btnEnterAqua, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_btnAddSlot, UnityLayer.Show_Input);
 
 			SetTag();
 
 			if (m_bIsAquaGuild == true) {
-				UnityUtil.SetLayerRecursively (m_objPicBottomUI, 14);
+				UnityUtil.SetLayerRecursively (m_objPicBottomUI, UnityLayer.Hide);
 				m_btnMainAqua.controlIsEnabled = false;
 			} else {
-				UnityUtil.SetLayerRecursively (m_objPicBottomUI, 8);
+				UnityUtil.SetLayerRecursively (m_objPicBottomUI, UnityLayer.Show_Input);
 				m_btnMainAqua.controlIsEnabled = true;
 			}
 		}

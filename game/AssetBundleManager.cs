@@ -19,7 +19,7 @@ public class AssetBundleManager : MonoBehaviour {
 			}
 			else{
 				GameObject	go = new GameObject("@AssetBundleManager");
-				go.layer = 14;
+				go.layer = UnityLayer.Hide;
 				s_instance= go.AddComponent<AssetBundleManager>();
 				GameObject.DontDestroyOnLoad( go );
 				return s_instance;

@@ -61,7 +61,7 @@ public class BigFishObject : FishObject
         yield return 0;
 
         UnityUtil.SetTag(m_tmFish, "Dummy_mouth", "LureDummy", out m_tmLureDummy);
-        UnityUtil.SetLayerRecursively(m_tmFish, 9);
+        UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Fish);
 
         yield return 0;
 

@@ -67,7 +67,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 		// and frames every frame.
 		if (m_eUIType == AquaShopUIType.SoldOut)
 		{
-			UnityUtil.SetLayerRecursively (m_spriteIconGold, 14);
+			UnityUtil.SetLayerRecursively (m_spriteIconGold, UnityLayer.Hide);
 			m_textBuyBtnName.transform.localPosition = new Vector3(0, 0, -0.1f );
 			Localization.SetSpriteText( m_textBuyBtnName, "#BuyComplete");
 			

@@ -35,8 +35,8 @@ public class ComboBoxHelper : MonoBehaviour
 	void Start ()
 	{
 		// Layer 14 hides the list; OpenCombeBox moves it to layer 8 to show it.
-		UnityUtil.SetLayerRecursively(m_insertItem.transform, 14);
-		UnityUtil.SetLayerRecursively(m_comboBox.transform, 14);
+		UnityUtil.SetLayerRecursively(m_insertItem.transform, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_comboBox.transform, UnityLayer.Hide);
 
 		UnityUtil.SetButtonScript(this);
 		m_comboBox.m_delegateMove = DelegateMove;
@@ -260,7 +260,7 @@ public class ComboBoxHelper : MonoBehaviour
 	{
 		// Closes any other open helper first, keeping s_comboOpened as the only open one.
 		CloseOpenedComboBox();
-		UnityUtil.SetLayerRecursively(m_comboBox.transform, 8);
+		UnityUtil.SetLayerRecursively(m_comboBox.transform, UnityLayer.Show_Input);
 		if (backgroundImgBtn != null)
 		{
 			backgroundImgBtn.gameObject.SetActive(true);
@@ -272,7 +272,7 @@ public class ComboBoxHelper : MonoBehaviour
 
 	public void CloseComboBox()
 	{
-		UnityUtil.SetLayerRecursively(m_comboBox.transform, 14);
+		UnityUtil.SetLayerRecursively(m_comboBox.transform, UnityLayer.Hide);
 		if (backgroundImgBtn != null)
 		{
 			backgroundImgBtn.gameObject.SetActive(false);

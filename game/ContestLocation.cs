@@ -159,10 +159,10 @@ public class ContestLocation : MonoBehaviour {
 		{
 			if(m_objQuestMark != null)
 			{
-				UnityUtil.SetLayerRecursively(m_objQuestMark, 13);
+				UnityUtil.SetLayerRecursively(m_objQuestMark, UnityLayer.Show_NoInput);
 			}
 			// Layer 8 shows the location while a contest is running; layer 14 hides it otherwise.
-			UnityUtil.SetLayerRecursively(gameObject, 8);
+			UnityUtil.SetLayerRecursively(gameObject, UnityLayer.Show_Input);
 
 			// 리스트의 첫번째 항목에 버튼 클릭시 팝업UI를 띄운다.
 			m_firstContestData = listContest [0];
@@ -190,9 +190,9 @@ public class ContestLocation : MonoBehaviour {
 		{
 			if(m_objQuestMark != null)
 			{
-				UnityUtil.SetLayerRecursively(m_objQuestMark, 14);
+				UnityUtil.SetLayerRecursively(m_objQuestMark, UnityLayer.Hide);
 			}
-			UnityUtil.SetLayerRecursively(gameObject, 14);
+			UnityUtil.SetLayerRecursively(gameObject, UnityLayer.Hide);
 		}
 
 		bool bLevel = CheckLevel();

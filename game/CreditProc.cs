@@ -314,7 +314,7 @@ public class CreditProc : MonoBehaviour {
 		//--------------------------------------------------------
 		// 낚시 라이트 (정)
 		GameObject ObjLandingLight1st = Instantiate( ObjMainLight );
-		ObjLandingLight1st.layer	= 18;
+		ObjLandingLight1st.layer	= UnityLayer.Second_Object;
 		m_tm1stLandingLight			= ObjLandingLight1st.transform;
 		m_tm1stLandingLight.name = "LandingLight1st";
 		// Parented to the map, so these lights are destroyed when the map object is destroyed.
@@ -331,7 +331,7 @@ public class CreditProc : MonoBehaviour {
 		//--------------------------------------------------------
 		// 낚시 라이트 (반)
 		GameObject ObjLandingLight2nd = Instantiate( ObjMainLight );
-		ObjLandingLight2nd.layer	= 18;
+		ObjLandingLight2nd.layer	= UnityLayer.Second_Object;
 		m_tm2ndLandingLight			= ObjLandingLight2nd.transform;
 		m_tm2ndLandingLight.name = "LandingLight2nd";
 		m_tm2ndLandingLight.parent	= m_objMap.transform;
@@ -734,7 +734,7 @@ public class CreditProc : MonoBehaviour {
 			return;
 		
 		// The fish layer changes only once the 4.5 seconds have passed.
-		UnityUtil.SetLayerRecursively( m_objFish, 9);
+		UnityUtil.SetLayerRecursively( m_objFish, UnityLayer.Fish);
 		
 		SetCreditProcState( CREDIT_STATE.Hooking );
 	}

@@ -9,6 +9,6 @@ public class CreditReelObject : IntroReelObject {
 	{
 		m_tmThis = this.transform;
 		m_tmReelGuide = GameObject.FindWithTag("MainCamera").GetComponent<CreditProc>().m_RodObject.GetReelGuide();
-		UnityUtil.SetLayerRecursively(m_tmThis, 18);
+		UnityUtil.SetLayerRecursively(m_tmThis, UnityLayer.Second_Object);
 	}
 }

@@ -35,7 +35,7 @@ public class CustomTextMesh : MonoBehaviour
 				GameObject originAsset = new GameObject("@StaticTextMesh");
 				DontDestroyOnLoad(originAsset);
 				originAsset.transform.localPosition = new Vector3(30000, 30000, 30000);
-				originAsset.layer = 14;
+				originAsset.layer = UnityLayer.Hide;
 				s_textMesh = originAsset.AddComponent<TextMesh>();
 				DynamicFontLoader.LinkWithoutPosition(s_textMesh);
 			}

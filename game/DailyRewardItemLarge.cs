@@ -310,7 +310,7 @@ public class DailyRewardItemLarge : MonoBehaviour
 			{
 				GameObject button = new GameObject("BUTTON");
 				btn = button.AddComponent<UIButton>();
-				UnityUtil.SetLayerRecursively(button.transform, 12);
+				UnityUtil.SetLayerRecursively(button.transform, UnityLayer.Hide_Input);
 				btn.transform.parent = go.transform;
 				btn.SetCustomMeshResize3x3();
 				btn.SetSize(sprite.width, sprite.height);
@@ -323,7 +323,7 @@ public class DailyRewardItemLarge : MonoBehaviour
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(btn.transform, 8);
+			UnityUtil.SetLayerRecursively(btn.transform, UnityLayer.Show_Input);
 			btn.scriptWithMethodToInvoke = this;
 			btn.methodToInvoke = invokeMethodStr;
 		}

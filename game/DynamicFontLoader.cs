@@ -388,18 +388,18 @@ public class DynamicFontLoader : MonoBehaviour
 
 		s_map_proc_chcmd ["layer"] = delegate(ChCommandCache cache, string v)
 		{
-			int layer = 13;
+			int layer = UnityLayer.Show_NoInput;
 			if (v == "hide")
 			{
-				layer = 14;
+				layer = UnityLayer.Hide;
 			}
 			else if (v == "hide_input")
 			{
-				layer = 12;
+				layer = UnityLayer.Hide_Input;
 			}
 			else if (v == "show_input")
 			{
-				layer = 8;
+				layer = UnityLayer.Show_Input;
 			}
 			cache.found.gameObject.layer = layer;
 		};
@@ -772,12 +772,12 @@ public class DynamicOrBitmapText
 	{
 		foreach (TextMesh dyn in m_arrDynamicText)
 		{
-			dyn.gameObject.layer = 13;
+			dyn.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 
 		foreach (SpriteText bitmap in m_arrBitmapText)
 		{
-			bitmap.gameObject.layer = 13;
+			bitmap.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 	}
 

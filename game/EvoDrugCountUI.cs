@@ -149,22 +149,22 @@ public class EvoDrugCountUI : MonoBehaviour
 		{
 			if (m_objImgEvoDrugPremium != null)
 			{
-				UnityUtil.SetLayerRecursively(m_objImgEvoDrugPremium, 13);
+				UnityUtil.SetLayerRecursively(m_objImgEvoDrugPremium, UnityLayer.Show_NoInput);
 			}
 			if (m_objImgEvoDrugNormal != null)
 			{
-				UnityUtil.SetLayerRecursively(m_objImgEvoDrugNormal, 14);
+				UnityUtil.SetLayerRecursively(m_objImgEvoDrugNormal, UnityLayer.Hide);
 			}
 		}
 		else if (m_showType == Type.Normal)
 		{
 			if (m_objImgEvoDrugPremium != null)
 			{
-				UnityUtil.SetLayerRecursively(m_objImgEvoDrugPremium, 14);
+				UnityUtil.SetLayerRecursively(m_objImgEvoDrugPremium, UnityLayer.Hide);
 			}
 			if (m_objImgEvoDrugNormal != null)
 			{
-				UnityUtil.SetLayerRecursively(m_objImgEvoDrugNormal, 13);
+				UnityUtil.SetLayerRecursively(m_objImgEvoDrugNormal, UnityLayer.Show_NoInput);
 			}
 		}
 	}

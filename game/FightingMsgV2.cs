@@ -17,8 +17,8 @@ public class FightingMsgV2 : MonoBehaviour
 		m_panelMiss.Dismiss();
 		
 		// UniWebView가 NGUI 렌더를 가릴 경우 별도의 layer를 통해 해결해야 함.
-		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, 14);
-		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, 14);
+		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, UnityLayer.Hide);
 	}
 
 	public void ShowMissAttack()
@@ -39,8 +39,8 @@ public class FightingMsgV2 : MonoBehaviour
 		m_panelMiss.Dismiss();
 
 		// UniWebView가 NGUI 렌더를 가릴 경우 별도의 layer를 통해 해결해야 함.
-		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, 14);
-		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, 14);
+		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, UnityLayer.Hide);
 
 		// Setting the hit flag ends any running miss loop on its next frame.
 		FightingAbilityProcData.SetNormalAttackHit(true);
@@ -65,8 +65,8 @@ public class FightingMsgV2 : MonoBehaviour
 		if (m_textMissInfo.Text.Length > 25)
 			m_ImgMissInfo.Setup(80f,8f);
 
-		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, 13);
-		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, 13);
+		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, UnityLayer.Show_NoInput);
+		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, UnityLayer.Show_NoInput);
 
 		while(false == FightingAbilityProcData.IsNormalAttackHit)
 		{
@@ -84,8 +84,8 @@ public class FightingMsgV2 : MonoBehaviour
 			{
 				m_panelMiss.Dismiss();
 
-				UnityUtil.SetLayerRecursively(m_textMissInfo.transform, 14);
-				UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, 14);
+				UnityUtil.SetLayerRecursively(m_textMissInfo.transform, UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, UnityLayer.Hide);
 			}
 
 			if(fTimeAlpha <= 1.0f)
@@ -103,8 +103,8 @@ public class FightingMsgV2 : MonoBehaviour
 		
 		m_panelMiss.Dismiss();
 
-		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, 14);
-		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, 14);
+		UnityUtil.SetLayerRecursively(m_textMissInfo.transform, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_ImgMissInfo.transform, UnityLayer.Hide);
 		
 		yield return null;
 	}

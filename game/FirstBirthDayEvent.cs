@@ -69,7 +69,7 @@ public class FirstBirthDayEvent : MonoBehaviour {
 			m_arrType[i].Play();
 			particle = m_arrType[i];
 			
-			particle.gameObject.layer = 13;
+			particle.gameObject.layer = UnityLayer.Show_NoInput;
 			// Looping is turned off before the second Play, so each burst runs once.
 			particle.loop = false;
 			particle.Play();

@@ -82,7 +82,7 @@ public class FishBookSubListItem : MonoBehaviour
     {
         // Layer 14 hides the flash panel until the stamp animation moves it to layer 13 for a
         // moment.
-        UnityUtil.SetLayerRecursively(m_whitePanel.transform, 14);
+        UnityUtil.SetLayerRecursively(m_whitePanel.transform, UnityLayer.Hide);
     }
 
     private void Update()
@@ -106,7 +106,7 @@ public class FishBookSubListItem : MonoBehaviour
     {
         UnityUtil.SetButtonScript(this);
 
-        UnityUtil.SetLayerRecursively(m_stampPanel.transform, 14);
+        UnityUtil.SetLayerRecursively(m_stampPanel.transform, UnityLayer.Hide);
 
         m_strMainBookId = mainBookId;
         m_data = data;
@@ -122,7 +122,7 @@ public class FishBookSubListItem : MonoBehaviour
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_tmBtnHiddenHelp, 14);
+            UnityUtil.SetLayerRecursively(m_tmBtnHiddenHelp, UnityLayer.Hide);
         }
 
         // Cached before SetCollectionListUI so TestCode returns a valid transform from then on.
@@ -141,7 +141,7 @@ public class FishBookSubListItem : MonoBehaviour
 
         if (fishData != null && GameData.IsHiddenFish(fishData) == true)
         {
-            UnityUtil.SetLayerRecursively(m_tmBtnHiddenHelp, 8);
+            UnityUtil.SetLayerRecursively(m_tmBtnHiddenHelp, UnityLayer.Show_Input);
 
             SpriteRoot spriteRoot = m_tmBtnHiddenHelp.gameObject.GetComponent<SpriteRoot>();
             Vector3 pos = m_tmBtnHiddenHelp.localPosition;
@@ -155,7 +155,7 @@ public class FishBookSubListItem : MonoBehaviour
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_tmBtnHiddenHelp, 14);
+            UnityUtil.SetLayerRecursively(m_tmBtnHiddenHelp, UnityLayer.Hide);
         }
     }
 
@@ -180,7 +180,7 @@ public class FishBookSubListItem : MonoBehaviour
         // Waits one frame so the input lock is in force before the panels change.
         yield return null;
 
-        UnityUtil.SetLayerRecursively(m_stampPanel.transform, 13);
+        UnityUtil.SetLayerRecursively(m_stampPanel.transform, UnityLayer.Show_NoInput);
         m_stampPanel.BringIn();
 
         SoundManager.Instance.PlayUISound(UI_SOUND.RecordStamp);
@@ -188,9 +188,9 @@ public class FishBookSubListItem : MonoBehaviour
 
         yield return new WaitForSeconds(.6f);
 
-        UnityUtil.SetLayerRecursively(m_stampPanel.transform, 14);
+        UnityUtil.SetLayerRecursively(m_stampPanel.transform, UnityLayer.Hide);
 
-        UnityUtil.SetLayerRecursively(m_whitePanel.transform, 13);
+        UnityUtil.SetLayerRecursively(m_whitePanel.transform, UnityLayer.Show_NoInput);
         m_whitePanel.transform.localScale = Vector3.one;
         m_whitePanel.BringIn();
 
@@ -203,7 +203,7 @@ public class FishBookSubListItem : MonoBehaviour
         UIManager.instance.UnlockInput();
         m_bAnimationTime = false;
 
-        UnityUtil.SetLayerRecursively(m_whitePanel.transform, 14);
+        UnityUtil.SetLayerRecursively(m_whitePanel.transform, UnityLayer.Hide);
     }
 
     /// <summary>
@@ -459,10 +459,10 @@ public class FishBookSubListItem : MonoBehaviour
                     m_imgReward.Color = new Color(0.45f, 0.45f, 0.45f, 1.0f);
                 }
 
-                UnityUtil.SetLayerRecursively(m_textRewardBtnName, 14);
-                UnityUtil.SetLayerRecursively(m_objInactiveBtn, 13);
-                UnityUtil.SetLayerRecursively(m_objActiveBtn, 14);
-                UnityUtil.SetLayerRecursively(m_objActiveBtnCover, 14);
+                UnityUtil.SetLayerRecursively(m_textRewardBtnName, UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_objInactiveBtn, UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_objActiveBtn, UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_objActiveBtnCover, UnityLayer.Hide);
                 m_btnReward.transform.localScale = Vector3.one;
                 m_btnReward.controlIsEnabled = false;
                 break;
@@ -475,10 +475,10 @@ public class FishBookSubListItem : MonoBehaviour
 
                 m_textRewardItemName.Color = Color_Brown;
 
-                UnityUtil.SetLayerRecursively(m_textRewardBtnName, 13);
-                UnityUtil.SetLayerRecursively(m_objActiveBtnCover, 13);
-                UnityUtil.SetLayerRecursively(m_objActiveBtn, 13);
-                UnityUtil.SetLayerRecursively(m_objInactiveBtn, 14);
+                UnityUtil.SetLayerRecursively(m_textRewardBtnName, UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_objActiveBtnCover, UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_objActiveBtn, UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_objInactiveBtn, UnityLayer.Hide);
                 m_btnReward.controlIsEnabled = true;
                 break;
 
@@ -490,10 +490,10 @@ public class FishBookSubListItem : MonoBehaviour
 
                 m_textRewardItemName.Color = Color_Brown;
 
-                UnityUtil.SetLayerRecursively(m_objActiveBtn, 13);
-                UnityUtil.SetLayerRecursively(m_objInactiveBtn, 14);
-                UnityUtil.SetLayerRecursively(m_objActiveBtnCover, 14);
-                UnityUtil.SetLayerRecursively(m_stampPanel.transform, 13);
+                UnityUtil.SetLayerRecursively(m_objActiveBtn, UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_objInactiveBtn, UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_objActiveBtnCover, UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_stampPanel.transform, UnityLayer.Show_NoInput);
                 m_btnReward.transform.localScale = Vector3.one;
                 m_btnReward.controlIsEnabled = false;
                 break;

@@ -68,7 +68,7 @@ public class FishLoader : MonoBehaviour
 				go = new GameObject( "@LoaderObject" );
 				DontDestroyOnLoad( go );
 			}
-			go.layer = 14;
+			go.layer = UnityLayer.Hide;
 			s_instance = go.AddComponent<FishLoader>();
 
 			s_instance.m_listSilhouetteLoadDataPool = new List<SilhouetteLoadData>();

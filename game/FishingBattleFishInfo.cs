@@ -64,7 +64,7 @@ public class FishingBattleFishInfo : MonoBehaviour
 
                 m_objFish = Instantiate(result.go);
 
-                UnityUtil.SetLayerRecursively(m_objFish.transform, 13);
+                UnityUtil.SetLayerRecursively(m_objFish.transform, UnityLayer.Show_NoInput);
 
                 Transform transform = m_objFish.transform;
 

@@ -131,8 +131,8 @@ public class FishingBattleItem : MonoBehaviour {
 
 				// Layers 13 and 14 swap between the two backgrounds; None shows m_objBgNone and
 				// Battle shows m_objBgDoing.
-				UnityUtil.SetLayerRecursively(m_objBgNone, 13);
-				UnityUtil.SetLayerRecursively(m_objBgDoing, 14);
+				UnityUtil.SetLayerRecursively(m_objBgNone, UnityLayer.Show_NoInput);
+				UnityUtil.SetLayerRecursively(m_objBgDoing, UnityLayer.Hide);
 				m_imgBattleIcon.Color = Color_NoneState;
 				break;
 			case BattleInfo.BattleState.Battle:
@@ -142,8 +142,8 @@ public class FishingBattleItem : MonoBehaviour {
 
 				m_btnBattle.scriptWithMethodToInvoke = this;
 
-				UnityUtil.SetLayerRecursively(m_objBgNone, 14);
-				UnityUtil.SetLayerRecursively(m_objBgDoing, 13);
+				UnityUtil.SetLayerRecursively(m_objBgNone, UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_objBgDoing, UnityLayer.Show_NoInput);
 				m_imgBattleIcon.Color = Color.white;
 				break;
 			case BattleInfo.BattleState.Waiting:
@@ -208,7 +208,7 @@ public class FishingBattleItem : MonoBehaviour {
 		m_iIdx = iIdx;
 		// Layer and render camera are set before the data, so a null info still leaves the item
 		// drawn in the list.
-		UnityUtil.SetLayerRecursively(this, 8);
+		UnityUtil.SetLayerRecursively(this, UnityLayer.Show_Input);
 		UnityUtil.SetRenderCamera(this);
 
 		if(info != null) {
@@ -353,7 +353,7 @@ public class FishingBattleItem : MonoBehaviour {
 
 		// An empty hub_id hides the flag and skips both picture requests.
 		if(m_data != null && m_data.hub_id.Length <= 0) {
-			UnityUtil.SetLayerRecursively(m_picCountry, 14);
+			UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Hide);
 			return;
 		}
 		PictureManager.Instance.RequestProfile(m_data.hub_uid,
@@ -381,21 +381,21 @@ public class FishingBattleItem : MonoBehaviour {
 
 	public void HideOutlineText() {
 		if(m_textBattleCount1 != null) {
-			UnityUtil.SetLayerRecursively(m_textBattleCount1, 14);
+			UnityUtil.SetLayerRecursively(m_textBattleCount1, UnityLayer.Hide);
 		}
 
 		if(m_textBattleCount2 != null) {
-			UnityUtil.SetLayerRecursively(m_textBattleCount2, 14);
+			UnityUtil.SetLayerRecursively(m_textBattleCount2, UnityLayer.Hide);
 		}
 	}
 
 	public void DestroyImage() {
 		if(m_picProfile != null) {
-			m_picProfile.gameObject.layer = 14;
+			m_picProfile.gameObject.layer = UnityLayer.Hide;
 		}
 
 		if(m_picCountry != null) {
-			m_picCountry.gameObject.layer = 14;
+			m_picCountry.gameObject.layer = UnityLayer.Hide;
 		}
 	}
 

@@ -170,7 +170,7 @@ public class FishingBattleRewardSet : MonoBehaviour {
 
 
 		if(idx == 0) {		
-			UnityUtil.SetLayerRecursively(m_arrTmStep[0].transform, 14);
+			UnityUtil.SetLayerRecursively(m_arrTmStep[0].transform, UnityLayer.Hide);
 		}
 
 		// The last set gets a shorter line, since nothing sits above it.
@@ -183,11 +183,11 @@ public class FishingBattleRewardSet : MonoBehaviour {
 
 		if(idx == iCurrentStep) {
 			if(m_btnItemInfo == null) {
-				UnityUtil.SetLayerRecursively(m_imgCurrentStepLine.transform, 14);
-				UnityUtil.SetLayerRecursively(m_imgLineColor, 14);
+				UnityUtil.SetLayerRecursively(m_imgCurrentStepLine.transform, UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_imgLineColor, UnityLayer.Hide);
 			}
 			else {
-				UnityUtil.SetLayerRecursively(m_imgCurrentStepLine.transform, 13);
+				UnityUtil.SetLayerRecursively(m_imgCurrentStepLine.transform, UnityLayer.Show_NoInput);
 			}
 			// iCurCount is in 0..4 and indexes m_arrTmStep and m_arrTmWait, so both need at least
 			// five entries.
@@ -198,7 +198,7 @@ public class FishingBattleRewardSet : MonoBehaviour {
 			vCurLine.y = m_arrTmStep[iCurCount].localPosition.y;
 			tm.localPosition = vCurLine;
 
-			UnityUtil.SetLayerRecursively(m_imgLineColor, 13);
+			UnityUtil.SetLayerRecursively(m_imgLineColor, UnityLayer.Show_NoInput);
 			// The filled line scales with progress: position 2 gives 2/5 of the height.
 			m_imgLineColor.SetHeight(m_imgLineColor.height * (iCurCount / 5.0f));
 
@@ -249,7 +249,7 @@ public class FishingBattleRewardSet : MonoBehaviour {
 			tmCurrentStep.localPosition = vPosCurrentStep;
 
           	if(m_eBattleState == BattleState.Wait) {
-				UnityUtil.SetLayerRecursively(m_arrTmWait[iCurCount], 13);
+				UnityUtil.SetLayerRecursively(m_arrTmWait[iCurCount], UnityLayer.Show_NoInput);
 				m_textBattleState.LocalizedText = "#BattleWait";
 			}
 			else {
@@ -260,7 +260,7 @@ public class FishingBattleRewardSet : MonoBehaviour {
 			// Sets above the current step stay unlit. Sets below are fully complete with every
 			// step lit.
 			if(idx > iCurrentStep) {
-				UnityUtil.SetLayerRecursively(m_imgLineColor, 14);
+				UnityUtil.SetLayerRecursively(m_imgLineColor, UnityLayer.Hide);
 				m_eBattleState = BattleState.Enable;
 			}
 			else {
@@ -269,7 +269,7 @@ public class FishingBattleRewardSet : MonoBehaviour {
 			}
 
 			// 파트 색
-			UnityUtil.SetLayerRecursively(m_imgCurrentStepLine.transform, 14);
+			UnityUtil.SetLayerRecursively(m_imgCurrentStepLine.transform, UnityLayer.Hide);
 
 			switch(m_eBattleState) {
 				case BattleState.Enable:

@@ -272,8 +272,8 @@ public class FishingChatUI : MonoBehaviour, FishingChatInterface
 				};
 				
 				// Layer numbers used for the popup's head and No button.
-				UnityUtil.SetLayerRecursively(popup.m_tmHead, 8);
-				UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
+				UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Show_Input);
+				UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
 				popup.Show();
 			}
 			

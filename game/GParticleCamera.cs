@@ -124,8 +124,8 @@ public class GParticleCamera : MonoBehaviour
         m_fWorldZ = transform.position.z + 50.0f;
         // Layer 14 is the resting layer. The flight coroutines switch an icon to 17 while it moves
         // and set it back to 14 when it lands.
-        m_goCash.layer = 14;
-        m_goGold.layer = 14;
+        m_goCash.layer = UnityLayer.Hide;
+        m_goGold.layer = UnityLayer.Hide;
         // Every child particle is stopped and cleared so that nothing plays at load. Particles
         // play only from the effect code.
         ParticleSystem[] psList = this.GetComponentsInChildren<ParticleSystem>();
@@ -190,7 +190,7 @@ public class GParticleCamera : MonoBehaviour
     public void ActiveFlowText()
     {
         m_FlowText.gameObject.SetActive(true);
-        UnityUtil.SetLayerRecursively(m_FlowText, 17);
+        UnityUtil.SetLayerRecursively(m_FlowText, UnityLayer.GameParticle);
     }
 
     public void AddFlowText(string msg, float life, bool small = false)
@@ -745,7 +745,7 @@ public class GParticleCamera : MonoBehaviour
         pos2 = GetCamera().ScreenToWorldPoint(pos2);
 
         // The icon is moved to layer 17 for the flight and set back to 14 once it lands.
-        go.layer = 17;
+        go.layer = UnityLayer.GameParticle;
         TimeHolder timer = new TimeHolder(0.5f);
         // do-while makes the icon move for at least one frame even if the 0.5 s timer has already
         // run out.
@@ -767,7 +767,7 @@ public class GParticleCamera : MonoBehaviour
             yield return null;
         } while (timer.IsLive);
 
-        go.layer = 14;
+        go.layer = UnityLayer.Hide;
 
         yield return null;
         // The landing particle plays 5 world units below the bar's slot.
@@ -862,7 +862,7 @@ public class GParticleCamera : MonoBehaviour
 
         pos2 = GetCamera().ScreenToWorldPoint(pos2);
 
-        go.layer = 17;
+        go.layer = UnityLayer.GameParticle;
         TimeHolder timer = new TimeHolder(0.5f);
         do
         {
@@ -880,7 +880,7 @@ public class GParticleCamera : MonoBehaviour
             yield return null;
         } while (timer.IsLive);
 
-        go.layer = 14;
+        go.layer = UnityLayer.Hide;
 
         yield return null;
         pos2.y -= 5f;
@@ -953,7 +953,7 @@ public class GParticleCamera : MonoBehaviour
 
         pos2 = GetCamera().ScreenToWorldPoint(pos2);
 
-        go.layer = 17;
+        go.layer = UnityLayer.GameParticle;
         TimeHolder timer = new TimeHolder(0.5f);
         do
         {
@@ -971,7 +971,7 @@ public class GParticleCamera : MonoBehaviour
             yield return null;
         } while (timer.IsLive);
 
-        go.layer = 14;
+        go.layer = UnityLayer.Hide;
 
         yield return null;
         pos2.y -= 5f;
@@ -1019,7 +1019,7 @@ public class GParticleCamera : MonoBehaviour
 
         pos2 = GetCamera().ScreenToWorldPoint(pos2);
 
-        go.layer = 17;
+        go.layer = UnityLayer.GameParticle;
         TimeHolder timer = new TimeHolder(0.5f);
         do
         {
@@ -1037,7 +1037,7 @@ public class GParticleCamera : MonoBehaviour
             yield return null;
         } while (timer.IsLive);
 
-        go.layer = 14;
+        go.layer = UnityLayer.Hide;
 
         yield return null;
         pos2.y -= 5f;
@@ -1081,7 +1081,7 @@ public class GParticleCamera : MonoBehaviour
         }
         pos2 = GetCamera().ScreenToWorldPoint(pos2);
 
-        go.layer = 17;
+        go.layer = UnityLayer.GameParticle;
         TimeHolder timer = new TimeHolder(0.5f);
         do
         {
@@ -1099,7 +1099,7 @@ public class GParticleCamera : MonoBehaviour
             yield return null;
         } while (timer.IsLive);
 
-        go.layer = 14;
+        go.layer = UnityLayer.Hide;
 
         yield return null;
         pos2.y -= 5f;
@@ -1178,7 +1178,7 @@ public class GParticleCamera : MonoBehaviour
         }
         pos2 = GetCamera().ScreenToWorldPoint(pos2);
 
-        go.layer = 17;
+        go.layer = UnityLayer.GameParticle;
         TimeHolder timer = new TimeHolder(0.5f);
         do
         {
@@ -1196,7 +1196,7 @@ public class GParticleCamera : MonoBehaviour
             yield return null;
         } while (timer.IsLive);
 
-        go.layer = 14;
+        go.layer = UnityLayer.Hide;
 
         yield return null;
         pos2.y -= 5f;

@@ -349,7 +349,7 @@ public class Gacha3dBoxCamera : MonoBehaviour
                     m_objKey = null;
                 }
                 m_objKey = Instantiate(result.go);
-                m_objKey.layer = 9;
+                m_objKey.layer = UnityLayer.Fish;
 
                 if (m_objKeyParent != null)
                 {

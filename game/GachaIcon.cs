@@ -287,15 +287,15 @@ public class GachaIconManager : MonoBehaviour
             m_gachaParticleArray[i].transform.localPosition = new Vector3(25, -113, 0);
 
             // Layer 14 keeps the icons out of view; layer 8 makes one visible while it moves.
-            UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, 14);
+            UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, UnityLayer.Hide);
         }
 
         m_bInit = true;
         b_IsPlay = false;
         m_stateBtnBg.controlIsEnabled = false;
 
-        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, 14);
-        gameObject.layer = 14;
+        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, UnityLayer.Hide);
+        gameObject.layer = UnityLayer.Hide;
 
     }
 
@@ -306,7 +306,7 @@ public class GachaIconManager : MonoBehaviour
             for (int i = 0; i < 11; i++)
             {
                 m_gachaParticleArray[i].transform.localPosition = new Vector3(-1000, -1000, 0);
-                UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, 14);
+                UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, UnityLayer.Hide);
             }
         }
     }
@@ -320,7 +320,7 @@ public class GachaIconManager : MonoBehaviour
                 // All icons go back to the launch point before a new reveal so that each one
                 // slides from the same place.
                 m_gachaParticleArray[i].transform.localPosition = new Vector3(24, -87, 0);
-                UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, 14);
+                UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, UnityLayer.Hide);
             }
         }
     }
@@ -338,13 +338,13 @@ public class GachaIconManager : MonoBehaviour
         for (int i = 0; i < m_iItemCount; i++)
         {
             m_gachaParticleArray[i].transform.GetComponent<GachaIcon>().Init(m_gachaIconDataList[i]);
-            UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, 14);
+            UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, UnityLayer.Hide);
         }
     }
 
     public void StartAnimation()
     {
-        gameObject.layer = 12;
+        gameObject.layer = UnityLayer.Hide_Input;
         StartCoroutine("MoveKeyObj");
     }
 
@@ -361,8 +361,8 @@ public class GachaIconManager : MonoBehaviour
         m_gachaUICam.HideGuideArrow();
         Reset();
 
-        UnityUtil.SetLayerRecursively(m_gachaParticleArray[0].transform, 8);
-        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, 8);
+        UnityUtil.SetLayerRecursively(m_gachaParticleArray[0].transform, UnityLayer.Show_Input);
+        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, UnityLayer.Show_Input);
 
         m_gachaUICam.m_keyInfoPanel.Dismiss();
         m_stateBtnBg.controlIsEnabled = false;
@@ -386,7 +386,7 @@ public class GachaIconManager : MonoBehaviour
                 i++;
                 if (i < m_iItemCount)
                 {
-                    UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, 8);
+                    UnityUtil.SetLayerRecursively(m_gachaParticleArray[i].transform, UnityLayer.Show_Input);
                 }
             }
             yield return null;
@@ -410,7 +410,7 @@ public class GachaIconManager : MonoBehaviour
 
         HideToPosition();
         m_stateBtnBg.SetToggleState(0);
-        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, 14);
+        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, UnityLayer.Hide);
 
         m_stateBtnBg.RemoveInputDelegate(DelegateBtnInput);
 
@@ -421,7 +421,7 @@ public class GachaIconManager : MonoBehaviour
 
         m_gachaUICam.m_keyInfoPanel.BringIn();
         m_gachaUICam.SetProbabilityBtn();
-        gameObject.layer = 14;
+        gameObject.layer = UnityLayer.Hide;
     }
 
     void DelegateBtnInput(ref POINTER_INFO ptr)
@@ -435,7 +435,7 @@ public class GachaIconManager : MonoBehaviour
             HideToPosition();
             m_stateBtnBg.SetToggleState(0);
 
-            UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, 14);
+            UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, UnityLayer.Hide);
 
             m_stateBtnBg.RemoveInputDelegate(DelegateBtnInput);
 
@@ -446,7 +446,7 @@ public class GachaIconManager : MonoBehaviour
 
             m_gachaUICam.m_keyInfoPanel.BringIn();
             m_gachaUICam.SetProbabilityBtn();
-            gameObject.layer = 14;
+            gameObject.layer = UnityLayer.Hide;
         }
     }
 }

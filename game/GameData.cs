@@ -228,7 +228,7 @@ public class GameData : MonoBehaviour {
 			if( s_instance == null ) 
 			{
 				GameObject go = new GameObject("@GameData");
-				go.layer = 14;
+				go.layer = UnityLayer.Hide;
 				s_instance = go.AddComponent<GameData>();
 				s_instance.m_is_instance = true;
 			}
@@ -4534,7 +4534,7 @@ public class GameData : MonoBehaviour {
 				goMaker.transform.parent = parent;
 				goMaker.transform.localPosition = new Vector3(-4.5f, -9, -0.2f);
 				goMaker.transform.localScale = Vector3.one;
-				goMaker.layer = 13;
+				goMaker.layer = UnityLayer.Show_NoInput;
 			}
 		}
 	}

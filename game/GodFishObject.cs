@@ -86,7 +86,7 @@ public class GodFishObject : FishObject
         UnityUtil.SetTag(m_tmFish, "Dummy_mouth", "LureDummy", out m_tmLureDummy);
         // Puts the whole fish hierarchy on layer 9 for the fight. UpdateHanging later moves it to
         // layer 18.
-        UnityUtil.SetLayerRecursively(m_tmFish, 9);
+        UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Fish);
         
         yield return 0;
 
@@ -711,7 +711,7 @@ public class GodFishObject : FishObject
         m_fTouchTime = 0.0f;
         m_bFishTouchVib = true;
 
-        UnityUtil.SetLayerRecursively(m_tmFish, 18);
+        UnityUtil.SetLayerRecursively(m_tmFish, UnityLayer.Second_Object);
 
         if (!UserInfo.LowPerformanceDevice)
         {

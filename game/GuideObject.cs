@@ -70,7 +70,7 @@ public class GuideObject : MonoBehaviour
 
 	public void ActiveArrow(bool bActive)
 	{
-		UnityUtil.SetLayerRecursively(m_objArrow, 13);
+		UnityUtil.SetLayerRecursively(m_objArrow, UnityLayer.Show_NoInput);
 		m_objArrow.SetActive(bActive);
 	}
 }

@@ -124,7 +124,7 @@ public class GuildBattlePromotionEffect : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         
         // Moves the old icon to layer 14 once the white flash covers the screen.
-        UnityUtil.SetLayerRecursively(m_oldLeague,14);
+        UnityUtil.SetLayerRecursively(m_oldLeague,UnityLayer.Hide);
         m_nowLeaguePanel.transform.localScale = Vector3.one;
 
         yield return new WaitForSeconds(0.1f);

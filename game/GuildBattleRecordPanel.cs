@@ -73,7 +73,7 @@ public class GuildBattleRecordPanel : MonoBehaviour
 		this.m_timerUI.SetDelegateTimeOver(delegate
 		{
 			this.m_timerUI.gameObject.SetActive(false);
-			UnityUtil.SetLayerRecursively(this.m_timerUI.transform, 14);
+			UnityUtil.SetLayerRecursively(this.m_timerUI.transform, UnityLayer.Hide);
 			this.m_textTimeOver.LocalizedText = string.Format("#GuildBattleState{0}_TimeOver", 2);
 			GuildInfo.Battle.ForceChangeState(3);
 			this.m_timerUI.SetDelegateTimeOver(null);
@@ -220,7 +220,7 @@ public class GuildBattleRecordPanel : MonoBehaviour
 		this.m_tmFishParent.localScale = Vector3.one;
 		this.m_tmFishParent.localRotation = Quaternion.identity;
 		this.m_tmFishParent.localPosition = Vector3.zero;
-		UnityUtil.SetLayerRecursively(obj, 13);
+		UnityUtil.SetLayerRecursively(obj, UnityLayer.Show_NoInput);
 		// Requires the fish prefab to have at least one child; GetChild(0) throws otherwise.
 		GameObject gameObject = obj.transform.GetChild(0).gameObject;
 		Transform transform = obj.transform;

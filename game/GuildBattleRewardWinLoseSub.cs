@@ -160,9 +160,9 @@ public class GuildBattleRewardWinLoseSub : MonoBehaviour
 		float fSize = 6f;
 		if (grade == 1)
 		{
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 13);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 14);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 14);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Hide);
 
 			m_tmLeagueDia[0].localPosition = new Vector3(0f, 0f, -1f);
 
@@ -170,9 +170,9 @@ public class GuildBattleRewardWinLoseSub : MonoBehaviour
 		}
 		else if (grade == 2)
 		{
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 13);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 13);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 14);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Hide);
 
 			// With the size set to 6, two diamonds sit at x -1.5 and 1.5.
 			m_tmLeagueDia[0].localPosition = new Vector3(-fSize / 4, 0f, -1f);
@@ -183,9 +183,9 @@ public class GuildBattleRewardWinLoseSub : MonoBehaviour
 		}
 		else if (grade == 3)
 		{
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 13);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 13);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 13);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Show_NoInput);
 
 			// With the size set to 6, three diamonds sit at x -3, 0 and 3.
 			m_tmLeagueDia[0].localPosition = new Vector3(-fSize / 2, 0f, -1f);
@@ -198,9 +198,9 @@ public class GuildBattleRewardWinLoseSub : MonoBehaviour
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 14);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 14);
-			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 14);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Hide);
 		}
 	}
 

@@ -114,7 +114,7 @@ public class GuildBattleRunningPanel : MonoBehaviour, GuildBattlePanelBase
         m_timerUI.SetDelegateTimeOver(() =>
         {
             m_timerUI.gameObject.SetActive(false);
-            UnityUtil.SetLayerRecursively(m_timerUI.transform, 14);
+            UnityUtil.SetLayerRecursively(m_timerUI.transform, UnityLayer.Hide);
             m_textTimeOver.LocalizedText = string.Format("#GuildBattleState{0}_TimeOver", 2);
 
             GuildInfo.Battle.ForceChangeState(3);

@@ -311,7 +311,7 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 				}
 				// Moves the No button to layer 8 on these prompts; the completion popup below uses
 				// 14.
-				UnityUtil.SetLayerRecursively(popup.m_buttonNo, 8);
+				UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Show_Input);
 
 				popup.m_delegateHide = delegate (PopupCamera a) { };
 				popup.Show();
@@ -347,7 +347,7 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 					popup.m_textTitle.LocalizedText = "#ErrorGuild_Notenough_GG";
 				}
 				popup.m_buttonYes.LocalizedText = "#ButtonOK";
-				UnityUtil.SetLayerRecursively(popup.m_buttonNo, 8);
+				UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Show_Input);
 
 				popup.m_delegateHide = delegate (PopupCamera a) { };
 				popup.Show();
@@ -431,7 +431,7 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
                 }
                 popup.m_buttonYes.LocalizedText = "#ButtonOK";
 				popup.m_textTitle.LocalizedText = "#BuyComplete";
-				UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
+				UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
 
 				popup.m_delegateHide = delegate (PopupCamera a) { };
 				popup.m_delegateCommand = delegate (PopupCamera a, bool b) {

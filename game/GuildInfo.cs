@@ -1987,8 +1987,8 @@ public class GuildInfo
 						};
 						// Head and "no" button are moved to specific rendering layers before
 						// showing.
-						UnityUtil.SetLayerRecursively(noticePopup.m_tmHead, 8);
-						UnityUtil.SetLayerRecursively(noticePopup.m_buttonNo, 14);
+						UnityUtil.SetLayerRecursively(noticePopup.m_tmHead, UnityLayer.Show_Input);
+						UnityUtil.SetLayerRecursively(noticePopup.m_buttonNo, UnityLayer.Hide);
 						noticePopup.Show();
 					}
 					else

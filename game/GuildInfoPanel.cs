@@ -430,7 +430,7 @@ public class GuildInfoPanel : MonoBehaviour
 			else
 			{
 				objMark.SetActive(true);
-				UnityUtil.SetLayerRecursively(objMark, 13);
+				UnityUtil.SetLayerRecursively(objMark, UnityLayer.Show_NoInput);
 			}
 			m_levelUpActivateBtn.scriptWithMethodToInvoke = this;
 		}
@@ -486,7 +486,7 @@ public class GuildInfoPanel : MonoBehaviour
 	{
 		// Guests see one tab, with the introduction content shown as tab 0.
 		m_tabMgr.UpdateUI(0);
-		UnityUtil.SetLayerRecursively(m_tabMgr.transform, 13);
+		UnityUtil.SetLayerRecursively(m_tabMgr.transform, UnityLayer.Show_NoInput);
 		// Guests have no news tab, so the first tab's labels are reused for the introduction and
 		// the second tab is left blank.
 		m_TextTabNews.LocalizedText = "#GUILD_INFO_INTRODUCE";
@@ -1039,11 +1039,11 @@ public class GuildInfoPanel : MonoBehaviour
 		{
 			if(!CheckScrollListArea(item.transform.position))
 			{
-				UnityUtil.SetLayerRecursively(item.transform, 14);
+				UnityUtil.SetLayerRecursively(item.transform, UnityLayer.Hide);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(item.transform, 8);
+				UnityUtil.SetLayerRecursively(item.transform, UnityLayer.Show_Input);
 			}
 			// Clipping is recomputed for every log item on every move, whether or not its layer
 			// changed.
@@ -1247,7 +1247,7 @@ public class GuildInfoPanel : MonoBehaviour
 		
 		box.m_textContents.LocalizedText = strMsg;
 			
-		UnityUtil.SetLayerRecursively(box.m_buttonNo, 14);
+		UnityUtil.SetLayerRecursively(box.m_buttonNo, UnityLayer.Hide);
 		box.Show();
 	}
 	
@@ -1257,9 +1257,9 @@ public class GuildInfoPanel : MonoBehaviour
 		if (m_textGuildBoardDesc != null)
 		{
 			if (GuildInfo.ListGuildBoard.Count == 0)
-				UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, 13);
+				UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, UnityLayer.Show_NoInput);
 			else
-				UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, 14);
+				UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, UnityLayer.Hide);
 		}
 	}
 	

@@ -512,7 +512,7 @@ public class GuildInfoV2Panel : MonoBehaviour
                 objMark.SetActive(true);
                 // Layer 13 is applied to a reused mark. A newly loaded mark keeps whatever layer
                 // it was loaded with.
-                UnityUtil.SetLayerRecursively(objMark, 13);
+                UnityUtil.SetLayerRecursively(objMark, UnityLayer.Show_NoInput);
             }
             m_levelUpActivateBtn.scriptWithMethodToInvoke = this;
         }
@@ -587,7 +587,7 @@ public class GuildInfoV2Panel : MonoBehaviour
     private void HideGuildNewsTap()
     {
         m_tabMgr.UpdateUI(0);
-        UnityUtil.SetLayerRecursively(m_tabMgr.transform, 13);
+        UnityUtil.SetLayerRecursively(m_tabMgr.transform, UnityLayer.Show_NoInput);
         m_TextTabNews.LocalizedText = "#GUILD_INFO_INTRODUCE";
         m_TextTabNewsShadow.LocalizedText = "#GUILD_INFO_INTRODUCE";
 
@@ -1205,11 +1205,11 @@ public class GuildInfoV2Panel : MonoBehaviour
         {
             if (CheckScrollListArea(item.transform.position) == false)
             {
-                UnityUtil.SetLayerRecursively(item.transform, 14);
+                UnityUtil.SetLayerRecursively(item.transform, UnityLayer.Hide);
             }
             else
             {
-                UnityUtil.SetLayerRecursively(item.transform, 8);
+                UnityUtil.SetLayerRecursively(item.transform, UnityLayer.Show_Input);
             }
 
             item.SetClippingArea(m_scrollGuildLog);
@@ -1414,7 +1414,7 @@ public class GuildInfoV2Panel : MonoBehaviour
         popup.m_buttonYes.LocalizedText = "#Error_Done";
 
         popup.m_textContents.LocalizedText = strMsg;
-        UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
+        UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
 
         popup.Show();
     }
@@ -1425,11 +1425,11 @@ public class GuildInfoV2Panel : MonoBehaviour
         {
             if (GuildInfo.ListGuildBoard.Count == 0)
             {
-                UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, 13);
+                UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, UnityLayer.Show_NoInput);
             }
             else
             {
-                UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, 14);
+                UnityUtil.SetLayerRecursively(m_textGuildBoardDesc, UnityLayer.Hide);
             }
         }
     }

@@ -116,11 +116,11 @@ public class GuildMemberPanel : MonoBehaviour
     {
         if (bActive == true)
         {
-            UnityUtil.SetLayerRecursively(m_scrollResMember.transform, 8);
+            UnityUtil.SetLayerRecursively(m_scrollResMember.transform, UnityLayer.Show_Input);
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_scrollResMember.transform, 14);
+            UnityUtil.SetLayerRecursively(m_scrollResMember.transform, UnityLayer.Hide);
         }
     }
 

@@ -472,7 +472,7 @@ public class GuildTeamworkInfo
 		m_popupRefresh = PopupCamera.InstantiateSimpleTitle("#PopupTitle_Notice", "#TeamworkRefreshDesc", null);
 		
 		// Moves the No button onto layer 14.
-		UnityUtil.SetLayerRecursively(m_popupRefresh.m_buttonNo, 14);
+		UnityUtil.SetLayerRecursively(m_popupRefresh.m_buttonNo, UnityLayer.Hide);
 		
 		m_popupRefresh.m_delegateHide = delegate (PopupCamera p) {
 			if(delHide != null)

@@ -69,7 +69,7 @@ public class GuildTitleIcons : MonoBehaviour {
 			m_button = goButton.AddComponent<UIButton>();
 			m_button.transform.parent = transform;
 			// Layer 8 is set explicitly on the hit area; the icons later take this object's layer.
-			m_button.gameObject.layer = 8;
+			m_button.gameObject.layer = UnityLayer.Show_Input;
 			TransformUtil.LocalPosition(m_button.transform, 0, 0, -0.1f);
 			m_button.SetCustomMeshResize3x3();
 			m_button.scriptWithMethodToInvoke = this;

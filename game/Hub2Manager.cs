@@ -115,7 +115,7 @@ public class Hub2Manager : MonoBehaviour {
 	public static Hub2Manager Instance {
 		get {
 			if (s_instance == null) {
-				s_instance = new GameObject("@Hub2Manager") { layer = 14 }.AddComponent<Hub2Manager>();
+				s_instance = new GameObject("@Hub2Manager") { layer = UnityLayer.Hide }.AddComponent<Hub2Manager>();
 				s_instance.Init();
 				GameObject.DontDestroyOnLoad(s_instance);
 			}

@@ -97,9 +97,9 @@ public partial class InGameCastingUI : MonoBehaviour
     {
         if(ani == TimeAnimation.Ani.Start)
         {
-            m_imgHPBackground.gameObject.layer = 13;
-            m_tmHPBackgroundUp.gameObject.layer = 13;
-            m_tmHPBackgroundDown.gameObject.layer = 13;
+            m_imgHPBackground.gameObject.layer = UnityLayer.Show_NoInput;
+            m_tmHPBackgroundUp.gameObject.layer = UnityLayer.Show_NoInput;
+            m_tmHPBackgroundDown.gameObject.layer = UnityLayer.Show_NoInput;
             // Collapsed start pose: twice as wide, 2 units tall, caps at ±0.5.
             m_objHPCount.transform.localScale = new Vector3(2f, 1f, 1f);
             m_imgHPBackground.SetSize(m_imgHPBackground.width, 2f);
@@ -159,9 +159,9 @@ public partial class InGameCastingUI : MonoBehaviour
             m_tmHPBackgroundDown.localPosition = vPos;
             vPos.y = 0.5f;
             m_tmHPBackgroundUp.localPosition = vPos;
-            m_imgHPBackground.gameObject.layer = 14;
-            m_tmHPBackgroundUp.gameObject.layer = 14;
-            m_tmHPBackgroundDown.gameObject.layer = 14;
+            m_imgHPBackground.gameObject.layer = UnityLayer.Hide;
+            m_tmHPBackgroundUp.gameObject.layer = UnityLayer.Hide;
+            m_tmHPBackgroundDown.gameObject.layer = UnityLayer.Hide;
         }
     }
 
@@ -169,9 +169,9 @@ public partial class InGameCastingUI : MonoBehaviour
     {
         if(ani == TimeAnimation.Ani.Start)
         {
-            m_textHPCount.gameObject.layer = 13;
-            m_textHPShadow.gameObject.layer = 13;
-            m_textHPCountFx.gameObject.layer = 13;
+            m_textHPCount.gameObject.layer = UnityLayer.Show_NoInput;
+            m_textHPShadow.gameObject.layer = UnityLayer.Show_NoInput;
+            m_textHPCountFx.gameObject.layer = UnityLayer.Show_NoInput;
             Vector3 vPos = m_textHPCountFx.transform.localPosition;
             vPos.x = 0f;
             m_textHPCountFx.transform.localPosition = vPos;
@@ -198,9 +198,9 @@ public partial class InGameCastingUI : MonoBehaviour
         }
         else if(ani == TimeAnimation.Ani.EndHide)
         {
-            m_textHPCount.gameObject.layer = 14;
-            m_textHPShadow.gameObject.layer = 14;
-            m_textHPCountFx.gameObject.layer = 14;
+            m_textHPCount.gameObject.layer = UnityLayer.Hide;
+            m_textHPShadow.gameObject.layer = UnityLayer.Hide;
+            m_textHPCountFx.gameObject.layer = UnityLayer.Hide;
         }
     }
 
@@ -208,8 +208,8 @@ public partial class InGameCastingUI : MonoBehaviour
     {
         if(ani == TimeAnimation.Ani.Start)
         {
-            m_tmHPEffectDown.gameObject.layer = 13;
-            m_tmHPEffectUp.gameObject.layer = 13;
+            m_tmHPEffectDown.gameObject.layer = UnityLayer.Show_NoInput;
+            m_tmHPEffectUp.gameObject.layer = UnityLayer.Show_NoInput;
         }
         else if(ani == TimeAnimation.Ani.Moving)
         {
@@ -249,15 +249,15 @@ public partial class InGameCastingUI : MonoBehaviour
         }
         else if(ani == TimeAnimation.Ani.EndShow)
         {
-            m_tmHPEffectDown.gameObject.layer = 14;
-            m_tmHPEffectUp.gameObject.layer = 14;
+            m_tmHPEffectDown.gameObject.layer = UnityLayer.Hide;
+            m_tmHPEffectUp.gameObject.layer = UnityLayer.Hide;
             m_aniHPCountText.HideJust();
             m_aniHPCountFrameOpen.Show(false);
         }
         else if(ani == TimeAnimation.Ani.EndHide)
         {
-            m_tmHPEffectDown.gameObject.layer = 14;
-            m_tmHPEffectUp.gameObject.layer = 14;
+            m_tmHPEffectDown.gameObject.layer = UnityLayer.Hide;
+            m_tmHPEffectUp.gameObject.layer = UnityLayer.Hide;
         }
     }
     // << HP Count Animation
@@ -305,7 +305,7 @@ public partial class InGameCastingUI : MonoBehaviour
         
         // Throughout this class, layer 13 is used while an element is shown and layer 14 while it
         // is hidden.
-        UnityUtil.SetLayerRecursively(goUI, 14);
+        UnityUtil.SetLayerRecursively(goUI, UnityLayer.Hide);
         m_tmCastingGaugeUI = goUI.transform;
 
         SetCastingUIState(CASTING_STATE.Init);
@@ -404,7 +404,7 @@ public partial class InGameCastingUI : MonoBehaviour
     {
         string sCount = string.Format("COUNT {0}", count);
 
-        UnityUtil.SetLayerRecursively(m_objHPCount, 13); 
+        UnityUtil.SetLayerRecursively(m_objHPCount, UnityLayer.Show_NoInput); 
         // Cut all three animations first, so a repeated call restarts the chain from the frame
         // opening instead of resuming midway.
         m_aniHPCountFrameOpen.HideJust();
@@ -519,7 +519,7 @@ public partial class InGameCastingUI : MonoBehaviour
     {
         yield return new WaitForSeconds(delayTime);
         
-        UnityUtil.SetLayerRecursively(m_CastingUIPanel.gameObject, 13);
+        UnityUtil.SetLayerRecursively(m_CastingUIPanel.gameObject, UnityLayer.Show_NoInput);
         m_CastingUIPanel.BringIn();
 
         SetCastingUIState(CASTING_STATE.Show);
@@ -715,9 +715,9 @@ public partial class InGameCastingUI : MonoBehaviour
             RefreshIncreaseUI();
         }
 
-        UnityUtil.SetLayerRecursively(m_TextEffectPanel.gameObject, 13);
+        UnityUtil.SetLayerRecursively(m_TextEffectPanel.gameObject, UnityLayer.Show_NoInput);
         // Hide the HP count while the text effect is up.
-        UnityUtil.SetLayerRecursively(m_objHPCount, 14);
+        UnityUtil.SetLayerRecursively(m_objHPCount, UnityLayer.Hide);
         m_TextEffectPanel.BringIn();
 
         if(InGameInfo.IsBattleMode)

@@ -100,7 +100,7 @@ public class InGameContestInfo : MonoBehaviour
 			}
 			
 			m_objFish = Instantiate(result.go); 
-			UnityUtil.SetLayerRecursively(m_objFish, 13);
+			UnityUtil.SetLayerRecursively(m_objFish, UnityLayer.Show_NoInput);
 			
 			Transform tmFish = m_objFish.transform;
 			tmFish.parent = m_tmFishPos;

@@ -44,11 +44,11 @@ public class InGameContestRankingItem : MonoBehaviour {
 			{
 				if( i == m_iIdx )
 				{
-					UnityUtil.SetLayerRecursively( m_arrMedal[i], 13 );
+					UnityUtil.SetLayerRecursively( m_arrMedal[i], UnityLayer.Show_NoInput );
 				}
 				else
 				{
-					UnityUtil.SetLayerRecursively( m_arrMedal[i], 14 );
+					UnityUtil.SetLayerRecursively( m_arrMedal[i], UnityLayer.Hide );
 				}
 			}
 			
@@ -84,11 +84,11 @@ public class InGameContestRankingItem : MonoBehaviour {
 			{
 				if( i == iMedalIdx )
 				{
-					UnityUtil.SetLayerRecursively( m_arrMedal[i], 13 );
+					UnityUtil.SetLayerRecursively( m_arrMedal[i], UnityLayer.Show_NoInput );
 				}
 				else
 				{
-					UnityUtil.SetLayerRecursively( m_arrMedal[i], 14 );
+					UnityUtil.SetLayerRecursively( m_arrMedal[i], UnityLayer.Hide );
 				}
 			}
 			

@@ -153,14 +153,14 @@ public class InGameDefaultInfo : MonoBehaviour
         m_textMission1.LocalizedText = string.Empty;
         m_textMission2.LocalizedText = string.Empty;
 
-        UnityUtil.SetLayerRecursively(m_textMission1, 14);
+        UnityUtil.SetLayerRecursively(m_textMission1, UnityLayer.Hide);
 
-        UnityUtil.SetLayerRecursively(m_textMission2, 14);
+        UnityUtil.SetLayerRecursively(m_textMission2, UnityLayer.Hide);
 
         m_textMainQuestTitle.LocalizedText = "#MainQuest_Title";
         m_textDailyQuestTitle.LocalizedText = "#DailyQuest_Title";
 
-        m_textDummySize5.gameObject.layer = 14;
+        m_textDummySize5.gameObject.layer = UnityLayer.Hide;
         m_textDummySize5.gameObject.SetActive(false);
 
         // 업적 정보 초기화.
@@ -621,7 +621,7 @@ public class InGameDefaultInfo : MonoBehaviour
                     return;
                 }
 
-                UnityUtil.SetLayerRecursively(fishMissionParent, 13);
+                UnityUtil.SetLayerRecursively(fishMissionParent, UnityLayer.Show_NoInput);
 
                 Transform ft = fishMissionParent.transform;
                 ft.parent = arrTmPos[result.index];

@@ -433,11 +433,11 @@ public class InGameDivisionRankingItem : MonoBehaviour {
       // the medal count matches no medal.
       if (i == iRank - 1)
       {
-        UnityUtil.SetLayerRecursively(m_arrMedal[i], 13);
+        UnityUtil.SetLayerRecursively(m_arrMedal[i], UnityLayer.Show_NoInput);
       }
       else
       {
-        UnityUtil.SetLayerRecursively(m_arrMedal[i], 14);
+        UnityUtil.SetLayerRecursively(m_arrMedal[i], UnityLayer.Hide);
       }
     }
 
@@ -487,7 +487,7 @@ public class InGameDivisionRankingItem : MonoBehaviour {
   {
     for (int i = 0; i < m_arrMedal.Length; ++i)
     {
-      UnityUtil.SetLayerRecursively(m_arrMedal[i], 14);
+      UnityUtil.SetLayerRecursively(m_arrMedal[i], UnityLayer.Hide);
     }
 
     SetBG();

@@ -15,7 +15,7 @@ public class InGameEquipCover
 	{
 		// The colour changes only when the object is on layer 13; on other layers the call does
 		// nothing.
-		if(13 == m_go.layer)
+		if(UnityLayer.Show_NoInput == m_go.layer)
 			m_img.Color = c;
 	}
 };

@@ -417,7 +417,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		// A hidden text mesh on layer 14, linked to the dynamic font and filled with cached text.
 		// It stays alive until Exit destroys it.
 		m_goDummyTextMesh = new GameObject("DummyTextMesh");
-		m_goDummyTextMesh.layer = 14;
+		m_goDummyTextMesh.layer = UnityLayer.Hide;
 		m_goDummyTextMesh.transform.localScale = Vector3.one * 0.1f;
 		TextMesh textMesh = m_goDummyTextMesh.AddComponent<TextMesh>();
 		DynamicFontLoader.Link(textMesh);
@@ -1209,7 +1209,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		// The two landing lights are clones of the main light, on layer 18 and parented to the
 		// map. They therefore go away when Exit destroys the map.
 		GameObject landing1stLight = Instantiate(m_tmMainLight.gameObject);
-		landing1stLight.layer = 18;
+		landing1stLight.layer = UnityLayer.Second_Object;
 		m_tm1stLandingLight = landing1stLight.transform;
 		m_tm1stLandingLight.name = "LandingLight1st";
 		m_tm1stLandingLight.parent = m_objMap.transform;
@@ -1222,7 +1222,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 
 		GameObject landing2ndLight = Instantiate(m_tmMainLight.gameObject);
-		landing2ndLight.layer = 18;
+		landing2ndLight.layer = UnityLayer.Second_Object;
 		m_tm2ndLandingLight = landing2ndLight.transform;
 		m_tm2ndLandingLight.name = "LandingLight2nd";
 		m_tm2ndLandingLight.parent = m_objMap.transform;

@@ -26,7 +26,7 @@ public class InGameSkillMiniMsg : MonoBehaviour
 		// 13.
 		for (int i=0; i<m_arrNPC.Length; ++i)
 		{
-			UnityUtil.SetLayerRecursively( m_arrNPC[i], 14 );
+			UnityUtil.SetLayerRecursively( m_arrNPC[i], UnityLayer.Hide );
 		}
 		SetNPC( 1 );
 		if (Localization.IsExists("#SkillPractice_JerkingGuide_01"))
@@ -70,7 +70,7 @@ public class InGameSkillMiniMsg : MonoBehaviour
 		// Bounds check on the 1-based index: with 6 entries only idx 1..5 pass, so the last NPC
 		// can never be shown through this method.
 		if( m_arrNPC.Length-1 >= idx ) {
-			UnityUtil.SetLayerRecursively( m_arrNPC[idx-1], 13 );
+			UnityUtil.SetLayerRecursively( m_arrNPC[idx-1], UnityLayer.Show_NoInput );
 		}
 	}
 

@@ -210,7 +210,7 @@ public class InGameSkillPanel : MonoBehaviour
 		case TimeAnimation.Ani.EndHide:
 			// When hidden, the record object is moved to another layer. Showing it moves it back
 			// before the fade.
-			UnityUtil.SetLayerRecursively(m_objRecord, 14);
+			UnityUtil.SetLayerRecursively(m_objRecord, UnityLayer.Hide);
 			break;
 		case TimeAnimation.Ani.StartShow:
 			UnityUtil.SetLayerRecursively(m_objRecord, 13);
@@ -1178,13 +1178,13 @@ public class InGameSkillPanel : MonoBehaviour
 	{
 		// The layer change and the callback run a tenth of a second after the call.
 		yield return new WaitForSeconds(0.1f);
-		UnityUtil.SetLayerRecursively(GetTransform(), 8);
+		UnityUtil.SetLayerRecursively(GetTransform(), UnityLayer.Show_Input);
 		delShowAfter();
 	}
 
 	public void HideReelButtonInTutorial()
 	{
-		UnityUtil.SetLayerRecursively(GetTransform(), 14);
+		UnityUtil.SetLayerRecursively(GetTransform(), UnityLayer.Hide);
 	}
 
 	public void SetReelUIAniState(REEL_UI_ANI_STATE eState)

@@ -1028,11 +1028,11 @@ public class InGameSkillTension : MonoBehaviour
 	// 스킬 연습 : 임팩트 시전 시 파워존 게이지 설명 보이기
 	public void ShowPowerSkillGaugeExplain()
 	{
-		UnityUtil.SetLayerRecursively(m_textPowerSkillGauge, 13);
+		UnityUtil.SetLayerRecursively(m_textPowerSkillGauge, UnityLayer.Show_NoInput);
 	}
 	
 	public void HidePowerSkillGaugeExplain()
 	{
-		UnityUtil.SetLayerRecursively(m_textPowerSkillGauge, 14);
+		UnityUtil.SetLayerRecursively(m_textPowerSkillGauge, UnityLayer.Hide);
 	}
 }

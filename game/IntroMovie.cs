@@ -306,7 +306,7 @@ public class IntroMovie : MonoBehaviour
     // 0. LandingLight, LandingLight, LandingLight
     GameObject firstlight = GameObject.Instantiate( m_tmMainLight.gameObject );
     firstlight.transform.parent = m_objParent.transform;
-    firstlight.layer = 18;
+    firstlight.layer = UnityLayer.Second_Object;
 
     m_tm1stLandingLight = firstlight.transform;
     m_tm1stLandingLight.name = "LandingLight1st";
@@ -329,7 +329,7 @@ public class IntroMovie : MonoBehaviour
     // 1. LandingLight, LandingLight, LandingLight
     GameObject secnlight = GameObject.Instantiate( m_tmMainLight.gameObject );
     secnlight.transform.parent = m_objParent.transform;
-    secnlight.layer = 18;
+    secnlight.layer = UnityLayer.Second_Object;
 
     m_tm2ndLandingLight = secnlight.transform;
     m_tm2ndLandingLight.name = "LandingLight2nd";
@@ -594,7 +594,7 @@ public class IntroMovie : MonoBehaviour
     }
 
     // The fish and all its children are moved to layer 9 at the moment of the bite.
-    UnityUtil.SetLayerRecursively(m_objIntroFish, 9);
+    UnityUtil.SetLayerRecursively(m_objIntroFish, UnityLayer.Fish);
     
     SetIntroMovieState( INTRO_STATE.Hooking );
   }

@@ -33,6 +33,6 @@ public class IntroReelObject : MonoBehaviour {
 		
 		m_tmReelGuide = _IntroMovie.m_IntroRodObject.GetReelGuide();
 		
-		UnityUtil.SetLayerRecursively(m_tmThis, 18);
+		UnityUtil.SetLayerRecursively(m_tmThis, UnityLayer.Second_Object);
 	}
 }

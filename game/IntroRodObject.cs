@@ -41,7 +41,7 @@ public class IntroRodObject : MonoBehaviour
 		m_qCastEndRot = Quaternion.Euler(TackleData.vRodCastEndRot);
 		m_qHookingRot = Quaternion.Euler(TackleData.vRodInitRot + new Vector3(HOOKING_PITCH, 0f, 0f));
 
-		UnityUtil.SetLayerRecursively(m_tmThis, 18);
+		UnityUtil.SetLayerRecursively(m_tmThis, UnityLayer.Second_Object);
 		SetRodState(ROD_STATE.Ready);
 	}
 

@@ -360,11 +360,11 @@ public class ItemInfoCommonUI : MonoBehaviour
 				}
 
 				// The parent tree goes to layer 8 and the icon itself to layer 13.
-				UnityUtil.SetLayerRecursively(m_tmItemParent, 8);
+				UnityUtil.SetLayerRecursively(m_tmItemParent, UnityLayer.Show_Input);
 				m_objIcon.transform.parent = m_tmItemParent;
 				m_objIcon.transform.localPosition = new Vector3(0.1f, 0.1f, -0.5f);
 				m_objIcon.transform.localScale = new Vector3(fIconSize, fIconSize, fIconSize);
-				m_objIcon.layer = 13;
+				m_objIcon.layer = UnityLayer.Show_NoInput;
 
 				UnityUtil.ResizeIcon (m_objIcon, 24);
 
@@ -380,7 +380,7 @@ public class ItemInfoCommonUI : MonoBehaviour
 						go.transform.parent = m_objIcon.transform;
 						go.transform.localPosition = new Vector3(-4.2f, -8.0f, -0.2f);
 						go.transform.localScale = new Vector3(0.84f, 0.84f, 1.0f);
-						go.layer = 13;								
+						go.layer = UnityLayer.Show_NoInput;								
 						UnityUtil.AddSubjectOnParentPanel(go);
 					}
 					else {
@@ -454,10 +454,10 @@ public class ItemInfoCommonUI : MonoBehaviour
 	{
 		if (GameData.IsGold(m_strItemId) || GameData.IsCash(m_strItemId)) {
 			// Gold and cash outlines go on layer 14; all other items use layer 13.
-			UnityUtil.SetLayerRecursively(m_imgItemGradeColor, 14);
+			UnityUtil.SetLayerRecursively(m_imgItemGradeColor, UnityLayer.Hide);
 		}
 		else {
-			UnityUtil.SetLayerRecursively(m_imgItemGradeColor, 13);
+			UnityUtil.SetLayerRecursively(m_imgItemGradeColor, UnityLayer.Show_NoInput);
 		}
 
 		// A grade of zero or less hides the outline with a clear colour.

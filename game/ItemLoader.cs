@@ -70,7 +70,7 @@ public class ItemLoader : MonoBehaviour
                 DontDestroyOnLoad(go);   
             }
             // Sets the object to layer 14 every time the instance is created.
-            go.layer = 14;
+            go.layer = UnityLayer.Hide;
             
             s_instance = go.AddComponent<ItemLoader>();
 

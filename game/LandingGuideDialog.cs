@@ -381,7 +381,7 @@ public class LandingGuideDialog : MonoBehaviour
 		m_shortDescPanel.gameObject.SetActive(false);
 		DisActiveBlackScreen();
 		// Puts the input blocker on layer 14 before destroying the dialog.
-		UnityUtil.SetLayerRecursively(m_btnInputBlock, 14);
+		UnityUtil.SetLayerRecursively(m_btnInputBlock, UnityLayer.Hide);
 		UnityEngine.Object.DestroyObject(base.gameObject);
 		LandingGuideDialog.sInstance = null;
 	}
@@ -491,7 +491,7 @@ public class LandingGuideDialog : MonoBehaviour
 			m_bInputBlock = true;
 			StartCoroutine(PrintState());
 			// Layer 12 applies to the input blocker while the page changes.
-			UnityUtil.SetLayerRecursively(m_btnInputBlock, 12);
+			UnityUtil.SetLayerRecursively(m_btnInputBlock, UnityLayer.Hide_Input);
 		}
 		yield return null;
 	}
@@ -850,7 +850,7 @@ public class LandingGuideDialog : MonoBehaviour
 		m_aniArrow1 = m_tmArrow1.gameObject.GetComponentInChildren<Animation>();
 		m_aniArrow1.Play();
 		// Layer 13 keeps the page counter in view. Page 9 moves it to layer 14.
-		UnityUtil.SetLayerRecursively(m_textPageNum.transform, 13);
+		UnityUtil.SetLayerRecursively(m_textPageNum.transform, UnityLayer.Show_NoInput);
 		if (i_state != 0)
 		{
 			if (i_state != 1)
@@ -893,8 +893,8 @@ public class LandingGuideDialog : MonoBehaviour
 												{
 													m_popupSuccessCam.m_btnLandingGuide.transform
 												};
-												UnityUtil.SetLayerRecursively(m_popupSuccessCam.m_btnLandingGuide.transform, 13);
-												UnityUtil.SetLayerRecursively(m_textPageNum.transform, 14);
+												UnityUtil.SetLayerRecursively(m_popupSuccessCam.m_btnLandingGuide.transform, UnityLayer.Show_NoInput);
+												UnityUtil.SetLayerRecursively(m_textPageNum.transform, UnityLayer.Hide);
 												Vector3 position = this.m_tmArrow1.position;
 												position.x = m_popupSuccessCam.m_tmStamp2.position.x;
 												position.y = m_tmSclaeUp[0].position.y;

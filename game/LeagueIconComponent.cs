@@ -371,31 +371,31 @@ public class LeagueIconComponent : MonoBehaviour
         switch (m_iGrade)
         {
             case 1:
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 13);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 14);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 14);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Hide);
                 m_tmLeagueDia[0].localPosition = new Vector3(0f, -ry, -1f);
                 break;
             case 2:
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 13);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 13);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 14);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Hide);
                 m_tmLeagueDia[0].localPosition = new Vector3(-x / 2f, -ry, -1f);
                 m_tmLeagueDia[1].localPosition = new Vector3(x / 2f, -ry, -1.1f);
                 break;
             case 3:
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 13);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 13);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 13);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Show_NoInput);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Show_NoInput);
                 m_tmLeagueDia[0].localPosition = new Vector3(-x, -ry, -1f);
                 m_tmLeagueDia[1].localPosition = new Vector3(0f, -ry, -1.1f);
                 m_tmLeagueDia[2].localPosition = new Vector3(x, -ry, -1.2f);
                 break;
             // Grade 0 moves no gem and only switches all three to layer 14.
             default:
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], 14);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], 14);
-                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], 14);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[0], UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[1], UnityLayer.Hide);
+                UnityUtil.SetLayerRecursively(m_tmLeagueDia[2], UnityLayer.Hide);
                 break;
         }
     }
@@ -464,7 +464,7 @@ public class LeagueIconComponent : MonoBehaviour
         foreach (SpriteRoot dia in m_imgDias)
         {
             // Hides each gem by moving it to layer 14. Positions and colours are left unchanged.
-            UnityUtil.SetLayerRecursively(dia, 14);
+            UnityUtil.SetLayerRecursively(dia, UnityLayer.Hide);
         }
     }
     // 다이아 나타나기
@@ -503,7 +503,7 @@ public class LeagueIconComponent : MonoBehaviour
             // z -20 keeps the moving gem in front while it animates. The stored position is
             // restored once the gem finishes.
             tmDia.localPosition = new Vector3(pos.x, pos.y + 1f, -20f);
-            UnityUtil.SetLayerRecursively(tmDia, 13);
+            UnityUtil.SetLayerRecursively(tmDia, UnityLayer.Show_NoInput);
             Color c = sprDia.Color;
             c.a = 0f;
             sprDia.Color = c;
@@ -574,7 +574,7 @@ public class LeagueIconComponent : MonoBehaviour
             // 초기화
             Vector3 pos = tmDia.localPosition;
             tmDia.localPosition = new Vector3(pos.x, pos.y, -20f);
-            UnityUtil.SetLayerRecursively(tmDia, 13);
+            UnityUtil.SetLayerRecursively(tmDia, UnityLayer.Show_NoInput);
             Color c = sprDia.Color;
             c.a = 0f;
             sprDia.Color = c;

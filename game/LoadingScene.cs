@@ -79,11 +79,11 @@ public class LoadingScene : MonoBehaviour
 		 * Perspective camera인 상태여서 카메라 앞에 있는 게임오브젝트가 너무 커 보인다.
 		 * 그래서 예외 처리로 Camera 3D가 아닌 2D로 처리해서 보여준다.
 		 */
-		m_imgWhite.gameObject.layer = 14;
+		m_imgWhite.gameObject.layer = UnityLayer.Hide;
 
 		if(PluginCommonSetting.IsGoogle == true)
 		{
-			m_imgWhite.gameObject.layer = 13;
+			m_imgWhite.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 
 		// z of 41 puts the white image behind the logo, which sits at z 40.
@@ -163,10 +163,10 @@ public class LoadingScene : MonoBehaviour
 		// image.
 		m_imgGalrarexLogo.SetSize(50.620230865478516f, 7.9524230957031250f);
 
-		m_imgGalrarexLogo.gameObject.layer = 14;
+		m_imgGalrarexLogo.gameObject.layer = UnityLayer.Hide;
 		if(PluginCommonSetting.IsGoogle == true)
 		{
-			m_imgGalrarexLogo.gameObject.layer = 13;
+			m_imgGalrarexLogo.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 		
 		Vector3 pos = m_imgGalrarexLogo.transform.localPosition;
@@ -199,7 +199,7 @@ public class LoadingScene : MonoBehaviour
 			if(D.L) Debug.Log("Loading: hide white");
 			
 			// Before the movie splash the white image moves to layer 8 and fades in from hidden.
-			m_imgWhite.gameObject.layer = 8;
+			m_imgWhite.gameObject.layer = UnityLayer.Show_Input;
 			m_aniWhite.HideJust();
 			m_aniWhite.Show(true);
 			TimeHolder timer	= new TimeHolder(1.0f);

@@ -69,7 +69,7 @@ public class LocalEventUI : MonoBehaviour
         // object it stays off until something reactivates it.
         if (m_EventInfo.BeginDate <= System.DateTime.Now && m_EventInfo.EndDate >= System.DateTime.Now)
         {
-            gameObject.layer = 13;
+            gameObject.layer = UnityLayer.Show_NoInput;
         }
         else
         {

@@ -857,12 +857,12 @@ public class Localization
     {
         // The shown layer is 8 for buttons and 13 for other components; 14 marks a hidden object
         // in both cases.
-        btn.gameObject.layer = language == lan ? 8 : 14;
+        btn.gameObject.layer = language == lan ? UnityLayer.Show_Input : UnityLayer.Hide;
     }
 
     public static void Show(Component com, LANGUAGE_OPTION lan)
     {
-        com.gameObject.layer = language == lan ? 13 : 14;
+        com.gameObject.layer = language == lan ? UnityLayer.Show_NoInput : UnityLayer.Hide;
     }
 
     /// <summary>

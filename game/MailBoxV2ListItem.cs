@@ -97,7 +97,7 @@ public class MailBoxV2ListItem : MonoBehaviour {
 		SetItemGradeUI();
 		
 		UnityUtil.SetResize3x3( this );
-		UnityUtil.SetLayerRecursively(m_objInactiveBtn, 14);
+		UnityUtil.SetLayerRecursively(m_objInactiveBtn, UnityLayer.Hide);
 		
 		m_bFirstList = bFirst;
 		// The tutorial arrow goes only on the first row, and only while the stun tutorial is at
@@ -436,7 +436,7 @@ public class MailBoxV2ListItem : MonoBehaviour {
 		if(GameData.IsGold(strItemID) || GameData.IsCash(strItemID) || GameData.IsEnergy(strItemID))
 		{
 			// Gold, cash and energy move their grade sprite to layer 14 along with its children.
-			UnityUtil.SetLayerRecursively(m_spriteGrade.gameObject, 14);
+			UnityUtil.SetLayerRecursively(m_spriteGrade.gameObject, UnityLayer.Hide);
 		}
 
 		if(GameData.IsJewellery(strItemID))
@@ -470,15 +470,15 @@ public class MailBoxV2ListItem : MonoBehaviour {
 	public void SetComplete()
 	{
 		m_btnTakeItem.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject, 14);
+		UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject, UnityLayer.Hide);
 
 		m_btnTakeEnergy.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_btnTakeEnergy.gameObject, 14);
+		UnityUtil.SetLayerRecursively(m_btnTakeEnergy.gameObject, UnityLayer.Hide);
 
 		m_btnReplyEnergy.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_btnReplyEnergy.gameObject, 14);
+		UnityUtil.SetLayerRecursively(m_btnReplyEnergy.gameObject, UnityLayer.Hide);
 
-		UnityUtil.SetLayerRecursively(m_objInactiveBtn, 13);
+		UnityUtil.SetLayerRecursively(m_objInactiveBtn, UnityLayer.Show_NoInput);
 	}
 	#endregion
 

@@ -31,7 +31,7 @@ public class MapLoader : MonoBehaviour
 
             // Puts the loader object on layer 14 so it stays out of cameras whose masks leave that
             // layer out.
-            kLoaderObject.layer = 14;
+            kLoaderObject.layer = UnityLayer.Hide;
 
             s_instance = kLoaderObject.AddComponent<MapLoader>();
 

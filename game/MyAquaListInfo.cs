@@ -209,11 +209,11 @@ public class MyAquaListInfo : MonoBehaviour
 		{
 			// Layer 13 shows an object and layer 14 hides it; the rest of this class uses the same
 			// pair.
-			UnityUtil.SetLayerRecursively(m_goCurrentAqua, 13);
+			UnityUtil.SetLayerRecursively(m_goCurrentAqua, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_goCurrentAqua, 14);
+			UnityUtil.SetLayerRecursively(m_goCurrentAqua, UnityLayer.Hide);
 		}
 	}
 
@@ -236,7 +236,7 @@ public class MyAquaListInfo : MonoBehaviour
 		// blocked.
 		if (m_UIType == AquaListUIType.MoveFish)
 		{
-			UnityUtil.SetLayerRecursively(m_DefaultCheck, 14);
+			UnityUtil.SetLayerRecursively(m_DefaultCheck, UnityLayer.Hide);
 		}
 		else if (m_goDefaultCheck != null)
 		{
@@ -251,29 +251,29 @@ public class MyAquaListInfo : MonoBehaviour
 			}
 			if (flag)
 			{
-				UnityUtil.SetLayerRecursively(m_goDefaultCheck, 13);
+				UnityUtil.SetLayerRecursively(m_goDefaultCheck, UnityLayer.Show_NoInput);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(m_goDefaultCheck, 14);
+				UnityUtil.SetLayerRecursively(m_goDefaultCheck, UnityLayer.Hide);
 			}
 		}
 	}
 
 	private void SetMyAquaListUI()
 	{
-		UnityUtil.SetLayerRecursively(m_DefaultCheck, 13);
+		UnityUtil.SetLayerRecursively(m_DefaultCheck, UnityLayer.Show_NoInput);
 		if (m_bActive)
 		{
 			m_btnAction.controlIsEnabled = true;
 			m_spriteBtnColor.PlayAnim(0);
 			m_spriteBtnColor.PauseAnim();
-			UnityUtil.SetLayerRecursively(m_BtnAquaShop, 14);
+			UnityUtil.SetLayerRecursively(m_BtnAquaShop, UnityLayer.Hide);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_Background, 14);
-			UnityUtil.SetLayerRecursively(m_BtnAquaShop, 8);
+			UnityUtil.SetLayerRecursively(m_Background, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_BtnAquaShop, UnityLayer.Show_Input);
 		}
 	}
 
@@ -313,11 +313,11 @@ public class MyAquaListInfo : MonoBehaviour
 		}
 		if (m_bCurrentAqua)
 		{
-			UnityUtil.SetLayerRecursively(m_goCurrentAqua, 13);
+			UnityUtil.SetLayerRecursively(m_goCurrentAqua, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_goCurrentAqua, 14);
+			UnityUtil.SetLayerRecursively(m_goCurrentAqua, UnityLayer.Hide);
 		}
 		switch (m_UIType)
 		{

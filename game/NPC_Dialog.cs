@@ -355,7 +355,7 @@ public class NPC_Dialog : MonoBehaviour
         if (UnityScene.IsInOption || UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorialV2.InGameTutorialEnd)
         {
             LoadSummaryObject();
-            UnityUtil.SetLayerRecursively(m_objTutSummary, 14);
+            UnityUtil.SetLayerRecursively(m_objTutSummary, UnityLayer.Hide);
         }
 
         m_textPress.LocalizedText = "#PressScreen";
@@ -420,7 +420,7 @@ public class NPC_Dialog : MonoBehaviour
         gameObject.SetActive(false);
 
         LoadSummaryObject();
-        UnityUtil.SetLayerRecursively(m_objTutSummary, 14);
+        UnityUtil.SetLayerRecursively(m_objTutSummary, UnityLayer.Hide);
 
         InitPanelUI();
 
@@ -2005,12 +2005,12 @@ public class NPC_Dialog : MonoBehaviour
 
     private void ShowNpcFace(Transform tm)
     {
-        UnityUtil.SetLayerRecursively(tm, 13);
+        UnityUtil.SetLayerRecursively(tm, UnityLayer.Show_NoInput);
     }
 
     private void HideNpcFaces(Transform tm)
     {
-        UnityUtil.SetLayerRecursively(tm, 14);
+        UnityUtil.SetLayerRecursively(tm, UnityLayer.Hide);
     }
 
     private void SetNPC(DescAlignment eDescAlign, NpcType eNpcType)
@@ -2423,7 +2423,7 @@ public class NPC_Dialog : MonoBehaviour
 
         if (bSummary)
         {
-            UnityUtil.SetLayerRecursively(m_objTutSummary, 13);
+            UnityUtil.SetLayerRecursively(m_objTutSummary, UnityLayer.Show_NoInput);
             m_tmTutSummary = m_objTutSummary.transform;
             m_tmTutSummary.parent = m_objPosPanel.transform;
             // The summary is scaled to 85% and placed in the object panel at x -150. Summary
@@ -2444,7 +2444,7 @@ public class NPC_Dialog : MonoBehaviour
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_objTutSummary, 14);
+            UnityUtil.SetLayerRecursively(m_objTutSummary, UnityLayer.Hide);
             m_objTutSummary.GetComponent<TutorialSummary>().DisableSummaryObject();
         }
 
@@ -2498,7 +2498,7 @@ public class NPC_Dialog : MonoBehaviour
 
         if (bSummary)
         {
-            UnityUtil.SetLayerRecursively(m_objTutSummary, 13);
+            UnityUtil.SetLayerRecursively(m_objTutSummary, UnityLayer.Show_NoInput);
             m_tmTutSummary = m_objTutSummary.transform;
             m_tmTutSummary.parent = m_objPosPanel.transform;
             m_tmTutSummary.localScale = new Vector3(0.85f, 0.85f, 0.85f);
@@ -2516,7 +2516,7 @@ public class NPC_Dialog : MonoBehaviour
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_objTutSummary, 14);
+            UnityUtil.SetLayerRecursively(m_objTutSummary, UnityLayer.Hide);
             m_objTutSummary.GetComponent<TutorialSummary>().DisableSummaryObject();
         }
 

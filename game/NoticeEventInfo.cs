@@ -253,7 +253,7 @@ public class NoticeEventInfo : MonoBehaviour {
 			if( s_Instance == null)
 			{
 				GameObject go = new GameObject("@NoticeEventInfo");
-				go.layer = 14;
+				go.layer = UnityLayer.Hide;
 				s_Instance = go.AddComponent<NoticeEventInfo>();
 				DontDestroyOnLoad(go);
 			}

@@ -54,7 +54,7 @@ public class NpcImageLoader : MonoBehaviour
 		/// <summary>
 		/// Layer given to the created GameObject, both on success and on load failure.
 		/// </summary>
-		public int layer = 13;
+		public int layer = UnityLayer.Show_NoInput;
 	}
 	public enum ANCHOR_X
 	{

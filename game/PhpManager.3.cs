@@ -211,9 +211,9 @@ internal partial class PhpManager : MonoBehaviour
 					}
 					else
 					{
-						UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+						UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 					}
-					UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
+					UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
 					popup.m_delegateHide = new PopupCamera.DelegateHide(sender => { });
 					popup.m_delegateCommand = new PopupCamera.DelegateCommand((sender, yes) =>
 					{
@@ -256,9 +256,9 @@ internal partial class PhpManager : MonoBehaviour
 					}
 					else
 					{
-						UnityUtil.SetLayerRecursively(popup.m_textTitle.transform.parent, 14);
+						UnityUtil.SetLayerRecursively(popup.m_textTitle.transform.parent, UnityLayer.Hide);
 					}
-					UnityUtil.SetLayerRecursively(popup.m_objCheckBox.transform.parent, 14);
+					UnityUtil.SetLayerRecursively(popup.m_objCheckBox.transform.parent, UnityLayer.Hide);
 					popup.m_buttonYes.LocalizedText = btn;
 					Vector3 pos = popup.m_buttonYes.transform.localPosition;
 					pos.x = 0f;

@@ -43,7 +43,7 @@ partial class PhpManager : MonoBehaviour
         {
             if (instance == null) {
                 GameObject go = new GameObject("@PhpManager");
-                go.layer = 14;
+                go.layer = UnityLayer.Hide;
                 instance = go.AddComponent<PhpManager>();
                 instance.m_is_instance = true;
                 instance.SetGatewayURL(GatewaySetting("http://gateway.game.example/fs_html/gateway.php"));

@@ -24,7 +24,7 @@ public class PictureManager : MonoBehaviour
 	public static PictureManager Instance {
 		get {
 			if (s_instance == null) {
-				s_instance = new GameObject("@PictureManager") { layer = 14 }.AddComponent<PictureManager>();
+				s_instance = new GameObject("@PictureManager") { layer = UnityLayer.Hide }.AddComponent<PictureManager>();
 				GameObject.DontDestroyOnLoad(s_instance.gameObject);
 			}
 			return s_instance;

@@ -15,7 +15,7 @@ public class PluginManager : MonoBehaviour
 	public static PluginManager Instance {
 		get {
 			if (s_instance == null) {
-				s_instance = new GameObject("@PluginManager") { layer = 14 }.AddComponent<PluginManager>();
+				s_instance = new GameObject("@PluginManager") { layer = UnityLayer.Hide }.AddComponent<PluginManager>();
 				s_instance.Init();
 				GameObject.DontDestroyOnLoad(s_instance.gameObject);
 			}

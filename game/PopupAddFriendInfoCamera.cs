@@ -124,7 +124,7 @@ public class PopupAddFriendInfoCamera : MonoBehaviour, IPopupCamera
 			this.m_picCountry.GetComponent<Renderer>().material.SetTexture("_MainTex", texCountry);
 			// The layer numbers 13 and 14 here and in HideAfter switch what the popup camera
 			// draws.
-			UnityUtil.SetLayerRecursively(this.m_picCountry, 13);
+			UnityUtil.SetLayerRecursively(this.m_picCountry, UnityLayer.Show_NoInput);
 		}
 		this.m_textTitle.LocalizedText = "#Friend_Contact_Information";
 		this.m_textLastConnection.maxWidth = 54f;
@@ -141,7 +141,7 @@ public class PopupAddFriendInfoCamera : MonoBehaviour, IPopupCamera
 		{
 			// Cancel state has a single button, so blue is hidden and red is centred at x = 0.
 			this.m_btntBlue.gameObject.SetActive(false);
-			UnityUtil.SetLayerRecursively(this.m_btntBlue, 14);
+			UnityUtil.SetLayerRecursively(this.m_btntBlue, UnityLayer.Hide);
 			this.m_btntRed.LocalizedText = "#Cancel";
 			Vector3 localPosition = this.m_btntRed.transform.localPosition;
 			localPosition.x = 0f;
@@ -196,8 +196,8 @@ public class PopupAddFriendInfoCamera : MonoBehaviour, IPopupCamera
 		yield return null;
 		this.m_picCountry.gameObject.SetActive(false);
 		this.m_picProfile.gameObject.SetActive(false);
-		UnityUtil.SetLayerRecursively(this.m_picCountry.gameObject, 14);
-		UnityUtil.SetLayerRecursively(this.m_picProfile.gameObject, 14);
+		UnityUtil.SetLayerRecursively(this.m_picCountry.gameObject, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(this.m_picProfile.gameObject, UnityLayer.Hide);
 		PopupCameraManager.Pop(this);
 		this.m_panel.Dismiss();
 		this.m_aniBlack.Show(false);

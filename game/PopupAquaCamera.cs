@@ -363,7 +363,7 @@ public class PopupAquaCamera : MonoBehaviour, IPopupCamera
 		transform.parent = this.m_tmAquaImgPos;
 		transform.localScale = new Vector3(70f, 70f, 70f);
 		transform.localPosition = new Vector3(0f, 0f, -0.1f);
-		UnityUtil.SetLayerRecursively(transform, 13);
+		UnityUtil.SetLayerRecursively(transform, UnityLayer.Show_NoInput);
 	}
 
 	/// <summary>

@@ -189,7 +189,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 		else
 		{
 			// Layer 14 hides the balance text; layer 13 (see UpdateCurLebi) shows it.
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 
 		m_textTitle.maxWidth = 82;
@@ -417,7 +417,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 
         // 이쁘게 조절
@@ -443,7 +443,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 	public void SetExp()
@@ -556,12 +556,12 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 
 		if(nLebi >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 13);			
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Show_NoInput);			
 			m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + nLebi.ToString();
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);			
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);			
 		}
 	}
 

@@ -97,7 +97,7 @@ public class PopupBattleResultCamera : MonoBehaviour, IPopupCamera
 			particle = m_particle[i];
 			particle.Stop();
 			// Layer 14 hides objects here, 13 shows them in the popup, as SetRewardItem also uses.
-			particle.gameObject.layer = 14;
+			particle.gameObject.layer = UnityLayer.Hide;
 		}		
 	}
 
@@ -184,14 +184,14 @@ public class PopupBattleResultCamera : MonoBehaviour, IPopupCamera
 		{
 			m_textNoReward.LocalizedText = "#NoGiveUpReward";
 			
-			UnityUtil.SetLayerRecursively(m_textNoReward.transform, 13);
-			UnityUtil.SetLayerRecursively(m_tmItemObj, 14);
+			UnityUtil.SetLayerRecursively(m_textNoReward.transform, UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmItemObj, UnityLayer.Hide);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textNoReward.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textNoReward.transform, UnityLayer.Hide);
 			// With a reward the item group goes to layer 8 and the "no reward" text is hidden.
-			UnityUtil.SetLayerRecursively(m_tmItemObj, 8);
+			UnityUtil.SetLayerRecursively(m_tmItemObj, UnityLayer.Show_Input);
 		}
 
 		m_strItemId = strItemId;
@@ -290,7 +290,7 @@ public class PopupBattleResultCamera : MonoBehaviour, IPopupCamera
         for (int i = 0; i < m_particle.Length; i++)
         {
 			p = m_particle[i];
-			p.gameObject.layer = 13;
+			p.gameObject.layer = UnityLayer.Show_NoInput;
 			p.loop = false;
             p.Play();
 			SoundManager.Instance.PlayUISound(UI_SOUND.Firework);

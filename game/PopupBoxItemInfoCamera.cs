@@ -47,9 +47,9 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 		set
 		{
 			m_textBtnName.Text = string.Empty;
-			m_imgCashIcon.gameObject.layer = 13;
-			m_imgGoldIcon.gameObject.layer = 14;
-			m_textPrice.gameObject.layer = 13;
+			m_imgCashIcon.gameObject.layer = UnityLayer.Show_NoInput;
+			m_imgGoldIcon.gameObject.layer = UnityLayer.Hide;
+			m_textPrice.gameObject.layer = UnityLayer.Show_NoInput;
 			m_textPrice.LocalizedText = Localization.GetRealCurrency(value);
 			m_textPrice.Color = new Color(0.3f, 0.87f, 0.33f, 1f);
 		}
@@ -63,9 +63,9 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 		set
 		{
 			m_textBtnName.Text = string.Empty;
-			m_imgCashIcon.gameObject.layer = 14;
-			m_imgGoldIcon.gameObject.layer = 13;
-			m_textPrice.gameObject.layer = 13;
+			m_imgCashIcon.gameObject.layer = UnityLayer.Hide;
+			m_imgGoldIcon.gameObject.layer = UnityLayer.Show_NoInput;
+			m_textPrice.gameObject.layer = UnityLayer.Show_NoInput;
 			m_textPrice.LocalizedText = Localization.GetRealCurrency(value);
 			m_textPrice.Color = new Color(1f, 0.89f, 0.5f, 1f);
 		}
@@ -74,15 +74,15 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 	public void SetCashPrice(int iRealCash, int iDiscountCash)
 	{
 		m_textBtnName.Text = string.Empty;
-		m_imgCashIcon.gameObject.layer = 13;
-		m_imgGoldIcon.gameObject.layer = 14;
-		m_textPrice.gameObject.layer = 13;
+		m_imgCashIcon.gameObject.layer = UnityLayer.Show_NoInput;
+		m_imgGoldIcon.gameObject.layer = UnityLayer.Hide;
+		m_textPrice.gameObject.layer = UnityLayer.Show_NoInput;
 		m_textPrice.LocalizedText = Localization.GetRealCurrency(iRealCash);
 
 		// The strike-through is sized from the width of the original price alone, 1.3 times it, so
 		// it must be measured before the text becomes the "old -> new" string.
 		float width = m_textPrice.TotalWidth * 1.3f;
-		UnityUtil.SetLayerRecursively(m_imgCancelLine.transform, 13);
+		UnityUtil.SetLayerRecursively(m_imgCancelLine.transform, UnityLayer.Show_NoInput);
 		m_imgCancelLine.SetSize(width, 0.5f);
 		UnityUtil.SetResize3x3(m_imgCancelLine);
 		m_imgCancelLine.UpdateCamera();
@@ -103,14 +103,14 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 	public void SetGoldPrice(int iRealGold, int iDiscountGold)
 	{
 		m_textBtnName.Text = string.Empty;
-		m_imgCashIcon.gameObject.layer = 14;
-		m_imgGoldIcon.gameObject.layer = 13;
-		m_textPrice.gameObject.layer = 13;
+		m_imgCashIcon.gameObject.layer = UnityLayer.Hide;
+		m_imgGoldIcon.gameObject.layer = UnityLayer.Show_NoInput;
+		m_textPrice.gameObject.layer = UnityLayer.Show_NoInput;
 
 		// Here the width comes from whatever text the price label already holds, because the
 		// original gold amount is never written alone first.
 		float width = m_textPrice.TotalWidth * 1.3f;
-		UnityUtil.SetLayerRecursively(m_imgCancelLine.transform, 13);
+		UnityUtil.SetLayerRecursively(m_imgCancelLine.transform, UnityLayer.Show_NoInput);
 		m_imgCancelLine.SetSize(width, 0.5f);
 		UnityUtil.SetResize3x3(m_imgCancelLine);
 
@@ -160,9 +160,9 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 	void Awake()
 	{
 		m_textPrice.Text = string.Empty;
-		m_imgGoldIcon.gameObject.layer = 14;
+		m_imgGoldIcon.gameObject.layer = UnityLayer.Hide;
 		// Both icons start on layer 14, hidden, until a price setter picks one.
-		m_imgCashIcon.gameObject.layer = 14;
+		m_imgCashIcon.gameObject.layer = UnityLayer.Hide;
 	}
 
 	void Update()

@@ -117,11 +117,11 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 		m_bCheck = !m_bCheck;
 		if (m_bCheck)
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 		}
 		if (m_delegateCheckBox != null)
 		{
@@ -138,18 +138,18 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 		if (bEnable)
 		{
 			m_tmCheckBoxParent.localPosition = Vector3.zero;
-			UnityUtil.SetLayerRecursively(m_objCheckBox, 8);
-			UnityUtil.SetLayerRecursively(m_imgCheck, 14);
-			UnityUtil.SetLayerRecursively(m_buttonYes, 14);
-			UnityUtil.SetLayerRecursively(m_buttonYes2, 8);
+			UnityUtil.SetLayerRecursively(m_objCheckBox, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_buttonYes, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_buttonYes2, UnityLayer.Show_Input);
 		}
 		else
 		{
 			m_objCheckBox.SetActive(false);
             m_buttonYes2.gameObject.SetActive(false);
-			UnityUtil.SetLayerRecursively(m_objCheckBox, 14);
-			UnityUtil.SetLayerRecursively(m_buttonYes, 8);
-			UnityUtil.SetLayerRecursively(m_buttonYes2, 14);
+			UnityUtil.SetLayerRecursively(m_objCheckBox, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_buttonYes, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_buttonYes2, UnityLayer.Hide);
 		}
 	}
 
@@ -302,8 +302,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 			popup.Hide();
 			if (funcClose != null) funcClose();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 		popup.Show();
 		return popup;
 	}
@@ -320,8 +320,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
             popup.Hide();
             if (funcClose != null) funcClose();
         };
-        UnityUtil.SetLayerRecursively(popup.m_tmHead, 8);
-        UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
+        UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Show_Input);
+        UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
         popup.Show();
         return popup;
     }
@@ -341,8 +341,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 			// func is called without a null check, so callers must pass a non-null action.
 			func();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 		popup.ShowHighPriority();
 	}
 
@@ -358,8 +358,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 		{
 			popup.Hide();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 13);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Show_NoInput);
 		popup.Show();
 	}
 
@@ -376,8 +376,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 		{
 			popup.Hide();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 13);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Show_NoInput);
 		popup.Show();
 	}
 
@@ -393,8 +393,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 		{
 			popup.Hide();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 13);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Show_NoInput);
 		popup.Show();
 		return popup;
 	}
@@ -411,8 +411,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 		{
 			popup.Hide();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 13);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Show_NoInput);
 		popup.Show();
 	}
 
@@ -442,8 +442,8 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 			// funcClose is called without a null check, unlike InstantiateSimple.
 			funcClose();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 13);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Show_NoInput);
 		popup.Show();
 		return popup;
 	}
@@ -674,7 +674,7 @@ public class PopupCamera : MonoBehaviour, IPopupCamera
 	public void SetYesButtonRed()
 	{
 		// Moves the red Yes graphic onto layer 13.
-		m_buttonYesRed.layer = 13;
+		m_buttonYesRed.layer = UnityLayer.Show_NoInput;
 	}
 
 	public delegate void DelegateHide(PopupCamera popup);

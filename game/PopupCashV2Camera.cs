@@ -234,7 +234,7 @@ public class PopupCashV2Camera : MonoBehaviour, IPopupCamera
 		if (InAppCallBack.IsLebi)
 			UpdateCurLebi();
 		else
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 	}
 
 	private void DelegateBuyEnd()
@@ -323,7 +323,7 @@ public class PopupCashV2Camera : MonoBehaviour, IPopupCamera
         if (InAppCallBack.IsLebi)
 			UpdateCurLebi();
 		else
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 	}
 
 	public void UpdateCurLebi()
@@ -338,13 +338,13 @@ public class PopupCashV2Camera : MonoBehaviour, IPopupCamera
 
 		if (curLebi >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 13);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Show_NoInput);
 
 			m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + curLebi.ToString();
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 

@@ -61,18 +61,18 @@ public class PopupCashV2FreeItem : MonoBehaviour {
 				m_textMsg.LocalizedText					= "#CashShop_Free";
 		
 				
-				UnityUtil.SetLayerRecursively( gameObject, 8 );
+				UnityUtil.SetLayerRecursively( gameObject, UnityLayer.Show_Input );
 
 				m_btnFreeParent.gameObject.SetActive( true );
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively( gameObject, 14 );
+				UnityUtil.SetLayerRecursively( gameObject, UnityLayer.Hide );
 			}
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively( gameObject, 8 );
+			UnityUtil.SetLayerRecursively( gameObject, UnityLayer.Show_Input );
 			m_textFreeTag.LocalizedText				= "#S7_Tab_Feature";
 			m_textBtnName.LocalizedText				= "#S7_Tab_Feature";
 			m_textMsg.LocalizedText					= "#CashShop_Recommend";

@@ -412,7 +412,7 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -432,7 +432,7 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -830,7 +830,7 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, UnityLayer.Hide);
 		}
 		this.Hide();
 	}
@@ -854,11 +854,11 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		this.m_bCheck = !this.m_bCheck;
 		if (this.m_bCheck)
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Hide);
 		}
 		if (this.m_bCheck)
 		{

@@ -388,8 +388,8 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 		switch(state)
 		{
 		case ChatPanelState.Normal:
-			UnityUtil.SetLayerRecursively(m_objGrpNormalChat, 8);
-			UnityUtil.SetLayerRecursively(m_objGrpGuildChat, 14);
+			UnityUtil.SetLayerRecursively(m_objGrpNormalChat, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_objGrpGuildChat, UnityLayer.Hide);
 			m_btnNormalChat.gameObject.SetActive(false);
 			m_imgNormalChat.gameObject.SetActive(true);
 			m_textNormalChat.Color = COLOR_TEXT_ON;
@@ -398,8 +398,8 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 			break;
 			
 		case ChatPanelState.Guild:
-			UnityUtil.SetLayerRecursively(m_objGrpNormalChat, 14);
-			UnityUtil.SetLayerRecursively(m_objGrpGuildChat, 8);
+			UnityUtil.SetLayerRecursively(m_objGrpNormalChat, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_objGrpGuildChat, UnityLayer.Show_Input);
 			m_btnGuildChat.gameObject.SetActive(false);
 			m_imgGuildChat.gameObject.SetActive(true);
 			m_textGuildChat.Color = COLOR_TEXT_ON;
@@ -413,12 +413,12 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 	
 	private void ResetPanel()
 	{
-		UnityUtil.SetLayerRecursively(m_objGrpNormalChat, 14);
+		UnityUtil.SetLayerRecursively(m_objGrpNormalChat, UnityLayer.Hide);
 		m_btnNormalChat.gameObject.SetActive(true);
 		m_imgNormalChat.gameObject.SetActive(false);
 		m_textNormalChat.Color = COLOR_TEXT_OFF;
 	
-		UnityUtil.SetLayerRecursively(m_objGrpGuildChat, 14);
+		UnityUtil.SetLayerRecursively(m_objGrpGuildChat, UnityLayer.Hide);
 		m_btnGuildChat.gameObject.SetActive(true);
 		m_imgGuildChat.gameObject.SetActive(false);
 		m_textGuildChat.Color = COLOR_TEXT_OFF;
@@ -859,7 +859,7 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 		
 		// Refilling rows can change layers, so the hidden guild group is pushed back to layer 14.
 		if(m_state == ChatPanelState.Normal)
-			UnityUtil.SetLayerRecursively(m_objGrpGuildChat, 14);
+			UnityUtil.SetLayerRecursively(m_objGrpGuildChat, UnityLayer.Hide);
 	}
 	
 	public void SyncChatListItem()
@@ -894,7 +894,7 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 		
 		// The hidden normal group is pushed back to layer 14 for the same reason.
 		if(m_state == ChatPanelState.Guild)
-			UnityUtil.SetLayerRecursively(m_objGrpNormalChat, 14);
+			UnityUtil.SetLayerRecursively(m_objGrpNormalChat, UnityLayer.Hide);
 	}
 	
 	private void RearrangeListItems(int dataCount, List<ChatScrollListItem> list)
@@ -1056,11 +1056,11 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 	{
 		if(bCheck)
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 		}
 		
 		m_bCheck = bCheck;

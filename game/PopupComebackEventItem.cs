@@ -107,7 +107,7 @@ public class PopupComebackEventItem : MonoBehaviour
 	{
 		m_objDim.SetActive(true);
 		// The dim overlay is moved to layer 13 while shown and layer 14 while hidden.
-		UnityUtil.SetLayerRecursively(m_objDim, 13);
+		UnityUtil.SetLayerRecursively(m_objDim, UnityLayer.Show_NoInput);
 
 		m_panelStamp.gameObject.SetActive(true);
 	}
@@ -115,7 +115,7 @@ public class PopupComebackEventItem : MonoBehaviour
 	void SetYetUI()
 	{
 		m_objDim.SetActive(false);
-		UnityUtil.SetLayerRecursively(m_objDim, 14);
+		UnityUtil.SetLayerRecursively(m_objDim, UnityLayer.Hide);
 
 		m_panelStamp.gameObject.SetActive(false);
 	}

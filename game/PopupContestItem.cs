@@ -89,8 +89,8 @@ public class PopupContestItem : MonoBehaviour
     /// contest runs.
     /// </summary>
     void UpdateUI() {
-        UnityUtil.SetLayerRecursively(m_objBtnBlue, 13);
-        UnityUtil.SetLayerRecursively(m_objBtnOrange, 14);
+        UnityUtil.SetLayerRecursively(m_objBtnBlue, UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_objBtnOrange, UnityLayer.Hide);
 
         if (m_bPlayingContest) {
             m_aniTextIng.Play();
@@ -100,11 +100,11 @@ public class PopupContestItem : MonoBehaviour
                 m_textIng.Color = new Color(1f, 1f, 1f, v);
             });
             UnityUtil.SetHalfImageToBar(m_imgIngTag);
-            UnityUtil.SetLayerRecursively(m_imgIngTag, 13);
+            UnityUtil.SetLayerRecursively(m_imgIngTag, UnityLayer.Show_NoInput);
         }
         else {
             m_aniTextIng.Stop();
-            UnityUtil.SetLayerRecursively(m_imgIngTag, 14);
+            UnityUtil.SetLayerRecursively(m_imgIngTag, UnityLayer.Hide);
         }
 
     }
@@ -115,7 +115,7 @@ public class PopupContestItem : MonoBehaviour
     /// </summary>
     public void Init(string strContestMainTitle, FishingContest data, bool bScheduleUI) {
         if (data == null) {
-            UnityUtil.SetLayerRecursively(this.gameObject, 14);
+            UnityUtil.SetLayerRecursively(this.gameObject, UnityLayer.Hide);
             return;
         }
 
@@ -233,7 +233,7 @@ public class PopupContestItem : MonoBehaviour
     IEnumerator PlayEventAniAfter() {
         // The level text is hidden for the 0.3 second delay so it does not appear at full alpha
         // before its fade-in starts.
-        UnityUtil.SetLayerRecursively(m_textRequireLevel.transform, 14);
+        UnityUtil.SetLayerRecursively(m_textRequireLevel.transform, UnityLayer.Hide);
         yield return new WaitForSeconds(0.3f);
 
         // The event text starts transparent so it only becomes visible through the blink
@@ -243,7 +243,7 @@ public class PopupContestItem : MonoBehaviour
         m_textEvent.Color = c;
 
         // Level - Ani
-        UnityUtil.SetLayerRecursively(m_textRequireLevel.transform, 13);
+        UnityUtil.SetLayerRecursively(m_textRequireLevel.transform, UnityLayer.Show_NoInput);
         // The level text fades in over 1 second with alpha v * 2, so it is fully opaque halfway
         // through. When the fade-in ends, the level text hides after 2 seconds. When it has
         // hidden, the event text starts blinking.
@@ -390,7 +390,7 @@ public class PopupContestItem : MonoBehaviour
                 }
 
                 m_objContestFish = Instantiate(result.go);
-                UnityUtil.SetLayerRecursively(m_objContestFish, 13);
+                UnityUtil.SetLayerRecursively(m_objContestFish, UnityLayer.Show_NoInput);
                 Transform tmTarget = m_objContestFish.transform;
 
                 tmTarget.parent = m_tmFishBG;

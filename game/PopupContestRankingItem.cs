@@ -43,7 +43,7 @@ public class PopupContestRankingItem : MonoBehaviour
 	public void Set(SResContestRanking.ContestRankingData data, string strRuleID, bool bMyInfo)
 	{
 		m_bMyInfo = bMyInfo;
-		UnityUtil.SetLayerRecursively (this, 8);
+		UnityUtil.SetLayerRecursively (this, UnityLayer.Show_Input);
 		m_data = data;
 		m_strContestRuleID = strRuleID;
 		
@@ -105,16 +105,16 @@ public class PopupContestRankingItem : MonoBehaviour
 		// example rank 2 puts m_imgRank2 on 13. The rank text is left empty.
 		if(rank > 0 && rank <= 3)
 		{
-			m_imgRank1.gameObject.layer = (rank == 1)?13:14;
-			m_imgRank2.gameObject.layer = (rank == 2)?13:14;
-			m_imgRank3.gameObject.layer = (rank == 3)?13:14;
+			m_imgRank1.gameObject.layer = (rank == 1)?UnityLayer.Show_NoInput:UnityLayer.Hide;
+			m_imgRank2.gameObject.layer = (rank == 2)?UnityLayer.Show_NoInput:UnityLayer.Hide;
+			m_imgRank3.gameObject.layer = (rank == 3)?UnityLayer.Show_NoInput:UnityLayer.Hide;
 			m_textRank.Text = string.Empty;
 		}
 		else
 		{
-			m_imgRank1.gameObject.layer = 14;
-			m_imgRank2.gameObject.layer = 14;
-			m_imgRank3.gameObject.layer = 14;
+			m_imgRank1.gameObject.layer = UnityLayer.Hide;
+			m_imgRank2.gameObject.layer = UnityLayer.Hide;
+			m_imgRank3.gameObject.layer = UnityLayer.Hide;
 			
 			// The own row wraps its rank text at width 14 and size 8. If that still takes more
 			// than one line, it is shrunk to fit a single line.

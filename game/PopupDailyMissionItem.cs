@@ -48,13 +48,13 @@ public class PopupDailyMissionItem : MonoBehaviour
 			m_panelComplete.transform.localScale = Vector3.one;
 			// A completed day puts its stamp panel on layer 13 at full scale; an open day leaves
 			// it on layer 14 until the stamp plays.
-			UnityUtil.SetLayerRecursively(m_panelComplete.transform, 13);
+			UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Show_NoInput);
 
 			LoadIcon(m_strItemId);
 		}
 		else 
 		{
-			UnityUtil.SetLayerRecursively(m_panelComplete.transform, 14);
+			UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Hide);
 			LoadIcon(m_strItemId);
 		}
 
@@ -141,7 +141,7 @@ public class PopupDailyMissionItem : MonoBehaviour
 	{
 		yield return null;
 
-		UnityUtil.SetLayerRecursively(m_panelComplete.transform, 13);
+		UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Show_NoInput);
 		SoundManager.Instance.PlayUISound(UI_SOUND.RecordStamp);
 		m_panelComplete.BringIn();
 

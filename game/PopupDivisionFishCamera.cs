@@ -327,9 +327,9 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         }
         private void RefreshUI()
         {
-            UnityUtil.SetLayerRecursively(m_MyFishItem.gameObject, 8);
-            UnityUtil.SetLayerRecursively(m_OpponentFishItem.gameObject, 8);
-            UnityUtil.SetLayerRecursively(m_WinLose.gameObject, 8);
+            UnityUtil.SetLayerRecursively(m_MyFishItem.gameObject, UnityLayer.Show_Input);
+            UnityUtil.SetLayerRecursively(m_OpponentFishItem.gameObject, UnityLayer.Show_Input);
+            UnityUtil.SetLayerRecursively(m_WinLose.gameObject, UnityLayer.Show_Input);
         }
         private PopupDivisionRankFishItem CreateDivisionRankFishItem()
         {

@@ -653,7 +653,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 				
 				// The model is first put on raw layer 14; LoadFishAfter then moves it to the UI or
 				// overlay layer that matches the item's state.
-				UnityUtil.SetLayerRecursively(go.transform, 14);
+				UnityUtil.SetLayerRecursively(go.transform, UnityLayer.Hide);
 
 				Transform tmObj = go.transform;
 

@@ -129,7 +129,7 @@ public class PopupDungeonInfoItem : MonoBehaviour
                     SetShader(obj, strShader);
                 }
 
-                UnityUtil.SetLayerRecursively(obj.transform, 13);
+                UnityUtil.SetLayerRecursively(obj.transform, UnityLayer.Show_NoInput);
 
                 tmObj = obj.transform;
                 tmObj.parent = m_tmSilhouetteParent;

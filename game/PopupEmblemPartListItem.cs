@@ -222,14 +222,14 @@ public class PopupEmblemPartListItem : MonoBehaviour
 			case PartType.Background:
 				// Background parts use layer 14; the others use layer 13 with a dimmed base image
 				// behind them.
-				UnityUtil.SetLayerRecursively	(m_sprBGAlpha, 14); 
+				UnityUtil.SetLayerRecursively	(m_sprBGAlpha, UnityLayer.Hide); 
 				EmblemUtil.SetEmblemTexture2	(m_data.m_strID, m_btnParts); 				
 				break;
 			
 			case PartType.Frame:
 			case PartType.Shape:
 			case PartType.Deco:
-				UnityUtil.SetLayerRecursively	(m_sprBGAlpha, 13);
+				UnityUtil.SetLayerRecursively	(m_sprBGAlpha, UnityLayer.Show_NoInput);
 				// The tint is applied in the callback after the texture loads, since an earlier
 				// SetColor could be overwritten by that load.
 				EmblemUtil.SetEmblemTexture2	("B01", m_sprBGAlpha, () => {
@@ -251,7 +251,7 @@ public class PopupEmblemPartListItem : MonoBehaviour
 	/// </summary>
 	void ShowDefaultPart()
 	{
-		UnityUtil.SetLayerRecursively	(m_sprBGAlpha, 14);
+		UnityUtil.SetLayerRecursively	(m_sprBGAlpha, UnityLayer.Hide);
 		EmblemUtil.SetEmblemTexture2	("B01", m_btnParts,() => { 
 			m_sprBGAlpha.SetColor(new Color(0.3f, 0.3f, 0.3f)); });
 	}
@@ -275,7 +275,7 @@ public class PopupEmblemPartListItem : MonoBehaviour
 				m_objCash.SetActive(false);
 				m_objAchieve.SetActive(false);
 
-				UnityUtil.SetLayerRecursively	(m_textLock, 13);
+				UnityUtil.SetLayerRecursively	(m_textLock, UnityLayer.Show_NoInput);
 				strText = "#UpdateAquaBtn";
 				m_textLock.Color = COLOR_TEXT_DUMMY;
 				m_textLock.LocalizedText = strText;
@@ -287,7 +287,7 @@ public class PopupEmblemPartListItem : MonoBehaviour
 				m_objCash.SetActive(false);
 				m_objAchieve.SetActive(false);
 				
-				UnityUtil.SetLayerRecursively	(m_textLock, 13);
+				UnityUtil.SetLayerRecursively	(m_textLock, UnityLayer.Show_NoInput);
 				// Guild gold uses the game's value format while cash uses the currency format.
 				strText = GameData.ChangeValueString(m_data.m_iGuildGoldPrice);
 				m_textLock.Color = COLOR_TEXT_GUILDGOLD;
@@ -300,7 +300,7 @@ public class PopupEmblemPartListItem : MonoBehaviour
 				m_objCash.SetActive(true);
 				m_objAchieve.SetActive(false);
 				
-				UnityUtil.SetLayerRecursively(m_textLock, 13);
+				UnityUtil.SetLayerRecursively(m_textLock, UnityLayer.Show_NoInput);
 				strText = Localization.GetRealCurrency(m_data.m_iCashPrice);
 				m_textLock.Color = COLOR_TEXT_CASH;
 				m_textLock.TextSP = strText;
@@ -314,10 +314,10 @@ public class PopupEmblemPartListItem : MonoBehaviour
 				
 				// Achievement and other types leave the lock text unchanged from any earlier
 				// state.
-				UnityUtil.SetLayerRecursively(m_textLock, 14);
+				UnityUtil.SetLayerRecursively(m_textLock, UnityLayer.Hide);
 				break;
 			default:
-				UnityUtil.SetLayerRecursively(m_textLock, 14);
+				UnityUtil.SetLayerRecursively(m_textLock, UnityLayer.Hide);
 				break;
 			}
 		}

@@ -274,7 +274,7 @@ public class PopupEquipDetailOtherCamera : MonoBehaviour, IPopupCamera
 				m_goIcon.transform.localPosition = new Vector3(0, 0, -0.5f);
 				m_goIcon.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
 				// Layer 13 differs from the popup's layer 8, set in Instantiate.
-				m_goIcon.layer = 13;
+				m_goIcon.layer = UnityLayer.Show_NoInput;
 				// 24 is the target size handed to ResizeIcon.
 				UnityUtil.ResizeIcon(m_goIcon, 24);
 			}
@@ -382,7 +382,7 @@ public class PopupEquipDetailOtherCamera : MonoBehaviour, IPopupCamera
 
 		GameObject goDlg = Instantiate(objWant) as GameObject;
 		// Layer 8 is applied to the whole popup hierarchy.
-		UnityUtil.SetLayerRecursively(goDlg, 8);
+		UnityUtil.SetLayerRecursively(goDlg, UnityLayer.Show_Input);
 
 		PopupEquipDetailOtherCamera p = goDlg.GetComponent<PopupEquipDetailOtherCamera>();
 		if (null == p)

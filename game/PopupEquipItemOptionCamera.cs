@@ -183,11 +183,11 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 		
 		// Layer 14 keeps these hidden while the panel opens. ShowAfter moves them to layer 13 one
 		// frame later.
-		m_imgLine.gameObject.layer = 14;
-		m_textDesc.gameObject.layer = 14;
+		m_imgLine.gameObject.layer = UnityLayer.Hide;
+		m_textDesc.gameObject.layer = UnityLayer.Hide;
 
-		m_btnYes.gameObject.layer = 14;
-		m_btnYes.spriteText.gameObject.layer = 14;
+		m_btnYes.gameObject.layer = UnityLayer.Hide;
+		m_btnYes.spriteText.gameObject.layer = UnityLayer.Hide;
 
 
 		string strItemDesc = string.Empty;
@@ -237,7 +237,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 				imm.transform.localPosition = new Vector3(-4.5f, -8.5f, -0.2f);
 				imm.transform.localScale 	= Vector3.one;
 
-				imm.layer = 13;
+				imm.layer = UnityLayer.Show_NoInput;
 			}
 		}
 		
@@ -402,7 +402,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 
 		m_panel.BringIn();
 
-		m_goIcon.layer = 13;
+		m_goIcon.layer = UnityLayer.Show_NoInput;
 		yield return null;
 
 
@@ -412,11 +412,11 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 		float delay = 0f;
 		
 		
-		m_imgLine.gameObject.layer = 13;
-		m_textDesc.gameObject.layer = 13;
+		m_imgLine.gameObject.layer = UnityLayer.Show_NoInput;
+		m_textDesc.gameObject.layer = UnityLayer.Show_NoInput;
 
-		m_btnYes.gameObject.layer = 13;
-		m_btnYes.spriteText.gameObject.layer = 13;
+		m_btnYes.gameObject.layer = UnityLayer.Show_NoInput;
+		m_btnYes.spriteText.gameObject.layer = UnityLayer.Show_NoInput;
 		
 		
 		
@@ -434,7 +434,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 		m_btnYes.spriteText.Color = col;
 
 		// The button goes to layer 8 last, after it has been made visible.
-		m_btnYes.gameObject.layer = 8;
+		m_btnYes.gameObject.layer = UnityLayer.Show_Input;
 	}
 
 	/// <summary>

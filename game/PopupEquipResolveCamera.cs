@@ -110,7 +110,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 			m_sclItem.viewableArea.y = 72;
 			if (ani == TimeAnimation.Ani.EndShow)
 			{
-				UnityUtil.SetLayerRecursively(m_sclItem, 8);
+				UnityUtil.SetLayerRecursively(m_sclItem, UnityLayer.Show_Input);
 			}
 		}
 		else if (ani == TimeAnimation.Ani.Moving)
@@ -215,7 +215,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 			m_objSlider.SetActive(true);
 			m_objSliderBG.SetActive(true);
 		}
-		UnityUtil.SetLayerRecursively(m_sclItem, 14);
+		UnityUtil.SetLayerRecursively(m_sclItem, UnityLayer.Hide);
 		
 		m_objItem.SetActive(false);
 		// The dark bottom image is pushed to z 20 and hidden until PlayAfter raises it to z 10.
@@ -415,8 +415,8 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 		float sumDeltaTime = 0;
 		float fAllAniPlayTime = 2.0f; 
 		
-		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = 13;
-		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = 13;
+		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = UnityLayer.Show_NoInput;
+		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = UnityLayer.Show_NoInput;
 
 		UnityUtil.SetResize2x2(PopupShopV7Camera.Instance.m_imgUpgradeFull, fTimeRatio);
 		while (sumDeltaTime < fAllAniPlayTime)
@@ -435,8 +435,8 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 		// The full gauge holds for one second before its layers are set back to 14.
 		yield return new WaitForSeconds(1f);
 
-		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = 14;
-		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = 14;
+		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = UnityLayer.Hide;
+		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = UnityLayer.Hide;
 	}
 
 	IEnumerator PlayAfter(DelegatePlay func)
@@ -482,12 +482,12 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 		c = m_imgWhite.Color;
 		c.a = 0f;
 		m_imgWhite.Color = c;
-		m_imgWhite.gameObject.layer = 13;
+		m_imgWhite.gameObject.layer = UnityLayer.Show_NoInput;
 
 		bool bflashStart = false;
 		foreach (ParticleSystem p in PopupShopV7Camera.Instance.m_particleDisassemble)
 		{
-			p.gameObject.layer = 10;
+			p.gameObject.layer = UnityLayer.ShopModel;
 		}
 		// First flash. Alpha rises over 0.5 s and falls over the next 0.5 s. At 0.25 s the factor
 		// is 0.5. Color.Lerp clamps the factor, so overshooting frames stay in range.
@@ -562,7 +562,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 
 					foreach (ParticleSystem p in PopupShopV7Camera.Instance.m_particleDisassemble)
 					{
-						p.gameObject.layer = 14;
+						p.gameObject.layer = UnityLayer.Hide;
 						p.Stop();
 					}
 

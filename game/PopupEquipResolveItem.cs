@@ -330,11 +330,11 @@ public class PopupEquipResolveItem : MonoBehaviour
 		{
 			if ( i >= grade)
 			{
-				UnityUtil.SetLayerRecursively( m_arrObjStar[i], 14 );
+				UnityUtil.SetLayerRecursively( m_arrObjStar[i], UnityLayer.Hide );
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively( m_arrObjStar[i], 13 );
+				UnityUtil.SetLayerRecursively( m_arrObjStar[i], UnityLayer.Show_NoInput );
 			}
 		}
 	}
@@ -386,7 +386,7 @@ public class PopupEquipResolveItem : MonoBehaviour
 				img.transform.localPosition = new Vector3(-4.2f, -8.0f, -0.2f);
 				img.transform.localScale 	= new Vector3( 0.84f, 0.84f, 1f );
 				
-				img.layer = 13;
+				img.layer = UnityLayer.Show_NoInput;
 			}
 		}
 	}

@@ -270,12 +270,12 @@ public class PopupEquipResolveV2Camera : MonoBehaviour, IPopupCamera
         blackColor.a = 0f;
         this.m_imgWhite.Color = blackColor;
         
-        this.m_imgWhite.gameObject.layer = 13;
+        this.m_imgWhite.gameObject.layer = UnityLayer.Show_NoInput;
 
         ParticleSystem[] shinyEffects = PopupShopV7Camera.m_instance.m_particleDisassemble;
         for( int i = 0; i < shinyEffects.Length; ++i ) {
             ParticleSystem effect = shinyEffects[i];
-            effect.gameObject.layer = 10;
+            effect.gameObject.layer = UnityLayer.ShopModel;
         }
 
         while( motionTime < 1.0f ) {
@@ -347,7 +347,7 @@ public class PopupEquipResolveV2Camera : MonoBehaviour, IPopupCamera
                     ParticleSystem[] stopEffects = PopupShopV7Camera.m_instance.m_particleDisassemble;
                     for( int i = 0; i < stopEffects.Length; ++i ) {
                         ParticleSystem effect = stopEffects[i];
-                        effect.gameObject.layer = 14;
+                        effect.gameObject.layer = UnityLayer.Hide;
                         effect.Stop();
                     }
 

@@ -213,7 +213,7 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 		m_textPrice.Color = ShopInfo.colorCash_OnDarkBG;
 		
 		// Layer 14 is the same layer given to replaced preview models.
-		UnityUtil.SetLayerRecursively(m_tmGold, 14);
+		UnityUtil.SetLayerRecursively(m_tmGold, UnityLayer.Hide);
 	}
 	
 	void SetValueText(int totalCash)
@@ -484,14 +484,14 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 					
 					SetModelReelGoodPosition();
 					
-					UnityUtil.SetLayerRecursively(m_goShopModelReel, 10);
+					UnityUtil.SetLayerRecursively(m_goShopModelReel, UnityLayer.ShopModel);
 				}
 				
 			}, ItemLoader.ModelType.Reel);
 		
 		if (tempGO != null)
 		{
-			UnityUtil.SetLayerRecursively(tempGO, 14);
+			UnityUtil.SetLayerRecursively(tempGO, UnityLayer.Hide);
 			m_goShopModelReelTemp = tempGO;
 		}
 	}
@@ -519,14 +519,14 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 					
 					SetModelRodGoodPosition();
 					
-					UnityUtil.SetLayerRecursively(m_goShopModelRod, 10);
+					UnityUtil.SetLayerRecursively(m_goShopModelRod, UnityLayer.ShopModel);
 				}
 				
 			}, ItemLoader.ModelType.Rod);
 		
 		if (tempGO != null)
 		{
-			UnityUtil.SetLayerRecursively(tempGO, 14);
+			UnityUtil.SetLayerRecursively(tempGO, UnityLayer.Hide);
 			m_goShopModelRodTemp = tempGO;
 		}
 	}
@@ -548,11 +548,11 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 		
 		SetModelLureGoodPosition();
 		
-		UnityUtil.SetLayerRecursively(m_goShopModelLure, 10);
+		UnityUtil.SetLayerRecursively(m_goShopModelLure, UnityLayer.ShopModel);
 		
 		if (tempGO != null)
 		{
-			UnityUtil.SetLayerRecursively(tempGO, 14);
+			UnityUtil.SetLayerRecursively(tempGO, UnityLayer.Hide);
 			m_goShopModelLureTemp = tempGO;
 		}
 	}
@@ -573,11 +573,11 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 		
 		SetModelLineGoodPosition();
 		
-		UnityUtil.SetLayerRecursively(m_goShopModelLine, 10);
+		UnityUtil.SetLayerRecursively(m_goShopModelLine, UnityLayer.ShopModel);
 		
 		if (tempGO != null)
 		{
-			UnityUtil.SetLayerRecursively(tempGO, 14);
+			UnityUtil.SetLayerRecursively(tempGO, UnityLayer.Hide);
 			m_goShopModelLineTemp = tempGO;
 		}
 	}

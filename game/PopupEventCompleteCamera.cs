@@ -109,11 +109,11 @@ public class PopupEventCompleteCamera : MonoBehaviour, IPopupCamera
 			m_buttonClose.gameObject.SetActive(true);
 			// Layer 13 while growing, switched to layer 8 only when fully shown, so the button
 			// cannot be pressed mid-animation.
-			m_buttonClose.gameObject.layer = 13;
+			m_buttonClose.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 		
 		else if (ani == TimeAnimation.Ani.EndShow) {
-			m_buttonClose.gameObject.layer = 8;
+			m_buttonClose.gameObject.layer = UnityLayer.Show_Input;
 		}
 		
 		else if (ani == TimeAnimation.Ani.EndHide) {
@@ -155,7 +155,7 @@ public class PopupEventCompleteCamera : MonoBehaviour, IPopupCamera
 					Debug.LogError("Load Icon Fail. id=" + strItemId);
 				return;
 			}
-			UnityUtil.SetLayerRecursively(go, 13);
+			UnityUtil.SetLayerRecursively(go, UnityLayer.Show_NoInput);
 			Transform tmIcon = go.transform;
 			tmIcon.parent = m_tmIconPos;
 			Vector3 lp = Vector3.zero;

@@ -81,7 +81,7 @@ public class PopupEvolutionMatCamera : MonoBehaviour, IPopupCamera
 			m_btnBottomGray				= ButtonGray.CreateButton();
 			// Layer 8 and the copied transform and size let the gray button sit exactly over the
 			// real one.
-			m_btnBottomGray.gameObject.layer= 8;
+			m_btnBottomGray.gameObject.layer= UnityLayer.Show_Input;
 			m_btnBottomGray.gameObject.name	= "ButtonBottomGray_" + msg;
 			m_btnBottomGray.transform.parent= m_btnBottom.transform.parent;
 			m_btnBottomGray.transform.localPosition	= m_btnBottom.transform.localPosition;
@@ -361,7 +361,7 @@ public class PopupEvolutionMatCamera : MonoBehaviour, IPopupCamera
 	void ResetRateAni()
 	{
 		// Layer 14 hides the arrow and layer 13 shows it, going by how the animation uses them.
-		UnityUtil.SetLayerRecursively( m_objImgArrow, 14 );
+		UnityUtil.SetLayerRecursively( m_objImgArrow, UnityLayer.Hide );
 
 		m_textRateValue.Text	= string.Format( "{0:0.0}%", m_fEvoRate );
 		m_textRateValue.SetCharacterSize( 5.0f );
@@ -401,7 +401,7 @@ public class PopupEvolutionMatCamera : MonoBehaviour, IPopupCamera
 
 			m_tmImgArrow.localEulerAngles = new Vector3( 0.0f, 0.0f, 180.0f );
 		}
-		UnityUtil.SetLayerRecursively( m_objImgArrow, 13 );
+		UnityUtil.SetLayerRecursively( m_objImgArrow, UnityLayer.Show_NoInput );
 
 		float yDelta				= yEnd - yStart;
 
@@ -441,7 +441,7 @@ public class PopupEvolutionMatCamera : MonoBehaviour, IPopupCamera
 			
 		} while( timer.IsLive == true );
 
-		UnityUtil.SetLayerRecursively( m_objImgArrow, 14 );
+		UnityUtil.SetLayerRecursively( m_objImgArrow, UnityLayer.Hide );
 	}
 
 	/// <summary>

@@ -189,7 +189,7 @@ public class PopupFirstSceneCamera : MonoBehaviour, IPopupCamera
 	public void HideXBtn()
 	{
 		// Layer 14 hides the X button by layer.
-		UnityUtil.SetLayerRecursively( m_btnX, 14 );
+		UnityUtil.SetLayerRecursively( m_btnX, UnityLayer.Hide );
 	}
 
 

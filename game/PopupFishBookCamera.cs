@@ -163,8 +163,8 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 
 		// Layers 8 and 14 are swapped between the two panels whenever the view changes. The
 		// visible panel always gets 8 and the hidden one gets 14.
-		UnityUtil.SetLayerRecursively(m_objMainBookPanel, 8);
-		UnityUtil.SetLayerRecursively(m_objSubBookPanel, 14);
+		UnityUtil.SetLayerRecursively(m_objMainBookPanel, UnityLayer.Show_Input);
+		UnityUtil.SetLayerRecursively(m_objSubBookPanel, UnityLayer.Hide);
 
 		SetDefaultLocalization();
 	}
@@ -518,8 +518,8 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 		m_objSubBookPanel.SetActive(true);
 		m_objMainBookPanel.SetActive(false);
 
-		UnityUtil.SetLayerRecursively(m_objMainBookPanel, 14);
-		UnityUtil.SetLayerRecursively(m_objSubBookPanel, 8);
+		UnityUtil.SetLayerRecursively(m_objMainBookPanel, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_objSubBookPanel, UnityLayer.Show_Input);
 
 		// This book id gets the named help flow. The tutorial arrow is removed from the list item
 		// and the item's z is reset, and the tooltip button is rerouted to OnNamedHelp.
@@ -549,8 +549,8 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 		m_objSubBookPanel.SetActive(true);
 		m_objMainBookPanel.SetActive(false);
 
-		UnityUtil.SetLayerRecursively(m_objMainBookPanel, 14);
-		UnityUtil.SetLayerRecursively(m_objSubBookPanel, 8);
+		UnityUtil.SetLayerRecursively(m_objMainBookPanel, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_objSubBookPanel, UnityLayer.Show_Input);
 
 		if (strMainBookId == "Co_5001_00")
 		{
@@ -589,8 +589,8 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 		m_objMainBookPanel.SetActive(true);
 		m_objSubBookPanel.SetActive(false);
 
-		UnityUtil.SetLayerRecursively(m_objMainBookPanel, 8);
-		UnityUtil.SetLayerRecursively(m_objSubBookPanel, 14);
+		UnityUtil.SetLayerRecursively(m_objMainBookPanel, UnityLayer.Show_Input);
+		UnityUtil.SetLayerRecursively(m_objSubBookPanel, UnityLayer.Hide);
 
         UpdateMainBookList();
 	}

@@ -118,7 +118,7 @@ public class PopupFishBookCompleteCamera : MonoBehaviour, IPopupCamera
 			p.Stop();
 			// Stopped particles are moved to layer 14, the same layer ShowAfter uses for hidden
 			// stars.
-			p.gameObject.layer = 14;
+			p.gameObject.layer = UnityLayer.Hide;
 		}
 
 		// m_delegateClose is called without a null check, so a caller must set it before OnClose
@@ -167,11 +167,11 @@ public class PopupFishBookCompleteCamera : MonoBehaviour, IPopupCamera
 			m_btnGoFishBook.gameObject.SetActive(true);
 			// The button sits on layer 13 while its show animation runs and moves to layer 8 once
 			// it has finished.
-			UnityUtil.SetLayerRecursively(m_btnGoFishBook, 13);
+			UnityUtil.SetLayerRecursively(m_btnGoFishBook, UnityLayer.Show_NoInput);
 		}
 		else if (ani == TimeAnimation.Ani.EndShow)
 		{
-			UnityUtil.SetLayerRecursively(m_btnGoFishBook, 8);
+			UnityUtil.SetLayerRecursively(m_btnGoFishBook, UnityLayer.Show_Input);
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)
 		{

@@ -374,10 +374,10 @@ public class PopupFishBookInfoCamera : MonoBehaviour, IPopupCamera
 				// Stars below the rarity are on layer 13; the rest are on layer 14. For example,
 				// rarity 3 of 5 puts stars 0 to 2 on 13.
 				if (i < iRarity){
-					UnityUtil.SetLayerRecursively(m_arrRainbowStar[i], 13);
+					UnityUtil.SetLayerRecursively(m_arrRainbowStar[i], UnityLayer.Show_NoInput);
 				}
 				else{
-					UnityUtil.SetLayerRecursively(m_arrRainbowStar[i], 14);
+					UnityUtil.SetLayerRecursively(m_arrRainbowStar[i], UnityLayer.Hide);
 				}
 				m_arrRainbowStar[i].PauseAnim();
 			}
@@ -388,10 +388,10 @@ public class PopupFishBookInfoCamera : MonoBehaviour, IPopupCamera
 			
 			for (int i = 0; i < m_arrStar.Length; ++i){
 				if (i < iRarity){
-					UnityUtil.SetLayerRecursively(m_arrStar[i], 13);
+					UnityUtil.SetLayerRecursively(m_arrStar[i], UnityLayer.Show_NoInput);
 				}
 				else{
-					UnityUtil.SetLayerRecursively(m_arrStar[i], 14);
+					UnityUtil.SetLayerRecursively(m_arrStar[i], UnityLayer.Hide);
 				}
 				m_arrStar[i].PauseAnim();
 			}

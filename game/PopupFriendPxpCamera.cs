@@ -159,7 +159,7 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
 
         SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPopUp);
 
-        UnityUtil.SetLayerRecursively(m_item, 14);          // layer 교체
+        UnityUtil.SetLayerRecursively(m_item, UnityLayer.Hide);          // layer 교체
         m_item.transform.localPosition = new Vector3(0f, 0f, 50f);
         m_item.gameObject.SetActive(false);
 
@@ -346,7 +346,7 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
         m_btnPrevPage.gameObject.SetActive(true);
         m_btnNextPage.gameObject.SetActive(true);
         //UI페이지 번호 표시
-        UnityUtil.SetLayerRecursively(m_textPageInfo.transform, 13);
+        UnityUtil.SetLayerRecursively(m_textPageInfo.transform, UnityLayer.Show_NoInput);
 
         // Page 0 disables Prev and page 1 disables Next, because there are only two pages. Fewer
         // than 50 entries fit on one page, so the navigation and page number are hidden. Fewer
@@ -362,7 +362,7 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
                 m_btnPrevPage.gameObject.SetActive(false);
                 m_btnNextPage.gameObject.SetActive(false);
                 //UI페이지 번호 숨김
-                UnityUtil.SetLayerRecursively(m_textPageInfo.transform, 14);
+                UnityUtil.SetLayerRecursively(m_textPageInfo.transform, UnityLayer.Hide);
 
                 // view가 4개 이하일때 드래그 숨김
                 if (m_listSource.Count < iViewableItemCnt)

@@ -50,7 +50,7 @@ public class PopupFriendPxpItem : PopupFriendV3Item
     {        
         m_iIdx = iIdx;
         
-        UnityUtil.SetLayerRecursively( this, 8 );
+        UnityUtil.SetLayerRecursively( this, UnityLayer.Show_Input );
         UnityUtil.SetRenderCamera( this );
         
             m_data1 = data;

@@ -299,7 +299,7 @@ public class PopupFriendV2Item : MonoBehaviour
 		m_iIdx = iIdx;
 		m_bAddFriendType = bAddFriendType;
 
-		UnityUtil.SetLayerRecursively(this, 8);
+		UnityUtil.SetLayerRecursively(this, UnityLayer.Show_Input);
 
 		// The add-friend entry has no friend data; m_data1 stays unset, so the data-based methods
 		// return early for it.
@@ -366,7 +366,7 @@ public class PopupFriendV2Item : MonoBehaviour
 		// A friend with an empty id gets only a layer change and no picture requests.
 		if( m_data1.hub_id.Length <= 0 )
 		{
-			UnityUtil.SetLayerRecursively( m_picCountry, 14 );
+			UnityUtil.SetLayerRecursively( m_picCountry, UnityLayer.Hide );
 			return;
 		}
 
@@ -404,17 +404,17 @@ public class PopupFriendV2Item : MonoBehaviour
 	{
 		if( m_textEnergyOne != null )
 		{
-			UnityUtil.SetLayerRecursively(m_textEnergyOne, 14 );
+			UnityUtil.SetLayerRecursively(m_textEnergyOne, UnityLayer.Hide );
 		}
 		
 		if( m_textEnergyThree != null )
 		{
-			UnityUtil.SetLayerRecursively(m_textEnergyThree, 14 );
+			UnityUtil.SetLayerRecursively(m_textEnergyThree, UnityLayer.Hide );
 		}
 		
 		if( m_textRemainTime != null )
 		{
-			UnityUtil.SetLayerRecursively(m_textRemainTime, 14 );
+			UnityUtil.SetLayerRecursively(m_textRemainTime, UnityLayer.Hide );
 		}
 	}
 
@@ -427,12 +427,12 @@ public class PopupFriendV2Item : MonoBehaviour
 
 		if( m_picProfile != null )
 		{
-			m_picProfile.gameObject.layer = 14;
+			m_picProfile.gameObject.layer = UnityLayer.Hide;
 		} 
 
 		if( m_picCountry != null )
 		{
-			m_picCountry.gameObject.layer = 14;
+			m_picCountry.gameObject.layer = UnityLayer.Hide;
 		}
 	}
 

@@ -59,7 +59,7 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 	{
 		UnityUtil.SetButtonScript(this);
 		// The flag stays on layer 14 until a flag texture arrives and moves it to layer 13.
-		UnityUtil.SetLayerRecursively( m_picCountry, 14 );
+		UnityUtil.SetLayerRecursively( m_picCountry, UnityLayer.Hide );
 	}
 	
 	public void SetIndex( int iNewIdx ) 
@@ -81,7 +81,7 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 	{
 		m_iIdx = iIdx;
 
-		UnityUtil.SetLayerRecursively(this, 8);
+		UnityUtil.SetLayerRecursively(this, UnityLayer.Show_Input);
 		
 		m_data = data;
 
@@ -105,7 +105,7 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 			return;
 		}
 
-		UnityUtil.SetLayerRecursively(m_objBtnAccept, 8);
+		UnityUtil.SetLayerRecursively(m_objBtnAccept, UnityLayer.Show_Input);
 	}
 	
 	public void UpdateUI()
@@ -130,7 +130,7 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 		
 		if( m_data.hub_uid <= 0 )
 		{
-			UnityUtil.SetLayerRecursively( m_picCountry, 14 );
+			UnityUtil.SetLayerRecursively( m_picCountry, UnityLayer.Hide );
 			return;
 		}
 		
@@ -152,7 +152,7 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 			
 			if( this == null ){ return; }
 
-			UnityUtil.SetLayerRecursively( m_picCountry, 13 );
+			UnityUtil.SetLayerRecursively( m_picCountry, UnityLayer.Show_NoInput );
 			m_picCountry.GetComponent<Renderer>().material.SetTexture( "_MainTex", tex );
 			
 		} );
@@ -162,12 +162,12 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 	{
 		if( m_picProfile != null )
 		{
-			m_picProfile.gameObject.layer = 14;
+			m_picProfile.gameObject.layer = UnityLayer.Hide;
 		} 
 		
 		if( m_picCountry != null )
 		{
-			m_picCountry.gameObject.layer = 14;
+			m_picCountry.gameObject.layer = UnityLayer.Hide;
 		}
 	}
 	

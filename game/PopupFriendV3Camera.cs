@@ -564,14 +564,14 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
 
         m_btnFriendList.scriptWithMethodToInvoke = this;
         // Layers 13, 14 and 8 set which tab looks selected. ChangeTab uses the same assignments.
-        m_btnFriendList.gameObject.layer = 14;
-        m_imgFriendList.gameObject.layer = 13;
+        m_btnFriendList.gameObject.layer = UnityLayer.Hide;
+        m_imgFriendList.gameObject.layer = UnityLayer.Show_NoInput;
 
         m_btnFellowship.scriptWithMethodToInvoke = this;
-        m_btnFellowship.gameObject.layer = 8;
-        m_imgFellowship.gameObject.layer = 14;
+        m_btnFellowship.gameObject.layer = UnityLayer.Show_Input;
+        m_imgFellowship.gameObject.layer = UnityLayer.Hide;
 
-        UnityUtil.SetLayerRecursively(m_item, 14);
+        UnityUtil.SetLayerRecursively(m_item, UnityLayer.Hide);
         m_item.transform.localPosition = new Vector3(0.0f, 0.0f, 50f);
         m_item.gameObject.SetActive(false);
 
@@ -890,23 +890,23 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
 
         if (state == TAB_STATE.FRIEND)
         {
-            m_btnFriendList.gameObject.layer = 14;
-            m_imgFriendList.gameObject.layer = 13;
+            m_btnFriendList.gameObject.layer = UnityLayer.Hide;
+            m_imgFriendList.gameObject.layer = UnityLayer.Show_NoInput;
             m_textFriendList.Color = COLOR_WHITE;
 
-            m_btnFellowship.gameObject.layer = 8;
-            m_imgFellowship.gameObject.layer = 14;
+            m_btnFellowship.gameObject.layer = UnityLayer.Show_Input;
+            m_imgFellowship.gameObject.layer = UnityLayer.Hide;
             m_textFellowship.Color = COLOR_DARK;
             m_objHubUserUI.SetActive(true);
             m_objForReceivedList.SetActive(false);
         }
         else
         {
-            m_btnFriendList.gameObject.layer = 8;
-            m_imgFriendList.gameObject.layer = 14;
+            m_btnFriendList.gameObject.layer = UnityLayer.Show_Input;
+            m_imgFriendList.gameObject.layer = UnityLayer.Hide;
             m_textFriendList.Color = COLOR_DARK;
-            m_btnFellowship.gameObject.layer = 14;
-            m_imgFellowship.gameObject.layer = 13;
+            m_btnFellowship.gameObject.layer = UnityLayer.Hide;
+            m_imgFellowship.gameObject.layer = UnityLayer.Show_NoInput;
             m_textFellowship.Color = COLOR_WHITE;
             m_objHubUserUI.SetActive(false);
             m_objForReceivedList.SetActive(true);

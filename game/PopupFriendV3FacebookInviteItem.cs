@@ -14,7 +14,7 @@ public class PopupFriendV3FacebookInviteItem : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 		UnityUtil.SetButtonScript (this);
-		UnityUtil.SetLayerRecursively (this, 8);
+		UnityUtil.SetLayerRecursively (this, UnityLayer.Show_Input);
 		m_text.LocalizedText = "#FB2_FriendInvite";
 	}
 	

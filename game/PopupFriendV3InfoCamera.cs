@@ -121,7 +121,7 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 				// The flag is moved to layer 13 only when a texture arrives, but the texture is
 				// applied even when it is null.
 				if(texture != null)
-					UnityUtil.SetLayerRecursively(m_picCountry, 13);
+					UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Show_NoInput);
 
 			m_picCountry.renderer.material.SetTexture( "_MainTex", texture );
 		});

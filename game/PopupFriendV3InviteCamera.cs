@@ -913,8 +913,8 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		m_listInvite.ClearList(true);
 		m_realInviteItems.Clear();
 
-		UnityUtil.SetLayerRecursively(m_itemInvite, 14);
-		UnityUtil.SetLayerRecursively(m_itemMore, 14);
+		UnityUtil.SetLayerRecursively(m_itemInvite, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_itemMore, UnityLayer.Hide);
 		m_itemInvite.transform.localPosition = new Vector3(0, 0, 50.0f);
 		m_itemMore.transform.localPosition = new Vector3(0, 0, 50.0f);
 		m_itemInvite.gameObject.SetActive(false);

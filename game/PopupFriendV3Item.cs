@@ -240,7 +240,7 @@ public class PopupFriendV3Item : MonoBehaviour
         m_bAddFriendType = bAddFriendType;
 
         // Layer 8 is applied to the whole row before either branch.
-        UnityUtil.SetLayerRecursively( this, 8 );
+        UnityUtil.SetLayerRecursively( this, UnityLayer.Show_Input );
         if ( m_bAddFriendType )
         {
             // 친구찾기 특수 UI

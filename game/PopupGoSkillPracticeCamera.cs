@@ -107,7 +107,7 @@ public class PopupGoSkillPracticeCamera : MonoBehaviour,
 		// set.
 		if(m_delegateCommand == null && D.L)	Debug.LogError("link is null");
 		
-		UnityUtil.SetLayerRecursively(m_tmAquaBG, 13);
+		UnityUtil.SetLayerRecursively(m_tmAquaBG, UnityLayer.Show_NoInput);
 		
 		m_textYes.LocalizedText			= "#PopupGofishingButton";
 		m_textTitle.LocalizedText		= "#SkillPractice_Start_Title";

@@ -35,7 +35,7 @@ public class PopupGuildBattleLeagueSearchItem : MonoBehaviour {
 		m_emblem.SetLeague( iGbLv );
 		
 		// The name text is moved to layer 13 so it renders with the list's text.
-		m_textName.gameObject.layer	= 13;
+		m_textName.gameObject.layer	= UnityLayer.Show_NoInput;
 		m_textName.SyncFontSever();
 		m_textName.SetCharacSize( 2f );
 		// The guild name is passed with a limit of 36.

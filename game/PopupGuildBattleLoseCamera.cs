@@ -76,7 +76,7 @@ public class PopupGuildBattleLoseCamera : MonoBehaviour, IPopupCamera
         {
             par.Stop();
             // Stopped particles are moved to layer 14.
-            par.gameObject.layer = 14;
+            par.gameObject.layer = UnityLayer.Hide;
         }
 
         Hide();

@@ -76,8 +76,8 @@ public class PopupGuildBattleRankItem : MonoBehaviour
 
         // League rows put the name text on layer 13 and the user name on layer 14; member rows use
         // 14 and 8.
-        m_textName.gameObject.layer = 13;
-        UnityUtil.SetLayerRecursively(m_userinfoName.gameObject, 14);
+        m_textName.gameObject.layer = UnityLayer.Show_NoInput;
+        UnityUtil.SetLayerRecursively(m_userinfoName.gameObject, UnityLayer.Hide);
 
         m_textName.SyncFontSever();
         m_textName.SetCharacSize(2f);
@@ -158,8 +158,8 @@ public class PopupGuildBattleRankItem : MonoBehaviour
             m_userinfoName.SetData(data.m_nHubUID);
         }
 
-        m_textName.gameObject.layer = 14;
-        UnityUtil.SetLayerRecursively(m_userinfoName.gameObject, 8);
+        m_textName.gameObject.layer = UnityLayer.Hide;
+        UnityUtil.SetLayerRecursively(m_userinfoName.gameObject, UnityLayer.Show_Input);
 
         m_userinfoName.TextSP = data.m_strHubID;
         m_textLevel_Record.TextSP = "Lv " + data.m_iLevel;

@@ -144,7 +144,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 		{
 			// Layer 14 is the rear layer and 13 the front, as the marks in SetOldRank show. All
 			// rank images start at the rear.
-			UnityUtil.SetLayerRecursively( ri, 14 );
+			UnityUtil.SetLayerRecursively( ri, UnityLayer.Hide );
 		}
 		
 		switch ( m_eResult )
@@ -404,9 +404,9 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 		// 레이어 초기화
 		foreach ( SpriteRoot ri in m_arrImgRank )
 		{
-			UnityUtil.SetLayerRecursively( ri, 14 );
+			UnityUtil.SetLayerRecursively( ri, UnityLayer.Hide );
 		}
-		UnityUtil.SetLayerRecursively( m_textLeagueRankValOld, 14 );
+		UnityUtil.SetLayerRecursively( m_textLeagueRankValOld, UnityLayer.Hide );
 		
 		if ( bRankCount )
 		{
@@ -425,11 +425,11 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 			if ( rankBefore > 3 )
 			{
 				m_textLeagueRankValOld.TextSP = rankBefore.ToString();
-				UnityUtil.SetLayerRecursively( m_textLeagueRankValOld, 13 ); // front
+				UnityUtil.SetLayerRecursively( m_textLeagueRankValOld, UnityLayer.Show_NoInput ); // front
 			}
 			else if ( rankBefore > 0 )
 			{
-				UnityUtil.SetLayerRecursively( m_arrImgRank[ rankBefore - 1 ], 13 ); // front
+				UnityUtil.SetLayerRecursively( m_arrImgRank[ rankBefore - 1 ], UnityLayer.Show_NoInput ); // front
 			}
 		}
 	}
@@ -544,7 +544,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			SetRankLayer( rankAfter, 13 ); // front
+			SetRankLayer( rankAfter, UnityLayer.Show_NoInput ); // front
 			StartCoroutine( FadeOutOldRank() );
 			Vector3 s;
 			Vector3 pos;
@@ -620,7 +620,7 @@ public class PopupGuildBattleWinCamera : MonoBehaviour, IPopupCamera
 		
 		// The old rank goes back to the rear layer and its original scale and full alpha are
 		// restored, so the hidden element is left in its default state.
-		SetRankLayer( oldRank, 14 );
+		SetRankLayer( oldRank, UnityLayer.Hide );
 		
 		c.a = 1.0f;
 		SetRankUIValues( oldRank, s, pos, c );

@@ -118,7 +118,7 @@ public class PopupGuildBuffBuyCamera : MonoBehaviour, IPopupCamera
             m_btnGrayCash = ButtonGray.CreateButton_Currency( m_btnCash, m_btnGray );
             // The clones are moved to layer 8 so that this popup's camera renders them along with
             // the rest of its UI.
-            UnityUtil.SetLayerRecursively( m_btnGrayCash, 8 );
+            UnityUtil.SetLayerRecursively( m_btnGrayCash, UnityLayer.Show_Input );
         }
         
         m_btnGrayCash.gameObject.SetActive( false );
@@ -126,7 +126,7 @@ public class PopupGuildBuffBuyCamera : MonoBehaviour, IPopupCamera
         if ( m_btnGrayGuildGold == null )
         {
             m_btnGrayGuildGold = ButtonGray.CreateButton_Currency( m_btnGuildGold, m_btnGray );
-            UnityUtil.SetLayerRecursively( m_btnGrayGuildGold, 8 );
+            UnityUtil.SetLayerRecursively( m_btnGrayGuildGold, UnityLayer.Show_Input );
         }
         
         m_btnGrayGuildGold.gameObject.SetActive( false );

@@ -173,7 +173,7 @@ public class PopupGuildCreateNoticeCamera : MonoBehaviour, IPopupCamera
 		foreach( var p in m_particle )
 		{
 			p.Stop();
-			p.gameObject.layer = 14;
+			p.gameObject.layer = UnityLayer.Hide;
 		}
 
 		Hide();
@@ -250,12 +250,12 @@ public class PopupGuildCreateNoticeCamera : MonoBehaviour, IPopupCamera
 			m_buttonClose.gameObject.SetActive(true);
 			// The button sits on layer 13 while it animates and moves to layer 8 only when EndShow
 			// arrives.
-			m_buttonClose.gameObject.layer = 13;
+			m_buttonClose.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 		else
 		if( ani == TimeAnimation.Ani.EndShow )
 		{
-			m_buttonClose.gameObject.layer = 8;
+			m_buttonClose.gameObject.layer = UnityLayer.Show_Input;
 		}
 		else if( ani == TimeAnimation.Ani.EndHide )
 		{

@@ -277,7 +277,7 @@ public class PopupGuildInfoCamera : MonoBehaviour, IPopupCamera
     /// </summary>
     void SetButtonGray(UIButton btn, ref UIButton btn_gray, string msg)
     {        
-        UnityUtil.SetLayerRecursively(btn, 8);
+        UnityUtil.SetLayerRecursively(btn, UnityLayer.Show_Input);
 
         if (btn_gray == null)
         {

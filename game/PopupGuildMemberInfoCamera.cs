@@ -112,7 +112,7 @@ public class PopupGuildMemberInfoCamera : MonoBehaviour , IPopupCamera
 			{
 				// Layer 13 shows the flag only once a texture has arrived; a null texture is still
 				// set, leaving the flag blank.
-				UnityUtil.SetLayerRecursively( m_picCountry, 13 ) ;
+				UnityUtil.SetLayerRecursively( m_picCountry, UnityLayer.Show_NoInput ) ;
 			}
 			m_picCountry.GetComponent<Renderer>().material.SetTexture( "_MainTex", tex ) ;
 		} ) ;
@@ -322,14 +322,14 @@ public class PopupGuildMemberInfoCamera : MonoBehaviour , IPopupCamera
 
 					// Layer 14 hides the "no main pearl" text when a pearl exists; layer 13 shows
 					// it.
-					UnityUtil.SetLayerRecursively(m_textNoMainPearl, 14);
+					UnityUtil.SetLayerRecursively(m_textNoMainPearl, UnityLayer.Hide);
 				}
 				else
 				{
 					itemInfoCommonUI.ResetNone();
 
 					// default to be displayed
-					UnityUtil.SetLayerRecursively(m_textNoMainPearl, 13);
+					UnityUtil.SetLayerRecursively(m_textNoMainPearl, UnityLayer.Show_NoInput);
 				}
 			}
 		}

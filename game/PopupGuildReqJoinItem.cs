@@ -75,7 +75,7 @@ public class PopupGuildReqJoinItem : MonoBehaviour
 		m_delDetailInfo = func;
 
 		// Layer 8 is needed before SetRenderCamera so the row renders with this list's camera.
-		UnityUtil.SetLayerRecursively(this, 8);
+		UnityUtil.SetLayerRecursively(this, UnityLayer.Show_Input);
 		UnityUtil.SetRenderCamera(this);
 
 		m_data1 = data;
@@ -106,7 +106,7 @@ public class PopupGuildReqJoinItem : MonoBehaviour
 		// OnDestroy uses.
 		if ( 0 >= m_data1.m_strHubID.Length ) 
 		{
-			UnityUtil.SetLayerRecursively( m_picCountry, 14 );
+			UnityUtil.SetLayerRecursively( m_picCountry, UnityLayer.Hide );
 			return;
 		}
 
@@ -148,10 +148,10 @@ public class PopupGuildReqJoinItem : MonoBehaviour
 	{
 		// Moves the picture objects to layer 14 as the row is destroyed.
 		if ( m_picProfile != null )    
-			m_picProfile.gameObject.layer = 14;
+			m_picProfile.gameObject.layer = UnityLayer.Hide;
 
 		if ( m_picCountry != null )    
-			m_picCountry.gameObject.layer = 14;
+			m_picCountry.gameObject.layer = UnityLayer.Hide;
 	}
 
 	void OnDetailInfo()

@@ -115,22 +115,22 @@ public class PopupGuildSearchCamera : MonoBehaviour, IPopupCamera
 		{
 			// Layer 8 makes the list visible and layer 14 hides it, by moving it between camera
 			// layers rather than deactivating it.
-			UnityUtil.SetLayerRecursively(m_scrollResSearch.transform, 8);
+			UnityUtil.SetLayerRecursively(m_scrollResSearch.transform, UnityLayer.Show_Input);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_scrollResSearch.transform, 14);
+			UnityUtil.SetLayerRecursively(m_scrollResSearch.transform, UnityLayer.Hide);
 		}
 	}
 
 	void ShowScrollListBar(bool bActive, int iCurCount, int iCountToSee)
 	{
-		UnityUtil.SetLayerRecursively(m_scrollBar.transform, 14);
+		UnityUtil.SetLayerRecursively(m_scrollBar.transform, UnityLayer.Hide);
 
 		// 보여줘야하는 스크롤 바면 보여주고
 		if (bActive && iCurCount > iCountToSee)
 		{
-			UnityUtil.SetLayerRecursively(m_scrollBar.transform, 8);
+			UnityUtil.SetLayerRecursively(m_scrollBar.transform, UnityLayer.Show_Input);
 		}
 	}
 
@@ -384,7 +384,7 @@ public class PopupGuildSearchCamera : MonoBehaviour, IPopupCamera
 		popup.m_textContents.LocalizedText = strMsg;
 
 		// The No button is moved to the hidden layer, leaving a single confirm button.
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
 
 		popup.Show();
 	}

@@ -134,22 +134,22 @@ public class PopupGuildSearchV2Camera : MonoBehaviour, IPopupCamera
 	{
 		if( bActive )
 		{
-			UnityUtil.SetLayerRecursively( m_scrollResSearch.transform, 8 );
+			UnityUtil.SetLayerRecursively( m_scrollResSearch.transform, UnityLayer.Show_Input );
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively( m_scrollResSearch.transform, 14 );
+			UnityUtil.SetLayerRecursively( m_scrollResSearch.transform, UnityLayer.Hide );
 		}
 	}
 	
 	void ShowScrollListBar(bool bActive, int iCurCount, int iCountToSee)
 	{
 		// Hidden first, then shown only when there are more items than fit in view.
-		UnityUtil.SetLayerRecursively(m_scrollBar.transform, 14);
+		UnityUtil.SetLayerRecursively(m_scrollBar.transform, UnityLayer.Hide);
 		
 		if(bActive && iCurCount > iCountToSee)
 		{
-			UnityUtil.SetLayerRecursively(m_scrollBar.transform, 8);
+			UnityUtil.SetLayerRecursively(m_scrollBar.transform, UnityLayer.Show_Input);
 		}
 	}
 
@@ -474,7 +474,7 @@ public class PopupGuildSearchV2Camera : MonoBehaviour, IPopupCamera
 		popup.m_textContents.LocalizedText = strMsg;
 
 		// Single-button notice: the No button is moved to the hidden layer.
-		UnityUtil.SetLayerRecursively( popup.m_buttonNo, 14 );
+		UnityUtil.SetLayerRecursively( popup.m_buttonNo, UnityLayer.Hide );
 		
 		popup.Show();
 	}

@@ -430,9 +430,9 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
                 }
 
                 if (m_bCheck)
-                    UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+                    UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
                 else
-                    UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+                    UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
                 m_btnCheckBox.spriteText.LocalizedText = "#FirstScene_NotLookBack";
             }
         }
@@ -443,7 +443,7 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
         if (InAppCallBack.IsLebi)
             UpdateCurLebi();
         else
-            UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
     }
 
     public void UpdateCurLebi()
@@ -456,12 +456,12 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
 
         if (iLebi >= 0)
         {
-            UnityUtil.SetLayerRecursively(m_textLebi.transform, 13);
+            UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Show_NoInput);
             m_textLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + iLebi.ToString();
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
         }
     }
 
@@ -892,7 +892,7 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
         if (InAppCallBack.IsLebi)
             UpdateCurLebi();
         else
-            UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
 
         Hide();
     }
@@ -911,9 +911,9 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
         m_bCheck = !m_bCheck;
 
         if (m_bCheck)
-            UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+            UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
         else
-            UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+            UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 
         if (m_bCheck)
             UserInfo.Instance.AppendEvent("PopupInAppCashCamera", System.DateTime.Today.ToString());

@@ -403,7 +403,7 @@ public class PopupInGamePauseCamera : MonoBehaviour, IPopupCamera
                 {
                     // Enabled buttons go on the UI layer and disabled ones on the ignore-raycast
                     // layer, so a dimmed button still shows but takes no touches.
-                    m_buttons[i].gameObject.layer = 8;  // UI
+                    m_buttons[i].gameObject.layer = UnityLayer.Show_Input;  // UI
 
                     // Marks are rebuilt once per opening, at the end of the show animation. The
                     // flag is raised at BeginShow and cleared here on the first enabled button, so
@@ -418,7 +418,7 @@ public class PopupInGamePauseCamera : MonoBehaviour, IPopupCamera
                 }
                 else
                 {
-                    m_buttons[i].gameObject.layer = 13; // IGONORE_RAYCAST
+                    m_buttons[i].gameObject.layer = UnityLayer.Show_NoInput; // IGONORE_RAYCAST
                 }
             }
             else if (ani == TimeAnimation.Ani.EndHide)

@@ -87,7 +87,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 	{
 		// Moving the particles onto layer 13, the layer icons are given, makes them render; until
 		// this call they stay on their prefab layer.
-		UnityUtil.SetLayerRecursively(m_tmTwinkleParticle, 13);
+		UnityUtil.SetLayerRecursively(m_tmTwinkleParticle, UnityLayer.Show_NoInput);
 	}
 
 	public void MoveToShow()
@@ -248,7 +248,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 				m_goIcon.transform.localScale = new Vector3(num, num, num);
 				m_goIcon.transform.localRotation = Quaternion.Euler(zero);
 				m_goIcon.transform.localPosition = new Vector3(0f, 0f, -0.5f);
-				m_goIcon.layer = 13;
+				m_goIcon.layer = UnityLayer.Show_NoInput;
 				UnityUtil.ResizeIcon(m_goIcon, 24f);
 				UnityUtil.AddSubjectOnParentPanel(m_goIcon);
 			}
@@ -265,7 +265,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 		{
 			// Gold, cash and energy go on layer 14 with no grade colour; everything else gets a
 			// grade outline on layer 8.
-			UnityUtil.SetLayerRecursively(m_imgIconOutline, 14);
+			UnityUtil.SetLayerRecursively(m_imgIconOutline, UnityLayer.Hide);
 		}
 		else
 		{

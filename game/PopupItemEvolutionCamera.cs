@@ -119,7 +119,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 		if (m_btnBottomGray == null)
 		{
 			m_btnBottomGray = ButtonGray.CreateButton();
-			m_btnBottomGray.gameObject.layer = 8;
+			m_btnBottomGray.gameObject.layer = UnityLayer.Show_Input;
 			m_btnBottomGray.name = "ButtonBottomGray_" + msg;
 			m_btnBottomGray.transform.parent = m_btnBottom.transform.parent;
 			m_btnBottomGray.transform.localPosition = m_btnBottom.transform.localPosition;
@@ -489,7 +489,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 		else if (UserInfo.Data.m_iEvoDrugPremium <= 0 && UserInfo.Data.m_iEvoDrugNormal <= 0)
 		{
 			PopupCamera popup = PopupCamera.InstantiateSimpleTitle("#Evolution_Adj_Not_Enough", "#Evolution_Adj_Go_Shop");
-			UnityUtil.SetLayerRecursively(popup.m_buttonNo, 8);
+			UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Show_Input);
 			popup.m_delegateCommand = delegate(PopupCamera popupGoShop, bool yes)
 			{
 				popup.Hide();
@@ -569,7 +569,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 
 		// The bottom button moves to layer 13 while the price popup is open and goes back to layer
 		// 8 in m_delHide.
-		UnityUtil.SetLayerRecursively(m_btnBottom, 13);
+		UnityUtil.SetLayerRecursively(m_btnBottom, UnityLayer.Show_NoInput);
 
 		popup.m_delCommand = delegate(PopupSimpleCurrencyCommandType type)
 		{
@@ -677,7 +677,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 
 		popup.m_delHide = delegate()
 		{
-			UnityUtil.SetLayerRecursively(m_btnBottom, 8);
+			UnityUtil.SetLayerRecursively(m_btnBottom, UnityLayer.Show_Input);
 		};
 		popup.Show();
 	}
@@ -784,7 +784,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 
 		if (string.IsNullOrEmpty(strDrugID) == false)
 		{
-			UnityUtil.SetLayerRecursively(m_textDrug, 14);
+			UnityUtil.SetLayerRecursively(m_textDrug, UnityLayer.Hide);
 
 			ItemLoader.LoadIcon(this, strDrugID, delegate(IconLoadResult result)
 				{
@@ -806,7 +806,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textDrug, 13);
+			UnityUtil.SetLayerRecursively(m_textDrug, UnityLayer.Show_NoInput);
 			m_imgDrugGradeColor.Color = new Color(0f, 0f, 0f, 0f);
 		}
 	}

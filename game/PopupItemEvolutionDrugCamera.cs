@@ -96,10 +96,10 @@ public class PopupItemEvolutionDrugCamera : MonoBehaviour, IPopupCamera
 		UnityUtil.SetButtonScript(this);
 		
 		// All covers start on layer 14 until RefreshCountButtons sets them from the counts.
-		m_btnMinCover.layer = 14;
-		m_btnMinus1Cover.layer = 14;
-		m_btnPlus1Cover.layer = 14;
-		m_btnMaxCover.layer = 14;
+		m_btnMinCover.layer = UnityLayer.Hide;
+		m_btnMinus1Cover.layer = UnityLayer.Hide;
+		m_btnPlus1Cover.layer = UnityLayer.Hide;
+		m_btnMaxCover.layer = UnityLayer.Hide;
 
 		m_aniBlack = new TimeAnimation (0.2f, new TimeAnimation.DelegateAni (DelegateAniBlack));
 		m_aniBlack.HideJust ();
@@ -400,24 +400,24 @@ public class PopupItemEvolutionDrugCamera : MonoBehaviour, IPopupCamera
 		// all four.
 		if (iCurCount <= 0)
 		{
-			m_btnMinCover.layer = 8;
-			m_btnMinus1Cover.layer = 8;
+			m_btnMinCover.layer = UnityLayer.Show_Input;
+			m_btnMinus1Cover.layer = UnityLayer.Show_Input;
 		}
 		else
 		{
-			m_btnMinCover.layer = 14;
-			m_btnMinus1Cover.layer = 14;
+			m_btnMinCover.layer = UnityLayer.Hide;
+			m_btnMinus1Cover.layer = UnityLayer.Hide;
 		}
 
 		if (iCurCount >= iMaxCount)
 		{
-			m_btnPlus1Cover.layer = 8;
-			m_btnMaxCover.layer = 8;
+			m_btnPlus1Cover.layer = UnityLayer.Show_Input;
+			m_btnMaxCover.layer = UnityLayer.Show_Input;
 		}
 		else
 		{
-			m_btnPlus1Cover.layer = 14;
-			m_btnMaxCover.layer = 14;
+			m_btnPlus1Cover.layer = UnityLayer.Hide;
+			m_btnMaxCover.layer = UnityLayer.Hide;
 		}
 	}
 

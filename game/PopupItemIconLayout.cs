@@ -117,7 +117,7 @@ public class PopupItemIconLayout : MonoBehaviour
                 m_tranIconList.Add(gachaIcon.transform);
                 gachaIcon.transform.localPosition = m_vInitPos;
 
-                UnityUtil.SetLayerRecursively(gachaIcon, 14);
+                UnityUtil.SetLayerRecursively(gachaIcon, UnityLayer.Hide);
 
                 int rowIndex = i / m_iCols;
                 int cloIndex = i % m_iCols;
@@ -138,7 +138,7 @@ public class PopupItemIconLayout : MonoBehaviour
                 m_vMoveTargetPosList.Add( vDefaultPos );
             }
             else {
-                UnityUtil.SetLayerRecursively( m_allIconList[i], 14 );
+                UnityUtil.SetLayerRecursively( m_allIconList[i], UnityLayer.Hide );
             }
         }
     }
@@ -171,7 +171,7 @@ public class PopupItemIconLayout : MonoBehaviour
     }
 
     public void StartAnimation() {
-        gameObject.layer = 12;
+        gameObject.layer = UnityLayer.Hide_Input;
         StartCoroutine("MoveKeyObj");
     }
 
@@ -185,10 +185,10 @@ public class PopupItemIconLayout : MonoBehaviour
         m_bHideInput = true;
 
         //レイヤーをUIに戻す→これをしないとボタンが押せない
-        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, 8);
+        UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, UnityLayer.Show_Input);
         // Only the icon about to move is put on the UI layer; each next icon is switched when the
         // previous one arrives.
-        UnityUtil.SetLayerRecursively(m_tranIconList[i], 8);
+        UnityUtil.SetLayerRecursively(m_tranIconList[i], UnityLayer.Show_Input);
 
         m_stateBtnBg.controlIsEnabled = false;
 
@@ -210,7 +210,7 @@ public class PopupItemIconLayout : MonoBehaviour
                 i++;
 
                 if( i < m_goIconList.Count ) {
-                    UnityUtil.SetLayerRecursively( m_tranIconList[i], 8 );
+                    UnityUtil.SetLayerRecursively( m_tranIconList[i], UnityLayer.Show_Input );
                 }
             }
             yield return null;
@@ -229,7 +229,7 @@ public class PopupItemIconLayout : MonoBehaviour
             
             m_bHideInput=false;
             m_stateBtnBg.SetToggleState(0);
-            UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, 14);
+            UnityUtil.SetLayerRecursively(m_stateBtnBg.transform, UnityLayer.Hide);
             // The handler removes itself so a second tap cannot call Hide again.
             m_stateBtnBg.RemoveInputDelegate(DelegateBtnInput);
             Hide();

@@ -34,7 +34,7 @@ public class PopupItemUI
 		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			m_textIcon.gameObject.SetActive(true);
-			m_textIcon.gameObject.layer = 13;
+			m_textIcon.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)
 		{
@@ -49,7 +49,7 @@ public class PopupItemUI
 		if (ani == TimeAnimation.Ani.BeginShow)
 		{
 			m_imageIcon.gameObject.SetActive(true);
-			m_imageIcon.gameObject.layer = 13;
+			m_imageIcon.gameObject.layer = UnityLayer.Show_NoInput;
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)
 		{

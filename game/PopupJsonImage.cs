@@ -152,7 +152,7 @@ public class PopupJsonImage : PopupJsonObject
         m_fail = false;
 
         GameObject go = gameObject;
-        go.layer = 13;
+        go.layer = UnityLayer.Show_NoInput;
 
         Mesh mesh = NpcImageLoader.CreateMeshCropSimple(texture);
         MeshFilter mesh_filter = go.AddComponent<MeshFilter>();

@@ -312,7 +312,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         {
             // Stars below iFishStar get layer 13 and the rest get 14, so the star count decides
             // the layer split.
-            arrayStar[i].gameObject.layer = (i < iFishStar) ? 13 : 14;
+            arrayStar[i].gameObject.layer = (i < iFishStar) ? UnityLayer.Show_NoInput : UnityLayer.Hide;
             Vector3 v3 = arrayStar[i].transform.localPosition;
             v3.x = start + i * spacing;
             arrayStar[i].transform.localPosition = v3;
@@ -335,8 +335,8 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         string strWrongNpcMassage = string.Empty;
 
         ShowNpcImage(m_NpcId_Rachel);
-        UnityUtil.SetLayerRecursively(m_imgTalkBG_Normal.transform, 13);
-        UnityUtil.SetLayerRecursively(m_imgTalkBG_StaminaInfo.transform, 14);
+        UnityUtil.SetLayerRecursively(m_imgTalkBG_Normal.transform, UnityLayer.Show_NoInput);
+        UnityUtil.SetLayerRecursively(m_imgTalkBG_StaminaInfo.transform, UnityLayer.Hide);
 
         if (TargetFishInfo.LineBreakReason.TensionLow == m_eLineBreakReason)
         {
@@ -357,8 +357,8 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
             // 13.
             strWrongNpcMassage = Localization.Get("#LandingFail_NPCMSG_05");
             ShowNpcImage(m_NpcId_Camila);
-            UnityUtil.SetLayerRecursively(m_imgTalkBG_Normal.transform, 14);
-            UnityUtil.SetLayerRecursively(m_imgTalkBG_StaminaInfo.transform, 13);
+            UnityUtil.SetLayerRecursively(m_imgTalkBG_Normal.transform, UnityLayer.Hide);
+            UnityUtil.SetLayerRecursively(m_imgTalkBG_StaminaInfo.transform, UnityLayer.Show_NoInput);
         }
         else if (TargetFishInfo.LineBreakReason.None != m_eLineBreakReason)
         {
@@ -374,7 +374,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         {
             if (bRetry)
             {
-                UnityUtil.SetLayerRecursively(m_objBtnForRetry.transform, 8);
+                UnityUtil.SetLayerRecursively(m_objBtnForRetry.transform, UnityLayer.Show_Input);
 
                 int iRandom = UnityEngine.Random.Range(1, 4);
                 int iProc = iRandom;
@@ -413,7 +413,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
             }
             else if (TargetFishInfo.m_bStampWild)
             {
-                UnityUtil.SetLayerRecursively(m_objBtnForRetry.transform, 8);
+                UnityUtil.SetLayerRecursively(m_objBtnForRetry.transform, UnityLayer.Show_Input);
 
                 int iRandom = UnityEngine.Random.Range(1, 4);
                 int iProc = iRandom;
@@ -437,7 +437,7 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
             {
                 // This path shows only the line-break hint, so the page buttons go hidden.
                 m_listDescTag.Add(strWrongNpcMassage);
-                UnityUtil.SetLayerRecursively(m_objBtnForRetry.transform, 14);
+                UnityUtil.SetLayerRecursively(m_objBtnForRetry.transform, UnityLayer.Hide);
             }
         }
 

@@ -90,10 +90,10 @@ public class PopupLandingRankingItem
 		// deactivated, and IsHide reports it; name, length and pictures keep their old values.
 		if( data.m_fFishLength == 0 ) {
 			m_hide = true;
-			UnityUtil.SetLayerRecursively( m_tm, 14 );
+			UnityUtil.SetLayerRecursively( m_tm, UnityLayer.Hide );
 		} else {
 			m_hide = false;
-			UnityUtil.SetLayerRecursively( m_tm, 13 );
+			UnityUtil.SetLayerRecursively( m_tm, UnityLayer.Show_NoInput );
 			
 			// The plain TextMesh is cleared because the name is drawn by m_name2.
 			m_name.text = string.Empty;

@@ -161,7 +161,7 @@ public class PopupLevelUpV2Camera : MonoBehaviour, IPopupCamera
 		}
 		else if (ani == TimeAnimation.Ani.EndShow)
 		{
-			m_buttonClose.gameObject.layer = 8;
+			m_buttonClose.gameObject.layer = UnityLayer.Show_Input;
 		}
 		else if (ani == TimeAnimation.Ani.EndHide)
 		{

@@ -159,7 +159,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 		this.m_btnCheckBox.spriteText.LocalizedText = "#FirstScene_NotLookBack";
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
@@ -192,11 +192,11 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			// Layer 13 shows the check mark and layer 14 hides it; the same pair is used for the
 			// Lebi balance text.
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Hide);
 		}
         PopupLimitPackageItem puri = this.LoadItemUI(this.m_tmItemLeft);
         if (puri != null)
@@ -412,11 +412,11 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		this.m_bCheck = !this.m_bCheck;
 		if (this.m_bCheck)
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Hide);
 		}
 		if (this.m_delegateCheckBox != null)
 		{
@@ -780,7 +780,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -795,7 +795,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -904,7 +904,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 

@@ -181,7 +181,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
         }
 
         // 패키지 명
@@ -413,11 +413,11 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 
         if (m_bCheck)
         {
-            UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+            UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+            UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
         }
     }
 
@@ -555,11 +555,11 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 
         if (m_bCheck)
         {
-            UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+            UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+            UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
         }
 
         if (m_delegateCheckBox != null)
@@ -915,7 +915,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
         }
         if (m_textGold.GetDisplayLineCount() > 1)
         {
@@ -938,7 +938,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
         }
     }
 
@@ -1057,12 +1057,12 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 
         if (cash >= 0)
         {
-            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 13);
+            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Show_NoInput);
             m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + cash.ToString();
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
         }
     }
 

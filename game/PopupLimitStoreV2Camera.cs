@@ -130,7 +130,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		else
 		{
 			// Without Lebi, the balance text is hidden through layer 14.
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 
 		m_btnCheckBox.spriteText.LocalizedText = "#FirstScene_NotLookBack";
@@ -172,11 +172,11 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			// Layer 13 shows the check image and layer 14 hides it. The same pair of layers is
 			// used for the Lebi balance text.
-			UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 		}
 	}
 
@@ -357,11 +357,11 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		
 		if (m_bCheck)
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 		}
 		
 		if ( m_delegateCheckBox != null )
@@ -675,7 +675,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 	
@@ -692,7 +692,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 	
@@ -796,12 +796,12 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		// and "0" is shown.
 		if (remain_cash >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 13);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Show_NoInput);
 			m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + remain_cash;
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 

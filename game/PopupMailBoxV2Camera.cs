@@ -428,13 +428,13 @@ public class PopupMailBoxV2Camera : MonoBehaviour, IPopupCamera
         {
             // Layer 14 hides the empty panel and layer 13 shows it. ToggleScrollList uses the same
             // values for each tab.
-            UnityUtil.SetLayerRecursively(m_emptyPanel, 14);//hide
+            UnityUtil.SetLayerRecursively(m_emptyPanel, UnityLayer.Hide);//hide
         }
         else
         {
             //Emtpy일때 항상 전체받기가 표시됨을 수정해 줌.
             Localization.SetSpriteText(m_textComplete, "#Mail_ReceiveAll");
-            UnityUtil.SetLayerRecursively(m_emptyPanel, 13);//show
+            UnityUtil.SetLayerRecursively(m_emptyPanel, UnityLayer.Show_NoInput);//show
             m_imgSliderItemBG.Hide(true);
             m_sliderMailItem.Hide(true);
 
@@ -611,9 +611,9 @@ public class PopupMailBoxV2Camera : MonoBehaviour, IPopupCamera
         m_sclMailEnergy.gameObject.SetActive(true);
 
 
-        UnityUtil.SetLayerRecursively(m_emptyPanel, 14);
-        UnityUtil.SetLayerRecursively(m_btnEnergyTap, 8);
-        UnityUtil.SetLayerRecursively(m_btnItemTap, 12);
+        UnityUtil.SetLayerRecursively(m_emptyPanel, UnityLayer.Hide);
+        UnityUtil.SetLayerRecursively(m_btnEnergyTap, UnityLayer.Show_Input);
+        UnityUtil.SetLayerRecursively(m_btnItemTap, UnityLayer.Hide_Input);
 
         m_textEnergyTap.SetMaxWidth(0f);
         m_textEnergyTap.LocalizedText = "Ie_9996_01";
@@ -635,12 +635,12 @@ public class PopupMailBoxV2Camera : MonoBehaviour, IPopupCamera
 
         if (b_showNormalItem)
         {
-            UnityUtil.SetLayerRecursively(m_btnItemTap, 8);
-            UnityUtil.SetLayerRecursively(m_btnEnergyTap, 12);
+            UnityUtil.SetLayerRecursively(m_btnItemTap, UnityLayer.Show_Input);
+            UnityUtil.SetLayerRecursively(m_btnEnergyTap, UnityLayer.Hide_Input);
             // On the item tab the reply-all button and its inactive version are moved to layers 12
             // and 14, so neither shows.
-            UnityUtil.SetLayerRecursively(m_btnReplyEnergyAll, 12);
-            UnityUtil.SetLayerRecursively(m_objInactiveBtn, 14);
+            UnityUtil.SetLayerRecursively(m_btnReplyEnergyAll, UnityLayer.Hide_Input);
+            UnityUtil.SetLayerRecursively(m_objInactiveBtn, UnityLayer.Hide);
 
             m_textEnergyTap.SetColor(new Color(1f, 1f, 1f, 0.5f));
             m_textItemTap.SetColor(new Color(1f, 1f, 1f, 1f));
@@ -651,7 +651,7 @@ public class PopupMailBoxV2Camera : MonoBehaviour, IPopupCamera
             // slider logic runs.
             if (m_listNormalItem.Count <= 0)
             {
-                UnityUtil.SetLayerRecursively(m_emptyPanel, 13);
+                UnityUtil.SetLayerRecursively(m_emptyPanel, UnityLayer.Show_NoInput);
                 return;
             }
 
@@ -679,17 +679,17 @@ public class PopupMailBoxV2Camera : MonoBehaviour, IPopupCamera
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_btnItemTap, 12);
-            UnityUtil.SetLayerRecursively(m_btnEnergyTap, 8);
-            UnityUtil.SetLayerRecursively(m_btnReplyEnergyAll, 8);
-            UnityUtil.SetLayerRecursively(m_objInactiveBtn, 8);
+            UnityUtil.SetLayerRecursively(m_btnItemTap, UnityLayer.Hide_Input);
+            UnityUtil.SetLayerRecursively(m_btnEnergyTap, UnityLayer.Show_Input);
+            UnityUtil.SetLayerRecursively(m_btnReplyEnergyAll, UnityLayer.Show_Input);
+            UnityUtil.SetLayerRecursively(m_objInactiveBtn, UnityLayer.Show_Input);
 
             m_textEnergyTap.SetColor(new Color(1f, 1f, 1f, 1f));
             m_textItemTap.SetColor(new Color(1f, 1f, 1f, 0.5f));
 
             if (m_listFriendEnergyItem.Count <= 0)
             {
-                UnityUtil.SetLayerRecursively(m_emptyPanel, 13);
+                UnityUtil.SetLayerRecursively(m_emptyPanel, UnityLayer.Show_NoInput);
                 return;
             }
 

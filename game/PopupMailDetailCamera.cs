@@ -151,7 +151,7 @@ public class PopupMailDetailCamera : MonoBehaviour, IPopupCamera
 			if( m_listMailItem.m_btnTakeEnergy.controlIsEnabled == false )
 			{
 				m_btnTakeItem.controlIsEnabled = false;
-				UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject, 14);
+				UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject, UnityLayer.Hide);
 			}
 		}
 		else
@@ -159,7 +159,7 @@ public class PopupMailDetailCamera : MonoBehaviour, IPopupCamera
 			if( m_listMailItem.m_btnTakeItem.controlIsEnabled == false ) 
 			{
 				m_btnTakeItem.controlIsEnabled = false;
-				UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject, 14);
+				UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject, UnityLayer.Hide);
 			}
 		}
 
@@ -184,8 +184,8 @@ if ( D.L ) { Debug.Log( m_fishingMail.m_strItemID ); }
 			
 			if ( GameData.IsPearl(itemId) )
 			{
-				UnityUtil.SetLayerRecursively(m_textItemDuration.gameObject, 14);
-				UnityUtil.SetLayerRecursively(m_textItemUpgrade.gameObject, 14);
+				UnityUtil.SetLayerRecursively(m_textItemDuration.gameObject, UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_textItemUpgrade.gameObject, UnityLayer.Hide);
 
 				// Pearl grade colour comes from the upgrade level, clamped to at least 1.
 				if ( m_fishingMail.m_iItemUpgrade < 1 )
@@ -202,9 +202,9 @@ if ( D.L ) { Debug.Log( m_fishingMail.m_strItemID ); }
 			// Currency and energy rewards show no grade sprite.
 			if ( GameData.IsGold(itemId) || GameData.IsCash(itemId) || GameData.IsEnergy(itemId) )
 			{
-				UnityUtil.SetLayerRecursively(m_spriteGrade.gameObject , 14);
+				UnityUtil.SetLayerRecursively(m_spriteGrade.gameObject , UnityLayer.Hide);
 
-				UnityUtil.SetLayerRecursively(m_textBtnTakeCont.transform , 13);
+				UnityUtil.SetLayerRecursively(m_textBtnTakeCont.transform , UnityLayer.Show_NoInput);
 
 			}
 
@@ -539,18 +539,18 @@ if ( D.L ) { Debug.Log( m_fishingMail.m_strItemID ); }
 	public void SetComplete()
 	{
 		m_listMailItem.m_btnTakeItem.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_listMailItem.m_btnTakeItem.gameObject , 14);
+		UnityUtil.SetLayerRecursively(m_listMailItem.m_btnTakeItem.gameObject , UnityLayer.Hide);
 
 		m_listMailItem.m_btnTakeEnergy.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_listMailItem.m_btnTakeEnergy.gameObject , 14);
+		UnityUtil.SetLayerRecursively(m_listMailItem.m_btnTakeEnergy.gameObject , UnityLayer.Hide);
 
 		m_listMailItem.m_btnReplyEnergy.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_listMailItem.m_btnReplyEnergy.gameObject , 14);
+		UnityUtil.SetLayerRecursively(m_listMailItem.m_btnReplyEnergy.gameObject , UnityLayer.Hide);
 
-		UnityUtil.SetLayerRecursively(m_listMailItem.m_objInactiveBtn , 13);
+		UnityUtil.SetLayerRecursively(m_listMailItem.m_objInactiveBtn , UnityLayer.Show_NoInput);
 
 		m_btnTakeItem.controlIsEnabled = false;
-		UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject , 14);
+		UnityUtil.SetLayerRecursively(m_btnTakeItem.gameObject , UnityLayer.Hide);
 
 		Hide();
 		PopupCamera.InstantiateSimpleTitle( "#PopupTitle_Notice" , "#MAIL_ITEM_GET" , null );

@@ -258,7 +258,7 @@ public static PopupMenuCamera Instance;
 				} else {
 					// Disabled buttons go to layer 13 so they stay visible at half alpha but are
 					// taken off the UI layer while shown.
-					m_buttons[i].gameObject.layer = 13;
+					m_buttons[i].gameObject.layer = UnityLayer.Show_NoInput;
 				}
 			} else if (TimeAnimation.Ani.EndHide == ani) {
 				m_buttons[i].gameObject.SetActive(false);

@@ -163,7 +163,7 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
         m_imgEventArrow = m_tmEventArrow.gameObject.GetComponent<SpriteRoot>();
         // Layer 14 keeps the arrow out of view until SetMissionEventTag moves it to layer 13 for a
         // gold event.
-        UnityUtil.SetLayerRecursively(m_imgEventArrow.gameObject, 14);
+        UnityUtil.SetLayerRecursively(m_imgEventArrow.gameObject, UnityLayer.Hide);
 
         SetDefaultLocalization();
         SetMissionEventTag();
@@ -624,7 +624,7 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_tmEventArrow, 14);
+            UnityUtil.SetLayerRecursively(m_tmEventArrow, UnityLayer.Hide);
             m_textItemName.LocalizedText = strItemId;
 
             ShopItemData itemData = ShopItemData.Create(strItemId);
@@ -808,7 +808,7 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
             }
 
             m_popup = PopupCamera.Instantiate();
-            UnityUtil.SetLayerRecursively(m_popup.m_buttonNo, 14);
+            UnityUtil.SetLayerRecursively(m_popup.m_buttonNo, UnityLayer.Hide);
 
             if (res.m_bNewMail)
             {
@@ -947,7 +947,7 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
     {
         m_objEventTag.SetActive(false);
         m_objSpecialEventTag.SetActive(false);
-        UnityUtil.SetLayerRecursively(m_tmEventArrow, 14);
+        UnityUtil.SetLayerRecursively(m_tmEventArrow, UnityLayer.Hide);
     }
 
     private void SetMissionEventTag()
@@ -962,12 +962,12 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
             if (MissionInfo.IsGoldEvent())
             {
                 m_objEventTag.SetActive(true);
-                UnityUtil.SetLayerRecursively(m_tmEventArrow, 13);
+                UnityUtil.SetLayerRecursively(m_tmEventArrow, UnityLayer.Show_NoInput);
             }
             else
             {
                 m_objEventTag.SetActive(false);
-                UnityUtil.SetLayerRecursively(m_tmEventArrow, 14);
+                UnityUtil.SetLayerRecursively(m_tmEventArrow, UnityLayer.Hide);
             }
 
             if (MissionInfo.IsSpecialMission())
@@ -983,7 +983,7 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
         {
             m_objEventTag.SetActive(false);
             m_objSpecialEventTag.SetActive(false);
-            UnityUtil.SetLayerRecursively(m_tmEventArrow, 14);
+            UnityUtil.SetLayerRecursively(m_tmEventArrow, UnityLayer.Hide);
         }
     }
 

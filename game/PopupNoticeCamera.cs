@@ -119,11 +119,11 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 		m_bCheck = !m_bCheck;
 		if(m_bCheck)
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(m_imgCheck, UnityLayer.Hide);
 		}
 		if(m_delegateCheckBox != null)
 			m_delegateCheckBox(this, m_bCheck);
@@ -155,7 +155,7 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 
 			// Picture sits on hidden layer 14 until its texture arrives, then moves to visible
 			// layer 8, so an empty frame is never shown.
-			m_picNotice.gameObject.layer = 14;
+			m_picNotice.gameObject.layer = UnityLayer.Hide;
 
 			PictureManager.Instance.RequestProfile(pictureURL, delegate(Texture tex) {
 
@@ -173,7 +173,7 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 					return;
 				}
 
-				m_picNotice.gameObject.layer = 8;
+				m_picNotice.gameObject.layer = UnityLayer.Show_Input;
 
 				m_picNotice.GetComponent<Renderer>().material.SetTexture("_MainTex", tex);
 
@@ -240,7 +240,7 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 		//clickable한 영역을 UIButton으로 덤으로 이미지위에 얹는다.
 		{
 			GameObject goMercury = new GameObject();
-			UnityUtil.SetLayerRecursively(goMercury.transform, 12);
+			UnityUtil.SetLayerRecursively(goMercury.transform, UnityLayer.Hide_Input);
 
 			goMercury.name = "GoMercury";
 
@@ -371,8 +371,8 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 			popup.Hide();
 		};
 		// Single-button layout: layer 14 hides the No button and the head piece.
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 
 		popup.Show();
 		return popup;
@@ -387,8 +387,8 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 		popup.m_delegateCommand = (a,b) => {
 			popup.Hide();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 		popup.Show();
 	}
 	
@@ -401,8 +401,8 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 		popup.m_delegateCommand = (a,b) => {
 			popup.Hide();
 		};
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 		popup.Show();
 	}
 
@@ -432,8 +432,8 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 			popup.Hide();
 		};
 
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 		popup.Show();
 	}
 
@@ -458,8 +458,8 @@ public class PopupNoticeCamera : MonoBehaviour, IPopupCamera
 			popup.Hide();
 		};
 		
-		UnityUtil.SetLayerRecursively(popup.m_buttonNo, 14);
-		UnityUtil.SetLayerRecursively(popup.m_tmHead, 14);
+		UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(popup.m_tmHead, UnityLayer.Hide);
 		popup.Show();
 	}
 

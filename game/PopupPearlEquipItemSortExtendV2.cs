@@ -68,18 +68,18 @@ public class PopupPearlEquipItemSortExtendV2 : MonoBehaviour
 			else if (m_eExtendType == eEXTEND_TYPE.UPGRADE)
 			{
 				m_objExtend.SetActive(true);
-				m_objLock.layer = 14;
+				m_objLock.layer = UnityLayer.Hide;
 				// Compares socket item count against the slot count; when there are more items
 				// than slots the first text shows and the unlock image uses layer 14.
 				if (UserInfo.ListSocketItems.Count > UserInfo.Data.m_iSlotSocket)
 				{
-					m_sprDesc.gameObject.layer = 13;
-					m_objUnLock.layer = 14;
+					m_sprDesc.gameObject.layer = UnityLayer.Show_NoInput;
+					m_objUnLock.layer = UnityLayer.Hide;
 				}
 				else
 				{
-					m_sprDesc.gameObject.layer = 14;
-					m_objUnLock.layer = 13;
+					m_sprDesc.gameObject.layer = UnityLayer.Hide;
+					m_objUnLock.layer = UnityLayer.Show_NoInput;
 				}
 				m_sprDesc.LocalizedText = "#PearlCaseExtend_NotEnough";
 				// Fills the upgrade text with 15 and the current slot count as format arguments.
@@ -88,17 +88,17 @@ public class PopupPearlEquipItemSortExtendV2 : MonoBehaviour
 			else if (m_eExtendType == eEXTEND_TYPE.NO_UPGRADE)
 			{
 				m_objExtend.SetActive(true);
-				m_objLock.layer = 13;
-				m_sprDesc.gameObject.layer = 14;
-				m_objUnLock.layer = 14;
+				m_objLock.layer = UnityLayer.Show_NoInput;
+				m_sprDesc.gameObject.layer = UnityLayer.Hide;
+				m_objUnLock.layer = UnityLayer.Hide;
 				m_sprDesc2.LocalizedText = "#PEARLCASE_NO_UPGRADE";
 			}
 			else if (m_eExtendType == eEXTEND_TYPE.MAX_UPGRADE)
 			{
 				m_objExtend.SetActive(true);
-				m_objLock.layer = 14;
-				m_sprDesc.gameObject.layer = 13;
-				m_objUnLock.layer = 14;
+				m_objLock.layer = UnityLayer.Hide;
+				m_sprDesc.gameObject.layer = UnityLayer.Show_NoInput;
+				m_objUnLock.layer = UnityLayer.Hide;
 				m_sprDesc.LocalizedText = "#PearlCaseExtend_NotEnough";
 				m_sprDesc2.LocalizedText = "#PearlCaseExtend_Full";
 			}

@@ -76,7 +76,7 @@ public class PopupPearlIndicator : MonoBehaviour
 			m_btnLeftGray = ButtonGray.CreateButton();
 			// Layer 8 matches the UI layer of the real buttons; the gray copy sits at the same
 			// place and scale.
-			m_btnLeftGray.gameObject.layer = 8;
+			m_btnLeftGray.gameObject.layer = UnityLayer.Show_Input;
 			m_btnLeftGray.gameObject.name = "ButtonLeftGray_" + msg;
 			m_btnLeftGray.transform.parent = m_btnLeft.transform.parent;
 			m_btnLeftGray.transform.localPosition = m_btnLeft.transform.localPosition;
@@ -110,7 +110,7 @@ public class PopupPearlIndicator : MonoBehaviour
 		// 생성되어있지 않으면 생성
 		if( null == m_btnRightGray ) {
 			m_btnRightGray = ButtonGray.CreateButton();
-			m_btnRightGray.gameObject.layer = 8;
+			m_btnRightGray.gameObject.layer = UnityLayer.Show_Input;
 			m_btnRightGray.gameObject.name = "ButtonRightGray_" + msg;
 			m_btnRightGray.transform.parent = m_btnRight.transform.parent;
 			m_btnRightGray.transform.localPosition = m_btnRight.transform.localPosition;
@@ -145,7 +145,7 @@ public class PopupPearlIndicator : MonoBehaviour
 		// 생성되어있지 않으면 생성
 		if( null == m_btnTrashGray ) {
 			m_btnTrashGray = ButtonGray.CreateTrashButton();
-			m_btnTrashGray.gameObject.layer = 8;
+			m_btnTrashGray.gameObject.layer = UnityLayer.Show_Input;
 			m_btnTrashGray.gameObject.name = "ButtonTrashGray";
 			m_btnTrashGray.transform.parent = m_btnTrash.transform.parent;		
 			m_btnTrashGray.transform.localPosition = m_btnTrash.transform.localPosition;
@@ -647,9 +647,9 @@ public class PopupPearlIndicator : MonoBehaviour
 		for( int i = 0; i < 5; i++ ) {
 			// 별 등급에 따라서 켜고 끄기 
 			if( i < grade ) {
-				UnityUtil.SetLayerRecursively( m_objStars[i], 13 );
+				UnityUtil.SetLayerRecursively( m_objStars[i], UnityLayer.Show_NoInput );
 			} else {
-				UnityUtil.SetLayerRecursively( m_objStars[i], 14 );
+				UnityUtil.SetLayerRecursively( m_objStars[i], UnityLayer.Hide );
 			}
 		}
 	}
@@ -724,7 +724,7 @@ public class PopupPearlIndicator : MonoBehaviour
 				RodOptionValue rodOptionValue = m_listOptionValue[i];
 					
 				// 텍스트				
-				UnityUtil.SetLayerRecursively( m_itemPearlOptions[i], 13 );				
+				UnityUtil.SetLayerRecursively( m_itemPearlOptions[i], UnityLayer.Show_NoInput );				
 				m_itemPearlOptions[i].spriteText.Color = colorText;
 				m_itemPearlOptions[i].Text = GameData.LocalizationPearlOptionNameValue( rodOptionValue );
 				
@@ -735,13 +735,13 @@ public class PopupPearlIndicator : MonoBehaviour
 				}
 			} else {
 				// 레이어만 NGUI에서 빼자
-				UnityUtil.SetLayerRecursively( m_itemPearlOptions[i], 14 );
+				UnityUtil.SetLayerRecursively( m_itemPearlOptions[i], UnityLayer.Hide );
 			}
 		}
 		
 		// 옵션이 하나도 없으면 출력
 		if( 0 == m_listOptionValue.Count ) {
-			UnityUtil.SetLayerRecursively( m_itemPearlOptions[0], 13 );
+			UnityUtil.SetLayerRecursively( m_itemPearlOptions[0], UnityLayer.Show_NoInput );
 			
 			// Attr_Tip을 띄울것인가.
 			if( m_bAttr_Tip ) {
@@ -1380,7 +1380,7 @@ public class PopupPearlIndicator : MonoBehaviour
 		RefreshRightButton();
 		
 		// 옵션표시 숨기기
-		UnityUtil.SetLayerRecursively( m_itemPearlOptions[m_data.m_iGrade - 1], 14 );
+		UnityUtil.SetLayerRecursively( m_itemPearlOptions[m_data.m_iGrade - 1], UnityLayer.Hide );
 		
 		m_optionRoller.transform.position = m_itemPearlOptions[m_data.m_iGrade-1].transform.position;
 		
@@ -1405,7 +1405,7 @@ public class PopupPearlIndicator : MonoBehaviour
 		
 		// 별을 깜박여서 보여준다.
 		foreach( GameObject objStar  in m_objStars ) {
-			UnityUtil.SetLayerRecursively( objStar, 14 );
+			UnityUtil.SetLayerRecursively( objStar, UnityLayer.Hide );
 		}
 		
 		yield return new WaitForSeconds( 0.5f );
@@ -1421,7 +1421,7 @@ public class PopupPearlIndicator : MonoBehaviour
 			// 잠시 별을 숨겨놓는다.
 			sprStar.transform.localPosition = new Vector3( pos.x, pos.y, -20f );
 			// 위치설정후 별 보이기
-			UnityUtil.SetLayerRecursively( objStar, 13 );
+			UnityUtil.SetLayerRecursively( objStar, UnityLayer.Show_NoInput );
 				
 			Color c = sprStar.Color;
 			c.a = 0;
@@ -1476,7 +1476,7 @@ public class PopupPearlIndicator : MonoBehaviour
 		m_optionRoller.Show( value, colorText );
 		m_optionRoller.m_delEnd = delegate() {
 			// 옵션이 보이게 만든다
-			UnityUtil.SetLayerRecursively( m_itemPearlOptions[grade-1], 13 );
+			UnityUtil.SetLayerRecursively( m_itemPearlOptions[grade-1], UnityLayer.Show_NoInput );
 			
 			if( D.L ) {
 				Debug.Log( "EvolutionAfter grade:" + grade + " " + m_itemPearlOptions[grade - 1].Text );

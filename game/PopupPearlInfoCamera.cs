@@ -130,12 +130,12 @@ public class PopupPearlInfoCamera : MonoBehaviour, IPopupCamera
             // positions.
             if (i < iGrade)
             {
-                UnityUtil.SetLayerRecursively(go, 13);
+                UnityUtil.SetLayerRecursively(go, UnityLayer.Show_NoInput);
                 go.transform.localPosition = new Vector3(-(iGrade - 1) * gap * 0.5f + (gap * i), 0.0f, -0.1f);
             }
             else
             {
-                UnityUtil.SetLayerRecursively(go, 14);
+                UnityUtil.SetLayerRecursively(go, UnityLayer.Hide);
             }
         }
 

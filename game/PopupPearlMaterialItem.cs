@@ -67,7 +67,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
         }
         else
         {
-            UnityUtil.SetLayerRecursively(m_tmBlackStar, 14);
+            UnityUtil.SetLayerRecursively(m_tmBlackStar, UnityLayer.Hide);
         }
         SetStarByGrade(0);
 
@@ -129,7 +129,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
     /// </summary>
     void SetBlackStarByGrade(int grade)
     {
-        UnityUtil.SetLayerRecursively(m_tmBlackStar, 14);
+        UnityUtil.SetLayerRecursively(m_tmBlackStar, UnityLayer.Hide);
         Vector3 localPos;
         Vector2 externGap;
         externGap.x = m_arrBlackStars[0].gameObject.GetComponent<SpriteRoot>().width;
@@ -144,7 +144,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
         {
             case 1:
                 {
-                    UnityUtil.SetLayerRecursively(m_arrBlackStars[0], 13);
+                    UnityUtil.SetLayerRecursively(m_arrBlackStars[0], UnityLayer.Show_NoInput);
                     localPos = m_arrBlackStars[0].localPosition;
                     localPos.x = 0.0f;
                     m_arrBlackStars[0].localPosition = localPos;
@@ -154,7 +154,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
                 {
                     for (int i = 0; i < grade; ++i)
                     {
-                        UnityUtil.SetLayerRecursively(m_arrBlackStars[i], 13);
+                        UnityUtil.SetLayerRecursively(m_arrBlackStars[i], UnityLayer.Show_NoInput);
                         localPos = m_arrBlackStars[i].localPosition;
                         localPos.x = -(pos1Pos.x) + (i * externGap.x);
                         m_arrBlackStars[i].localPosition = localPos;
@@ -173,7 +173,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
                         // which forms the triangle; y drops by one star height per row.
                         for (int row = 0; row < col + 1; ++row)
                         {
-                            UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], 13);
+                            UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], UnityLayer.Show_NoInput);
                             localPos.x = (-col * (gapX * 0.5f)) + (row * gapX);
                             m_arrBlackStars[calcIdx].localPosition = localPos;
                             ++calcIdx;
@@ -195,7 +195,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
                         localPos.y -= pos1Pos.y + (gapY * 0.5f);
                         for (int row = 0; row < 2; ++row)
                         {
-                            UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], 13);
+                            UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], UnityLayer.Show_NoInput);
                             localPos.x = (row * (externGap.x + gapX));
                             localPos.x -= pos1Pos.x + (gapX * 0.5f);
                             m_arrBlackStars[calcIdx].localPosition = localPos;
@@ -219,7 +219,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
                         localPos.y -= pos1Pos.y + (gapY * 0.5f);
                         for (int row = 0; row < 2; ++row)
                         {
-                            UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], 13);
+                            UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], UnityLayer.Show_NoInput);
                             localPos.x = (row * (externGap.x + gapX));
                             localPos.x -= pos1Pos.x + (gapX * 0.5f);
                             m_arrBlackStars[calcIdx].localPosition = localPos;
@@ -227,7 +227,7 @@ public class PopupPearlMaterialItem : MonoBehaviour
                         }
                     }
 
-                    UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], 13);
+                    UnityUtil.SetLayerRecursively(m_arrBlackStars[calcIdx], UnityLayer.Show_NoInput);
                     localPos = Vector3.zero;
                     m_arrBlackStars[calcIdx].localPosition = localPos;
                 }

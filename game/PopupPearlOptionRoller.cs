@@ -28,7 +28,7 @@ public class PopupPearlOptionRoller : MonoBehaviour
             // Each text starts hidden on layer 14 and is moved to layer 13 only when its roll
             // coroutine begins.
             objIns.transform.localPosition = new Vector3(-25.0f, 0.0f, 0.0f);
-            UnityUtil.SetLayerRecursively(objIns.transform, 14);
+            UnityUtil.SetLayerRecursively(objIns.transform, UnityLayer.Hide);
             SpriteText txtIns = objIns.GetComponent<SpriteText>();
             txtIns.name = string.Format("{0}_{1:000}", m_textRollRodOption.name, data.m_iOrder);
             RodOptionValue value = new RodOptionValue();
@@ -119,7 +119,7 @@ public class PopupPearlOptionRoller : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
-        roll.gameObject.layer = 13;
+        roll.gameObject.layer = UnityLayer.Show_NoInput;
 
         Transform tmRoll = roll.transform;
         Vector3 pos = tmRoll.localPosition;

@@ -194,10 +194,10 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         }
 
         // 버튼 활성화로 초기 구성각을 떠버린다.
-        m_imgLine.gameObject.layer = 14;
-        m_textDesc.gameObject.layer = 14;
-        m_btnYes.gameObject.layer = 14;
-        m_btnYes.spriteText.gameObject.layer = 14;
+        m_imgLine.gameObject.layer = UnityLayer.Hide;
+        m_textDesc.gameObject.layer = UnityLayer.Hide;
+        m_btnYes.gameObject.layer = UnityLayer.Hide;
+        m_btnYes.spriteText.gameObject.layer = UnityLayer.Hide;
 
         ////////////////////////////////////////////////////////////////////////
         // 낚싯대 기본 정보
@@ -373,7 +373,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
                 GameObject go = GameObject.Instantiate(m_textRollRodOption.gameObject);
                 go.transform.parent = m_textRollRodOption.transform.parent;
                 go.transform.localPosition = Vector3.zero;
-                go.layer = 14;
+                go.layer = UnityLayer.Hide;
                 SpriteText text = go.GetComponent<SpriteText>();
                 // Named after the template plus the three-digit order, e.g. order 7 gives
                 // "<template>_007".
@@ -393,7 +393,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
                 GameObject go = GameObject.Instantiate(m_textRollRodOption.gameObject);
                 go.transform.parent = m_textRollRodOption.transform.parent;
                 go.transform.localPosition = Vector3.zero;
-                go.layer = 14;
+                go.layer = UnityLayer.Hide;
                 SpriteText text = go.GetComponent<SpriteText>();
                 text.name = string.Format("{0}_{1:000}", m_textRollRodOption.name, randomJewelleryData.m_iValue);
                 RodOptionValue r = new RodOptionValue();
@@ -452,7 +452,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         if (m_objQuestMark != null) {
             // The mark is parked on hidden layer 14 and shown again only once the Yes button fades
             // in.
-            UnityUtil.SetLayerRecursively(m_objQuestMark, 14);
+            UnityUtil.SetLayerRecursively(m_objQuestMark, UnityLayer.Hide);
             m_objQuestMark.SetActive(false);
         }
 
@@ -470,12 +470,12 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         m_panel.BringIn();
         // Close only works on layer 8 (see OnClose), so this is the moment the popup becomes
         // closable.
-        UnityUtil.SetLayerRecursively(m_btnClose, 8);
+        UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Show_Input);
         m_itemInfoManager.LoadCommonItemInfo(m_item_id, grade, "+", m_iUpgrade, false);
         yield return new WaitForSeconds(0.3f);
 
-        m_btnTooltipRodDuration.gameObject.layer = 12;
-        m_btnTooltipRodAttr1.gameObject.layer = 12;
+        m_btnTooltipRodDuration.gameObject.layer = UnityLayer.Hide_Input;
+        m_btnTooltipRodAttr1.gameObject.layer = UnityLayer.Hide_Input;
 
         // 랜덤 텍스트 효과 시작
         SoundManager.Instance.PlayUISound(UI_SOUND.RouletteSpin);
@@ -537,11 +537,11 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
 
         // The bottom elements move from hidden layer 14 to visible layer 13, then fade in over
         // 0.15s. The Yes button becomes clickable (layer 8) only after the fade.
-        m_imgLine.gameObject.layer = 13;
+        m_imgLine.gameObject.layer = UnityLayer.Show_NoInput;
         timer.Reset(0.15f);
-        m_textDesc.gameObject.layer = 13;
-        m_btnYes.gameObject.layer = 13;
-        m_btnYes.spriteText.gameObject.layer = 13;
+        m_textDesc.gameObject.layer = UnityLayer.Show_NoInput;
+        m_btnYes.gameObject.layer = UnityLayer.Show_NoInput;
+        m_btnYes.spriteText.gameObject.layer = UnityLayer.Show_NoInput;
 
         do {
             timer.Update();
@@ -562,10 +562,10 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         }
         while (timer.IsLive);
 
-        m_btnYes.gameObject.layer = 8;
+        m_btnYes.gameObject.layer = UnityLayer.Show_Input;
 
         if (m_objQuestMark != null) {
-            UnityUtil.SetLayerRecursively(m_objQuestMark, 13);
+            UnityUtil.SetLayerRecursively(m_objQuestMark, UnityLayer.Show_NoInput);
             m_objQuestMark.SetActive(true);
         }
     }
@@ -586,11 +586,11 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         m_aniBlack.Show(true);
         yield return new WaitForSeconds(m_aniBlack.Max);
         m_panel.BringIn();
-        UnityUtil.SetLayerRecursively(m_btnClose, 8);
+        UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Show_Input);
         m_itemInfoManager.LoadCommonItemInfo(m_item_id, grade, "+", m_iUpgrade, false);
 
-        m_btnTooltipRodDuration.gameObject.layer = 12;
-        m_btnTooltipRodAttr1.gameObject.layer = 12;
+        m_btnTooltipRodDuration.gameObject.layer = UnityLayer.Hide_Input;
+        m_btnTooltipRodAttr1.gameObject.layer = UnityLayer.Hide_Input;
 
         List<SpriteText> listOptionText = new List<SpriteText>();
         foreach (PopupRodOptionItem option in m_arrRodOption) {
@@ -606,8 +606,8 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
             i.Show(true);
         }
 
-        m_btnYes.gameObject.layer = 8;
-        m_btnYes.spriteText.gameObject.layer = 13;
+        m_btnYes.gameObject.layer = UnityLayer.Show_Input;
+        m_btnYes.spriteText.gameObject.layer = UnityLayer.Show_NoInput;
 
         // Pulls the bottom block up 20 units and shrinks the background by 20, shifting it by 10
         // so its top edge stays put.
@@ -628,7 +628,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
     IEnumerator RollAfter(SpriteText roll, float delay, float life) {
         yield return new WaitForSeconds(delay);
 
-        roll.gameObject.layer = 13;
+        roll.gameObject.layer = UnityLayer.Show_NoInput;
 
         Transform tmRoll = roll.transform;
         Vector3 pos = tmRoll.localPosition;
@@ -687,7 +687,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera {
         if (D.L) Debug.Log("OnClose");
         // The Close button sits on layer 8 only after ShowAfter or ShowUserEquipAfter enables it.
         // Earlier presses are ignored.
-        if (m_btnClose.gameObject.layer != 8) {
+        if (m_btnClose.gameObject.layer != UnityLayer.Show_Input) {
             if (D.L) Debug.Log("PopupRodOptionCamera OnClose: skip, close button layer=" + m_btnClose.gameObject.layer);
             return;
         }

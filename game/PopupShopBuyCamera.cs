@@ -122,10 +122,10 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		m_btnBuyGold.Transitions = UnityUtil.DefaultButtonAnimation();
 		m_buttonClose.Transitions = UnityUtil.DefaultButtonAnimation();
 		m_buttonSub.Transitions = UnityUtil.DefaultButtonAnimation();
-		UnityUtil.SetLayerRecursively(m_btnBuyCash, 14);
-		UnityUtil.SetLayerRecursively(m_btnBuyGold, 14);
-		UnityUtil.SetLayerRecursively(m_buttonSub, 14);
-		UnityUtil.SetLayerRecursively(m_buttonNormal, 14);
+		UnityUtil.SetLayerRecursively(m_btnBuyCash, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_btnBuyGold, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_buttonSub, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_buttonNormal, UnityLayer.Hide);
 		// This replaces the field initializer's animation with one that has a real callback.
 		// HideJust then leaves the backdrop hidden until Show runs.
 		m_aniBlack = new TimeAnimation(0.2f, DelegateAniBlack);
@@ -146,19 +146,19 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		// Insertion order (cash, gold, normal, sub) decides which button sits on the left when
 		// there are two.
 		System.Collections.Generic.List<UIButton> list = new System.Collections.Generic.List<UIButton>();
-		if (m_btnBuyCash.gameObject.layer == 8)
+		if (m_btnBuyCash.gameObject.layer == UnityLayer.Show_Input)
 		{
 			list.Add(m_btnBuyCash);
 		}
-		if (m_btnBuyGold.gameObject.layer == 8)
+		if (m_btnBuyGold.gameObject.layer == UnityLayer.Show_Input)
 		{
 			list.Add(m_btnBuyGold);
 		}
-		if (m_buttonNormal.gameObject.layer == 8)
+		if (m_buttonNormal.gameObject.layer == UnityLayer.Show_Input)
 		{
 			list.Add(m_buttonNormal);
 		}
-		if (m_buttonSub.gameObject.layer == 8)
+		if (m_buttonSub.gameObject.layer == UnityLayer.Show_Input)
 		{
 			list.Add(m_buttonSub);
 		}
@@ -200,7 +200,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		}
 		// Layers 8 and 13 both get the mark. 13 is accepted as well as 8 here, unlike in
 		// SetButton.
-		if (m_buttonNormal.gameObject.layer == 8 || m_buttonNormal.gameObject.layer == 13)
+		if (m_buttonNormal.gameObject.layer == 8 || m_buttonNormal.gameObject.layer == UnityLayer.Show_NoInput)
 		{
 			// The mark sits at half the button's height above its centre, one unit toward the
 			// camera.
@@ -425,7 +425,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 		{
 			// Any call to this setter makes the gold button part of the layout, even when the
 			// value is 0.
-			UnityUtil.SetLayerRecursively(m_btnBuyGold, 8);
+			UnityUtil.SetLayerRecursively(m_btnBuyGold, UnityLayer.Show_Input);
 			m_textGoldPrice.Color = ShopInfo.colorGold_TopBar;
 			// "{0:n0}" adds group separators and no decimals, so 12345 shows as "12,345" in an
 			// invariant-like culture.
@@ -437,7 +437,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 	{
 		set
 		{
-			UnityUtil.SetLayerRecursively(m_btnBuyCash, 8);
+			UnityUtil.SetLayerRecursively(m_btnBuyCash, UnityLayer.Show_Input);
 			m_textCashPrice.Color = ShopInfo.colorCash_TopBar;
 			m_textCashPrice.LocalizedText = string.Format("{0:n0}", value);
 		}
@@ -447,7 +447,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 	{
 		set
 		{
-			UnityUtil.SetLayerRecursively(m_buttonNormal, 8);
+			UnityUtil.SetLayerRecursively(m_buttonNormal, UnityLayer.Show_Input);
 			m_buttonNormal.Color = Color.white;
 			m_buttonNormal.LocalizedText = value;
 		}
@@ -461,7 +461,7 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 			// Each call mirrors the button's x about the centre, so a second call moves it back.
 			localPosition.x = 0f - m_buttonSub.transform.localPosition.x;
 			m_buttonSub.transform.localPosition = localPosition;
-			UnityUtil.SetLayerRecursively(m_buttonSub, 8);
+			UnityUtil.SetLayerRecursively(m_buttonSub, UnityLayer.Show_Input);
 			m_buttonSub.LocalizedText = value;
 		}
 	}
@@ -470,8 +470,8 @@ public class PopupShopBuyCamera : MonoBehaviour, IPopupCamera
 	{
 		// The buy buttons are taken out of the layout so the normal button is the only one laid
 		// out and gets centred.
-		UnityUtil.SetLayerRecursively(m_btnBuyGold, 14);
-		UnityUtil.SetLayerRecursively(m_btnBuyCash, 14);
+		UnityUtil.SetLayerRecursively(m_btnBuyGold, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_btnBuyCash, UnityLayer.Hide);
 		ButtonNormal = strBtnName;
 		SetButton();
 	}

@@ -70,11 +70,11 @@ public class PopupShopQuickSlot : MonoBehaviour
 		if (bActive)
 		{
 			// Layer 13 while the colour cover is shown, 14 while hidden.
-			UnityUtil.SetLayerRecursively(m_imgColorCover, 13);
+			UnityUtil.SetLayerRecursively(m_imgColorCover, UnityLayer.Show_NoInput);
         }
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_imgColorCover, 14);
+			UnityUtil.SetLayerRecursively(m_imgColorCover, UnityLayer.Hide);
 		}
 	}
 

@@ -596,7 +596,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 		if (m_goShopModelReelTemp != null) {
 			if (m_goShopModelReelTemp.name == id) {
 				m_goShopModelReel = m_goShopModelReelTemp;
-				UnityUtil.SetLayerRecursively(m_goShopModelReel, 10);
+				UnityUtil.SetLayerRecursively(m_goShopModelReel, UnityLayer.ShopModel);
 				isNew = false;
 			} else {
 				Destroy(m_goShopModelReelTemp);
@@ -609,14 +609,14 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 					m_goShopModelReel.name = id;
 					m_goShopModelReel.transform.parent = m_tmShopModelReel;
 					SetModelReelGoodPosition();
-					UnityUtil.SetLayerRecursively(m_goShopModelReel, 10);
+					UnityUtil.SetLayerRecursively(m_goShopModelReel, UnityLayer.ShopModel);
 				}
 			}, ItemLoader.ModelType.Reel);
 		}
 		// The old model moves to layer 14 and into Temp right away, while the new one may still be
 		// loading, so the slot can be empty until the load callback runs.
 		if (goold != null) {
-			UnityUtil.SetLayerRecursively(goold, 14);
+			UnityUtil.SetLayerRecursively(goold, UnityLayer.Hide);
 			m_goShopModelReelTemp = goold;
 		}
 	}
@@ -634,7 +634,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 		if (m_goShopModelRodTemp != null) {
 			if (m_goShopModelRodTemp.name == id) {
 				m_goShopModelRod = m_goShopModelRodTemp;
-				UnityUtil.SetLayerRecursively(m_goShopModelRod, 10);
+				UnityUtil.SetLayerRecursively(m_goShopModelRod, UnityLayer.ShopModel);
 				isNew = false;
 			} else {
 				Destroy(m_goShopModelRodTemp);
@@ -647,12 +647,12 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 					m_goShopModelRod.name = id;
 					m_goShopModelRod.transform.parent = m_tmShopModelRod;
 					SetModelRodGoodPosition();
-					UnityUtil.SetLayerRecursively(m_goShopModelRod, 10);
+					UnityUtil.SetLayerRecursively(m_goShopModelRod, UnityLayer.ShopModel);
 				}
 			}, ItemLoader.ModelType.Rod);
 		}
 		if (goold != null) {
-			UnityUtil.SetLayerRecursively(goold, 14);
+			UnityUtil.SetLayerRecursively(goold, UnityLayer.Hide);
 			m_goShopModelRodTemp = goold;
 		}
 	}
@@ -674,12 +674,12 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 			m_goShopModelLure = go;
 			m_goShopModelLure.transform.parent = m_tmShopModelLure;
 			SetModelLureGoodPosition();
-			UnityUtil.SetLayerRecursively(m_goShopModelLure, 10);
+			UnityUtil.SetLayerRecursively(m_goShopModelLure, UnityLayer.ShopModel);
 		});
 
 		// 古いモデルを非表示に
 		if (goold != null) {
-			UnityUtil.SetLayerRecursively(goold, 14);
+			UnityUtil.SetLayerRecursively(goold, UnityLayer.Hide);
 			m_goShopModelLureTemp = goold;
 		}
 	}
@@ -698,12 +698,12 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 			m_goShopModelLine = go;
 			m_goShopModelLine.transform.parent = m_tmShopModelLine;
 			SetModelLineGoodPosition();
-			UnityUtil.SetLayerRecursively(m_goShopModelLine, 10);
+			UnityUtil.SetLayerRecursively(m_goShopModelLine, UnityLayer.ShopModel);
 		});
 
 		// 古いモデルを非表示に
 		if (goold != null) {
-			UnityUtil.SetLayerRecursively(goold, 14);
+			UnityUtil.SetLayerRecursively(goold, UnityLayer.Hide);
 			m_goShopModelLineTemp = goold;
 		}
 	}

@@ -717,7 +717,7 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera
                             RetryReset(data);
                         }
                     };
-                    UnityUtil.SetLayerRecursively(popup.m_buttonNo, 8);
+                    UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Show_Input);
                     popup.SetYesButtonRed();
                     popup.m_buttonYes.LocalizedText = "#ShopResetItemTitle";
                 }

@@ -422,18 +422,18 @@ public class PopupShopV7Item : MonoBehaviour
 		case Category.Reel:
 			// Rods and reels never show a count; layers 13 and 14 are used throughout this class
 			// as shown and hidden.
-			UnityUtil.SetLayerRecursively(m_textCount, 14);
+			UnityUtil.SetLayerRecursively(m_textCount, UnityLayer.Hide);
 			break;
 		default:
 			if (m_data.m_bConsumable)
 			{
-				m_textCount.gameObject.layer = 13;
+				m_textCount.gameObject.layer = UnityLayer.Show_NoInput;
 				// The format "#0" prints at least one digit, so a count of 0 reads "x0".
 				m_textCount.Text = $"x{count:#0}";
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(m_textCount, 14);
+				UnityUtil.SetLayerRecursively(m_textCount, UnityLayer.Hide);
 			}
 			break;
 		}
@@ -455,7 +455,7 @@ public class PopupShopV7Item : MonoBehaviour
 				m_objAddSlot.SetActive(false);
 			}
 			m_imgName.gameObject.SetActive(true);
-			m_goImgMatLock.layer = 14;
+			m_goImgMatLock.layer = UnityLayer.Hide;
 		}
 		else if (ShopPanel.s_box == Box.MyKit)
 		{
@@ -468,7 +468,7 @@ public class PopupShopV7Item : MonoBehaviour
 					m_objAddSlot.SetActive(true);
 					m_imgIcon.gameObject.SetActive(false);
 					m_imgName.gameObject.SetActive(false);
-					UnityUtil.SetLayerRecursively(m_imgTab, 14);
+					UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Hide);
 					m_textAddSlot.LocalizedText = "#S7_BuyBag";
 				}
 				else
@@ -482,16 +482,16 @@ public class PopupShopV7Item : MonoBehaviour
 			{
 				if (m_data.m_bLock)
 				{
-					m_goImgMatLock.layer = 13;
+					m_goImgMatLock.layer = UnityLayer.Show_NoInput;
 				}
 				else
 				{
-					m_goImgMatLock.layer = 14;
+					m_goImgMatLock.layer = UnityLayer.Hide;
 				}
 			}
 			else
 			{
-				m_goImgMatLock.layer = 14;
+				m_goImgMatLock.layer = UnityLayer.Hide;
 			}
 		}
 		// The null check does not cover the name text below, which reads m_data.m_strName
@@ -574,19 +574,19 @@ public class PopupShopV7Item : MonoBehaviour
 				return;
 			}
 			m_tmPriceBG.gameObject.SetActive(true);
-			UnityUtil.SetLayerRecursively(m_objGold, 13);
+			UnityUtil.SetLayerRecursively(m_objGold, UnityLayer.Show_NoInput);
 			// When the item needs a higher user level, the gold price is replaced by a grey "Lv N"
 			// label with a lock.
 			if (m_data.m_iLevel > UserInfo.Data.m_iLevel)
 			{
-				UnityUtil.SetLayerRecursively(m_tmLockIcon, 13);
+				UnityUtil.SetLayerRecursively(m_tmLockIcon, UnityLayer.Show_NoInput);
 				SetLockIconPos(m_objGold);
 				m_textPrice.Color = Color.grey;
 				m_textPrice.TextSP = $"Lv {m_data.m_iLevel:##}";
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(m_tmLockIcon, 14);
+				UnityUtil.SetLayerRecursively(m_tmLockIcon, UnityLayer.Hide);
 				m_textPrice.Color = ShopInfo.colorGold_OnDarkBG;
 				m_textPrice.TextSP = $"{m_data.m_iGoldPrice:n0}";
 			}
@@ -614,7 +614,7 @@ public class PopupShopV7Item : MonoBehaviour
 		{
 			price = m_data.m_iPointDiscountPrice;
 		}
-		UnityUtil.SetLayerRecursively(m_objPoint, 13);
+		UnityUtil.SetLayerRecursively(m_objPoint, UnityLayer.Show_NoInput);
 		m_textPrice.Color = ShopInfo.colorGuildPoint;
 		m_textPrice.TextSP = Localization.GetRealCurrency(price);
 		SetGuildItemLock();
@@ -630,7 +630,7 @@ public class PopupShopV7Item : MonoBehaviour
 			if (joined)
 			{
 				m_tmPriceBG.gameObject.SetActive(true);
-				UnityUtil.SetLayerRecursively(m_tmLockIcon, 13);
+				UnityUtil.SetLayerRecursively(m_tmLockIcon, UnityLayer.Show_NoInput);
 				SetLockIconPos(m_objPoint);
 				float pointWidth = m_objPoint.GetComponent<SpriteRoot>().width;
 				float usedWidth = m_imgLockIcon.width + pointWidth + 2.5f;
@@ -651,7 +651,7 @@ public class PopupShopV7Item : MonoBehaviour
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_tmLockIcon, 14);
+			UnityUtil.SetLayerRecursively(m_tmLockIcon, UnityLayer.Hide);
 		}
 		Transform pointTransform = m_objPoint.transform;
 		// The point icon is moved to the left edge of the price background, whose width may just
@@ -688,7 +688,7 @@ public class PopupShopV7Item : MonoBehaviour
 		{
 			m_imgCash.SetWidth(28f);
 			m_imgCash.gameObject.SetActive(true);
-			UnityUtil.SetLayerRecursively(m_imgCash, 13);
+			UnityUtil.SetLayerRecursively(m_imgCash, UnityLayer.Show_NoInput);
 			if (bDiscount)
 			{
 				// The second discount price takes precedence when it is positive; otherwise the
@@ -736,11 +736,11 @@ public class PopupShopV7Item : MonoBehaviour
 				return;
 			}
 			m_tmPriceBG.gameObject.SetActive(true);
-			UnityUtil.SetLayerRecursively(m_objGold, 14);
-			UnityUtil.SetLayerRecursively(m_imgCash, 14);
-			UnityUtil.SetLayerRecursively(m_tmLockIcon, 14);
+			UnityUtil.SetLayerRecursively(m_objGold, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_imgCash, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_tmLockIcon, UnityLayer.Hide);
 			m_textPrice.Color = Color.white;
-			UnityUtil.SetLayerRecursively(m_objGacha, 13);
+			UnityUtil.SetLayerRecursively(m_objGacha, UnityLayer.Show_NoInput);
 			m_textPrice.LocalizedText = m_data.m_strGachaID;
 			// The price background grows with the gacha label: text width plus 10.45.
 			float gachaWidth = m_textPrice.TotalWidth + 10.45f;
@@ -749,8 +749,8 @@ public class PopupShopV7Item : MonoBehaviour
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_tmLockIcon, 14);
-			UnityUtil.SetLayerRecursively(m_objGacha, 14);
+			UnityUtil.SetLayerRecursively(m_tmLockIcon, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_objGacha, UnityLayer.Hide);
 		}
 	}
 
@@ -859,10 +859,10 @@ public class PopupShopV7Item : MonoBehaviour
 		m_goLimitInfo.SetActive(false);
 		// Every price widget is hidden first so each Set*UI call shows only what applies to the
 		// current buy type.
-		UnityUtil.SetLayerRecursively(m_objGold, 14);
-		UnityUtil.SetLayerRecursively(m_objPoint, 14);
-		UnityUtil.SetLayerRecursively(m_objGacha, 14);
-		UnityUtil.SetLayerRecursively(m_tmLockIcon, 14);
+		UnityUtil.SetLayerRecursively(m_objGold, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_objPoint, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_objGacha, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_tmLockIcon, UnityLayer.Hide);
 		if (ShopPanel.s_box == Box.MyKit)
 		{
 			m_tmPriceBG.gameObject.SetActive(false);
@@ -879,7 +879,7 @@ public class PopupShopV7Item : MonoBehaviour
 		if (m_data.m_strLiveEvent.Length > 0)
 		{
 			m_textTab.characterSize = 3.7f;
-			UnityUtil.SetLayerRecursively(m_imgTab, 13);
+			UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Show_NoInput);
 			m_textTab.LocalizedText = m_data.m_strLiveEvent;
 			m_imgTab.Color = ShopInfo.colorTagRed;
 			m_textTab.ResizeByLineCount(2);
@@ -902,7 +902,7 @@ public class PopupShopV7Item : MonoBehaviour
 		m_textTab.maxWidth = 10f;
 		if (m_data.m_slot == ShopSlot.Add || m_data.m_slot == ShopSlot.Max || m_data.m_slot == ShopSlot.Empty)
 		{
-			UnityUtil.SetLayerRecursively(m_imgTab, 14);
+			UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Hide);
 		}
 		else if (m_data.m_slot == ShopSlot.Normal)
 		{
@@ -912,32 +912,32 @@ public class PopupShopV7Item : MonoBehaviour
 				bool equiped = IsEquiped();
 				if (equiped)
 				{
-					UnityUtil.SetLayerRecursively(m_imgTab, 13);
+					UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Show_NoInput);
 					m_textTab.LocalizedText = "#S7_Equiped";
 					m_imgTab.Color = ShopInfo.colorTagBlue;
 				}
 				else if (m_data.m_bNew)
 				{
-					UnityUtil.SetLayerRecursively(m_imgTab, 13);
+					UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Show_NoInput);
 					m_textTab.LocalizedText = "NEW";
 					m_imgTab.Color = ShopInfo.colorTagRed;
 				}
 				else
 				{
-					UnityUtil.SetLayerRecursively(m_imgTab, 14);
+					UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Hide);
 				}
 			}
 			else if (ShopPanel.s_box == Box.Shop)
 			{
-				UnityUtil.SetLayerRecursively(m_imgTab, 14);
+				UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Hide);
 			}
 			else if (ShopPanel.s_box == Box.GuildShop)
 			{
-				UnityUtil.SetLayerRecursively(m_imgTab, 14);
+				UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Hide);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(m_imgTab, 14);
+				UnityUtil.SetLayerRecursively(m_imgTab, UnityLayer.Hide);
 				if (D.L)
 				{
 					Debug.LogError("unknown box: " + ShopPanel.s_box);
@@ -977,11 +977,11 @@ public class PopupShopV7Item : MonoBehaviour
 		{
 			if (m_data.m_slot == ShopSlot.Empty)
 			{
-				UnityUtil.SetLayerRecursively(m_imgIconOutline.transform, 14);
+				UnityUtil.SetLayerRecursively(m_imgIconOutline.transform, UnityLayer.Hide);
 			}
 			else
 			{
-				UnityUtil.SetLayerRecursively(m_imgIconOutline.transform, 13);
+				UnityUtil.SetLayerRecursively(m_imgIconOutline.transform, UnityLayer.Show_NoInput);
 			}
 			// Slot rows that are not items use the grade-1 outline colour and hide the stars.
 			m_imgIconOutline.Color = ShopInfo.GetGradeOutlineColor(1);
@@ -993,7 +993,7 @@ public class PopupShopV7Item : MonoBehaviour
 		else if (m_data.m_slot == ShopSlot.Normal)
 		{
 			m_textItemName.Color = ShopInfo.GetGradeColor(m_data.m_iGrade);
-			m_imgIconOutline.gameObject.layer = 13;
+			m_imgIconOutline.gameObject.layer = UnityLayer.Show_NoInput;
 			m_imgIconOutline.Color = ShopInfo.GetGradeOutlineColor(m_data.m_iGrade);
 			SetStarGrade();
 		}
@@ -1025,7 +1025,7 @@ public class PopupShopV7Item : MonoBehaviour
 			m_imgIcon.gameObject.SetActive(true);
 			if (m_goIcon != null)
 			{
-				m_goIcon.layer = 13;
+				m_goIcon.layer = UnityLayer.Show_NoInput;
 			}
 			return;
 		}
@@ -1075,7 +1075,7 @@ public class PopupShopV7Item : MonoBehaviour
 							{
 								m_goIcon.transform.localScale = scaleIcon;
 							}
-							m_goIcon.layer = 13;
+							m_goIcon.layer = UnityLayer.Show_NoInput;
 							GameData.AttachMakerIcon(m_goIcon.transform, m_data.m_iMaker);
 							UnityUtil.ScanChildrenOfUIListItem(m_goIcon);
 						}

@@ -451,7 +451,7 @@ public class PopupShopV7PackageItem : MonoBehaviour
 		if( m_data.m_bEvent )
 		{
 			// Layer 13 is the same layer the icon is put on, so tag and icon render together.
-			UnityUtil.SetLayerRecursively(m_tmPackageTag, 13);
+			UnityUtil.SetLayerRecursively(m_tmPackageTag, UnityLayer.Show_NoInput);
 
 			// An empty live-event key falls back to the fixed text "EVENT".
 			if(m_data.m_strLiveEvent == string.Empty)
@@ -465,12 +465,12 @@ public class PopupShopV7PackageItem : MonoBehaviour
 		}
 		else if( m_data.m_bBest )
 		{
-			UnityUtil.SetLayerRecursively(m_tmPackageTag, 13);
+			UnityUtil.SetLayerRecursively(m_tmPackageTag, UnityLayer.Show_NoInput);
 			m_textPackageTab.Text = "BEST";
 		}
 		else if( m_data.m_strLiveEvent.Length > 0)
 		{
-			UnityUtil.SetLayerRecursively(m_tmPackageTag, 13);
+			UnityUtil.SetLayerRecursively(m_tmPackageTag, UnityLayer.Show_NoInput);
 			m_textPackageTab.LocalizedText = m_data.m_strLiveEvent;
 		}
 	}
@@ -512,7 +512,7 @@ public class PopupShopV7PackageItem : MonoBehaviour
 		{
 			if ( m_goIcon != null )
 			{
-				m_goIcon.layer = 13;
+				m_goIcon.layer = UnityLayer.Show_NoInput;
 			}
 
 			return;
@@ -559,7 +559,7 @@ public class PopupShopV7PackageItem : MonoBehaviour
 							}
 						}
 					}
-					m_goIcon.layer = 13;
+					m_goIcon.layer = UnityLayer.Show_NoInput;
 					GameData.AttachMakerIcon(m_goIcon.transform, m_data.m_iMaker);
 					UnityUtil.ScanChildrenOfUIListItem(m_goIcon);
 				}

@@ -275,7 +275,7 @@ public class PopupShopV7SpecialInappDetail : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
 		}
 
 		if (type == PACKAGESTORE_TYPE.SPECICAL_PRICE || type == PACKAGESTORE_TYPE.LOW_PRICE)
@@ -677,12 +677,12 @@ public class PopupShopV7SpecialInappDetail : MonoBehaviour, IPopupCamera
 		}
 		if (curLebi >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLebi.transform, 13);
+			UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Show_NoInput);
 			m_textLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + curLebi.ToString();
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -989,7 +989,7 @@ public class PopupShopV7SpecialInappDetail : MonoBehaviour, IPopupCamera
 	void LoadSuccess(Texture2D texture, Transform parent)
 	{
 		GameObject go = parent.gameObject;
-		go.layer = 13;
+		go.layer = UnityLayer.Show_NoInput;
 
 		// Mesh create
 		Mesh mesh = NpcImageLoader.CreateMeshCropSimple(texture);

@@ -451,7 +451,7 @@ public class PopupShopV7SpecialInappDetailItem : MonoBehaviour
 				GameObject goNew = new GameObject("BUTTON");
 				button = goNew.AddComponent<UIButton>();
 				// New buttons go on layer 12, while existing buttons are put on layer 8.
-				UnityUtil.SetLayerRecursively(goNew.transform, 12);
+				UnityUtil.SetLayerRecursively(goNew.transform, UnityLayer.Hide_Input);
 
 				button.transform.parent = go.transform;
 				button.SetCustomMeshResize3x3();
@@ -470,7 +470,7 @@ public class PopupShopV7SpecialInappDetailItem : MonoBehaviour
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(button.transform, 8);
+			UnityUtil.SetLayerRecursively(button.transform, UnityLayer.Show_Input);
 
 			// base set
 			button.scriptWithMethodToInvoke = this;

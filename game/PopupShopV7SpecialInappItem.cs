@@ -284,7 +284,7 @@ public class PopupShopV7SpecialInappItem : MonoBehaviour
 			m_goIcon.transform.localScale = SpecialPackageInfo.GetItemIconScale(itemID, SpecialPackageInfo.GetIconSizeFromObject(go), isCenter);
 			// Layer 13 and the rescan keep the loaded icon drawn and clipped as part of the list
 			// item.
-			m_goIcon.layer = 13;
+			m_goIcon.layer = UnityLayer.Show_NoInput;
 			UnityUtil.ScanChildrenOfUIListItem(m_goIcon);
 		}
 	}

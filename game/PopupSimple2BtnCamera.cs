@@ -56,9 +56,9 @@ public class PopupSimple2BtnCamera : MonoBehaviour, IPopupCamera
 	public void Init(bool bShowCloseBtn)
 	{
 		// Layer 8 shows the close button; layer 14 hides it when bShowCloseBtn is false.
-		UnityUtil.SetLayerRecursively(m_btnClose, 8);
+		UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Show_Input);
 		if(!bShowCloseBtn)
-			UnityUtil.SetLayerRecursively(m_btnClose, 14);
+			UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Hide);
 	}
     
 	private void SetTexts(string str_title, string str_content, string str_left ,string str_right)

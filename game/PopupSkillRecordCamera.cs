@@ -159,8 +159,8 @@ public class PopupSkillRecordCamera : MonoBehaviour, IPopupCamera
 
 		// Both stamp panels start on layer 14 and are moved to layer 13 in ShowAfter only when
 		// their stamp plays, so they stay unseen until then.
-		UnityUtil.SetLayerRecursively(m_panelComplete.transform, 14);
-		UnityUtil.SetLayerRecursively(m_panelNewRecord.transform, 14);
+		UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_panelNewRecord.transform, UnityLayer.Hide);
 
 		m_iSkillType = SkillInfo.GetCurrSkillType();
 		m_fRecord = 0.0f;
@@ -263,7 +263,7 @@ public class PopupSkillRecordCamera : MonoBehaviour, IPopupCamera
 
 			SoundManager.Instance.StopUISound();
 
-			UnityUtil.SetLayerRecursively(m_panelComplete.transform, 13);
+			UnityUtil.SetLayerRecursively(m_panelComplete.transform, UnityLayer.Show_NoInput);
 			m_panelComplete.BringIn();
 			SoundManager.Instance.PlayUISound(UI_SOUND.RecordStamp);
 		}
@@ -283,7 +283,7 @@ public class PopupSkillRecordCamera : MonoBehaviour, IPopupCamera
 		{
 			yield return new WaitForSeconds(0.7f);
 			
-			UnityUtil.SetLayerRecursively(m_panelNewRecord.transform, 13);
+			UnityUtil.SetLayerRecursively(m_panelNewRecord.transform, UnityLayer.Show_NoInput);
 			m_panelNewRecord.BringIn();
 			SoundManager.Instance.PlayUISound(UI_SOUND.RecordStamp);
 

@@ -148,11 +148,11 @@ public class PopupSkillStartCamera : MonoBehaviour, IPopupCamera
 		if (m_bShowCloseBtn == true)
 		{
 			// Layer 8 shows the close button; layer 14 hides it.
-			UnityUtil.SetLayerRecursively(m_btnClose, 8);
+			UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Show_Input);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_btnClose, 14);
+			UnityUtil.SetLayerRecursively(m_btnClose, UnityLayer.Hide);
 		}
 	}
 

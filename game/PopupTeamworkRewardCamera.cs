@@ -58,7 +58,7 @@ public class PopupTeamworkRewardCamera : MonoBehaviour, IPopupCamera
 				ps.startSize = 16f;
 				// Layer 13 is also the layer fireworks use while playing. StopParticle moves
 				// particles to layer 14.
-				UnityUtil.SetLayerRecursively(m_goTwinkle, 13);
+				UnityUtil.SetLayerRecursively(m_goTwinkle, UnityLayer.Show_NoInput);
 			}
 			return m_goTwinkle;
 		}
@@ -434,7 +434,7 @@ public class PopupTeamworkRewardCamera : MonoBehaviour, IPopupCamera
 		{
 			p.loop = false;
 			p.Play();
-			UnityUtil.SetLayerRecursively(p.gameObject, 13);
+			UnityUtil.SetLayerRecursively(p.gameObject, UnityLayer.Show_NoInput);
 			SoundManager.Instance.PlayUISound(UI_SOUND.Firework);
 			yield return new WaitForSeconds(Random.Range(0.4f, 0.7f));
 		}
@@ -446,7 +446,7 @@ public class PopupTeamworkRewardCamera : MonoBehaviour, IPopupCamera
 		{
 			p.loop = false;
 			p.Stop();
-			UnityUtil.SetLayerRecursively(p.gameObject, 14);
+			UnityUtil.SetLayerRecursively(p.gameObject, UnityLayer.Hide);
 		}
 	}
 	

@@ -371,10 +371,10 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 		
 		// The layer swap lights up the icons of the selected mode and dims the others. These lines
 		// need the icon objects to be loaded already.
-		m_objIconTicketLarge.layer = 13;		// Light layer
-		m_objIconTicketSmall.layer = 13;		// Light layer
-		m_objIconCouponLarge.layer = 14;		// Dark layer
-		m_objIconCouponSmall.layer = 14;		// Dark layer
+		m_objIconTicketLarge.layer = UnityLayer.Show_NoInput;		// Light layer
+		m_objIconTicketSmall.layer = UnityLayer.Show_NoInput;		// Light layer
+		m_objIconCouponLarge.layer = UnityLayer.Hide;		// Dark layer
+		m_objIconCouponSmall.layer = UnityLayer.Hide;		// Dark layer
 
 		// 1. 아아템 리셋티켓 보여줌
 		int ticketCount = 0;
@@ -407,10 +407,10 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 
 		m_textResetTip2.LocalizedText = "#ShopResetItemV2_NormalTip";
 
-		m_objIconTicketLarge.layer = 14;		// Dark layer
-		m_objIconTicketSmall.layer = 14;		// Dark layer
-		m_objIconCouponLarge.layer = 13;		// Light layer
-		m_objIconCouponSmall.layer = 13;		// Light layer
+		m_objIconTicketLarge.layer = UnityLayer.Hide;		// Dark layer
+		m_objIconTicketSmall.layer = UnityLayer.Hide;		// Dark layer
+		m_objIconCouponLarge.layer = UnityLayer.Show_NoInput;		// Light layer
+		m_objIconCouponSmall.layer = UnityLayer.Show_NoInput;		// Light layer
 
 		// 2. 아아템 쿠폰 보여줌
 		int couponCount = 0;

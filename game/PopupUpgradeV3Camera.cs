@@ -233,9 +233,9 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		
 		m_tmGlow = m_imgGlow.transform;
 		
-		m_imgGlow.gameObject.layer = 14;
-		m_btnOK.gameObject.layer = 14;
-		m_textOK.gameObject.layer = 14;
+		m_imgGlow.gameObject.layer = UnityLayer.Hide;
+		m_btnOK.gameObject.layer = UnityLayer.Hide;
+		m_textOK.gameObject.layer = UnityLayer.Hide;
 		
 		foreach (ParticleSystem p in m_particles)
 		{
@@ -458,7 +458,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 	{
 		m_hide = true;
 
-		UnityUtil.SetLayerRecursively( m_btnOK, 14 );
+		UnityUtil.SetLayerRecursively( m_btnOK, UnityLayer.Hide );
 		
 		m_panel.Dismiss();
 
@@ -472,7 +472,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		m_delHide();
 		m_textDiffCurVal.gameObject.SetActive(false);
         
-		UnityUtil.SetLayerRecursively( m_textTip, 14 );
+		UnityUtil.SetLayerRecursively( m_textTip, UnityLayer.Hide );
         foreach(ParticleSystem p in PopupShopV7Camera.Instance.m_particleUpgrade)
         {
         	p.Stop();
@@ -511,15 +511,15 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
         {
             scale = 1f;
             posY = m_imgResultTop.gameObject.transform.localPosition.y;
-            UnityUtil.SetLayerRecursively(m_imgDefaultTop.gameObject, 14);
-            UnityUtil.SetLayerRecursively(m_imgResultTop.gameObject, 8);
+            UnityUtil.SetLayerRecursively(m_imgDefaultTop.gameObject, UnityLayer.Hide);
+            UnityUtil.SetLayerRecursively(m_imgResultTop.gameObject, UnityLayer.Show_Input);
         }
         else
         {
             scale = -1f;
             posY = m_imgDefaultTop.gameObject.transform.localPosition.y;
-            UnityUtil.SetLayerRecursively(m_imgDefaultTop.gameObject, 8);
-            UnityUtil.SetLayerRecursively(m_imgResultTop.gameObject, 14);
+            UnityUtil.SetLayerRecursively(m_imgDefaultTop.gameObject, UnityLayer.Show_Input);
+            UnityUtil.SetLayerRecursively(m_imgResultTop.gameObject, UnityLayer.Hide);
         }
         
         pos.y = (posY - (m_imgResultTop.height * 0.5f)) + scale;
@@ -600,11 +600,11 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
  	{
 		if(bResult == true)
 		{
-			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, 14);
-			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, 14);
-			UnityUtil.SetLayerRecursively(m_btnGoldBuy, 14);
-			UnityUtil.SetLayerRecursively(m_btnCashBuy, 14);
-			UnityUtil.SetLayerRecursively(m_btnTicketBuy, 14);
+			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_btnGoldBuy, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_btnCashBuy, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_btnTicketBuy, UnityLayer.Hide);
 			
 			m_textCashBuy.Text = string.Empty;
 			m_textGoldBuy.Text = string.Empty;
@@ -831,13 +831,13 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 
 		foreach(ParticleSystem p in PopupShopV7Camera.Instance.m_particleUpgrade)
 		{
-			p.gameObject.layer = 10;
+			p.gameObject.layer = UnityLayer.ShopModel;
         	p.Play();
 		}
 
 		PopupShopV7Camera.Instance.HideMaterialLock();
-		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = 13;
-		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = 13;
+		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = UnityLayer.Show_NoInput;
+		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = UnityLayer.Show_NoInput;
 		UnityUtil.SetResize2x2( PopupShopV7Camera.Instance.m_imgUpgradeEmpty, 1f );
 		UnityUtil.SetResize2x2( PopupShopV7Camera.Instance.m_imgUpgradeFull, 0f );
 		m_textDiffCurVal.LocalizedText = m_data.ItemDiffNewVal.ToString();
@@ -892,7 +892,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		c.a = 0f;
 		m_imgWhite.Color = c;
 		m_imgWhite.gameObject.SetActive( true );
-		m_imgWhite.gameObject.layer = 13;
+		m_imgWhite.gameObject.layer = UnityLayer.Show_NoInput;
 
 		start = Time.realtimeSinceStartup;
 		do
@@ -919,9 +919,9 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 
 		m_tmIcon.transform.localScale = new Vector3(1f, 1f, 1f);
 
-		UnityUtil.SetLayerRecursively( m_tmGlow, 14 );
-		UnityUtil.SetLayerRecursively( m_imgGlow, 14 );
-		UnityUtil.SetLayerRecursively( m_textTip, 13 );
+		UnityUtil.SetLayerRecursively( m_tmGlow, UnityLayer.Hide );
+		UnityUtil.SetLayerRecursively( m_imgGlow, UnityLayer.Hide );
+		UnityUtil.SetLayerRecursively( m_textTip, UnityLayer.Show_NoInput );
 		
 		foreach(SpriteText text in m_textNameArr)
 		{
@@ -933,8 +933,8 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		{
         	p.Stop();
 		}
-		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = 14;
-		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = 14;
+		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = UnityLayer.Hide;
+		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = UnityLayer.Hide;
 		PopupShopV7Camera.Instance.RestoreMaterialLock();
 
 		string arrow = Localization.Get("#S7_->");
@@ -975,12 +975,12 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			yield return null;
 		} while( timer.IsLive );
         
-		m_imgWhite.gameObject.layer = 14;
+		m_imgWhite.gameObject.layer = UnityLayer.Hide;
 		m_imgWhite.gameObject.SetActive( false );
 
 		foreach( ParticleSystem p in PopupShopV7Camera.Instance.m_particleUpgrade )
 		{
-			p.gameObject.layer = 14;
+			p.gameObject.layer = UnityLayer.Hide;
 		}
 
         StartCoroutine(DiffAfterFail());
@@ -995,7 +995,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		SpriteText[] listText = m_btnOK.GetComponentsInChildren<SpriteText>();
 		SpriteRoot[] listImg = m_btnOK.GetComponentsInChildren<SpriteRoot>();
 
-		UnityUtil.SetLayerRecursively( m_btnOK, 13 );
+		UnityUtil.SetLayerRecursively( m_btnOK, UnityLayer.Show_NoInput );
 
 		timer.Reset(0.3f);
 		do
@@ -1020,7 +1020,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			yield return null;
 		} while( timer.IsLive );
 
-		UnityUtil.SetLayerRecursively( m_btnOK, 8 );
+		UnityUtil.SetLayerRecursively( m_btnOK, UnityLayer.Show_Input );
 
 		UIManager.instance.UnlockInput();
 		m_bNowProgress = false;
@@ -1104,13 +1104,13 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 
 		foreach(ParticleSystem p in PopupShopV7Camera.Instance.m_particleUpgrade)
 		{
-			p.gameObject.layer = 10;
+			p.gameObject.layer = UnityLayer.ShopModel;
         	p.Play();
 		}
         
 		PopupShopV7Camera.Instance.HideMaterialLock();
-		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = 13;
-		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = 13;
+		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = UnityLayer.Show_NoInput;
+		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = UnityLayer.Show_NoInput;
 		UnityUtil.SetResize2x2( PopupShopV7Camera.Instance.m_imgUpgradeEmpty, 1f );
 		UnityUtil.SetResize2x2( PopupShopV7Camera.Instance.m_imgUpgradeFull, 0f );
 		m_textDiffCurVal.LocalizedText = m_data.ItemDiffNewVal.ToString();
@@ -1130,7 +1130,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		c = m_imgWhite.Color;
 		c.a = 0f;
 		m_imgWhite.Color = c;
-		m_imgWhite.gameObject.layer = 13;
+		m_imgWhite.gameObject.layer = UnityLayer.Show_NoInput;
 		
 		float start = Time.realtimeSinceStartup, delta;
 		do
@@ -1158,9 +1158,9 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
         
 		m_tmIcon.transform.localScale = new Vector3(1f, 1f, 1f);
         
-		UnityUtil.SetLayerRecursively( m_tmGlow, 13 );
-		UnityUtil.SetLayerRecursively( m_imgGlow, 13 );
-		UnityUtil.SetLayerRecursively( m_textTip, 13 );
+		UnityUtil.SetLayerRecursively( m_tmGlow, UnityLayer.Show_NoInput );
+		UnityUtil.SetLayerRecursively( m_imgGlow, UnityLayer.Show_NoInput );
+		UnityUtil.SetLayerRecursively( m_textTip, UnityLayer.Show_NoInput );
         
 		foreach(SpriteText text in m_textNameArr)
 		{
@@ -1173,8 +1173,8 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
         	p.Stop();
 		}
         
-		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = 14;
-		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = 14;
+		PopupShopV7Camera.Instance.m_imgUpgradeEmpty.gameObject.layer = UnityLayer.Hide;
+		PopupShopV7Camera.Instance.m_imgUpgradeFull.gameObject.layer = UnityLayer.Hide;
 		PopupShopV7Camera.Instance.RestoreMaterialLock();
 
 
@@ -1223,11 +1223,11 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			yield return null;
 		} while( timer.IsLive );
 
-		m_imgWhite.gameObject.layer = 14;
+		m_imgWhite.gameObject.layer = UnityLayer.Hide;
 
 		foreach( ParticleSystem p in PopupShopV7Camera.Instance.m_particleUpgrade )
 		{
-			p.gameObject.layer = 14;
+			p.gameObject.layer = UnityLayer.Hide;
 		}
 
 		StartCoroutine(ParticleAfter());
@@ -1243,7 +1243,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 		SpriteText[] listText = m_btnOK.GetComponentsInChildren<SpriteText>();
 		SpriteRoot[] listImg = m_btnOK.GetComponentsInChildren<SpriteRoot>();
 
-		UnityUtil.SetLayerRecursively( m_btnOK, 13 );
+		UnityUtil.SetLayerRecursively( m_btnOK, UnityLayer.Show_NoInput );
 
 		timer.Reset(0.3f);
 		do
@@ -1268,7 +1268,7 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			yield return null;
 		} while( timer.IsLive );
 
-		UnityUtil.SetLayerRecursively( m_btnOK, 8 );
+		UnityUtil.SetLayerRecursively( m_btnOK, UnityLayer.Show_Input );
 
 
 
@@ -1420,21 +1420,21 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
         
 		if(OptionInfo.eLanguage == LANGUAGE_OPTION.EN_US)
 		{
-			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, 14);
-			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, 13);
+			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, 13);
-			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, 14);
+			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, UnityLayer.Show_NoInput);
+			UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, UnityLayer.Hide);
 		}
 
 
-        UnityUtil.SetLayerRecursively( m_remainUpgradeTip, 13 );
-        UnityUtil.SetLayerRecursively( m_imgBgLuxuryTipGlow, 13 );
-        UnityUtil.SetLayerRecursively( m_imgRibbon, 13 );
-        UnityUtil.SetLayerRecursively( m_textLuxuryTip, 13 );
-        UnityUtil.SetLayerRecursively( m_textUpgradeResult, 14 );
+        UnityUtil.SetLayerRecursively( m_remainUpgradeTip, UnityLayer.Show_NoInput );
+        UnityUtil.SetLayerRecursively( m_imgBgLuxuryTipGlow, UnityLayer.Show_NoInput );
+        UnityUtil.SetLayerRecursively( m_imgRibbon, UnityLayer.Show_NoInput );
+        UnityUtil.SetLayerRecursively( m_textLuxuryTip, UnityLayer.Show_NoInput );
+        UnityUtil.SetLayerRecursively( m_textUpgradeResult, UnityLayer.Hide );
 
 		m_textNormalTip.gameObject.SetActive(true);
         
@@ -1530,13 +1530,13 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
         
 		Vector3 pos;
 
-		UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, 14);
-		UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, 14);
+		UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_en, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_tmLuxuryTitle_ko, UnityLayer.Hide);
 
-        UnityUtil.SetLayerRecursively( m_imgBgLuxuryTipGlow, 14 );
-        UnityUtil.SetLayerRecursively( m_imgRibbon, 14 );
-        UnityUtil.SetLayerRecursively( m_textLuxuryTip, 14 );
-		UnityUtil.SetLayerRecursively( m_textUpgradeResult, 13 );
+        UnityUtil.SetLayerRecursively( m_imgBgLuxuryTipGlow, UnityLayer.Hide );
+        UnityUtil.SetLayerRecursively( m_imgRibbon, UnityLayer.Hide );
+        UnityUtil.SetLayerRecursively( m_textLuxuryTip, UnityLayer.Hide );
+		UnityUtil.SetLayerRecursively( m_textUpgradeResult, UnityLayer.Show_NoInput );
 
 		m_textNormalTip.gameObject.SetActive(false);
         
@@ -1583,14 +1583,14 @@ public class PopupUpgradeV3Camera : MonoBehaviour, IPopupCamera
 			m_textUpgradeResult.LocalizedText = Localization.Get("#ShopUpgradeSuccessLine");
 			m_textTitle.LocalizedText = "#ShopUpgradeSuccessTitle";
 
-			UnityUtil.SetLayerRecursively( m_remainUpgradeTip, 14 );
+			UnityUtil.SetLayerRecursively( m_remainUpgradeTip, UnityLayer.Hide );
  		}
  		else
  		{
 			m_textUpgradeResult.LocalizedText = "[#C24A2C]" + Localization.Get("#ShopUpgradeFailLine");
 			m_textTitle.LocalizedText = "#ShopUpgradeFailTitle";
 
-			UnityUtil.SetLayerRecursively( m_remainUpgradeTip, 14 );
+			UnityUtil.SetLayerRecursively( m_remainUpgradeTip, UnityLayer.Hide );
 		}
  	}
     

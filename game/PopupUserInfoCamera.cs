@@ -730,7 +730,7 @@ public class PopupUserInfoCamera : MonoBehaviour, IPopupCamera
                 itemInfo.CreateItemInfo( item.m_strItemID, item.m_iUpgrade, 0, true );
                 // Layers 13 and 14 toggle the no-main-pearl text between the two states; the pearl
                 // and empty branches must stay opposite.
-                UnityUtil.SetLayerRecursively( m_textNoMainPearl, 14 );
+                UnityUtil.SetLayerRecursively( m_textNoMainPearl, UnityLayer.Hide );
                 itemInfo.m_delOnSelect2 = DelegateSelectPearlInfo;
             }
             else
@@ -745,7 +745,7 @@ public class PopupUserInfoCamera : MonoBehaviour, IPopupCamera
             if ( i == IDX_Pearl )
             {
                 itemInfo.ResetNone();
-                UnityUtil.SetLayerRecursively( m_textNoMainPearl, 13 );
+                UnityUtil.SetLayerRecursively( m_textNoMainPearl, UnityLayer.Show_NoInput );
             }
 
             itemInfo.m_delOnSelect2 = (FishingItem a, int b) => { };

@@ -562,7 +562,7 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 		else
 		{
 			// 레비 안봄.
-			UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
 		}
 
 		Localization.ResizeToSinglelineText(m_textGold, m_textGold.Text);
@@ -581,13 +581,13 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 		// A negative balance hides the text instead of showing it.
 		if (cur >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLebi.transform, 13);
+			UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Show_NoInput);
 			m_textLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + cur.ToString();
 		}
 		else
 		{
 			// 레비 안봄.
-			UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -605,7 +605,7 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 		else
 		{
 			// 레비 안봄.
-			UnityUtil.SetLayerRecursively(m_textLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLebi.transform, UnityLayer.Hide);
 		}
 	}
 

@@ -293,7 +293,7 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
         case RewardType.Received:
             // Moves the claimed reward icon onto layer 13 so it renders with the shadow overlay
             // shown below.
-            UnityUtil.SetLayerRecursively(m_icon.gameObject, 13);
+            UnityUtil.SetLayerRecursively(m_icon.gameObject, UnityLayer.Show_NoInput);
             m_imgShadow.gameObject.SetActive(true);
             m_btnShortCut.gameObject.SetActive(false);
             m_btnTooltip.gameObject.SetActive(false);

@@ -534,7 +534,7 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 	// 공사중
 	private void ShowConstruction()
 	{
-		UnityUtil.SetLayerRecursively(m_tmMaplockBG, 13);
+		UnityUtil.SetLayerRecursively(m_tmMaplockBG, UnityLayer.Show_NoInput);
 
 		if (m_objConstructionIcon != null)
 			Destroy(m_objConstructionIcon);
@@ -550,7 +550,7 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 
 	private void HideConstruction()
 	{
-		UnityUtil.SetLayerRecursively(m_tmMaplockBG, 14);
+		UnityUtil.SetLayerRecursively(m_tmMaplockBG, UnityLayer.Hide);
 
 		if (m_objConstructionIcon != null)
 			Destroy(m_objConstructionIcon);
@@ -835,13 +835,13 @@ public class PopupWorldmapCamera : MonoBehaviour, IPopupCamera
 		if (m_eBtnState == BtnState.Unlock
 			|| m_eBtnState == BtnState.NextMap)
 		{
-			UnityUtil.SetLayerRecursively(m_imgBlueBtn, 8);
-			UnityUtil.SetLayerRecursively(m_imgGrayBtn, 14);
+			UnityUtil.SetLayerRecursively(m_imgBlueBtn, UnityLayer.Show_Input);
+			UnityUtil.SetLayerRecursively(m_imgGrayBtn, UnityLayer.Hide);
 		}
 		else if (m_eBtnState == BtnState.Lock)
 		{
-			UnityUtil.SetLayerRecursively(m_imgBlueBtn, 14);
-			UnityUtil.SetLayerRecursively(m_imgGrayBtn, 8);
+			UnityUtil.SetLayerRecursively(m_imgBlueBtn, UnityLayer.Hide);
+			UnityUtil.SetLayerRecursively(m_imgGrayBtn, UnityLayer.Show_Input);
 		}
 	}
 

@@ -304,7 +304,7 @@ public class RodObject : MonoBehaviour
 		m_fPullMagnitude			= (m_tmThis.position - m_tmPullDummy.position).magnitude;
 
 		// 레이어 설정
-		UnityUtil.SetLayerRecursively(m_tmThis, 18);
+		UnityUtil.SetLayerRecursively(m_tmThis, UnityLayer.Second_Object);
 	}
 
 	// 초기화

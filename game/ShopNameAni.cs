@@ -96,7 +96,7 @@ public class ShopNameAni : MonoBehaviour {
 		}	
 		
 		// Layer 13 shows the panel and layer 14 hides it, as End and the fade text use them.
-		UnityUtil.SetLayerRecursively(m_panel.gameObject, 13);
+		UnityUtil.SetLayerRecursively(m_panel.gameObject, UnityLayer.Show_NoInput);
 		
 		// The panel waits 0.8 s after the color and layer are set before it is brought in.
 		yield return new WaitForSeconds(0.8f);
@@ -106,6 +106,6 @@ public class ShopNameAni : MonoBehaviour {
 	
 	public void End()
 	{
-		UnityUtil.SetLayerRecursively(m_panel.gameObject, 14);
+		UnityUtil.SetLayerRecursively(m_panel.gameObject, UnityLayer.Hide);
 	}
 }

@@ -91,7 +91,7 @@ public class ShopV7TabButton
     // The limited tag shows only on the Etc tab in the guild shop. It is re-evaluated on every
     // Toggle because s_box can change.
     bool active = ShopPanel.s_box == Box.GuildShop && this.m_category == Category.Etc;
-    UnityUtil.SetLayerRecursively(m_imgLimited, 13);
+    UnityUtil.SetLayerRecursively(m_imgLimited, UnityLayer.Show_NoInput);
     TransformUtil.LocalPositionX(this.m_imgLimited.transform, -(this.m_bg.width * 0.5f + 0.1f));
     this.m_imgLimited.gameObject.SetActive(active);
   }
@@ -151,7 +151,7 @@ public class ShopV7TabButton
   public void Hide()
   {
     this.m_button.gameObject.SetActive(false);
-    UnityUtil.SetLayerRecursively(m_button, 14);
+    UnityUtil.SetLayerRecursively(m_button, UnityLayer.Hide);
   }
 
   public void Show()
@@ -227,7 +227,7 @@ public class ShopV7TabButton
     this.m_scriptNameAni.Toggle(this.m_bTabOn);
     if (this.m_objUpgradeMark == null)
       return;
-    UnityUtil.SetLayerRecursively(this.m_objUpgradeMark, this.m_bTabOn ? 14 : 13);
+    UnityUtil.SetLayerRecursively(this.m_objUpgradeMark, this.m_bTabOn ? UnityLayer.Hide : UnityLayer.Show_NoInput);
   }
 
   private void QuestMarkEventHandler(object sender, QuestMarkEventArgs arg)
@@ -294,7 +294,7 @@ public class ShopV7TabButton
     {
       if (this.m_objQuestMark == null)
         this.m_objQuestMark = UnityUtil.LoadQuestMark(this.m_button.transform, new Vector3(0.0f, 0.0f, -2.5f));
-      UnityUtil.SetLayerRecursively(this.m_objQuestMark, 13);
+      UnityUtil.SetLayerRecursively(this.m_objQuestMark, UnityLayer.Show_NoInput);
       // The mark stays hidden on the selected tab even when a quest applies.
       GameObjectUtil.SmartActive(this.m_objQuestMark, !this.m_bTabOn);
     }
@@ -317,8 +317,8 @@ public class ShopV7TabButton
     if (mb == null)
       return;
     if (mb.GetType() == typeof (UIButton))
-      mb.gameObject.layer = show ? 8 : 13;
+      mb.gameObject.layer = show ? UnityLayer.Show_Input : UnityLayer.Show_NoInput;
     else
-      mb.gameObject.layer = show ? 13 : 14;
+      mb.gameObject.layer = show ? UnityLayer.Show_NoInput : UnityLayer.Hide;
   }
 }

@@ -288,7 +288,7 @@ public class SimpleEnvLoader : MonoBehaviour
 			//	착륙1용 라이트가 없다..... -_-;
 			//	착륙1용 라이트 생성을 위해 MainLight를 복제
 			GameObject objLanding1Light = Instantiate(m_tmMainLight.gameObject);
-            objLanding1Light.layer = 18;
+            objLanding1Light.layer = UnityLayer.Second_Object;
 			m_tm1stLandingLight = objLanding1Light.transform;
 			//이름을 바꾼다.
 			m_tm1stLandingLight.name  = "LandingLight1st";
@@ -306,7 +306,7 @@ public class SimpleEnvLoader : MonoBehaviour
 			
 			//	착륙2용 라이트 생성을 위해 마찬가지
 			GameObject objLanding2Light = Instantiate(m_tmMainLight.gameObject);
-            objLanding2Light.layer = 18;
+            objLanding2Light.layer = UnityLayer.Second_Object;
 			m_tm2ndLandingLight = objLanding2Light.transform;
 			m_tm2ndLandingLight.name  = "LandingLight2nd";
 			m_tm2ndLandingLight.parent = m_objMap.transform;

@@ -84,9 +84,9 @@ public class SkillPanelManager : MonoBehaviour {
 	
 	public void ShowPracticeTitle() {
 		m_textPracticeTitleMini.LocalizedText = "#SkillPractice_" + GameData.GetSkillPracticeData(SkillInfo.GetCurrSkillType()).m_strCategory + "_" + SkillInfo.GetCurrSkillType().ToString();
-		UnityUtil.SetLayerRecursively (m_objPracticeTitleMiniBar.transform, 13);
+		UnityUtil.SetLayerRecursively (m_objPracticeTitleMiniBar.transform, UnityLayer.Show_NoInput);
 		if (!m_bShowMiniTitle) {
-			UnityUtil.SetLayerRecursively (m_objPracticeTitleMiniBar.transform, 14);
+			UnityUtil.SetLayerRecursively (m_objPracticeTitleMiniBar.transform, UnityLayer.Hide);
 		}
 		HidePracticeSelectTitle();
 		

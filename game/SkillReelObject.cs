@@ -24,6 +24,6 @@ public class SkillReelObject : MonoBehaviour
 	{
 		m_tmThis = transform;
 		m_tmReelGuide = Singleton<InGameSkillProc>.Instance.m_RodObject.GetReelGuide();
-        UnityUtil.SetLayerRecursively(m_tmThis, 18);
+        UnityUtil.SetLayerRecursively(m_tmThis, UnityLayer.Second_Object);
 	}
 }

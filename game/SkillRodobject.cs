@@ -306,7 +306,7 @@ public class SkillRodObject : MonoBehaviour
         // in RodPosition.
         m_fPullMagnitude = (m_tmThis.position - m_tmPullDummy.position).magnitude;
 
-        UnityUtil.SetLayerRecursively(m_tmThis, 18);
+        UnityUtil.SetLayerRecursively(m_tmThis, UnityLayer.Second_Object);
     }
 
     void Reset()

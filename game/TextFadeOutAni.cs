@@ -63,7 +63,7 @@ public class TextFadeOutAni : MonoBehaviour {
 	public void Init()
 	{
 		gameObject.SetActive(false);
-		UnityUtil.SetLayerRecursively(gameObject, 14);
+		UnityUtil.SetLayerRecursively(gameObject, UnityLayer.Hide);
 		
 		m_aniFadeOut = new TimeAnimation(0.5f, DelegateAniFadeOut);
 		m_aniFadeOut.HideJust();
@@ -96,7 +96,7 @@ public class TextFadeOutAni : MonoBehaviour {
 	void Show()
 	{
 		gameObject.SetActive(true);
-		UnityUtil.SetLayerRecursively(gameObject, 13);
+		UnityUtil.SetLayerRecursively(gameObject, UnityLayer.Show_NoInput);
        	transform.localScale = Vector3.one;
 	}
 	
@@ -106,7 +106,7 @@ public class TextFadeOutAni : MonoBehaviour {
 	void Hide()
 	{
 		gameObject.SetActive(false);
-		UnityUtil.SetLayerRecursively(gameObject, 14);
+		UnityUtil.SetLayerRecursively(gameObject, UnityLayer.Hide);
        	transform.localScale = Vector3.zero;
 	}
 }

@@ -167,8 +167,8 @@ public class ToolTip : MonoBehaviour
 		float max_s = 1.0f;
 		Vector3 s = Vector3.zero;
 		Color c = new Color(1.0f, 1.0f, 1.0f, 0.0f);
-		m_img.gameObject.layer = 13;
-		m_txt.gameObject.layer = 13;
+		m_img.gameObject.layer = UnityLayer.Show_NoInput;
+		m_txt.gameObject.layer = UnityLayer.Show_NoInput;
 		
 		m_btn.scriptWithMethodToInvoke = this;
 		
@@ -207,8 +207,8 @@ public class ToolTip : MonoBehaviour
 		float max_s = 1.0f;
 		Vector3 s = Vector3.zero;
 		Color c = new Color(1.0f, 1.0f, 1.0f, 0.0f);
-		m_img.gameObject.layer = 13;
-		m_txt.gameObject.layer = 13;
+		m_img.gameObject.layer = UnityLayer.Show_NoInput;
+		m_txt.gameObject.layer = UnityLayer.Show_NoInput;
 		
 		TimeHolder timer = new TimeHolder(0.15f);
 		do {

@@ -32,7 +32,7 @@ public class UIAfterEffect : MonoBehaviour
         // an effect runs.
         m_go = Object.Instantiate(gameObject);
         m_go.name = this.name + "_effect";
-        UnityUtil.SetLayerRecursively(m_go, 14);
+        UnityUtil.SetLayerRecursively(m_go, UnityLayer.Hide);
         
 		// The copy's own UIAfterEffect is removed so the clone does not spawn another clone in its
 		// Start.
@@ -83,7 +83,7 @@ public class UIAfterEffect : MonoBehaviour
 		yield return null;
 		
 		Vector3 s = new Vector3(1,1,1);
-		m_go.layer = 13;
+		m_go.layer = UnityLayer.Show_NoInput;
 		
 		m_spr.Color = c;
 		m_tm.localScale = s;
@@ -106,7 +106,7 @@ public class UIAfterEffect : MonoBehaviour
 			yield return null;
 		}while(r < 1.0f);
 		
-		m_go.layer = 14;
+		m_go.layer = UnityLayer.Hide;
 		
 		m_show = false;
 	}
@@ -118,7 +118,7 @@ public class UIAfterEffect : MonoBehaviour
 		yield return null;
 		
 		Vector3 s = new Vector3(1,1,1);
-		m_go.layer = 13;
+		m_go.layer = UnityLayer.Show_NoInput;
 		
 		m_txt.LocalizedText = m_txtSrc.Text;
 		m_txt.Color = c;
@@ -151,7 +151,7 @@ public class UIAfterEffect : MonoBehaviour
 			yield return null;
 		}while(r < 1.0f);
 		
-		m_go.layer = 14;
+		m_go.layer = UnityLayer.Hide;
 		
 		m_show = false;
 	}

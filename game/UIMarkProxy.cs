@@ -169,14 +169,14 @@ public class UIMarkProxy
     {
         t.gameObject.SetActive(true);
 
-        UnityUtil.SetLayerRecursively(t, 13);
+        UnityUtil.SetLayerRecursively(t, UnityLayer.Show_NoInput);
     }
 
     void HideInternal(Transform t)
     {
         t.gameObject.SetActive(false);
 
-        UnityUtil.SetLayerRecursively(t, 14);
+        UnityUtil.SetLayerRecursively(t, UnityLayer.Hide);
     }
 
     public void HideMark(MarkType t)

@@ -102,14 +102,14 @@ public class UIRadioButton : MonoBehaviour
 			case UIRadioButtonState.Select:
 				m_imgSelect.gameObject.SetActive(true);
 				m_imgUnSelect.gameObject.SetActive(false);
-				UnityUtil.SetLayerRecursively(m_imgSelect, 13);
-				UnityUtil.SetLayerRecursively(m_imgUnSelect, 14);
+				UnityUtil.SetLayerRecursively(m_imgSelect, UnityLayer.Show_NoInput);
+				UnityUtil.SetLayerRecursively(m_imgUnSelect, UnityLayer.Hide);
 				break;
 			case UIRadioButtonState.Unselect:
 				m_imgSelect.gameObject.SetActive(false);
 				m_imgUnSelect.gameObject.SetActive(true);
-				UnityUtil.SetLayerRecursively(m_imgSelect, 14);
-				UnityUtil.SetLayerRecursively(m_imgUnSelect, 13);
+				UnityUtil.SetLayerRecursively(m_imgSelect, UnityLayer.Hide);
+				UnityUtil.SetLayerRecursively(m_imgUnSelect, UnityLayer.Show_NoInput);
 				break;
 		}		
 	}

@@ -712,7 +712,7 @@ public class UnityUtil
 		Transform tm = ret.transform;
 			// The instance's layer is set to 13 before parenting. Only the root object is changed
 			// here, not its children.
-			ret.layer = 13;
+			ret.layer = UnityLayer.Show_NoInput;
 		tm.parent = tmParent;	
 			tm.localPosition = vPos;
 		
@@ -2109,13 +2109,13 @@ public class UnityUtil
     {
 		if( evt == POINTER_INFO.INPUT_EVENT.PRESS )
 		{
-			cover.layer = 13;
+			cover.layer = UnityLayer.Show_NoInput;
 		}
 		else if( evt == POINTER_INFO.INPUT_EVENT.TAP ||
 				evt == POINTER_INFO.INPUT_EVENT.RELEASE ||
 				evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF )
 		{
-			cover.layer = 14;
+			cover.layer = UnityLayer.Hide;
 		}
     }
 
@@ -2316,7 +2316,7 @@ public class UnityUtil
     {
         for (int i = 0; i < tm.childCount; ++i)
         {
-            if (13 == tm.GetChild(i).gameObject.layer)
+            if (UnityLayer.Show_NoInput == tm.GetChild(i).gameObject.layer)
             {
                 return true;
             }

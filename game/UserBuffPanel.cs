@@ -256,7 +256,7 @@ public class UserBuffPanel : MonoBehaviour, ITopbar
 			}
 
 			// Moves the No button to layer 8. The success popup uses 14 for the same button.
-			UnityUtil.SetLayerRecursively(popup.m_buttonNo, 8);
+			UnityUtil.SetLayerRecursively(popup.m_buttonNo, UnityLayer.Show_Input);
 
 			popup.m_delegateHide = ( a ) =>
 			{
@@ -324,7 +324,7 @@ public class UserBuffPanel : MonoBehaviour, ITopbar
 				popup.m_textContents.LocalizedText = "#Guild_Buff_Activated";
 				popup.m_buttonYes.LocalizedText = "#ButtonOK";
 				popup.m_textTitle.LocalizedText = "#BuyComplete";
-				UnityUtil.SetLayerRecursively( popup.m_buttonNo, 14 );
+				UnityUtil.SetLayerRecursively( popup.m_buttonNo, UnityLayer.Hide );
 				
 				popup.m_delegateHide = ( a ) => {
 					// do nothing

@@ -386,7 +386,7 @@ public class UserInfoDefComponent : MonoBehaviour, UserInfoComponent
                     // 14.
                     if (tex != null)
                     {
-                        UnityUtil.SetLayerRecursively(m_picCountry, 13);
+                        UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Show_NoInput);
                         Renderer rendererMat = m_picCountry.GetComponent<Renderer>();
                         if (rendererMat != null)
                         {
@@ -395,7 +395,7 @@ public class UserInfoDefComponent : MonoBehaviour, UserInfoComponent
                     }
                     else
                     {
-                        UnityUtil.SetLayerRecursively(m_picCountry, 14);
+                        UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Hide);
                     }
                 }
             });

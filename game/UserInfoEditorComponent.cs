@@ -265,7 +265,7 @@ public class UserInfoEditorComponent : MonoBehaviour, UserInfoComponent
 				{
 					// Layer 13 shows the flag; a null texture moves it to layer 14 so it is not
 					// drawn.
-					UnityUtil.SetLayerRecursively(m_picCountry, 13);
+					UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Show_NoInput);
 					Renderer r = m_picCountry.GetComponent<Renderer>();
 					if( r != null )
 					{
@@ -274,7 +274,7 @@ public class UserInfoEditorComponent : MonoBehaviour, UserInfoComponent
 				}
 				else
 				{	// 국기 텍스쳐가 널인경우 안보여지도록 레이어 변경
-					UnityUtil.SetLayerRecursively(m_picCountry, 14);
+					UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Hide);
 				}
 			}
 		});	

@@ -24,7 +24,7 @@ public class WhiteOut : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// 백 라이트 레이어로 설정.
-		UnityUtil.SetLayerRecursively(m_imgWhite, 14);
+		UnityUtil.SetLayerRecursively(m_imgWhite, UnityLayer.Hide);
 		
 		// 페이드인 현재 시간도 0으로.
 		m_fElapsedTime = 0.0f;
@@ -77,7 +77,7 @@ public class WhiteOut : MonoBehaviour {
 		m_fElapsedTime = 0.0f;
 		
 		// 퍼스트 레이어.
-		UnityUtil.SetLayerRecursively(m_imgWhite, 13);
+		UnityUtil.SetLayerRecursively(m_imgWhite, UnityLayer.Show_NoInput);
 		
 		// 화면에 가득차게 늘림.
 		UnityUtil.SetFullSizeMore(m_imgWhite, 5.0f);
@@ -127,7 +127,7 @@ public class WhiteOut : MonoBehaviour {
 	
 	private void UpdateDismiss() {
 		// 예전 레이어로 복구하기
-		UnityUtil.SetLayerRecursively(m_imgWhite, 14);
+		UnityUtil.SetLayerRecursively(m_imgWhite, UnityLayer.Hide);
 		
 		SetWhiteOutState(WHITE_OUT_STATE.Idle);
 	}

@@ -1149,8 +1149,8 @@ public class WorldMapUI : MonoBehaviour
 		else
 			UnityUtil.ChangeButtonAlpha(m_btnNextMap, 1.0f);
 
-		UnityUtil.SetLayerRecursively(m_btnNextMap, 13);
-		UnityUtil.SetLayerRecursively(m_btnPrevMap, 13);
+		UnityUtil.SetLayerRecursively(m_btnNextMap, UnityLayer.Show_NoInput);
+		UnityUtil.SetLayerRecursively(m_btnPrevMap, UnityLayer.Show_NoInput);
 	}
 
 	void ResetLvFlag()

@@ -26,7 +26,7 @@ public static class TimerUtil
                 GameObject.DontDestroyOnLoad(obj);
             }
 
-            obj.layer = 14;
+            obj.layer = UnityLayer.Hide;
             // A component is added only when s_instance is null, so repeated access does not stack
             // clocks.
             s_instance = obj.AddComponent<TimerClock>();
