@@ -1956,8 +1956,7 @@ public class GuildInfo
 				}
 				else if (eType == eGUILD_SHOW_POPUP.NONE || eType == eGUILD_SHOW_POPUP.CREATE)
 				{
-					// Same threshold as LIMIT_LEVEL.
-					if (UserInfo.Data.m_iLevel < 17)
+					if (UserInfo.Data.m_iLevel < LIMIT_LEVEL)
 					{
 						GuildTutInfo.ShowLimitLevel();
 					}

@@ -792,7 +792,7 @@ public class GuildInfoV2Panel : MonoBehaviour
 
         // The scrollbar is hidden when there are fewer than seven entries, which is the number of
         // log rows visible at once (canViewLogItem). It is never re-shown here.
-        if( m_logDataList.Count < 7 )
+        if( m_logDataList.Count < canViewLogItem )
         {
             m_guildLogScrollBar.SetActive( false );
         }
