@@ -67,7 +67,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 		// and frames every frame.
 		if (m_eUIType == AquaShopUIType.SoldOut)
 		{
-			UnityUtil.SetLayerRecursively (m_spriteIconGold, 14);
+			UnityUtil.SetLayerRecursively (m_spriteIconGold, UnityLayer.Hide);
 			m_textBuyBtnName.transform.localPosition = new Vector3(0, 0, -0.1f );
 			Localization.SetSpriteText( m_textBuyBtnName, "#BuyComplete");
 			
@@ -103,7 +103,7 @@ public class BuyAquaListInfo : MonoBehaviour {
 		m_spriteIconGold.PlayAnim( iAnimIndex );
 		m_spriteIconGold.PauseAnim();
 		
-		if ( (int)m_eUIType == (int)AquaShopUIType.Buy)
+		if (m_eUIType == (int)AquaShopUIType.Buy)
 			m_textBuyBtnName.Color = new Color(1, 0.87f, 0 );
 		else
 			m_textBuyBtnName.Color = new Color(0.5f, 0.5f, 0.5f);

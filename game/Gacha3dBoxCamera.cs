@@ -348,8 +348,8 @@ public class Gacha3dBoxCamera : MonoBehaviour
                     Destroy(m_objKey);
                     m_objKey = null;
                 }
-                m_objKey = Instantiate(result.go) as GameObject;
-                m_objKey.layer = 9;
+                m_objKey = Instantiate(result.go);
+                m_objKey.layer = UnityLayer.Fish;
 
                 if (m_objKeyParent != null)
                 {

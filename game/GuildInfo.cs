@@ -1606,7 +1606,7 @@ public class GuildInfo
 			myGold = 100 / guild.m_listMember.Count;
 			return myGold.ToString();
 		}
-		float percent = (float)myGold / (float)totalGold * 100f;
+		float percent = myGold / (float)totalGold * 100f;
 		return string.Format("{0:0}", percent);
 	}
 
@@ -1956,8 +1956,7 @@ public class GuildInfo
 				}
 				else if (eType == eGUILD_SHOW_POPUP.NONE || eType == eGUILD_SHOW_POPUP.CREATE)
 				{
-					// Same threshold as LIMIT_LEVEL.
-					if (UserInfo.Data.m_iLevel < 17)
+					if (UserInfo.Data.m_iLevel < LIMIT_LEVEL)
 					{
 						GuildTutInfo.ShowLimitLevel();
 					}
@@ -1987,8 +1986,8 @@ public class GuildInfo
 						};
 						// Head and "no" button are moved to specific rendering layers before
 						// showing.
-						UnityUtil.SetLayerRecursively(noticePopup.m_tmHead, 8);
-						UnityUtil.SetLayerRecursively(noticePopup.m_buttonNo, 14);
+						UnityUtil.SetLayerRecursively(noticePopup.m_tmHead, UnityLayer.Show_Input);
+						UnityUtil.SetLayerRecursively(noticePopup.m_buttonNo, UnityLayer.Hide);
 						noticePopup.Show();
 					}
 					else

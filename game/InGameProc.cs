@@ -417,7 +417,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		// A hidden text mesh on layer 14, linked to the dynamic font and filled with cached text.
 		// It stays alive until Exit destroys it.
 		m_goDummyTextMesh = new GameObject("DummyTextMesh");
-		m_goDummyTextMesh.layer = 14;
+		m_goDummyTextMesh.layer = UnityLayer.Hide;
 		m_goDummyTextMesh.transform.localScale = Vector3.one * 0.1f;
 		TextMesh textMesh = m_goDummyTextMesh.AddComponent<TextMesh>();
 		DynamicFontLoader.Link(textMesh);
@@ -537,7 +537,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		MapLoader.LoadMap(MapInfo.currentMap.m_strFileName,
 			delegate (MapLoaderResult result)
 		{
-			m_objMap = Instantiate(result.goMap) as GameObject;
+			m_objMap = Instantiate(result.goMap);
 			m_objMap.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 			// The water script needs the child named msh_wave000. If it is missing, the loading
 			// state never advances and loading stays on this step.
@@ -1083,7 +1083,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 		MapLoader.LoadBoat(strBoatFileName, delegate (MapLoaderResult result)
 		{
-			m_objBoat = Instantiate(result.goBoat) as GameObject;
+			m_objBoat = Instantiate(result.goBoat);
 			m_objBoat.AddComponent<BoatObject>();
 			m_bLoadEndBoad = true;
 		});
@@ -1208,8 +1208,8 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 		// The two landing lights are clones of the main light, on layer 18 and parented to the
 		// map. They therefore go away when Exit destroys the map.
-		GameObject landing1stLight = Instantiate(m_tmMainLight.gameObject) as GameObject;
-		landing1stLight.layer = 18;
+		GameObject landing1stLight = Instantiate(m_tmMainLight.gameObject);
+		landing1stLight.layer = UnityLayer.Second_Object;
 		m_tm1stLandingLight = landing1stLight.transform;
 		m_tm1stLandingLight.name = "LandingLight1st";
 		m_tm1stLandingLight.parent = m_objMap.transform;
@@ -1221,8 +1221,8 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		m_tm1stLandingLight.GetComponent<Light>().cullingMask = 262656;
 
 
-		GameObject landing2ndLight = Instantiate(m_tmMainLight.gameObject) as GameObject;
-		landing2ndLight.layer = 18;
+		GameObject landing2ndLight = Instantiate(m_tmMainLight.gameObject);
+		landing2ndLight.layer = UnityLayer.Second_Object;
 		m_tm2ndLandingLight = landing2ndLight.transform;
 		m_tm2ndLandingLight.name = "LandingLight2nd";
 		m_tm2ndLandingLight.parent = m_objMap.transform;
@@ -1538,7 +1538,7 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 			}
 			else
 			{
-				GameObject objNewFish = Instantiate(result.go) as GameObject;
+				GameObject objNewFish = Instantiate(result.go);
 				if (objNewFish == null)
 				{
 					DebugUtil.LogError("Error! objNewFish == null");

@@ -210,7 +210,7 @@ public class InGameSkillPanel : MonoBehaviour
 		case TimeAnimation.Ani.EndHide:
 			// When hidden, the record object is moved to another layer. Showing it moves it back
 			// before the fade.
-			UnityUtil.SetLayerRecursively(m_objRecord, 14);
+			UnityUtil.SetLayerRecursively(m_objRecord, UnityLayer.Hide);
 			break;
 		case TimeAnimation.Ani.BeginShow:
 			UnityUtil.SetLayerRecursively(m_objRecord, 13);
@@ -319,7 +319,7 @@ public class InGameSkillPanel : MonoBehaviour
 		m_uiCamera = GameObject.FindWithTag("UICamera").GetComponent<Camera>();
 		// The inverse screen width is cached so the swipe distance can be turned into a screen
 		// fraction with a multiply.
-		m_fInvScreenWidth = 1f / (float)m_uiCamera.pixelWidth;
+		m_fInvScreenWidth = 1f / m_uiCamera.pixelWidth;
 		Transform transform = m_spriteReelButton.transform;
 		Vector3 vReelButtonPos = TackleData.vReelButtonPos;
 		// The reel sprite sits at z = 1, while the cast, start and push sprites below reuse the
@@ -1178,13 +1178,13 @@ public class InGameSkillPanel : MonoBehaviour
 	{
 		// The layer change and the callback run a tenth of a second after the call.
 		yield return new WaitForSeconds(0.1f);
-		UnityUtil.SetLayerRecursively(GetTransform(), 8);
+		UnityUtil.SetLayerRecursively(GetTransform(), UnityLayer.Show_Input);
 		delShowAfter();
 	}
 
 	public void HideReelButtonInTutorial()
 	{
-		UnityUtil.SetLayerRecursively(GetTransform(), 14);
+		UnityUtil.SetLayerRecursively(GetTransform(), UnityLayer.Hide);
 	}
 
 	public void SetReelUIAniState(REEL_UI_ANI_STATE eState)
@@ -1661,7 +1661,7 @@ public class InGameSkillPanel : MonoBehaviour
 			Vector3 localScale = m_tmReelButton.localScale;
 			// This returns true when the button is missing or already at or above the maximum, so
 			// callers waiting on it move on immediately.
-			if (!((double)localScale.x >= (double)fScaleMax))
+			if (!(localScale.x >= (double)fScaleMax))
 			{
 				localScale += Vector3.one * (Time.deltaTime * fSpeedPerSec);
 				if (localScale.x > fScaleMax)
@@ -1681,7 +1681,7 @@ public class InGameSkillPanel : MonoBehaviour
 		if (m_tmReelButton != null)
 		{
 			Vector3 localScale = m_tmReelButton.localScale;
-			if (!((double)localScale.x <= (double)fScaleMin))
+			if (!(localScale.x <= (double)fScaleMin))
 			{
 				localScale -= Vector3.one * (Time.deltaTime * fSpeedPerSec);
 				if (localScale.x < fScaleMin)

@@ -175,7 +175,7 @@ public class IntroMovie : MonoBehaviour
     {
       if( gameobj != null )
       {
-        m_objIntroMap = Instantiate(gameobj) as GameObject;
+        m_objIntroMap = Instantiate(gameobj);
         m_objIntroMap.transform.parent = m_objParent.transform;
 
         // This null check comes after the transform has already been used on the line above.
@@ -275,7 +275,7 @@ public class IntroMovie : MonoBehaviour
     {
       if( gameobj != null )
       {
-        m_objIntroBoat = Instantiate(gameobj) as GameObject;
+        m_objIntroBoat = Instantiate(gameobj);
         m_objIntroBoat.transform.parent = m_objParent.transform;
         m_objIntroBoat.AddComponent<IntroBoatObject>();
       }
@@ -304,9 +304,9 @@ public class IntroMovie : MonoBehaviour
 
 
     // 0. LandingLight, LandingLight, LandingLight
-    GameObject firstlight = (GameObject)GameObject.Instantiate( m_tmMainLight.gameObject );
+    GameObject firstlight = GameObject.Instantiate( m_tmMainLight.gameObject );
     firstlight.transform.parent = m_objParent.transform;
-    firstlight.layer = 18;
+    firstlight.layer = UnityLayer.Second_Object;
 
     m_tm1stLandingLight = firstlight.transform;
     m_tm1stLandingLight.name = "LandingLight1st";
@@ -327,9 +327,9 @@ public class IntroMovie : MonoBehaviour
 
 
     // 1. LandingLight, LandingLight, LandingLight
-    GameObject secnlight = (GameObject)GameObject.Instantiate( m_tmMainLight.gameObject );
+    GameObject secnlight = GameObject.Instantiate( m_tmMainLight.gameObject );
     secnlight.transform.parent = m_objParent.transform;
-    secnlight.layer = 18;
+    secnlight.layer = UnityLayer.Second_Object;
 
     m_tm2ndLandingLight = secnlight.transform;
     m_tm2ndLandingLight.name = "LandingLight2nd";
@@ -492,7 +492,7 @@ public class IntroMovie : MonoBehaviour
     {
       if( gameobj != null )
       {
-        m_objIntroFish = Instantiate(gameobj) as GameObject;
+        m_objIntroFish = Instantiate(gameobj);
 
         if( m_objIntroFish == null )
         {
@@ -594,7 +594,7 @@ public class IntroMovie : MonoBehaviour
     }
 
     // The fish and all its children are moved to layer 9 at the moment of the bite.
-    UnityUtil.SetLayerRecursively(m_objIntroFish, 9);
+    UnityUtil.SetLayerRecursively(m_objIntroFish, UnityLayer.Fish);
     
     SetIntroMovieState( INTRO_STATE.Hooking );
   }

@@ -43,7 +43,7 @@ partial class PhpManager : MonoBehaviour
         {
             if (instance == null) {
                 GameObject go = new GameObject("@PhpManager");
-                go.layer = 14;
+                go.layer = UnityLayer.Hide;
                 instance = go.AddComponent<PhpManager>();
                 instance.m_is_instance = true;
                 instance.SetGatewayURL(GatewaySetting("http://gateway.game.example/fs_html/gateway.php"));
@@ -138,15 +138,13 @@ partial class PhpManager : MonoBehaviour
     public static FishingReqBuyCashItem NewFishingReqBuyCashItem
     {
         get{
-            FishingReqBuyCashItem ret = new FishingReqBuyCashItem();
-            return ret;
+            return new FishingReqBuyCashItem();
         }
     }
     public static FishingReqGuildShopBuy NewFishingReqBuyGuildItem
     {
         get {
-            var ret = new FishingReqGuildShopBuy();
-            return ret;
+            return new FishingReqGuildShopBuy();
         }
     }
     void OnDestroy()
@@ -353,8 +351,8 @@ partial class PhpManager : MonoBehaviour
         j = 0;
         for(i = 0; i < bin.Length; ++i) {
             j = (j + i + key_enc) % 256;
-            int key = (int)TABLE[j];
-            int data= (int)bin[i];
+            int key = TABLE[j];
+            int data= bin[i];
             int ret = data ^ key;
             bin[i] = (byte)ret;
         }
@@ -405,8 +403,8 @@ partial class PhpManager : MonoBehaviour
         int j = 0;
         for(int i = 0; i < bin.Length; ++i) {
             j = (j + i + key_dec) % 256;
-            int enc = (int)PhpManagerUtil.EncryptTable[j];
-            int data= (int)bin[i];
+            int enc = PhpManagerUtil.EncryptTable[j];
+            int data= bin[i];
             int ret = data ^ enc;
             bin[i] = (byte)ret;
         }

@@ -162,7 +162,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 				break;
 			}
 
-			GameObject ashleyItem = GameObject.Instantiate(objAshleyItem) as GameObject;
+			GameObject ashleyItem = GameObject.Instantiate(objAshleyItem);
 			ashleyItem.transform.parent = m_panel.gameObject.transform;
 			// Two rows of three: i=4 gives x=1, y=1, so localPosition (0, -5, -0.1).
 			int x = i % 3;
@@ -189,7 +189,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 		else
 		{
 			// Layer 14 hides the balance text; layer 13 (see UpdateCurLebi) shows it.
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 
 		m_textTitle.maxWidth = 82;
@@ -417,7 +417,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 
         // 이쁘게 조절
@@ -443,7 +443,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 	public void SetExp()
@@ -549,19 +549,19 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 	{
 		int nLebi = 0;
 		// The cast lets Unity's overloaded null check catch a destroyed plugin component.
-		if(((MonoBehaviour)PluginManager.Instance.InAppPlugIn) != null)
+		if(PluginManager.Instance.InAppPlugIn != null)
 		{
 			nLebi = PluginManager.Instance.InAppPlugIn.iapRequestBalance(UserInfo.HubUID.ToString());			
 		}
 
 		if(nLebi >= 0)
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 13);			
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Show_NoInput);			
 			m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + nLebi.ToString();
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, 14);			
+			UnityUtil.SetLayerRecursively(m_textLastLebi.transform, UnityLayer.Hide);			
 		}
 	}
 

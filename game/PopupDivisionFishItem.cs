@@ -631,7 +631,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 					// missing model still shows something and the callbacks below still run.
 					result.go = Resources.Load("FishSilhouette/Prefabs/Fi_0006_01") as GameObject;
 				}
-				go = Instantiate(result.go) as GameObject;
+				go = Instantiate(result.go);
 
 				#region Check Status
 				string shader = string.Empty;
@@ -653,7 +653,7 @@ public class PopupDivisionFishItem : MonoBehaviour
 				
 				// The model is first put on raw layer 14; LoadFishAfter then moves it to the UI or
 				// overlay layer that matches the item's state.
-				UnityUtil.SetLayerRecursively(go.transform, 14);
+				UnityUtil.SetLayerRecursively(go.transform, UnityLayer.Hide);
 
 				Transform tmObj = go.transform;
 

@@ -121,7 +121,7 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 				// The flag is moved to layer 13 only when a texture arrives, but the texture is
 				// applied even when it is null.
 				if(texture != null)
-					UnityUtil.SetLayerRecursively(m_picCountry, 13);
+					UnityUtil.SetLayerRecursively(m_picCountry, UnityLayer.Show_NoInput);
 
 			m_picCountry.renderer.material.SetTexture( "_MainTex", texture );
 		});
@@ -264,7 +264,7 @@ public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 				{
 					// Items that are neither rod nor reel get no socket list; the cast picks the
 					// matching Init overload.
-					popupEquipDetail.Init( itemInfo_, (BCryptList<EquipSocketItemInfo>)null, 
+					popupEquipDetail.Init( itemInfo_, null, 
 		                  PopupEquipDetailCamera.UIType.FriendItem );
 				}
 				

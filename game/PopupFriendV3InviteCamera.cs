@@ -641,7 +641,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		}
 
 		m_textProgressCount.LocalizedText = string.Format("{0}/{1}", currInvitationCount, maxCount);
-		m_imgInviteProgressBar.resizeBarValue = (float)currInvitationCount / (float)maxCount;
+		m_imgInviteProgressBar.resizeBarValue = currInvitationCount / (float)maxCount;
 		m_imgInviteProgressBar.SetCustomMeshResizeBar();
 
 		// A stamp becomes active for every milestone reached, but the BringIn animation plays only
@@ -913,8 +913,8 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		m_listInvite.ClearList(true);
 		m_realInviteItems.Clear();
 
-		UnityUtil.SetLayerRecursively(m_itemInvite, 14);
-		UnityUtil.SetLayerRecursively(m_itemMore, 14);
+		UnityUtil.SetLayerRecursively(m_itemInvite, UnityLayer.Hide);
+		UnityUtil.SetLayerRecursively(m_itemMore, UnityLayer.Hide);
 		m_itemInvite.transform.localPosition = new Vector3(0, 0, 50.0f);
 		m_itemMore.transform.localPosition = new Vector3(0, 0, 50.0f);
 		m_itemInvite.gameObject.SetActive(false);

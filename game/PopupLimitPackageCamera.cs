@@ -159,7 +159,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 		this.m_btnCheckBox.spriteText.LocalizedText = "#FirstScene_NotLookBack";
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
@@ -192,11 +192,11 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			// Layer 13 shows the check mark and layer 14 hides it; the same pair is used for the
 			// Lebi balance text.
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Hide);
 		}
         PopupLimitPackageItem item = this.LoadItemUI(this.m_tmItemLeft);
         if (item != null)
@@ -230,8 +230,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
         }
         gameObject.transform.parent = tmParent;
         gameObject.transform.localPosition = Vector3.zero;
-        PopupLimitPackageItem component = gameObject.GetComponent<PopupLimitPackageItem>();
-        return component;
+        return gameObject.GetComponent<PopupLimitPackageItem>();
     }
 
     public void Show(PackageStoreInfo packageStoreInfo, PackageStoreInfo packageStoreInfo2)
@@ -413,11 +412,11 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		this.m_bCheck = !this.m_bCheck;
 		if (this.m_bCheck)
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 13);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Show_NoInput);
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(this.m_imgCheck, 14);
+			UnityUtil.SetLayerRecursively(this.m_imgCheck, UnityLayer.Hide);
 		}
 		if (this.m_delegateCheckBox != null)
 		{
@@ -781,7 +780,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -796,7 +795,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 
@@ -827,7 +826,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 			float r = delta / life;
 			// The value eases from start to end over one second of real time, so it still runs
 			// while the game is paused; the final value is set after the loop.
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, (float)start, (float)end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, start, end);
 			text.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
 			yield return null;
 		}
@@ -854,7 +853,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
-			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.Default, r, 1f, (float)start, (float)end);
+			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.Default, r, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		}
@@ -881,7 +880,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, (float)start, (float)end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.Default, r, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		}
@@ -905,7 +904,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		else
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 14);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Hide);
 		}
 	}
 

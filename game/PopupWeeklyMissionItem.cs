@@ -293,7 +293,7 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
         case RewardType.Received:
             // Moves the claimed reward icon onto layer 13 so it renders with the shadow overlay
             // shown below.
-            UnityUtil.SetLayerRecursively(m_icon.gameObject, 13);
+            UnityUtil.SetLayerRecursively(m_icon.gameObject, UnityLayer.Show_NoInput);
             m_imgShadow.gameObject.SetActive(true);
             m_btnShortCut.gameObject.SetActive(false);
             m_btnTooltip.gameObject.SetActive(false);
@@ -315,7 +315,7 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
         int maxVal = m_data.m_iMax;
         // Division by m_iMax gives Infinity or NaN when the target is zero; only values above 1
         // are clamped, e.g. 7 of 5 shows 5/5 with a full bar.
-        float percent = (float)m_data.m_iValue / (float)m_data.m_iMax;
+        float percent = m_data.m_iValue / (float)m_data.m_iMax;
 
         if (percent > 1f)
         {
@@ -358,7 +358,7 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
 
         // Unlike SetProgress, this end value and the text are not clamped, so overshooting
         // progress is drawn past full.
-        float endPercent = (float)m_data.m_iValue / (float)m_data.m_iMax;
+        float endPercent = m_data.m_iValue / (float)m_data.m_iMax;
 
         float startPercent = m_imgProgress.resizeBarValue;
         float percent = startPercent;

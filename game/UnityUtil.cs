@@ -712,7 +712,7 @@ public class UnityUtil
 		Transform tm = ret.transform;
 			// The instance's layer is set to 13 before parenting. Only the root object is changed
 			// here, not its children.
-			ret.layer = 13;
+			ret.layer = UnityLayer.Show_NoInput;
 		tm.parent = tmParent;	
 			tm.localPosition = vPos;
 		
@@ -2109,13 +2109,13 @@ public class UnityUtil
     {
 		if( evt == POINTER_INFO.INPUT_EVENT.PRESS )
 		{
-			cover.layer = 13;
+			cover.layer = UnityLayer.Show_NoInput;
 		}
 		else if( evt == POINTER_INFO.INPUT_EVENT.TAP ||
 				evt == POINTER_INFO.INPUT_EVENT.RELEASE ||
 				evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF )
 		{
-			cover.layer = 14;
+			cover.layer = UnityLayer.Hide;
 		}
     }
 
@@ -2316,7 +2316,7 @@ public class UnityUtil
     {
         for (int i = 0; i < tm.childCount; ++i)
         {
-            if (13 == tm.GetChild(i).gameObject.layer)
+            if (UnityLayer.Show_NoInput == tm.GetChild(i).gameObject.layer)
             {
                 return true;
             }
@@ -2469,7 +2469,7 @@ public class UnityUtil
 		char[] chs = text.ToCharArray();
 		for (int i = 0; i < chs.Length; ++i)
 		{
-			int c = (int)chs[i];
+			int c = chs[i];
 			if (c == 1644)
 			{
 				chs[i] = ',';
@@ -2491,8 +2491,7 @@ public class UnityUtil
 				chs[i] = (char)(c - 2406 + 48);
 			}
 		}
-		string ret = new string(chs);
-		return ret;
+		return new string(chs);
 	}
 
 	/// <summary>
@@ -2573,8 +2572,7 @@ public class UnityUtil
 	        }
 
 	        string vsc = File.ReadAllText(fn);
-	        long val = UnityUtil.SafeLongParser(vsc);
-	        return val;
+	        return UnityUtil.SafeLongParser(vsc);
 	    }
 	    catch (Exception e) {
 			if (D.L) Debug.LogError("GetLongFromFile: " + user_file_name + ", exception=" + e.Message);
