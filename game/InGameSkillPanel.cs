@@ -213,7 +213,7 @@ public class InGameSkillPanel : MonoBehaviour
 			UnityUtil.SetLayerRecursively(m_objRecord, UnityLayer.Hide);
 			break;
 		case TimeAnimation.Ani.BeginShow:
-			UnityUtil.SetLayerRecursively(m_objRecord, 13);
+			UnityUtil.SetLayerRecursively(m_objRecord, UnityLayer.Show_NoInput);
 			break;
 		}
 	}

@@ -427,7 +427,7 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 		}
 		if (iBalance >= 0)
 		{
-			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, 13);
+			UnityUtil.SetLayerRecursively(this.m_textLebi.transform, UnityLayer.Show_NoInput);
 			this.m_textLebi.LocalizedText = Localization.Get("#S7_Lebi", new object[0]) + " " + iBalance;
 		}
 		else

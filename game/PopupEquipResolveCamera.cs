@@ -97,7 +97,7 @@ public class PopupEquipResolveCamera : MonoBehaviour, IPopupCamera
 			pos3 = m_tmBG.localPosition; pos3.y = 30; m_tmBG.localPosition = pos3;
 
 			if(ani == TimeAnimation.Ani.BeginShow)
-				UnityUtil.SetLayerRecursively(m_sclItem, 14);
+				UnityUtil.SetLayerRecursively(m_sclItem, UnityLayer.Hide);
 		}
 		else if (ani == TimeAnimation.Ani.EndShow || ani==TimeAnimation.Ani.BeginHide)
 		{

@@ -269,7 +269,7 @@ public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			UnityUtil.SetLayerRecursively(m_imgIconOutline, 8);
+			UnityUtil.SetLayerRecursively(m_imgIconOutline, UnityLayer.Show_Input);
 			if (bPearl)
 			{
 				m_imgIconOutline.Color = ShopInfo.GetGradeOutlineColor(m_iUpgrade);

@@ -899,7 +899,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		// A negative balance from the plugin hides the Lebi text; zero or more shows it.
 		if (0 <= iBalance)
 		{
-            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, 13);
+            UnityUtil.SetLayerRecursively(this.m_textLastLebi.transform, UnityLayer.Show_NoInput);
 			this.m_textLastLebi.LocalizedText = Localization.Get("#S7_Lebi") + " " + iBalance.ToString();
 		}
 		else

@@ -294,7 +294,7 @@ public class PopupPearlEquipSubPopup : MonoBehaviour
 			if (i < grade)
 			{
 				star.SetActive(true);
-				star.transform.localPosition = new Vector3((0f - spacing) * 0.5f * (float)(grade - 1) + spacing * (float)i, 0f, -0.1f);
+				star.transform.localPosition = new Vector3((0f - spacing) * 0.5f * (grade - 1) + spacing * i, 0f, -0.1f);
 			}
 			else
 			{

@@ -633,8 +633,8 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
 			// Eased from start to end over one second of real time, so a paused time scale does
-			// not freeze it; at 0.5 seconds EaseOutQuad is about three quarters of the way.
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, r, 1f, (float)start, (float)end);
+			// not freeze it; at 0.5 seconds QuadraticOut is about three quarters of the way.
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, r, 1f, start, end);
 			text.Text = string.Format("{0}/{1}", cur, UserInfo.FullEnergy);
 			yield return null;
 		}
@@ -656,7 +656,7 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
 			// Eased in double here, unlike cash and energy which use float.
-			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.QuadraticOut, r, 1f, (double)start, (double)end);
+			int cur = (int)UnityUtil.InterpolationD(EZAnimation.EASING_TYPE.QuadraticOut, r, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		} 
@@ -676,7 +676,7 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 		{
 			delta = Time.realtimeSinceStartup - last;
 			float r = delta / life;
-			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, r, 1f, (float)start, (float)end);
+			int cur = (int)UnityUtil.Interpolation(EZAnimation.EASING_TYPE.QuadraticOut, r, 1f, start, end);
 			text.Text = string.Format("{0:n0}", cur);
 			yield return null;
 		}
