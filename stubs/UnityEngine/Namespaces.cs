@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UIElements): files of the first commit import these
+// Stand-in for Unity (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UIElements): the game's files import these
 // namespaces (using lines) without naming anything in them; each holds one type so that the namespace exists.
 namespace UnityEngine.Events
 {
