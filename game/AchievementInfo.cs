@@ -126,34 +126,33 @@ public class AchievementInfo : QuestAndAchievementCommon
 			{
 				return;
 			}
-			string text = id;
 			string strCategory = achievement.m_strCategory;
 			switch (strCategory)
 			{
 			case PerformCategory_RarityOver:
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveRarityOver, text, progress, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveRarityOver, id, progress, qp);
 				break;
 			case PerformCategory_Gold:
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveGold, text, progress, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveGold, id, progress, qp);
 				break;
 			case "ConsecutiveSpins":
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveSpins, text, progress, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveSpins, id, progress, qp);
 				break;
 			case PerformCategory_Item:
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveItem, text, progress, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveItem, id, progress, qp);
 				break;
 			case PerformCategory_Stun:
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveStun, text, progress, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveStun, id, progress, qp);
 				break;
 			case PerformCategory_Jerking:
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveJerking, text, progress, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveJerking, id, progress, qp);
 				break;
 			case PerformCategory_FishTank:
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveFishTank, text, progress, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchieveFishTank, id, progress, qp);
 				break;
 			case "Lv":
 				// Level entries always register with zero progress, whatever the server reported.
-				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchievePlayerLv, text, 0f, qp);
+				AchievementInfo.SafeAddDictionary(AchievementInfo.m_dicAchievePlayerLv, id, 0f, qp);
 				break;
 			default:
 				if (D.L)
@@ -901,15 +900,13 @@ public class AchievementInfo : QuestAndAchievementCommon
 			}
 			if (fired)
 			{
-				string googlePlayID2 = null;
-				googlePlayID2 = googlePlayID;
-				if (googlePlayID2 != null)
+				if (googlePlayID != null)
 				{
 					string str = Localization.Get(achieveID + "_BE", new object[0]);
 					AchievementInfo.SendAchieveMsg(false, str, achieveID + "_BE");
 					if (D.L)
 					{
-						Debug.Log("check achievement gamecenter id :" + googlePlayID2);
+						Debug.Log("check achievement gamecenter id :" + googlePlayID);
 					}
 					list.Add(achieveID);
 				}

@@ -34,10 +34,10 @@ public class GuildBattleRankingItem : MonoBehaviour
 	{
 		// The absolute value makes the mirroring idempotent, so calling Init again with either
 		// alignment never flips the offset twice.
-		float num = Mathf.Abs(this.m_tmGptParent.localPosition.x);
+		float fGptX = Mathf.Abs(this.m_tmGptParent.localPosition.x);
 		if (this.m_eAlignment == GuildBattleRankingItem.UIAlignment.Right)
 		{
-			TransformUtil.LocalPositionX(this.m_tmGptParent, num);
+			TransformUtil.LocalPositionX(this.m_tmGptParent, fGptX);
 			TransformUtil.LocalPositionX(this.m_tmInfoParent, -23f);
 			TransformUtil.LocalPositionX(this.m_tmLine, -8f);
 			// A 180° turn about Y mirrors the divider line for right-aligned rows; left rows keep
@@ -46,7 +46,7 @@ public class GuildBattleRankingItem : MonoBehaviour
 		}
 		else
 		{
-			TransformUtil.LocalPositionX(this.m_tmGptParent, -num);
+			TransformUtil.LocalPositionX(this.m_tmGptParent, -fGptX);
 			TransformUtil.LocalPositionX(this.m_tmInfoParent, -14f);
 			TransformUtil.LocalPositionX(this.m_tmLine, 8f);
 			this.m_tmLine.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 90f));

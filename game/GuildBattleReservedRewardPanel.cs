@@ -13,8 +13,7 @@ public class GuildBattleReservedRewardPanel : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = this.m_scrollTextDesc.Init();
-		if (flag)
+		if (this.m_scrollTextDesc.Init())
 		{
 			this.m_scrollTextDesc.SetText("#GuildBattle_ReservedReward_Desc");
 		}

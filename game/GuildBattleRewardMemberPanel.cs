@@ -14,8 +14,7 @@ public class GuildBattleRewardMemberPanel : MonoBehaviour
 
 	public void Init()
 	{
-		bool flag = this.m_scrollTextDesc.Init();
-		if (flag)
+		if (this.m_scrollTextDesc.Init())
 		{
 			this.m_scrollTextDesc.SetText("#GuildBattle_MemberReward_Desc");
 		}
@@ -27,10 +26,10 @@ public class GuildBattleRewardMemberPanel : MonoBehaviour
 			this.SetRewardItem();
 		}
 		// Without guild data, the member count in the text is taken for level 1.
-		int num = 1;
+		int iGuildLevel = 1;
 		if (GuildInfo.Data != null)
 		{
-			num = GuildInfo.Data.m_iLevel;
+			iGuildLevel = GuildInfo.Data.m_iLevel;
 		}
 		string localizedText = string.Concat(new string[]
 		{
@@ -38,7 +37,7 @@ public class GuildBattleRewardMemberPanel : MonoBehaviour
 			"\n(",
 			Localization.Get("#GuildBattle_MemberRewardBase", new object[]
 			{
-				GameData.GetGuildMaxMemberCount(num)
+				GameData.GetGuildMaxMemberCount(iGuildLevel)
 			}),
 			")"
 		});

@@ -517,16 +517,16 @@ public class InGameDefaultInfo : MonoBehaviour
         if (3 < text.GetDisplayLineCount())
         {
             string s = text.Text;
-            int num = 0;
+            int iCutLength = 0;
 
-            num = (int)text.maxWidth * 2;
+            iCutLength = (int)text.maxWidth * 2;
 
-            if (num > s.Length)
+            if (iCutLength > s.Length)
             {
-                num = s.Length;
+                iCutLength = s.Length;
             }
 
-            string sub = s.Substring(0, num);
+            string sub = s.Substring(0, iCutLength);
             string[] split = sub.Split(' ');
             // If the cut has no spaces, the whole text becomes "...".
             split[split.Length - 1] = "...";

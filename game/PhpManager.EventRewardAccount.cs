@@ -99,12 +99,9 @@ internal partial class PhpManager : MonoBehaviour
 		int iPearlFlour = jres["pearl_flour"].safeInt;
 		// Add amounts are stored on res and kept in locals for the particle calls after
 		// ProcResponseAfter.
-		int num = (res.m_iAddGold = jres["add_gold"].safeInt);
-		int iAddGold = num;
-		num = (res.m_iAddCash = jres["add_cash"].safeInt);
-		int iAddCash = num;
-		num = (res.m_iAddExp = jres["add_exp"].safeInt);
-		int iAddExp = num;
+		int iAddGold = (res.m_iAddGold = jres["add_gold"].safeInt);
+		int iAddCash = (res.m_iAddCash = jres["add_cash"].safeInt);
+		int iAddExp = (res.m_iAddExp = jres["add_exp"].safeInt);
 		res.m_iAddGachaTicket = jres["add_gacha_ticket"].safeInt;
 		res.m_iAddGachaGoldTicket = jres["add_gacha_gold_ticket"].safeInt;
 		res.m_iAddGachaCashTicket = jres["add_gacha_cash_ticket"].safeInt;
