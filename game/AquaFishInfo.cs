@@ -237,7 +237,7 @@ public class AquaFishInfo : MonoBehaviour {
 			
 			m_growEndDate = m_gotFishDate.AddMinutes(m_iGrowMaxMinutes);
 			
-			m_iMaxGold = GameData.GetFishMaxGold(m_data.m_strFishID, m_data.m_iFishGold, m_data.m_iFishGrade, iQuariumV2UICamera.Instance.CurrAquaData.m_fGoldOption);
+			m_iMaxGold = GameData.GetFishMaxGold(m_data.m_strFishID, m_data.m_iFishGold, m_data.m_iFishGrade, (iQuariumV2UICamera.Instance.CurrAquaData != null ? iQuariumV2UICamera.Instance.CurrAquaData.m_fGoldOption : 1.0f));
 		}
 		
 		// If the got-date failed to parse, m_growEndDate keeps its default minimum value, so this
@@ -510,7 +510,7 @@ public class AquaFishInfo : MonoBehaviour {
 		int currFishGold = m_data.m_iFishGold;
 		
 		int growthGoldPerGrade = GameData.GetGrowthGoldPerGrade(m_data.m_iFishGrade, m_fishData);
-		growthGoldPerGrade = Mathf.FloorToInt(growthGoldPerGrade * iQuariumV2UICamera.Instance.CurrAquaData.m_fGoldOption);
+		growthGoldPerGrade = Mathf.FloorToInt(growthGoldPerGrade * (iQuariumV2UICamera.Instance.CurrAquaData != null ? iQuariumV2UICamera.Instance.CurrAquaData.m_fGoldOption : 1.0f));
 		
 		TimeSpan elapsedTime = TimeSpan.Zero;
 		// Once growth is complete, elapsed time is capped at the grow-end moment, so the gold and
