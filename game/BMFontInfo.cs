@@ -9,7 +9,7 @@ class BMFontInfo
 	public int tex_height = 0;
 
 	/// <summary>
-	/// A path with no slash or backslash yields an empty string, not the bare name. With ext false,
+	/// A path with no slash or backslash yields the bare name. With ext false,
 	/// "a/b.png" gives "b".
 	/// </summary>
 	private static string GetFileNameOnly(string path, bool ext)
@@ -20,10 +20,6 @@ class BMFontInfo
 		
 		char[] separ  = { '\\', '/' };
 		int        pos   = path.LastIndexOfAny(separ);
-		if (pos < 0)
-		{
-			return string.Empty;
-		}
 		
 		string      name  = path.Substring(pos + 1);		
 
