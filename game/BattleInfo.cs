@@ -288,6 +288,8 @@ public class BattleInfo
         List<FriendBattleData> listA = new List<FriendBattleData>();
 
         BattleInfo.m_bNewMark = false;
+        BattleInfo.m_iMyTurnCount = 0;
+        UserInfo.IsBattleExist = false;
 
         for (int i = 0; i < battleData.Count; ++i)
         {
