@@ -13,6 +13,8 @@ public class ChatSocket
 
 	////ソケット
 	private System.Net.Sockets.Socket m_socket = null;
+	// The DNS resolution that Connect is waiting for, null when none is pending.
+	private IAsyncResult m_resolve_ar = null;
 
 	public List<byte[]> m_lock_recv_list = new List<byte[]>();
 	/// <summary>
@@ -64,7 +66,7 @@ public class ChatSocket
 			
 			m_port = port;
 			//接続開始
-			System.Net.Dns.BeginResolve(ip, OnDnsResolveCallback, this);
+			m_resolve_ar = System.Net.Dns.BeginResolve(ip, OnDnsResolveCallback, this);
 		}
 	}
 	public void Close()
@@ -75,6 +77,7 @@ public class ChatSocket
 			//受信バッファクリア
 			m_lock_recv_list.Clear();
 			//ソケットを閉じる
+			m_resolve_ar = null;
 			if( null == m_socket ){
 				// Closing twice is a no-op, so the close callback fires at most once per socket.
 				return;
@@ -138,6 +141,7 @@ public class ChatSocket
 	}
 	private static void OnDnsResolveCallback(IAsyncResult ar)
 	{
+		ChatSocket thisClass = (ChatSocket)ar.AsyncState;
 		try {
 			System.Net.IPHostEntry ipHostEntry = System.Net.Dns.EndResolve( ar );
 			LogInfoFormat( "OnDnsResolveCallback: {0}, addr_count={1}", ipHostEntry.HostName, ipHostEntry.AddressList.Length );
@@ -155,19 +159,35 @@ public class ChatSocket
 				useAddr = addr;
 				break;
 			}
-			ChatSocket thisClass = (ChatSocket)ar.AsyncState;
-			if( null != useAddr ){
-				LogInfoFormat( "OnDnsResolveCallback: use ipv6, {0}:{1}", useAddr, thisClass.m_port );
-				thisClass.m_socket = new System.Net.Sockets.Socket( System.Net.Sockets.AddressFamily.InterNetworkV6, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-				thisClass.m_socket.BeginConnect( useAddr, thisClass.m_port, OnConnectCallback, thisClass );
-			} else {
-				// With no IPv6 address, an IPv4 socket connects by host name.
-				LogInfoFormat( "OnDnsResolveCallback: use host name, {0}:{1}", useAddr, thisClass.m_port );
-				thisClass.m_socket = new System.Net.Sockets.Socket( System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-				thisClass.m_socket.BeginConnect( ipHostEntry.HostName, thisClass.m_port, OnConnectCallback, thisClass );
+			lock(thisClass.m_lock_recv_list){
+				// A resolution superseded by a later Connect or Close is dropped.
+				if( ar != thisClass.m_resolve_ar ){
+					return;
+				}
+				if( null != useAddr ){
+					LogInfoFormat( "OnDnsResolveCallback: use ipv6, {0}:{1}", useAddr, thisClass.m_port );
+					thisClass.m_socket = new System.Net.Sockets.Socket( System.Net.Sockets.AddressFamily.InterNetworkV6, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+					thisClass.m_socket.BeginConnect( useAddr, thisClass.m_port, OnConnectCallback, thisClass );
+				} else {
+					// With no IPv6 address, an IPv4 socket connects by host name.
+					LogInfoFormat( "OnDnsResolveCallback: use host name, {0}:{1}", useAddr, thisClass.m_port );
+					thisClass.m_socket = new System.Net.Sockets.Socket( System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+					thisClass.m_socket.BeginConnect( ipHostEntry.HostName, thisClass.m_port, OnConnectCallback, thisClass );
+				}
+				thisClass.m_resolve_ar = null;
 			}
 			}catch(System.Exception e){
 			LogErrorFormat( "OnDnsResolveCallback Exception: {0}", e );
+			lock(thisClass.m_lock_recv_list){
+				if( ar == thisClass.m_resolve_ar ){
+					thisClass.m_resolve_ar = null;
+					if( null == thisClass.m_socket ){
+						thisClass.m_funcOnClose();
+					} else {
+						thisClass.Close();
+					}
+				}
+			}
 		}
 	}
 	private static void OnConnectCallback(IAsyncResult ar)
