@@ -57,6 +57,7 @@ public class CommonGradeCreator : MonoBehaviour {
         // 이미 load된 오브젝트가 필요한 갯수보다 많이 있다.
         if (m_listStar.Count >= iNeedCnt)
         {
+            SetStarOn( !isBlackStar );
             return;
         }
 
@@ -188,7 +189,7 @@ public class CommonGradeCreator : MonoBehaviour {
         vCurr.x = gap * 2 * mul;
         if (grade > 5)
         {
-            float upper = -vCurr.x * 2;
+            float upper = Mathf.Abs(vCurr.x) * 2;
             // Above five stars the same span is shared out, e.g. a step of 3 spans 12, so 7 stars
             // get a step of 2.
             gap = upper / (grade - 1);
