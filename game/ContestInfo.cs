@@ -166,7 +166,7 @@ public class ContestInfo
         else if( iGap1 > iGap2 )
         {
             // Rounding up past 50 carries into the hour, so 14:57 becomes 15:00.
-            arrData[0] = (iHour + 1 < 25) ? iHour + 1 : 0;
+            arrData[0] = (iOver < 60) ? iHour : ((iHour + 1 < 24) ? iHour + 1 : 0);
             arrData[1] = (iOver < 60) ? iOver : 0;
         }
         else
@@ -238,6 +238,8 @@ public class ContestInfo
         // Each check matches a whole-second mark exactly, so a message appears only when this is
         // called during that second.
         TimeSpan resultTime = ContestInfo.GetContestEndDate(contestData) - DateTime.Now;
+        if( 1 <= resultTime.Days )
+            return null;
 
         // TimeSpan.Hours is the hour component, not the total. Exactly one hour left gives the
         // first alarm.
@@ -271,7 +273,7 @@ public class ContestInfo
             UpdateNoticeTimeInfo();
 
         TimeSpan ts = m_dtNoticeEnd - DateTime.Now;
-        if( 1 <= ts.Hours )
+        if( 1 <= ts.TotalHours )
             return null;
 
         // Alarms fire only at 30, 10 and 5 minutes before the notice end.
@@ -291,7 +293,7 @@ public class ContestInfo
 
         TimeSpan ts = m_dtNoticeBegin - DateTime.Now;
 
-        if( 1 <= ts.Hours )
+        if( 1 <= ts.TotalHours )
             return null;
 
         if( (30 == ts.Minutes && 0 == ts.Seconds) || (10 == ts.Minutes && 0 == ts.Seconds) ||
