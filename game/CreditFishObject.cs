@@ -1111,7 +1111,7 @@ public class CreditFishObject : MonoBehaviour
 		Vector3 vFishPos;
 		
 		float fPullingAngleX = m_CreditProc.m_MainCamObject.GetCameraRotY();
-		if(fPullingAngleX > 0.0f && fPullingAngleX < 180.0f)
+		if(fPullingAngleX >= 0.0f && fPullingAngleX < 180.0f)
 		{
 			// 0.2 per degree means the landing position reaches vLandFishPosR at 5 degrees of
 			// camera yaw. Larger angles give a ratio above 1 and extrapolate past it. An angle of

@@ -1042,7 +1042,7 @@ public class GodFishObject : FishObject
         // angles move it toward the left one, and angles above 180 count as distances from 360. A
         // yaw of 5 degrees gives a ratio of 1, which is the full right point. Larger angles go
         // past it, because the ratio is not clamped.
-        if (fCamAngleY > 0.0f && fCamAngleY < 180.0f)
+        if (fCamAngleY >= 0.0f && fCamAngleY < 180.0f)
         {
             fRatioStart = fCamAngleY * 0.2f;
             vLiftingStart = FishDefData.vLandFishPosC +

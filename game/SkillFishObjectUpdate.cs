@@ -425,7 +425,7 @@ public partial class SkillFishObject : MonoBehaviour
         // Camera yaw slides the start between the centre preset and the left or right preset, one
         // full step per 5 degrees. For example, a yaw of 2.5 gives halfway to the right, and a yaw
         // of 357.5 gives halfway to the left.
-        if (fCamRotY > 0f && fCamRotY < 180f)
+        if (fCamRotY >= 0f && fCamRotY < 180f)
         {
             fInterpolatedVal = fCamRotY * 0.2f;
             vInitPos = FishDefData.vLandFishPosC + (FishDefData.vLandFishPosR - FishDefData.vLandFishPosC) * fInterpolatedVal;
