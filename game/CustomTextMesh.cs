@@ -117,7 +117,7 @@ public class CustomTextMesh : MonoBehaviour
 		if ((str != null) && (str.Length > 0))
 			c = str[0];
 
-		return GetRichTextWidth(str, c);
+		return GetRichTextWidth(str ?? string.Empty, c);
 	}
 
 	/// <summary>
@@ -213,8 +213,8 @@ public class CustomTextMesh : MonoBehaviour
 		if (!isCutDataBottom) 
 			return 0;
 		
-		// Assumes both the bottom edge and the clipping bottom are on the same side of zero.
-		float fOverEdgeBottom = Mathf.Abs(fEdgeBottom) - Mathf.Abs(clippingArea.yMin);
+		// Distance by which the bottom edge lies below the clipping bottom.
+		float fOverEdgeBottom = clippingArea.yMin - fEdgeBottom;
 		
 		float fDivData1 = 0f;
 		float fDivData2 = 0f;
@@ -279,7 +279,7 @@ public class CustomTextMesh : MonoBehaviour
 			// clipping info.
 			if (richText == null)
 				return;
-			richText = new RichText(textMesh.text);
+			richText = new RichText(richText.ToString());
 			richText.SetColorRecursively(color);
 
 			textMesh.text = richText.ToString();
@@ -352,7 +352,8 @@ public class CustomTextMesh : MonoBehaviour
 				{
 					// Single-line mode cuts the line and appends "..." then stops, so later text
 					// is dropped.
-					textMesh.text = richText.Substring(doubleCheckCutForChina, i - 1, "...");
+					textMesh.text = richText.Substring(doubleCheckCutForChina, i - 1 - doubleCheckCutForChina, "...");
+					richText = new RichText(textMesh.text);
 					bIsExceed = true;
 					break;
 				}
@@ -426,7 +427,7 @@ public class CustomTextMesh : MonoBehaviour
 				// multi line이 false인 경우 줄넘김을 하지 않고 Text를 잘라내고 종료
 				if (!multiLine)
 				{
-					plainText = plainText.Substring(doubleCheckCutForChina, i - 1) + "...";
+					plainText = plainText.Substring(doubleCheckCutForChina, i - 1 - doubleCheckCutForChina) + "...";
 					textMesh.text = plainText;
 					bIsExceed = true;
 					break;
