@@ -114,12 +114,12 @@ public class DailyRewardItemLarge : MonoBehaviour
 		for (int i=0; i<baseCount; ++i)
 		{
 			PackageSpecialProductItemInfo item = m_data.m_listBase_ItemInfo[i];
+			int index = i;
 			ItemLoader.LoadIcon(this, item.m_strIconName, (IconLoadResult result) => {
 
-				// The lambda captures the loop variable i and baseCount, so which parent and
-				// handler an icon gets depends on i when the callback runs, not when LoadIcon was
-				// called.
-				if (baseCount > 1 && i == 0)
+				// The lambda captures a per-iteration copy of i and baseCount, so which parent and
+				// handler an icon gets depends on its own index, not on when the callback runs.
+				if (baseCount > 1 && index == 0)
 				{
 					result.go.transform.parent = m_tmBaseSubReward.transform;
 					FindAndSetButton(result.go, "OnBaseItem");
@@ -200,6 +200,7 @@ public class DailyRewardItemLarge : MonoBehaviour
 		for (int i=0; i<m_data.m_listLast_ItemInfo.Count; ++i)
 		{
 			PackageSpecialProductItemInfo item = m_data.m_listLast_ItemInfo[i];
+			int index = i;
 			if (item == null)
 			{
 				continue;
@@ -232,11 +233,10 @@ public class DailyRewardItemLarge : MonoBehaviour
 				// must having two item
 				ItemLoader.LoadIcon(this, item.m_strIconName, (IconLoadResult result) => {
 					
-					// The switch runs inside the load callback, so it reads i as it stands when
-					// the icon arrives; it only matches 0 or 1 if the callback runs before the
-					// loop advances. Items past the second fall through to the position reset
-					// only.
-					switch(i){
+					// The switch runs inside the load callback and reads a per-iteration copy of
+					// i, so each icon matches its own index whenever it arrives. Items past the
+					// second fall through to the position reset only.
+					switch(index){
 					case 0:
 						result.go.transform.parent = m_tmLastRewardItem2_1.transform;
 						m_textLastRewradItem2_1.Text = GetAmountstr(item.m_iNumber);
