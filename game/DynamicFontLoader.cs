@@ -409,7 +409,7 @@ public class DynamicFontLoader : MonoBehaviour
 			s_map_proc_chcmd ["shape"](cache, "json_ui_list");
 			UIScrollList list = cache.found.GetComponent<UIScrollList>();
 			Vector2 list_size = list.viewableArea;
-			cache.found.localPosition = UnityUtil.SafeVector3Parse(v, list_size);
+			list.viewableArea = UnityUtil.SafeVector3Parse(v, list_size);
 		};
 	}
 
@@ -457,6 +457,7 @@ public class DynamicFontLoader : MonoBehaviour
 		{
 			string json_text = json.ToString();
 			if (D.L) Debug.LogError("ProcessCHCommandAfter fail, preload is null, " + path + ", " + json_text);
+			func();
 			yield break;
 		}
 
