@@ -142,6 +142,11 @@ public class EmblemComponent : MonoBehaviour
 			// Throws if Load failed before the level root was found, because m_tmLevelBg is then
 			// null.
 			m_tmLevelBg.gameObject.SetActive( m_bShowLevel );
+			if ( m_bShowLevel )
+			{
+				RepositionLevelUI();
+				RepositionLeagueDia();
+			}
 		}
 	}
 
