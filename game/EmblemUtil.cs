@@ -106,7 +106,7 @@ public class EmblemUtil
 		private void LoadAssetBundle()
 		{
 			// Only the first request starts a download; later sprites just wait in the queue.
-			if ( m_bLoaded ) return;		// 여러 SpriteRoot에서 1회만 호출된다. 최초 로딩 후 AB Unload 에서만 False 될 수 있다.
+			if ( m_bLoaded ) return;		// 여러 SpriteRoot에서 1회만 호출된다. 최초 로딩 후 AB Unload 또는 로딩 실패 시에만 False 될 수 있다.
 			m_bLoaded = true;
 			AssetBundleManager.LoadAssetBundle( m_strURL, delegate ( AssetBundleLoadResult result )
 			{
@@ -127,6 +127,10 @@ public class EmblemUtil
 					m_mat.mainTexture = texture;
 					
 					ProcessQueue();
+				}
+				else
+				{
+					m_bLoaded = false;
 				}
 			}, AssetBundleManager.LoadPriority.High );
 		}
