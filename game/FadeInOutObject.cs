@@ -86,6 +86,7 @@ public class FadeInOutObject : MonoBehaviour
 		else
 		{
 			GameObjectUtil.SmartActive(m_objNightToSunset, false);
+			m_bChangeTime = false;
 		}
 	}
 
