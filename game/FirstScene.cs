@@ -2002,8 +2002,11 @@ public class FirstScene : MonoBehaviour
         {
             // load font from nu 
             string fname = LanguageOptionHelper.NuFontJsonFileName(OptionInfo.eLanguage);
-            string font_text = File.ReadAllText(Application.persistentDataPath + "/patch_font/" + fname);
-            Localization.LoadFontFromPatchNu(OptionInfo.eLanguage, font_text); 
+            string font_text = UnityUtil.SafeReadAllText(Application.persistentDataPath + "/patch_font/" + fname);
+            if (font_text != null)
+            {
+                Localization.LoadFontFromPatchNu(OptionInfo.eLanguage, font_text); 
+            }
             if (D.L) { Debug.Log("nu font success, var=" + FirstData.m_strNuFontVersion); }
         }
         else
