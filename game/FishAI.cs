@@ -440,8 +440,12 @@ public class FishAI : MonoBehaviour
             return;
         }
         FishAI fish = m_fishworld.FleeTarget;
-        // Flee target itself also runs this; its own offset is zero, so the result depends on
-        // UtilAI.Normalize of a zero vector.
+        // Flee target itself also runs this; its own offset is zero, so it does not flee from
+        // itself.
+        if (fish == this)
+        {
+            return;
+        }
         Vector2 to = m_pos - fish.m_pos;
         to = UtilAI.Normalize(to) * m_speed_max;
         // After normalizing and scaling, len equals m_speed_max, so the divisor is m_speed_max /
