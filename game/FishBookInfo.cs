@@ -273,11 +273,7 @@ public class FishBookInfo
 		}
 		else
 		{
-			if (!m_dicCurrMapGotInfo.ContainsKey(strFishId))
-			{
-				m_dicCurrMapGotInfo.Add (strFishId, 0f);
-			}
-			m_dicWildFishGotInfo[strFishId]		= Mathf.Max(fLength, m_dicCurrMapGotInfo[strFishId]);
+			m_dicWildFishGotInfo[strFishId]		= Mathf.Max(fLength, m_dicWildFishGotInfo[strFishId]);
 		}
 	}
 
@@ -645,15 +641,15 @@ public class FishBookInfo
 						CountingGotFishInBook(d, out iCurrGrade);
 						
 						// A higher lowest grade marks a new completion and adds one unclaimed
-						// completion to the main book. The reward flag is cleared either way.
+						// completion to the main book. The reward flag is cleared only then.
 						if (iPrevGrade < iCurrGrade)
 						{
 							m_bNewComplete		= true;
 							m_dicFishBookInfo[strMainFishBookId].m_iCompleteCnt 		+= 1;
+							pParam.m_bRewardComplete	= false;
 						}
 						
 						pParam.m_iGotFishGrade		= iCurrGrade;
-						pParam.m_bRewardComplete	= false;
 					}
 				}
 				else
