@@ -93,6 +93,7 @@ public class FishBookInfoBtn : MonoBehaviour {
 	
 	bool AddFishIcon(string strFishId) {
 		bool bGotFish = false;
+		m_bGotFish = false;
 		
 		GameObject objFish = null;
 		
