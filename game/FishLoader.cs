@@ -91,7 +91,13 @@ public class FishLoader : MonoBehaviour
 		// Keeps the first instance, so an object that was already placed in the scene is not
 		// replaced by a later Awake.
 		if( s_instance == null )
+		{
 			s_instance = this;
+			m_listSilhouetteLoadDataPool = new List<SilhouetteLoadData>();
+			m_listSilhouetteReadyData = new List<SilhouetteLoadData>();
+			m_listSilhouetteLoadData = new List<SilhouetteLoadData>();
+			m_iSilouetteCoroutineCount = 0;
+		}
 	}
 
 	public static void LoadFish( FishData fish, DelegateFishLoaded func )
