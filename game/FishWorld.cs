@@ -55,7 +55,7 @@ public class FishWorld : MonoBehaviour
         pos.x += m_box.center.x;
         pos.y += m_box.center.y;
         // 移動方向も決める
-        Vector2 dir = new Vector2(Random.Range(-1,1),Random.Range(-1,1));
+        Vector2 dir = new Vector2(Random.Range(-1f,1f),Random.Range(-1f,1f));
         // インスタンス生成して
         GameObject go = GameObject.Instantiate(prefab);
         // 親にFishWorldいれて
