@@ -281,7 +281,7 @@ public class FishingBattleItem : MonoBehaviour {
 		m_textBattleCount2.Text = string.Empty + iBattleCount;
 
 		// 레벨
-		if(m_data.level > 0) {
+		if(m_data != null && m_data.level > 0) {
 			// Format "##" prints no digits for zero, which is why zero and negatives take the
 			// empty branch instead.
 			m_textUserLevel.Text = string.Format("Lv {0:##}", m_data.level);
@@ -294,7 +294,7 @@ public class FishingBattleItem : MonoBehaviour {
 		m_textFishName.LocalizedText = strFishID;
 
 		// 마지막 접속시간
-		m_textLastPlay.LocalizedText = GetLastPlayTime();
+		m_textLastPlay.LocalizedText = m_data != null ? GetLastPlayTime() : string.Empty;
 		if(Localization.IsES || Localization.IsPR) {
 			m_textLastPlay.SetCharacterSize(4f);
 		}
