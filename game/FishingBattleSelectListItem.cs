@@ -33,9 +33,9 @@ public class FishingBattleSelectListItem : MonoBehaviour
         int iStartBattleListIndex = iPage * 12;
         int iOneMapBattleCount = 4;
         int iStart = iStartBattleListIndex + iMapIdx * iOneMapBattleCount;
-        int iEnd = iStart + iOneMapBattleCount;
-        // A map past the end of the data leaves the row untouched, but a partial last map is still
-        // read up to iEnd.
+        int iEnd = Mathf.Min( iStart + iOneMapBattleCount, GameData.ListBattleData.Count );
+        // A map past the end of the data leaves the row untouched, and a partial last map is read
+        // up to the end of the data.
         if ( iStart >= GameData.ListBattleData.Count ) return;
         
         BattleData battleData = null;
