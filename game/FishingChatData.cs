@@ -720,7 +720,7 @@ public class FishingChatData
 	{
         if (json.IsExists("test") == false)
         {
-            return true;
+            return false;
         }
 
         if (FishingMessengerInfo.m_bTestChatSever == false)
