@@ -1145,6 +1145,7 @@ public class FishingReqJsonAction : BProtocolBase
 	
 	public void Set(FishingReqJsonAction v)
 	{
+		m_jsend = v.m_jsend;
 		__jsend = m_jsend;
 
 		if( IsCrypt ){ SetCrypt(); }
