@@ -273,7 +273,7 @@ public class FishingMessenger : MonoBehaviour
 		StartCoroutine(WaitingPHPRecv());
 
 		// Only the first call sends the request. Later calls while it is pending only restart the
-		// timeout coroutine, and the counter is reset only when a response arrives.
+		// timeout coroutine, and the counter is reset when a response arrives or the wait times out.
 		m_tryPhpCount++;
 		if(m_tryPhpCount > 1)
 		{
@@ -311,6 +311,7 @@ public class FishingMessenger : MonoBehaviour
 			if(fTime > TryReconnectWaitTime)
 			{
 				isWaitingPHPRecv = false;
+				m_tryPhpCount = 0;
 				TryReconnect();
 				break ;
 			}
