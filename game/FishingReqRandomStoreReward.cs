@@ -246,12 +246,12 @@ public class FishingReqRandomStoreReward : BProtocolBase
 			m_iGoldPrice = json["m3"].i;
 		}
 		{ // m4:소비재 아이템 리스트
-			if( json["m4"].type == JSONObject.Type.NULL )
+			if( json["m4"].type != JSONObject.Type.NULL )
 			{
 				JSONObject listConsumableItemJson = json["m4"];
 				foreach( JSONObject json_t in listConsumableItemJson.list)
 				{
-					if( json_t.type != JSONObject.Type.STRING ) {
+					if( json_t.type != JSONObject.Type.OBJECT ) {
 						if( D.L) Debug.LogError( "json is not object," + json_t.type);
 						continue;
 					}
