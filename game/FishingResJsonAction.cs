@@ -49,7 +49,8 @@ FishingResJsonAction : BProtocolBase
     void             Set(FishingResJsonAction v)
     {
         __iReturnCode.val = v.m_iReturnCode;
-        __jrecv           = m_jrecv;
+        __jrecv           = v.m_jrecv;
+        m_jrecv           = v.m_jrecv;
 
         // Re-applies in-memory protection after the copy when this instance is marked as
         // protected.
