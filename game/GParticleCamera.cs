@@ -467,7 +467,7 @@ public class GParticleCamera : MonoBehaviour
     {
         if (Instance != null)
         {
-            Instance.CreateObject(count, ID_GOLD, pos);
+            Instance.CreateObject(count, ID_GUILD_POINT, pos);
         }
     }
 
