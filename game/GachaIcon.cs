@@ -327,7 +327,10 @@ public class GachaIconManager : MonoBehaviour
 
     public void SetIconItemListData(BCryptList<FishingItem> _listItemData)
     {
-        m_gachaIconDataList.Clear();
+        if (!ReferenceEquals(m_gachaIconDataList, _listItemData))
+        {
+            m_gachaIconDataList.Clear();
+        }
         // The caller's list replaces the field, so the earlier Clear empties only the previous
         // list object.
         m_gachaIconDataList = _listItemData;
