@@ -6415,7 +6415,13 @@ public class GameData : MonoBehaviour {
 		dicUpgrade.Clear();
 		ListDailyQuestRest.Clear();
 		dicBattle.Clear();
+		ListBattleData.Clear();
 		dicMission.Clear();
+		ListMissionData.Clear();
+		ListMainQuest.Clear();
+		ListItemAcc.Clear();
+		ListDailyMissionData1.Clear();
+		ListDailyMissionData2.Clear();
 		dicInvenExtend.Clear();
 		dicJewelleryInvenExtend.Clear();
         dicDailyMissionEvent1.Clear();
