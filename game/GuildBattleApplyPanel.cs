@@ -405,9 +405,11 @@ public class GuildBattleApplyPanel : MonoBehaviour, GuildBattlePanelBase {
 			m_timerUI.SetTime( GuildInfo.Battle.GetStateRemainTime( GuildInfo.Battle.m_iStateForUI ), true );
 			m_timerUI.SetDelegateTimeOver( delegate {
 				// When time runs out, the state is forced forward locally, then the UI is rebuilt
-				// from the new state.
+				// from the new state, keeping the UI type chosen by ChangeNextState.
 				GuildInfo.Battle.ForceChangeState( ChangeNextState() );
+				UIType eNextUIType = m_eUIType;
 				UpdateUIState();
+				m_eUIType = eNextUIType;
 				UpdateUI();
 			});
 		}
