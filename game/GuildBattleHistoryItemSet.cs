@@ -17,12 +17,12 @@ public class GuildBattleHistoryItemSet : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Indices past the end hide that item; items are never reactivated here, so a hidden one stays
-	/// hidden on later updates.
+	/// Indices past the end hide that item; an item with data is shown again.
 	/// </summary>
 	public void UpdateData( List<GuildBattleData.BattleHistory.WorldMapResult> listData, int idx1, int idx2 ) {
 		if( idx1 < listData.Count ) {
 			GuildBattleData.BattleHistory.WorldMapResult mapData = listData[ idx1 ];
+			m_arrScript[ 0 ].gameObject.SetActive( true );
 			m_arrScript[ 0 ].SetData( mapData );
 
 		} else {
@@ -31,6 +31,7 @@ public class GuildBattleHistoryItemSet : MonoBehaviour {
 
 		if( idx2 < listData.Count ) {
 			GuildBattleData.BattleHistory.WorldMapResult mapData = listData[ idx2 ];
+			m_arrScript[ 1 ].gameObject.SetActive( true );
 			m_arrScript[ 1 ].SetData( mapData );
 
 		} else {
