@@ -109,9 +109,6 @@ public class GuildBattleInfo : GuildBattleData {
         if (jres.IsExists("guildbattle_uid"))
 		{
 			m_nBattleUID = jres["guildbattle_uid"].safeLong;
-			// The battle uid may have changed, so the intro flag is re-evaluated against the
-			// stored uid.
-			CheckIntro();
         }
 
 		if (jres.IsExists("is_apply")) {
@@ -133,6 +130,11 @@ public class GuildBattleInfo : GuildBattleData {
 				bStateUpdate = true;
 			}
 			m_iState = iState;
+        }
+        if (jres.IsExists("guildbattle_uid")) {
+			// The battle uid may have changed, so the intro flag is re-evaluated against the
+			// stored uid, after the state in this packet has been applied.
+			CheckIntro();
         }
         if (jres.IsExists("our_score"))
             MyGuild.m_iTotalMapPoint = jres["our_score"].safeInt;
