@@ -361,10 +361,17 @@ public class GuildBuffListItem : MonoBehaviour
 			m_strIconID = m_buffData.m_strIcon;
 			m_bOnLoadingIcon = true;
 
-			// The callback may arrive later, after SetData was called again; it attaches the
-			// result to whatever m_buffData is current at that moment.
+			// The callback may arrive later, after SetData was called again; a result whose data
+			// was cleared or whose icon id changed meanwhile is discarded.
+			string strRequestID = m_strIconID;
 			ItemLoader.LoadIcon(this, m_strIconID, (result) =>
 			{
+				if (m_buffData == null || m_strIconID != strRequestID)
+				{
+					if (result.go != null)
+						Destroy(result.go);
+					return;
+				}
 				m_objIcon = result.go;
 				if (m_objIcon != null)
 				{
