@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class GuildBuffPanel : MonoBehaviour, ITopbar
@@ -133,15 +134,16 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 
 	#region RefreshUI
 	/// <summary>
-	/// Sorts GameData.ListGuildBuff in place, then rebinds each row by index. This needs
-	/// m_listBuffItem to have at least as many entries as the data list. If CreateBuffListItem
-	/// skipped a row, or never ran, indexing past the end throws.
+	/// Sorts GameData.ListGuildBuff in place, then rebinds each row by index. Rows are built here
+	/// if they were not built yet. Only as many entries as there are rows are bound.
 	/// </summary>
 	public void RefreshUI()
 	{
+		CreateBuffListItem();
+
 		GameData.ListGuildBuff.Sort(DelegateBuffSort);
 
-		int cnt = GameData.ListGuildBuff.Count;
+		int cnt = Math.Min(GameData.ListGuildBuff.Count, m_listBuffItem.Count);
 		for (int i = 0; i < cnt; ++i)
 		{
 			var info = GameData.ListGuildBuff[i];
@@ -601,13 +603,12 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 	/// <summary>
 	/// Parses the previous value back from the displayed text with its commas removed, for example
 	/// "1,234" becomes 1234. This depends on SetShow having written a number first. Empty or
-	/// non-numeric text makes Parse throw, and so can a culture whose group separator is not a
-	/// comma.
+	/// non-numeric text makes Parse throw. Group separators of the current culture are accepted.
 	/// </summary>
 	public void SetGuildGold()
 	{
 		string strPrevNum = m_textGuildGold.Text.Replace(",", string.Empty);
-		long prevNum = long.Parse(strPrevNum);
+		long prevNum = long.Parse(strPrevNum, NumberStyles.Number, CultureInfo.CurrentCulture);
 		long curNum = 0;
 		if (GuildInfo.Data != null)
 			curNum = GuildInfo.Data.m_nGold;
@@ -618,7 +619,7 @@ public class GuildBuffPanel : MonoBehaviour, ITopbar
 	public void SetGuildPoint()
 	{
 		string strPrevNum = m_textGuildPoint.Text.Replace(",", string.Empty);
-		int prevNum = int.Parse(strPrevNum);
+		int prevNum = int.Parse(strPrevNum, NumberStyles.Number, CultureInfo.CurrentCulture);
 		StartCoroutine(SetGuildPointAfter(prevNum, UserInfo.Data.m_iGuildPoint));
 	}
 

@@ -2167,7 +2167,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
 	public void SetGold()
 	{
 		string temp = m_textGold.Text.Replace(",", string.Empty);
-        int startGold = int.Parse(temp);
+        int startGold = int.Parse(temp, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		StartCoroutine(SetGoldAfter(startGold, UserInfo.Data.m_iGold));
 	}
 
@@ -2196,7 +2196,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
 	public void SetCash()
     {
         string str = m_textCash.Text.Replace(",", string.Empty);
-		int startCash = int.Parse(str);
+		int startCash = int.Parse(str, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 
         StartCoroutine(SetCashAfter(startCash, UserInfo.Data.m_iCash));
 

@@ -396,12 +396,12 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 
 	/// <summary>
 	/// The start value is read back from the displayed text, so the text must hold only digits and
-	/// commas (e.g. "12,345" -&gt; 12345) or Parse throws.
+	/// group separators (e.g. "12,345" -&gt; 12345) or Parse throws.
 	/// </summary>
 	public void SetGold()
 	{
 		string temp = m_textGold.Text.Replace(",", string.Empty);
-		int start = Int32.Parse(temp);
+		int start = Int32.Parse(temp, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 
 		StartCoroutine(SetGoldAfter(start, UserInfo.Data.m_iGold));
 	}
@@ -433,7 +433,7 @@ public class PopupAshleyStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 	public void SetCash()
 	{
 		string temp = m_textCash.Text.Replace(",", string.Empty);
-		int start = Int32.Parse(temp);
+		int start = Int32.Parse(temp, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 
 		StartCoroutine(SetCashAfter(start, UserInfo.Data.m_iCash));
 

@@ -965,7 +965,7 @@ public class PopupEmblemSelectCamera : MonoBehaviour, ITopbar, IPopupCamera
 	public void SetCash()
 	{
 		string cashText = m_textCash.Text.Replace(",", string.Empty);
-		int start = int.Parse(cashText);
+		int start = int.Parse(cashText, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		
 		StartCoroutine(SetCashAfter(start, UserInfo.Data.m_iCash));
 	}
@@ -1052,7 +1052,7 @@ public class PopupEmblemSelectCamera : MonoBehaviour, ITopbar, IPopupCamera
 	public void SetGuildGold()
 	{
 		string guildGoldText = m_textGuildGold.Text.Replace(",", string.Empty);
-		long start = long.Parse(guildGoldText);
+		long start = long.Parse(guildGoldText, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		long dest = 0L;
 		if (GuildInfo.Data != null)
 		{

@@ -1263,7 +1263,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
     public void SetCash()
     {
         string strcash = m_textCash.Text.Replace(",", string.Empty);  // 이전 데이타
-        int cashdata = int.Parse(strcash);
+        int cashdata = int.Parse(strcash, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetCashAfter(cashdata, UserInfo.Data.m_iCash));
     }
 

@@ -1417,7 +1417,7 @@ public class PopupGuildCreateV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		string str = m_textGold.Text.Replace(",", string.Empty);
 		// The label must hold a number written in the n0 format; removing the commas gives the
 		// starting value for the count animation. For example, "12,345" becomes 12345.
-		int iStart = int.Parse(str);
+		int iStart = int.Parse(str, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 
 		StartCoroutine(SetGoldAfter(iStart, UserInfo.Data.m_iGold));
 	}
@@ -1442,7 +1442,7 @@ public class PopupGuildCreateV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 	{
 		// string /retrieve
 		string str = m_textCash.Text.Replace(",", string.Empty);
-		int iStart = int.Parse(str);
+		int iStart = int.Parse(str, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		
 		StartCoroutine(SetCashAfter(iStart, UserInfo.Data.m_iCash));
 	}

@@ -69,14 +69,14 @@ public class PopupJsonTopCurrency : MonoBehaviour, ITopbar
         // The start value is read back from the shown text, so it must still be in "{0:n0}" form;
         // separators are stripped, e.g. "1,234" gives 1234.
         string text=m_textGold.Text.Replace(",",string.Empty);
-        int start = int.Parse(text);
+        int start = int.Parse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetGoldAfter(start, UserInfo.Data.m_iGold));
     }
 
     public void SetCash()
     {
         string text = m_textCash.Text.Replace(",", string.Empty);
-        int start = int.Parse(text);
+        int start = int.Parse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetCashAfter(start, UserInfo.Data.m_iCash));
     }
 

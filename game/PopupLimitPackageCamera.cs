@@ -767,7 +767,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		// The counter animation starts from the number shown now; removing the group separators
 		// lets int.Parse read "1,234" as 1234.
 		string strGold = this.m_textGold.Text.Replace(",", string.Empty);
-		int start = int.Parse(strGold);
+		int start = int.Parse(strGold, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		base.StartCoroutine(this.SetGoldAfter(start, UserInfo.Data.m_iGold));
 	}
 
@@ -787,7 +787,7 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 	public void SetCash()
 	{
 		string strCash = this.m_textCash.Text.Replace(",", string.Empty);
-		int start = int.Parse(strCash);
+		int start = int.Parse(strCash, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		base.StartCoroutine(this.SetCashAfter(start, UserInfo.Data.m_iCash));
 		if (InAppCallBack.IsLebi)
 		{

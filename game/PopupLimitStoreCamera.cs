@@ -898,7 +898,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
     public void SetGold()
     {
         string strCurrency = m_textGold.Text.Replace(",", string.Empty);
-        int iGold = int.Parse(strCurrency);
+        int iGold = int.Parse(strCurrency, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetGoldAfter(iGold, UserInfo.Data.m_iGold));
     }
 
@@ -930,7 +930,7 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
     public void SetCash()
     {
         string strCurrency = m_textCash.Text.Replace(",", string.Empty);
-        int iCash = int.Parse(strCurrency);
+        int iCash = int.Parse(strCurrency, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetCashAfter(iCash, UserInfo.Data.m_iCash));
         if (InAppCallBack.IsLebi)
         {

@@ -655,12 +655,12 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 
 	/// <summary>
 	/// This parses the on-screen number back into the start of the count-up. The commas that
-	/// "{0:n0}" adds are removed first. Any other group separator would make int.Parse fail.
+	/// "{0:n0}" adds are removed first. The current culture's group separators are accepted.
 	/// </summary>
 	public void SetGold()
 	{
 		string str = m_textGold.Text.Replace(",", string.Empty);
-		int cur = int.Parse(str);
+		int cur = int.Parse(str, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		
 		StartCoroutine( SetGoldAfter(cur, UserInfo.Data.m_iGold) );
 	}	
@@ -682,7 +682,7 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 	public void SetCash()
 	{
 		string str = m_textCash.Text.Replace(",", string.Empty);
-		int cur = int.Parse(str);
+		int cur = int.Parse(str, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		
 		StartCoroutine( SetCashAfter(cur, UserInfo.Data.m_iCash) );
 

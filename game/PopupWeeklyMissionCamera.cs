@@ -544,7 +544,7 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 		// The shown text is the start value, so thousands separators are stripped before parsing;
 		// 1,234,567 becomes 1234567.
 		string strGold = this.m_textGold.Text.Replace(",", string.Empty);
-		int startGold = int.Parse(strGold);
+		int startGold = int.Parse(strGold, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		StartCoroutine(SetGoldAfter(startGold, UserInfo.Data.m_iGold));
 	}
 
@@ -594,7 +594,7 @@ public class PopupWeeklyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
 	public void SetCash()
 	{
 		string strCash = this.m_textCash.Text.Replace(",", string.Empty);
-		int startCash = int.Parse(strCash);
+		int startCash = int.Parse(strCash, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		StartCoroutine(SetCashAfter(startCash, UserInfo.Data.m_iCash));
 
 		// 레비 잔액 표시.

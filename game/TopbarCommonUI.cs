@@ -1091,27 +1091,27 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
     void DelegateSetGold()
     {
         // The start value is parsed back from the displayed text, so the text must stay a plain
-        // "{0:n0}" number with comma separators; a localized currency string or a different group
-        // separator makes int.Parse throw.
+        // "{0:n0}" number; a localized currency string makes int.Parse throw. Group separators of
+        // the current culture are accepted.
         string strGold = m_textGold.Text.Replace(",", string.Empty);
-        int iStart = int.Parse(strGold);
+        int iStart = int.Parse(strGold, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetGoldAfter(iStart, UserInfo.Data.m_iGold));
     }
 
     void DelegateSetCash()
     {
         string strCash = m_textCash.Text.Replace(",", string.Empty);
-        int iStart = int.Parse(strCash);
+        int iStart = int.Parse(strCash, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetCashAfter(iStart, UserInfo.Data.m_iCash));
     }
 
     void DelegateSetGuildGold()
     {
         if (D.L) { Debug.Log("DelegateSetGuildGold"); }
-        // Same parse-from-text rule as gold; this path uses long because guild gold is held as a
-        // long and can exceed int range.
+        // Parsed back from the text as gold is, with the culture's group separators accepted;
+        // this path uses long because guild gold is held as a long and can exceed int range.
         string strGuildGold = m_textGuildGold.Text.Replace(",", string.Empty);
-        long iStart = long.Parse(strGuildGold);
+        long iStart = long.Parse(strGuildGold, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 
         // With no guild data the target is 0, so the count runs down to zero rather than failing.
         long nGuildGold = 0;
@@ -1127,7 +1127,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
     {
         if (D.L) { Debug.Log("DelegateSetGuildPoint"); }
         string strGuildPoint = m_textGuildPoint.Text.Replace(",", string.Empty);
-        int iStart = int.Parse(strGuildPoint);
+        int iStart = int.Parse(strGuildPoint, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetGuildPointAfter(iStart, UserInfo.Data.m_iGuildPoint));
     }
 

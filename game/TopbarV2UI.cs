@@ -187,17 +187,17 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 	{
 		// Starts from the number currently displayed, not from the old stored value, so a second
 		// call during an animation continues from the partly animated figure. The text must always
-		// hold a plain integer with only commas, or int.Parse throws.
+		// hold a plain integer with only the culture's group separators, or int.Parse throws.
 		string str = m_textGold.Text.Replace(",", string.Empty);
-		int iAfter = int.Parse(str);
+		int iAfter = int.Parse(str, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		StartCoroutine(SetGoldAfter(iAfter, UserInfo.Data.m_iGold));
 	}
 	
 	public void SetCash()
 	{		
-		// Same rule as the gold text: the cash text must contain only digits and commas.
+		// Same rule as the gold text: the cash text must contain only digits and group separators.
 		string str = m_textCash.Text.Replace(",", string.Empty);
-		int iAfter = int.Parse(str);
+		int iAfter = int.Parse(str, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		StartCoroutine(SetCashAfter(iAfter, UserInfo.Data.m_iCash));
 	}
 

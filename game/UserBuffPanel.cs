@@ -453,9 +453,9 @@ public class UserBuffPanel : MonoBehaviour, ITopbar
 	public	void		SetGold()
 	{
 		// Parses the previous value back from the displayed "n0" text, so the display must hold a
-		// plain integer with commas.
+		// plain integer with the current culture's group separators.
 		string goldText		= m_textGold.Text.Replace(",", string.Empty);
-		int goldPrev 		= int.Parse(goldText);
+		int goldPrev 		= int.Parse(goldText, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		int goldCurrent		= UserInfo.Data.m_iGold;
 		
 		StartCoroutine( SetGoldAfter(goldPrev, goldCurrent) );
@@ -464,7 +464,7 @@ public class UserBuffPanel : MonoBehaviour, ITopbar
 	public	void		SetCash()
 	{
 		string cashText 	= m_textCash.Text.Replace(",", string.Empty);
-		int cashPrev 		= int.Parse(cashText);
+		int cashPrev 		= int.Parse(cashText, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
 		int cashCurrent 	= UserInfo.Data.m_iCash;
 		StartCoroutine( SetCashAfter(cashPrev, cashCurrent) );
 	}
