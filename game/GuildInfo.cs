@@ -258,7 +258,7 @@ public class GuildInfo
 		int savedIndex = 0;
 		foreach (FishingGuildBoardData board in ListGuildBoard)
 		{
-			if (lastIndex > board.m_iIndex)
+			if (lastIndex < board.m_iIndex)
 			{
 				lastIndex = board.m_iIndex;
 			}
@@ -282,7 +282,7 @@ public class GuildInfo
 		int lastIndex = 0;
 		foreach (FishingGuildBoardData board in ListGuildBoard)
 		{
-			if (lastIndex > board.m_iIndex)
+			if (lastIndex < board.m_iIndex)
 			{
 				lastIndex = board.m_iIndex;
 			}
