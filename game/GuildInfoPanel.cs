@@ -151,9 +151,9 @@ public class GuildInfoPanel : MonoBehaviour
 		if (m_guildBoardEditBtn != null)
 			m_guildBoardEditBtn.scriptWithMethodToInvoke = this;
 		
-		// Uses grade 400 with whatever data SetData stored earlier. With null data, SetGuildData
+		// Uses the grade and data SetData stored earlier. With null data, SetGuildData
 		// logs an error and returns.
-		SetGuildData( mGuildData, 400);
+		SetGuildData( mGuildData, cur_gradeMode);
 
 		//! 주의! 기존 데이터 처리
 		GuildInfo.AddNewEventHandler(GuildNewEventHandler);	
@@ -233,6 +233,7 @@ public class GuildInfoPanel : MonoBehaviour
 		{
 			// Without a log list the stored data is dropped and nothing is drawn.
 			mGuildData 	= null;
+			b_init = false;
 			if(D.L)	Debug.LogError("GuildInfo.Data.m_listGuildLogInfoNormal null");
 			return;
 		}
@@ -1173,7 +1174,7 @@ public class GuildInfoPanel : MonoBehaviour
 		PluginManager.Instance.ShowLoading();
 		
 		FishingReqGuildChangeInfo req = new FishingReqGuildChangeInfo();
-		req.m_strInfo	= mGuildData.m_strInfo;		
+		req.m_strInfo	= str_notice;		
 		req.m_strIcon 		= mGuildData.m_strIcon;
 		req.m_iZone 		= mGuildData.m_iZone;
 		req.m_iRule 		= mGuildData.m_iRule;

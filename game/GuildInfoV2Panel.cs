@@ -273,6 +273,7 @@ public class GuildInfoV2Panel : MonoBehaviour
         else
         {
             mGuildData = null;
+            b_init = false;
             if (D.L) { Debug.LogError("GuildInfo.Data.m_listGuildLogInfoNormal null"); }
             return;
         }
