@@ -23,6 +23,7 @@ public class GuildInfoPanel : MonoBehaviour
 	};
 		
 	private bool b_init;
+	private Coroutine m_initUICoroutine;
 	public CustomTextMesh m_textGuildName;
 		
 	public UITabButtonCtrl m_tabMgr;
@@ -240,7 +241,9 @@ public class GuildInfoPanel : MonoBehaviour
 
 		// StartCoroutine runs InitUI up to its first yield, so SetUIByGrade runs while the log and
 		// board lists may still be filling.
-		StartCoroutine( InitUI(userGrade ));
+		if(m_initUICoroutine != null)
+			StopCoroutine(m_initUICoroutine);
+		m_initUICoroutine = StartCoroutine( InitUI(userGrade ));
 
 		SetUIByGrade(userGrade);
 		b_init = true;

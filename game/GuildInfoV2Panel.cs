@@ -15,6 +15,7 @@ public class GuildInfoV2Panel : MonoBehaviour
 
     private FishingGuild mGuildData;                //업로드된 길드 데이터
     private bool b_init;
+    private Coroutine m_initUICoroutine;
 
     public CustomTextMesh m_textGuildName = null;
 
@@ -191,8 +192,8 @@ public class GuildInfoV2Panel : MonoBehaviour
         {
             m_guildBoardEditBtn.scriptWithMethodToInvoke = this;
         }
-        // Start always rebuilds using grade 400, whatever grade was passed to SetData earlier.
-        SetGuildData(mGuildData, 400);
+        // Start rebuilds using the grade last applied by SetData.
+        SetGuildData(mGuildData, cur_gradeMode);
 
         GuildInfo.AddNewEventHandler(GuildNewEventHandler);
 
@@ -280,7 +281,9 @@ public class GuildInfoV2Panel : MonoBehaviour
 
         // InitUI runs as a coroutine, so SetUIByGrade below runs before the log and board are
         // filled.
-        StartCoroutine(InitUI(userGrade));
+        if (m_initUICoroutine != null)
+            StopCoroutine(m_initUICoroutine);
+        m_initUICoroutine = StartCoroutine(InitUI(userGrade));
 
         SetUIByGrade(userGrade);
         b_init = true;
@@ -1349,7 +1352,7 @@ public class GuildInfoV2Panel : MonoBehaviour
         FishingReqGuildChangeInfo reqPacket = new FishingReqGuildChangeInfo();
 
         // m_strInfo 만 보내면 나머지는 서버에서 처리해줌...
-        reqPacket.m_strInfo = mGuildData.m_strInfo;
+        reqPacket.m_strInfo = str_notice;
         reqPacket.m_strIcon = mGuildData.m_strIcon;
         reqPacket.m_iZone = mGuildData.m_iZone;
         reqPacket.m_iRule = mGuildData.m_iRule;
