@@ -73,6 +73,7 @@ public class GuildLogScrollItem : MonoBehaviour
     {
         characterSize = CharacterSize;
         itemWidth = ItemWidth;
+        m_delClickMsg = del;
 
         if (GameObjectUtil.IsActiveSelf(this.gameObject) == true)
         {
