@@ -102,14 +102,17 @@ namespace GuildTeamworkData
                 DateTime now = DateTime.Now;
                 // Steps forward whole intervals until the reset is in the future, so missed
                 // intervals collapse into one restore, e.g. a reset at 10:00 with an interval of
-                // 3600 checked at 12:30 moves to 13:00. An interval of zero or less would never
-                // leave this loop.
-                while(m_timeTryReset <= now)
+                // 3600 checked at 12:30 moves to 13:00. An interval of zero or less skips this
+                // loop and schedules no further reset.
+                while(m_iTryIntervalSec > 0 && m_timeTryReset <= now)
                 {
                     m_timeTryReset = m_timeTryReset.AddSeconds(m_iTryIntervalSec);
                 }
 
-                TimerUtil.AddTimer(m_timeTryReset, OnTimeOver);
+                if(m_timeTryReset > now)
+                {
+                    TimerUtil.AddTimer(m_timeTryReset, OnTimeOver);
+                }
                 m_iTryLeft = m_iTryMax;
             }
         }
