@@ -171,9 +171,9 @@ public class GuildTitleIconAniPlayer : MonoBehaviour
 				script.transform.localPosition = vStartPos;
 			script.Init(fDelay, fScaleTime, fMoveTime, vEndPos);
 
-			// Insert at the load index assumes earlier indices already arrived; an out-of-order
-			// load with a larger index than Count throws.
-			m_listScript.Insert(iIdx, script);
+			// Insert at the load index, clamped to Count since loads can arrive out of order;
+			// each badge already carries its own timing and position.
+			m_listScript.Insert(Mathf.Min(iIdx, m_listScript.Count), script);
 		}
 	}
 
@@ -194,7 +194,7 @@ public class GuildTitleIconAniPlayer : MonoBehaviour
 			script.transform.localPosition = vStartPos;
 			script.Init(fDelay, SCALE_TIME_FOR_LOSE, 0f, vEndPos);
 
-			m_listScript.Insert(iIdx, script);
+			m_listScript.Insert(Mathf.Min(iIdx, m_listScript.Count), script);
 		}
 	}
 
