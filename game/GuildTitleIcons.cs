@@ -89,25 +89,24 @@ public class GuildTitleIcons : MonoBehaviour {
 		RefreshGuildTitle();
 	}
 
-	private void LoadIconAfter(IconLoadResult result)
+	private void LoadIconAfter(IconLoadResult result, long nHiveUID, int nIconCount)
 	{
 		// Expected count for the guild being loaded; layout runs only once all sprites have
 		// arrived.
-		int nIconCount = m_nIconCount;
 		List<SpriteBase> listIcon = null;
 		GameObject objParent = null;
 
-		// The UID can change while loads are pending, so results are filed under the current UID.
-		if (!m_dicIcons.ContainsKey(m_nHiveUID) || !m_dicIconsObj.ContainsKey(m_nHiveUID))
+		// The UID can change while loads are pending, so results are filed under the UID they were requested for.
+		if (!m_dicIcons.ContainsKey(nHiveUID) || !m_dicIconsObj.ContainsKey(nHiveUID))
 		{
 			if(D.L)
-				Debug.LogError(string.Format("HiveUID[{0}] sprite list or parent object is null.", m_nHiveUID));
+				Debug.LogError(string.Format("HiveUID[{0}] sprite list or parent object is null.", nHiveUID));
 
 			return;
 		}
 
-		listIcon = m_dicIcons[m_nHiveUID];
-		objParent = m_dicIconsObj[m_nHiveUID];
+		listIcon = m_dicIcons[nHiveUID];
+		objParent = m_dicIconsObj[nHiveUID];
 
 		if(result.go != null)
 		{
@@ -341,9 +340,11 @@ public class GuildTitleIcons : MonoBehaviour {
 				goParentObj.transform.localPosition = Vector3.zero;
 			}
 
+			long nLoadUID = m_nHiveUID;
+			int nLoadCount = m_nIconCount;
 			for(int n = 0; n < listIconId.Count; n++)
 			{
-				ItemLoader.LoadIcon(this, listIconId[n], LoadIconAfter, true);
+				ItemLoader.LoadIcon(this, listIconId[n], (r) => LoadIconAfter(r, nLoadUID, nLoadCount), true);
 			}
 		}
 		else
