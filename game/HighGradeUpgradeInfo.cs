@@ -43,6 +43,10 @@ public class HighGradeUpgradeInfo : MonoBehaviour
         
         if (m_data != null)
         {
+            if (m_scriptItemInfo != null)
+            {
+                m_scriptItemInfo.gameObject.SetActive(true);
+            }
             return;
         }
         
