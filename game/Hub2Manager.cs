@@ -1308,9 +1308,7 @@ public class Hub2Manager : MonoBehaviour {
 	public void Request_invitation_hub(string hub_uid, string msg, DelegateInvitationCalback callback)
 	{
 		if (this.IsGuest) {
-			JSONObject jempty = JSONObject.obj;
-			
-			InvitationHubCallback(jempty.ToString());
+			callback(false);
 			return;
 		}
 		
@@ -1585,6 +1583,7 @@ public class Hub2Manager : MonoBehaviour {
 		if (ret != 0) {
 			if (D.L) Debug.Log("Update_Reserve_userinfo fail: "+ret+", "+req);
 			
+			m_dicWorkingUserInfo.Clear();
 			m_listUsersReq = null;
 			yield break;
 		}
