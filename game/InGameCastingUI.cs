@@ -863,7 +863,7 @@ public partial class InGameCastingUI : MonoBehaviour
                                             m_tmCastingBarDummy.rotation.z, m_tmCastingBarDummy.rotation.w);
             // z of a z-axis rotation quaternion is sin(angle/2). Clamping z therefore limits the
             // tilt-driven bar to the ±43° ends (z ≈ ±0.367).
-            vRot.z = Mathf.Clamp(vRot.z, m_qtnCastingBarTo.z, m_qtnCastingBarFrom.z);
+            vRot.z = Mathf.Clamp(vRot.z, Mathf.Min(m_qtnCastingBarFrom.z, m_qtnCastingBarTo.z), Mathf.Max(m_qtnCastingBarFrom.z, m_qtnCastingBarTo.z));
             m_tmCastingBarDummy.rotation = vRot;
         }
         else
