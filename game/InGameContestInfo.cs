@@ -118,9 +118,9 @@ public class InGameContestInfo : MonoBehaviour
 
 		FishingContest a_fishingContest = ContestInfo.GetCurrentContestData( MapInfo.currentMap.m_strID );
 
-		// One row is created per entry in m_listContestRankData; this loop reads ContestInfo.m_res
-		// before the null checks inside it.
-		for(int i = 0; i < ContestInfo.m_res.m_listContestRankData.Count; i ++ )
+		// One row is created per entry in m_listContestRankData; no rows are created while
+		// ContestInfo.m_res is null.
+		for(int i = 0; i < (ContestInfo.m_res == null ? 0 : ContestInfo.m_res.m_listContestRankData.Count); i ++ )
 		{
 			IUIListObject iconRanking = m_sclRanking.CreateItem(m_objRankingItem);
 			InGameContestRankingItem scriptRankingItem = iconRanking.gameObject.GetComponent<InGameContestRankingItem>();
