@@ -135,9 +135,10 @@ public class InGameDungeonInfo : MonoBehaviour
 		if(DungeonInfo.m_bClearMap)
 		{
 			// A cleared map shows two rows, the targets plus the clear message, which goes into
-			// the slot right after the last target; with three targets that index is out of range.
+			// the slot right after the last target; with three targets there is no such slot.
 			iUICount = 2;
-			m_listInfo[listTargetId.Count].ShowClearMessage();
+			if(listTargetId.Count < m_listInfo.Count)
+				m_listInfo[listTargetId.Count].ShowClearMessage();
 			m_bInitClearMap = true;
 		}
 
