@@ -980,7 +980,8 @@ public class InGameSceneManager : MonoBehaviour
 			m_InGameProc.Pause();
 			m_InGameProc.PauseInGameCastingUI();
 			
-			for( int i = 0; i < UIManager.GetLockInputCount(); ++i )
+			int iLockCount = UIManager.GetLockInputCount();
+			for( int i = 0; i < iLockCount; ++i )
 				UIManager.SafeUnlockInput();
 
 			if ( D.L ) UnityEngine.Debug.Log ("UnlockInput all");
