@@ -367,10 +367,12 @@ public class IntroFishLineObject : MonoBehaviour
         Vector3 vPlaneIntersect = Vector3.zero;
         Plane WaterPlane = new Plane(Vector3.forward, vPos);
 
-        // When the depth is past the line's end, vertex 29 is returned and the result is false.
-        if (vPos.z > m_vLinePos[29].z)
+        // When the depth is past the line's end (the lure when straight, else vertex 29), that end
+        // is returned and the result is false.
+        Vector3 vLineEnd = (m_eLineState == LINE_STATE.Straight) ? m_tmEndPt.position : m_vLinePos[29];
+        if (vPos.z > vLineEnd.z)
         {
-            vResult = m_vLinePos[29];
+            vResult = vLineEnd;
             return false;
         }
 
