@@ -358,7 +358,7 @@ public class CreditMainCamObject : MonoBehaviour {
 				
 				InGameInfo.m_bCamZoomIn = false;
 				
-				SetCamState(MAIN_CAM_STATE.Idle);
+				SetCamState(MAIN_CAM_STATE.ZoomInOut);
 				
 				m_CreditProc.m_FishObject.SetAniSpeed(0.7f);
 				

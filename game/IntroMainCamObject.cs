@@ -327,7 +327,7 @@ public class IntroMainCamObject : MonoBehaviour {
 				
 				InGameInfo.m_bCamZoomIn = false;
 				
-				SetCamState(MAIN_CAM_STATE.Idle);
+				SetCamState(MAIN_CAM_STATE.ZoomInOut);
 				
 				m_IntroMovie.m_IntroFishObject.SetAniSpeed(0.7f);
 				
