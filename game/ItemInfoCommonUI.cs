@@ -410,8 +410,11 @@ public class ItemInfoCommonUI : MonoBehaviour
         m_strItemId = string.Empty;
         m_iGrade = 0;
 
-        // The load is cancelled only when an icon already exists, so a load still in flight is
-        // left running.
+        // A load still in flight is cancelled, and any existing icon is destroyed.
+        if (m_bIsLoadingIcon) {
+            ItemLoader.CancelLoadIcon(this);
+            m_bIsLoadingIcon = false;
+        }
         if (m_objIcon)
         {
             UnityUtil.DestroyIcon(m_objIcon);
@@ -426,6 +429,7 @@ public class ItemInfoCommonUI : MonoBehaviour
 
 		SetInputState();
 
+        m_iUpgradeCnt = 0;
         SetUpgradeCntText(string.Empty, 0);
 
 		LayoutBonusMode();
