@@ -53,6 +53,8 @@ public class ItemLoader : MonoBehaviour
     private IconPatchInfo m_iconPatchInfo;
     private GameObject _DefaultIconObj = null;
     private int m_iLoadRefCount;
+    private HashSet<string> m_setPatchMatName = new HashSet<string>();
+    private int m_iReelBtnRequestNo;
 
 
     public static ItemLoader Instance
@@ -139,7 +141,7 @@ public class ItemLoader : MonoBehaviour
         public void LoadAssetObject(IconPatchInfo.DelegateLoadComplete delLoadComplete)
         {
             // Only a material in the None state starts a load. A failed bundle load sets the state
-            // back to None, which lets a later call retry, and it never calls delLoadComplete.
+            // back to None, which lets a later call retry, and it still calls delLoadComplete.
             if (m_eLoadState != LoadState.None)
                 return;
 
@@ -151,6 +153,7 @@ public class ItemLoader : MonoBehaviour
                 {
                     if (D.L) Debug.LogError("url = " + m_strMatName + " == null");
                     m_eLoadState = LoadState.None;
+                    delLoadComplete();
                     return;
                 }
 
@@ -338,15 +341,26 @@ public class ItemLoader : MonoBehaviour
     {
         List<JSONObject> list = jdata.list;
         m_iconPatchInfo = new IconPatchInfo();
+        m_setPatchMatName.Clear();
         // Counts one pending load per patch list entry. Each finished material load and each
         // failed bundle counts it down, and bDataLoaded is set only when it reaches zero. A list
-        // entry whose text asset is missing never counts down, so loading would not finish.
+        // entry with no text asset, no ids or an already listed material counts down once read.
         m_iLoadRefCount = list.Count;
 
         foreach (JSONObject js in list)
         {
             string strPatchMatInfo = js.GetField("filename").safeStr;
             LoadMaterialInfo(strPatchMatInfo);
+        }
+    }
+
+    private void CountDownLoadRef()
+    {
+        m_iLoadRefCount--;
+        if (m_iLoadRefCount == 0)
+        {
+            bDataLoaded = true;
+            ProcessReadyQueue();
         }
     }
 
@@ -364,11 +378,16 @@ public class ItemLoader : MonoBehaviour
             {
                 string strPatchFileName = GetPatchFileName(result.abRef.URL);
                 TextAsset taPatchMatInfo = UnityUtil.LoadAsset(ab, strPatchFileName, typeof(TextAsset)) as TextAsset;
-                if (taPatchMatInfo == null) return;
+                if (taPatchMatInfo == null)
+                {
+                    CountDownLoadRef();
+                    return;
+                }
 
                 JSONObject jPatch = new JSONObject(taPatchMatInfo.text);
                 string strMaterialName = jPatch.GetField("material").safeStr;
                 string matUrl = GetPatchPath(strMaterialName);
+                bool bNewMat = jPatch["info"].list.Count > 0 && m_setPatchMatName.Add(strMaterialName);
 
                 foreach (JSONObject js in jPatch["info"].list)
                 {
@@ -387,6 +406,9 @@ public class ItemLoader : MonoBehaviour
                         }
                     });
                 }
+
+                if (!bNewMat)
+                    CountDownLoadRef();
             }
         }, AssetBundleManager.LoadPriority.Always);
     }
@@ -463,11 +485,9 @@ public class ItemLoader : MonoBehaviour
             }
             else if (UnityUtil.IsNull(null, new object[] { im, im.Data, im.Obj })) // Null Check
             {
-                // A material that is listed but has no data or object loaded yet starts the whole
-                // patch list load again. That resets m_iLoadRefCount and m_iconPatchInfo, and this
-                // request falls back to Resource for now.
-                if (patchIconData != null)
-                    LoadIconPatchList(patchIconData.GetJsonObject());
+                // A material that is listed but has no data or object loaded yet starts its own
+                // load again if the last one failed, and this request falls back to Resource for now.
+                im.LoadAssetObject(() => { });
 
                 eMode = Mode.Resource;
             }
@@ -499,7 +519,7 @@ public class ItemLoader : MonoBehaviour
         {
             // An inactive caller cannot run coroutines, so its request waits in the ready queue
             // until the caller becomes active.
-            if (data.caller.gameObject.activeInHierarchy && listIconLoadQueue.Count < COROUTINE_MAX)
+            if (data.caller != null && data.caller.gameObject.activeInHierarchy && listIconLoadQueue.Count < COROUTINE_MAX)
             {
                 listIconLoadQueue.Add(data);
                 return data.caller.StartCoroutine(LoadIconAfter(data));
@@ -707,6 +727,7 @@ public class ItemLoader : MonoBehaviour
         data.func = func;
         data.state = LoadState.Queue;
         data.bIsUsing = true;
+        Instance.m_iReelBtnRequestNo++;
 
         return Instance._LoadReelBtn(data);
     }
@@ -730,6 +751,7 @@ public class ItemLoader : MonoBehaviour
 
     IEnumerator LoadReelBtnAfter(ReelBtnLoadData data)
     {
+        int iRequestNo = m_iReelBtnRequestNo;
         ReelBtnLoadResult result = new ReelBtnLoadResult();
         result.strID = data.strID;
 
@@ -771,6 +793,9 @@ public class ItemLoader : MonoBehaviour
         // when the file is missing.
         string url = GetPatchPath2(reelModel);
         AssetBundleManager.LoadAssetBundle(url, (AssetBundleLoadResult abResult) => {
+            if (iRequestNo != m_iReelBtnRequestNo)  // a newer request replaced this one.
+                return;
+
             if (abResult.state == AssetBundleManager.LoadState.Loaded)  // 2016-08-24 asset bundle patch event is fail. to check state.
             {
                 Object o = abResult.ab.LoadAsset(reelModel, typeof(GameObject));
