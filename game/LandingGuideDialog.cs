@@ -740,7 +740,7 @@ public class LandingGuideDialog : MonoBehaviour
 			(m_listGuideInfo[m_guideState].m_listGuideContentsText.Count - 1 == m_iDescNum || m_guideState == 0))
 		{
 			StartCoroutine(IconScaleReset());
-			while (cur_printState == PrintGuideState.All_SCALEUP)
+			while (cur_printState != PrintGuideState.All_PAGESET)
 			{
 				yield return null;
 			}
