@@ -41,6 +41,7 @@ public class LeagueIconComponent : MonoBehaviour
             this.m_imgLeagueDia1.gameObject.SetActive(this.m_bShowDia);
             this.m_imgLeagueDia2.gameObject.SetActive(this.m_bShowDia);
             this.m_imgLeagueDia3.gameObject.SetActive(this.m_bShowDia);
+            RepositionLeagueDia();
         }
     }
 
@@ -93,7 +94,7 @@ public class LeagueIconComponent : MonoBehaviour
         {
             LoadFromResource();
         }
-        if (this.m_goRoot == null)
+        if (this.m_goRoot == null || this.m_bLoadFail)
         {
             LoadFail();
         }
@@ -125,7 +126,7 @@ public class LeagueIconComponent : MonoBehaviour
         }
 
         // Children that have no glow effect leave null entries. The spawn and stamp animations
-        // call Play on these entries without checking for null.
+        // skip these entries.
         m_fxDia = new ParticleEffect[3];
         for (int i = 0; i < 3; i++)
         {
@@ -497,7 +498,7 @@ public class LeagueIconComponent : MonoBehaviour
             timer.Reset();
             Transform tmDia = m_tmLeagueDia[i];
             SpriteRoot sprDia = m_imgDias[i];
-            m_fxDia[i].Play();
+            if (m_fxDia[i] != null) m_fxDia[i].Play();
             // 초기화
             Vector3 pos = tmDia.localPosition;
             // z -20 keeps the moving gem in front while it animates. The stored position is
@@ -570,7 +571,7 @@ public class LeagueIconComponent : MonoBehaviour
             timer.Reset();
             Transform tmDia = m_tmLeagueDia[i];
             SpriteRoot sprDia = m_imgDias[i];
-            m_fxDia[i].Play();
+            if (m_fxDia[i] != null) m_fxDia[i].Play();
             // 초기화
             Vector3 pos = tmDia.localPosition;
             tmDia.localPosition = new Vector3(pos.x, pos.y, -20f);
@@ -614,7 +615,7 @@ public class LeagueIconComponent : MonoBehaviour
         }
         yield return new WaitForSeconds(0.1f);
         // m_fxFinal is only assigned when a child glow is found or the prefab is loaded.
-        m_fxFinal.Play();
+        if (m_fxFinal != null) m_fxFinal.Play();
         if (delDone != null)
         {
             delDone();
