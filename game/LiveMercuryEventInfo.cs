@@ -163,7 +163,7 @@ public class LiveMercuryEventInfo
 			return false;
 		}
 
-    	// Only the first event in the list decides the result, since both branches return.
+    	// Any event with a larger ID than the saved one means the first-entry screen is needed.
     	for( int i = 0; i<CurrLanguageEvent.Count; ++i )
     	{
     		LiveMercuryEventInfo eventInfo = CurrLanguageEvent[i];
@@ -175,10 +175,10 @@ public class LiveMercuryEventInfo
     		}
     		if( nEventID >= iEventID )
     		{
-    			return true;
+    			continue;
     		}
     	}
 		
-		return false;
+		return true;
     }
 }
