@@ -386,14 +386,14 @@ public class Localization
     public static float ResizeToSinglelineLocalizeText(SpriteText[] arrText, float fDefaultTextSize)
     {
         // Each text is reset to the default size and fitted on its own; all of them then take the
-        // smallest ratio found. Ratios 1.0 and 0.7 give all texts 0.7 * default.
+        // smallest positive ratio found. Ratios 1.0 and 0.7 give all texts 0.7 * default.
         float fResult = 1.0f;
         float minRatio = 1.0f;
         foreach (SpriteText txt in arrText)
         {
             txt.SetCharacterSize(fDefaultTextSize);
             fResult = ResizeToSinglelineLocalizeText(txt, txt.Text);
-            minRatio = (fResult < minRatio) ? fResult : minRatio;
+            minRatio = (fResult > 0f && fResult < minRatio) ? fResult : minRatio;
 
         }
 
@@ -744,9 +744,9 @@ public class Localization
             return string.Empty;
         }
 
-        // An 8-character string is taken as yyyyMMdd without any checks, and its parts are
+        // An 8- or 14-character string is taken as yyyyMMdd or yyyyMMddHHmmss without any checks, and its parts are
         // strings, so the numeric padding has no effect on them.
-        if (date.Length == 8)
+        if (date.Length == 8 || date.Length == 14)
         {
             // yyyyMMdd
             string year = date.Substring(0, 4);
