@@ -171,9 +171,9 @@ public class MainTitleBottomUI : MonoBehaviour
 				OnBattle();
 			}
 
-			// While the loading screen is up, this waits until m_bStoreReady is false before
+			// While the loading screen is up, this waits until m_bStoreReady is true before
 			// finishing the loading progress.
-			while( MainTitleScene.m_bStoreReady )
+			while( !MainTitleScene.m_bStoreReady )
 			{
 				yield return null;
 			}
@@ -237,7 +237,7 @@ public class MainTitleBottomUI : MonoBehaviour
 
 		// The Gacha event mark is tried first. Only when it ends up inactive is the GachaPearl
 		// mark tried, and that call's result is stored back.
-		IconMarkUtil.SetEventMark( m_objGachaEventMark, IconMarkInfo.Gacha, m_btnBotGacha.transform, new Vector3( 0.65f, -2.67f, -0.1f ) );
+		m_objGachaEventMark = IconMarkUtil.SetEventMark( m_objGachaEventMark, IconMarkInfo.Gacha, m_btnBotGacha.transform, new Vector3( 0.65f, -2.67f, -0.1f ) );
 		if( !GameObjectUtil.IsActiveSelf( m_objGachaEventMark ) )
 		{
 			m_objGachaEventMark = IconMarkUtil.SetEventMark( m_objGachaEventMark, IconMarkInfo.GachaPearl, m_btnBotGacha.transform, new Vector3( 0.65f, -2.67f, -0.1f ) );
