@@ -1919,6 +1919,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
             if (res.IsReturnFail)
             {
                 PopupCamera.ShowProtocolErrorMsg(res);
+                m_bLimitPackageStoreReady = true;
             }
             else
             {
