@@ -47,9 +47,7 @@ public class ButtonAni2 : MonoBehaviour
 
     void UpdateAni()
     {
-        // It moves by fixedDeltaTime per frame, not real time, so the speed depends on the frame
-        // rate. At the default 0.02 a pulse step takes 5 frames, however long those frames are.
-        float fDeltaTime = Time.fixedDeltaTime;
+        float fDeltaTime = Time.deltaTime;
 
         switch (m_eAniState)
         {
@@ -130,7 +128,7 @@ public class ButtonAni2 : MonoBehaviour
                 m_fRemainTime = 0.1f;
 
                 // The speed is the full range divided by 0.1 s. Example: (1.1 - 1.0) / 0.1 = 1 per
-                // second of fixed step.
+                // second.
                 m_fDeltaScale = (m_fMaxScale - m_fMinScale) / m_fRemainTime;
                 gameObject.SetActive(true);
                 break;

@@ -36,7 +36,7 @@ public class DivisionRulePanel1 : VerticalUIRoot
 	{
 		// The effect plays each time the timer passes 5s and resets once it passes 3s in the next
 		// cycle.
-		m_fElapsedTime += Time.fixedDeltaTime;
+		m_fElapsedTime += Time.deltaTime;
 		if (m_fElapsedTime > 5f)
 		{
 			m_fElapsedTime = 0;

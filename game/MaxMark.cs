@@ -45,7 +45,7 @@ public class MaxMark : MonoBehaviour {
 
 	void UpdateAni()
 	{
-    	float fDelta = Time.fixedDeltaTime;
+    	float fDelta = Time.deltaTime;
 				
 		switch ( m_eAniState )
 		{

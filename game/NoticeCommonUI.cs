@@ -196,9 +196,7 @@ public class NoticeCommonUI : MonoBehaviour
 
 	void UpdateOnOffTextAni()
 	{
-    	// Steps by the fixed timestep each frame rather than real frame time, so blink speed
-    	// follows frame rate.
-    	float fDelta = Time.fixedDeltaTime;
+    	float fDelta = Time.deltaTime;
 		
 		m_fCurrentTime += fDelta;
 		
