@@ -293,9 +293,9 @@ public class MyAquaListInfo : MonoBehaviour
 
 	private void SetUIType()
 	{
-		// Only rows with a positive index pick an aquarium frame; index 0 keeps whatever frame the
-		// sprite already shows.
-		if (m_iIndex > 0)
+		// Only rows with a non-negative index pick an aquarium frame; a negative index keeps
+		// whatever frame the sprite already shows.
+		if (m_iIndex >= 0)
 		{
 			m_spriteAquaImg.PlayAnim(m_iAquaIndex);
 			m_spriteAquaImg.PauseAnim();
