@@ -188,8 +188,8 @@ public class MyTimerManager
                 if (D.L) { Debug.LogWarning("Remove : " + strTimerID); }
                 // Removal is deferred to Update, because removing from m_listTimer while Update
                 // iterates it would throw. Releasing the same timer twice before the next Update
-                // makes Dictionary.Add throw.
-                m_dicRemoveTimer.Add(t, delRemoveAfter);
+                // keeps only the latest callback.
+                m_dicRemoveTimer[t] = delRemoveAfter;
                 break;
             }
         }
@@ -203,18 +203,20 @@ public class MyTimerManager
         if (m_bSafeState && m_listTimer != null && m_listTimer.Count > 0)
         {
             // Update..
-            foreach (MyTimer t in m_listTimer)
+            foreach (MyTimer t in m_listTimer.ToArray())
             {
                 t.Update();
             }
 
             // Remove..
-            foreach (MyTimer key in m_dicRemoveTimer.Keys)
-            {
-                m_listTimer.Remove(key);
-                m_dicRemoveTimer[key]();
-            }
+            List<KeyValuePair<MyTimer, DelegateRemoveTimerAfter>> listRemove =
+                new List<KeyValuePair<MyTimer, DelegateRemoveTimerAfter>>(m_dicRemoveTimer);
             m_dicRemoveTimer.Clear();
+            foreach (KeyValuePair<MyTimer, DelegateRemoveTimerAfter> pair in listRemove)
+            {
+                m_listTimer.Remove(pair.Key);
+                if (pair.Value != null) { pair.Value(); }
+            }
         }
     }
 }
