@@ -19,21 +19,20 @@ public class NewMark : MonoBehaviour
 		m_aniMark.SetAni(delegate (float v) {
 			m_tmNewMark.localPosition = new Vector3(0f ,-0.5f + v ,-0.1f);
 		});
+
+		StartCoroutine(StartAfter(fTimmer));
 	}
 
 	IEnumerator StartAfter(float fDelay)
 	{		
 		TimeHolder timer = new TimeHolder(fDelay);
 		
-		// Busy-waits inside one frame until the timer ends, so the delay blocks the frame instead
-		// of yielding.
+		// Waits a frame at a time until the timer ends.
 		do
 		{
-		
+			yield return null;
 		}
 		while ( timer.Update() );
-		
-		yield return null;
 		
 		m_aniMark.Play();
 	}
