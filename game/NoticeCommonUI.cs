@@ -338,6 +338,7 @@ public class NoticeCommonUI : MonoBehaviour
 
 	public void Hide()
 	{
+		ResetDurationTime();
 		ChangeState( eANI_STATE.NONE );
 		m_objSuper.SetActive(false);
 	}
