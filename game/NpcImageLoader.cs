@@ -286,7 +286,8 @@ public class NpcImageLoader : MonoBehaviour
 
 		// The callback always runs, so callers get an empty SimpleImage on failure instead of
 		// waiting forever.
-		if ((web.error != null) || (web.texture == null))
+		Texture2D tex = null;
+		if ((web.error != null) || ((tex = web.texture) == null))
 		{
 			// 실패시 콜백함수 호출
 			SimpleImage simgLoadFail = new GameObject(fname + " (load fail)")
@@ -298,7 +299,7 @@ public class NpcImageLoader : MonoBehaviour
 			yield break;
 		}
 
-		Mesh mesh = CreateMeshCrop(web.texture, anchor_x, anchor_y, r);
+		Mesh mesh = CreateMeshCrop(tex, anchor_x, anchor_y, r);
 
 		GameObject obj = new GameObject();
 		obj.name = fname;
@@ -310,7 +311,7 @@ public class NpcImageLoader : MonoBehaviour
 		// A new material per image, using only the shared shader, so each portrait keeps its own
 		// texture.
 		Material mat = new Material(mat_orig.shader);
-		mat.mainTexture = web.texture;
+		mat.mainTexture = tex;
 		// Clamp keeps the half-texel UV offset from sampling the opposite edge.
 		mat.mainTexture.wrapMode = TextureWrapMode.Clamp;
 		
