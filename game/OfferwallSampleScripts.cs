@@ -46,8 +46,8 @@ public class OfferwallSampleScripts : MonoBehaviour
 	private OfferwallCallback offerwallCallback;
 
 	/// <summary>
-	/// Field initialisers read the static sizes, which the static constructor has set before any
-	/// instance is created.
+	/// Field initialisers read the static sizes; Awake sets both positions again once those sizes
+	/// are read from the screen.
 	/// </summary>
 	private int xPosition = screenWidth / 2 - BTN_WIDTH / 2;
 
@@ -57,7 +57,7 @@ public class OfferwallSampleScripts : MonoBehaviour
 	/// screenWidth and screenHeight are both set to the larger side of the screen, so the layout
 	/// assumes the long edge in both directions.
 	/// </summary>
-	static OfferwallSampleScripts()
+	private void Awake()
 	{
 		int width;
 		if (Screen.width > Screen.height)
@@ -81,6 +81,8 @@ public class OfferwallSampleScripts : MonoBehaviour
 		screenHeight = height;
 		BTN_WIDTH = 150;
 		BTN_HEIGHT = 50;
+		xPosition = screenWidth / 2 - BTN_WIDTH / 2;
+		yPosition = screenHeight / 5 - BTN_HEIGHT;
 	}
 
 	/// <summary>
