@@ -236,9 +236,11 @@ public class PackageSpecialData {
             foreach(JSONObject jsonSale in PhpManager.safeList(jres["limited_inapp_store_info"]))
             {
                 int iType = jsonSale["type"].safeInt;
-               // Find_StroeInfo returns null for a type with no store row, and the next line then
-               // throws.
+               // Find_StroeInfo returns null for a type with no store row, and that entry is
+               // skipped.
                PackageSpecialStoreInfo info = Find_StroeInfo((PACKAGESTORE_TYPE)iType);
+               if (info == null)
+                   continue;
                info.m_iSalePercent = jsonSale["sale_percent"].safeInt;
             }
         }
@@ -287,7 +289,7 @@ public class PackageSpecialData {
     /// <summary>
     /// Updates counts, prices and end times in place. It does not add or remove packages, does not
     /// re-sort, and leaves item lists untouched. Find_PackageInfo returns null for an ID missing
-    /// since the last Add, and the first assignment then throws.
+    /// since the last Add, and that entry is skipped.
     /// </summary>
     public static void Reflash(JSONObject jres)
     {
@@ -303,6 +305,8 @@ public class PackageSpecialData {
         {
             string ID = jsonPackage["product_id"].safeStr;
             PackageSpecialProductInfo info = Find_PackageInfo(ID);
+            if (info == null)
+                continue;
             info.m_ilimit_count = jsonPackage["limit_count"].safeInt;
             info.m_iLeftount = jsonPackage["left_count"].safeInt;
             // Only regular packages carry day_cycle. Retention packages carry the buy and last
@@ -319,6 +323,8 @@ public class PackageSpecialData {
         {
             string ID = jsonPackage["item_id"].safeStr;
             PackageSpecialProductInfo info = Find_PackageInfo(ID);
+            if (info == null)
+                continue;
             info.m_ilimit_count = jsonPackage["limit_count"].safeInt;
             info.m_iLeftount = jsonPackage["left_count"].safeInt;
             info.m_strPrice_EN = jsonPackage["price_en"].safeStr;
