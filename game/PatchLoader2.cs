@@ -13,8 +13,8 @@ public class PatchLoader2 : MonoBehaviour {
 	private const float NORMAL_NOTIFY = 6.0f;
 
 	/// <summary>
-	/// Unloads both font bundles without destroying assets already taken from them, then destroys
-	/// the host object. Does nothing if no instance exists. The sound bundle is not unloaded here.
+	/// Unloads the font and sound bundles without destroying assets already taken from them, then destroys
+	/// the host object. Does nothing if no instance exists.
 	/// </summary>
 	public static void Clean(){
 		if (ms_this == null) {
@@ -29,6 +29,11 @@ public class PatchLoader2 : MonoBehaviour {
 		if (ms_this.m_fontTxt != null) {
 			ms_this.m_fontTxt.Unload(false);
 			ms_this.m_fontTxt = null;
+		}
+
+		if (ms_this.m_AQuariumSound != null) {
+			ms_this.m_AQuariumSound.Unload(false);
+			ms_this.m_AQuariumSound = null;
 		}
 
 		GameObject _top = ms_this.gameObject;
