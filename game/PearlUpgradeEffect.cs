@@ -9,9 +9,11 @@ public class PearlUpgradeEffect : MonoBehaviour {
 	public ParticleSystem m_ptcLight2;
 	public ParticleSystem m_ptcLight3;
 	public ParticleSystem m_ptcLight1;
+	private bool m_bShown = false;
 
 	public void Show()
 	{
+		m_bShown = true;
 		gameObject.SetActive (true);
 		m_ptcLight1.Play ();
 		m_ptcLight2.Play ();
@@ -33,6 +35,8 @@ public class PearlUpgradeEffect : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
+		if (m_bShown)
+			return;
 		m_ptcLight1.Stop ();
 		m_ptcLight2.Stop ();
 		m_ptcLight3.Stop ();
