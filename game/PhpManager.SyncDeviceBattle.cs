@@ -127,11 +127,10 @@ internal partial class PhpManager : MonoBehaviour
 			UserInfo.PlayData.m_iCatchCount = jobj["catch_count"].safeInt;
 			UserInfo.PlayData.m_iAchieve9CycleX100 = jobj["achieve_9cycle"].safeInt;
 			UserInfo.PlayData.m_iAchieve15CycleX1000 = jobj["achieve_15cycle"].safeInt;
-			// These three are copied from m_iAchieveMillionG before line 131 reloads it, so they
-			// take the value held before this sync, not the server's.
-			UserInfo.PlayData.m_iAchieve10ThousandG = UserInfo.PlayData.m_iAchieveMillionG;
-			UserInfo.PlayData.m_iAchieve100ThousandG = UserInfo.PlayData.m_iAchieveMillionG;
-			UserInfo.PlayData.m_iAchieve500ThousandG = UserInfo.PlayData.m_iAchieveMillionG;
+			// These three take the server's million-gold value, read directly from the reply.
+			UserInfo.PlayData.m_iAchieve10ThousandG = jobj["achieve_million_g"].safeInt;
+			UserInfo.PlayData.m_iAchieve100ThousandG = jobj["achieve_million_g"].safeInt;
+			UserInfo.PlayData.m_iAchieve500ThousandG = jobj["achieve_million_g"].safeInt;
 			UserInfo.PlayData.m_bAchieveSetNamedItem = jobj["achieve_setnameditem"].safeBool;
 			UserInfo.PlayData.m_bAchieveSetSpecialItem = jobj["achieve_setspecialitem"].safeBool;
 			UserInfo.PlayData.m_bAchieveSetLegendItem = jobj["achieve_setlegenditem"].safeBool;
