@@ -192,14 +192,15 @@ partial class PhpManager : MonoBehaviour {
 							UserInfo.Division.InGameRanking.JsonToData(jres["division"]);
 							
 							UserDivisionData.InGameRankingInfo igRanking = UserInfo.Division.InGameRanking;
-							// Both snapshots are checked for null before comparing ranks, but the
-							// rank is then read from m_myData without that check, so a division
-							// block with no current entry throws here.
+							// Both snapshots are checked for null before comparing ranks, and the
+							// rank is read from m_myData only when a current entry exists.
 							bool bNotNull = (igRanking.m_myPrevData != null && igRanking.m_myData != null);
 							if(bNotNull && igRanking.m_myPrevData.m_iRank != igRanking.m_myData.m_iRank) {
 								UserInfo.Division.AddAnimation(DivisionAniType.NewRankByFishList);
 							}
-							res.m_nMyRank = igRanking.m_myData.m_iRank;
+							if(igRanking.m_myData != null) {
+								res.m_nMyRank = igRanking.m_myData.m_iRank;
+							}
 						}
 						// When fish_list_1 carries its own rank it overrides the one from the
 						// division block, because it is assigned later.
