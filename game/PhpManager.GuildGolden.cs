@@ -37,10 +37,13 @@ internal partial class PhpManager : MonoBehaviour
         {
             jreq.SetField("rental_friend_uid", UserInfo.SelectedFriendMainPearl.m_nUserUID);
 
-            // The friend is looked up again by user uid to get the hub uid. This lookup is not
-            // checked for null here, unlike the one in the reply handling.
+            // The friend is looked up again by user uid to get the hub uid. When the friend is not
+            // found, the hub uid field is left out, as in the catch request.
             FriendV4Info fInfo = UserInfo.FindFriendInGameByUserUID(UserInfo.SelectedFriendMainPearl.m_nUserUID);
-            jreq.SetField("rental_friend_hub_uid", fInfo.hub_uid);
+            if (fInfo != null)
+            {
+                jreq.SetField("rental_friend_hub_uid", fInfo.hub_uid);
+            }
         }
         else
         {
