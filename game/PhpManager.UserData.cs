@@ -245,9 +245,10 @@ partial class PhpManager : MonoBehaviour
 		// adding or removing any value changes the digest the server receives, even when no value
 		// differs.
 		sb = new StringBuilder(1024);
-		// StringBuilder.Append(float) formats with the current culture, so the same values can
-		// produce different text, and a different digest, on devices with different locale
-		// settings.
+		// StringBuilder.Append(float) formats with the current culture, so the invariant culture
+		// is set while the text is built, giving the same text and digest on every device.
+		System.Globalization.CultureInfo prevCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		foreach (var val in StunDamage.fValue)
 		{
 			sb.Append(val);
@@ -328,6 +329,7 @@ partial class PhpManager : MonoBehaviour
 		sb.Append(EquipData.F1MaxTensionConst);
 		sb.Append(EquipData.F1MinTensionConst);
 		sb.Append(TackleData.fDamageConst);
+		System.Threading.Thread.CurrentThread.CurrentCulture = prevCulture;
 		bin = PhpManagerUtil.StringToBytes(sb.ToString());
 		md5 = PhpManagerUtil.MakeMD5(bin);
 		jequip.SetField("cdm", md5);
