@@ -623,12 +623,13 @@ public class PluginInfo {
 	//-------------------------------------------------------------------
 	private static void applyUIStatesAndroid()
 	{
-		// Only FLAG_FULLSCREEN and FLAG_LAYOUT_IN_SCREEN are set; because the mask in
-		// setFlagsInThread is -1, every other window flag ends up cleared.
+		// Only FLAG_FULLSCREEN and FLAG_LAYOUT_IN_SCREEN are set; the mask in
+		// setFlagsInThread limits the change to these flags, so other window flags are kept.
 		int flags = 0;
 		flags |= WINDOW_FLAG_FULLSCREEN | WINDOW_FLAG_LAYOUT_IN_SCREEN;
 
 		setFlags(flags);
+		setSystemUiVisibility(VIEW_SYSTEM_UI_FLAG_HIDE_NAVIGATION);
 	}
 	
 	/// <summary>
@@ -682,9 +683,9 @@ public class PluginInfo {
 		using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
 		using (AndroidJavaObject window = activity.Call<AndroidJavaObject>("getWindow"))
 		{
-			// Passing -1 as the mask makes setFlags overwrite every window flag, so any flag not
-			// in flagsValue is cleared rather than kept.
-			window.Call("setFlags", PluginInfo.flagsValue, -1);
+			// Passing flagsValue as the mask makes setFlags set only those flags, so any flag not
+			// in flagsValue is kept rather than cleared.
+			window.Call("setFlags", PluginInfo.flagsValue, PluginInfo.flagsValue);
 		}
 	}
 	
