@@ -145,6 +145,7 @@ public class PopupAccUpgradeToolTip : MonoBehaviour
 		
 	public void Show ()
 	{
+		this.gameObject.SetActive (true);
 		StartCoroutine (ShowAfter ());
 	}
 
