@@ -173,7 +173,9 @@ public class PopupCameraManager : MonoBehaviour
 			// 팝업 두개 이상 일 경우에는 팝업 카메라가 메인으로 렌더.
 			if (s_list.Count > find_index + 2)
 			{
-				// The entry now above the new one restores to the new camera when popped.
+				// The new entry takes over the restore camera of the entry now above it, which
+				// then restores to the new camera when popped.
+				new_stack.old_camra = s_list[find_index + 2].old_camra;
 				s_list[find_index + 2].old_camra = popup.GetCamera();
 			}
 		}
@@ -190,7 +192,10 @@ public class PopupCameraManager : MonoBehaviour
 
 		if (popup_count <= 1)
 		{
-			new_stack.old_camra = UIManager.instance.uiCameras[0].camera;
+			if (new_stack.old_camra == null)
+			{
+				new_stack.old_camra = UIManager.instance.uiCameras[0].camera;
+			}
 		}
 		else
 		{
