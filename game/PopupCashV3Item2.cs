@@ -41,8 +41,9 @@ public class PopupCashV3Item2 : MonoBehaviour
 			if (o == null)
 				return;
 
-			// The loaded icon is parented under m_objItems, and m_objItems then becomes that icon,
-			// so a later load nests under the previous icon.
+			// The loaded icon is parented under m_objItems and replaces any previously loaded icon.
+			if (m_objItemIcons != null)
+				Destroy(m_objItemIcons);
 			o.transform.parent = m_objItems.transform;
 			o.transform.localPosition = new Vector3(-12f, -3f, -0.1f);
 
@@ -62,7 +63,7 @@ public class PopupCashV3Item2 : MonoBehaviour
 			else
 				o.transform.localScale = new Vector3(1f, 1f, 1f);
 
-			m_objItems = o;
+			m_objItemIcons = o;
 		}, bitem);
 	}	
 
