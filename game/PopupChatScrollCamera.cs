@@ -912,7 +912,7 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 		if(listCount < EmptyItemInsertCnt)
 			listCount = EmptyItemInsertCnt;
 		
-		// Once the row list is longer than needed, rows past the first 17 are removed from the
+		// Once the row list is longer than needed, rows past the needed count are removed from the
 		// scroll and from the list.
 		if(list.Count > listCount)
 		{
@@ -920,12 +920,13 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 			
 			if(list.Count > EmptyItemInsertCnt)
 			{
-				for(int j = listCreatedObject.Count - 1; j >= EmptyItemInsertCnt; --j)
+				for(int j = listCreatedObject.Count - 1; j >= listCount; --j)
 				{
 					if(D.L) Debug.LogError("remove list item");
 					
 					m_scrollNormalChat.RemoveItem(listCreatedObject[j], false);
 					list.Remove(listCreatedObject[j].gameObject.GetComponent<ChatScrollListItem>());
+					listCreatedObject.RemoveAt(j);
 				}
 			}
 		}
@@ -981,12 +982,13 @@ public class PopupChatScrollCamera : MonoBehaviour,IPopupCamera {
 			{
 				// Same sizing rules as RearrangeListItems, applied to the guild scroll and its
 				// object list.
-				for(int j = listCreatedGuildObject.Count - 1; j >= EmptyItemInsertCnt; --j)
+				for(int j = listCreatedGuildObject.Count - 1; j >= listCount; --j)
 				{
 					if(D.L) Debug.LogError("remove list item");
 					
 					m_scrollGuildChat.RemoveItem(listCreatedGuildObject[j], false);
 					list.Remove(listCreatedGuildObject[j].gameObject.GetComponent<ChatScrollListItem>());
+					listCreatedGuildObject.RemoveAt(j);
 				}
 			}
 		}
