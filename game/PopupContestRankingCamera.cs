@@ -41,7 +41,7 @@ public class PopupContestRankingCamera : MonoBehaviour, IPopupCamera
 
 	void Start()
 	{
-		Init();
+		if(m_aniBlack == null) Init();
 	}
 
 	void Update()
@@ -206,6 +206,8 @@ public class PopupContestRankingCamera : MonoBehaviour, IPopupCamera
 
 		m_panel.Dismiss ();
 		PopupCameraManager.Pop (this);
+
+		if(m_delegateHide != null) m_delegateHide();
 
 		yield return null;
 		
