@@ -135,6 +135,10 @@ public class PopupDailyBonus2Camera : MonoBehaviour, IPopupCamera
 
 	void OnYes()
 	{
+		if ( m_show == false )
+			return;
+		m_show = false;
+
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 		
 		m_panel.Dismiss();
