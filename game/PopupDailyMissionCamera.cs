@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Daily mission event pop-up. It lists each day's reward slot, shows today's mission and progress,
@@ -668,10 +669,9 @@ public class PopupDailyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
     public void SetGold()
     {
         // The counters are read back from the displayed text, so they count up from what the
-        // player currently sees. This only parses correctly when the text uses comma group
-        // separators.
+        // player currently sees. The text is parsed with the current culture's group separators.
         string strGold = m_textGold.Text.Replace(",", string.Empty);
-        int iGold = int.Parse(strGold);
+        int iGold = int.Parse(strGold, NumberStyles.Number, CultureInfo.CurrentCulture);
         StartCoroutine(SetGoldAfter(iGold, UserInfo.Data.m_iGold));
     }
     public void SetShow()
@@ -687,7 +687,7 @@ public class PopupDailyMissionCamera : MonoBehaviour, ITopbar, IPopupCamera
     public void SetCash()
     {
         string strCash = m_textCash.Text.Replace(",", string.Empty);
-        int iCash = int.Parse(strCash);
+        int iCash = int.Parse(strCash, NumberStyles.Number, CultureInfo.CurrentCulture);
         StartCoroutine(SetCashAfter(iCash, UserInfo.Data.m_iCash));
     }
     public void SetExp()
