@@ -52,6 +52,9 @@ public class PopupDivisionFishItem : MonoBehaviour
 		int m_idx = 0;
 		int m_orderedIdx = 0;
 
+		Vector3 m_tmBaseScale = Vector3.one;
+		Vector3 m_rankBaseScale = Vector3.one;
+
 		public DelegatePlayAnimDone m_delegateAnimDone = () => { };
 
 		public DivisionFishItem(PopupDivisionFishItem mono, Transform tm, UserDivisionData.DivisionFishData fishData, FishItemSide side, bool bForceHide, int index)
@@ -92,6 +95,9 @@ public class PopupDivisionFishItem : MonoBehaviour
 				m_imgIndexBG = tm_INDEX.Find("IMG_INDEX_BG").GetComponent<SpriteBase>();
 				m_imgIndexBorder = tm_INDEX.Find("IMG_INDEX_BORDER").GetComponent<SpriteBase>();
 				m_textIndex = tm_INDEX.Find("TEXT_INDEX").GetComponent<SpriteText>();
+
+				m_tmBaseScale = m_tm.localScale;
+				m_rankBaseScale = m_rank.transform.localScale;
 			}
 
 			Initialize();
@@ -519,6 +525,9 @@ public class PopupDivisionFishItem : MonoBehaviour
 
 			BGType type = BGType.Silhouette;
 			SetBGType(type);
+
+			m_tm.localScale = m_tmBaseScale;
+			m_rank.transform.localScale = m_rankBaseScale;
 
 			if(m_tmPrevFishObj)
 			{
