@@ -109,9 +109,10 @@ public class PopupDivisionRankItem : MonoBehaviour {
 		m_textTierPoint.Text = data.m_iTierPoint.ToString ("N0");
 		
 		// The tier icon is only set once the profile callback runs, even if no texture comes back.
-		// The this != null check skips the texture when the row was destroyed before the picture
-		// arrived.
+		// The this == null check skips the whole callback when the row was destroyed before the
+		// picture arrived.
 		PictureManager.Instance.RequestProfile(m_data.m_nHubUID, delegate(Texture tex) {
+			if(this == null) return;
 			SetTier(m_data.m_iTier);
 			
 			if(tex != null && this != null) {

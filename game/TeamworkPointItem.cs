@@ -41,9 +41,10 @@ public class TeamworkPointItem : MonoBehaviour
 		m_textLevel.TextSP = "Lv " + m_data.m_iLevel;
 		m_textPoint.TextSP = m_data.m_iPoint.ToString();
 
-		// SetTier runs before the this != null check, so it can run after the item has been
-		// destroyed.
+		// The this == null check skips the whole callback when the item was destroyed before the
+		// picture arrived.
 		PictureManager.Instance.RequestProfile(m_data.m_nHubUID, delegate(Texture tex) {
+			if (this == null) return;
 			SetTier(m_data.m_iTier);
 			if (tex != null && this != null)
 			{
