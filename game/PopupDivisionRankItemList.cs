@@ -235,13 +235,10 @@ public class PopupDivisionRankItemList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Destroys the rows kept in m_listRank.
+	/// Destroys the rows kept in m_listRank, taking them out of the scroll list.
 	/// </summary>
 	private void ClearAll() {
-		for(int i=0; i<m_listRank.Count; i++) {
-			Destroy(m_listRank[i].gameObject);
-			m_listRank[i] = null;
-		}
+		m_list.ClearList(true);
 		m_listRank.Clear();
 	}
 	
@@ -250,6 +247,7 @@ public class PopupDivisionRankItemList : MonoBehaviour
 		IUIListObject go = m_list.CreateItem( goPrefabRankItem );
 		
 		PopupDivisionRankItem item = go.gameObject.GetComponent<PopupDivisionRankItem>( );
+		m_listRank.Add(item);
 		
 		item.SetData (data);
 		// The click handler captures this row's data. m_browseData keeps the last row tapped so
