@@ -161,8 +161,8 @@ public class PopupDivisionResultCamera : MonoBehaviour, IPopupCamera
 
 	#region public function
 	/// <summary>
-	/// Must run before ShowNow, because UpdateTimeString reads m_prevRankingRes and dereferences
-	/// it, so a null res fails here.
+	/// Must run before ShowNow, because UpdateTimeString reads m_prevRankingRes; a null res leaves
+	/// the remaining time out of the title.
 	/// </summary>
 	public void Init(FishingResDivisionRankList res = null)
 	{
@@ -230,7 +230,8 @@ public class PopupDivisionResultCamera : MonoBehaviour, IPopupCamera
 	void UpdateTimeString(bool bHideTime = false)
 	{
 		// m_iEndTime is treated as seconds remaining.
-		TimeSpan ts = TimeSpan.FromSeconds(m_prevRankingRes.m_iEndTime);
+		bool bNoRes = m_prevRankingRes == null;
+		TimeSpan ts = bNoRes ? TimeSpan.Zero : TimeSpan.FromSeconds(m_prevRankingRes.m_iEndTime);
 		int day = ts.Days;
 		// Under a day the hours are shown with a floor of 1, so 30 minutes left reads "(1H)"
 		// rather than "(0H)".
@@ -239,7 +240,7 @@ public class PopupDivisionResultCamera : MonoBehaviour, IPopupCamera
 
 		// A negative time, more than 15 days, or an explicit hide request drops the suffix and
 		// leaves only the title.
-		if (m_prevRankingRes.m_iEndTime < 0 || day > 15 || bHideTime)
+		if (bNoRes || m_prevRankingRes.m_iEndTime < 0 || day > 15 || bHideTime)
 		{
 			strRemainTime = string.Empty;
 		}
