@@ -51,6 +51,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
 
     TimeInfoState m_eTimeInfoState = TimeInfoState.None;
     bool m_bFirstInit;
+    bool m_bSelectedMapOpen;
 
     // after show and become target memory
     List<int> m_listSclTarget = new List<int>();
@@ -141,7 +142,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
         m_textNotOpen.Color = Color.gray;
         m_textNotOpen.LocalizedText = "#Dungeon_FailEnter_Step";
 
-        if (!DungeonInfo.CheckDungeonTime()) {
+        if (!DungeonInfo.CheckDungeonTime() || !m_bSelectedMapOpen) {
             SetButtonState(false);
         } else {
             SetButtonState(true);
@@ -255,6 +256,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
             m_listMapItem[i].ResetBtnType();
         }
 
+        m_bSelectedMapOpen = bOpen;
         if (bOpen) {
             SetOpenMapUI();
 
@@ -460,6 +462,7 @@ public class PopupDungeonCamera : MonoBehaviour, IPopupCamera
         string strSentence = DungeonInfo.GetUITimeInfo(bCurrentTimeInfo);
 
         // #scroll_list
+        m_textTime.LocalizedText = strSentence;
         bool bChangeScroll = (m_textTime.GetDisplayLineCount() > 3) ? true : false;
         m_sclTime.gameObject.SetActive(bChangeScroll);
 
