@@ -155,6 +155,7 @@ public class PopupDungeonInfoItem : MonoBehaviour
     void SetComplteUI(string strFishId)
     {
         m_objComplete.SetActive(true);
+        m_objLockCover.SetActive(false);
         LoadFishSilhouette(strFishId);
     }
 
