@@ -329,7 +329,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 				string item_name = Localization.Get( search_item_id );
 				string expand_value = Localization.Get( "#Warning_Pearl_Equip04", item_name );
 
-				m_textDesc.LocalizedText = "#Warning_Pearl_Equip04";
+				m_textDesc.LocalizedText = expand_value;
 			}			
 		}
 
