@@ -277,8 +277,8 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 			m_objRTBG.SetActive(true);
 			m_tmIconPos.gameObject.SetActive(false);
 			
-			// New 1024x1024 target for each Show; it is never released here, only the camera and
-			// renderer using it are destroyed on hide.
+			// New 1024x1024 target for each Show; it is released with the renderer's material on
+			// hide, before the camera and renderer using it are destroyed.
 			m_texShopModelNormal = new RenderTexture(1024, 1024, 16, RenderTextureFormat.ARGB32);
 			m_texShopModelNormal.wrapMode = TextureWrapMode.Clamp;
 			m_texShopModelNormal.useMipMap = false;
@@ -391,6 +391,14 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 		m_aniBlack.Show(false);
 		
 		gameObject.SetActive(false);
+		if (m_texShopModelNormal != null)
+		{
+			m_cameraShopModelNormal.targetTexture = null;
+			m_texShopModelNormal.Release();
+			Destroy(m_texShopModelNormal);
+			Destroy(m_renderTopShopModelNormal.material);
+			m_texShopModelNormal = null;
+		}
 		// The preview camera and renderer are destroyed explicitly; they may not be children of
 		// this object.
 		DestroyImmediate(m_cameraShopModelNormal.gameObject);

@@ -334,6 +334,7 @@ namespace UnityEngine
 		public bool useMipMap { get; set; }
 		public bool isPowerOfTwo { get; set; }
 		public bool Create() { m_created = true; return true; }
+		public void Release() { m_created = false; }
 	}
 
 	public class Light : Behaviour
