@@ -137,7 +137,8 @@ public class PopupEvolutionMatItem : MonoBehaviour
 			m_equipGradeManager.SetGrade( "Ro_0001_01", 0 );
 		
 			m_imgGradeColor.gameObject.SetActive( false );
-			m_objTag.SetActive( false );
+			if ( m_objTag != null )
+				m_objTag.SetActive( false );
 			m_objTmCheck.SetActive( false );
 			m_objImgLock.SetActive( false );
 			SetUpgradeText( -1 );
