@@ -31,6 +31,8 @@ public class PopupFirstSceneCamera : MonoBehaviour, IPopupCamera
 
     TimeAnimation m_aniBlack = TimeAnimation.Empty;
 
+    bool m_bHiding = false;
+
     void DelegateAniBlack(float v, TimeAnimation.Ani ani)
     {
         // The backdrop fades up to at most half opacity.
@@ -152,6 +154,12 @@ public class PopupFirstSceneCamera : MonoBehaviour, IPopupCamera
     /// </summary>
     IEnumerator HideAfter(bool yes)
     {
+        if (m_bHiding)
+        {
+            yield break;
+        }
+        m_bHiding = true;
+
         SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 
         PopupCameraManager.Pop(this);
