@@ -236,12 +236,14 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 			iColletFishCount = fishBookDataParam.m_iGotFishCount;
 			script.SetProgressText(iColletFishCount);
 
-			// This stops at the first book whose next index runs past the end of the fish book
-			// table. That book's item has already been created and given progress text, but it is
-			// not added to m_listMainFishBookScript, so UpdateMainBookList never refreshes it and
-			// EnterSubFishBook cannot find it.
+			// A book whose next index runs past the end of the fish book table has no sub entries.
+			// It is still registered so UpdateMainBookList refreshes it and EnterSubFishBook finds it.
 			if (fishBookDataParam.m_iNextIdx >= GameData.ListFishBook.Count)
-                break;
+            {
+                script.SetNewComplete(false);
+                m_listMainFishBookScript.Add(script);
+                continue;
+            }
 
             if (fishBookDataParam.m_iCompleteCnt > 0)
             {
@@ -325,8 +327,8 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
         }
         
 		// The height comes from the last item created, so it assumes all sub items are the same
-		// height. With no items, script is still null here and this line throws.
-		float fItemHeight = script.m_imgBGItem.height;
+		// height. With no items, script is still null here and the height is taken as 0.
+		float fItemHeight = (null != script) ? script.m_imgBGItem.height : 0f;
         float fTotalSpacing = m_sclListSubFishBook.itemSpacing * (iTotCnt - 1);
         // This uses (count - 1) items rather than count, so the slider only shows once the list
         // overflows by more than one item. Example: 5 items of 100 with spacing 10 give 100*4 +
@@ -561,8 +563,7 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 			m_btnToolTip.methodToInvoke = "OnToolTipPress";
 
 		ClearSubFishBookList();
-		// Find returns null when no main item has this id, including a book cut off by the early
-		// break in AddMainBookList, and reading m_iIdx then throws.
+		// Find returns null when no main item has this id, and reading m_iIdx then throws.
 		int iIdx = m_listMainFishBookScript.Find(obj => (0 == string.Compare(obj.m_data.m_strFishBookID, strMainBookId, true)) ? true : false).m_iIdx;
 		AddSubFishBookList(iIdx);
 	}
