@@ -445,9 +445,9 @@ public class PopupFishingBattleCamera : MonoBehaviour , IPopupCamera
         {
             bCheckNextLoad = false;
             int iItemCntPerLoading = 10;
-            // The next batch starts one past the count of built rows plus the page offset, and
+            // The next batch starts at the count of built rows plus the page offset, and
             // holds up to 10 rows, clamped to the page end.
-            int iNextIdx = m_realitems.Count + 1 + m_iCurrPageNo * m_iItemCntPerPage; 
+            int iNextIdx = m_realitems.Count + m_iCurrPageNo * m_iItemCntPerPage; 
             int iEndIdx = iNextIdx + iItemCntPerLoading;
 
             if (iEndIdx > iPageCnt)
