@@ -517,9 +517,9 @@ public class PopupFishingBattleDetailCamera : MonoBehaviour, IPopupCamera
 			{
 				FishingReqBattleReward req	= new FishingReqBattleReward();
 				req.m_nFriendHubUID = BattleInfo.Instance.GetFriendHubUID();
-				// Sends five times the remainder of the win count over five; with 7 wins that is 5
-				// * 2 = 10.
-				req.m_iCount = 5 * (BattleInfo.Instance.GetRelayCnt() % 5);
+				// Sends the wins in completed blocks of five; with 7 wins that is 5
+				// * 1 = 5.
+				req.m_iCount = 5 * (BattleInfo.Instance.GetRelayCnt() / 5);
 				req.m_strAction = "giveup";
 
 				// Input stays locked until the give-up response arrives, success or failure.
