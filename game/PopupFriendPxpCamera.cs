@@ -42,6 +42,7 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
     private int m_maxPearlPoint;
     private bool m_bFriendLoading = false;
     private bool m_destroy;
+    private Coroutine m_coFriendLoading;
 
     public Transform m_tmParticleEndPosition;
     public ParticleSystem m_fxAddExpParticle1;
@@ -108,10 +109,12 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
         else
             m_curPearlSumPoint = UserInfo.m_iPearlPointMax;
 
-        // The starting value for the count-up is set only when points rose. Otherwise it keeps its
-        // previous value, which is 0 on a new instance.
+        // The starting value for the count-up is the previous points only when points rose.
+        // Otherwise it starts at the shown total.
         if (UserInfo.Data.m_iPearlPoint - UserInfo.m_iPrePearlPoint > 0)
             m_prePearlSumPoint = UserInfo.m_iPrePearlPoint;
+        else
+            m_prePearlSumPoint = m_curPearlSumPoint;
 
         string strPoint = string.Format("{0} / {1}", m_prePearlSumPoint, m_maxPearlPoint);
         m_textPearlPoint.Text = strPoint;
@@ -236,7 +239,8 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
         if (m_bFriendLoading)
         {
             m_bFriendLoading = false;
-            StopCoroutine("SetFriendListItemAfter");
+            StopCoroutine(m_coFriendLoading);
+            PluginManager.Instance.HideLoading();
         }
 
         StartCoroutine(HideAfter());
@@ -321,7 +325,8 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
             if (D.L)
                 Debug.LogError("m_bFriendLoading : " + m_bFriendLoading);
             m_bFriendLoading = false;
-            StopCoroutine("SetFriendListItemAfter");
+            StopCoroutine(m_coFriendLoading);
+            PluginManager.Instance.HideLoading();
             return;
         }
 
@@ -397,7 +402,7 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
             PluginManager.Instance.ShowLoading();
 
             m_bFriendLoading = true;
-            StartCoroutine(SetFriendListItemAfter(iPageNo, iStartIdx, iEndIdx, iLoadOffset));
+            m_coFriendLoading = StartCoroutine(SetFriendListItemAfter(iPageNo, iStartIdx, iEndIdx, iLoadOffset));
         }
     }
 
@@ -554,7 +559,7 @@ public class PopupFriendPxpCamera : MonoBehaviour, IPopupCamera
                 iEndIdx = iMaxIdx;
             if (D.L)
                 Debug.Log("StartCoroutine( SetFriendListItemAfter(iPageNo, iStartIdx, iEndIdx, iLoadOffset) )");
-            StartCoroutine(SetFriendListItemAfter(iPageNo, iStartIdx, iEndIdx, iLoadOffset));
+            m_coFriendLoading = StartCoroutine(SetFriendListItemAfter(iPageNo, iStartIdx, iEndIdx, iLoadOffset));
         }
         else
         {
