@@ -84,6 +84,7 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 		UnityUtil.SetLayerRecursively(this, UnityLayer.Show_Input);
 		
 		m_data = data;
+		m_bRequestPic = false;
 
 		// With null data the row keeps its index and layer but shows nothing new.
 		if( m_data == null )
@@ -160,6 +161,8 @@ public class PopupFriendV2ReceivedItem : MonoBehaviour
 	
 	public void DestroyImage()
 	{
+		m_bRequestPic = false;
+
 		if( m_picProfile != null )
 		{
 			m_picProfile.gameObject.layer = UnityLayer.Hide;
