@@ -590,15 +590,17 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
     /// <summary>
     /// Switches the friend list to page iPageNo. Calling this while a page is still loading does
     /// not start a new load: it cancels the current one and returns. The string form of
-    /// StopCoroutine only stops coroutines that were started by name, so the chained batches keep
-    /// running here. When skip_check_same_page is true, the same page is rebuilt even if it is
-    /// already shown; the previous page is then set to the other page value.
+    /// StopCoroutine only stops coroutines that were started by name, so the chained batches are
+    /// ended through the load counter. When skip_check_same_page is true, the same page is rebuilt
+    /// even if it is already shown; the previous page is then set to that page.
     /// </summary>
     void SetFriendListItem2( int iPageNo, bool skip_check_same_page ) {
         if( m_bFriendLoading ) {
             if (D.L) Debug.LogError("m_bFriendLoading : " + m_bFriendLoading);
             m_bFriendLoading = false;
             StopCoroutine( "SetFriendListItemAfter" );
+            m_iLoadGen++;
+            PluginManager.Instance.HideLoading();
             return;
         }
 
@@ -610,7 +612,7 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
         }
         else if( skip_check_same_page ) {
             m_iCurrPageNo = iPageNo;
-            m_iPrevPageNo = (iPageNo == 0) ? 1 : 0;
+            m_iPrevPageNo = m_iCurrPageNo;
         } else
         {
             if (D.L) Debug.Log("SetFriendListItem skip, Same page="+m_iPrevPageNo);
@@ -664,8 +666,13 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
     /// 1 covers source indices 50..99, built as 50..59, 60..69 and so on. Each batch stops early
     /// when the source runs out or the popup is being destroyed.
     /// </summary>
+    int m_iLoadGen = 0;
     IEnumerator SetFriendListItemAfter(int iPageNo, int iStartIdx, int iEndIdx, int iLoadOffset ) {
+        int iLoadGen = m_iLoadGen;
         yield return null;
+        if( iLoadGen != m_iLoadGen ) {
+            yield break;
+        }
         int iIdxOffset = iPageNo * m_iItemCntPerPage;
         for ( int i=iStartIdx; i < iEndIdx; i++ ) {
             if( i > m_listSource.Count - 1 )
@@ -713,6 +720,9 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
             // Waits one frame before hiding the loading indicator, so the scroll reset and
             // activation changes above take effect first.
             yield return null;
+            if( iLoadGen != m_iLoadGen ) {
+                yield break;
+            }
             PluginManager.Instance.HideLoading();
             m_bFriendLoading = false;
         }
