@@ -191,6 +191,9 @@ public class PopupFriendV3Item : MonoBehaviour
 
         if ( dateStandardReset > dateLastSend )
         {
+            m_objBtnBlue.layer = UnityLayer.Show_Input;
+            m_objBtnCyan.layer = UnityLayer.Show_Input;
+            m_bUpdateRemainTime = false;
             // Friends absent more than six days get the cyan button in place of blue.
             if ( loginTime.Days >  6 )
             {
