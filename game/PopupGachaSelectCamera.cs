@@ -128,7 +128,7 @@ public class PopupGachaSelectCamera : MonoBehaviour, IPopupCamera
 		List<GachaData> list = GachaInfo.GetCashGachaList();
 
 		// item prev
-		int count = Mathf.RoundToInt(list.Count * 0.5f);
+		int count = (list.Count + 1) / 2;
 		for(int i = 0; i < count; ++ i)
 		{
 			var item = m_sclWorldMap.CreateItem(m_item.gameObject);
