@@ -246,7 +246,7 @@ public class PopupGuildBattleRankCamera : MonoBehaviour, IPopupCamera
             script.Init(data);
             script.SetClippingArea(m_sclListRank);
             // Removing a member from a row's detail popup rebuilds this tab.
-            script.m_delRemoveMember = SetMemberRank;
+            script.m_delRemoveMember = () => { ReturnListItems(); SetMemberRank(); };
 
             if (data.m_nHubUID == UserInfo.HubUID)
             {
