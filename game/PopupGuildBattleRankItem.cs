@@ -106,12 +106,16 @@ public class PopupGuildBattleRankItem : MonoBehaviour
 
         m_bLoadingProfile = true;
 
-        PictureManager.Instance.RequestProfile(m_dataMember.m_nHubUID, delegate(Texture tex)
+        GuildBattleMemberRankData dataRequested = m_dataMember;
+        PictureManager.Instance.RequestProfile(dataRequested.m_nHubUID, delegate(Texture tex)
         {
+            m_bLoadingProfile = false;
+            if (m_dataMember != dataRequested)
+                return;
+
             // The division icon is set only after the profile picture has arrived.
             m_meshRendererProfile.material.SetTexture("_MainTex", tex);
             m_bNeedToLoadProfile = false;
-            m_bLoadingProfile = false;
 
             SetTier(m_dataMember.m_iTier);
         });
