@@ -906,6 +906,7 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
         {
             GameObject.Destroy(m_PopupGuildCreate.gameObject);
             m_PopupGuildCreate = null;
+            return;
         }
 
         m_ApprovalGuilds.Clear();
@@ -1238,10 +1239,10 @@ public class PopupGuildCreateCamera : MonoBehaviour, ITopbar, IPopupCamera
     public void SetGold()
     {
         // The start value is parsed from the displayed text with commas removed, so this needs the
-        // label to hold only digits and commas (as SetShow writes it). A value beyond int range
-        // would make int.Parse throw.
+        // label to hold only digits and the current culture's group separators (as SetShow writes
+        // it). A value beyond int range would make int.Parse throw.
         string strgold = m_textGold.Text.Replace(",", string.Empty);
-        int cashdata = int.Parse(strgold);
+        int cashdata = int.Parse(strgold, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture);
         StartCoroutine(SetGoldAfter(cashdata, UserInfo.Data.m_iGold));
     }
 
