@@ -338,10 +338,11 @@ public class PopupGuildInfoV2Camera : MonoBehaviour, IPopupCamera
 	{
 		Hide();
 		SoundManager.Instance.PlayXButtonSound();
-		// m_delegateClose is called here and again inside HideAfter, so a close delegate runs
-		// twice when the popup is closed this way.
+		// m_delegateClose is called here and then cleared, so HideAfter does not call it a
+		// second time when the popup is closed this way.
 		if( m_delegateClose != null )
 			m_delegateClose.Invoke();
+		m_delegateClose = null;
 	}
 
 	void OnYes()
