@@ -68,6 +68,8 @@ public class PopupGuildMasterItem : MonoBehaviour
 		m_textLastConnection.LocalizedText = Localization.Get("#BattleInfoLastLogin", strAgo) ;
 
 		// 사진 적용
+		m_rendererProfile.material = m_defaultMatProfile;
+		FishingHubUser requested = m_data;
 		PictureManager.Instance.RequestProfile( m_data.m_nHubUID, delegate( Texture tex )
 		{
 			if( null == tex ) {
@@ -75,7 +77,7 @@ public class PopupGuildMasterItem : MonoBehaviour
 			}
 			// The photo arrives asynchronously; a destroyed row compares equal to null in Unity,
 			// so the callback stops there.
-			if (null == this)
+			if (null == this || requested != m_data)
 			{
 				return ;
 			}			
