@@ -161,7 +161,8 @@ public class PopupGuildMemberItem : MonoBehaviour
             return;
         }
 
-        PictureManager.Instance.RequestProfile(m_memberData.m_nHubUID, (Texture tex) =>
+        long nReqHubUID = m_memberData.m_nHubUID;
+        PictureManager.Instance.RequestProfile(nReqHubUID, (Texture tex) =>
         {
             if (tex == null)
             {
@@ -174,8 +175,11 @@ public class PopupGuildMemberItem : MonoBehaviour
                 return;
 
 
+            if (m_memberData == null || m_memberData.m_nHubUID != nReqHubUID)
+                return;
+
             m_picProfile.GetComponent<Renderer>().material.SetTexture("_MainTex", tex);
-            m_nPrevHubUID = m_memberData.m_nHubUID;
+            m_nPrevHubUID = nReqHubUID;
 
 
             return;
