@@ -212,7 +212,8 @@ public class PopupGuildReqJoinListCamera : MonoBehaviour, IPopupCamera
 				PopupScrollItem scrollItem = new PopupScrollItem();
 				scrollItem.m_script = script;
 				scrollItem.m_gameObj = iData.gameObject;
-				scrollItem.m_fOldY = iData.gameObject.transform.position.y;
+				if(iCount <= 4)
+					scrollItem.m_fOldY = iData.gameObject.transform.position.y;
 				m_realReqJoinItems.Add(scrollItem);
 
 				// The scroll bar state is rewritten on every row, so only the last row decides it:
