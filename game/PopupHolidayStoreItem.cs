@@ -32,6 +32,8 @@ public class PopupHolidayStoreItem : MonoBehaviour
   #endregion // EXTERNAL_VARIABLES
 
   private DailyStoreInfo m_DailyStoreinfo;
+  private GameObject m_goIcon;
+  private GameObject[] m_goItemIcons = new GameObject[3];
 
   public DelegateBuy m_delegateBuy;
   #region ETC_FUNCTIONS
@@ -141,6 +143,10 @@ public class PopupHolidayStoreItem : MonoBehaviour
       if (null == goIcon)
         return;
 
+      if (m_goIcon != null)
+        Destroy(m_goIcon);
+      m_goIcon = goIcon;
+
       goIcon.transform.parent = transform;
       // This icon carries its own cash sub-objects. They are hidden so only the base icon shows
       // beside the price labels.
@@ -177,6 +183,7 @@ public class PopupHolidayStoreItem : MonoBehaviour
         // The icon callback runs later, so it captures a per-iteration copy of the index rather
         // than the loop variable.
         int iIndex = i;
+        m_objItemInfos[i].SetActive(true);
 
         // item info text
         DailyStoreItemInfo iteminfo = m_DailyStoreinfo.m_listItemInfo[i];
@@ -245,6 +252,10 @@ public class PopupHolidayStoreItem : MonoBehaviour
           UnityEngine.GameObject goIcon = result.go;
           if (null == goIcon)
             return;
+
+          if (m_goItemIcons[iIndex] != null)
+            Destroy(m_goItemIcons[iIndex]);
+          m_goItemIcons[iIndex] = goIcon;
 
           goIcon.transform.parent = m_objItemInfos[iIndex].transform;
 
