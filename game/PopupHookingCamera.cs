@@ -72,6 +72,7 @@ public class PopupHookingCamera : MonoBehaviour, IPopupCamera
   private Color m_timerColor;
   private bool m_bTimeBarOn = false;
   private bool m_bPauseTimer = false;
+  private bool m_bHiding = false;
   private GameObject m_goLoadItem = null;
 
   /// <summary>
@@ -448,12 +449,15 @@ public class PopupHookingCamera : MonoBehaviour, IPopupCamera
 
   private void _Hide()
   {
-    // Hiding proceeds only once the item icon has loaded. Before that, both Hide and the timer's
-    // closing call do nothing.
-    if (m_goLoadItem != null)
+    // Hiding runs once. A pending icon load is cancelled, and a loaded icon is destroyed.
+    if (m_bHiding)
+      return;
+    m_bHiding = true;
     {
       m_imgTimerBG.gameObject.SetActive(false);
-      UnityUtil.DestroyIcon(m_goLoadItem);
+      ItemLoader.CancelLoadIcon(this);
+      if (m_goLoadItem != null)
+        UnityUtil.DestroyIcon(m_goLoadItem);
       PopupCameraManager.Pop(this);
       StartCoroutine(HideAfter());
     }
