@@ -413,23 +413,23 @@ public class PopupCashV2Item : MonoBehaviour {
 			Debug.Log("PluginInApp_EndBuySuccess:"+text);
 		}
 
-		// Used below without a null check, so the item must exist in the plugin's list.
+		// An item missing from the plugin's list still reports the purchase, with the shown price.
 		ItemList inapp_item				= PluginManager.FindInAppItem( m_data.ItemID );
 			
 
-		if(D.L)
+		if(D.L && inapp_item != null)
 		{
 			Debug.Log("inappv2: pid="+ inapp_item.productID );
 		}
-		if(D.L)
+		if(D.L && inapp_item != null)
 		{
 			Debug.Log("inappv2: fms="+ inapp_item.formattedString );
 		}
-		if(D.L)
+		if(D.L && inapp_item != null)
 		{
 			Debug.Log("inappv2: tit="+ inapp_item.localizedTitle );
 		}
-		if(D.L)
+		if(D.L && inapp_item != null)
 		{
 			Debug.Log("inappv2: dsc="+ inapp_item.localizedDescription );
 		}
@@ -438,9 +438,9 @@ public class PopupCashV2Item : MonoBehaviour {
         #region send item number to server		    
         FishingReqPurchaseEnd3 ui		= new FishingReqPurchaseEnd3();
         ui.m_strItemID					= m_data.ItemID;
-        ui.m_strPrice					= inapp_item.formattedString;
+        ui.m_strPrice					= inapp_item != null ? inapp_item.formattedString : m_textRealPrice.Text;
         ui.m_strProductID				= product_id;
-        ui.m_strTitle					= inapp_item.localizedTitle;
+        ui.m_strTitle					= inapp_item != null ? inapp_item.localizedTitle : string.Empty;
 			// Google purchases read fixed positions of args: 12 for Lebi billing, 35 and 36 for
 			// receipt and signature. Any other store sends no receipt or market id.
 			if(PluginCommonSetting.IsGoogle)

@@ -715,27 +715,27 @@ public class PopupCashV3Camera : MonoBehaviour, IPopupCamera
 			Debug.Log("PluginInApp_EndBuySuccess:" + strArgs);
 		}
 		ItemList itemList = PluginManager.FindInAppItem(this.m_data.ItemID);
-		if (D.L)
+		if (D.L && itemList != null)
 		{
 			Debug.Log("inappv2: pid=" + itemList.productID);
 		}
-		if (D.L)
+		if (D.L && itemList != null)
 		{
 			Debug.Log("inappv2: fms=" + itemList.formattedString);
 		}
-		if (D.L)
+		if (D.L && itemList != null)
 		{
 			Debug.Log("inappv2: tit=" + itemList.localizedTitle);
 		}
-		if (D.L)
+		if (D.L && itemList != null)
 		{
 			Debug.Log("inappv2: dsc=" + itemList.localizedDescription);
 		}
 		FishingReqPurchaseEnd3 fishingReqPurchaseEnd = new FishingReqPurchaseEnd3();
 		fishingReqPurchaseEnd.m_strItemID = this.m_data.ItemID;
-		fishingReqPurchaseEnd.m_strPrice = itemList.formattedString;
+		fishingReqPurchaseEnd.m_strPrice = itemList != null ? itemList.formattedString : this.GetRealPriceText();
 		fishingReqPurchaseEnd.m_strProductID = product_id;
-		fishingReqPurchaseEnd.m_strTitle = itemList.localizedTitle;
+		fishingReqPurchaseEnd.m_strTitle = itemList != null ? itemList.localizedTitle : string.Empty;
 		if (PluginCommonSetting.IsGoogle)
 		{
 			if (InAppCallBack.IsLebi)

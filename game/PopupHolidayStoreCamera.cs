@@ -490,18 +490,18 @@ public class PopupHolidayStoreCamera : MonoBehaviour, IPopupCamera
 			if (D.L) Debug.Log("inappv2: [" + i + "], " + args[i]);
 
 		ItemList inapp_item = PluginManager.FindInAppItem(m_DailyStoreinfo.m_strID);
-		if (D.L) Debug.Log("inappv2: pid=" + inapp_item.productID);
-		if (D.L) Debug.Log("inappv2: fms=" + inapp_item.formattedString);
-		if (D.L) Debug.Log("inappv2: tit=" + inapp_item.localizedTitle);
-		if (D.L) Debug.Log("inappv2: dsc=" + inapp_item.localizedDescription);
+		if (D.L && inapp_item != null) Debug.Log("inappv2: pid=" + inapp_item.productID);
+		if (D.L && inapp_item != null) Debug.Log("inappv2: fms=" + inapp_item.formattedString);
+		if (D.L && inapp_item != null) Debug.Log("inappv2: tit=" + inapp_item.localizedTitle);
+		if (D.L && inapp_item != null) Debug.Log("inappv2: dsc=" + inapp_item.localizedDescription);
 
 		FishingReqPurchaseEnd3 pProtocol = new FishingReqPurchaseEnd3();
 		pProtocol.m_strItemID = m_DailyStoreinfo.m_strID;
 		// Price and title come from the store's item entry rather than from local data, so the
-		// server records what the store charged.
-		pProtocol.m_strPrice = inapp_item.formattedString;
+		// server records what the store charged; an entry the store does not list sends them empty.
+		pProtocol.m_strPrice = inapp_item != null ? inapp_item.formattedString : string.Empty;
 		pProtocol.m_strProductID = product_id;
-		pProtocol.m_strTitle = inapp_item.localizedTitle;
+		pProtocol.m_strTitle = inapp_item != null ? inapp_item.localizedTitle : string.Empty;
 
 		// Receipt data is read from fixed positions in the args array the billing plugin returns,
 		// so those indexes must match the plugin's layout.

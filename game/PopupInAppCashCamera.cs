@@ -310,6 +310,7 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
                     if (counter > 2)
                     {
                         popItem.m_gameObj.SetActive(false);
+                        popItem.m_fOldY = -9999.0f;
                     }
                 }
                 else
@@ -317,6 +318,7 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
                     if (counter > 3)
                     {
                         popItem.m_gameObj.SetActive(false);
+                        popItem.m_fOldY = -9999.0f;
                     }
                 }
 
@@ -381,6 +383,7 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
                         if (counter > 2)
                         {
                             popItem.m_gameObj.SetActive(false);
+                            popItem.m_fOldY = -9999.0f;
                         }
                     }
                     else
@@ -388,6 +391,7 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
                         if (counter > 3)
                         {
                             popItem.m_gameObj.SetActive(false);
+                            popItem.m_fOldY = -9999.0f;
                         }
                     }
 
@@ -409,6 +413,7 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
                     m_realitems.Add(popItem);
 
                     popItem.m_gameObj.SetActive(false);
+                    popItem.m_fOldY = -9999.0f;
 
                     counter++;
                 }
@@ -764,25 +769,25 @@ public class PopupInAppCashCamera : MonoBehaviour, IPopupCamera
         else ;
 
         ItemList inapp_item = PluginManager.FindInAppItem(m_data.ItemID);
-        if (D.L)
+        if (D.L && inapp_item != null)
             Debug.Log("inappv2: pid=" + inapp_item.productID);
         else ;
-        if (D.L)
+        if (D.L && inapp_item != null)
             Debug.Log("inappv2: fms=" + inapp_item.formattedString);
         else ;
-        if (D.L)
+        if (D.L && inapp_item != null)
             Debug.Log("inappv2: tit=" + inapp_item.localizedTitle);
         else ;
-        if (D.L)
+        if (D.L && inapp_item != null)
             Debug.Log("inappv2: dsc=" + inapp_item.localizedDescription);
         else ;
 
         // 서버에 구매 완료 알림
         FishingReqPurchaseEnd3 req = new FishingReqPurchaseEnd3();
         req.m_strItemID = m_data.ItemID;
-        req.m_strPrice = inapp_item.formattedString;
+        req.m_strPrice = inapp_item != null ? inapp_item.formattedString : GetRealPriceText();
         req.m_strProductID = product_id;
-        req.m_strTitle = inapp_item.localizedTitle;
+        req.m_strTitle = inapp_item != null ? inapp_item.localizedTitle : string.Empty;
 
         if (PluginCommonSetting.IsGoogle)
         {

@@ -615,9 +615,9 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 				Debug.Log("inappv2: [" + i + "], " + args[i]);
 			}
 		}
-		// itemList is used without a null check here, so the product must be known to the plugin.
+		// A product the plugin does not list still reports the purchase, with an empty price and title.
 		ItemList itemList = PluginManager.FindInAppItem(this.m_PackageStoreInfo.m_strID);
-		if (D.L)
+		if (D.L && itemList != null)
 		{
 			Debug.Log("inappv2: pid=" + itemList.productID);
 			Debug.Log("inappv2: fms=" + itemList.formattedString);
@@ -626,9 +626,9 @@ public class PopupLimitPackageCamera : MonoBehaviour, ITopbar, IPopupCamera
 		}
 		FishingReqPurchaseEnd3 fishingReqPurchaseEnd = new FishingReqPurchaseEnd3();
 		fishingReqPurchaseEnd.m_strItemID = this.m_PackageStoreInfo.m_strID;
-		fishingReqPurchaseEnd.m_strPrice = itemList.formattedString;
+		fishingReqPurchaseEnd.m_strPrice = itemList != null ? itemList.formattedString : string.Empty;
 		fishingReqPurchaseEnd.m_strProductID = product_id;
-		fishingReqPurchaseEnd.m_strTitle = itemList.localizedTitle;
+		fishingReqPurchaseEnd.m_strTitle = itemList != null ? itemList.localizedTitle : string.Empty;
 		if (PluginCommonSetting.IsGoogle)
 		{
 			if (InAppCallBack.IsLebi)

@@ -734,23 +734,23 @@ public class PopupLimitStoreCamera : MonoBehaviour, ITopbar, IPopupCamera
 
         ItemList inapp_item = PluginManager.FindInAppItem(m_DailyStoreinfo.m_strID);
 
-        if (D.L)
+        if (D.L && inapp_item != null)
         { Debug.Log("inappv2: pid=" + inapp_item.productID); }
 
-        if (D.L)
+        if (D.L && inapp_item != null)
         { Debug.Log("inappv2: fms=" + inapp_item.formattedString); }
 
-        if (D.L)
+        if (D.L && inapp_item != null)
         { Debug.Log("inappv2: tit=" + inapp_item.localizedTitle); }
 
-        if (D.L)
+        if (D.L && inapp_item != null)
         { Debug.Log("inappv2: dsc=" + inapp_item.localizedDescription); }
 
         FishingReqPurchaseEnd3 req = new FishingReqPurchaseEnd3();
         req.m_strItemID = m_DailyStoreinfo.m_strID;
-        req.m_strPrice = inapp_item.formattedString;
+        req.m_strPrice = inapp_item != null ? inapp_item.formattedString : string.Empty;
         req.m_strProductID = product_id;
-        req.m_strTitle = inapp_item.localizedTitle;
+        req.m_strTitle = inapp_item != null ? inapp_item.localizedTitle : string.Empty;
 
         // The receipt fields are read from fixed positions in the plugin's argument array. Lebi
         // and Google purchases carry different fields and market IDs.

@@ -514,17 +514,17 @@ public class PopupLimitStoreV2Camera : MonoBehaviour, ITopbar, IPopupCamera
 		// OnPurchase before this callback arrives would replace it, and the reward would be
 		// credited against the newer package.
 		ItemList inapp_item = PluginManager.FindInAppItem(m_DailyStoreinfo.m_strID);
-		if(D.L) Debug.Log("inappv2: pid="+inapp_item.productID);
-		if(D.L) Debug.Log("inappv2: fms="+inapp_item.formattedString);
-		if(D.L) Debug.Log("inappv2: tit="+inapp_item.localizedTitle);
-		if(D.L) Debug.Log("inappv2: dsc="+inapp_item.localizedDescription);
+		if(D.L && inapp_item != null) Debug.Log("inappv2: pid="+inapp_item.productID);
+		if(D.L && inapp_item != null) Debug.Log("inappv2: fms="+inapp_item.formattedString);
+		if(D.L && inapp_item != null) Debug.Log("inappv2: tit="+inapp_item.localizedTitle);
+		if(D.L && inapp_item != null) Debug.Log("inappv2: dsc="+inapp_item.localizedDescription);
 
 		//-- 구매가 완료되었다.
 		FishingReqPurchaseEnd3 req = new FishingReqPurchaseEnd3();
 		req.m_strItemID  = m_DailyStoreinfo.m_strID;		// 서버에서 Hub_Item_Data_Id로 사용함.
-		req.m_strPrice   = inapp_item.formattedString;	    // 사용금액.
+		req.m_strPrice   = inapp_item != null ? inapp_item.formattedString : string.Empty;	    // 사용금액.
 		req.m_strProductID   = product_id;
-		req.m_strTitle   = inapp_item.localizedTitle;		// 금액과 함께 전송되어 영수증 확인시 교차 확인용.
+		req.m_strTitle   = inapp_item != null ? inapp_item.localizedTitle : string.Empty;		// 금액과 함께 전송되어 영수증 확인시 교차 확인용.
 
 		if (PluginCommonSetting.IsGoogle)
 		{
