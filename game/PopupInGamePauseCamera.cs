@@ -859,8 +859,8 @@ public class PopupInGamePauseCamera : MonoBehaviour, IPopupCamera
         yield return new WaitForSeconds(0.1f);
 
         if (InGameInfo.IsContestMode &&
-            (name.ToString().CompareTo("MainTitleScene") == 0 ||
-            name.ToString().CompareTo("WorldMapScene") == 0))
+            (name == eSCENE_NAME.Main ||
+            name == eSCENE_NAME.World))
         {
             // 유지~
         }
