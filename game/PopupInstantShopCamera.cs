@@ -42,6 +42,8 @@ public class PopupInstantShopCamera : MonoBehaviour, IPopupCamera
 
 	private bool m_bItem4;
 
+	private bool m_bClosed;
+
 	/// <summary>
 	/// Read by game code after the popup closes. Init resets them to false, so an abandoned popup
 	/// leaves no boost active.
@@ -151,6 +153,10 @@ public class PopupInstantShopCamera : MonoBehaviour, IPopupCamera
 
 	private void OnClose()
 	{
+		if (m_bClosed)
+		{
+			return;
+		}
 		// The popup stays open here so the player can buy gold and then close again.
 		if (m_iCost > 0 && UserInfo.Data.m_iGold < m_iCost)
 		{
@@ -171,6 +177,7 @@ public class PopupInstantShopCamera : MonoBehaviour, IPopupCamera
 		else
 		{
 			SoundManager.Instance.PlayUISound(UI_SOUND.ButtonSell);
+			m_bClosed = true;
 			Hide();
 			// Flags are published only on a successful close; gold is subtracted after them, and a
 			// zero total charges nothing.
