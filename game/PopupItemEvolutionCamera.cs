@@ -426,9 +426,9 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 		{
 			// Materials fill the slots in order, so the list must not be longer than
 			// m_arrMatItemBtns.
-			for (int i = 0; i < listMat.Count; ++i)
+			for (int i = 0; i < m_arrMatItemBtns.Length; ++i)
 			{
-				m_arrMatItemBtns[i].SetData(listMat[i]);
+				m_arrMatItemBtns[i].SetData(i < listMat.Count ? listMat[i] : null);
 			}
 		}
 	}
@@ -606,7 +606,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 				m_iPrevDamage = m_status.GetOldDamage();
 
 				// Input stays locked until the result popup's m_delUpdate runs. The failure branch
-				// returns without unlocking it.
+				// unlocks it after showing the error.
 				UIManager.SafeLockInput();
 				PhpManager.Instance.SendRequest(req, delegate(FishingResItemEvolution res)
 					{
@@ -614,6 +614,7 @@ public class PopupItemEvolutionCamera : MonoBehaviour, IPopupCamera
 						{
 							//팝업메시지 띄우기
 							PopupCamera.ShowProtocolErrorMsg(res);
+							UIManager.SafeUnlockInput();
 						}
 						else
 						{
