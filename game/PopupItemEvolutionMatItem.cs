@@ -23,6 +23,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 	/// </summary>
 	public ShopItemData MaterialSocketItemInfo { get { return (m_data != null) ? m_data : null; } }
 	private GameObject m_objIcon = null;
+	private int m_iIconRequest = 0;
 	
 	private int m_index = -1;
 	
@@ -67,6 +68,7 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 			return;
 		}
 		
+		++m_iIconRequest;
 		if( m_objIcon != null ) {
 			UnityUtil.DestroyIcon( m_objIcon );
 			m_objIcon = null;
@@ -123,8 +125,15 @@ public class PopupItemEvolutionMatItem : MonoBehaviour
 	
 	private void CreateIcon( string strItemID ) {
 		// The icon arrives later. If SetData runs again before the load finishes, the icon from
-		// the earlier load can still be attached afterward.
+		// the earlier load is destroyed instead of attached.
+		int iRequest = m_iIconRequest;
 		ItemLoader.LoadIcon( this, strItemID, delegate(IconLoadResult result) {
+			if( iRequest != m_iIconRequest ) {
+				if( result.go ) {
+					UnityUtil.DestroyIcon( result.go );
+				}
+				return;
+			}
 			m_objIcon = result.go;
 			if( result.go ) {
 				m_objIcon.transform.parent = this.transform;
