@@ -625,6 +625,7 @@ public class PopupItemEvolutionResultCamera : MonoBehaviour, IPopupCamera
 	{
 		m_aniBlack.Update();
 		m_aniWhite.Update();
+		m_aniStarGlow.Update();
 
 		// The glow spins 45 degrees per second only while its object is active.
 		if( m_tmItemGlow.gameObject.activeSelf )
