@@ -55,6 +55,7 @@ public class PopupItemIconLayout : MonoBehaviour
             m_tranIconList = new List<Transform>();
             m_vMoveTargetPosList = new List<Vector3>();
             m_allIconList = new List<GachaIcon>();
+            m_Initialized = true;
         }
         if( rows <= 0 )
         {
