@@ -735,8 +735,8 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
     }
 
     /// <summary>
-    /// Refreshes the page arrows, the page counter and the text for m_iDescNo. The list must not be
-    /// empty. That holds in tutorial mode only if the list was filled before.
+    /// Refreshes the page arrows, the page counter and the text for m_iDescNo. An empty list, as in
+    /// tutorial mode, leaves the talk text blank.
     /// </summary>
     void SetNpcTalkText()
     {
@@ -771,7 +771,10 @@ public class PopupLandingFailCamera : MonoBehaviour, IPopupCamera
         }
 
         m_textNpcTalk.SetCharacterSize(8.0f);
-        m_textNpcTalk.LocalizedText = m_listDescTag[m_iDescNo];
+        if (m_listDescTag.Count > 0)
+            m_textNpcTalk.LocalizedText = m_listDescTag[m_iDescNo];
+        else
+            m_textNpcTalk.Text = String.Empty;
 
         if (!Localization.IsKO)
         {
