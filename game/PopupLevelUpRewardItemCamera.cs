@@ -172,9 +172,10 @@ public class PopupLevelUpRewardItemCamera : MonoBehaviour, IPopupCamera
 			// its detail button cannot be tapped.
 			UnityUtil.SetLayerRecursively(m_tmRewardItem2, UnityLayer.Show_NoInput);
 
-			// The icon load is asynchronous, so m_objItem1 may still be null here and this line
-			// would then throw.
-			m_objItem1.transform.localPosition = v;
+			// The icon load is asynchronous, so m_objItem1 may still be null here; the load
+			// callback then positions it.
+			if (m_objItem1 != null)
+				m_objItem1.transform.localPosition = v;
 		}
 
 		SetItemInfo(strReward1, iCount1, m_textItemName1, m_textItemCount1, m_imgItemColor1);
