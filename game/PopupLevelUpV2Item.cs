@@ -84,7 +84,7 @@ public class PopupLevelUpV2Item : MonoBehaviour
 		else
 		{
 			m_textItemCount1.gameObject.SetActive(false);
-			m_textItemCount2.gameObject.SetActive(false);
+			m_textItemCount2.Text = string.Format("x {0}", iItemCnt);
 		}
 	}
 
