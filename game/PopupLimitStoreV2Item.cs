@@ -189,6 +189,7 @@ public class PopupLimitStoreV2Item : MonoBehaviour
                     }
                 }
                 
+                int slot = index;
                 ItemLoader.LoadIcon(this, iteminfo.m_strItemID, delegate(IconLoadResult result)
                 {
                     GameObject icon = result.go;
@@ -196,10 +197,9 @@ public class PopupLimitStoreV2Item : MonoBehaviour
                     {
                         return;
                     }
-                    // index is the for-loop variable, captured by this callback. When an icon
-                    // arrives after the loop has finished, m_objItemInfos[index] is read with the
-                    // loop's final value, 3, not the slot that requested it.
-                    icon.transform.parent = m_objItemInfos[index].transform ;
+                    // slot is a per-iteration copy of the loop variable, so an icon that arrives
+                    // after the loop has finished still goes under the slot that requested it.
+                    icon.transform.parent = m_objItemInfos[slot].transform ;
                     icon.transform.localPosition = new Vector3(-19.0f, 0f, -0.01f);
                     
                     // The "Ie_9998_01".Substring(0, 7) call yields the prefix "Ie_9998". Any ID
