@@ -122,6 +122,7 @@ public class PopupMapQuestCamera : MonoBehaviour, IPopupCamera
 	{
 		// When the detail view closes, the rows are re-evaluated, since a quest may now be
 		// complete, and the panel is shown again after 0.2 seconds.
+		StartCoroutine(HideListPanel());
 		QuestInfo.Instance.ShowQuest(qp.m_data.m_strID, 0f, () =>
 		{
 			UpdateMainQuestListInfo();
