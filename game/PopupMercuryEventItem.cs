@@ -30,11 +30,13 @@ public class PopupMercuryEventItem : MonoBehaviour {
 		
 		PictureManager.Instance.RequestURL(m_data.ImageURL, 3.2f, delegate(Texture tex)
 		{	
-			// On a missing texture the callback returns without calling delLoadComplete, so the
-			// popup's banner chain stops there.
+			// On a missing texture the banner keeps its template's picture and reports that picture's
+			// ratio through delLoadComplete, so the popup's banner chain goes on.
 			if (null == tex)
 			{
 				if (D.L)Debug.LogError("tex null");
+				Vector3 size = m_picBanner.transform.localScale;
+				delLoadComplete(m_data, size.y / size.x);
 				return;
 			}
 			
