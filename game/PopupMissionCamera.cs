@@ -520,6 +520,12 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
         if (D.L) Debug.Log("SetRenderTexture");
 
         // 512x256 at 16 bits, RGB565 with no alpha; a new texture is made on every ShowNow.
+        if (m_renderTexture != null)
+        {
+            m_renderCamera.targetTexture = null;
+            m_renderTexture.Release();
+            Destroy(m_renderTexture);
+        }
         m_renderTexture = new RenderTexture(512, 256, 16, RenderTextureFormat.RGB565);
         m_renderTexture.wrapMode = TextureWrapMode.Clamp;
         m_renderTexture.useMipMap = false;
@@ -775,8 +781,8 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
     {
         if (D.L) Debug.Log("OnReward");
 
-        // m_popup is set once a reward claim succeeds and is not cleared in the shown code, so
-        // only the first successful claim per instance goes to the server.
+        // m_popup is set once a reward claim succeeds and is cleared when its dialog is answered,
+        // so no claim goes to the server while that dialog is open.
         if (m_popup != null)
         {
             if (D.L) Debug.Log("Skip event");
@@ -824,6 +830,7 @@ public class PopupMissionCamera : MonoBehaviour, IPopupCamera
             m_popup.m_delegateCommand = delegate(PopupCamera popup, bool yes)
             {
                 popup.Hide();
+                m_popup = null;
                 RefreshMission(false);
             };
         });
