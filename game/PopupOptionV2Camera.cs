@@ -681,8 +681,8 @@ public class PopupOptionV2Camera : MonoBehaviour, IPopupCamera
 		if(D.L) Debug.Log("ChangeNoticePush_OFF");
 
 		// Turning notices off also shows the night push as off, because night push depends on
-		// notices. Only the notice flag is stored here; the night flag in OptionInfo stays as it
-		// was.
+		// notices. Both flags are stored as off here: ChangeNoticePush(false) also stores the night
+		// flag as off.
 		SetNoticePushUI(false);
 		SetNightPushUI(false);
 		OptionInfo.ChangeNoticePush(false);
