@@ -192,13 +192,14 @@ public class PopupPearlCaseV2Camera : MonoBehaviour, IPopupCamera
 		m_bPearlTutorial = true;
 		FishingItem fishItem = null;
 		
-		int iIndex = 0;
+		int iIndex = -1;
 		
-		// Picks the first pearl whose target item is a rod or reel. iIndex only advances past
-		// pearls that have a target item, so pearls skipped for null data or a missing item do not
-		// count toward the index passed to SelectedItemForTutorial.
+		// Picks the first pearl whose target item is a rod or reel. iIndex advances for every
+		// pearl, skipped or not, so it matches the list position passed to SelectedItemForTutorial.
 		foreach( PearlItemInfo item in m_PearItemList.ListDatas)
 		{
+			++iIndex;
+
 			if(item.m_PearlData == null)
 				continue;
 			
@@ -219,7 +220,6 @@ public class PopupPearlCaseV2Camera : MonoBehaviour, IPopupCamera
 				return;
 			}
 			
-			++iIndex;
 		}
 		
 		// 아이템들이 하나도 없으면 강제로 선택.
