@@ -171,6 +171,8 @@ public class PopupPearlEquipSubPopup : MonoBehaviour
 		m_btnChangeGray.gameObject.SetActive(false);
 		m_textBtnSellGray.gameObject.SetActive(false);
 		m_textBtnChangeGray.gameObject.SetActive(false);
+		m_btnClose.gameObject.SetActive(true);
+		m_tmBottom.gameObject.SetActive(true);
 		if (m_style == PopupStyle.Change)
 		{
 			m_textTitle.LocalizedText = "#PopupPearlChangeTitle";
