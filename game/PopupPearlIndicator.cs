@@ -1811,6 +1811,9 @@ public class PopupPearlIndicator : MonoBehaviour
 		
 		SoundManager.Instance.PlayUISound( UI_SOUND.UsePearlPointEffect );
 		
+		m_iUIAddedPoint += point;
+		SetExpUI();
+		
 		RefreshRightButton();
 			
 			
