@@ -350,9 +350,8 @@ public class PopupSearchFilterV2Camera : MonoBehaviour, IPopupCamera
 			return;
 		}
 
-		// Passes the language code straight through with no +1 offset, unlike Awake, where a code
-		// of k preselects combo item k.
-		m_comboBoxLanguage.SetCurSelectedText(m_guildSearchData.iLanguageCode);
+		// Adds the same +1 offset as Awake, so a code of k preselects combo item k + 1.
+		m_comboBoxLanguage.SetCurSelectedText(m_guildSearchData.iLanguageCode + 1);
 
 		m_comboBoxLeague.SetCurSelectedText(m_guildSearchData.iLeague);
 		m_comboBoxMemberCount.SetCurSelectedText(m_guildSearchData.iMemberCount);
