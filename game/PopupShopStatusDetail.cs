@@ -392,8 +392,8 @@ public class PopupShopStatusDetail : MonoBehaviour
 		else {
 			// 최대 레벨에 도달했다면 숨김.
 			if (AccessoryLimitPassInfo.Instance.IsMaxLevel) {
-				// At max level, methodToInvoke keeps whatever it was previously bound to. Only the
-				// marks are hidden.
+				// At max level, the button opens the max-level popup and the marks are hidden.
+				m_btnUpgrade.methodToInvoke = "OnUpgradeMax";
 				GameObjectUtil.SmartActive(m_objNewMark, false);
 				GameObjectUtil.SmartActive(m_objUpgradeMark, false);
 			}
