@@ -440,10 +440,12 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 		}
 
 		if (UserInfo.Data.m_iCash < req.m_iCashPrice) {
+			delEvtAfter();
 			Popup_BuyFail_NotEnoughCash();
 			return;
 		}
 		if (UserInfo.Data.m_iGold < req.m_iGoldPrice) {
+			delEvtAfter();
 			Popup_BuyFail_NotEnoughGold();
 			return;
 		}
@@ -499,10 +501,12 @@ public partial class PopupShopV7Camera : MonoBehaviour, IPopupCamera {
 		req.m_strItemID = data.m_strItemID;
 		req.m_iItemCount = data.m_iBuyCount;
 		if (UserInfo.Data.m_iCash < req.m_iCashPrice) {
+			delEvtAfter();
 			Popup_BuyFail_NotEnoughCash();
 			return;
 		}
 		if (UserInfo.Data.m_iGold < req.m_iGoldPrice) {
+			delEvtAfter();
 			Popup_BuyFail_NotEnoughGold();
 			return;
 		}
