@@ -1618,9 +1618,9 @@ public class PopupShopV7Detail : MonoBehaviour
         }
         string strTooltipText = string.Empty;
         string strFindTooltipKey = string.Empty;
-        // Options beyond the six rows are skipped because the loop reads only the first
-        // m_listRodOption entries; more than six would index past the array.
-        for (int ii = 0; ii < m_listRodOption.Count; ++ii)
+        // Options beyond the six rows are skipped because the loop stops at the shorter of
+        // m_listRodOption and the row array.
+        for (int ii = 0; ii < m_listRodOption.Count && ii < m_arrRodOption.Length; ++ii)
         {
             if (ii > 0)
             {
