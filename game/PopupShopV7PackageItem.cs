@@ -395,8 +395,8 @@ public class PopupShopV7PackageItem : MonoBehaviour
 		}
 		if ( strEventName != string.Empty )
 		{
-			// Always starts EV_PACK2, whichever event name was chosen above.
-			EventInfo.StartEvent("EV_PACK2");
+			// Starts the event chosen above; StartEvent leaves an event already started alone.
+			EventInfo.StartEvent(strEventName);
 
 			DateTime time = DateTime.Now;
 
