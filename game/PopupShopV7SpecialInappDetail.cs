@@ -337,7 +337,7 @@ public class PopupShopV7SpecialInappDetail : MonoBehaviour, IPopupCamera
 		}
 		else
 		{
-			m_list.viewableArea.Set(m_imgListBack.width, m_imgListBack.width);
+			m_list.viewableArea.Set(m_imgListBack.width, m_imgListBack.height);
 		}
 
 		if (bScroll)
