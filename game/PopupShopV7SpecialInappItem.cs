@@ -34,6 +34,7 @@ public class PopupShopV7SpecialInappItem : MonoBehaviour
 	public Transform m_tmCashIcon;
 	public Transform m_tmCashIconAdd;
 	private GameObject m_goIcon;
+	private List<GameObject> m_listLoadedIcon = new List<GameObject>();
 
 	/// 인앱결제 끝난 후 결과를 전달하기 위한 부분.
 	public DelegateBuyEnd m_delBuyEnd;
@@ -73,6 +74,11 @@ public class PopupShopV7SpecialInappItem : MonoBehaviour
 		m_tmCashIcon.gameObject.SetActive(false);
 
 		// 중복 생성 가능성 제거.
+		foreach (GameObject goLoaded in m_listLoadedIcon) {
+			if (goLoaded != null && goLoaded != m_goIcon)
+				UnityUtil.DestroyIcon(goLoaded);
+		}
+		m_listLoadedIcon.Clear();
 		if (m_goIcon != null) {
 			UnityUtil.DestroyIcon(m_goIcon);
 			// Rescans the list item's children after the destroy so the list no longer holds the
@@ -184,11 +190,12 @@ public class PopupShopV7SpecialInappItem : MonoBehaviour
 							iconpos.y += 2f;
 						}
 						// 트로피 별 크기가 조정되어 개별 처리해줌.
+						int iconIndex = i;
 						AddIcon (reward.m_strIconName, reward.m_strItemID, iconpos, i == 2 ? true : false, delegate (GameObject go) {
 							SpriteBase _sprBase = go.GetComponent<SpriteBase>();
 							
 							if (_sprBase != null) {
-								switch (i) {
+								switch (iconIndex) {
 								case 1:
 									// Icon 1 is dropped by half its scaled height, then the anchor
 									// moves a third of its size right and down for icon 2, and a
@@ -215,7 +222,7 @@ public class PopupShopV7SpecialInappItem : MonoBehaviour
 									TransformUtil.LocalPosition(_sprBase.transform, offsetVec.x, offsetVec.y, offsetVec.z);
 									break;
 								}
-								if( i > 0) {
+								if( iconIndex > 0) {
 									// 로봇 프리팹 안내려가도록 수정
 									if (offsetVec.y - ((_sprBase.height / 2f) * _sprBase.transform.localScale.y) < -10f) {
 										offsetVec.y = -10f + ((_sprBase.height / 2f) * _sprBase.transform.localScale.y);
@@ -267,6 +274,8 @@ public class PopupShopV7SpecialInappItem : MonoBehaviour
 		} 
 		else {
 			ItemLoader.LoadIcon (this, iconName, (IconLoadResult result) => {
+				if (result.go != null)
+					m_listLoadedIcon.Add(result.go);
 				LoadIconAfter (result.go, iconName, iconPos, isCenter);
 				if (del != null)
 					del (result.go);
@@ -275,8 +284,8 @@ public class PopupShopV7SpecialInappItem : MonoBehaviour
 	}
 
 	private void LoadIconAfter(GameObject go, string itemID, Vector3 iconPos, bool isCenter) {
-		// m_goIcon keeps only the last icon placed, so the duplicate cleanup in Init destroys just
-		// that one.
+		// m_goIcon keeps only the last icon placed; the duplicate cleanup in Init also destroys
+		// the earlier loaded icons.
 		m_goIcon = go;
 		if (m_goIcon != null) {
 			m_goIcon.transform.parent = m_tmIcon;
