@@ -115,9 +115,9 @@ public class PopupSkillStartCamera : MonoBehaviour, IPopupCamera
 		// Each row is taken as 32.6 units tall. For example, 4 rows with spacing 2 gives 136.4.
 		float fListHeight = 32.6f * m_listSource.Count + m_list.itemSpacing * (m_listSource.Count - 1);
 		
-		// The list takes input only when all rows fit in the view. When they do not, the scroll
+		// The list takes input only when the rows do not all fit in the view. When they do fit, the scroll
 		// slider and its background are hidden.
-		m_list.controlIsEnabled = fListHeight <= m_list.viewableArea.y;
+		m_list.controlIsEnabled = fListHeight > m_list.viewableArea.y;
 		
 		if (m_list.controlIsEnabled == true)
 		{
