@@ -379,8 +379,8 @@ public class AchievementInfo : QuestAndAchievementCommon
 			targetCount = achievementDataAndParam.m_data.m_iTargetParam;
 			target = achievementDataAndParam.m_data.m_strTarget;
 			int.TryParse(target, out targetRarity);
-			// A landing with rarity 4 or more checks only entries whose target parses to 4. A
-			// landing below 4 checks only the other entries. Each entry is re-armed with fired
+			// A landing with rarity 4 or more also checks entries whose target parses to 4. Every
+			// landing checks the other entries. Each entry is re-armed with fired
 			// false after use, so several entries can fire in one call.
 			if (TargetFishInfo.currentFish.m_iRareRate >= 4 && targetRarity == 4)
 			{
@@ -401,7 +401,7 @@ public class AchievementInfo : QuestAndAchievementCommon
 					fired = false;
 				}
 			}
-			if (TargetFishInfo.currentFish.m_iRareRate < 4 && targetRarity != 4)
+			if (targetRarity != 4)
 			{
 				if (UserInfo.PlayData.m_iAchieveLandingFishX10000 == targetCount)
 				{
