@@ -40,13 +40,19 @@ public class PearlFlourCountUI : MonoBehaviour
 		// Callback
 	void DelegateAniDiffPlus(float v, TimeAnimation.Ani ani)	//	+ ani
 	{
+		m_tmDiffFlour.localPosition = Vector3.Lerp( m_posDiffPlusInit, m_posDiffPlusEnd, v );
+		
 		if( ani == TimeAnimation.Ani.BeginShow ) {
 			if( D.L ) Debug.Log("DelegateAniDiffPlus");
 			
 			m_textPearlFlourCount.OutlineTextColor = cTextPlusFlour;
+			
+			m_tmDiffFlour.localPosition = m_posDiffPlusInit;
+			m_objDiffFlour.SetActive(true);
 		}
 		else if( ani == TimeAnimation.Ani.EndShow ) {
 			m_textPearlFlourCount.OutlineTextColor = cTextFlour;
+			m_objDiffFlour.SetActive(false);
 		}
 		else if( ani == TimeAnimation.Ani.EndHide ){
 			m_textPearlFlourCount.OutlineTextColor = cTextFlour;
@@ -119,8 +125,9 @@ public class PearlFlourCountUI : MonoBehaviour
 			// The callback is cleared before a later PlayDiffFlour can set a new one, so each runs
 			// at most once.
 			if( m_delDiffComplete != null ) {
-				m_delDiffComplete();
+				System.Action delDiffComplete = m_delDiffComplete;
 				m_delDiffComplete = null;
+				delDiffComplete();
 			}
 		}
 	}
