@@ -46,6 +46,7 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 		get { return m_iCashPrice; }
 		set
 		{
+			m_iCashPrice = value;
 			m_textBtnName.Text = string.Empty;
 			m_imgCashIcon.gameObject.layer = UnityLayer.Show_NoInput;
 			m_imgGoldIcon.gameObject.layer = UnityLayer.Hide;
@@ -107,12 +108,13 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 		m_imgGoldIcon.gameObject.layer = UnityLayer.Show_NoInput;
 		m_textPrice.gameObject.layer = UnityLayer.Show_NoInput;
 
-		// Here the width comes from whatever text the price label already holds, because the
-		// original gold amount is never written alone first.
+		// The width is measured from the original gold amount, written alone first.
+		m_textPrice.LocalizedText = Localization.GetRealCurrency(iRealGold);
 		float width = m_textPrice.TotalWidth * 1.3f;
 		UnityUtil.SetLayerRecursively(m_imgCancelLine.transform, UnityLayer.Show_NoInput);
 		m_imgCancelLine.SetSize(width, 0.5f);
 		UnityUtil.SetResize3x3(m_imgCancelLine);
+		m_imgCancelLine.UpdateCamera();
 
 		m_textPrice.LocalizedText =
 			Localization.GetRealCurrency(iRealGold) + " " + Localization.Get("#S7_->") + " " + Localization.GetRealCurrency(iDiscountGold);
@@ -205,8 +207,8 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 		}
 
 		var loadObj = Resources.Load("UI/PopupPanel/ItemInfoInList");
-		// One template instance is cloned into each list row; the template itself stays in the
-		// scene.
+		// One template instance is cloned into each list row; the template itself is destroyed
+		// afterwards.
 		GameObject itemInfo = Instantiate(loadObj) as GameObject;
 		foreach (var d in list)
 		{
@@ -215,6 +217,7 @@ public class PopupBoxItemInfoCamera : MonoBehaviour, IPopupCamera
 			// Every row is initialised with false and 0.
 			iteminfo.Init(d, false, 0f);
 		}
+		Destroy(itemInfo);
 
 		StartCoroutine(ShowAfter());
 	}
