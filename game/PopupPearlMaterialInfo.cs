@@ -84,6 +84,12 @@ public class PopupPearlMaterialInfo : MonoBehaviour
         }
         m_listMaterialItem.Clear();
 
+        ItemLoader.CancelLoadIcon(this);
+        if (m_objIcon != null)
+        {
+            Destroy(m_objIcon);
+            m_objIcon = null;
+        }
         CreateIcon(strItemID);
         SetStarByGrade(iGrade);
 
@@ -102,6 +108,7 @@ public class PopupPearlMaterialInfo : MonoBehaviour
         for (int i = 0; i < 4; ++i)
         {
             GameObject materialObj = Instantiate(m_objMaterialItem);
+            materialObj.SetActive(true);
             Transform materialTrans = materialObj.transform;
             materialTrans.parent = m_tmMaterialPos;
             Vector3 localPos = materialTrans.localPosition;
@@ -121,8 +128,8 @@ public class PopupPearlMaterialInfo : MonoBehaviour
             });
             m_listMaterialItem.Add(item);
         }
-        // The template is hidden after the loop because the slots are cloned from it while it is
-        // active.
+        // The template is hidden after the loop; each slot is made active itself, because on a
+        // later Init the slots are cloned from the hidden template.
         m_objMaterialItem.SetActive(false);
 
         // Sets the state silently if it changed, then notifies again without condition so the
