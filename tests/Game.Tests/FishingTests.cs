@@ -162,4 +162,45 @@ public class FishingTests
 		Assert.Equal(new FISHING_STATE[] { FISHING_STATE.Ready, FISHING_STATE.Casting, FISHING_STATE.Waiting, FISHING_STATE.Loading,
 			FISHING_STATE.Hooking, FISHING_STATE.Braking, FISHING_STATE.Fighting, FISHING_STATE.Landing }, seen.ToArray());
 	}
+
+	// Each start's login loads the game data, and a sign-in starts the game again: loaded a second
+	// time, the data holds each row once (the weekly missions, the daily mission's days, the battles,
+	// the accessories).
+	[Fact]
+	public void GameData_LoadedASecondTime_HoldsEachRowOnce()
+	{
+		EngineLoop.Reset();
+		StartServers();
+		FetchPatch();
+		int[] counts = null;
+		for (int load = 0; load < 2; load++)
+		{
+			bool done = false;
+			GameData.Instance.LoadSeperatedGameData(ok => done = true);
+			Assert.True(RunUntil(() => done, 600), "game data load did not finish");
+			int[] now = { GameData.ListMissionData.Count, GameData.ListDailyMissionData1.Count, GameData.ListBattleData.Count,
+				GameData.ListItemAcc.Count, GameData.GetMainQuestList().Count };
+			if (counts == null) counts = now;
+			Assert.Equal(counts, now);
+		}
+		Assert.Single(GameData.ListBattleData);
+	}
+
+	// The battles' fish list, a row a map with room for four battles: the data's one battle (closed)
+	// gives the first map's row, which hides.
+	[Fact]
+	public void BattleFishRow_OfAMapWithOneBattle_IsBuiltAndHides()
+	{
+		Fresh.Engine();
+		JSONObject root = new JSONObject(File.ReadAllText(Path.Combine(DataFolder(), "nu", "data.json")));
+		GameData.ListBattleData.Clear();
+		foreach (JSONObject row in root["BattleData"].list) GameData.ListBattleData.Add(new BattleData(new Json.Value(row)));
+		FishingBattleSelectListItem item = new GameObject("row").AddComponent<FishingBattleSelectListItem>();
+		item.m_objLvText = new GameObject("lv");
+
+		item.Init(0, 0);
+
+		Assert.False(item.gameObject.activeSelf);
+		Assert.False(item.m_objLvText.activeSelf);
+	}
 }
