@@ -160,4 +160,28 @@ public class GuildTests
 		Assert.Contains("text: 1,000,006", HostSession.After(output, "pressed m_btnSell"));
 		Assert.Contains("text: Guild Teamwork Try Count\ntext: 4\ntext: /5", HostSession.After(output, "pressed m_btnSell"));
 	}
+
+	// The board's new mark (GuildInfo.IsNewBoard): posts newer than the last index the user saw (none seen yet)
+	// are new.
+	[Fact]
+	public void Board_PostsNewerThanTheSavedIndex_AreNew()
+	{
+		System.Collections.Generic.List<FishingGuildBoardData> board = GuildInfo.ListGuildBoard;
+		GuildInfo.ListGuildBoard = new System.Collections.Generic.List<FishingGuildBoardData>();
+		try
+		{
+			foreach (int index in new[] { 1, 2 })
+			{
+				FishingGuildBoardData post = new FishingGuildBoardData();
+				post.m_iIndex = index;
+				GuildInfo.ListGuildBoard.Add(post);
+			}
+			Assert.Null(UserInfo.GetFirstEnter("BoardIndex"));
+			Assert.True(GuildInfo.IsNewBoard());
+		}
+		finally
+		{
+			GuildInfo.ListGuildBoard = board;
+		}
+	}
 }
