@@ -59,6 +59,17 @@ public class AquaGachaMailTests
 		Assert.Contains("text: Not Enough Gold", first);
 	}
 
+	// The cash box's select button lists the cash gachas of the game data, two a row: its one cash gacha
+	// (an odd count) gets a row and a button of its own.
+	[Fact]
+	public void Gacha_CashSelectListsTheOneCashGacha()
+	{
+		string output = HostSession.Play(3000, Start("press m_btnBotGacha", "wait 300", "press m_btnSelectCashGacha", "wait 200", "look"));
+		string shown = HostSession.After(output, "popup: PopupGachaSelectCamera");
+		Assert.Contains("popup: PopupGachaSelectCamera", output);
+		Assert.Contains("button: m_btnSelect \"gacha_001\"", shown);
+	}
+
 	// The aquarium list shows the user's aquarium with its fish count; its picture makes it the main
 	// aquarium (the gateway keeps it); entering it shows its name, count and fish slots.
 	[Fact]
