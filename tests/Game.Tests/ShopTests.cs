@@ -178,4 +178,27 @@ public class ShopTests
 		Assert.Same(shop.GetCamera(), UIManager.instance.uiCameras[0].camera);
 		Fresh.Engine();
 	}
+
+	// A gain of pearl flour (PearlFlourCountUI.PlayDiffFlour, as the accessory upgrade, the pearl
+	// disassembly and the dungeon's rewards play it) shows its signed label "+5" while the count runs up.
+	[Fact]
+	public void FlourCount_AGainShowsItsPlusLabel()
+	{
+		Fresh.Engine();
+		PearlFlourCountUI flour = new GameObject("flour").AddComponent<PearlFlourCountUI>();
+		flour.m_textHoldingPearlFlour = new GameObject("holding").AddComponent<SpriteText>();
+		flour.m_textPearlFlourCount = new GameObject("count").AddComponent<SpriteText>();
+		flour.m_textDiffFlour = new GameObject("diff").AddComponent<SpriteText>();
+		flour.m_textDiffFlour.gameObject.AddComponent<MeshRenderer>();
+		flour.m_btnBg = new GameObject("bg").AddComponent<UIButton>();
+		flour.m_tmImgPearlFlour = new GameObject("icon").transform;
+		EngineLoop.Frame();		// Start
+		Assert.False(flour.m_textDiffFlour.gameObject.activeSelf);
+
+		flour.PlayDiffFlour(5, null);
+		for (int i = 0; i < 10; ++i) EngineLoop.Frame();
+		Assert.True(flour.m_textDiffFlour.gameObject.activeSelf);
+		Assert.Equal("+5", flour.m_textDiffFlour.Text);
+		Fresh.Engine();
+	}
 }
