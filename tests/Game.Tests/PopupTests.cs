@@ -55,4 +55,24 @@ public class PopupTests
 		Assert.Same(a.GetCamera(), UIManager.instance.uiCameras[0].camera);
 		Fresh.Engine();
 	}
+
+	// A normal pop-up opened while only a high-priority one is shown gives the UI camera back to the
+	// scene when both are closed, not to the closed high-priority pop-up's camera.
+	[Fact]
+	public void Stack_NormalPopupOpenedUnderAHighPriorityOneRestoresTheUICamera()
+	{
+		Fresh.Engine();
+		Camera ui = UIManager.instance.uiCameras[0].camera;
+		PopupCamera high = PopupCamera.Instantiate();
+		PopupCamera normal = PopupCamera.Instantiate();
+		PopupCameraManager.PushHighPriority(high, "high");
+		PopupCameraManager.Push(normal, "normal");
+		Assert.Same(high.GetCamera(), UIManager.instance.uiCameras[0].camera);
+
+		PopupCameraManager.Pop(high);
+		Assert.Same(normal.GetCamera(), UIManager.instance.uiCameras[0].camera);
+		PopupCameraManager.Pop(normal);
+		Assert.Same(ui, UIManager.instance.uiCameras[0].camera);
+		Fresh.Engine();
+	}
 }
