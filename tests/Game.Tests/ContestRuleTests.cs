@@ -36,4 +36,14 @@ public class ContestRuleTests
 
 		Assert.Equal(new[] { "last", "old" }, ids);
 	}
+
+	// A contest's begin and end are shown rounded to ten minutes: 14:37 shows 14:40 in its own hour,
+	// and only a minute past 50 carries into the next hour (14:57 shows 15:00, 23:56 shows 0:00).
+	[Fact]
+	public void TheShownTimeRoundsToTenMinutesAndCarriesOnlyPast50()
+	{
+		Assert.Equal(new[] { 14, 40 }, ContestInfo.GetUITime(new System.DateTime(2026, 12, 14, 14, 37, 0)));
+		Assert.Equal(new[] { 15, 0 }, ContestInfo.GetUITime(new System.DateTime(2026, 12, 14, 14, 57, 0)));
+		Assert.Equal(new[] { 0, 0 }, ContestInfo.GetUITime(new System.DateTime(2026, 12, 14, 23, 56, 0)));
+	}
 }
