@@ -203,4 +203,25 @@ public class FishingTests
 		Assert.False(item.gameObject.activeSelf);
 		Assert.False(item.m_objLvText.activeSelf);
 	}
+
+	// The sale the fishing scene offers, closed by the back key before its item's icon has come: it leaves
+	// the screen and tells its owner, whose fishing goes on.
+	[Fact]
+	public void HookingSale_ClosedBeforeItsIconCameLeavesTheScreen()
+	{
+		Fresh.Engine();
+		PopupHookingCamera popup = PopupHookingCamera.Instantiate();
+		bool hidden = false;
+		popup.m_delegateHide = p => hidden = true;
+		popup.m_delegateCommand = (p, gold, cash) => { };
+		popup.m_strItemId = "etc_001";
+		popup.ShowNow();
+		Assert.Equal(1, PopupCameraManager.StackSize);
+
+		PopupCameraManager.Escape();
+		for (int i = 0; i < 5; ++i) EngineLoop.Frame();
+		Assert.Equal(0, PopupCameraManager.StackSize);
+		Assert.True(hidden);
+		Fresh.Engine();
+	}
 }
