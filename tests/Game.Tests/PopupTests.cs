@@ -75,4 +75,24 @@ public class PopupTests
 		Assert.Same(ui, UIManager.instance.uiCameras[0].camera);
 		Fresh.Engine();
 	}
+
+	// The level-up reward with one item, its icon not yet come when the popup is filled: the item's
+	// name and count show.
+	[Fact]
+	public void LevelUpReward_OneItemShowsItsNameAndCountBeforeItsIcon()
+	{
+		Fresh.Engine();
+		PopupLevelUpRewardItemCamera popup = PopupLevelUpRewardItemCamera.Instantiate();
+		EngineLoop.Frame();
+		LevelUpRewardData reward = new LevelUpRewardData();
+		FishingItem gold = new FishingItem();
+		gold.m_strItemID = GameData.GOLD_ID;
+		gold.m_iCount = 500;
+		reward.list_item.Add(gold);
+
+		popup.Init(reward);
+		Assert.Equal(GameData.GOLD_ID, popup.m_textItemName1.Text);
+		Assert.Equal("x 500", popup.m_textItemCount1.Text);
+		Fresh.Engine();
+	}
 }
