@@ -17,8 +17,8 @@ public class PopupTTFCamera : MonoBehaviour, IPopupCamera
 	public TextMesh m_textBtn = null;
 	public bool m_bShowBlack = true;
 	/// <summary>
-	/// The default is an empty delegate, so closing works even if no callback was set. Show still
-	/// replaces it with the callback it is given.
+	/// The default is an empty delegate, so closing works even if no callback was set. Show
+	/// replaces it only when it is given a callback.
 	/// </summary>
 	public PopupDelegateReturnBool m_delegateClose = (bool a) => {};
 
@@ -213,7 +213,10 @@ public class PopupTTFCamera : MonoBehaviour, IPopupCamera
 		DynamicFontLoader.Link(script.m_textBtn);
 
 		script.m_btnX.gameObject.SetActive(false);
-		script.m_delegateClose = func;
+		if(null != func)
+		{
+			script.m_delegateClose = func;
+		}
 		script.m_textTitle.text = Localization.Get(title);
 		script.m_textContents.text = Localization.Get(contents);
 
