@@ -132,15 +132,15 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
             }
         }
 
-        // itemData is dereferenced for pearls even when ShopItemData.Create returned null.
-        ItemInfoCommonUI obj = m_icon.LoadCommonItemInfo(m_data.m_strItemID, grade, string.Empty, isPearl ? itemData.m_iUpgrade : itemCount, false);
+        // itemData is only dereferenced for pearls when ShopItemData.Create returned an item.
+        ItemInfoCommonUI obj = m_icon.LoadCommonItemInfo(m_data.m_strItemID, grade, string.Empty, (isPearl && itemData != null) ? itemData.m_iUpgrade : itemCount, false);
 
         obj.SetInputState(true);
         obj.m_delOnSelect = delegate(string strItemId, int iGrade, int iUpgradeCnt) {
             SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
 
             PopupItemDetailCamera popUp = PopupItemDetailCamera.Instantiate();
-            popUp.Show(strItemId, isRod ? itemData.m_iMaxDuration : itemCount);
+            popUp.Show(strItemId, (isRod && itemData != null) ? itemData.m_iMaxDuration : itemCount);
             if (isRod)
             {
                 popUp.m_listForGacha.gameObject.SetActive(true);
@@ -256,9 +256,9 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
     {
         m_bReward = (m_data.m_iReward == 1) ? true : false;
 
-        // Claimable only when progress equals the target exactly; a value above m_iMax counts as
-        // NotReceive here even though SetProgress clamps the display to full.
-        if (m_data.m_iValue == m_data.m_iMax)
+        // Claimable once progress reaches the target; a value above m_iMax also counts, matching
+        // SetProgress, which clamps the display to full.
+        if (m_data.m_iValue >= m_data.m_iMax)
         {
             if (m_bReward)
             {
@@ -337,9 +337,9 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
     public void UpdateData(FishingWeeklyMissionRewardData data) {
         m_data = data;
 
-        // Reaching the target while visible and not yet claimed plays the completion effect
-        // without sound; PlayCompleteAfter calls SetButton once the effect finishes.
-        if(GameObjectUtil.IsActiveSelf(gameObject) && m_rewardType != RewardType.Received && m_data.m_iValue == m_data.m_iMax) {
+        // Reaching the target while visible plays the completion effect once, without sound;
+        // PlayCompleteAfter calls SetButton once the effect finishes.
+        if(GameObjectUtil.IsActiveSelf(gameObject) && m_rewardType == RewardType.NotReceive && m_data.m_iValue >= m_data.m_iMax) {
             PlayComplete(false);
         } else {
             SetButton();
@@ -435,8 +435,10 @@ public class PopupWeeklyMissionItem : MonoBehaviour {
         // Marked Received before the effect so a later UpdateData cannot trigger the effect again.
         m_rewardType = RewardType.Received;
 
-        // m_aniComplete is used here without the null check that PlayCompleteAfter applies.
-        m_aniComplete.SoundOnOff(bSound);
+        // m_aniComplete is optional, as in PlayCompleteAfter.
+        if (m_aniComplete != null) {
+            m_aniComplete.SoundOnOff(bSound);
+        }
 
         StartCoroutine(PlayCompleteAfter());
     }

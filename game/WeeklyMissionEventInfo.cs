@@ -362,9 +362,8 @@ public class WeeklyMissionEventInfo
 		for (int i = 0; i < m_arrWeeklyMissionReward.Length; ++i)
 		{
 			FishingWeeklyMissionRewardData reward = m_arrWeeklyMissionReward[i];
-			// A reward is claimable when it is not yet received and its value exactly equals max.
-			// A value above max does not qualify.
-			if (reward.m_iReward == 0 && reward.m_iValue == reward.m_iMax)
+			// A reward is claimable when it is not yet received and its value reaches max.
+			if (reward.m_iReward == 0 && reward.m_iValue >= reward.m_iMax)
 			{
 				bCanReceive = true;
 				break;
@@ -382,7 +381,7 @@ public class WeeklyMissionEventInfo
 		// Returns the first claimable mission in list order, or null if there is none.
 		for (int i = 0; i < m_arrWeeklyMissionReward.Length; ++i)
 		{
-			if (m_arrWeeklyMissionReward[i].m_iReward == 0 && m_arrWeeklyMissionReward[i].m_iValue == m_arrWeeklyMissionReward[i].m_iMax)
+			if (m_arrWeeklyMissionReward[i].m_iReward == 0 && m_arrWeeklyMissionReward[i].m_iValue >= m_arrWeeklyMissionReward[i].m_iMax)
 			{
 				retData = m_arrWeeklyMissionReward[i];
 				break;
