@@ -27,9 +27,10 @@ public class PunchScaleAni : MonoBehaviour {
 	}	
 	public void Reset()
 	{
-		// Only the name-started coroutine can be stopped this way; Play starts it from an
-		// IEnumerator, so this call does not end it.
+		// Only the name-started coroutine can be stopped by name; Play starts it from an
+		// IEnumerator, so all coroutines of this behaviour are stopped as well.
 		StopCoroutine("PlayAfter");
+		StopAllCoroutines();
 
 		Transform tf = transform;
 		tf.localScale = m_vEndScale;
