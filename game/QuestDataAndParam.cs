@@ -619,9 +619,9 @@ public class QuestDataAndParam
                 else
                 {
                     int iGrade = 0;
-                    // The grade is parsed from the progress value, not the target, and "{0:0}"
+                    // The grade is parsed from the target, and "{0:0}"
                     // turns it into a key such as "#S7_ItemGrade_3" for grade 3.
-                    int.TryParse(strCurrent, out iGrade);
+                    int.TryParse(strTarget, out iGrade);
                     string strKey = string.Format("#S7_ItemGrade_{0:0}", iGrade);
                     strTargetName = Localization.Get(strKey);
                     strResult[0] = Localization.Get("#QuestConditionEquipGrade", strTargetName);
