@@ -1364,10 +1364,11 @@ public class RichText
                     s_bErrorParsingTag = true;
                     // After a mismatch the stack is emptied down to the root, which becomes
                     // parent; later tokens go straight into the root.
-                    while (stack.Count > 0)
+                    while (stack.Count > 1)
                     {
-                        parent = stack.Pop();
+                        stack.Pop();
                     }
+                    parent = stack.Peek();
                     parent.HandleParseError();
                 }
             }
@@ -1391,10 +1392,11 @@ public class RichText
                 else // invalidate all child items, it dont make sense.
                 {
                     s_bErrorParsingTag = true;
-                    while (stack.Count > 0)
+                    while (stack.Count > 1)
                     {
-                        parent = stack.Pop();
+                        stack.Pop();
                     }
+                    parent = stack.Peek();
                     parent.HandleParseError();
                 }
             }
@@ -1418,10 +1420,11 @@ public class RichText
                 else // invalidate all child items, it dont make sense.
                 {
                     s_bErrorParsingTag = true;
-                    while (stack.Count > 0)
+                    while (stack.Count > 1)
                     {
-                        parent = stack.Pop();
+                        stack.Pop();
                     }
+                    parent = stack.Peek();
                     parent.HandleParseError();
                 }
             }
@@ -1448,10 +1451,11 @@ public class RichText
                 else // invalidate all child items, it dont make sense.
                 {
                     s_bErrorParsingTag = true;
-                    while (stack.Count > 0)
+                    while (stack.Count > 1)
                     {
-                        parent = stack.Pop();
+                        stack.Pop();
                     }
+                    parent = stack.Peek();
                     parent.HandleParseError();
                 }
 			}
@@ -1475,10 +1479,11 @@ public class RichText
 				else // invalidate all child items, it dont make sense.
 				{
 					s_bErrorParsingTag = true;
-					while (stack.Count > 0)
+					while (stack.Count > 1)
 					{
-						parent = stack.Pop();
+						stack.Pop();
 					}
+					parent = stack.Peek();
 					parent.HandleParseError();
 				}
 			}
