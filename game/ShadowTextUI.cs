@@ -79,7 +79,7 @@ public class ShadowTextUI : MonoBehaviour
 			
 			if(m_goTextFg == null)
 			{
-				foreach(SpriteText t in this.gameObject.GetComponents(typeof(SpriteText)))
+				foreach(SpriteText t in this.gameObject.GetComponentsInChildren(typeof(SpriteText)))
 				{
 					if(t.name.CompareTo(OBJ_FG) == 0)
 					{
@@ -87,9 +87,11 @@ public class ShadowTextUI : MonoBehaviour
 						break;
 					}
 				}		
+			}
 
-				// On a miss this returns null even if the search found the object; it is resolved
-				// on the next access.
+			// No text until the object is found; the search runs again on the next access.
+			if(m_goTextFg == null)
+			{
 				return null;
 			}
 			
@@ -120,7 +122,7 @@ public class ShadowTextUI : MonoBehaviour
 			
 			if(m_goTextBg == null)
 			{
-				foreach(SpriteText t in this.gameObject.GetComponents(typeof(SpriteText)))
+				foreach(SpriteText t in this.gameObject.GetComponentsInChildren(typeof(SpriteText)))
 				{
 					if(t.name.CompareTo(OBJ_BG) == 0)
 					{
@@ -128,7 +130,10 @@ public class ShadowTextUI : MonoBehaviour
 						break;
 					}
 				}
-					
+			}
+
+			if(m_goTextBg == null)
+			{
 				return null;
 			}
 			

@@ -250,6 +250,7 @@ namespace UnityEngine
 			foreach (Component c in GetComponentsInChildren(typeof(T), includeInactive)) list.Add((T)(object)c);
 			return list.ToArray();
 		}
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		internal Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> list = new List<Component>();
