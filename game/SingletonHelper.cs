@@ -25,5 +25,5 @@ public class Singleton<T> where T : new()
     }
 
     // コンストラクタは外部参照禁止
-    private Singleton() { }
+    protected Singleton() { }
 }
