@@ -920,7 +920,7 @@ public partial class SkillFishObject : MonoBehaviour
             {
                 m_bTargetMove = true;
                 TargetFishInfo.m_bMoveRight = !TargetFishInfo.m_bMoveRight;
-                m_fTargetPos = !TargetFishInfo.m_bMoveRight ? 3.9f : -3.9f;
+                m_fTargetPos = TargetFishInfo.m_bMoveRight ? 3.9f : -3.9f;
 
                 // for shake fish basic guide
                 SkillInfo.HideYankingModeGuide(0.5f);
