@@ -1680,7 +1680,7 @@ public class FishObject : MonoBehaviour
         }
         else
         {
-            m_vLiftingTarget.y = FishDefData.fLiftHeightShortMin + (FishDefData.fLiftHeightLongMax - FishDefData.fLiftHeightLongMin) * fLiftbuf;
+            m_vLiftingTarget.y = FishDefData.fLiftHeightShortMin + (FishDefData.fLiftHeightShortMax - FishDefData.fLiftHeightShortMin) * fLiftbuf;
             m_fLiftSpeed = FishDefData.fLiftSpeedShortMin + (FishDefData.fLiftSpeedShortMax - FishDefData.fLiftSpeedShortMin) * fLiftbuf;
             m_fLiftAniSpeed = FishDefData.fAniSpeedShortMin + (FishDefData.fAniSpeedShortMax - FishDefData.fAniSpeedShortMin) * fLiftbuf;
         }

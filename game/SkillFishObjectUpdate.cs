@@ -459,7 +459,7 @@ public partial class SkillFishObject : MonoBehaviour
         }
         else
         {
-            m_vLiftingTarget.y = FishDefData.fLiftHeightShortMin + (FishDefData.fLiftHeightLongMax - FishDefData.fLiftHeightLongMin) * fLiftbuf;
+            m_vLiftingTarget.y = FishDefData.fLiftHeightShortMin + (FishDefData.fLiftHeightShortMax - FishDefData.fLiftHeightShortMin) * fLiftbuf;
             m_fLiftSpeed = FishDefData.fLiftSpeedShortMin + (FishDefData.fLiftSpeedShortMax - FishDefData.fLiftSpeedShortMin) * fLiftbuf;
             m_fLiftAniSpeed = FishDefData.fAniSpeedShortMin + (FishDefData.fAniSpeedShortMax - FishDefData.fAniSpeedShortMin) * fLiftbuf;
         }
