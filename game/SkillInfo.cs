@@ -372,9 +372,17 @@ public class SkillInfo
 		}
 		
 		m_bUpdateRecord = true;
-		// The start time is stored as text and read back with SafeDateParse. The stored format has
-		// to round-trip through that parser.
-		m_strStartTime = System.DateTime.Now.ToString();
+		// The start time is stored as text in ticks and read back with GetStartTime. The stored format has
+		// to round-trip through that reader.
+		m_strStartTime = System.DateTime.Now.Ticks.ToString();
+	}
+
+	private static System.DateTime GetStartTime()
+	{
+		long lTicks;
+		if (long.TryParse(m_strStartTime, out lTicks))
+			return new System.DateTime(lTicks);
+		return UnityUtil.SafeDateParse(m_strStartTime);
 	}
 
 	/// <summary>
@@ -385,7 +393,7 @@ public class SkillInfo
 		if( !m_bUpdateRecord )
 			return;
 
-		System.DateTime dtStart = UnityUtil.SafeDateParse(m_strStartTime);
+		System.DateTime dtStart = GetStartTime();
 
 		float fCurrTime = (float)(System.DateTime.Now - dtStart).TotalSeconds;
 		// Record = earlier play time + time since the last start. For example, 12.5 s before a
@@ -399,7 +407,7 @@ public class SkillInfo
 			return;
 
 		m_bUpdateRecord = false;
-		System.DateTime dtStart = UnityUtil.SafeDateParse(m_strStartTime);
+		System.DateTime dtStart = GetStartTime();
 
 		float fCurrTime = (float)(System.DateTime.Now - dtStart).TotalSeconds;
 		m_fRecord = m_fPlayTime + fCurrTime;
@@ -570,7 +578,7 @@ public class SkillInfo
 		if (m_iCurrentSkillType == 2
 		    || m_iCurrentSkillType == 4)
 		{
-			System.DateTime dtStart = UnityUtil.SafeDateParse(m_strStartTime);
+			System.DateTime dtStart = GetStartTime();
 			
 			float fCurrTime = (float)(System.DateTime.Now - dtStart).TotalSeconds;
 			m_fPlayTime += fCurrTime;
