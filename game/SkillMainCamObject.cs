@@ -740,13 +740,13 @@ public class SkillMainCamObject : MonoBehaviour {
 			{
 				m_fLiftRotZ = FishDefData.fCamRotLongMinZ + (FishDefData.fCamRotLongMaxZ - FishDefData.fCamRotLongMinZ) * lerp;
 				m_fLiftRotZSpeed = FishDefData.fCamRotSpeedLongMinZ + (FishDefData.fCamRotSpeedLongMaxZ - FishDefData.fCamRotSpeedLongMinZ) * lerp;
-				m_fLiftSpeed = FishDefData.fLiftCamSpeedLongMax + (FishDefData.fLiftCamSpeedLongMax - FishDefData.fLiftCamSpeedLongMin) * lerp;
+				m_fLiftSpeed = FishDefData.fLiftCamSpeedLongMin + (FishDefData.fLiftCamSpeedLongMax - FishDefData.fLiftCamSpeedLongMin) * lerp;
 			}
 			else
 			{
 				m_fLiftRotZ = FishDefData.fCamRotShortMinZ + (FishDefData.fCamRotShortMaxZ - FishDefData.fCamRotShortMinZ) * lerp;
 				m_fLiftRotZSpeed = FishDefData.fCamRotSpeedShortMinZ + (FishDefData.fCamRotSpeedShortMaxZ - FishDefData.fCamRotSpeedShortMinZ) * lerp;
-				m_fLiftSpeed = FishDefData.fLiftCamSpeedShortMax + (FishDefData.fLiftCamSpeedShortMax - FishDefData.fLiftCamSpeedShortMin) * lerp;
+				m_fLiftSpeed = FishDefData.fLiftCamSpeedShortMin + (FishDefData.fLiftCamSpeedShortMax - FishDefData.fLiftCamSpeedShortMin) * lerp;
 			}
 			SetCamState(MAIN_CAM_STATE.LandingLookUp);
 		}
@@ -801,13 +801,13 @@ public class SkillMainCamObject : MonoBehaviour {
 		{
 			m_fLiftRotZ = FishDefData.fCamRotLongMinZ + (FishDefData.fCamRotLongMaxZ - FishDefData.fCamRotLongMinZ) * lerp;
 			m_fLiftRotZSpeed = FishDefData.fCamRotSpeedLongMinZ + (FishDefData.fCamRotSpeedLongMaxZ - FishDefData.fCamRotSpeedLongMinZ) * lerp;
-			m_fLiftSpeed = FishDefData.fLiftCamSpeedLongMax + (FishDefData.fLiftCamSpeedLongMax - FishDefData.fLiftCamSpeedLongMin) * lerp;
+			m_fLiftSpeed = FishDefData.fLiftCamSpeedLongMin + (FishDefData.fLiftCamSpeedLongMax - FishDefData.fLiftCamSpeedLongMin) * lerp;
 		}
 		else
 		{
 			m_fLiftRotZ = FishDefData.fCamRotShortMinZ + (FishDefData.fCamRotShortMaxZ - FishDefData.fCamRotShortMinZ) * lerp;
 			m_fLiftRotZSpeed = FishDefData.fCamRotSpeedShortMinZ + (FishDefData.fCamRotSpeedShortMaxZ - FishDefData.fCamRotSpeedShortMinZ) * lerp;
-			m_fLiftSpeed = FishDefData.fLiftCamSpeedShortMax + (FishDefData.fLiftCamSpeedShortMax - FishDefData.fLiftCamSpeedShortMin) * lerp;
+			m_fLiftSpeed = FishDefData.fLiftCamSpeedShortMin + (FishDefData.fLiftCamSpeedShortMax - FishDefData.fLiftCamSpeedShortMin) * lerp;
 		}
 		SetCamState(MAIN_CAM_STATE.BigFishLookUp);
 	}
