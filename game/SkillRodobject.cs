@@ -501,6 +501,7 @@ public class SkillRodObject : MonoBehaviour
             m_InGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.RodCasting);
             VibrationSingleton.Instance.Vibe(1000L);
             m_InGameProc.m_uiInGamePanel.SetReelUIAniState(REEL_UI_ANI_STATE.ReelUICasting);
+            m_fAccumTime = 0f;
             SetRodState(ROD_STATE.Casting);
             return;
         }
