@@ -198,7 +198,10 @@ public class SoundManager : MonoBehaviour
 
     void OnDestroy()
     {
-        ClearAudio();
+        if (instance == this)
+        {
+            ClearAudio();
+        }
     }
 
     void Init()
