@@ -313,6 +313,7 @@ public class SoundObject : MonoBehaviour
 			if( web.error != null || web.assetBundle == null )
 			{
 				if( D.L ){ Debug.LogError( "ab_bundle == null" ); }
+				func( false );
 				yield break;
 			}
 			AssetBundle ab_bundle = web.assetBundle;
@@ -401,6 +402,10 @@ public class SoundObject : MonoBehaviour
 							}
 					});
 				}
+				else
+				{
+					func( false );
+				}
 			});
 			break;
 			case SCENE_PROC.InGame:
@@ -460,6 +465,10 @@ public class SoundObject : MonoBehaviour
 								func( true );
 							}
 					});
+				}
+				else
+				{
+					func( false );
 				}
 			});
 			break;
@@ -582,7 +591,7 @@ public class SoundObject : MonoBehaviour
 				break;
 			}
 
-			func( true );
+			func( bResult );
 		});
 	}
 
@@ -695,6 +704,7 @@ public class SoundObject : MonoBehaviour
             // place when it is turned back on.
             if (m_auSourceAmbient) { m_auSourceAmbient.volume = fVol; }
             if (m_auSourceFighting) { m_auSourceFighting.volume = fVol; }
+            if (m_auSourceBossFighting) { m_auSourceBossFighting.volume = fVol; }
         }
 	}
 
@@ -707,6 +717,7 @@ public class SoundObject : MonoBehaviour
         // created for the current scene.
         if (m_auSourceAmbient) { m_auSourceAmbient.volume = fVol; }
         if (m_auSourceFighting) { m_auSourceFighting.volume = fVol; }
+        if (m_auSourceBossFighting) { m_auSourceBossFighting.volume = fVol; }
 	}
 
 	/// <summary>
@@ -739,6 +750,7 @@ public class SoundObject : MonoBehaviour
 			if( m_auSourceBigNum ) { m_auSourceBigNum.volume = fVol; }
 			if( m_auSourceEffect ) { m_auSourceEffect.volume = fVol; }
 			if( m_auSourceTensionWarning ) { m_auSourceTensionWarning.volume = fVol; }
+			if( m_auSourceRouletteSpin ) { m_auSourceRouletteSpin.volume = fVol; }
 		}
 	}
 	
@@ -754,6 +766,7 @@ public class SoundObject : MonoBehaviour
 		if( m_auSourceBigNum ) { m_auSourceBigNum.volume = fVol; }
 		if( m_auSourceEffect ) { m_auSourceEffect.volume = fVol; }
 		if( m_auSourceTensionWarning ) { m_auSourceTensionWarning.volume = fVol; }
+		if( m_auSourceRouletteSpin ) { m_auSourceRouletteSpin.volume = fVol; }
 	}
 
 #region PLAY_SOUND_WRAPPER
