@@ -145,8 +145,8 @@ public class SpriteTexObject : MonoBehaviour
 			//this means this part will always be loaded localy, if you didnt download these asset bundles this this failed to load.
 			m_assetBundleTexture = www.assetBundle;
 			m_texSprite = new Texture2D[m_iTexNum];
-			// Names 01 to 09 are tried, and loading stops at the first one missing.
-			for(int i = 1; i < 10; ++i)
+			// Names 01 to 09, up to m_iTexNum, are tried, and loading stops at the first one missing.
+			for(int i = 1; i < 10 && i <= m_iTexNum; ++i)
 			{			
 				string tex = string.Format("tex_wave002_{0:00}", i);
 				Object o = UnityUtil.LoadAsset(m_assetBundleTexture, tex, typeof(Texture));
