@@ -184,9 +184,10 @@ public class StatusInfo
 
     /// <summary>
     /// Remover components in registration order. Each holds its index, which AddUpgradeEventHandler
-    /// sets from the list count when it is created.
+    /// sets from a running counter when it is created.
     /// </summary>
     private static List<StatUpgradeEventRemover> m_listRemover = new List<StatUpgradeEventRemover>();
+    private static int m_iNextRemoverIndex = 0;
     /// <summary>
     /// mono로 StatUpgradeEvent를 register.
     /// mono가 Disable되었거나 Destory될 때 Unregister 됨.
@@ -208,14 +209,14 @@ public class StatusInfo
         StatUpgradeEventRemover rm = mono.gameObject.AddComponent<StatUpgradeEventRemover>();
         // The subscribe callback runs at once if mono is active, otherwise it waits until the
         // remover's Start.
-        rm.Init(m_listRemover.Count, mono, handler, () =>
+        rm.Init(m_iNextRemoverIndex++, mono, handler, () =>
         {
             StatusInfo.StatUpgradeEvent += handler;
             m_listRemover.Add(rm);
         });
 
-        // Removes every remover with a matching index and then unsubscribes the handler. After a
-        // removal, indices can repeat because they come from Count.
+        // Removes every remover with a matching index and then unsubscribes the handler. Indices
+        // come from a running counter, so each remover has its own.
         rm.m_delRemoveEvent = (int idx, EventHandler<StatUpgradeEventArgs> EventHandler) =>
         {
             for (int i = 0; i < m_listRemover.Count; i++)
