@@ -114,11 +114,11 @@ public class TeamworkRewardLevelItem : MonoBehaviour {
         m_textLevel.ResizeByLineCount(1);
 
         // 로드할 아이템 개수 설정
-        m_iItemCount = nRewardCount;
+        m_iItemCount = Mathf.Min(nRewardCount, m_listItemInfo.Count);
 
         // With no rewards no load callback will ever fire, so the item counts as loaded at once or
         // paging would stay blocked.
-        if (nRewardCount > 0)
+        if (m_iItemCount > 0)
         {
             m_bAllIconLoaded = false;
         }
