@@ -85,9 +85,14 @@ public class TestFishPrefabLoad : MonoBehaviour {
 				// takes a single argument, so the whole list is passed at once.
 				StartCoroutine( "SubLoadAssetBundle" , ltString );
 			}
+			else
+			{
+				m_bLatingModel = false;
+			}
 		}
 		catch( System.Exception ex )
 		{
+			m_bLatingModel = false;
 			if( D.L )
 				Debug.LogError( "ERROR: ReloadAssetBundle, " + ex.Message );
 		}
@@ -103,6 +108,13 @@ public class TestFishPrefabLoad : MonoBehaviour {
 			WWW wwwGet = new WWW(fileAsset);
 			yield return wwwGet;
 
+			if( wwwGet.error != null || wwwGet.assetBundle == null )
+			{
+				wwwGet.Dispose();
+				m_bLatingModel = false;
+				yield break;
+			}
+
 			Object[] allObjs = wwwGet.assetBundle.LoadAll();
 
 			// LoadAll has already returned the objects before the WWW is disposed.
@@ -112,6 +124,7 @@ public class TestFishPrefabLoad : MonoBehaviour {
 			{
 			}
 		}
+		m_bLatingModel = false;
 	}
 	
 	//----------------------------------------------------------------------------------------------------
