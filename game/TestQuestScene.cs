@@ -70,12 +70,15 @@ public class TestQuestScene : MonoBehaviour {
 		QuestDataAndParam qdap = QuestInfo.instance.GetByQuestID( m_strQuestId );
 		QuestData qd = GameData.GetQuest( m_strQuestId );
 
-		// Only a warning is logged; the reads below still go ahead.
+		// A warning is logged for each missing lookup; the reads below are skipped if either is missing.
 		if( qdap == null )
 			if( D.L) Debug.LogWarning ("qp null. strQuestId : " + m_strQuestId);
 
 		if( qd == null )
 			if( D.L) Debug.LogWarning ("data null. strQuestId : " + m_strQuestId);
+
+		if( qdap == null || qd == null )
+			return;
 
 		if( D.L) Debug.Log ("=============================================");
 		if( D.L) Debug.Log ("ConditionTitle : " + qdap.GetConditionText()[0]);
@@ -201,7 +204,7 @@ public class TestQuestScene : MonoBehaviour {
 		{
 			QuestData qd = GameData.GetQuest( m_strQuestId );
 
-			if( D.L)
+			if( D.L && qd != null )
 			{
 				Debug.Log ("=============================================");
 				Debug.Log ("m_strDesc : " + qd.m_strDesc);
