@@ -100,7 +100,7 @@ public class TimerUI : MonoBehaviour
 								m_textTimer.Size.x - (m_imgIconTimer.width / 2.0f) - 2.5f);
 						if(m_imgIconCoolTimer != null) 
 							TransformUtil.LocalPositionX(m_imgIconCoolTimer.transform, m_textTimer.transform.localPosition.x - 
-								m_textTimerShadow.Size.x - (m_imgIconCoolTimer.width / 2.0f) - 2.5f);
+								(m_textTimerShadow != null ? m_textTimerShadow : m_textTimer).Size.x - (m_imgIconCoolTimer.width / 2.0f) - 2.5f);
 					}
 					else {
 						hours = (int)System.Math.Floor(spanTimer.TotalHours);
@@ -160,18 +160,18 @@ public class TimerUI : MonoBehaviour
 		switch(m_eMode)
 		{
 		case Mode.Timer:
-			m_goIconTimer.SetActive(true);
-			m_goIconCoolTimer.SetActive(false);
+			if(m_goIconTimer != null) m_goIconTimer.SetActive(true);
+			if(m_goIconCoolTimer != null) m_goIconCoolTimer.SetActive(false);
 			break;
 
 		case Mode.CoolTime:
-			m_goIconTimer.SetActive(false);
-			m_goIconCoolTimer.SetActive(true);
+			if(m_goIconTimer != null) m_goIconTimer.SetActive(false);
+			if(m_goIconCoolTimer != null) m_goIconCoolTimer.SetActive(true);
 			break;
 
 		default:		
-			m_goIconTimer.SetActive(true);
-			m_goIconCoolTimer.SetActive(false);			
+			if(m_goIconTimer != null) m_goIconTimer.SetActive(true);
+			if(m_goIconCoolTimer != null) m_goIconCoolTimer.SetActive(false);			
 			break;
 		}
 	}
