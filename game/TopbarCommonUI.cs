@@ -80,6 +80,8 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
     bool m_bSetTempGoldPos = false;
     Vector3 m_posTempGold = Vector3.zero;
 
+    bool m_bCurrencyHidden = false;
+
     float m_fElapsedTime = 0.0f;
 
     public void SetTempGoldPos(Vector3 pos)
@@ -713,17 +715,18 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
             m_tmCash.gameObject.SetActive(false);
             m_tmGuildGold.gameObject.SetActive(false);
             m_tmGuildPoint.gameObject.SetActive(false);
+            m_bCurrencyHidden = true;
             return;
         }
 
-        // Returning on the same category skips redundant SetActive calls, but also means the boxes
-        // are not shown again after an achievement screen left them hidden if the category has not
-        // changed.
-        if (cate == m_eTopbarUICategory)
+        // Returning on the same category skips redundant SetActive calls, unless an achievement
+        // screen left the boxes hidden.
+        if (cate == m_eTopbarUICategory && !m_bCurrencyHidden)
         {
             return;
         }
 
+        m_bCurrencyHidden = false;
         m_eTopbarUICategory = cate;
 
         switch(cate)
