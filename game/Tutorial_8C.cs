@@ -46,14 +46,15 @@ public class FishingReqGTP : BProtocolBase
         __jsonHiveGTP = new JSONObject();
     }
     /// <summary>
-    /// The JSON object is kept by reference and is not copied from v.
+    /// The JSON object is taken from v by reference rather than copied.
     /// </summary>
     private void __CopyCryptValue(FishingReqGTP v)
     {
         __nCandidateHubUID.val = v.m_nCandidateHubUID;
         __bOverwrite.val = v.m_bOverwrite;
         __bUseOld.val = v.m_bUseOld;
-        __jsonHiveGTP = m_jsonHiveGTP;
+        __jsonHiveGTP = v.m_jsonHiveGTP;
+        m_jsonHiveGTP = v.m_jsonHiveGTP;
     }
     public void Set(FishingReqGTP v)
     {
