@@ -281,9 +281,10 @@ public class TwinkleObject : MonoBehaviour
 	private void DisableTwinkleEffect( int nIdx )
 	{
 		m_TwinkleEffect[nIdx].m_bAlive = false;
-		// The object is left active at the origin rather than hidden; ResetTwinkleEffect moves it
+		// The object is hidden and parked at the origin; ResetTwinkleEffect shows it and moves it
 		// back to the rod tip.
 		m_TwinkleEffect[nIdx].m_tmTwinkle.position = Vector3.zero;
+		m_TwinkleEffect[nIdx].m_objTwinkle.SetActive(false);
 	}
 	
 	//--------------------------------------------------------------------------------
