@@ -130,12 +130,12 @@ public class UIMarkProxy
             if (t == null)
             {
                 
-                // The mark is loaded only the first time it is shown and is then cached. The type
-                // must have a loader, or the lookup throws.
+                // The mark is loaded the first time it is shown, or again once the cached object was
+                // destroyed, and is then cached. The type must have a loader, or the lookup throws.
                 GameObject go = DicLoadFunc[data.Type](m_tmParent, data.vPos);
                 t = go.GetComponent<Transform>();
 
-                m_dicMark.Add(data.Type, t);
+                m_dicMark[data.Type] = t;
             }
 
             // Position and scale are applied on every show, including the first one after loading.
