@@ -59,7 +59,8 @@ public class UIRadioButtonCtrl : MonoBehaviour
 			return false;
 		}
 		// All buttons are reset to Unselect before the defaults are applied. Earlier selections in
-		// m_listSelectIdx are not cleared.
+		// m_listSelectIdx are cleared as well.
+		m_listSelectIdx.Clear();
 		for(int i=0; i<m_listButton.Count; i++)
 		{
 			m_listButton[i].Init(i, arrKeyword[i], ProcTapEvent);
