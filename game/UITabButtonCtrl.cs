@@ -76,7 +76,7 @@ public class UITabButtonCtrl : MonoBehaviour {
 
 		// UI 최종 갱신.
 		// 매개변수의 인덱스에 해당하는 버튼이 켜지게 된다.
-		UpdateUI(iDefaultIdx);
+		SetTabOn(iDefaultIdx);
 
 		return bSuccess;
 	}
