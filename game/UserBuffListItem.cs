@@ -133,6 +133,7 @@ public class UserBuffListItem : MonoBehaviour
 	{
 		if ( m_buffData == null )
 		{
+			LoadTicketIcon();
 			m_eState = BuffState.InvalidData;
 			return;
 		}
@@ -417,12 +418,11 @@ public class UserBuffListItem : MonoBehaviour
 
 
 	/// <summary>
-	/// Called from CheckBuffState before m_eState is assigned, so the InvalidData branch tests the
-	/// state from the previous SetData.
+	/// Called from CheckBuffState; without buff data it only removes the ticket icon.
 	/// </summary>
 	void LoadTicketIcon()
 	{
-		if (m_eState == BuffState.InvalidData)
+		if (m_buffData == null)
 		{
 			UnityUtil.DestroyIcon(m_objTicketIcon);
 			m_objTicketIcon = null;
@@ -432,7 +432,10 @@ public class UserBuffListItem : MonoBehaviour
 			if (m_cLoadingTicketIcon != null)
 			{
 				StopCoroutine(m_cLoadingTicketIcon);
+				m_cLoadingTicketIcon = null;
+				m_bOnLoadingTicketIcon = false;
 			}
+			m_strTicketIconID = string.Empty;
 
 			return;
 		}
