@@ -1497,9 +1497,8 @@ public class UserDivisionInfo
 	}
 
 	public void ResetUpdateFish() {
-		// Sets values only for keys 0..Count-1. A missing key is added here and then removed by
-		// Clear.
-		for(int i = 0; i < m_dicFishUpdateState.Count; i++) {
+		// Sets every existing key to null before Clear.
+		foreach(int i in m_dicFishUpdateState.Keys.ToList()) {
 			m_dicFishUpdateState[i] = null;
 		}
 		m_dicFishUpdateState.Clear();
