@@ -86,10 +86,6 @@ public class UserInfoEditorComponent : MonoBehaviour, UserInfoComponent
 	// return	: 보여줘야하는경우 true
 	bool SetGradeList()
 	{
-		// A filled list means the combo items were already created, so a second Init does not add
-		// duplicate entries.
-		if(m_listComboBoxItem.Count > 0) return false;
-
 		int nIamGrade = GuildInfo.GetMyMemberGrade();
 		m_textMemGradeName.Text = string.Empty;
 		// A master's grade cannot be edited here; only the grade name is shown.
@@ -108,6 +104,10 @@ public class UserInfoEditorComponent : MonoBehaviour, UserInfoComponent
 		m_comboBoxHelper.enabled = false;
 		m_comboBoxHelper.m_toggleBtn.controlIsEnabled = true;
 
+		// A filled list means the combo items were already created, so a second Init does not add
+		// duplicate entries.
+		if(m_listComboBoxItem.Count > 0) return true;
+
 		// 내가 길드장일경우
 		if(nIamGrade == 400)
 		{
@@ -125,6 +125,7 @@ public class UserInfoEditorComponent : MonoBehaviour, UserInfoComponent
 
 	void InitChangeGradeUI()
 	{
+		bool bItemsCreated = m_listComboBoxItem.Count > 0;
 		if (!SetGradeList())
 		{
 			m_comboBoxHelper.gameObject.SetActive(false);
@@ -138,8 +139,9 @@ public class UserInfoEditorComponent : MonoBehaviour, UserInfoComponent
 		int iSelectedIdx = 0;
 		for (int i = 0; i < m_listComboBoxItem.Count; ++i)
 		{
-			m_comboBoxHelper.CreateItem(GetGradeNameForEditor(m_listComboBoxItem[i]), 
-				new ComboBoxHelper.DelegateClickItem(ClickRuleGetter));
+			if (!bItemsCreated)
+				m_comboBoxHelper.CreateItem(GetGradeNameForEditor(m_listComboBoxItem[i]), 
+					new ComboBoxHelper.DelegateClickItem(ClickRuleGetter));
 			// Falls back to index 0 when the member's grade is not in the list.
 			if (m_iUserGrade == m_listComboBoxItem[i])
 				iSelectedIdx = i;
