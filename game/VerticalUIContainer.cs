@@ -95,14 +95,18 @@ public class VerticalUIContainer : MonoBehaviour, VerticalUIBase {
 		float fBgHeight = 0.0f;
 
 		// 아이템간의 위치 계산
+		VerticalUIObject prevObject = null;
 		for(int i=0; i<m_listVObject.Count; i++) {
+			if(m_listVObject[i] == null) {
+				continue;
+			}
 
 			// 현재 부모 트랜스폼
 			Transform parentTransform = m_listVObject[i].transform.parent;
 
-			if(i > 0) {
+			if(prevObject != null) {
 				// 계산 동안 이전 오브젝트의 자식으로 붙인다.
-				m_listVObject[i].transform.parent = m_listVObject[i - 1].transform;
+				m_listVObject[i].transform.parent = prevObject.transform;
 			}
 
 			// 계산때문에 인덱스 넣어주고
@@ -117,6 +121,7 @@ public class VerticalUIContainer : MonoBehaviour, VerticalUIBase {
 			// The original parent is restored after positioning, so the stack ends as siblings at
 			// the positions found.
 			m_listVObject[i].transform.parent = parentTransform;
+			prevObject = m_listVObject[i];
 		}
 
 		// 타이틀 및 BG 위치 계산
