@@ -88,11 +88,12 @@ public sealed class WaitingState : FSMState<FishingState>
 			}
 			else
 			{
-				// On a retry no new fish is requested and hooking stays off. The previous
+				// On a retry no new fish is requested and hooking starts right away. The previous
 				// LastFishRes is reused in Exit.
 				if ( TargetFishInfo.m_bRetry == true )
 				{
 					// 재시도면 바로 처리
+					m_bCheckHooking = true;
 					return;
 				}
 
