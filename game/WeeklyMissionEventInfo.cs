@@ -316,6 +316,8 @@ public class WeeklyMissionEventInfo
 	public int GetReceivedRewardCount()
 	{
 		int nCount = 0;
+		if (m_arrWeeklyMissionReward == null)
+			return nCount;
 		foreach (FishingWeeklyMissionRewardData reward in m_arrWeeklyMissionReward)
 		{
 			// m_iReward 1 means the reward has been received and 0 means it has not.
@@ -330,6 +332,8 @@ public class WeeklyMissionEventInfo
 	// -----------------------------------------------------
 	public bool IsReceiveAll()
 	{
+		if (m_arrWeeklyMissionReward == null)
+			return true;
 		foreach (FishingWeeklyMissionRewardData reward in m_arrWeeklyMissionReward)
 		{
 			// Any value other than 0 counts as received, and an empty list returns true.
@@ -345,7 +349,7 @@ public class WeeklyMissionEventInfo
 	// -----------------------------------------------------
 	public FishingWeeklyMissionRewardData GetMissionByType(WeeklyMissionType type)
 	{
-		for (int i = 0; i < m_arrWeeklyMissionReward.Length; ++i)
+		for (int i = 0; m_arrWeeklyMissionReward != null && i < m_arrWeeklyMissionReward.Length; ++i)
 		{
 			if (m_arrWeeklyMissionReward[i].m_iType == (int)type)
 				return m_arrWeeklyMissionReward[i];
@@ -359,7 +363,7 @@ public class WeeklyMissionEventInfo
 	public bool CanReceive()
 	{
 		bool bCanReceive = false;
-		for (int i = 0; i < m_arrWeeklyMissionReward.Length; ++i)
+		for (int i = 0; m_arrWeeklyMissionReward != null && i < m_arrWeeklyMissionReward.Length; ++i)
 		{
 			FishingWeeklyMissionRewardData reward = m_arrWeeklyMissionReward[i];
 			// A reward is claimable when it is not yet received and its value reaches max.
@@ -379,7 +383,7 @@ public class WeeklyMissionEventInfo
 	{
 		FishingWeeklyMissionRewardData retData = null;
 		// Returns the first claimable mission in list order, or null if there is none.
-		for (int i = 0; i < m_arrWeeklyMissionReward.Length; ++i)
+		for (int i = 0; m_arrWeeklyMissionReward != null && i < m_arrWeeklyMissionReward.Length; ++i)
 		{
 			if (m_arrWeeklyMissionReward[i].m_iReward == 0 && m_arrWeeklyMissionReward[i].m_iValue >= m_arrWeeklyMissionReward[i].m_iMax)
 			{
