@@ -487,8 +487,8 @@ public class WorldMapBottomUI : MonoBehaviour
 
 	void OnLevelUpEvent()
 	{
-		// One level up window at a time. The field stays set after the window closes, so later
-		// taps return here.
+		// One level up window at a time. The field is cleared when the window closes, so later
+		// taps can open it again.
 		if (m_popupLvEvent != null) return;
 
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
@@ -511,6 +511,7 @@ public class WorldMapBottomUI : MonoBehaviour
 			{
 				Debug.LogError("m_delegateClose");
 			}
+			m_popupLvEvent = null;
 			UpdateLevelUpEventUI();
 		};
 		m_popupLvEvent.Show();
@@ -657,6 +658,7 @@ public class WorldMapBottomUI : MonoBehaviour
 		else
 		{
 			fInappMenuPosY = 29.7f;
+			fLowPricePosY = fInappMenuPosY;
 			m_objInAppEvent.SetActive(false);
 		}
 
