@@ -862,8 +862,8 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 				{
 					DebugUtil.LogError("Preload attch fail, parent=" + item.m_parent_name + ", name=" + item.name);
 					Destroy(item);
-					// A missing parent ends the loop, so the remaining entries are not attached.
-					break;
+					// A missing parent skips only this entry; the remaining entries are still attached.
+					continue;
 				}
 				else
 				{

@@ -435,7 +435,7 @@ public class MainTitleScene : MonoBehaviour, ITopbar
                     }
 
                     Destroy(p);
-                    break;
+                    continue;
                 }
 
                 Vector3 v = p.transform.localPosition;

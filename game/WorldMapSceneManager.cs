@@ -121,7 +121,7 @@ public class WorldMapSceneManager : MonoBehaviour
 						Debug.LogError( "Preload attch fail, parent=" + attachInfo.m_parent_name + ", name=" + attachInfo.name );
 					}
 					Destroy( attachInfo );
-					break;
+					continue;
 				}
 
 				Vector3 v3LocalPosition = attachInfo.transform.localPosition;
