@@ -36,8 +36,8 @@ public class WorldMapUtil
 		if( m_data == null )
 			return;
 		
-		// m_popup is never cleared in the shown code, so after the first notice popup every later
-		// call returns here.
+		// m_popup is cleared when the notice popup hides, so calls return here only while a notice
+		// popup is open.
 		if( m_popup != null )
 			return;
 		
@@ -45,6 +45,7 @@ public class WorldMapUtil
 		{
 			m_popup = PopupCamera.InstantiateSimpleTitle( "#PopupTitle_Notice" , "#PleaseUpdateForNewMap" );
 			m_popup.m_delegateHide = delegate( PopupCamera p ) {
+				m_popup = null;
 			};
 			return;
 		}
@@ -58,6 +59,7 @@ public class WorldMapUtil
 			string contents = Localization.Get( "#BuyMapTicketCannot" , strPoyongName );
 			m_popup = PopupCamera.InstantiateSimpleTitle( "#PopupTitle_Notice" , contents );
 			m_popup.m_delegateHide = delegate( PopupCamera p ) {
+				m_popup = null;
 			};
 			return;
 		}
@@ -133,6 +135,7 @@ public class WorldMapUtil
 			
 			// Hidden only on success, so the unlock popup stays open after a failed purchase.
 			m_popupUnlock.Hide();
+			m_popupUnlock = null;
 			
 			m_delBuyAfter( true );
 		}
