@@ -208,6 +208,7 @@ public class iQuariumFishInfoCamera : MonoBehaviour
 				// Snaps to the target so a later frame starts from the exact position.
 				tmFish.localPosition = vTarget;
 				EndAnimation(bLastIdxRemove);
+				if (bLastIdxRemove) return;
 			}
 
 			
@@ -253,7 +254,10 @@ public class iQuariumFishInfoCamera : MonoBehaviour
 	public void RemoveFirstChain()
 	{
 		if (m_listFishChain != null && m_listFishChain.Count > 0)
+		{
 			m_listFishChain.RemoveAt(0);
+			m_listOriginTm.RemoveAt(0);
+		}
 		else
 			m_eAniState = FishAniState.Invalid;
 
