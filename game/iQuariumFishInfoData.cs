@@ -148,7 +148,7 @@ public class AquaSceneDataManager
 				Vector3[] arrPos = DicAquaEffect[strAquaID].m_arrBubbleUpPos;
 				// The bound check uses m_arrBubbleUpPos, but the read is from m_arrBubblePos; both
 				// arrays have length 3, and an entry left unset by UpdateBubblePos is still null.
-				if (arrPos != null && bubbleIdx < arrPos.Length)
+				if (arrPos != null && bubbleIdx < arrPos.Length && DicAquaEffect[strAquaID].m_arrBubblePos[bubbleIdx] != null)
 					return DicAquaEffect[strAquaID].m_arrBubblePos[bubbleIdx].localPosition;
 			}
 		}
