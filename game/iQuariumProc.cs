@@ -379,8 +379,8 @@ public sealed class iQuariumProc : FSMState<SceneProcedure>
 			
 			// Covers the case where every fish was skipped before any load started, so no
 			// LoadFishComplete call would ever fire the callback. It also runs after a load that
-			// completed synchronously, since LoadFishComplete clamps the count to zero.
-			if (m_iLoadCount <= 0)
+			// completed synchronously only if LoadFishComplete has not already consumed the callback.
+			if (m_iLoadCount <= 0 && m_funcLoadComplete != null)
 			{
 				if (D.L)
 				{
@@ -401,15 +401,17 @@ public sealed class iQuariumProc : FSMState<SceneProcedure>
 	{
 		m_iLoadCount--;
 		
-		// The count is clamped to zero, so a later extra call still invokes the callback and
-		// HideLoading again.
+		// The count is clamped to zero and the callback is consumed once, so a later extra call
+		// only invokes HideLoading again.
 		if (m_iLoadCount <= 0)
 		{
 			m_iLoadCount = 0;
 			
 			if (m_funcLoadComplete != null)
 			{
-				m_funcLoadComplete();
+				PopupDelegateAction funcComplete = m_funcLoadComplete;
+				m_funcLoadComplete = null;
+				funcComplete();
 			}
 
 			PluginManager.Instance.HideLoading();
