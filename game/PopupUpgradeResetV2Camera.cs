@@ -162,6 +162,7 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 				m_objIconTicketLarge.transform.parent = m_tmIconLargePos;
 				m_objIconTicketLarge.transform.localPosition = Vector3.zero;
 				m_objIconTicketLarge.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
+				m_objIconTicketLarge.layer = m_bIsTicketUI ? UnityLayer.Show_NoInput : UnityLayer.Hide;
 			}
 		}, false);
 		ItemLoader.LoadIcon(this, "Ie_9001_01", delegate(IconLoadResult result)
@@ -172,6 +173,7 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 				m_objIconTicketSmall.transform.parent = m_tmIconSmallPos;
 				m_objIconTicketSmall.transform.localPosition = Vector3.zero;
 				m_objIconTicketSmall.transform.localScale = new Vector3(1f, 1f, 1f);
+				m_objIconTicketSmall.layer = m_bIsTicketUI ? UnityLayer.Show_NoInput : UnityLayer.Hide;
 			}
 		}, false);
 
@@ -183,6 +185,7 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 				m_objIconCouponLarge.transform.parent = m_tmIconLargePos;
 				m_objIconCouponLarge.transform.localPosition = Vector3.zero;
 				m_objIconCouponLarge.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
+				m_objIconCouponLarge.layer = m_bIsTicketUI ? UnityLayer.Hide : UnityLayer.Show_NoInput;
 			}
 		}, false);
 
@@ -194,6 +197,7 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 				m_objIconCouponSmall.transform.parent = m_tmIconSmallPos;
 				m_objIconCouponSmall.transform.localPosition = Vector3.zero;
 				m_objIconCouponSmall.transform.localScale = new Vector3(1f, 1f, 1f);
+				m_objIconCouponSmall.layer = m_bIsTicketUI ? UnityLayer.Hide : UnityLayer.Show_NoInput;
 			}
 		}, false);
 		
@@ -369,12 +373,12 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 		
 		m_textResetTip2.LocalizedText = "#ShopResetItemV2_AdvancedTip";
 		
-		// The layer swap lights up the icons of the selected mode and dims the others. These lines
-		// need the icon objects to be loaded already.
-		m_objIconTicketLarge.layer = UnityLayer.Show_NoInput;		// Light layer
-		m_objIconTicketSmall.layer = UnityLayer.Show_NoInput;		// Light layer
-		m_objIconCouponLarge.layer = UnityLayer.Hide;		// Dark layer
-		m_objIconCouponSmall.layer = UnityLayer.Hide;		// Dark layer
+		// The layer swap lights up the icons of the selected mode and dims the others. Icons still
+		// loading get their layer when they arrive.
+		if (m_objIconTicketLarge != null) m_objIconTicketLarge.layer = UnityLayer.Show_NoInput;		// Light layer
+		if (m_objIconTicketSmall != null) m_objIconTicketSmall.layer = UnityLayer.Show_NoInput;		// Light layer
+		if (m_objIconCouponLarge != null) m_objIconCouponLarge.layer = UnityLayer.Hide;		// Dark layer
+		if (m_objIconCouponSmall != null) m_objIconCouponSmall.layer = UnityLayer.Hide;		// Dark layer
 
 		// 1. 아아템 리셋티켓 보여줌
 		int ticketCount = 0;
@@ -407,10 +411,10 @@ public class PopupUpgradeResetV2Camera : MonoBehaviour, IPopupCamera
 
 		m_textResetTip2.LocalizedText = "#ShopResetItemV2_NormalTip";
 
-		m_objIconTicketLarge.layer = UnityLayer.Hide;		// Dark layer
-		m_objIconTicketSmall.layer = UnityLayer.Hide;		// Dark layer
-		m_objIconCouponLarge.layer = UnityLayer.Show_NoInput;		// Light layer
-		m_objIconCouponSmall.layer = UnityLayer.Show_NoInput;		// Light layer
+		if (m_objIconTicketLarge != null) m_objIconTicketLarge.layer = UnityLayer.Hide;		// Dark layer
+		if (m_objIconTicketSmall != null) m_objIconTicketSmall.layer = UnityLayer.Hide;		// Dark layer
+		if (m_objIconCouponLarge != null) m_objIconCouponLarge.layer = UnityLayer.Show_NoInput;		// Light layer
+		if (m_objIconCouponSmall != null) m_objIconCouponSmall.layer = UnityLayer.Show_NoInput;		// Light layer
 
 		// 2. 아아템 쿠폰 보여줌
 		int couponCount = 0;
