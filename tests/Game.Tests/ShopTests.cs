@@ -201,4 +201,32 @@ public class ShopTests
 		Assert.Equal("+5", flour.m_textDiffFlour.Text);
 		Fresh.Engine();
 	}
+
+	// Two shop rows join StatUpgradeEvent while hidden (each joins at its remover's Start); one row
+	// destroyed, the other's handler is still unjoined by RemoveUpgradeEventHandler and gets no more notices.
+	[Fact]
+	public void StatUpgradeEvent_TwoRowsJoinedHidden_OneDestroyed_TheOtherStillLeaves()
+	{
+		Fresh.Engine();
+		int notices = 0;
+		System.EventHandler<StatUpgradeEventArgs> kept = (sender, arg) => notices++;
+		GameObject first = new GameObject("first");
+		GameObject second = new GameObject("second");
+		first.SetActive(false);
+		second.SetActive(false);
+		StatusInfo.AddUpgradeEventHandler(first.AddComponent<UIButton>(), kept);
+		StatusInfo.AddUpgradeEventHandler(second.AddComponent<UIButton>(), (sender, arg) => { });
+		first.SetActive(true);
+		second.SetActive(true);
+		EngineLoop.Frame();		// Start: both join
+		Object.Destroy(second);
+		EngineLoop.Frame();
+
+		StatusInfo.RemoveUpgradeEventHandler(kept);
+		EngineLoop.Frame();
+		notices = 0;
+		StatusInfo.UpdateEvolutionMark();
+		Assert.Equal(0, notices);
+		Fresh.Engine();
+	}
 }
