@@ -88,4 +88,12 @@ public class FriendTests
 		Assert.Contains(" : second one", shown);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "SendUserChannelChat").Count);
 	}
+
+	[Fact]
+	public void Chat_AMessageWithAStrayCloseTagIsSent()
+	{
+		string output = HostSession.Play(3000, "wait 900", "press m_btnSkip", "wait 100", "press m_btnYes1", "wait 200",
+			"press m_miniBtn", "wait 200", "type m_textChatField hi</b> and <b>bold</b> text", "wait 200", "look");
+		Assert.Contains(" : hi and bold text", HostSession.After(output, "popup: PopupChatScrollCamera"));
+	}
 }
