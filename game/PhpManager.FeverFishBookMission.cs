@@ -74,7 +74,6 @@ partial class PhpManager : MonoBehaviour
 			// remain_time 30 and max_time 60 give an end 30 s from now and a start 30 s ago.
 			FeverTimeInfo.instance.m_FeverStartDate = FeverTimeInfo.instance.m_FeverEndDate.AddSeconds(-FeverTimeInfo.instance.m_dKeepTime);
 		}
-		func(req.NewRes);
 		yield return StartCoroutine(ProcResponseAfter<FishingResFeverStart>(res, jres, delegate ()
 		{
 			func(res);
