@@ -49,7 +49,9 @@ public class FishingChatClient : MonoBehaviour
 
 	private void Update()
 	{
-		// Connect and close flags are only acted on while the socket reports connected.
+		// A close is acted on whatever the socket reports; the connect flag only while it is
+		// connected.
+		ProcClose();
 		if( !IsConnected ){
 			return;
 		}
@@ -66,7 +68,6 @@ public class FishingChatClient : MonoBehaviour
 			}
 		}
 
-		ProcClose();
 		ProcRecv();
 	}
 	private void ProcClose()
