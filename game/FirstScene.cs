@@ -2132,7 +2132,7 @@ public class FirstScene : MonoBehaviour
             // push
             {
                 List<BinaryPatchInfo.Pair> list_patch = new List<BinaryPatchInfo.Pair>();
-                list_patch.Add(new BinaryPatchInfo.Pair(patch_local_path + patch.path + ".txt", check_data));
+                list_patch.Add(new BinaryPatchInfo.Pair(patch_local_path + patch.path, check_data));
                 list_download_log.Add(new DownloadLog(url + patch.path, patch.zip_size, DateTime.Now));
                 BinaryPatchInfo.Write(list_patch);
             }
@@ -2153,7 +2153,7 @@ public class FirstScene : MonoBehaviour
                 string push_path_local_patch = patch_local_path + info.path;
                 string push_next_text = NuPatchInfoHelper.EncodeVarOnly(UserInfo.Data.m_mapNuPatch);
                 string write_path_local_patch = push_path_local_patch + ".txt";
-                BinaryPatchInfo.CreatePair(write_path_local_patch);
+                list.Add(new BinaryPatchInfo.Pair(write_path_local_patch, System.Text.Encoding.UTF8.GetBytes(push_next_text)));
             }
             BinaryPatchInfo.Write(list);
         }
