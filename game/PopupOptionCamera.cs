@@ -625,14 +625,13 @@ public class PopupOptionCamera : MonoBehaviour, IPopupCamera
 
             if (D.L) Debug.Log("PopupOptionCamera.ChangeLanguage: " + eLanguage +
                 ", id=" + nOff + " -> " + nOn);
-            // Input stays locked until OptionInfo reports success. If the result is false, this
-            // code never unlocks it.
+            // Input stays locked until OptionInfo reports the result.
             UIManager.SafeLockInput();
             OptionInfo.ChangeLanguage(eLanguage, delegate(bool result)
             {
+                UIManager.SafeUnlockInput();
                 if (result)
                 {
-                    UIManager.SafeUnlockInput();
                     UpdateLocalization();
                 }
             });
