@@ -366,12 +366,11 @@ public class PopupSelectLangCamera : MonoBehaviour, IPopupCamera
 			if (D.L) Debug.Log("PopupOptionCamera.ChangeLanguage: " + eLanguage + ", id=" + idPrev + " -> " + idNext);
 			
 			UIManager.SafeLockInput();
-			// Input stays locked until the callback reports success; on a false result nothing
-			// here unlocks it.
+			// Input stays locked until the callback reports the result.
 			OptionInfo.ChangeLanguage( eLanguage, delegate (bool result) {
+				UIManager.SafeUnlockInput();
 				if (result == true)
 				{
-					UIManager.SafeUnlockInput();
 					m_delegateCommand(true);
 					Reflash();
 					PluginInfo.SetInGameLanguge(OptionInfo.GetLanguage( eLanguage ));
