@@ -258,11 +258,12 @@ public class OptionInfo
 	}
 
 	/// <summary>
-	/// Only stores the language; func is never called here.
+	/// Only stores the language, and reports success to func.
 	/// </summary>
 	public static void ChangeLanguage( LANGUAGE_OPTION eLanguage, Localization.DelegateLoad func = null )
 	{
 		m_eLanguage = eLanguage;
+		if( func != null ) func( true );
 	}
 	
 	public static void ChangeLanguageForNuPatch( LANGUAGE_OPTION eLanguage )
