@@ -31,13 +31,10 @@ public class DivisionReservedRewardPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Because this returns when m_bInit is already set, the list is built only on the first call
-	/// and later calls leave it unchanged.
+	/// Init runs only on the first call; the list is rebuilt on every call.
 	/// </summary>
 	public void RefreshUI()
 	{
-		if (m_bInit)
-			return;
 		Init();
 
 		List<DivisionReservedRewardItemData> list = UserInfo.Division.GetReservedRewardList();
