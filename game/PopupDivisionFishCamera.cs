@@ -546,7 +546,7 @@ public class PopupDivisionFishCamera : MonoBehaviour, IPopupCamera
         m_textDivisionFishInfo.LocalizedText = "#DivisionFishInfo";
         m_textTotalPoints.LocalizedText = "#TotalPoint";
         m_textButton.LocalizedText = "#ButtonOK";
-        m_textDivisionState.gameObject.SetActive(false);
+        m_textDivisionState.gameObject.SetActive(UserInfo.Division.m_iStateForUI != 2 /*START_RUN*/);
     }
 
     void InitPopupScale()
