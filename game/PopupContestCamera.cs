@@ -259,12 +259,11 @@ public class PopupContestCamera : MonoBehaviour, IPopupCamera
 	private void DelegateGoFishing()
 	{
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonGoFishing);
-		// The loading screen is raised before the request goes out. When data is null it is never
-		// dismissed here.
-		LoadingCamera.BringIn(true);
 		FishingContest data = ContestInfo.GetCurrentContestData(MapInfo.currentMap.m_strID);
 		if (data != null)
 		{
+			// The loading screen is raised before the request goes out.
+			LoadingCamera.BringIn(true);
 			FishingReqGetContestLiveRanking req = new FishingReqGetContestLiveRanking();
 			req.m_strContestID = data.m_strID;
 			PhpManager.Instance.SendRequest(req, delegate(FishingResGetContestLiveRanking res)
