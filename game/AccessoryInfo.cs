@@ -91,9 +91,6 @@ public class AccessoryInfo
 		fishingReqEventReward.m_strEventID = "EV_TUT_STAT_0";
 		PhpManager.Instance.SendRequest(fishingReqEventReward, delegate(FishingResEventReward Res)
 		{
-			// The first event is recorded before the result is checked, so it counts as seen even
-			// when the request fails.
-			UserInfo.Instance.AppendFirstEnter("EV_TUT_STAT_0");
 			if (Res.IsReturnFail)
 			{
 				// -3 and -4 are only logged, and the callback is not run. Any other error shows a
