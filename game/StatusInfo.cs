@@ -107,10 +107,6 @@ public class StatusInfo
     }
 
     public delegate void DelegateSendAfter();
-    /// <summary>
-    /// Marks TutFirst locally before checking the result, so even a failed request stops the first
-    /// tutorial from showing again.
-    /// </summary>
     public static void SendFirstEvent(DelegateSendAfter delSendAfter)
     {
         FishingReqEventReward req = new FishingReqEventReward();
@@ -118,7 +114,6 @@ public class StatusInfo
 
         PhpManager.Instance.SendRequest(req, (FishingResEventReward res) =>
         {
-            UserInfo.Instance.AppendFirstEnter(TutFirst);
             if (res.IsReturnFail)
             {
                 // Request errors and already-exists replies are only logged. Other failures show a
@@ -144,7 +139,7 @@ public class StatusInfo
     }
 
     /// <summary>
-    /// Unlike SendFirstEvent, this records the event only on success, so a failed request can be
+    /// Like SendFirstEvent, this records the event only on success, so a failed request can be
     /// retried.
     /// </summary>
     public static void SendEvent(Season2StatusUser.StatType eStatType, DelegateSendAfter delSendAfter)
