@@ -28,7 +28,7 @@ public class DailyStoreInfo
     public int m_iPercent;	// 할인퍼센트
     public string m_strIcon;
 
-    public void Add(DAILYSTORE_ITEMTYPE eType, int iNumber, int iPos, string strIconName)
+    public void Add(DAILYSTORE_ITEMTYPE eType, string strItemID, int iNumber, int iPos, string strIconName)
     {
         if( D.L)
         Debug.LogError((eType.ToString() + " " + iNumber + " " + iPos + " "));
@@ -41,6 +41,7 @@ public class DailyStoreInfo
         }
         var info = new DailyStoreItemInfo();
         info.m_eType = eType;
+        info.m_strItemID = strItemID;
         info.m_iNumber = iNumber;
         info.m_iPos = iPos;
         info.m_strIconName = strIconName;
