@@ -2210,9 +2210,9 @@ public class GachaV2UICamera : MonoBehaviour
 				};
 			}
 
+			string gachaId = GetBoxOpenKeyId(m_reqGacha);
 			m_reqGacha = null;
 			UpdateKeyInfoUI();
-			string gachaId = GetBoxOpenKeyId(m_reqGacha);
 			if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd)
 			{
 				QuestInfo.UpdateQuestGacha(gachaId);
