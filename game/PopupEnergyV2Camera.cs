@@ -75,7 +75,7 @@ public class PopupEnergyV2Camera : MonoBehaviour, IPopupCamera
 		// Fade length 0.3 seconds matches the wait in HideAfter before the object is deactivated.
 		m_aniBlack = new TimeAnimation(0.3f, DelegateAniBlack);
 		m_textBtnName.LocalizedText = "#ButtonOK";
-		m_textChanceTag.LocalizedText = this.tag;
+		m_textChanceTag.LocalizedText = m_textChanceTag.Text;
 
 		// Text wider than 0.74 of its box is wrapped onto two lines; otherwise it is fitted to a
 		// single line.
