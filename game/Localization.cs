@@ -969,16 +969,17 @@ public class Localization
             return "--";
 
         // The lowest letter comes from mod, and then at least one more letter is always added in
-        // front. 1 gives "AA" and 28 gives "AB". A mod of 0 maps to 'A', the same letter as 1.
-        int div = iGroup / ALPHABET_MAX;
-        int mod = iGroup % ALPHABET_MAX;     
+        // front. Letters count 1 to 26 ('A' to 'Z'), so 27 gives "AA", 52 "AZ" and 53 "BA"; below
+        // 27 the front letter is 'A', so 1 gives "AA" and 26 "AZ".
+        int div = (iGroup - 1) / ALPHABET_MAX;
+        int mod = (iGroup - 1) % ALPHABET_MAX + 1;     
         
         string name = GetIntToAlphabet(mod).ToString();
             
         do
         {
-            int newMod = div % ALPHABET_MAX;
-            div /= ALPHABET_MAX;
+            int newMod = (div - 1) % ALPHABET_MAX + 1;
+            div = (div - 1) / ALPHABET_MAX;
 
             name = GetIntToAlphabet(newMod).ToString() + name;
         } while (div > 0);
