@@ -70,10 +70,11 @@ public class TestFishBook : MonoBehaviour
 				{		
 					UnityEngine.Object rewardIcon = Resources.Load( GameData.GetIconPath(rewardData));
 
-					// A missing icon is only logged, and the load goes on to Instantiate with a
-					// null object.
+					// A missing icon is only logged, and the check goes on with the next ID.
 					if ( rewardIcon == null && D.L )
 						Debug.LogError("o is null! reward id : " + rewardData + ", fishbook id : " + fishbookdata.m_strFishBookID);
+					if ( rewardIcon == null )
+						continue;
 
 					// Each icon is placed into the scene and never removed, so each press adds one
 					// more copy of every icon.
