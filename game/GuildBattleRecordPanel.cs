@@ -155,12 +155,6 @@ public class GuildBattleRecordPanel : MonoBehaviour
 
 	private void SetLightActive(bool bActive)
 	{
-		// Once the scene's "MainLight" has been found after a fish load, this method no longer
-		// toggles m_objLights.
-		if (this.m_objMainLight != null)
-		{
-			return;
-		}
 		this.m_objLights.SetActive(bActive);
 	}
 
