@@ -337,8 +337,6 @@ public class GuildReqJoinPanel : MonoBehaviour {
 			contentsFormat = "#RejectAll_Desc"; // 거절 하시겠습니까?
 
 		PopupCamera popup = PopupCamera.Instantiate();
-		// Only the first instance gets text and delegates; this second one is left unconfigured.
-		PopupCamera.Instantiate();
 		popup.m_textContents.LocalizedText = contentsFormat;
 		popup.m_textTitle.LocalizedText = "#PopupTitle_Notice";
 		popup.m_delegateHide = ( PopupCamera a ) => { };
