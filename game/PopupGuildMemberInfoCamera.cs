@@ -41,7 +41,7 @@ public class PopupGuildMemberInfoCamera : MonoBehaviour , IPopupCamera
 	/// The single live instance; Start and Show destroy any copy that was not made through
 	/// Instantiate.
 	/// </summary>
-	private static PopupUserInfoCamera s_instance = null ;
+	private static PopupGuildMemberInfoCamera s_instance = null ;
 
 	private TimeAnimation			m_aniBlack = TimeAnimation.Empty ;
 
@@ -510,7 +510,7 @@ public class PopupGuildMemberInfoCamera : MonoBehaviour , IPopupCamera
 	/// Returns null while an instance already exists, or when the prefab or its component cannot be
 	/// loaded.
 	/// </summary>
-	public static PopupUserInfoCamera Instantiate()
+	public static PopupGuildMemberInfoCamera Instantiate()
 	{
 		if( s_instance != null )
 		{
@@ -527,7 +527,7 @@ public class PopupGuildMemberInfoCamera : MonoBehaviour , IPopupCamera
 		}
 		
 		GameObject gameObject = Instantiate(prefab) as GameObject ;
-		PopupUserInfoCamera comp = gameObject.GetComponent<PopupUserInfoCamera>() ;
+		PopupGuildMemberInfoCamera comp = gameObject.GetComponent<PopupGuildMemberInfoCamera>() ;
 		if( null == comp )
 		{
 			if( D.L ) Debug.LogError( "Resources.Load(PopupUserInfoCamera) -> GetComponent<PopupUserInfoCamera>() fail" ) ;
