@@ -144,12 +144,9 @@ public class UserSearchPanel : MonoBehaviour
 
 			m_listResult = res.m_listUser;
 
-			// Refreshing the rows before resetting m_curPage draws the page index left over from
-			// the previous result. This is fine after a reset to 0, but if the old page is past
-			// the end of a shorter list, AssignData gets a start index beyond the list.
+			m_curPage = 0;
 			RefreshResultUI();
 
-			m_curPage = 0;
 			// This holds the last page index, not the page count. 0 results give 0, 20 give 0, and
 			// 21 give 1.
 			m_maxPage = (m_listResult.Count - 1) / ITEMS_PER_PAGE;
