@@ -246,8 +246,6 @@ public class PopupSimpleCurrencyCamera : MonoBehaviour, IPopupCamera
 		m_aniBlack.Show(true);
 		m_panel.BringIn();
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPopUp);
-		// m_delHide runs on show, not on hide.
-		m_delHide();
 	}
 	
 	IEnumerator HideAfter()
@@ -256,6 +254,7 @@ public class PopupSimpleCurrencyCamera : MonoBehaviour, IPopupCamera
 		
 		PopupCameraManager.Pop( this );
 		m_aniBlack.Show(false);
+		m_delHide();
 		GameObject.Destroy(gameObject);
 	}
 
