@@ -113,19 +113,16 @@ public class GuildReqJoinPanel : MonoBehaviour {
 				m_listResult.Add( tmp );
 			}
 
+			m_curPage = 0;
 			RefreshResultUI();
 
 			if( m_listResult.Count == 0 ) {
 				RemoveReqNewMark();
 			}
 
-			m_curPage = 0;
 			// Zero-based last page index: 0 to 20 results give 0, 21 give 1, 41 give 2. An empty
 			// list gives (0-1)/20 = 0 because integer division truncates toward zero.
 			m_maxPage = ( m_listResult.Count - 1 ) / ITEMS_PER_PAGE;
-			// Page fields are reset after RefreshResultUI has already drawn with the old
-			// m_curPage, so after a reload from a later page the items and the page label can
-			// disagree until the next refresh.
 			SetPageComponentText( m_curPage, m_maxPage );
 
 			// Set only on success; on failure IsFailedReqJoin is set instead, and neither flag is
