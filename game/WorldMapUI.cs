@@ -191,6 +191,7 @@ public class WorldMapUI : MonoBehaviour
 		// clears the flag before any later popup appears.
 		if (bGuildBattleIntro || GuildBattleData.LastResultData != null)
 		{
+			bGuildBattleIntro = true;
 			GuildInfo.Battle.ShowJust(() => { bGuildBattleIntro = false; },
 									  () => bGuildBattleIntro = false);
 			while (bGuildBattleIntro)
@@ -1660,8 +1661,7 @@ public class WorldMapUI : MonoBehaviour
 				{
 					if (m_MapInfo[i, j].m_Eventinfo == null)
 					{
-						// This passes the Transform, not its GameObject, to Destroy.
-						Destroy(ui2);
+						Destroy(ui2.gameObject);
 					}
 					else
 					{
@@ -1859,9 +1859,10 @@ public class WorldMapUI : MonoBehaviour
 			GuideObject.Instance.ActiveArrow(true);
 		}
 
-		// Input.GetTouch(0) throws if there is no touch, and this value is replaced on the next
-		// line anyway.
-		m_fDragOrgX = Input.GetTouch(0).position.x;
+		// Input.GetTouch(0) throws if there is no touch (the back key closes the popup with none),
+		// and this value is replaced on the next line anyway.
+		if (0 < Input.touchCount)
+			m_fDragOrgX = Input.GetTouch(0).position.x;
 		m_fDragOrgX = m_fDragCurrX;
 		m_fDragPrevX = m_fDragCurrX;
 			
