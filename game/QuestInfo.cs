@@ -474,7 +474,7 @@ public class QuestInfo : QuestAndAchievementCommon
 	{
 		foreach (QuestDataAndParam qp in m_dicDoingQuest.Values)
 		{
-			if (qp.m_data.m_strPerformParam == strPerformCondition)
+			if (qp.m_data.m_strPerformCondition == strPerformCondition)
 			{
 				return true;
 			}
@@ -702,7 +702,7 @@ public class QuestInfo : QuestAndAchievementCommon
 
 		// The loop repeats the pass because candidates skipped as recent, out of level range or
 		// Collect still hold weight in the total, so one pass can end with the draw still
-		// positive. It stops only when the last candidate it looked at had no weight.
+		// positive. It stops only when no candidate it looked at in a pass had weight.
 		while (true)
 		{
 			bValidData = false;
@@ -732,7 +732,7 @@ public class QuestInfo : QuestAndAchievementCommon
 					}
 
 					iPrevPercent = data.m_iProbablity;
-					if (iPrevPercent > 0)
+					if (iPrevPercent > 0 || bValidData)
 					{
 						bValidData = true;
 					}
