@@ -1603,6 +1603,10 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 
 	private void InitUI()
 	{
+		// In-Game panel first: the NPC dialog's Init below reads it
+		GameObject objInGamePanel = GameObject.FindWithTag("InGamePanelCtrl");
+		m_uiInGamePanel = objInGamePanel.GetComponent<InGamePanel>();
+
 		// NPC Dialog
 		GameObject objCamera = GameObject.FindWithTag("UICamera");
 		Transform tr;
@@ -1614,8 +1618,6 @@ public sealed class InGameProc : FSMState<SceneProcedure>
 		}
 
 		// In-Game UI
-		GameObject objInGamePanel = GameObject.FindWithTag("InGamePanelCtrl");
-		m_uiInGamePanel = objInGamePanel.GetComponent<InGamePanel>();
 		m_InGameMiscUI = InGameSceneManager.Instance.m_InGameMiscUI;
 		m_InGameMiscUI.Init();
 
