@@ -142,7 +142,6 @@ partial class PhpManager : MonoBehaviour
 			FeverTimeInfo.instance.m_fDamagePercent = fervercontest["bonus_rate"].asFloat();
 			FeverTimeInfo.instance.m_FeverStartDate = FeverTimeInfo.instance.m_FeverEndDate.AddSeconds(-FeverTimeInfo.instance.m_dKeepTime);
 		}
-		func(req.NewRes);
 		yield return StartCoroutine(ProcResponseAfter<FishingResFeverSync>(res, jres, delegate ()
 		{
 			func(res);
@@ -434,9 +433,6 @@ partial class PhpManager : MonoBehaviour
 		// The fishbook is re-initialised only after the list has been rebuilt.
 		FishBookInfo.Instance.Init();
 
-		// The callback receives the response object before ProcResponseAfter runs.
-		func(req.NewRes);
-		
 		yield return StartCoroutine(ProcResponseAfter<FishingResFishBookSync>(res, jres, delegate()
 		{
 			func(res);
