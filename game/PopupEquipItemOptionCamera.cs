@@ -480,6 +480,7 @@ public class PopupEquipItemOptionCamera : MonoBehaviour, IPopupCamera
 			Debug.Log( "OnYes" );
 		}
 		SoundManager.Instance.PlayUISound( UI_SOUND.ButtonConfirm );
+		m_delegateEvent( true );
 		StartCoroutine( HideAfter() );
 	}
 
