@@ -124,9 +124,9 @@ public class GuildBoardScrollItem : MonoBehaviour
 
 		m_fOldY = 0.0f;
 
-		// A null data only deactivates the item once Start has run; before that, the lines below
-		// read data without a check.
-		if (m_bStart == true) {
+		// A null data deactivates the item even before Start has run; a real one is activated and
+		// its text set here only once Start has run.
+		if (m_bStart == true || data == null) {
 			if (data == null) {
 				gameObject.SetActive(false);
 				return;
